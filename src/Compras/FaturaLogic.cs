@@ -1,0 +1,9 @@
+namespace Logic.Compras
+{
+    public class FaturaLogic
+    {
+        public FaturaLogic()
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Logic.GestocOnline.Model.Configuracoes
+{
+    public class Configuracoes_Model
+    {
+        public string Id { get; set; }
+
+        public string Designacao { get; set; }
+
+        public string Valor { get; set; }
+
+        public Configuracoes_Model()
+        {
+            Id = "";
+            Designacao = "";
+            Valor = "";
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Logic.GestocOnline.Model.Pendentes
+{
+    public class PendentesFornecedores_Model
+    {
+        public int Id { get; set; }
+
+        public string Nome { get; set; }
+
+        public decimal Total { get; set; }
+    }
+}

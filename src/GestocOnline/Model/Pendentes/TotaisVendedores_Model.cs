@@ -1,0 +1,12 @@
+namespace Logic.GestocOnline.Model.Pendentes
+{
+    public class TotaisVendedores_Model
+    {
+        public decimal VendasComIva { get; set; }
+        public decimal VendasSemIva { get; set; }
+        public decimal ValorRecebido { get; set; }
+        public decimal VendasComIvaMes { get; set; }
+        public decimal VendasSemIvaMes { get; set; }
+        public decimal ValorRecebidoMes { get; set; }
+    }
+}

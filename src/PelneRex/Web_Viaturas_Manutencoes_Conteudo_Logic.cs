@@ -1,0 +1,52 @@
+using Dal.GestocOnline.DateTme;
+using Dal.RotaMais;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
+using Logic.PelneRex;
+using Logic.BravaTro;
+using Model.RotaMais;
+using Model.BravaTro;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Hosting;
+
+namespace Logic.PelneRex
+{
+    /// <summary>
+    /// Maintenance content, filtered by record and maintenance id.
+    /// </summary>
+    public class Web_Viaturas_Manutencoes_Conteudo_Logic
+    {
+        private Web_Viaturas_Manutencoes_Conteudo_Dal tbWebViaturasManutencoesConteudoDal;
+
+        /// <summary>
+        /// Needs HttpContext.Current at construction.
+        /// </summary>
+        private readonly string pastaFicheirosSql = HttpContext.Current.Server.MapPath("~/Querys/RotaMais/");
+        string con = "";
+        public Web_Viaturas_Manutencoes_Conteudo_Logic()
+        {
+            con = new Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
+            tbWebViaturasManutencoesConteudoDal = new Web_Viaturas_Manutencoes_Conteudo_Dal(con);
+        }
+        public Web_Viaturas_Manutencoes_Conteudo_Logic(string con)
+        {
+            this.con = con;
+            tbWebViaturasManutencoesConteudoDal = new Web_Viaturas_Manutencoes_Conteudo_Dal(con);
+        }
+
+        public List<Web_Viaturas_Manutencoes_Conteudo_Model> DevolveRegistos(int inRegisto, int inManutencao)
+        {
+            string fileNameSql = pastaFicheirosSql + "tbWebViaturas_Manutencoes_Conteudo.sql";
+            List<Web_Viaturas_Manutencoes_Conteudo_Model> listatbWeb_Viaturas_Manutencoes_Conteudo = tbWebViaturasManutencoesConteudoDal.DevolveRegistos(inRegisto, inManutencao, fileNameSql);
+            return listatbWeb_Viaturas_Manutencoes_Conteudo;
+        }
+
+        /// <summary>
+        /// Returns the data layer's int result; saiM carries its message.
+        /// </summary>
+        public int AdicionaRegisto(Web_Viaturas_Manutencoes_Conteudo_Model model, out string saiM)
+        {
+            return tbWebViaturasManutencoesConteudoDal.AdicionaRegisto(model, out saiM);
+        }
+    }
+}
