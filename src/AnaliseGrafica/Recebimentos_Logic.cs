@@ -1,5 +1,5 @@
 using Dal.AnaliseGrafica;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.AnaliseGrafica;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using Dal.AnaliseGrafica;
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.AnaliseGrafica;
 using System;
 using System.Collections.Generic;

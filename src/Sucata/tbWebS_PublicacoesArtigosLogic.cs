@@ -13,7 +13,7 @@ namespace Logic.Sucata
         /// The connection string is read from configuration each time an instance is created, so a
         /// change to Global_ConnectionGestoc takes effect for new instances only.
         /// </summary>
-        private string _con = new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
+        private string _con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
        
         /// <summary>
         /// Returns true only when the marketplace accepted the part and, for CustoJusto and Ebay,

@@ -15,7 +15,7 @@ namespace Logic.Tornevan
 
         public Artigo_Cativo_Logic()
         {
-            artigo_Cativo_Dal = new Artigo_Cativo_Dal(new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor);
+            artigo_Cativo_Dal = new Artigo_Cativo_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor);
         }
 
         /// <summary>

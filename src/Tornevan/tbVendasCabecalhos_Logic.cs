@@ -14,7 +14,7 @@ namespace Logic.Tornevan
         /// <summary>
         /// Built but never read by the members shown.
         /// </summary>
-        private readonly GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic();
+        private readonly GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
 
 
         private string con = "";
@@ -22,7 +22,7 @@ namespace Logic.Tornevan
 
         public tbVendasCabecalhos_Logic()
         {
-            con = new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
 
             tbVendasCabecalhosDal = new Dal.Tornevan.tbVendasCabecalhos_Dal(con);
         }

@@ -1,5 +1,5 @@
 using Dal.Viaturas;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.ZensazoOnline.Helps;
 using Logic.ZensazoOnline.Model.Configuracoes;
 using Logic.Zensazo;

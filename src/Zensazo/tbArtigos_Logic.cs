@@ -5,7 +5,7 @@ using Model.Zensazo;
 using Dal.Zensazo;
 using Model.ZensazoSistema;
 using Logic.ZensazoSistema;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 
 namespace Logic.Zensazo
 {

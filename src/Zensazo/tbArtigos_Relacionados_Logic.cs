@@ -22,7 +22,7 @@ namespace Logic.Zensazo
         {
             // Reads the connection string from the "Global_ConnectionZensazo" setting on every
             // construction.
-            _tbArtigosRelacionadosDal = new Dal.Zensazo.tbArtigos_Relacionados_Dal(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
+            _tbArtigosRelacionadosDal = new Dal.Zensazo.tbArtigos_Relacionados_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
         }
         public tbArtigos_Relacionados_Logic(string con)
         {

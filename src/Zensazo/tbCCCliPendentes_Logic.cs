@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Web;
 using Dal.Zensazo;
 using Model.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 
 namespace Logic.Zensazo
 {

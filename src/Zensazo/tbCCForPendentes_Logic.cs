@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dal.Zensazo;
 using Model.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 
 namespace Logic.Zensazo
 {

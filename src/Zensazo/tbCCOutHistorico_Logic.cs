@@ -4,7 +4,7 @@ using System.Linq;
 using System.Web;
 using Model.Zensazo;
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 namespace Logic.Zensazo
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Model.Zensazo;
 using System.Web;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 
 namespace Logic.Zensazo
 {

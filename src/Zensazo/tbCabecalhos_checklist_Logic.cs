@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Dal.Zensazo;
 using Model.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 
 namespace Logic.Zensazo
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Web;
 using Model.Zensazo;
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 
 namespace Logic.Zensazo
 {

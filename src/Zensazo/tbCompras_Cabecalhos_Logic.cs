@@ -17,14 +17,14 @@ namespace Logic.Zensazo
         /// application base directory otherwise, e.g. for services or tests.
         /// </summary>
         private readonly string pastaFicheirosSql = HttpContext.Current == null ? AppDomain.CurrentDomain.BaseDirectory + ("Querys/Zensazo/") : HttpContext.Current.Server.MapPath("~/Querys/Zensazo/");
-        private readonly Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic();
+        private readonly Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
 
         private string con = "";
         public tbCompras_Cabecalhos_Logic()
         {
             // The connection string is read from the global configuration entry each time this
             // constructor runs.
-            this.con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            this.con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbComprasCabecalhosDal = new Dal.Zensazo.tbCompras_Cabecalhos_Dal(con);
         }
         public tbCompras_Cabecalhos_Logic(string con)
@@ -64,7 +64,7 @@ namespace Logic.Zensazo
             // The new numbering path is used only inside a web request and when the global setting
             // is true. Outside a request this condition is false, so the setting is never read and
             // the branch-counter logic below always runs.
-            var novaLogicaNumeradores = HttpContext.Current != null && Convert.ToBoolean(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
+            var novaLogicaNumeradores = HttpContext.Current != null && Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
             if (novaLogicaNumeradores)
             {
                 var inDocumento_NumeroNovo = AdicionaRegistoV2(modelo, out saiMensagem, meiosPagamento, linhas);

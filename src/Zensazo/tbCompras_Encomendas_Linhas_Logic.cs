@@ -1,7 +1,7 @@
 namespace Logic.Zensazo
 {
     using Dal.Zensazo;
-    using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+    using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
     using Model.Zensazo;
     using System;
     using System.Collections.Generic;
@@ -20,7 +20,7 @@ namespace Logic.Zensazo
         /// just the bare file name.
         /// </summary>
         private readonly string pastaFicheirosSql = HttpContext.Current == null ? "" : HttpContext.Current.Server.MapPath(@"~/Querys/Zensazo/");
-        private readonly Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic();
+        private readonly Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
 
 
         private string con = "";
@@ -63,7 +63,7 @@ namespace Logic.Zensazo
             var executaProcedure = System.Web.HttpContext.Current != null && bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
 
             // This configuration flag chooses which DAL insert routine numbers the lines.
-            var novosNumeradores = Convert.ToBoolean(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
+            var novosNumeradores = Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
 
             if (novosNumeradores)
                 inCodigos = tbCompras_Encomendas_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, executaProcedure, ref saiMensagem);

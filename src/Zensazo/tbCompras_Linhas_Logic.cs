@@ -20,14 +20,14 @@ namespace Logic.Zensazo
         /// application base directory.
         /// </summary>
         private readonly string pastaFicheirosSql = System.Web.HttpContext.Current != null ? System.Web.HttpContext.Current.Server.MapPath("~/Querys/Gestoc/") : AppDomain.CurrentDomain.BaseDirectory + @"Querys/Gestoc/";
-        private readonly GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Configuracoes_Logic();
+        private readonly GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Configuracoes_Logic();
 
         private string con = "";
 
         public tbCompras_Linhas_Logic()
         {
-            con = new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
-            tbCompras_LinhasDal = new tbCompras_Linhas_Dal(new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor);
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
+            tbCompras_LinhasDal = new tbCompras_Linhas_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor);
         }
 
         public tbCompras_Linhas_Logic(string con)
@@ -56,7 +56,7 @@ namespace Logic.Zensazo
             // bool.Parse throws if the setting is anything other than "True" or "False",
             // case-insensitive.
             var executaProcedures = bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
-            var noAtualizaNumeradores = Convert.ToBoolean(new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
+            var noAtualizaNumeradores = Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
 
             if (noAtualizaNumeradores)
             {

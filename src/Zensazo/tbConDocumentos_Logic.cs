@@ -21,7 +21,7 @@ namespace Logic.Zensazo
 
         public tbConDocumentos_Logic()
         {
-            con = new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
             tbConDocumentosDal = new tbConDocumentos_Dal(con);
         }
 

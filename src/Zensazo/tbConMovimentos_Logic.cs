@@ -22,7 +22,7 @@ namespace Logic.Zensazo
 
         public tbConMovimentos_Logic()
         {
-            con = new GestocOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestoc").Valor;
             tbConMovimentosDal = new tbConMovimentos_Dal(con);
         }
 

@@ -23,7 +23,7 @@ namespace Logic.Zensazo
         {
             // The parameterless constructor reads the connection string from the
             // "Global_ConnectionZensazo" setting each time an instance is created.
-            con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbDescontos_Quantidade_Dal = new tbDesContos_QuantidadeDal(con);
         }
 

@@ -2,7 +2,7 @@ using Dal.Zensazo;
 using System.Collections.Generic;
 using Model.Zensazo;
 using System.Web;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using System.Linq;
 
 namespace Logic.Zensazo

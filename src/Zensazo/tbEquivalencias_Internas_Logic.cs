@@ -1,5 +1,5 @@
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.ZensazoOnline.DateTme.ExcecoesTrycatch.Classes;
 using Logic.ZensazoOnline.DateTme.LogEventos.Classes;
 using Model.Zensazo;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Model.Gestoc;
+using Model.Zensazo;
 using Dal.Gestoc;
 
 namespace Logic.Zensazo

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
 
 namespace Logic.Zensazo

@@ -1,5 +1,5 @@
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
 using System.Collections.Generic;
 using System.Web;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Web;
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
 
 namespace Logic.Zensazo

@@ -2,7 +2,7 @@ using Model.Zensazo;
 using Model.Zensazo.Recolha_Dados;
 using System.Linq;
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using System.Drawing;
 using System.IO;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
 using System.Web;
 using System;

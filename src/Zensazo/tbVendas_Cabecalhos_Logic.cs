@@ -21,7 +21,7 @@ namespace Logic.Zensazo
         /// tests) it comes from the application base directory.
         /// </summary>
         private readonly string pastaFicheirosSql = HttpContext.Current == null ? AppDomain.CurrentDomain.BaseDirectory + @"Querys/Zensazo/" : HttpContext.Current.Server.MapPath(@"~/Querys/Zensazo/");
-        private readonly ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic();
+        private readonly GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
 
         string con = "";
         public tbVendas_Cabecalhos_Logic()
@@ -29,7 +29,7 @@ namespace Logic.Zensazo
             // The default constructor reads the connection string from the
             // "Global_ConnectionZensazo" setting. The string constructor below takes it from the
             // caller.
-            con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbVendasCabecalhosDal = new tbVendas_Cabecalhos_Dal(con);
         }
         public tbVendas_Cabecalhos_Logic(string con)
@@ -322,7 +322,7 @@ namespace Logic.Zensazo
 
                 // The null-conditional makes a null list compare as false. A null list therefore
                 // passes this check, and only an empty list is rejected.
-                if (HttpContext.Current != null && Convert.ToBoolean(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Pos_ConfirmaLinhas").Valor) && linhas?.Count() < 1)
+                if (HttpContext.Current != null && Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Pos_ConfirmaLinhas").Valor) && linhas?.Count() < 1)
                 {
                     saiMensagem = "Não foi possível criar o documento. Documento sem linhas, por favor contacte a administração.";
                     return 0;
@@ -1009,7 +1009,7 @@ namespace Logic.Zensazo
         {
             // The "global_NumeradoresAtualizados" setting routes every creation to the
             // series-based numbering. It is read only under a web request.
-            bool numeradoresAtualizados = HttpContext.Current != null && Convert.ToBoolean(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
+            bool numeradoresAtualizados = HttpContext.Current != null && Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
             if (numeradoresAtualizados)
             {
                 return AdicionaRegistoV2(modelo, out saiMensagem, meiosPagamento, linhas);
@@ -1023,7 +1023,7 @@ namespace Logic.Zensazo
                 bool adicionaRegistoMeiosLiq = false;
 
                 // Unlike the webshop variant, this check dereferences linhas directly.
-                if (HttpContext.Current != null && Convert.ToBoolean(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Pos_ConfirmaLinhas").Valor) && linhas.Count() < 1)
+                if (HttpContext.Current != null && Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Pos_ConfirmaLinhas").Valor) && linhas.Count() < 1)
                 {
                     saiMensagem = "Não foi possível criar o documento. Documento sem linhas, por favor contacte a administração.";
                     return 0;
@@ -1672,7 +1672,7 @@ namespace Logic.Zensazo
                 bool adicionaRegistoPendentes = false;
                 bool adicionaRegistoMeiosLiq = false;
 
-                if (HttpContext.Current != null && Convert.ToBoolean(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Pos_ConfirmaLinhas").Valor) && linhas.Count() < 1)
+                if (HttpContext.Current != null && Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Pos_ConfirmaLinhas").Valor) && linhas.Count() < 1)
                 {
                     saiMensagem = "Não foi possível criar o documento. Documento sem linhas, por favor contacte a administração.";
                     return 0;
@@ -2344,7 +2344,7 @@ namespace Logic.Zensazo
             var cabecalho = tbVendasCabecalhosLogic.DevolveRegistos(new List<int>(), false, new List<string>() { modelo.teDocumento_Tipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, modelo.inDocumento_Numero, string.Empty, 1, 0,out int totalPaginas, string.Empty, string.Empty, 0, 0, null, null, null, string.Empty, null, string.Empty, string.Empty, null, null, string.Empty, string.Empty).FirstOrDefault();
 
             //vamos criar o registo da remoção
-            var logicConfigurador = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic();
+            var logicConfigurador = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
             var historicoConString = logicConfigurador.DevolveRegistoUnico("Global_ConnectionHistorico").Valor;
             var modelRemocao = new Model.ZensazoHistorico.tbRemocoes_Model()
             {

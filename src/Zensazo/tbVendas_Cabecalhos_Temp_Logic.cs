@@ -19,7 +19,7 @@ namespace Logic.Zensazo
         /// request.
         /// </summary>
         readonly string pastaFicheirosSql = HttpContext.Current.Server.MapPath("~/Querys/Zensazo/");
-        readonly Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic();
+        readonly Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
 
         string con = "";
 
@@ -27,7 +27,7 @@ namespace Logic.Zensazo
         {
             // Reads the connection from stored configuration; the other constructor takes it
             // directly.
-            this.con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            this.con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbVendasCabecalhosTempDal = new Dal.Zensazo.tbVendas_Cabecalhos_Temp_Dal(this.con);
         }
 

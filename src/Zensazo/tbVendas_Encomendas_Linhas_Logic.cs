@@ -1,5 +1,5 @@
 using Dal.Zensazo;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
 using Model.ZensazoOnline.Configuracoes.Classes;
 using System;
@@ -18,15 +18,15 @@ namespace Logic.Zensazo
         /// path in DevolveRegistos becomes just the file name.
         /// </summary>
         private readonly string pastaFicheirosSql = HttpContext.Current == null ? "" : HttpContext.Current.Server.MapPath(@"~/Querys/Zensazo/");
-        private readonly Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic();
+        private readonly Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
         private string con = "";
 
         public tbVendas_Encomendas_Linhas_Logic()
         {
             // Both the connection string and the data layer come from the Global_ConnectionZensazo
             // setting, read once for each.
-            con = new Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
-            tbVendas_Encomendas_LinhasDal = new tbVendas_Encomendas_Linhas_Dal(new Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
+            con = new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            tbVendas_Encomendas_LinhasDal = new tbVendas_Encomendas_Linhas_Dal(new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
         }
 
         /// <param name="con"></param>
@@ -306,7 +306,7 @@ namespace Logic.Zensazo
             bool atualizaCamposArtigo = HttpContext.Current != null && bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
             List<int> inCodigo = new List<int>();
             // Convert.ToBoolean throws if the stored value is not a recognisable boolean string.
-            var numeradoresAT = Convert.ToBoolean(new Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
+            var numeradoresAT = Convert.ToBoolean(new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
             if (numeradoresAT)
             {
                inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, atualizaCamposArtigo, out saiMensagem);

@@ -1,5 +1,5 @@
 using Dal.Zensazo;
-using Logic.ZensazoOnline.ValdaZo.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +22,7 @@ namespace Logic.Zensazo
         /// application base directory instead of Server.MapPath.
         /// </summary>
         private readonly string pastaFicheirosSql = (HttpContext.Current == null ? System.AppDomain.CurrentDomain.BaseDirectory + @"Querys/Zensazo/" : HttpContext.Current.Server.MapPath("~/Querys/Zensazo/"));
-        private readonly Logic.ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
+        private readonly Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
         private string con = "";
         public tbVendas_Linhas_Logic()
         {

@@ -1,5 +1,5 @@
 using Dal.Zensazo;
-using Logic.ZensazoOnline.ValdaZo.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
 using System.Collections.Generic;
 using System.Web;
@@ -17,7 +17,7 @@ namespace Logic.Zensazo
         /// class there throws.
         /// </summary>
         private readonly string pastaFicheirosSql = HttpContext.Current.Server.MapPath("~/Querys/Zensazo/");
-        private readonly Logic.ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
+        private readonly Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoesLogic = new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
         public tbVendas_Linhas_Temp_Logic()
         {
             tbVendas_Linhas_TempDal = new tbVendas_Linhas_Temp_Dal(new Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);

@@ -23,7 +23,7 @@ namespace Logic.Zensazo
 
         public tbViatura_Propostas_Conteudo_Logic()
         {
-            con = new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbViaturaPropostasConteudoDal = new tbViatura_Propostas_Conteudo_Dal(con);
         }
 

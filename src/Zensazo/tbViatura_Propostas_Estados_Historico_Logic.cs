@@ -12,7 +12,7 @@ namespace Logic.Zensazo
         /// string.
         /// </summary>
         private tbViatura_Propostas_Estados_Historico_Dal tbViatura_Propostas_Estados_Historico_Dal =
-            new tbViatura_Propostas_Estados_Historico_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
+            new tbViatura_Propostas_Estados_Historico_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
                 .DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
 
         /// <summary>

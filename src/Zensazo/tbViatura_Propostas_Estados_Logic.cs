@@ -11,7 +11,7 @@ namespace Logic.Zensazo
         /// The DAL is built from the "Global_ConnectionZensazo" configuration record.
         /// </summary>
         private tbViatura_Propostas_Estados_Dal tbViatura_Propostas_Estados_Dal =
-            new tbViatura_Propostas_Estados_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
+            new tbViatura_Propostas_Estados_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
                 .DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
 
         /// <summary>

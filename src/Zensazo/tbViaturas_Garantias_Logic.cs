@@ -23,7 +23,7 @@ namespace Logic.Zensazo
         {
             // The connection string is read from the "Global_ConnectionZensazo" configuration
             // record on every construction.
-            con = new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbViaturasGarantias_Dal = new tbViaturas_Garantias_Dal(con);
         }
 

@@ -17,7 +17,7 @@ namespace Logic.Zensazo
 
         public tbViaturas_Imagens_Logic()
         {
-            con = new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbViaturasImagens_Dal = new tbViaturas_Imagens_Dal(con);
         }
 

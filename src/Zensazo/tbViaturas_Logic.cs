@@ -16,7 +16,7 @@ namespace Logic.Zensazo
 
         public tbViaturas_Logic()
         {
-            _tbViaturasDal = new tbViaturas_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
+            _tbViaturasDal = new tbViaturas_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
                 .DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
             // MapPath yields a path ending in a separator, so file names are appended directly.
             _pastaFicheirosSql = HttpContext.Current.Server.MapPath("~/Querys/Zensazo/");

@@ -17,7 +17,7 @@ namespace Logic.Zensazo
         /// "Global_ConnectionZensazo" configuration record.
         /// </summary>
         private tbViaturas_Marcas_Dal tbViaturas_MarcasDal =
-            new tbViaturas_Marcas_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
+            new tbViaturas_Marcas_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
                 .DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
 
         public List<tbViaturas_Marcas_Model> DevolveRegistos(int inCodigo, string teDescricao, int numeroPagina, int numeroRegistos)

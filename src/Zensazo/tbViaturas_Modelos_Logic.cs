@@ -17,7 +17,7 @@ namespace Logic.Zensazo
         /// another database.
         /// </summary>
         private tbViaturas_Modelos_Dal tbViaturas_ModelosDal =
-            new tbViaturas_Modelos_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
+            new tbViaturas_Modelos_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
                 .DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
 
         /// <summary>

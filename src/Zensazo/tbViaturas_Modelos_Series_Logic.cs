@@ -16,7 +16,7 @@ namespace Logic.Zensazo
         /// The connection always comes from the "Global_ConnectionZensazo" configuration record.
         /// </summary>
         private tbViaturas_Modelos_Series_Dal tbViaturas_Modelos_Series_Dal =
-            new tbViaturas_Modelos_Series_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
+            new tbViaturas_Modelos_Series_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic()
                 .DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Logic.Zensazo
 
         public tbViaturas_Pecas_Logic()
         {
-            _con = new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            _con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
         }
 
         public tbViaturas_Pecas_Logic(string con)

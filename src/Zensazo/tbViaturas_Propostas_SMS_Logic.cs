@@ -16,7 +16,7 @@ namespace Logic.Zensazo
 
         public tbViaturas_Propostas_SMS_Logic()
         {
-            tbViaturasPropostasSMSDal = new tbViaturas_Propostas_SMS_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
+            tbViaturasPropostasSMSDal = new tbViaturas_Propostas_SMS_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
         }
 
         public tbViaturas_Propostas_SMS_Logic(string con)

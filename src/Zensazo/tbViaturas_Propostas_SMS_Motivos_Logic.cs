@@ -16,7 +16,7 @@ namespace Logic.Zensazo
 
         public tbViaturas_Propostas_SMS_Motivos_Logic()
         {
-            tbViaturasPropostasSMSMotivosDal = new tbViaturas_Propostas_SMS_Motivos_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
+            tbViaturasPropostasSMSMotivosDal = new tbViaturas_Propostas_SMS_Motivos_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
         }
 
         public tbViaturas_Propostas_SMS_Motivos_Logic(string con)

@@ -15,7 +15,7 @@ namespace Logic.Zensazo
 
         public tbViaturas_Situacao_Logic()
         {
-            tbViaturasSituacaoDal = new tbViaturas_Situacao_Dal(new ZensazoOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
+            tbViaturasSituacaoDal = new tbViaturas_Situacao_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
         }
 
         public tbViaturas_Situacao_Logic(string con)

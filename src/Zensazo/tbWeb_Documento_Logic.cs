@@ -14,7 +14,7 @@ namespace Logic.Zensazo
         string  con = "";
         public tbWeb_Documento_Logic()
         {
-            con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbDocumentosDal = new tbWeb_Documento_Dal(con);
         }
 

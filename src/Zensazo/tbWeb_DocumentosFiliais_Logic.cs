@@ -14,7 +14,7 @@ namespace Logic.Zensazo
        string  con = "";
         public tbWeb_DocumentosFiliais_Logic()
         {
-            con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbWebDocumentosFiliaisDal = new tbWeb_DocumentosFiliais_Dal(con);
         }
 

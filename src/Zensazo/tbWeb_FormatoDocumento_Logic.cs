@@ -13,7 +13,7 @@ namespace Logic.Zensazo
         string  con = "";
         public tbWeb_FormatoDocumento_Logic()
         {
-            con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbFormatoDocumentosDal = new tbWeb_FormatoDocumento_Dal(con);
         }
 

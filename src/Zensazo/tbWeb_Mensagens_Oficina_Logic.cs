@@ -13,7 +13,7 @@ namespace Logic.Zensazo
         string  con = "";
         public tbWeb_Mensagens_Oficina_Logic()
         {
-            con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbMensagensOficinaDal = new tbWeb_Mensagens_Oficina_Dal(con);
         }
 

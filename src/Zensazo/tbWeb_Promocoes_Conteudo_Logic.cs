@@ -18,7 +18,7 @@ namespace Logic.Zensazo
         string  con = "";
         public tbWeb_Promocoes_Conteudo_Logic()
         {
-            con = new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
+            con = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor;
             tbPromcoesConteudosDal = new tbWeb_Promocoes_Conteudo_Dal(con);
         }
 

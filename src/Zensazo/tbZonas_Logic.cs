@@ -13,7 +13,7 @@ namespace Logic.Zensazo
         //Constructor
         public tbZonas_Logic()
         {
-            tbZonasDal = new tbZonas_Dal(new ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
+            tbZonasDal = new tbZonas_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
         }
 
         public tbZonas_Logic(string con)

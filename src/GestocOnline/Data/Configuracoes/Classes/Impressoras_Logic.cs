@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using Dal.GestocOnline.Data.Configuracoes.Classes;
-using Logic.GestocOnline.Data.Configuracoes.Interfaces;
 using Logic.GestocOnline.Model.Configuracoes;
 using Logic.GestocOnline.Translate.Configuracoes;
 

@@ -5,7 +5,6 @@ using Dal.GestocOnline.Data.Configuracoes.Classes;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Interfaces;
 using Logic.GestocOnline.Model.Configuracoes;
 using Logic.GestocOnline.Translate.Configuracoes;
-using Model.Gestoc;
 
 namespace Logic.GestocOnline.ValdaZo.Configuracoes.Classes
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dal.ZensazoOnline.Data.Encomendas.Classes;
 using System.Web.Configuration;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.Zensazo;
 using Logic.ZensazoOnline.Model.Encomendas;
 using Logic.ZensazoOnline.DateTme.Utilizadores.Classes;
@@ -54,7 +54,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             int idProximaLinha = 0;
             total = 0;
             saiMensagemFora = "OK";
-            Logic.ZensazoOnline.DateTme.Configuracoes.Classes.Configuracoes_Logic configuracoes_Logic=new Configuracoes_Logic();
+            Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoes_Logic=new Configuracoes_Logic();
             Logic.ZensazoOnline.DateTme.Encomendas.Classes.EncomendasTemp_Lin_Logic linhasLogic = new EncomendasTemp_Lin_Logic();
             tbArtigos_Logic tbArtigosLogic = new tbArtigos_Logic();
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dal.ZensazoOnline.Data.Utilizadores.Classes;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.ZensazoOnline.DateTme.Utilizadores.Interfaces;
 using Logic.ZensazoOnline.Model.Utilizadores;
 using Logic.ZensazoOnline.Translate.Utilizadores;

@@ -1,5 +1,5 @@
 using Dal.ZensazoOnline.Data.Utilizadores.Classes;
-using Logic.ZensazoOnline.DateTme.Configuracoes.Classes;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.ZensazoOnline.DateTme.Utilizadores.Interfaces;
 using Logic.ZensazoOnline.Model.Utilizadores;
 using Logic.ZensazoOnline.Translate.Utilizadores;

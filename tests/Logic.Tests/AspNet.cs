@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Web;
+using System.Web.Hosting;
+
+namespace Logic.Tests
+{
+    /// <summary>
+    /// A real ASP.NET application domain on web/, as the portals host the library: inside it each
+    /// job runs with an HttpContext, so Server.MapPath("~/...") reads web/.
+    /// </summary>
+    public class AspNet : MarshalByRefObject
+    {
+        private static AspNet dominio;
+
+        public static string RaizWeb
+        {
+            get
+            {
+                var pasta = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!Directory.Exists(Path.Combine(pasta.FullName, "web", "Configuracoes"))) pasta = pasta.Parent;
+                return Path.Combine(pasta.FullName, "web");
+            }
+        }
+
+        /// <summary>
+        /// Runs the job in the web domain; the job captures nothing and returns what the test checks.
+        /// </summary>
+        public static T Executa<T>(Func<T> trabalho)
+        {
+            lock (typeof(AspNet))
+            {
+                if (dominio == null)
+                    dominio = (AspNet)ApplicationHost.CreateApplicationHost(typeof(AspNet), "/", RaizWeb);
+            }
+            return dominio.ExecutaPedido(trabalho);
+        }
+
+        public T ExecutaPedido<T>(Func<T> trabalho)
+        {
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", "", new StringWriter()));
+            try
+            {
+                return trabalho();
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+    }
+}
