@@ -2,6 +2,7 @@ using Model.Gestoc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace Logic.Zensazo
 {

@@ -1,0 +1,15 @@
+namespace Model.AnaliseGrafica
+{
+    public class ClientesTop10Comparativo_Model
+    {
+        public int inCliente { get; set; }
+
+        public string teNome { get; set; }
+
+        public decimal moTotal { get; set; }
+
+        public decimal moTotalAnterior { get; set; }
+
+        public string GafricoBackgroung { get; set; }
+    }
+}

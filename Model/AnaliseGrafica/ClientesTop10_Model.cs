@@ -1,0 +1,13 @@
+namespace Model.AnaliseGrafica
+{
+    public class ClientesTop10_Model
+    {
+        public int inCliente { get; set; }
+
+        public string teNome { get; set; }
+
+        public decimal moTotal { get; set; }
+
+        public string GafricoBackgroung { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Model.AnaliseGrafica
+{
+    public class ClientesTotais_Model
+    {
+        public int inAno { get; set; }
+
+        public int inMes { get; set; }
+
+        public decimal moTotal { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Model.Zensazo
+{
+    public class tbTerceiros_Model
+    {
+        public int inCodigo { get; set; }
+
+        public string teNome { get; set; }
+
+        public string teContribuinte { get; set; }
+
+        public string teMorada { get; set; }
+
+        public string teTelefone { get; set; }
+    }
+}

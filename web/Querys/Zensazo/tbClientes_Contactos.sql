@@ -1,0 +1,4 @@
+SELECT inCodigo, inCliente, teNome, teTelefone, teEmail
+FROM tbClientes_Contactos
+WHERE inCliente = @inCliente
+ORDER BY teNome, inCodigo
