@@ -1,4 +1,6 @@
 using System.IO;
+using Logic.GestocOnline.Data.Configuracoes.Classes;
+using Logic.GestocOnline.Model.Configuracoes;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Xunit;
 
@@ -46,6 +48,30 @@ namespace Logic.Tests
             Assert.Equal("", valor);
             Assert.Equal(8, contidas);
             Assert.True(todas > contidas);
+        }
+    
+        [Fact]
+        public void ImpressoraAlteradaOuAcrescentada()
+        {
+            var ficheiro = Path.Combine(AspNet.RaizWeb, "Configuracoes", "Imprimir", "Imprimir.xml");
+            var original = File.ReadAllText(ficheiro);
+            try
+            {
+                var (alterada, nova, total) = AspNet.Executa(() =>
+                {
+                    var logic = new Impressoras_Logic();
+                    logic.AlteraRegisto(new Impressoras_Model { Id = "1", NomeImpressora = "Balcao" });
+                    logic.AlteraRegisto(new Impressoras_Model { Id = "7", NomeImpressora = "Oficina" });
+                    return (logic.DevolveRegistoUnico("1").NomeImpressora, logic.DevolveRegistos("7")[0].NomeImpressora, logic.DevolveRegistos(null).Count);
+                });
+                Assert.Equal("Balcao", alterada);
+                Assert.Equal("Oficina", nova);
+                Assert.Equal(2, total);
+            }
+            finally
+            {
+                File.WriteAllText(ficheiro, original);
+            }
         }
     }
 }
