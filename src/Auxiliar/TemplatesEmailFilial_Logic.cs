@@ -1,4 +1,4 @@
-using Logic.ZensazoOnline.Model.Configuracoes;
+using Logic.GestocOnline.Model.Configuracoes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,0 +1,292 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Logic.Auxiliar;
+using Logic.GestocOnline.Model.Utilizadores;
+using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
+using Xunit;
+
+namespace Logic.Tests
+{
+    public class RaizTests
+    {
+        [Fact]
+        public void ValidaModeloDevolveListaDeErros()
+        {
+            var (validos, erros, campos, texto) = AspNet.Executa(() =>
+            {
+                var auxiliar = new Auxiliar_Logic();
+                var valido = new GruposUtilizadoresPaginas_Model { IdGrupoUtilizador = 1, PaginaController = "Clientes", PaginaPagina = "Index" };
+                var invalido = new GruposUtilizadoresPaginas_Model { IdGrupoUtilizador = 1, PaginaController = "", PaginaPagina = "" };
+                var lista = auxiliar.ValidaErros("grupoUtilizadorPagina", invalido);
+                return (auxiliar.ValidaErros("grupoUtilizadorPagina", valido).Count, lista.Count,
+                    string.Join(";", lista.Select(e => e.Campo).OrderBy(c => c)), lista.DevolveStringErros());
+            });
+            Assert.Equal(0, validos);
+            Assert.Equal(2, erros);
+            Assert.Equal("PaginaController;PaginaPagina", campos);
+            Assert.StartsWith(" PaginaController - ", texto);
+        }
+
+        [Fact]
+        public void SeparadorDecimalDaCulturaAtual()
+        {
+            var (ptDecimal, ptDigitos, ptValor, enDecimal, enDigitos, enValor) = AspNet.Executa(() =>
+            {
+                var original = CultureInfo.CurrentCulture;
+                try
+                {
+                    var auxiliar = new Auxiliar_Logic();
+                    CultureInfo.CurrentCulture = new CultureInfo("pt-PT");
+                    auxiliar.SeparadorDecimal(out var ptD, out var ptG);
+                    var ptV = "12.5".ToDecimal();
+                    CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                    auxiliar.SeparadorDecimal(out var enD, out var enG);
+                    var enV = "12,5".ToDecimal();
+                    return (ptD, ptG, ptV, enD, enG, enV);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = original;
+                }
+            });
+            Assert.Equal((".", ","), (ptDecimal, ptDigitos));
+            Assert.Equal((",", "."), (enDecimal, enDigitos));
+            Assert.Equal(12.5m, ptValor);
+            Assert.Equal(12.5m, enValor);
+        }
+
+        [Fact]
+        public void ListaDeDiasEntreDuasDatas()
+        {
+            var (dias, vazia) = AspNet.Executa(() =>
+            {
+                var auxiliar = new Auxiliar_Logic();
+                var lista = auxiliar.EachDay(new DateTime(2024, 2, 28, 15, 0, 0), new DateTime(2024, 3, 2, 9, 0, 0));
+                return (string.Join(";", lista.Select(d => d.ToString("yyyy-MM-dd HH:mm"))),
+                    auxiliar.EachDay(new DateTime(2024, 3, 2), new DateTime(2024, 3, 1)).Count);
+            });
+            Assert.Equal("2024-02-28 00:00;2024-02-29 00:00;2024-03-01 00:00;2024-03-02 00:00", dias);
+            Assert.Equal(0, vazia);
+        }
+
+        [Fact]
+        public void CoresDosGraficosDoXml()
+        {
+            var (total, fundo, borda) = AspNet.Executa(() =>
+            {
+                var cores = new Auxiliar_Logic().ListaCoresXml();
+                return (cores.Count, cores[0].Backgroung, cores[0].Border);
+            });
+            Assert.Equal(6, total);
+            Assert.Equal("rgba(54, 162, 235, 0.2)", fundo);
+            Assert.Equal("rgba(54, 162, 235, 1)", borda);
+        }
+
+        [Fact]
+        public void ErroEscritoNoFicheiro()
+        {
+            var ficheiro = Path.Combine(Path.GetDirectoryName(AspNet.RaizWeb), "QuerysExecutadas", "info.txt");
+            var antes = File.Exists(ficheiro) ? File.ReadAllLines(ficheiro, Encoding.Default).Length : 0;
+
+            AspNet.Executa(() =>
+            {
+                new Auxiliar_Logic().AdicionaErro("RaizTests", "Falha ao gravar", "Ligação recusada");
+                return true;
+            });
+
+            var linhas = File.ReadAllLines(ficheiro, Encoding.Default);
+            Assert.Equal(antes + 1, linhas.Length);
+            Assert.EndsWith("[RaizTests] ERRO - [Mensagem] (Falha ao gravar): [Exception] Ligação recusada", linhas.Last());
+        }
+
+        [Fact]
+        public void EmailChegaAosDestinatariosComAssuntoECorpo()
+        {
+            var porta = AspNet.Executa(() => int.Parse(new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_Porta").Valor));
+            var servidor = new ServidorSmtp(porta);
+            try
+            {
+                var enviado = AspNet.Executa(() =>
+                {
+                    var config = new Configuracoes_Logic();
+                    return Email_Logic.SendEmail(config.DevolveRegistoUnico("PortalVendedores_Nome").Valor,
+                        "<p>Encomenda <b>123</b> registada</p>", "Encomenda Nr 123",
+                        "cliente@localhost; ;vendedor@localhost;", "admin@localhost",
+                        config.DevolveRegistoUnico("PortalVendedores_Utilizador").Valor,
+                        config.DevolveRegistoUnico("PortalVendedores_ServidorEnvio").Valor,
+                        config.DevolveRegistoUnico("PortalVendedores_Password").Valor,
+                        int.Parse(config.DevolveRegistoUnico("PortalVendedores_Porta").Valor),
+                        bool.Parse(config.DevolveRegistoUnico("PortalVendedores_UsaSSL").Valor));
+                });
+                Assert.True(enviado);
+                Assert.True(servidor.Recebido.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal("portal@localhost", servidor.Remetente);
+                Assert.Equal(new[] { "admin@localhost", "cliente@localhost", "vendedor@localhost" }, servidor.Destinatarios.OrderBy(d => d));
+                Assert.Contains("Subject: Encomenda Nr 123", servidor.Mensagem);
+                Assert.Contains("text/html", servidor.Mensagem);
+                Assert.Contains("<p>Encomenda <b>123</b> registada</p>", servidor.Corpo);
+                Assert.DoesNotContain("admin@localhost", servidor.Cabecalhos);
+            }
+            finally
+            {
+                servidor.Termina();
+            }
+        }
+
+        [Fact]
+        public void CorpoDoEmailConstruidoDoTemplate()
+        {
+            var (simples, assinatura, pendentes, semAssinatura) = AspNet.Executa(() =>
+                (Email_Logic.ConstoiCorpoEmail(4),
+                 Email_Logic.ConstoiCorpoEmailComAssinatura(3, 1),
+                 Email_Logic.ConstoiCorpoEmailPendentes(10, 1),
+                 Email_Logic.ConstoiCorpoEmailComAssinatura(3, 0)));
+            Assert.StartsWith("<!DOCTYPE html>", simples);
+            Assert.Contains("<title>#TITULO#</title>", simples);
+            Assert.Contains("<p>Segue em anexo o relatório do seu veículo.</p></body></html>", simples);
+            Assert.Contains("Proposta Nr. ##NUMEROENCOMENDA##", assinatura);
+            Assert.Contains("<br /><p>##NOMEFUNCIONARIO##<br />", assinatura);
+            Assert.Contains("Segue em anexo o documento ##TIPODOCUMENTO##", pendentes);
+            Assert.Contains("<br /><p>Com os melhores cumprimentos,", pendentes);
+            Assert.DoesNotContain("##NOMEFUNCIONARIO##", semAssinatura);
+        }
+
+        [Fact]
+        public void TemplateFilialLidoCriadoEGravado()
+        {
+            var ficheiro = Path.Combine(AspNet.RaizWeb, "Configuracoes", "Templates", "TemplatesEmailFilial.xml");
+            var original = File.ReadAllText(ficheiro);
+            try
+            {
+                var (existente, novoVazio, gravado, total) = AspNet.Executa(() =>
+                {
+                    var logic = new TemplatesEmailFilial_Logic();
+                    var origem = logic.DevolveRegistoUnico("1").Origem;
+                    logic.CriaNovoTemplate("99");
+                    var vazio = logic.DevolveRegistoUnico("99").Conteudo;
+                    logic.GravaConteudo("99", "<p>Filial 99</p>");
+                    var lido = new TemplatesEmailFilial_Logic();
+                    return (origem, vazio, lido.DevolveRegistoUnico("99").Conteudo, lido.DevolveTodosOsRegistos().Count);
+                });
+                Assert.Equal("Assinatura", existente);
+                Assert.Equal("", novoVazio);
+                Assert.Equal("<p>Filial 99</p>", gravado);
+                Assert.Equal(2, total);
+            }
+            finally
+            {
+                File.WriteAllText(ficheiro, original);
+            }
+        }
+
+        [Fact]
+        public void RelatoriosDeUmTipoDeDocumento()
+        {
+            var pasta = Path.Combine(AspNet.RaizWeb, "Reports");
+            Directory.CreateDirectory(pasta);
+            var ficheiros = new[] { "RZT_A4.rpt", "RZT_Talao.rpt", "RZTX_A4.rpt", "RZT_A4.pdf" }.Select(f => Path.Combine(pasta, f)).ToList();
+            try
+            {
+                foreach (var f in ficheiros) File.WriteAllText(f, "");
+                var (nomes, pastas) = AspNet.Executa(() =>
+                {
+                    var lista = new Relatorios_Logic().DevolveRelatorios("RZT");
+                    return (string.Join(";", lista.Select(t => t.Item1).OrderBy(n => n)), lista.Select(t => t.Item2).Distinct().ToList());
+                });
+                Assert.Equal("RZT_A4.rpt;RZT_Talao.rpt", nomes);
+                Assert.Equal(new DirectoryInfo(pasta).FullName, Assert.Single(pastas));
+            }
+            finally
+            {
+                foreach (var f in ficheiros) File.Delete(f);
+            }
+        }
+
+        /// <summary>
+        /// A minimal SMTP server on 127.0.0.1 that accepts one message and records it.
+        /// </summary>
+        private class ServidorSmtp
+        {
+            private readonly TcpListener escuta;
+            public readonly Task Recebido;
+            public string Remetente;
+            public readonly List<string> Destinatarios = new List<string>();
+            public string Mensagem = "";
+
+            public string Cabecalhos => Mensagem.Split(new[] { "\r\n\r\n" }, 2, StringSplitOptions.None)[0];
+
+            public string Corpo
+            {
+                get
+                {
+                    var partes = Mensagem.Split(new[] { "\r\n\r\n" }, StringSplitOptions.None);
+                    var codificacao = partes.Length > 1 && Mensagem.Contains("Content-Transfer-Encoding: base64");
+                    return codificacao
+                        ? string.Join("", partes.Skip(1).Select(p => { try { return Encoding.UTF8.GetString(Convert.FromBase64String(p.Replace("\r\n", ""))); } catch (FormatException) { return p; } }))
+                        : Mensagem.Replace("=\r\n", "").Replace("=3D", "=");
+                }
+            }
+
+            public ServidorSmtp(int porta)
+            {
+                escuta = new TcpListener(IPAddress.Loopback, porta);
+                escuta.Start();
+                Recebido = Task.Run(() => Atende());
+            }
+
+            private void Atende()
+            {
+                using (var cliente = escuta.AcceptTcpClient())
+                using (var fluxo = cliente.GetStream())
+                using (var leitor = new StreamReader(fluxo, Encoding.ASCII))
+                using (var escritor = new StreamWriter(fluxo, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+                {
+                    escritor.WriteLine("220 localhost SMTP");
+                    string linha;
+                    while ((linha = leitor.ReadLine()) != null)
+                    {
+                        var comando = linha.ToUpperInvariant();
+                        if (comando.StartsWith("MAIL FROM:"))
+                            Remetente = Endereco(linha);
+                        else if (comando.StartsWith("RCPT TO:"))
+                            Destinatarios.Add(Endereco(linha));
+                        if (comando.StartsWith("DATA"))
+                        {
+                            escritor.WriteLine("354 Fim com .");
+                            var texto = new StringBuilder();
+                            while ((linha = leitor.ReadLine()) != null && linha != ".")
+                                texto.Append(linha.StartsWith("..") ? linha.Substring(1) : linha).Append("\r\n");
+                            Mensagem = texto.ToString();
+                            escritor.WriteLine("250 OK");
+                        }
+                        else if (comando.StartsWith("QUIT"))
+                        {
+                            escritor.WriteLine("221 Adeus");
+                            break;
+                        }
+                        else
+                            escritor.WriteLine("250 OK");
+                    }
+                }
+            }
+
+            private static string Endereco(string linha)
+            {
+                var valor = linha.Substring(linha.IndexOf(':') + 1).Trim();
+                return valor.Trim('<', '>');
+            }
+
+            public void Termina()
+            {
+                escuta.Stop();
+            }
+        }
+    }
+}
