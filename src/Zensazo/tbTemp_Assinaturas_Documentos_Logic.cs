@@ -1,5 +1,4 @@
 using Model.Zensazo;
-using Model.Zensazo.Recolha_Dados;
 using System.Linq;
 using Dal.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;

@@ -1,0 +1,3 @@
+SELECT byCodigo, teDescricao
+FROM tbRotas
+ORDER BY byCodigo
