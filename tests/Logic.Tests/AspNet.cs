@@ -3,6 +3,9 @@ using System.IO;
 using System.Web;
 using System.Web.Hosting;
 
+// The tests share one database and the settings files under web/, so they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Logic.Tests
 {
     /// <summary>
