@@ -1,0 +1,7 @@
+namespace Model.Zensazo
+{
+    public class tbCCCliPendentesAcumulados_Model
+    {
+        public decimal TotalAcumulado { get; set; }
+    }
+}
