@@ -91,6 +91,7 @@ CREATE TABLE IF NOT EXISTS tbTemp_Assinaturas_Documentos (
 CREATE TABLE IF NOT EXISTS tbCanal_Venda (
   inCodigo INT NOT NULL PRIMARY KEY,
   teDesignacao VARCHAR(100) NOT NULL
+);
 
 -- Issue 5 (group Z3, second half): customer current account (tbCCCli*), rappel and its exceptions.
 CREATE TABLE IF NOT EXISTS tbCCCliDocumentos (
