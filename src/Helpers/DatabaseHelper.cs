@@ -36,7 +36,7 @@ namespace Logic.Helpers {
                         while (reader.Read()) {
                             if (reader.HasColumn("Result") && !reader.IsDBNull(reader.GetOrdinal("Result"))) {
                                 result = reader.GetBoolean(reader.GetOrdinal("Result"));
-                                sqlMessage = reader.IsDBNull(reader.GetOrdinal("SqlMessage")) ? string.Empty : reader.GetString("SqlMessage");
+                                sqlMessage = reader.IsDBNull(reader.GetOrdinal("SqlMessage")) ? string.Empty : reader.GetString(reader.GetOrdinal("SqlMessage"));
                                 if (reader.HasColumn("InsertedId") && !reader.IsDBNull(reader.GetOrdinal("InsertedId"))) {
                                     insertedId = reader.GetInt32(reader.GetOrdinal("InsertedId"));
                                 }

@@ -1,4 +1,7 @@
 using Logic.Helpers;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Logic.Models;
 using System.Configuration;
 using System.Data;
@@ -19,6 +22,11 @@ namespace Logic.Managers
         public int InsertedId { get; set; } = 0;
         public List<CtrlLotesDebt> DataList { get; set; }
         public CtrlLotesDebt Entity { get; set; }
+        List<CtrlLotesDebt> IBaseManager<CtrlLotesDebt>.GetAllBy(int? id) => throw new NotSupportedException();
+        void IBaseManager<CtrlLotesDebt>.Insert(CtrlLotesDebt row) => throw new NotSupportedException();
+        void IBaseManager<CtrlLotesDebt>.Update(CtrlLotesDebt row) => throw new NotSupportedException();
+        void IBaseManager<CtrlLotesDebt>.Disable(int id, int? idUsuario) => throw new NotSupportedException();
+        void IBaseManager<CtrlLotesDebt>.Delete(int id) => throw new NotSupportedException();
 
         /// <summary>
         /// Every record in the list becomes one row of the table-valued parameter, and only its id
@@ -48,8 +56,8 @@ namespace Logic.Managers
                 command.Parameters.AddWithValue("@determinations", SqlDbType.Structured).Value = table;
                 command.Parameters.AddWithValue("@IdUserCreated", SqlDbType.NVarChar).Value = idUsuario;
                 var result = DatabaseHelper.SqlExecuteStoredProcedureQuery<CtrlLotesDebt>(command);
-                Success = result.success;
-                Message = result.message;
+                Success = result.result;
+                Message = result.sqlMessage;
             }
             catch (Exception ex)
             {
@@ -71,8 +79,8 @@ namespace Logic.Managers
                 command.Parameters.AddWithValue("@Xml_Id", SqlDbType.Int).Value = xmlId;
                 var item = DatabaseHelper.SqlExecuteStoredProcedureQuery<CtrlLotesDebt>(command);
                 result = item.data;
-                Success = item.success;
-                Message = item.message;
+                Success = item.result;
+                Message = item.sqlMessage;
                 return result.FirstOrDefault();
             }
             catch (Exception ex)
@@ -93,8 +101,8 @@ namespace Logic.Managers
                 // The user id sent here is fixed at 0 and is not taken from any caller.
                 command.Parameters.AddWithValue("@IdUserCreated", SqlDbType.Int).Value = 0;
                 var item = DatabaseHelper.SqlExecuteStoredProcedureQuery<CtrlLotesDebt>(command);
-                Success = item.success;
-                Message = item.message;
+                Success = item.result;
+                Message = item.sqlMessage;
             }
             catch (Exception ex)
             {
@@ -207,8 +215,8 @@ namespace Logic.Managers
                 command.Parameters.AddWithValue("@IdUserCreated", SqlDbType.Int).Value = row.IdUserCreated;
 
                 var result = DatabaseHelper.SqlExecuteStoredProcedureQuery<CtrlLotesDebt>(command);
-                Success = result.success;
-                Message = result.message;
+                Success = result.result;
+                Message = result.sqlMessage;
             }
             catch (Exception ex)
             {

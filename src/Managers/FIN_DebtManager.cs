@@ -93,8 +93,8 @@ public class FIN_DebtManager : IBaseManager<Debt>
 
             var exePro = DatabaseHelper.SqlExecuteStoredProcedureQuery<Debt>(cmd);
             DataList = exePro.data;
-            Success = exePro.success;
-            Message = exePro.message;
+            Success = exePro.result;
+            Message = exePro.sqlMessage;
             
             return DataList.FirstOrDefault();
         }
@@ -242,8 +242,8 @@ public class FIN_DebtManager : IBaseManager<Debt>
             // The procedure can report failure through its result set instead of throwing. That
             // result is checked before any row is mapped, so status rows never become Debt items.
             var dbRes = DatabaseHelper.CheckDbResult(result);
-            Success = dbRes.success;
-            Message = dbRes.message;
+            Success = dbRes.result;
+            Message = dbRes.sqlMessage;
 
             if (!Success) return DataList;
 
@@ -620,8 +620,8 @@ public class FIN_DebtManager : IBaseManager<Debt>
 
             var response = DatabaseHelper.SqlExecuteStoredProcedureQuery<BillLocation>(cmd);
             result = response.data;
-            Success = response.success;
-            Message = response.message;
+            Success = response.result;
+            Message = response.sqlMessage;
 
             if (Success)
                 return result;

@@ -13,6 +13,11 @@ namespace Logic.Managers
         public bool Success { get; set; }
         public string Message { get; set; }
         public int InsertedId { get; set; }
+        List<Xml> IBaseManager<Xml>.DataList { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        Xml IBaseManager<Xml>.Entity { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        Xml IBaseManager<Xml>.Get(int id) => throw new NotSupportedException();
+        void IBaseManager<Xml>.Update(Xml row) => throw new NotSupportedException();
+        void IBaseManager<Xml>.Delete(int id) => throw new NotSupportedException();
 
         /// <summary>
         /// This soft-deletes through FIN_DeleteXml and records who made the change. idUsuario may
@@ -205,8 +210,8 @@ namespace Logic.Managers
 
                 var result_from_store_procedure = DatabaseHelper.SqlExecuteStoredProcedureQuery<Debt>(sqlCommand);
 
-                Success = result_from_store_procedure.Success;
-                Message = result_from_store_procedure.Message;
+                Success = result_from_store_procedure.result;
+                Message = result_from_store_procedure.sqlMessage;
             }
             catch (Exception ex)
             {

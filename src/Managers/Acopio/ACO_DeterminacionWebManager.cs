@@ -1719,12 +1719,12 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                 using (MySqlConnection connection = new MySqlConnection(_HostingConnectionString))
                 {
                     connection.Open();
-                    MySqlCommand command = new MySqlCommand("ApproveArchivoDeterminacion", connection);
-                    command.CommandType = CommandType.StoredProcedure;
+                    MySqlCommand mysqlCommand = new MySqlCommand("ApproveArchivoDeterminacion", connection);
+                    mysqlCommand.CommandType = CommandType.StoredProcedure;
                     // The portal procedure returns the affected lots. That table is forwarded
                     // unchanged to SQL Server as @Lotes.
-                    command.Parameters.AddWithValue("IdArchivo", (int)mysql);
-                    using (MySqlDataReader reader = command.ExecuteReader())
+                    mysqlCommand.Parameters.AddWithValue("IdArchivo", (int)mysql);
+                    using (MySqlDataReader reader = mysqlCommand.ExecuteReader())
                     {
                         dt.Load(reader);
                     }

@@ -38,6 +38,11 @@ namespace Logic.Managers.Produccion
         public int InsertedId { get; set; }
         public List<Costo_General> DataList { get; set; }
         public Costo_General Entity { get; set; }
+        Costo_General IBaseManager<Costo_General>.Get(int id) => throw new NotSupportedException();
+        void IBaseManager<Costo_General>.Insert(Costo_General row) => throw new NotSupportedException();
+        void IBaseManager<Costo_General>.Disable(int id, int? idUsuario) => throw new NotSupportedException();
+        void IBaseManager<Costo_General>.Delete(int id) => throw new NotSupportedException();
+        void IBaseManager<Costo_General>.Update(Costo_General row) => UpdateMultiple(new List<Costo_General> { row });
 
         public List<Costo_General> GetAllBy(int? id = null)
         {

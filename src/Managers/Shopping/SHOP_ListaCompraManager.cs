@@ -31,9 +31,9 @@ namespace Logic.Managers.Shopping
                 cmdQuery.Parameters.AddWithValue("@Xml_Id", SqlDbType.Int).Value = id;
 
                 var result = DatabaseHelper.SqlExecuteStoredProcedureQuery<ListaCompraDetalles>(cmdQuery);
-                this.DataList = result.dataList;
-                this.Success = result.isSuccess;
-                this.Message = result.resultMessage;
+                this.DataList = result.data;
+                this.Success = result.result;
+                this.Message = result.sqlMessage;
                 return this.DataList;
 
             }
@@ -57,9 +57,9 @@ namespace Logic.Managers.Shopping
 
                 List<RequisicionDetalle> list = new List<RequisicionDetalle>();
                 var result2 = DatabaseHelper.SqlExecuteStoredProcedureQuery<RequisicionDetalle>(cmdQuery);
-                list = result2.dataList;
-                this.Success = result2.isSuccess;
-                this.Message = result2.resultMessage;
+                list = result2.data;
+                this.Success = result2.result;
+                this.Message = result2.sqlMessage;
                 return list;
 
             }
@@ -81,9 +81,9 @@ namespace Logic.Managers.Shopping
 
                 List<Requisicion> list = new List<Requisicion>();
                 var result2 = DatabaseHelper.SqlExecuteStoredProcedureQuery<Requisicion>(cmdQuery);
-                list = result2.dataList;
-                this.Success = result2.isSuccess;
-                this.Message = result2.resultMessage;
+                list = result2.data;
+                this.Success = result2.result;
+                this.Message = result2.sqlMessage;
                 return list;
             }
             catch (Exception ex)

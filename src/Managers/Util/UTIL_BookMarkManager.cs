@@ -29,6 +29,9 @@ namespace Logic.Managers.Util
         /// </summary>
         public List<UTIL_BookMark> DataList { get; set; }
         public UTIL_BookMark Entity { get; set; }		
+        UTIL_BookMark IBaseManager<UTIL_BookMark>.Get(int id) => throw new NotSupportedException();
+        void IBaseManager<UTIL_BookMark>.Update(UTIL_BookMark row) => throw new NotSupportedException();
+        void IBaseManager<UTIL_BookMark>.Disable(int id, int? idUsuario) => throw new NotSupportedException();
 
         /// <summary>
         /// This removes a bookmark by its id through FIN_spDeleteBookMark. The returned rows are
@@ -44,8 +47,8 @@ namespace Logic.Managers.Util
 
                 var resultFromSP = DatabaseHelper.SqlExecuteStoredProcedureQuery<UTIL_BookMark>(sqlCommand);
 
-                Success = resultFromSP.Success;
-                Message = resultFromSP.Message;
+                Success = resultFromSP.result;
+                Message = resultFromSP.sqlMessage;
             }
             catch (Exception ex)
             {
@@ -69,9 +72,9 @@ namespace Logic.Managers.Util
                 var _result_from_store_procedure = DatabaseHelper
                     .SqlExecuteStoredProcedureQuery<UTIL_BookMark>(sqlCommand);
 
-                DataList = _result_from_store_procedure.Data;
-                Success = _result_from_store_procedure.Success;
-                Message = _result_from_store_procedure.Message;
+                DataList = _result_from_store_procedure.data;
+                Success = _result_from_store_procedure.result;
+                Message = _result_from_store_procedure.sqlMessage;
 
                 return DataList;
             }
@@ -99,8 +102,8 @@ namespace Logic.Managers.Util
                 var resultFromStoreProcedure = DatabaseHelper
                     .SqlExecuteStoredProcedureQuery<UTIL_BookMark>(sqlCommand);
 
-                Success = resultFromStoreProcedure.Success;
-                Message = resultFromStoreProcedure.Message;
+                Success = resultFromStoreProcedure.result;
+                Message = resultFromStoreProcedure.sqlMessage;
             }
             catch (Exception ex)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Logic.Helpers;
@@ -11,6 +12,13 @@ namespace Logic.Managers.Util
         public bool Success { get; set; }
         public string Message { get; set; }
         public int InsertedId { get; set; }
+        List<UTIL_ErrorLog> IBaseManager<UTIL_ErrorLog>.DataList { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        UTIL_ErrorLog IBaseManager<UTIL_ErrorLog>.Entity { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        UTIL_ErrorLog IBaseManager<UTIL_ErrorLog>.Get(int id) => throw new NotSupportedException();
+        List<UTIL_ErrorLog> IBaseManager<UTIL_ErrorLog>.GetAllBy(int? id) => throw new NotSupportedException();
+        void IBaseManager<UTIL_ErrorLog>.Update(UTIL_ErrorLog row) => throw new NotSupportedException();
+        void IBaseManager<UTIL_ErrorLog>.Disable(int id, int? idUsuario) => throw new NotSupportedException();
+        void IBaseManager<UTIL_ErrorLog>.Delete(int id) => throw new NotSupportedException();
 
         /// <summary>
         /// The caller supplies LogDate, so the stored time is the caller's clock rather than the

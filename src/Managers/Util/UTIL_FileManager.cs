@@ -20,6 +20,14 @@ namespace Logic.Managers.Util
         public bool Success { get; set; }
         public string Message { get; set; }
         public int InsertedId { get; set; }
+        List<UTIL_File> IBaseManager<UTIL_File>.DataList { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        UTIL_File IBaseManager<UTIL_File>.Entity { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        UTIL_File IBaseManager<UTIL_File>.Get(int id) => throw new NotSupportedException();
+        List<UTIL_File> IBaseManager<UTIL_File>.GetAllBy(int? id) => throw new NotSupportedException();
+        void IBaseManager<UTIL_File>.Insert(UTIL_File row) => throw new NotSupportedException();
+        void IBaseManager<UTIL_File>.Update(UTIL_File row) => throw new NotSupportedException();
+        void IBaseManager<UTIL_File>.Disable(int id, int? idUsuario) => throw new NotSupportedException();
+        void IBaseManager<UTIL_File>.Delete(int id) => throw new NotSupportedException();
 
         /// <summary>
         /// This looks up files in a group with the given extension and keeps only the first row. An
@@ -87,8 +95,8 @@ namespace Logic.Managers.Util
 
                 var resultFromStoreProcedure = DatabaseHelper.SqlExecuteStoredProcedureQuery<UTIL_File>(sqlCommand);
 
-                Success = resultFromStoreProcedure.Success;
-                Message = resultFromStoreProcedure.Message;
+                Success = resultFromStoreProcedure.result;
+                Message = resultFromStoreProcedure.sqlMessage;
             }
             catch (Exception ex)
             {

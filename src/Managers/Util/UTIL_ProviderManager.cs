@@ -51,8 +51,8 @@ namespace Logic.Managers.Util
                 // while building the command is turned into Success = false with the exception
                 // text.
                 var result = DatabaseHelper.SqlExecuteStoredProcedureQuery<UTIL_Provider>(cmdQuery);
-                Success = result.isSuccess;
-                Message = result.resultMessage;
+                Success = result.result;
+                Message = result.sqlMessage;
             }
             catch (Exception ex)
             {
@@ -170,11 +170,11 @@ namespace Logic.Managers.Util
 
                 var result = DatabaseHelper.SqlExecuteStoredProcedureQuery<UTIL_Provider>(cmdQuery);
 
-                this.Success = result.isSuccess;
-                this.Message = result.resultMessage;
+                this.Success = result.result;
+                this.Message = result.sqlMessage;
                 // The new provider's id is taken from the helper's catchStatus value, so the
                 // procedure must return the id in that slot.
-                this.InsertedId = result.catchStatus;
+                this.InsertedId = result.insertedId;
             }
             catch (Exception ex)
             {
@@ -215,8 +215,8 @@ namespace Logic.Managers.Util
                 cmdQuery.Parameters.AddWithValue("@IdUserModified", SqlDbType.Int).Value = row.IdUserModified;
 
                 var result = DatabaseHelper.SqlExecuteStoredProcedureQuery<UTIL_Provider>(cmdQuery);
-                this.Success = result.isSuccess;
-                this.Message = result.resultMessage;
+                this.Success = result.result;
+                this.Message = result.sqlMessage;
             }
             catch (Exception ex)
             {

@@ -76,9 +76,9 @@ namespace Logic.Managers.Util
 
                 // The procedure takes no parameters, so the id argument is ignored.
                 var result2 = DatabaseHelper.SqlExecuteStoredProcedureQuery<UTIL_UnidadNegocio>(cmdQuery, conectionStringCompras);
-                resultList = result2.dataList;
-                this.Success = result2.isSuccess;
-                this.Message = result2.resultMessage;
+                resultList = result2.data;
+                this.Success = result2.result;
+                this.Message = result2.sqlMessage;
                 return resultList;
             }
             catch (Exception ex)

@@ -50,9 +50,9 @@ namespace Logic.Managers.Util
                 cmdQuery.Parameters.AddWithValue("@YearNumber", SqlDbType.Int).Value = year;
 
                 var resulto = DatabaseHelper.SqlExecuteStoredProcedureQuery<UTIL_Week>(cmdQuery);
-                this.DataList = resulto.dataList;
-                this.Success = resulto.isSuccess;
-                this.Message = resulto.resultMessage;
+                this.DataList = resulto.data;
+                this.Success = resulto.result;
+                this.Message = resulto.sqlMessage;
                 return DataList;
             }
             catch (Exception ex)

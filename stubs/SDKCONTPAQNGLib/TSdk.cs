@@ -1,0 +1,151 @@
+// Stands in for the CONTPAQi accounting SDK's COM classes (SDKCONTPAQNGLib, a host program on
+// Windows): the session, the journal entry, its movements and the CFDI link, with the members that
+// Logic calls. They keep the values given; the session reports no open connection unless one is set.
+using System;
+using System.Collections.Generic;
+
+namespace SDKCONTPAQNGLib
+{
+    public class TSdkSesion
+    {
+        public int conexionActiva { get; set; }
+        public int ingresoUsuario { get; set; }
+        public string Empresa { get; private set; }
+
+        public void firmaUsuario()
+        {
+            if (conexionActiva == 1) ingresoUsuario = 1;
+        }
+
+        public void abreEmpresa(string empresa)
+        {
+            if (conexionActiva == 1 && ingresoUsuario == 1) Empresa = empresa;
+        }
+
+        public void cierraEmpresa()
+        {
+            Empresa = null;
+        }
+
+        public void finalizaConexion()
+        {
+            cierraEmpresa();
+            ingresoUsuario = 0;
+            conexionActiva = 0;
+        }
+
+        internal string Verifica()
+        {
+            return Empresa == null ? "No hay empresa abierta." : "";
+        }
+    }
+
+    public class TSdkMovimientoPoliza
+    {
+        private TSdkSesion sesion;
+        public string Guid { get; set; }
+        public int NumMovto { get; set; }
+        public string CodigoCuenta { get; set; }
+        public ETIPOIMPORTEMOVPOLIZA TipoMovto { get; set; }
+        public decimal Importe { get; set; }
+        public decimal ImporteME { get; set; }
+        public int Diario { get; set; }
+        public string SegmentoNegocio { get; set; }
+        public string Referencia { get; set; }
+        public string Concepto { get; set; }
+
+        public void setSesion(TSdkSesion sesion)
+        {
+            this.sesion = sesion;
+        }
+
+        public void iniciarInfo()
+        {
+            Guid = CodigoCuenta = SegmentoNegocio = Referencia = Concepto = null;
+            NumMovto = Diario = 0; TipoMovto = 0; Importe = ImporteME = 0;
+        }
+    }
+
+    public class TSdkPoliza
+    {
+        private TSdkSesion sesion;
+        private string mensajeError = "";
+        public ETIPOPOLIZA Tipo { get; set; }
+        public ECLASEPOLIZA Clase { get; set; }
+        public int Impresa { get; set; }
+        public DateTime Fecha { get; set; }
+        public int Diario { get; set; }
+        public ESISTORIGEN SistOrigen { get; set; }
+        public int Ajuste { get; set; }
+        public string Concepto { get; set; }
+        public string Guid { get; set; }
+        public List<TSdkMovimientoPoliza> Movimientos { get; } = new List<TSdkMovimientoPoliza>();
+
+        public void setSesion(TSdkSesion sesion)
+        {
+            this.sesion = sesion;
+        }
+
+        public void iniciarInfo()
+        {
+            Tipo = 0; Clase = 0; Impresa = 0; Fecha = default; Diario = 0; SistOrigen = 0; Ajuste = 0;
+            Concepto = null; Guid = null; mensajeError = "";
+            Movimientos.Clear();
+        }
+
+        public void agregaMovimiento(TSdkMovimientoPoliza movimiento)
+        {
+            var copia = new TSdkMovimientoPoliza();
+            foreach (var p in typeof(TSdkMovimientoPoliza).GetProperties())
+                p.SetValue(copia, p.GetValue(movimiento));
+            Movimientos.Add(copia);
+        }
+
+        public int crea()
+        {
+            mensajeError = sesion == null ? "Sin sesión." : sesion.Verifica();
+            return mensajeError == "" ? 1 : 0;
+        }
+
+        public string getMensajeError()
+        {
+            return mensajeError;
+        }
+    }
+
+    public class TSdkAsocCFDI
+    {
+        private TSdkSesion sesion;
+        private string mensajeError = "";
+        public string GuidDocumento { get; set; }
+        public ETIPOASOCCFDI TipoAsoc { get; set; }
+        public List<string> UUIDs { get; } = new List<string>();
+
+        public void setSesion(TSdkSesion sesion)
+        {
+            this.sesion = sesion;
+        }
+
+        public void iniciarInfo()
+        {
+            GuidDocumento = null; TipoAsoc = 0; mensajeError = "";
+            UUIDs.Clear();
+        }
+
+        public void agregaUUID(string uuid)
+        {
+            UUIDs.Add(uuid);
+        }
+
+        public int crea()
+        {
+            mensajeError = sesion == null ? "Sin sesión." : sesion.Verifica();
+            return mensajeError == "" ? 1 : 0;
+        }
+
+        public string getMensajeError()
+        {
+            return mensajeError;
+        }
+    }
+}
