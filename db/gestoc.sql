@@ -9,6 +9,249 @@ CREATE TABLE IF NOT EXISTS tbZonas (
   teDescricao VARCHAR(100) NOT NULL
 );
 
+-- Issue 4, group Z4 (second half): localities, postcodes, sub-zones, routes, shipping, reasons, documentation,
+-- document series, signatures, sales channels.
+CREATE TABLE IF NOT EXISTS tbLocalidades (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbCodigos_Postais (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbSubZonas (
+  byCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  byZona INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbRotas (
+  byCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbExpedicoes (
+  byCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  nmValorPortes DECIMAL(12,2) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbExpedicao_Tabela (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  byMeio INT NOT NULL,
+  nuPeso_Inferior DECIMAL(12,3) NOT NULL,
+  nuPeso_Superior DECIMAL(12,3) NOT NULL,
+  moTabela DECIMAL(12,2) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbMotivos (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbMotivos_Anulacao (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbMotivos_Isencao_IVA (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teCodigo VARCHAR(10) NOT NULL,
+  teDescricao VARCHAR(300) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbDocumentacao (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teChave VARCHAR(100) NOT NULL,
+  teDescricao TEXT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbDocumentos_Serie (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teTipo_Entidade VARCHAR(20) NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  byFilial INT NOT NULL,
+  teSerie VARCHAR(50) NOT NULL,
+  teCodigo_Unico_Validacao VARCHAR(100) NULL,
+  inNumerador INT NOT NULL DEFAULT 0,
+  UNIQUE KEY (teTipo_Entidade, teDocumento_Tipo, byFilial)
+);
+
+CREATE TABLE IF NOT EXISTS tbTemp_Assinaturas_Documentos (
+  teDocumentoTipo VARCHAR(10) NOT NULL,
+  inDocumentoNumero INT NOT NULL,
+  teAssinatura VARCHAR(500) NOT NULL,
+  teAssinaturaResponsavel VARCHAR(500) NOT NULL,
+  loAutorizoTratamentoDados TINYINT(1) NOT NULL DEFAULT 0,
+  PRIMARY KEY (teDocumentoTipo, inDocumentoNumero)
+);
+
+CREATE TABLE IF NOT EXISTS tbCanal_Venda (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDesignacao VARCHAR(100) NOT NULL
+);
+
+-- Issue 5 (group Z3, second half): customer current account (tbCCCli*), rappel and its exceptions.
+CREATE TABLE IF NOT EXISTS tbCCCliDocumentos (
+  teCodigo VARCHAR(10) NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL DEFAULT '',
+  byTipo INT NOT NULL DEFAULT 0,
+  byProcesso INT NOT NULL DEFAULT 0,
+  teTipo_Conta VARCHAR(50) NOT NULL DEFAULT '',
+  teDocumento_Fiscal VARCHAR(5) NOT NULL DEFAULT '',
+  teSerie VARCHAR(20) NOT NULL DEFAULT '',
+  inNumerador INT NOT NULL DEFAULT 0,
+  teNumExterno VARCHAR(20) NOT NULL DEFAULT '',
+  teFiliais_Numeradores VARCHAR(500) NOT NULL DEFAULT '',
+  loBloqueado TINYINT(1) NOT NULL DEFAULT 0,
+  loIntegracao_Interna TINYINT(1) NOT NULL DEFAULT 0,
+  loCredito TINYINT(1) NOT NULL DEFAULT 0,
+  loDebito TINYINT(1) NOT NULL DEFAULT 0,
+  loFinanceiro TINYINT(1) NOT NULL DEFAULT 0,
+  loPendente TINYINT(1) NOT NULL DEFAULT 0,
+  loCredito_Limite TINYINT(1) NOT NULL DEFAULT 0,
+  loConMeiPagamento TINYINT(1) NOT NULL DEFAULT 0,
+  loAssinatura TINYINT(1) NOT NULL DEFAULT 0,
+  teRequisicao_Documento VARCHAR(10) NOT NULL DEFAULT '',
+  teDocumentos_Liquidacao VARCHAR(200) NOT NULL DEFAULT '',
+  loStock_Movimenta TINYINT(1) NOT NULL DEFAULT 0,
+  loStock_Entrada TINYINT(1) NOT NULL DEFAULT 0,
+  loRequisicoes_Movimenta TINYINT(1) NOT NULL DEFAULT 0,
+  loRequisicoes_Entrada TINYINT(1) NOT NULL DEFAULT 0,
+  teLocal_Carga VARCHAR(100) NOT NULL DEFAULT '',
+  teLocal_Descarga VARCHAR(100) NOT NULL DEFAULT '',
+  meMensagem TEXT NULL,
+  loMensagem_Imprime TINYINT(1) NOT NULL DEFAULT 0,
+  meRosto TEXT NULL,
+  meGarantia TEXT NULL,
+  inRubrica_Mercadorias INT NOT NULL DEFAULT 0,
+  loTransporte_Imprime TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbCCCliHistorico (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocTipo VARCHAR(10) NOT NULL,
+  inDocNumero INT NOT NULL,
+  teDocNumExterno VARCHAR(20) NOT NULL DEFAULT '',
+  dhDatEmissao DATETIME NOT NULL,
+  dhDatVencimento DATETIME NOT NULL,
+  byConPagamento INT NOT NULL DEFAULT 0,
+  inCliente INT NOT NULL DEFAULT 0,
+  inEntidade INT NOT NULL DEFAULT 0,
+  teDescricao VARCHAR(200) NOT NULL DEFAULT '',
+  byFuncionario INT NOT NULL DEFAULT 0,
+  inViatura INT NOT NULL DEFAULT 0,
+  byRubrica INT NOT NULL DEFAULT 0,
+  meImprimir TEXT NULL,
+  moCredito DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moDebito DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moBruto DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moLiquido DECIMAL(15,2) NOT NULL DEFAULT 0,
+  loDesLiquido TINYINT(1) NOT NULL DEFAULT 0,
+  nuDesPercentagem DECIMAL(9,4) NOT NULL DEFAULT 0,
+  moDesValor DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moTotal DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moValPago DECIMAL(15,2) NOT NULL DEFAULT 0,
+  loLiquidacao TINYINT(1) NOT NULL DEFAULT 0,
+  loLiquidado TINYINT(1) NOT NULL DEFAULT 0,
+  inOrdem INT NOT NULL DEFAULT 0,
+  loLetras TINYINT(1) NOT NULL DEFAULT 0,
+  teLetTipo VARCHAR(10) NOT NULL DEFAULT '',
+  inLetNumero INT NOT NULL DEFAULT 0,
+  teLetConta VARCHAR(30) NOT NULL DEFAULT '',
+  byLetSeccao INT NOT NULL DEFAULT 0,
+  byOperador_Numero INT NOT NULL DEFAULT 0,
+  teOperador_Nome VARCHAR(100) NOT NULL DEFAULT '',
+  teOperador_Chave VARCHAR(50) NOT NULL DEFAULT '',
+  teValor_Extenso VARCHAR(300) NOT NULL DEFAULT '',
+  teComplementar_Tipo VARCHAR(10) NOT NULL DEFAULT '',
+  inComplementar_Numero INT NOT NULL DEFAULT 0,
+  teContrapartida_Tipo VARCHAR(10) NOT NULL DEFAULT '',
+  inContrapartida_Numero INT NOT NULL DEFAULT 0,
+  dhData_Liquidacao DATETIME NULL,
+  inTesouraria_Numero INT NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  dhData_Execucao DATETIME NULL,
+  loMensagem_Imprime TINYINT(1) NOT NULL DEFAULT 0,
+  moRetencao DECIMAL(15,2) NOT NULL DEFAULT 0,
+  teDocumento_Fornecedor VARCHAR(50) NOT NULL DEFAULT '',
+  inExportacao INT NOT NULL DEFAULT 0,
+  loPredatados TINYINT(1) NOT NULL DEFAULT 0,
+  loInapto TINYINT(1) NOT NULL DEFAULT 0,
+  byTipo INT NOT NULL DEFAULT 0,
+  inMoeda INT NOT NULL DEFAULT 0,
+  nuCambio DECIMAL(15,6) NOT NULL DEFAULT 1,
+  teCodigo_Unico VARCHAR(100) NOT NULL DEFAULT '',
+  dhData_Transferencia DATETIME NULL,
+  nuPontosUsados DECIMAL(15,2) NOT NULL DEFAULT 0,
+  UNIQUE KEY uqCCCliHistorico_Documento (teDocTipo, inDocNumero, byFilial)
+);
+
+CREATE TABLE IF NOT EXISTS tbCCCliLinhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocTipo VARCHAR(10) NOT NULL,
+  inDocNumero INT NOT NULL,
+  inOrdem INT NOT NULL DEFAULT 0,
+  teLiqTipo VARCHAR(10) NOT NULL DEFAULT '',
+  inLiqNumero INT NOT NULL DEFAULT 0,
+  teDescricao VARCHAR(200) NOT NULL DEFAULT '',
+  moValor DECIMAL(15,2) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbCCCliPendentes (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocTipo VARCHAR(10) NOT NULL,
+  inDocNumero INT NOT NULL,
+  teDocNumExterno VARCHAR(20) NOT NULL DEFAULT '',
+  teConta VARCHAR(30) NOT NULL DEFAULT '',
+  bySeccao INT NOT NULL DEFAULT 0,
+  inCliente INT NOT NULL DEFAULT 0,
+  inEntidade INT NOT NULL DEFAULT 0,
+  dhDatEmissao DATETIME NOT NULL,
+  dhDatVencimento DATETIME NOT NULL,
+  teDescricao VARCHAR(200) NOT NULL DEFAULT '',
+  moValor DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moLiquido DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moPendente DECIMAL(15,2) NOT NULL DEFAULT 0,
+  inOrdem INT NOT NULL DEFAULT 0,
+  teDocumentos_Liquidacao VARCHAR(200) NOT NULL DEFAULT '',
+  loLetras TINYINT(1) NOT NULL DEFAULT 0,
+  moPago DECIMAL(15,2) NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  dhData_Execucao DATETIME NULL,
+  loPredatados TINYINT(1) NOT NULL DEFAULT 0,
+  byTipo INT NOT NULL DEFAULT 0,
+  inMoeda INT NOT NULL DEFAULT 0,
+  nuCambio DECIMAL(15,6) NOT NULL DEFAULT 1,
+  UNIQUE KEY uqCCCliPendentes_Documento (teDocTipo, inDocNumero, byFilial)
+);
+
+CREATE TABLE IF NOT EXISTS tbRapel (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teNome VARCHAR(100) NOT NULL DEFAULT '',
+  teEntidade_Tipo VARCHAR(20) NOT NULL DEFAULT '',
+  inEntidade INT NOT NULL DEFAULT 0,
+  teCategoria VARCHAR(50) NOT NULL DEFAULT '',
+  dhData_Inicio DATETIME NOT NULL,
+  dhData_Fim DATETIME NOT NULL,
+  inArtigo_Grupo INT NOT NULL DEFAULT 0,
+  inFamilia INT NOT NULL DEFAULT 0,
+  inSubFamilia INT NOT NULL DEFAULT 0,
+  inMarca INT NOT NULL DEFAULT 0,
+  moTotal_Compras DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moTotal_Quantidade DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moTotal_Compras_Maximo DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moTotal_Quantidade_Maximo DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moPercentagem_Devolucao DECIMAL(9,4) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbRapel_Excecao (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inRapel INT NOT NULL,
+  inArtigo INT NOT NULL DEFAULT 0
+);
 -- Issue 5, first half (group Z3): clients, their contacts, groups, addresses, third parties, contacts and visits,
 -- and the tables that the client charts read: sales headers and lines (also group Z1's), articles and their
 -- families, subfamilies, brands and groups (also group Z5's), with only the columns that these queries use.

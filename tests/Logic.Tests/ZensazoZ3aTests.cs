@@ -167,7 +167,7 @@ namespace Logic.Tests
                     logic.AnaliseQuantitativaTipo(7, 0).Count);
             });
             Assert.Equal("Z3 Auto Norte:1000000000,Z3 Auto Sul:800000000,Z3 Auto Centro:700000000", top);
-            Assert.StartsWith("rgba(54, 162, 235, 1);rgba(255, 99, 132, 1);rgba(75, 192, 192, 1);rgba(54, 162, 235, 1)", cores);
+            Assert.StartsWith("rgba(54, 162, 235, 1);rgba(255, 99, 132, 1);rgba(255, 206, 86, 1);rgba(75, 192, 192, 1)", cores);
             Assert.Equal("Z3 Filtros:10,Z3 Travoes:2", quantitativa);
             Assert.Equal("Z3 Travoes:1200,Z3 Filtros:50", qualitativaGrupo);
             Assert.Equal("Descrição Familia|Descrição Familia", descricao);
@@ -190,7 +190,7 @@ namespace Logic.Tests
                 var lista = new ClientesDocumentos_Logic().EncomendasUltimos15Dias();
                 return (lista.Count, lista.Last().NumeroRegistos, lista[12].NumeroRegistos, lista.Sum(d => d.NumeroRegistos),
                     lista.First().DataDocumento.ToString("yyyy-MM-dd"), lista.Last().DataDocumento.ToString("yyyy-MM-dd"),
-                    lista.Last().GafricoBackgroung + ";" + lista[11].GafricoBackgroung);
+                    lista.Last().GafricoBackgroung + ";" + lista[11].GafricoBackgroung + ";" + lista[8].GafricoBackgroung);
             });
             Assert.Equal(15, dias);
             Assert.Equal(2, hoje);
@@ -198,7 +198,7 @@ namespace Logic.Tests
             Assert.Equal(3, total);
             Assert.Equal(DateTime.Today.AddDays(-14).ToString("yyyy-MM-dd"), primeira);
             Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), ultima);
-            Assert.Equal("rgba(54, 162, 235, 1);rgba(54, 162, 235, 1)", cores);
+            Assert.Equal("rgba(54, 162, 235, 1);rgba(75, 192, 192, 1);rgba(54, 162, 235, 1)", cores);
         }
     }
 }
