@@ -253,8 +253,9 @@ CREATE TABLE IF NOT EXISTS tbRapel_Excecao (
   inArtigo INT NOT NULL DEFAULT 0
 );
 -- Issue 5, first half (group Z3): clients, their contacts, groups, addresses, third parties, contacts and visits,
--- and the tables that the client charts read: sales headers and lines (also group Z1's), articles and their
--- families, subfamilies, brands and groups (also group Z5's), with only the columns that these queries use.
+-- and the tables that the client charts and the pending delivery notes read: sales headers and lines (also group
+-- Z1's), articles and their families, subfamilies, brands and groups (also group Z5's), with only the columns
+-- that these queries use.
 CREATE TABLE IF NOT EXISTS tbClientes (
   inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   teNome VARCHAR(150) NOT NULL,
@@ -335,6 +336,7 @@ CREATE TABLE IF NOT EXISTS tbVendas_Cabecalhos (
   inEntidade INT NOT NULL,
   dhData_Emissao DATETIME NOT NULL,
   moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
+  inEstado INT NOT NULL DEFAULT 0,
   PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 

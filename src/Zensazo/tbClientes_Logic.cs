@@ -5,11 +5,9 @@ using System.Web;
 using Model.Zensazo;
 using Dal.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Logic.ZensazoOnline.Data;
-using Logic.ZensazoOnline.Administracao.Utilizadores.Classes;
-using Model.GestoConn;
-using Logic.ZensazoOnline.Data.Pendentes.Classes;
-using Logic.ZensazoOnline.Model.Pendentes;
+using Logic.GestocOnline.Data;
+using Logic.GestocOnline.Data.Pendentes.Classes;
+using Logic.GestocOnline.Model.Pendentes;
 
 namespace Logic.Zensazo
 {

@@ -133,6 +133,71 @@ namespace Logic.Tests
             Assert.Equal(0, nenhuma);
         }
 
+        [Fact]
+        public void ClientesProcuradosCriadosEAlterados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo BETWEEN 9300 AND 9399 OR teNome LIKE 'Z3 %';" +
+                "INSERT INTO tbClientes (inCodigo, teNome, teContribuinte, byVendedor, loInativo, teMail) VALUES " +
+                "(9301,'Z3 Auto Norte','930000001',1,0,NULL),(9302,'Z3 Auto Sul','930000002',2,1,NULL),(9303,'Z3 Pneus Norte','931000003',1,0,'pneus@norte.pt')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbClientes_Logic();
+                string Nomes(List<tbClientes_Model> l) => string.Join(",", l.Select(c => c.teNome));
+                var resultados = new List<string>
+                {
+                    Nomes(logic.DevolveRegistos("Z3 Auto", 0, "", null, null, null, "", "", "", null, null)),
+                    Nomes(logic.DevolveRegistos("", 0, "930000002", null, null, null, "", "", "", null, null)),
+                    Nomes(logic.DevolveRegistos("Z3 ", 0, "9300", null, null, null, "", "", "", true, null)),
+                    Nomes(logic.DevolveRegistosbyVendedor("Z3 ", 0, "", null, false, null, "", "", "", null, null, 1)),
+                    Nomes(logic.DevolveRegistos("", 0, "", null, null, null, "pneus@", "", "", null, null)),
+                    Nomes(logic.DevolveRegistos("Z3 ", 0, "", 2, null, 2, "", "inCodigo", "", null, null)),
+                    logic.DevolveRegistos("Z3 Nenhum", 0, "", 1, null, 10, "", "", "", null, null).Count.ToString()
+                };
+                var id = logic.NovoCliente(new tbClientes_Model { teNome = "Z3 Novo Cliente", teContribuinte = "930000009", byPreco = 2 }, out string m1);
+                var novo = logic.DevolveRegistos("", id, "", null, null, null, "", "", "", null, null).Single();
+                novo.teNome = "Z3 Novo Cliente Lda";
+                novo.teMail = "novo@a.pt";
+                var alterado = logic.AtualizaCliente(novo, out string m2);
+                var semNome = logic.NovoCliente(new tbClientes_Model { teContribuinte = "930000010" }, out string m3);
+                var inexistente = logic.AtualizaCliente(new tbClientes_Model { inCodigo = -1, teNome = "Z3 Nada" }, out string m4);
+                resultados.AddRange(new[] { id.ToString(), m1 + m2, alterado.ToString(), semNome + "|" + m3, inexistente + "|" + m4 });
+                return resultados;
+            });
+            Assert.Equal("Z3 Auto Norte,Z3 Auto Sul", r[0]);
+            Assert.Equal("Z3 Auto Sul", r[1]);
+            Assert.Equal("Z3 Auto Norte,Z3 Auto Sul", r[2]);
+            Assert.Equal("Z3 Auto Norte,Z3 Pneus Norte", r[3]);
+            Assert.Equal("Z3 Pneus Norte", r[4]);
+            Assert.Equal("Z3 Pneus Norte", r[5]);
+            Assert.Equal("0", r[6]);
+            Assert.True(int.Parse(r[7]) > 0);
+            Assert.Equal("", r[8]);
+            Assert.Equal("True", r[9]);
+            Assert.StartsWith("0|", r[10]);
+            Assert.Contains("teNome", r[10]);
+            Assert.StartsWith("False|", r[11]);
+            Assert.True(r[11].Length > "False|".Length);
+            Assert.Equal("Z3 Novo Cliente Lda|novo@a.pt|2", BaseDados.Escalar("gestoc", $"SELECT CONCAT(teNome, '|', teMail, '|', byPreco) FROM tbClientes WHERE inCodigo = {r[7]}"));
+            Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbClientes WHERE teContribuinte = '930000010'")));
+        }
+
+        /// <summary>
+        /// The seller's clients with their pending invoices (FA), receipts (FR) and delivery notes (GR).
+        /// </summary>
+        [Fact]
+        public void ClientesComPendentesAcumulados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo BETWEEN 9300 AND 9399 OR teNome LIKE 'Z3 %';" +
+                "DELETE FROM tbCCCliPendentes WHERE inCliente BETWEEN 9300 AND 9399;" +
+                "INSERT INTO tbClientes (inCodigo, teNome, byVendedor) VALUES (9301,'Z3 Auto Norte',5),(9302,'Z3 Auto Sul',5),(9303,'Z3 Auto Centro',6);" +
+                "INSERT INTO tbCCCliPendentes (teDocTipo, inDocNumero, inCliente, dhDatEmissao, dhDatVencimento, moPendente) VALUES " +
+                "('FA',932001,9301,'2026-01-05','2026-02-05',500),('FR',932002,9301,'2026-01-06','2026-01-06',120)," +
+                "('GR',932003,9301,'2026-01-07','2026-02-07',80),('GR',932004,9301,'2026-01-08','2026-02-08',20),('FA',932005,9302,'2026-01-09','2026-02-09',50)");
+            var r = AspNet.Executa(() => new tbClientes_Logic().DevolveRegistosAcumulados("Z3 ", 0, "", null, null, 0, null, "", "FA;", "FR", "GR", false, 5)
+                .Select(c => c.teNome + ":" + c.nmAcumuladoFa.ToString("0") + "/" + c.nmAcumuladoFr.ToString("0") + "/" + c.nmAcumuladoGuias.ToString("0")).ToList());
+            Assert.Equal(new List<string> { "Z3 Auto Norte:500/120/100", "Z3 Auto Sul:50/0/0" }, r);
+        }
+
         /// <summary>
         /// Four clients with invoices (FT) this year; the settings ask for a family analysis ordered by quantity
         /// (quantitative) and by value (qualitative), descending.
@@ -147,7 +212,7 @@ namespace Logic.Tests
                 "INSERT INTO tbClientes (inCodigo, teNome) VALUES (9301,'Z3 Auto Norte'),(9302,'Z3 Auto Sul'),(9303,'Z3 Auto Centro'),(9304,'Z3 Auto Litoral');" +
                 "INSERT INTO tbFamilias VALUES (9301,'Z3 Travoes'),(9302,'Z3 Filtros');" +
                 "INSERT INTO tbArtigos (inNumero, teReferencia, inFamilia) VALUES (9301,'Z3-PAST',9301),(9302,'Z3-FILT',9302);" +
-                "INSERT INTO tbVendas_Cabecalhos VALUES ('FT',930001,9301,NOW(),900000000),('FT',930002,9302,NOW(),800000000)," +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, moTotal_Liquido) VALUES ('FT',930001,9301,NOW(),900000000),('FT',930002,9302,NOW(),800000000)," +
                 "('FT',930003,9303,NOW(),700000000),('FT',930004,9301,NOW(),100000000),('FT',930005,9304,NOW(),600000000);" +
                 "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moTotal_Liquido) VALUES " +
                 "('FT',930001,9301,2,300),('FT',930001,9302,10,50),('FT',930002,9301,1,900)");
@@ -182,7 +247,7 @@ namespace Logic.Tests
         public void EncomendasDosUltimos15Dias()
         {
             BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 930000 AND 939999;" +
-                "INSERT INTO tbVendas_Cabecalhos VALUES ('ENC',931001,9301,NOW(),10),('ENC',931002,9302,NOW(),10)," +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, moTotal_Liquido) VALUES ('ENC',931001,9301,NOW(),10),('ENC',931002,9302,NOW(),10)," +
                 "('ENC',931003,9301,CURDATE() - INTERVAL 2 DAY,10),('FT',931004,9301,CURDATE() - INTERVAL 2 DAY,10)," +
                 "('ENC',931005,9301,CURDATE() - INTERVAL 20 DAY,10)");
             var (dias, hoje, anteontem, total, primeira, ultima, cores) = AspNet.Executa(() =>

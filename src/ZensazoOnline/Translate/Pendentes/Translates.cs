@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Logic.ZensazoOnline.Translate.Pendentes
 {
-    
+    using Model = Logic.GestocOnline.Model;
     /// <summary>
     /// Extension methods that copy outstanding-balance records field by field between the storage
     /// models and the business models. Each type has a ToLogicObject and a ToDalObject with the

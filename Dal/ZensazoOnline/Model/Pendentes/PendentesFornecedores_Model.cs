@@ -1,0 +1,11 @@
+namespace Dal.ZensazoOnline.Model.Pendentes
+{
+    public class PendentesFornecedores_Model
+    {
+        public decimal Total { get; set; }
+
+        public int inCodigo { get; set; }
+
+        public string teNome { get; set; }
+    }
+}
