@@ -151,7 +151,10 @@ namespace Logic.Tests
                     Nomes(logic.DevolveRegistosbyVendedor("Z3 ", 0, "", null, false, null, "", "", "", null, null, 1)),
                     Nomes(logic.DevolveRegistos("", 0, "", null, null, null, "pneus@", "", "", null, null)),
                     Nomes(logic.DevolveRegistos("Z3 ", 0, "", 2, null, 2, "", "inCodigo", "", null, null)),
-                    logic.DevolveRegistos("Z3 Nenhum", 0, "", 1, null, 10, "", "", "", null, null).Count.ToString()
+                    logic.DevolveRegistos("Z3 Nenhum", 0, "", 1, null, 10, "", "", "", null, null).Count.ToString(),
+                    string.Join(",", logic.DevolveRegistosV2("Norte", 0, "", null, null, null, "", "teContribuinte", "", null, null).Select(c => c.teContribuinte)),
+                    Nomes(logic.DevolveRegistosDevolucoes(0, "", "9302", "", null, null, null, "")),
+                    logic.DevolveClienteNome("Z3 Pneus Norte").inCodigo + "|" + logic.DevolveDadosClienteNif("930000001").teNome
                 };
                 var id = logic.NovoCliente(new tbClientes_Model { teNome = "Z3 Novo Cliente", teContribuinte = "930000009", byPreco = 2 }, out string m1);
                 var novo = logic.DevolveRegistos("", id, "", null, null, null, "", "", "", null, null).Single();
@@ -170,14 +173,17 @@ namespace Logic.Tests
             Assert.Equal("Z3 Pneus Norte", r[4]);
             Assert.Equal("Z3 Pneus Norte", r[5]);
             Assert.Equal("0", r[6]);
-            Assert.True(int.Parse(r[7]) > 0);
-            Assert.Equal("", r[8]);
-            Assert.Equal("True", r[9]);
-            Assert.StartsWith("0|", r[10]);
-            Assert.Contains("teNome", r[10]);
-            Assert.StartsWith("False|", r[11]);
-            Assert.True(r[11].Length > "False|".Length);
-            Assert.Equal("Z3 Novo Cliente Lda|novo@a.pt|2", BaseDados.Escalar("gestoc", $"SELECT CONCAT(teNome, '|', teMail, '|', byPreco) FROM tbClientes WHERE inCodigo = {r[7]}"));
+            Assert.Equal("930000001,931000003", r[7]);
+            Assert.Equal("Z3 Auto Sul", r[8]);
+            Assert.Equal("9303|Z3 Auto Norte", r[9]);
+            Assert.True(int.Parse(r[10]) > 0);
+            Assert.Equal("", r[11]);
+            Assert.Equal("True", r[12]);
+            Assert.StartsWith("0|", r[13]);
+            Assert.Contains("teNome", r[13]);
+            Assert.StartsWith("False|", r[14]);
+            Assert.True(r[14].Length > "False|".Length);
+            Assert.Equal("Z3 Novo Cliente Lda|novo@a.pt|2", BaseDados.Escalar("gestoc", $"SELECT CONCAT(teNome, '|', teMail, '|', byPreco) FROM tbClientes WHERE inCodigo = {r[10]}"));
             Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbClientes WHERE teContribuinte = '930000010'")));
         }
 
