@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Dal.Gestoc;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Model.Gestoc;
+using Model.Zensazo;
 
 namespace Logic.Zensazo
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dal.Gestoc;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Model.Gestoc;
+using Model.Zensazo;
 
 namespace Logic.Zensazo
 {

@@ -35,7 +35,7 @@ namespace Logic.Zensazo
         /// <summary>
         /// byCodigo is a short. The nullable flags are passed through as given.
         /// </summary>
-        public List<tbMeiLiquidacao_Model> DevolveRegistos(short byCodigo, bool? loFinanceira, bool? loWeb_Ativo)
+        public List<tbMeiLiquidacao_Model> DevolveRegistos(short byCodigo, bool? loFinanceira = null, bool? loWeb_Ativo = null)
         {
             string fich = pastaFicheirosSql + "tbMeiLiquidacao.sql";
             return tbMeiLiquidacaoDal.DevolveRegistos(byCodigo, loFinanceira, loWeb_Ativo, fich);

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Model.Gestoc;
+using MySql.Data.MySqlClient;
+
+namespace Dal.Gestoc
+{
+    public class tbMesas_Dal
+    {
+        private readonly string con;
+
+        public tbMesas_Dal(string con)
+        {
+            this.con = con;
+        }
+
+        /// <summary>
+        /// Code 0, an empty table code, branch 0 and zone 0 filter nothing.
+        /// </summary>
+        public List<tbMesas_Model> DevolveRegistos(int inCodigo, string teCodigo, int inFilial, int inZona, string ficheiroSql)
+        {
+            return BaseDados.DevolveLista<tbMesas_Model>(con, BaseDados.LeSql(ficheiroSql),
+                BaseDados.Parametros(("inCodigo", inCodigo), ("teCodigo", teCodigo ?? ""), ("inFilial", inFilial), ("inZona", inZona)));
+        }
+
+        public bool AtualizaRegisto(tbMesas_Model model, out string saiMensagem)
+        {
+            saiMensagem = "";
+            try
+            {
+                if (BaseDados.Executa(con, "UPDATE tbMesas SET teCodigo = @teCodigo, teDescricao = @teDescricao, inFilial = @inFilial, inZona = @inZona, " +
+                    "loOcupada = @loOcupada WHERE inCodigo = @inCodigo", BaseDados.Parametros(model)) > 0)
+                    return true;
+                saiMensagem = "A mesa " + model.inCodigo + " não existe.";
+            }
+            catch (MySqlException ex)
+            {
+                saiMensagem = ex.Message;
+            }
+            return false;
+        }
+    }
+}

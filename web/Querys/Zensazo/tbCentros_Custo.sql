@@ -1,0 +1,3 @@
+SELECT inCodigo, teDescricao
+FROM tbCentros_Custo
+ORDER BY inCodigo
