@@ -4,6 +4,7 @@ using System.Linq;
 using System.Web;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Gestoc;
+using Model.Zensazo;
 using Dal.Gestoc;
 
 namespace Logic.Zensazo
