@@ -275,5 +275,26 @@ namespace Logic.Tests
             Assert.False(recusada);
             Assert.Contains("9", mensagem);
         }
+
+        [Fact]
+        public void GavetaMovimentoNumeradoPeloDocumento()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbGaveta_Movimentos; DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'GV';" +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, inNumerador, teFiliais_Numeradores) VALUES ('GV','Gaveta',40,'1;40;40;2;17;17')");
+            var (criado, numero, ultimo, (recusado, mensagem)) = AspNet.Executa(() =>
+            {
+                var logic = new tbGaveta_Movimentos_Logic();
+                var ok = logic.AdicionaRegisto(new tbGaveta_Movimentos_Model { teDocumento_Tipo = "GV", inFilial = 2, inCaixa = 1, byOperador = 3, dhData = DateTime.Today, moValor = 20 }, out _);
+                var falha = logic.AdicionaRegisto(new tbGaveta_Movimentos_Model { teDocumento_Tipo = "ZZ", inFilial = 2 }, out string msg);
+                return (ok, logic.DevolveRegistos(0, "GV", 0, 2, null, 0, null, null).Single().inDocumento_Numero,
+                    logic.DevolveUltimoMovimento(2, 1, 3).moValor, (falha, msg));
+            });
+            Assert.True(criado);
+            Assert.Equal(18, numero);
+            Assert.Equal(20m, ultimo);
+            Assert.Equal("1;40;40;2;18;18", BaseDados.Escalar("gestoc", "SELECT teFiliais_Numeradores FROM tbCCCliDocumentos WHERE teCodigo = 'GV'"));
+            Assert.False(recusado);
+            Assert.Equal("", mensagem);
+        }
     }
 }
