@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Logic.Tests
 {
-    public class ConfiguracoesTests
+    public class GestocOnlineTests
     {
         [Fact]
         public void LeEAlteraUmaConfiguracao()
