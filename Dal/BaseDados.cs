@@ -115,6 +115,47 @@ namespace Dal
             }
         }
 
+        /// <summary>
+        /// Runs a write: false with the database's message, or with semLinhas (when given) if no row changed.
+        /// </summary>
+        public static bool Escreve(string con, string sql, Dictionary<string, object> parametros, out string saiMensagem, string semLinhas = null)
+        {
+            try
+            {
+                if (Executa(con, sql, parametros) == 0 && semLinhas != null)
+                {
+                    saiMensagem = semLinhas;
+                    return false;
+                }
+                saiMensagem = "";
+                return true;
+            }
+            catch (MySqlException ex)
+            {
+                saiMensagem = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Runs an INSERT and gives the new auto-increment id; false with id 0 and the database's message when it fails.
+        /// </summary>
+        public static bool EscreveNovo(string con, string sql, Dictionary<string, object> parametros, out int saiId, out string saiMensagem)
+        {
+            saiId = 0;
+            try
+            {
+                saiId = Insere(con, sql, parametros);
+                saiMensagem = "";
+                return true;
+            }
+            catch (MySqlException ex)
+            {
+                saiMensagem = ex.Message;
+                return false;
+            }
+        }
+
         public static object Escalar(string con, string sql, Dictionary<string, object> parametros = null)
         {
             using (var ligacao = new MySqlConnection(con))

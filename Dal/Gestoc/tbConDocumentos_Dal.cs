@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Gestoc
 {
@@ -27,19 +26,8 @@ namespace Dal.Gestoc
         /// </summary>
         public bool AtualizaRegisto(tbConDocumentos_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                if (BaseDados.Executa(con, "UPDATE tbConDocumentos SET inNumerador = @inNumerador WHERE teCodigo = @teCodigo AND byNumero = @byNumero",
-                    BaseDados.Parametros(model)) > 0)
-                    return true;
-                saiMensagem = "O documento " + model.teCodigo + " nº " + model.byNumero + " não existe.";
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-            }
-            return false;
+            return BaseDados.Escreve(con, "UPDATE tbConDocumentos SET inNumerador = @inNumerador WHERE teCodigo = @teCodigo AND byNumero = @byNumero",
+                BaseDados.Parametros(model), out saiMensagem, "O documento " + model.teCodigo + " nº " + model.byNumero + " não existe.");
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Gestoc
 {
@@ -24,30 +23,20 @@ namespace Dal.Gestoc
 
         public bool AdicionaRegisto(tbConMovimentos_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                BaseDados.Executa(con, "INSERT INTO tbConMovimentos (teMovTipo, inMovNumero, teMovNumExterno, teDescricao, teConta, teConDescricao, teEntTipo, " +
-                    "inEntNumero, teEntNome, teComplementares, moDebito, moCredito, moSaldo, moNumerario, loEfectivo, dhDatEfectivacao, inAleDias, loReconciliado, " +
-                    "inDocReconciliacao, loDebitar, loCaixa, loBancos, loTransferencia, loTransferido, loPagamento, loDocumentado, loDevolvido, dhData, " +
-                    "dhData_Execucao, dhDatDocumento, dhDatMovimento, dhDatValor, teCabTipo, inCabNumero, teDocTipo, inDocNumero, teDevTipo, inDevNumero, " +
-                    "byOperador, byPerfil, loLetra, teLetTipo, inLetNumero, inViatura, byFuncionario, inCatDias, inCCNumero, teCCTipo, byFilial, " +
-                    "inDocDocumentacao, dhHora, teTransferencia_Tipo, inTransferencia_Numero, inExportacao, loInapto, inMoeda, nuCambio, nuCambio_Actual, " +
-                    "bySeccao, teSecDescricao, byRubrica, teRubDescricao, byGrupo, teGruDescricao) " +
-                    "VALUES (@teMovTipo, @inMovNumero, @teMovNumExterno, @teDescricao, @teConta, @teConDescricao, @teEntTipo, @inEntNumero, @teEntNome, " +
-                    "@teComplementares, @moDebito, @moCredito, @moSaldo, @moNumerario, @loEfectivo, @dhDatEfectivacao, @inAleDias, @loReconciliado, " +
-                    "@inDocReconciliacao, @loDebitar, @loCaixa, @loBancos, @loTransferencia, @loTransferido, @loPagamento, @loDocumentado, @loDevolvido, @dhData, " +
-                    "@dhData_Execucao, @dhDatDocumento, @dhDatMovimento, @dhDatValor, @teCabTipo, @inCabNumero, @teDocTipo, @inDocNumero, @teDevTipo, " +
-                    "@inDevNumero, @byOperador, @byPerfil, @loLetra, @teLetTipo, @inLetNumero, @inViatura, @byFuncionario, @inCatDias, @inCCNumero, @teCCTipo, " +
-                    "@byFilial, @inDocDocumentacao, @dhHora, @teTransferencia_Tipo, @inTransferencia_Numero, @inExportacao, @loInapto, @inMoeda, @nuCambio, " +
-                    "@nuCambio_Actual, @bySeccao, @teSecDescricao, @byRubrica, @teRubDescricao, @byGrupo, @teGruDescricao)", BaseDados.Parametros(model));
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.Escreve(con, "INSERT INTO tbConMovimentos (teMovTipo, inMovNumero, teMovNumExterno, teDescricao, teConta, teConDescricao, teEntTipo, " +
+                "inEntNumero, teEntNome, teComplementares, moDebito, moCredito, moSaldo, moNumerario, loEfectivo, dhDatEfectivacao, inAleDias, loReconciliado, " +
+                "inDocReconciliacao, loDebitar, loCaixa, loBancos, loTransferencia, loTransferido, loPagamento, loDocumentado, loDevolvido, dhData, " +
+                "dhData_Execucao, dhDatDocumento, dhDatMovimento, dhDatValor, teCabTipo, inCabNumero, teDocTipo, inDocNumero, teDevTipo, inDevNumero, " +
+                "byOperador, byPerfil, loLetra, teLetTipo, inLetNumero, inViatura, byFuncionario, inCatDias, inCCNumero, teCCTipo, byFilial, " +
+                "inDocDocumentacao, dhHora, teTransferencia_Tipo, inTransferencia_Numero, inExportacao, loInapto, inMoeda, nuCambio, nuCambio_Actual, " +
+                "bySeccao, teSecDescricao, byRubrica, teRubDescricao, byGrupo, teGruDescricao) " +
+                "VALUES (@teMovTipo, @inMovNumero, @teMovNumExterno, @teDescricao, @teConta, @teConDescricao, @teEntTipo, @inEntNumero, @teEntNome, " +
+                "@teComplementares, @moDebito, @moCredito, @moSaldo, @moNumerario, @loEfectivo, @dhDatEfectivacao, @inAleDias, @loReconciliado, " +
+                "@inDocReconciliacao, @loDebitar, @loCaixa, @loBancos, @loTransferencia, @loTransferido, @loPagamento, @loDocumentado, @loDevolvido, @dhData, " +
+                "@dhData_Execucao, @dhDatDocumento, @dhDatMovimento, @dhDatValor, @teCabTipo, @inCabNumero, @teDocTipo, @inDocNumero, @teDevTipo, " +
+                "@inDevNumero, @byOperador, @byPerfil, @loLetra, @teLetTipo, @inLetNumero, @inViatura, @byFuncionario, @inCatDias, @inCCNumero, @teCCTipo, " +
+                "@byFilial, @inDocDocumentacao, @dhHora, @teTransferencia_Tipo, @inTransferencia_Numero, @inExportacao, @loInapto, @inMoeda, @nuCambio, " +
+                "@nuCambio_Actual, @bySeccao, @teSecDescricao, @byRubrica, @teRubDescricao, @byGrupo, @teGruDescricao)", BaseDados.Parametros(model), out saiMensagem);
         }
 
         /// <summary>
@@ -55,19 +44,9 @@ namespace Dal.Gestoc
         /// </summary>
         public bool ApagaRegisto(tbConMovimentos_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                if (BaseDados.Executa(con, "DELETE FROM tbConMovimentos WHERE teMovTipo = @teMovTipo AND inMovNumero = @inMovNumero",
-                    BaseDados.Parametros(("teMovTipo", model.teMovTipo), ("inMovNumero", model.inMovNumero))) > 0)
-                    return true;
-                saiMensagem = "O movimento " + model.teMovTipo + " nº " + model.inMovNumero + " não existe.";
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-            }
-            return false;
+            return BaseDados.Escreve(con, "DELETE FROM tbConMovimentos WHERE teMovTipo = @teMovTipo AND inMovNumero = @inMovNumero",
+                BaseDados.Parametros(("teMovTipo", model.teMovTipo), ("inMovNumero", model.inMovNumero)), out saiMensagem,
+                "O movimento " + model.teMovTipo + " nº " + model.inMovNumero + " não existe.");
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Gestoc;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Gestoc
 {
@@ -23,18 +22,8 @@ namespace Dal.Gestoc
 
         public bool AdicionaRegisto(tbConRubricas_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                BaseDados.Executa(con, "INSERT INTO tbConRubricas (inCodigo, teDescricao, byGrupo, teGruDescricao) VALUES (@inCodigo, @teDescricao, @byGrupo, @teGruDescricao)",
-                    BaseDados.Parametros(model));
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.Escreve(con, "INSERT INTO tbConRubricas (inCodigo, teDescricao, byGrupo, teGruDescricao) VALUES (@inCodigo, @teDescricao, @byGrupo, @teGruDescricao)",
+                BaseDados.Parametros(model), out saiMensagem);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Gestoc;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Gestoc
 {
@@ -27,17 +26,9 @@ namespace Dal.Gestoc
         /// </summary>
         public int NovoContacto(tbContactos_Model modelo, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                return BaseDados.Insere(con, "INSERT INTO tbContactos (teNome, inCliente, teTelefone, teEmail) VALUES (@teNome, @inCliente, @teTelefone, @teEmail)",
-                    BaseDados.Parametros(modelo));
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return 0;
-            }
+            BaseDados.EscreveNovo(con, "INSERT INTO tbContactos (teNome, inCliente, teTelefone, teEmail) VALUES (@teNome, @inCliente, @teTelefone, @teEmail)",
+                BaseDados.Parametros(modelo), out int codigo, out saiMensagem);
+            return codigo;
         }
     }
 }

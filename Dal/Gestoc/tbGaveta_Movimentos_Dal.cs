@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model.Gestoc;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Gestoc
 {
@@ -41,36 +40,19 @@ namespace Dal.Gestoc
 
         public bool AdicionaRegisto(tbGaveta_Movimentos_Model model, ref string saiMensagem)
         {
-            try
-            {
-                BaseDados.Executa(con, "INSERT INTO tbGaveta_Movimentos (inCodigo, teDocumento_Tipo, inDocumento_Numero, inFilial, inCaixa, byOperador, dhData, " +
-                    "teDescricao, moValor, moSaldo) VALUES (@inCodigo, @teDocumento_Tipo, @inDocumento_Numero, @inFilial, @inCaixa, @byOperador, @dhData, " +
-                    "@teDescricao, @moValor, @moSaldo)", BaseDados.Parametros(model));
+            if (BaseDados.Escreve(con, "INSERT INTO tbGaveta_Movimentos (inCodigo, teDocumento_Tipo, inDocumento_Numero, inFilial, inCaixa, byOperador, dhData, " +
+                "teDescricao, moValor, moSaldo) VALUES (@inCodigo, @teDocumento_Tipo, @inDocumento_Numero, @inFilial, @inCaixa, @byOperador, @dhData, " +
+                "@teDescricao, @moValor, @moSaldo)", BaseDados.Parametros(model), out string erro))
                 return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            saiMensagem = erro;
+            return false;
         }
 
         public bool AlteraRegisto(tbGaveta_Movimentos_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                if (BaseDados.Executa(con, "UPDATE tbGaveta_Movimentos SET teDocumento_Tipo = @teDocumento_Tipo, inDocumento_Numero = @inDocumento_Numero, " +
-                    "inFilial = @inFilial, inCaixa = @inCaixa, byOperador = @byOperador, dhData = @dhData, teDescricao = @teDescricao, moValor = @moValor, " +
-                    "moSaldo = @moSaldo WHERE inCodigo = @inCodigo", BaseDados.Parametros(model)) > 0)
-                    return true;
-                saiMensagem = "O movimento " + model.inCodigo + " não existe.";
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-            }
-            return false;
+            return BaseDados.Escreve(con, "UPDATE tbGaveta_Movimentos SET teDocumento_Tipo = @teDocumento_Tipo, inDocumento_Numero = @inDocumento_Numero, " +
+                "inFilial = @inFilial, inCaixa = @inCaixa, byOperador = @byOperador, dhData = @dhData, teDescricao = @teDescricao, moValor = @moValor, " +
+                "moSaldo = @moSaldo WHERE inCodigo = @inCodigo", BaseDados.Parametros(model), out saiMensagem, "O movimento " + model.inCodigo + " não existe.");
         }
 
         /// <summary>

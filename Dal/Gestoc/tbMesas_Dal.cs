@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Gestoc;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Gestoc
 {
@@ -24,19 +23,8 @@ namespace Dal.Gestoc
 
         public bool AtualizaRegisto(tbMesas_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                if (BaseDados.Executa(con, "UPDATE tbMesas SET teCodigo = @teCodigo, teDescricao = @teDescricao, inFilial = @inFilial, inZona = @inZona, " +
-                    "loOcupada = @loOcupada WHERE inCodigo = @inCodigo", BaseDados.Parametros(model)) > 0)
-                    return true;
-                saiMensagem = "A mesa " + model.inCodigo + " não existe.";
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-            }
-            return false;
+            return BaseDados.Escreve(con, "UPDATE tbMesas SET teCodigo = @teCodigo, teDescricao = @teDescricao, inFilial = @inFilial, inZona = @inZona, " +
+                "loOcupada = @loOcupada WHERE inCodigo = @inCodigo", BaseDados.Parametros(model), out saiMensagem, "A mesa " + model.inCodigo + " não existe.");
         }
     }
 }

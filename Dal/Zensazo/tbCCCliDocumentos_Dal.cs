@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -73,22 +72,9 @@ namespace Dal.Zensazo
 
         public bool AlteraRegisto(tbCCCliDocumentos_Model modelo, out string saiMensagem)
         {
-            try
-            {
-                var colunas = typeof(tbCCCliDocumentos_Model).GetProperties().Where(p => p.Name != "teCodigo").Select(p => p.Name + " = @" + p.Name);
-                if (BaseDados.Executa(con, "UPDATE tbCCCliDocumentos SET " + string.Join(", ", colunas) + " WHERE teCodigo = @teCodigo", BaseDados.Parametros(modelo)) == 0)
-                {
-                    saiMensagem = "Tipo de documento inexistente: " + modelo.teCodigo;
-                    return false;
-                }
-                saiMensagem = "";
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            var colunas = typeof(tbCCCliDocumentos_Model).GetProperties().Where(p => p.Name != "teCodigo").Select(p => p.Name + " = @" + p.Name);
+            return BaseDados.Escreve(con, "UPDATE tbCCCliDocumentos SET " + string.Join(", ", colunas) + " WHERE teCodigo = @teCodigo", BaseDados.Parametros(modelo), out saiMensagem,
+                "Tipo de documento inexistente: " + modelo.teCodigo);
         }
     }
 }

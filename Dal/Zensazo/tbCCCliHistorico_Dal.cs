@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -61,17 +60,7 @@ namespace Dal.Zensazo
 
         private bool Insere(string sql, tbCCCliHistorico_Model modelo, out string saiMensagem)
         {
-            try
-            {
-                BaseDados.Executa(con, sql, BaseDados.Parametros(modelo));
-                saiMensagem = "";
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.Escreve(con, sql, BaseDados.Parametros(modelo), out saiMensagem);
         }
 
         /// <summary>

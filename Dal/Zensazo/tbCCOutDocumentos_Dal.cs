@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -24,19 +23,9 @@ namespace Dal.Zensazo
 
         public bool AlteraRegisto(tbCCOutDocumentos_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                if (BaseDados.Executa(con, "UPDATE tbCCOutDocumentos SET teDescricao = @teDescricao, inNumerador = @inNumerador, teNumExterno = @teNumExterno, " +
-                    "teFiliais_Numeradores = @teFiliais_Numeradores WHERE teCodigo = @teCodigo", BaseDados.Parametros(model)) > 0)
-                    return true;
-                saiMensagem = "O documento " + model.teCodigo + " não existe.";
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-            }
-            return false;
+            return BaseDados.Escreve(con, "UPDATE tbCCOutDocumentos SET teDescricao = @teDescricao, inNumerador = @inNumerador, teNumExterno = @teNumExterno, " +
+                "teFiliais_Numeradores = @teFiliais_Numeradores WHERE teCodigo = @teCodigo", BaseDados.Parametros(model), out saiMensagem,
+                "O documento " + model.teCodigo + " não existe.");
         }
     }
 }

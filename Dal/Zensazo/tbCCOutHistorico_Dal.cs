@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -30,18 +29,12 @@ namespace Dal.Zensazo
 
         public bool AdicionaRegisto(tbCCOutHistorico_Model model, ref string saiMensagem)
         {
-            try
-            {
-                BaseDados.Executa(con, "INSERT INTO tbCCOutHistorico (inOrdem, teDocTipo, inDocNumero, teDocNumExterno, byTipo, dhData_Execucao, teDescricao, " +
-                    "nmRubricaMovimento, moDebito, moCredito, moTotal, byFilial, byOperador_Numero) VALUES (@inOrdem, @teDocTipo, @inDocNumero, @teDocNumExterno, " +
-                    "@byTipo, @dhData_Execucao, @teDescricao, @nmRubricaMovimento, @moDebito, @moCredito, @moTotal, @byFilial, @byOperador_Numero)", BaseDados.Parametros(model));
+            if (BaseDados.Escreve(con, "INSERT INTO tbCCOutHistorico (inOrdem, teDocTipo, inDocNumero, teDocNumExterno, byTipo, dhData_Execucao, teDescricao, " +
+                "nmRubricaMovimento, moDebito, moCredito, moTotal, byFilial, byOperador_Numero) VALUES (@inOrdem, @teDocTipo, @inDocNumero, @teDocNumExterno, " +
+                "@byTipo, @dhData_Execucao, @teDescricao, @nmRubricaMovimento, @moDebito, @moCredito, @moTotal, @byFilial, @byOperador_Numero)", BaseDados.Parametros(model), out string erro))
                 return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            saiMensagem = erro;
+            return false;
         }
 
         /// <summary>

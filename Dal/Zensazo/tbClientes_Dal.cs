@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -93,17 +92,9 @@ namespace Dal.Zensazo
         /// </summary>
         public int NovoCliente(tbClientes_Model modelo, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                return BaseDados.Insere(con, "INSERT INTO tbClientes (" + Colunas + ", loAlterado) VALUES (@" + Colunas.Replace(", ", ", @") + ", 1)",
-                    BaseDados.Parametros(modelo));
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return 0;
-            }
+            BaseDados.EscreveNovo(con, "INSERT INTO tbClientes (" + Colunas + ", loAlterado) VALUES (@" + Colunas.Replace(", ", ", @") + ", 1)",
+                BaseDados.Parametros(modelo), out int codigo, out saiMensagem);
+            return codigo;
         }
 
         /// <summary>
@@ -124,37 +115,15 @@ namespace Dal.Zensazo
 
         public bool ApagaCliente(int codigo, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                if (BaseDados.Executa(con, "DELETE FROM tbClientes WHERE inCodigo = @codigo", BaseDados.Parametros(("codigo", codigo))) > 0)
-                    return true;
-                saiMensagem = "O cliente " + codigo + " não existe.";
-                return false;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.Escreve(con, "DELETE FROM tbClientes WHERE inCodigo = @codigo", BaseDados.Parametros(("codigo", codigo)), out saiMensagem,
+                "O cliente " + codigo + " não existe.");
         }
 
         private bool Atualiza(tbClientes_Model modelo, string colunas, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                var atribuicoes = string.Join(", ", colunas.Split(',').Select(c => c.Trim() + " = @" + c.Trim()));
-                if (BaseDados.Executa(con, "UPDATE tbClientes SET " + atribuicoes + ", loAlterado = 1 WHERE inCodigo = @inCodigo", BaseDados.Parametros(modelo)) > 0)
-                    return true;
-                saiMensagem = "O cliente " + modelo.inCodigo + " não existe.";
-                return false;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            var atribuicoes = string.Join(", ", colunas.Split(',').Select(c => c.Trim() + " = @" + c.Trim()));
+            return BaseDados.Escreve(con, "UPDATE tbClientes SET " + atribuicoes + ", loAlterado = 1 WHERE inCodigo = @inCodigo", BaseDados.Parametros(modelo), out saiMensagem,
+                "O cliente " + modelo.inCodigo + " não existe.");
         }
 
         private static Dictionary<string, object> Filtros(string designacao, int id, string nif, bool? inativo, string contacto, string campoOrdenacao,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -25,25 +24,15 @@ namespace Dal.Zensazo
 
         public bool AdicionaRegisto(tbFinanceiros_Linhas_Model model, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                BaseDados.Executa(con, "INSERT INTO tbFinanceiros_Linhas (inCodigo, inLinha, teCabecalho_Tipo, inCabecalho_Numero, dhCabecalho_Data, teDocumento_Tipo, " +
-                    "inDocumento_Numero, dhDocumento_Emissao, dhDocumento_Vencimento, byDocumento_Condicao_Pagamento, teEntidade_Tipo, inEntidade_Numero, " +
-                    "teEntidade_Nome, teDescricao, inRubrica, inFuncionario_Numero, teTelefone, teViatura, moPagar, moReceber, nuIva_Taxa, moReceber_Iva_Valor, " +
-                    "moReceber_Liquido, moPagar_Iva_Valor, moPagar_Liquido, byOperador, loContrapartida, loImpressao, byFilial, inExportacao, inCentro_Custo) " +
-                    "VALUES (@inCodigo, @inLinha, @teCabecalho_Tipo, @inCabecalho_Numero, @dhCabecalho_Data, @teDocumento_Tipo, @inDocumento_Numero, " +
-                    "@dhDocumento_Emissao, @dhDocumento_Vencimento, @byDocumento_Condicao_Pagamento, @teEntidade_Tipo, @inEntidade_Numero, @teEntidade_Nome, " +
-                    "@teDescricao, @inRubrica, @inFuncionario_Numero, @teTelefone, @teViatura, @moPagar, @moReceber, @nuIva_Taxa, @moReceber_Iva_Valor, " +
-                    "@moReceber_Liquido, @moPagar_Iva_Valor, @moPagar_Liquido, @byOperador, @loContrapartida, @loImpressao, @byFilial, @inExportacao, @inCentro_Custo)",
-                    BaseDados.Parametros(model));
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.Escreve(con, "INSERT INTO tbFinanceiros_Linhas (inCodigo, inLinha, teCabecalho_Tipo, inCabecalho_Numero, dhCabecalho_Data, teDocumento_Tipo, " +
+                "inDocumento_Numero, dhDocumento_Emissao, dhDocumento_Vencimento, byDocumento_Condicao_Pagamento, teEntidade_Tipo, inEntidade_Numero, " +
+                "teEntidade_Nome, teDescricao, inRubrica, inFuncionario_Numero, teTelefone, teViatura, moPagar, moReceber, nuIva_Taxa, moReceber_Iva_Valor, " +
+                "moReceber_Liquido, moPagar_Iva_Valor, moPagar_Liquido, byOperador, loContrapartida, loImpressao, byFilial, inExportacao, inCentro_Custo) " +
+                "VALUES (@inCodigo, @inLinha, @teCabecalho_Tipo, @inCabecalho_Numero, @dhCabecalho_Data, @teDocumento_Tipo, @inDocumento_Numero, " +
+                "@dhDocumento_Emissao, @dhDocumento_Vencimento, @byDocumento_Condicao_Pagamento, @teEntidade_Tipo, @inEntidade_Numero, @teEntidade_Nome, " +
+                "@teDescricao, @inRubrica, @inFuncionario_Numero, @teTelefone, @teViatura, @moPagar, @moReceber, @nuIva_Taxa, @moReceber_Iva_Valor, " +
+                "@moReceber_Liquido, @moPagar_Iva_Valor, @moPagar_Liquido, @byOperador, @loContrapartida, @loImpressao, @byFilial, @inExportacao, @inCentro_Custo)",
+                BaseDados.Parametros(model), out saiMensagem);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -30,18 +29,8 @@ namespace Dal.Zensazo
 
         public bool AdicionaRegisto(tbRapel_Model modelo, out string saiMensagem, out int saiId)
         {
-            saiId = 0;
-            try
-            {
-                saiId = BaseDados.Insere(con, "INSERT INTO tbRapel (" + string.Join(", ", Colunas) + ") VALUES (@" + string.Join(", @", Colunas) + ")", BaseDados.Parametros(modelo));
-                saiMensagem = "";
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.EscreveNovo(con, "INSERT INTO tbRapel (" + string.Join(", ", Colunas) + ") VALUES (@" + string.Join(", @", Colunas) + ")", BaseDados.Parametros(modelo),
+                out saiId, out saiMensagem);
         }
 
         public bool AlteraRegisto(tbRapel_Model modelo, out string saiMensagem)
@@ -56,21 +45,7 @@ namespace Dal.Zensazo
 
         private bool Executa(string sql, tbRapel_Model modelo, out string saiMensagem)
         {
-            try
-            {
-                if (BaseDados.Executa(con, sql, BaseDados.Parametros(modelo)) == 0)
-                {
-                    saiMensagem = "Rapel inexistente: " + modelo.inCodigo;
-                    return false;
-                }
-                saiMensagem = "";
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.Escreve(con, sql, BaseDados.Parametros(modelo), out saiMensagem, "Rapel inexistente: " + modelo.inCodigo);
         }
     }
 }

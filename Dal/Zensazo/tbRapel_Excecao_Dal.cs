@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -24,18 +23,8 @@ namespace Dal.Zensazo
 
         public bool AdicionaRegisto(tbRapel_Excecao_Model modelo, out string saiMensagem, out int saiId)
         {
-            saiId = 0;
-            try
-            {
-                saiId = BaseDados.Insere(con, "INSERT INTO tbRapel_Excecao (inRapel, inArtigo) VALUES (@inRapel, @inArtigo)", BaseDados.Parametros(modelo));
-                saiMensagem = "";
-                return true;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.EscreveNovo(con, "INSERT INTO tbRapel_Excecao (inRapel, inArtigo) VALUES (@inRapel, @inArtigo)", BaseDados.Parametros(modelo),
+                out saiId, out saiMensagem);
         }
 
         public bool ApagaRegisto(tbRapel_Excecao_Model modelo, out string saiMensagem)

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model.Zensazo;
-using MySql.Data.MySqlClient;
 
 namespace Dal.Zensazo
 {
@@ -27,35 +26,15 @@ namespace Dal.Zensazo
         /// </summary>
         public int AdicionaRegisto(tbTerceiros_Model modelo, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                return BaseDados.Insere(con, "INSERT INTO tbTerceiros (teNome, teContribuinte, teMorada, teTelefone) VALUES (@teNome, @teContribuinte, @teMorada, @teTelefone)",
-                    BaseDados.Parametros(modelo));
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return 0;
-            }
+            BaseDados.EscreveNovo(con, "INSERT INTO tbTerceiros (teNome, teContribuinte, teMorada, teTelefone) VALUES (@teNome, @teContribuinte, @teMorada, @teTelefone)",
+                BaseDados.Parametros(modelo), out int codigo, out saiMensagem);
+            return codigo;
         }
 
         public bool AtualizaRegisto(tbTerceiros_Model modelo, out string saiMensagem)
         {
-            saiMensagem = "";
-            try
-            {
-                if (BaseDados.Executa(con, "UPDATE tbTerceiros SET teNome = @teNome, teContribuinte = @teContribuinte, teMorada = @teMorada, teTelefone = @teTelefone WHERE inCodigo = @inCodigo",
-                    BaseDados.Parametros(modelo)) > 0)
-                    return true;
-                saiMensagem = "O terceiro " + modelo.inCodigo + " não existe.";
-                return false;
-            }
-            catch (MySqlException ex)
-            {
-                saiMensagem = ex.Message;
-                return false;
-            }
+            return BaseDados.Escreve(con, "UPDATE tbTerceiros SET teNome = @teNome, teContribuinte = @teContribuinte, teMorada = @teMorada, teTelefone = @teTelefone WHERE inCodigo = @inCodigo",
+                BaseDados.Parametros(modelo), out saiMensagem, "O terceiro " + modelo.inCodigo + " não existe.");
         }
     }
 }
