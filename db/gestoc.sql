@@ -605,3 +605,146 @@ CREATE TABLE IF NOT EXISTS tbArtigos_Grupos (
   inCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Group Z7 (second wave): vehicles, their brands/models/series, alerts, images, parts, web fleet fuel.
+
+CREATE TABLE IF NOT EXISTS tbViaturas (
+  teMatricula VARCHAR(20) NOT NULL PRIMARY KEY,
+  inMarca INT NOT NULL DEFAULT 0,
+  teMarca VARCHAR(100) NULL,
+  inModelo INT NOT NULL DEFAULT 0,
+  teModelo VARCHAR(100) NULL,
+  teChassi VARCHAR(50) NULL,
+  teCilindrada VARCHAR(20) NULL,
+  teCombustivel VARCHAR(30) NULL,
+  teTipo VARCHAR(30) NULL,
+  teCor VARCHAR(30) NULL,
+  dhData_Matricula DATETIME NULL,
+  dhData_Livrete DATETIME NULL,
+  teLivrete VARCHAR(50) NULL,
+  inProprietario INT NOT NULL DEFAULT 0,
+  teNome VARCHAR(150) NULL,
+  teMorada VARCHAR(250) NULL,
+  inLocalidade INT NOT NULL DEFAULT 0,
+  inCodigo_Postal INT NOT NULL DEFAULT 0,
+  teContribuinte VARCHAR(20) NULL,
+  teMail VARCHAR(150) NULL,
+  teTelefone VARCHAR(30) NULL,
+  teSMS VARCHAR(30) NULL,
+  teContacto VARCHAR(100) NULL,
+  loAutorizo_Transmissao_Dados TINYINT(1) NOT NULL DEFAULT 0,
+  teComplementar_1 VARCHAR(100) NULL,
+  teComplementar_2 VARCHAR(100) NULL,
+  teComplementar_3 VARCHAR(100) NULL,
+  teComplementar_4 VARCHAR(100) NULL,
+  teComplementar_6 VARCHAR(100) NULL,
+  teComplementar_7 VARCHAR(100) NULL,
+  teComplementar_8 VARCHAR(100) NULL,
+  loInativo TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Alertas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NULL,
+  teNatureza VARCHAR(5) NULL,
+  inCliente INT NOT NULL DEFAULT 0,
+  loActivo TINYINT(1) NOT NULL DEFAULT 1,
+  byOrigem SMALLINT NOT NULL DEFAULT 0,
+  teOperadores VARCHAR(250) NULL,
+  dhData DATETIME NULL,
+  dhAlarme DATETIME NULL,
+  dhData_Fim DATETIME NULL,
+  teResumo VARCHAR(250) NULL,
+  meConteudo TEXT NULL,
+  teDocTipo VARCHAR(10) NULL,
+  inDocNumero INT NOT NULL DEFAULT 0,
+  loTratado TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Cilindradas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  inArtigo INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Estados (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Garantias (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NOT NULL,
+  teEntidadeGarantiaDesignacao VARCHAR(150) NOT NULL,
+  teApolice VARCHAR(50) NULL,
+  dhData_Inicio DATETIME NULL,
+  dhData_Fim DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Imagens (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inMarca INT NOT NULL DEFAULT 0,
+  inModelo INT NOT NULL DEFAULT 0,
+  inSerie INT NOT NULL DEFAULT 0,
+  teDescricao VARCHAR(150) NULL,
+  teCaminho VARCHAR(250) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Marcas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL UNIQUE
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Modelos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inMarca INT NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Modelos_Series (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inMarca INT NOT NULL,
+  inModelo INT NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Pecas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NOT NULL,
+  inArtigo INT NOT NULL,
+  teDescricao VARCHAR(250) NULL,
+  teReferencia VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Situacao (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Combustivel (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NOT NULL,
+  byOperador INT NOT NULL DEFAULT 0,
+  dhData DATETIME NOT NULL,
+  nuLitros DECIMAL(10,2) NOT NULL DEFAULT 0,
+  moValor DECIMAL(15,2) NOT NULL DEFAULT 0,
+  inQuilometros INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Marcas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL UNIQUE
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Modelos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inMarca INT NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Modelos_Series (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inMarca INT NOT NULL,
+  inModelo INT NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL
+);

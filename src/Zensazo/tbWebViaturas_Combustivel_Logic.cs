@@ -117,7 +117,7 @@ namespace Logic.Zensazo
             string diretorio ="";
 
             // First() throws if the global setting has no rows.
-            string pastaBase = new Gestoc.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
+            string pastaBase = new Zensazo.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
 
             diretorio = pastaBase;
 
@@ -208,7 +208,7 @@ namespace Logic.Zensazo
             string step = "begin";
             try
             {
-                List<Model.RotaMais.Web_Viaturas_Manutencoes_Conteudo_Model> regManutencaoConteudo = new RotaMais.Web_Viaturas_Manutencoes_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
+                List<Model.RotaMais.Web_Viaturas_Manutencoes_Conteudo_Model> regManutencaoConteudo = new PelneRex.Web_Viaturas_Manutencoes_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
 
                 if (regManutencaoConteudo == null || !regManutencaoConteudo.Any())
                 {

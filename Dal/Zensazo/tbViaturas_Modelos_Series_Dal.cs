@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Model.Zensazo;
+
+namespace Dal.Zensazo
+{
+    public class tbViaturas_Modelos_Series_Dal
+    {
+        private readonly string con;
+
+        public tbViaturas_Modelos_Series_Dal(string con)
+        {
+            this.con = con;
+        }
+
+        /// <summary>
+        /// Code 0 (series, brand, model) and an empty description filter nothing; page 0 or size 0 brings every row.
+        /// </summary>
+        public List<tbViaturas_Modelos_Series_Model> DevolveRegistos(int inCodigo, int inMarca, int inModelo, string teDescricao, string ficheiroSql, int numeroPagina, int numeroRegistos)
+        {
+            return BaseDados.DevolveLista<tbViaturas_Modelos_Series_Model>(con, BaseDados.LeSql(ficheiroSql),
+                BaseDados.Parametros(("inCodigo", inCodigo), ("inMarca", inMarca), ("inModelo", inModelo), ("teDescricao", teDescricao ?? "")).Paginacao(numeroPagina, numeroRegistos));
+        }
+
+        /// <summary>
+        /// The new code, or 0 with the database's message.
+        /// </summary>
+        public int NovoViatura_Modelo_Serie(tbViaturas_Modelos_Series_Model modelo, out string saiMensagem)
+        {
+            BaseDados.EscreveNovo(con, "INSERT INTO tbViaturas_Modelos_Series (inMarca, inModelo, teDescricao) VALUES (@inMarca, @inModelo, @teDescricao)", BaseDados.Parametros(modelo),
+                out int saiId, out saiMensagem);
+            return saiId;
+        }
+
+        public bool AtualizaViatura_Modelo_Serie(tbViaturas_Modelos_Series_Model modelo, out string saiMensagem)
+        {
+            return BaseDados.Escreve(con, "UPDATE tbViaturas_Modelos_Series SET inMarca = @inMarca, inModelo = @inModelo, teDescricao = @teDescricao WHERE inCodigo = @inCodigo",
+                BaseDados.Parametros(modelo), out saiMensagem, "Série inexistente: " + modelo.inCodigo);
+        }
+
+        public bool ApagaViatura_Modelo_Serie(int idSerie, out string saiMensagem)
+        {
+            return BaseDados.Escreve(con, "DELETE FROM tbViaturas_Modelos_Series WHERE inCodigo = @inCodigo", BaseDados.Parametros(("inCodigo", idSerie)),
+                out saiMensagem, "Série inexistente: " + idSerie);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Model.Gestoc
+{
+    public class tbWebViaturas_Modelos_Series_Model
+    {
+        public int inCodigo { get; set; }
+
+        public int inMarca { get; set; }
+
+        public int inModelo { get; set; }
+
+        public string teDescricao { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Model.Zensazo
+{
+    public class tbViaturas_Modelos_Series_Model
+    {
+        public int inCodigo { get; set; }
+
+        public int inMarca { get; set; }
+
+        public int inModelo { get; set; }
+
+        public string teDescricao { get; set; }
+    }
+}

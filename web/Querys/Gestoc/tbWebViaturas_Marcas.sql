@@ -1,0 +1,6 @@
+SELECT inCodigo, teDescricao
+FROM tbWebViaturas_Marcas
+WHERE (@inCodigo = 0 OR inCodigo = @inCodigo)
+  AND (@teDescricao = '' OR teDescricao LIKE CONCAT('%', @teDescricao, '%'))
+ORDER BY teDescricao, inCodigo
+LIMIT @inicio, @numeroRegistos
