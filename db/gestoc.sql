@@ -605,3 +605,121 @@ CREATE TABLE IF NOT EXISTS tbArtigos_Grupos (
   inCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Group Z6 (src/Zensazo): catalogues & web publications
+CREATE TABLE IF NOT EXISTS tbWebS_ArtigosImagens (
+  inArtigo INT NOT NULL,
+  inOrdem INT NOT NULL,
+  teCaminho VARCHAR(255) NOT NULL,
+  dhData DATETIME NULL,
+  teUtilizador VARCHAR(50) NULL,
+  PRIMARY KEY (inArtigo, inOrdem)
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_CatalogosArtigos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  teCampo1 VARCHAR(100) NULL, teCampo2 VARCHAR(100) NULL, teCampo3 VARCHAR(100) NULL, teCampo4 VARCHAR(100) NULL,
+  teCampo5 VARCHAR(100) NULL, teCampo6 VARCHAR(100) NULL, teCampo7 VARCHAR(100) NULL, teCampo8 VARCHAR(100) NULL,
+  teCampo9 VARCHAR(100) NULL, teCampo10 VARCHAR(100) NULL, teCampo11 VARCHAR(100) NULL, teCampo12 VARCHAR(100) NULL,
+  teCampo13 VARCHAR(100) NULL, teCampo14 VARCHAR(100) NULL, teCampo15 VARCHAR(100) NULL, teCampo16 VARCHAR(100) NULL,
+  teCampo17 VARCHAR(100) NULL, teCampo18 VARCHAR(100) NULL, teCampo19 VARCHAR(100) NULL, teCampo20 VARCHAR(100) NULL,
+  teMatricula VARCHAR(20) NULL,
+  nuStock DECIMAL(12,3) NOT NULL DEFAULT 0,
+  dhData DATETIME NULL,
+  teUtilizador VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_CatalogosDefinicoes (
+  inFamilia INT NOT NULL,
+  inSubFamilia INT NOT NULL,
+  inContador INT NOT NULL DEFAULT 0,
+  inPeso INT NOT NULL DEFAULT 0,
+  loStd TINYINT(1) NOT NULL DEFAULT 0,
+  loCustoJusto TINYINT(1) NOT NULL DEFAULT 0,
+  loEbay TINYINT(1) NOT NULL DEFAULT 0,
+  teDescricaoStd TEXT NULL,
+  teDescricaoCustoJusto TEXT NULL,
+  teDescricaoEbay TEXT NULL,
+  teDescricaoFrances VARCHAR(255) NULL,
+  PRIMARY KEY (inFamilia, inSubFamilia)
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_FamiliasStd (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teCodigo VARCHAR(50) NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL,
+  teUtilizador VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_SubFamiliasStd (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  inFamiliaStd INT NOT NULL,
+  teCodigo VARCHAR(50) NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL,
+  teUtilizador VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_StdAssociacaoSubFamilias (
+  inFamilia INT NOT NULL,
+  inSubFamilia INT NOT NULL,
+  inSubFamiliaStd INT NOT NULL,
+  PRIMARY KEY (inFamilia, inSubFamilia)
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_Publicacoes (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  inProtocolo INT NOT NULL,
+  moPercentagem DECIMAL(12,4) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_PublicacoesChaves (
+  inPublicacao INT NOT NULL,
+  teChave VARCHAR(50) NOT NULL,
+  teValor VARCHAR(255) NULL,
+  PRIMARY KEY (inPublicacao, teChave)
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_PublicacoesArtigos (
+  inArtigo INT NOT NULL,
+  inPublicacao INT NOT NULL,
+  teCodigo VARCHAR(50) NULL,
+  teUtilizador VARCHAR(50) NULL,
+  dhData DATETIME NULL,
+  PRIMARY KEY (inArtigo, inPublicacao)
+);
+
+CREATE TABLE IF NOT EXISTS tbCatalogos (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teReferencia1 VARCHAR(50) NULL,
+  teReferencia2 VARCHAR(50) NULL,
+  teReferencia3 VARCHAR(50) NULL,
+  teReferencia4 VARCHAR(50) NULL,
+  teReferencia5 VARCHAR(50) NULL,
+  teDescricao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbCatalogacao (
+  inCatalogo INT NOT NULL,
+  inArtigo INT NOT NULL,
+  PRIMARY KEY (inCatalogo, inArtigo)
+);
+
+CREATE TABLE IF NOT EXISTS tbCategorias (
+  teCodigo VARCHAR(20) NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbFiliais_Objetivos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  byFilial SMALLINT NOT NULL,
+  inAno INT NOT NULL,
+  inMes INT NOT NULL,
+  inFamilia INT NOT NULL DEFAULT 0,
+  inSubfamilia INT NOT NULL DEFAULT 0,
+  inArtigo_Grupo INT NOT NULL DEFAULT 0,
+  inMarca INT NOT NULL DEFAULT 0,
+  moValor DECIMAL(14,2) NOT NULL DEFAULT 0,
+  nuQuantidade DECIMAL(12,3) NOT NULL DEFAULT 0
+);

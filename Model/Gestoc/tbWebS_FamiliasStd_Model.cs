@@ -1,0 +1,13 @@
+namespace Model.Gestoc
+{
+    public class tbWebS_FamiliasStd_Model
+    {
+        public int inCodigo { get; set; }
+
+        public string teCodigo { get; set; }
+
+        public string teDescricao { get; set; }
+
+        public string teUtilizador { get; set; }
+    }
+}

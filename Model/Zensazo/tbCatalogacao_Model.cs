@@ -1,0 +1,9 @@
+namespace Model.Zensazo
+{
+    public class tbCatalogacao_Model
+    {
+        public int inCatalogo { get; set; }
+
+        public int inArtigo { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Zensazo
+{
+    public class tbCategorias_Model
+    {
+        public string teCodigo { get; set; }
+
+        public string teDescricao { get; set; }
+    }
+}
