@@ -65,11 +65,11 @@ namespace Dal.Gestoc
         }
 
         /// <summary>
-        /// Changes everything but the counter, which only AtualizaContador moves.
+        /// The counter is left as it is: only AtualizaContador moves it.
         /// </summary>
         public bool AtualizaRegisto(tbWebS_CatalogosDefinicoes_Model model, out string saiMensagem)
         {
-            var alterar = Colunas.Where(c => c != "inFamilia" && c != "inSubFamilia" && c != "inContador");
+            var alterar = Colunas.Where(c => c != "inFamilia" && c != "inSubFamilia");
             return BaseDados.Escreve(con, "UPDATE tbWebS_CatalogosDefinicoes SET " + string.Join(", ", alterar.Select(c => c + " = @" + c)) +
                 " WHERE inFamilia = @inFamilia AND inSubFamilia = @inSubFamilia", BaseDados.Parametros(model), out saiMensagem, Inexistente(model.inFamilia, model.inSubFamilia));
         }

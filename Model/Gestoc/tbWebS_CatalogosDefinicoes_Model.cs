@@ -6,8 +6,6 @@ namespace Model.Gestoc
 
         public int inSubFamilia { get; set; }
 
-        public int inContador { get; set; }
-
         public int inPeso { get; set; }
 
         public bool loStd { get; set; }
