@@ -605,3 +605,107 @@ CREATE TABLE IF NOT EXISTS tbArtigos_Grupos (
   inCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Group Z10 (src/Zensazo tbWeb_*): web portal accesses, appointments, campaigns, promotions, messages, documents, users
+CREATE TABLE IF NOT EXISTS tbWeb_Acessos (
+  inAplicacao INT NOT NULL,
+  byOperador INT NOT NULL,
+  PRIMARY KEY (inAplicacao, byOperador)
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Agendamento (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IdCliente INT NOT NULL,
+  Matricula VARCHAR(20) NOT NULL,
+  Estado INT NOT NULL,
+  Data DATETIME NOT NULL,
+  Observacoes VARCHAR(500) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Campanhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(200) NOT NULL,
+  inMarca INT NOT NULL,
+  dhDataInicio DATETIME NOT NULL,
+  dhDataFim DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Campanhas_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inCampanha INT NOT NULL,
+  inArtigo INT NOT NULL,
+  nuDesconto DECIMAL(9,2) NOT NULL,
+  FOREIGN KEY (inCampanha) REFERENCES tbWeb_Campanhas (inCodigo)
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_FormatoDocumento (
+  inId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDesignacao VARCHAR(100) NOT NULL,
+  teFormato VARCHAR(20) NOT NULL,
+  teObservacao VARCHAR(500) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_TipoDocumento (
+  inId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDesignacao VARCHAR(100) NOT NULL,
+  teObservacao VARCHAR(500) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Documento (
+  inId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inTipoDocumento INT NOT NULL,
+  inFormatoDocumento INT NOT NULL,
+  teDesignacao VARCHAR(100) NOT NULL,
+  teObservacao VARCHAR(500) NOT NULL,
+  teCaminho VARCHAR(500) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DocumentosFiliais (
+  inFilial INT NOT NULL,
+  inArmazem INT NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  PRIMARY KEY (inFilial, inArmazem, teDocumento_Tipo)
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Mensagens (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  byOperador_Envio INT NOT NULL,
+  byOperador_Destino INT NOT NULL,
+  teMensagem TEXT NOT NULL,
+  dhData DATETIME NOT NULL,
+  loLida TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Mensagens_Oficina (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inCliente INT NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NULL,
+  inDocumento_Numero INT NOT NULL DEFAULT 0,
+  teMensagem TEXT NOT NULL,
+  dhData DATETIME NOT NULL,
+  loLida TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Promocoes (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(200) NULL,
+  dhDataInicio DATETIME NOT NULL,
+  dhDataFim DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Promocoes_Conteudo (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inPromocao INT NOT NULL,
+  teCaminho VARCHAR(500) NOT NULL,
+  FOREIGN KEY (inPromocao) REFERENCES tbWeb_Promocoes (inCodigo)
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Utilizadores (
+  Utilizador VARCHAR(50) NOT NULL PRIMARY KEY,
+  IdCliente INT NOT NULL,
+  NifRegisto VARCHAR(20) NULL,
+  Email VARCHAR(100) NULL,
+  Nome VARCHAR(100) NULL,
+  SenhaAcesso VARCHAR(200) NOT NULL,
+  ChaveDesbloqueio VARCHAR(100) NOT NULL
+);
