@@ -56,7 +56,7 @@ namespace Logic.Zensazo
             //então inPromocao o elemento que recebe esta identidade.
             if (inCodigo <= 0 && inPromocao <= 0)
                 throw new ArgumentException("Promocoes.inCodigo e Promocoes.inPromocao têm que estar definidos.");
-            string caminhoRelativo = "\\Fotos\\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string caminhoRelativo = "/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             string caminhoFisico = HostingEnvironment.MapPath(caminhoRelativo);
             List<tbWeb_Promocoes_Model> promocao;
             int registos;
