@@ -605,3 +605,139 @@ CREATE TABLE IF NOT EXISTS tbArtigos_Grupos (
   inCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Z8: proposals, dossiers and workshop services
+CREATE TABLE IF NOT EXISTS tbActividades (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbAvaliacoes (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbSeguradoras (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbTipo_Servico (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDesignacao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbServicos_Grupos (
+  inGrupo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teCodigo VARCHAR(20) NOT NULL UNIQUE,
+  teDesignacao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbServicos_Efectuar (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inGrupo INT NOT NULL DEFAULT 0,
+  teDesignacao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbCabecalhos_Servicos (
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inServico INT NOT NULL,
+  PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inServico)
+);
+
+CREATE TABLE IF NOT EXISTS tbCabecalhos_checklist (
+  teDocumento_tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inParteViatura INT NOT NULL,
+  teObservacoes VARCHAR(500) NULL,
+  PRIMARY KEY (teDocumento_tipo, inDocumento_Numero, inParteViatura)
+);
+
+CREATE TABLE IF NOT EXISTS tbDossier (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NULL,
+  teDocumento_Tipo VARCHAR(10) NULL,
+  inDocumento_Numero INT NOT NULL DEFAULT 0,
+  dhData DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbDossier_Conteudo (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inDossier INT NOT NULL,
+  inParte INT NOT NULL DEFAULT 0,
+  teChave VARCHAR(500) NULL,
+  teDesignacao VARCHAR(200) NULL,
+  teTipo VARCHAR(10) NULL,
+  teGrupo VARCHAR(10) NULL,
+  teOrigem VARCHAR(10) NULL,
+  inProgenitor INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbEntidades_Garantias (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbTarefas_Predefinidas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(200) NOT NULL,
+  nuTempo DECIMAL(12,2) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbTarefas_Predefinidas_Grupos (
+  inTarefa INT NOT NULL,
+  inGrupo INT NOT NULL,
+  PRIMARY KEY (inTarefa, inGrupo)
+);
+
+CREATE TABLE IF NOT EXISTS tbViatura_Propostas (
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inEstado INT NOT NULL DEFAULT 0,
+  dhData DATETIME NULL,
+  teCliente_Nome VARCHAR(200) NULL,
+  teCliente_Contribuinte VARCHAR(20) NULL,
+  teCliente_Contacto VARCHAR(50) NULL,
+  inMarca INT NOT NULL DEFAULT 0,
+  inModelo INT NOT NULL DEFAULT 0,
+  inSerie INT NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  byVendedor INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE IF NOT EXISTS tbViatura_Propostas_Conteudo (
+  inRegisto INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inDocumento_Numero_Proposta INT NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  teCaminho VARCHAR(500) NULL,
+  dhData_Criacao DATETIME NULL,
+  byOperador INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViatura_Propostas_Estados (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  loInterno TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViatura_Propostas_Estados_Historico (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inEstado INT NOT NULL,
+  dhData DATETIME NULL,
+  byOperador INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Propostas_SMS_Motivos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Propostas_SMS (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inMotivo INT NOT NULL,
+  teMensagem VARCHAR(500) NOT NULL
+);

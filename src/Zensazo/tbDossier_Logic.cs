@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Web;
 using Dal.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Logic.ZensazoOnline.DateTme.LogEventos.Classes;
 using Model.Zensazo;
 
 namespace Logic.Zensazo

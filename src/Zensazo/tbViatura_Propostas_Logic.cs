@@ -1,4 +1,4 @@
-using Model.Gestoc;
+using Model.Zensazo;
 using System;
 using System.Collections.Generic;
 
