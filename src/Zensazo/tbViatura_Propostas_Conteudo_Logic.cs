@@ -67,7 +67,7 @@ namespace Logic.Zensazo
             var reFotoNome = Guid.NewGuid().ToString();
             var relatorioPath = "\\Fotos\\" + reFotoNome + "." + foto.TipoFicheiro;
 
-            var loMapPath = HostingEnvironment.MapPath(relatorioPath);
+            var loMapPath = HostingEnvironment.MapPath(relatorioPath.Replace('\\', '/'));
             // The proposal is looked up by code and type with every other filter left neutral;
             // only the first match is used.
             List<tbViatura_Propostas_Model> listaPr = new tbViatura_Propostas_Logic().DevolveRegistos(inCodigoProposta, teDocumentoTipo, 0, 0, 0, DateTime.MinValue,
