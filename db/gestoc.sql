@@ -605,3 +605,119 @@ CREATE TABLE IF NOT EXISTS tbArtigos_Grupos (
   inCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Group Z9: employees, their groups, group services, schedules, tasks, holidays, holiday days, absences and their
+-- reasons, public holidays, periods, time records, occupations and their reasons.
+CREATE TABLE IF NOT EXISTS tbFuncionarios (
+  byCodigo SMALLINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teNome VARCHAR(100) NOT NULL,
+  teMail VARCHAR(100) NULL,
+  teTelefone VARCHAR(30) NULL,
+  byFilial SMALLINT NOT NULL DEFAULT 0,
+  loInactivo TINYINT(1) NOT NULL DEFAULT 0,
+  loVendedor TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Grupos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Funcionario_Grupo (
+  inFuncionario INT NOT NULL,
+  inGrupo INT NOT NULL,
+  PRIMARY KEY (inFuncionario, inGrupo)
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Grupo_Servico (
+  inGrupo INT NOT NULL,
+  inServico INT NOT NULL,
+  PRIMARY KEY (inGrupo, inServico)
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Horario (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inFuncionario INT NOT NULL,
+  byDia_Semana TINYINT UNSIGNED NOT NULL,
+  dhInicio TIME NOT NULL,
+  dhFim TIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Tarefas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inFuncionario INT NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL DEFAULT '',
+  inDocumento_Numero INT NOT NULL DEFAULT 0,
+  dhData_Inicio DATETIME NOT NULL,
+  dhData_Fim DATETIME NOT NULL,
+  teDescricao VARCHAR(255) NULL,
+  inGrupo INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Ferias (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inFuncionario INT NOT NULL,
+  dhInicio DATETIME NOT NULL,
+  dhFim DATETIME NOT NULL,
+  loAprovado TINYINT(1) NOT NULL DEFAULT 0,
+  loRejeitado TINYINT(1) NOT NULL DEFAULT 0,
+  teObservacoes VARCHAR(255) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Dias_Ferias (
+  inFuncionario INT NOT NULL,
+  inAno INT NOT NULL,
+  inDias INT NOT NULL,
+  PRIMARY KEY (inFuncionario, inAno)
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Ausencias_Motivos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbFuncionarios_Ausencias (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inFuncionario INT NOT NULL,
+  inMotivo INT NOT NULL,
+  dhData_Inicio DATETIME NOT NULL,
+  dhData_Fim DATETIME NOT NULL,
+  teObservacoes VARCHAR(255) NULL,
+  loAprovado TINYINT(1) NOT NULL DEFAULT 0,
+  loRejeitado TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbFeriados (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  dhData_Feriado DATE NOT NULL UNIQUE,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbPeriodos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  dhData_Inicio DATETIME NOT NULL,
+  dhData_Fim DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbTempos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inFuncionario INT NOT NULL,
+  dhInicio DATETIME NOT NULL,
+  dhFim DATETIME NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL DEFAULT '',
+  inDocumento_Numero INT NOT NULL DEFAULT 0,
+  inOcupacao INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbTempos_Ocupacoes (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  loProdutiva TINYINT(1) NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS tbTempos_Ocupacoes_Motivos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inOcupacao INT NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL
+);

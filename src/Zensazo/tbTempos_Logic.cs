@@ -81,7 +81,7 @@ namespace Logic.Zensazo
 
             // If this insert fails the previous entry stays closed, because the two steps are
             // separate calls.
-            return tbTempos_Dal.AdicionaRegisto(modelo, ref saiMensagem);
+            return tbTempos_Dal.AdicionaRegisto(modelo, out saiMensagem);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace Logic.Zensazo
                 }
             }
 
-            return tbTempos_Dal.AdicionaRegisto(modelo, ref saiMensagem);
+            return tbTempos_Dal.AdicionaRegisto(modelo, out saiMensagem);
         }
 
 

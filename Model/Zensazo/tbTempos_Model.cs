@@ -1,0 +1,21 @@
+using System;
+
+namespace Model.Zensazo
+{
+    public class tbTempos_Model
+    {
+        public int inCodigo { get; set; }
+
+        public int inFuncionario { get; set; }
+
+        public DateTime dhInicio { get; set; }
+
+        public DateTime? dhFim { get; set; }
+
+        public string teDocumento_Tipo { get; set; }
+
+        public int inDocumento_Numero { get; set; }
+
+        public int inOcupacao { get; set; }
+    }
+}

@@ -1,0 +1,3 @@
+SELECT inCodigo, dhData_Feriado, teDescricao
+FROM tbFeriados
+WHERE dhData_Feriado = DATE(@dhData_Feriado)
