@@ -583,25 +583,153 @@ CREATE TABLE IF NOT EXISTS tbArtigos (
   inFamilia INT NULL,
   inSubFamilia INT NULL,
   inMarca INT NULL,
-  inGrupo INT NULL
+  inGrupo INT NULL,
+  teDesignacao VARCHAR(150) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbFamilias (
   inCodigo INT NOT NULL PRIMARY KEY,
-  teDescricao VARCHAR(100) NOT NULL
+  teDescricao VARCHAR(100) NOT NULL,
+  inArtigo_Grupo INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbSubFamilias (
   inCodigo INT NOT NULL PRIMARY KEY,
-  teDescricao VARCHAR(100) NOT NULL
+  teDescricao VARCHAR(100) NOT NULL,
+  inFamilia INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbMarcas (
-  inCodigo INT NOT NULL PRIMARY KEY,
-  teDescricao VARCHAR(100) NOT NULL
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL,
+  loTecdoc TINYINT(1) NOT NULL DEFAULT 0,
+  inTecdoc INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbArtigos_Grupos (
   inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+-- Group Z5: articles and stock (articles' satellites, stock, discounts, locations, classifications).
+CREATE TABLE IF NOT EXISTS tbArtigos_Arrumo (
+  inArtigo INT NOT NULL,
+  byArmazem INT NOT NULL,
+  inLocalizacao INT NOT NULL,
+  loPrincipal TINYINT(1) NOT NULL DEFAULT 0,
+  nuStock DECIMAL(14,3) NOT NULL DEFAULT 0,
+  dhData_Alteracao DATETIME NULL,
+  PRIMARY KEY (inArtigo, byArmazem, inLocalizacao)
+);
+
+CREATE TABLE IF NOT EXISTS tbArtigos_Associados (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  inArtigo_Associado INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS tbArtigos_Relacionados (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  inArtigo_Relacionado INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbArtigos_Caracteristicas (
+  inNumero INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  teDescricao VARCHAR(100) NOT NULL,
+  teValor VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbArtigos_Classificacoes (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbStocks (
+  inArtigo INT NOT NULL,
+  byArmazem INT NOT NULL,
+  dhData_Saida DATETIME NULL,
+  nuStock DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuStock_Maximo DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuStock_Minimo DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuStock_Transito DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuAcerto_Stock_Real DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuEncomendas DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuFalta DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuPedidos DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuRequisicoes DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuPreEncomendas_Cliente_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuPreEncomendas_Cliente_Desconto DECIMAL(7,3) NOT NULL DEFAULT 0,
+  inPreEncomendas_Cliente_Codigo INT NOT NULL DEFAULT 0,
+  moPreEncomendas_Cliente_Preco DECIMAL(14,4) NOT NULL DEFAULT 0,
+  nuPreEncomendas_Fornecedor_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  nuPreEncomendas_Fornecedor_Desconto DECIMAL(7,3) NOT NULL DEFAULT 0,
+  inPreEncomendas_Fornecedor_Codigo INT NOT NULL DEFAULT 0,
+  moPreEncomendas_Fornecedor_Preco DECIMAL(14,4) NOT NULL DEFAULT 0,
+  tePreEncomendas_Fornecedor_Referencia VARCHAR(50) NULL,
+  teLocalizacao VARCHAR(50) NULL,
+  PRIMARY KEY (inArtigo, byArmazem)
+);
+
+CREATE TABLE IF NOT EXISTS tbMarcas_Descontos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inMarca INT NOT NULL,
+  teCodigo VARCHAR(20) NOT NULL,
+  teDescricao VARCHAR(100) NULL,
+  nuDesconto DECIMAL(7,3) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbDescontos_Quantidade (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inDesconto INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL,
+  nuDesconto DECIMAL(7,3) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbLocalizacao (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL UNIQUE
+);
+
+CREATE TABLE IF NOT EXISTS tbCodigo_Nomenclatura (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  teCodigo VARCHAR(20) NOT NULL,
+  teDescricao VARCHAR(150) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbNumero_ONU (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  teCodigo VARCHAR(20) NOT NULL,
+  teDescricao VARCHAR(150) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbEtiquetas_Tipo (
+  byCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbRestricoes (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  byTipo SMALLINT NOT NULL DEFAULT 0,
+  teEntidade_Tipo VARCHAR(20) NOT NULL,
+  inEntidade INT NOT NULL,
+  loSuspenso TINYINT(1) NOT NULL DEFAULT 0,
+  loCredito TINYINT(1) NOT NULL DEFAULT 0,
+  byCondicao_Pagamento INT NOT NULL DEFAULT 0,
+  moLimite_Dinheiro DECIMAL(14,2) NOT NULL DEFAULT 0,
+  inLimite_Dias INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbPneus_Marcas (
+  inCodigo INT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbVidros_Tipos (
+  inCodigo VARCHAR(10) NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );

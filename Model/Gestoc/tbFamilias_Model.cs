@@ -1,0 +1,11 @@
+namespace Model.Gestoc
+{
+    public class tbFamilias_Model
+    {
+        public int inCodigo { get; set; }
+
+        public string teDescricao { get; set; }
+
+        public int inArtigo_Grupo { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Zensazo
+{
+    public class tbArtigos_Classificacoes_ModelAutoComplete
+    {
+        public int id { get; set; }
+
+        public string value { get; set; }
+    }
+}

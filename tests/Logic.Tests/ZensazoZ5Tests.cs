@@ -1,0 +1,340 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Logic.Zensazo;
+using Model.Gestoc;
+using Model.Zensazo;
+using Xunit;
+
+namespace Logic.Tests
+{
+    /// <summary>
+    /// src/Zensazo, group Z5: articles and their satellites, stock, families, brands, discounts,
+    /// locations and classifications.
+    /// </summary>
+    public class ZensazoZ5Tests
+    {
+        [Fact]
+        public void ArrumoCriadoAlteradoEApagado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Arrumo WHERE inArtigo = 9501");
+            var (criado, stock, alterado, apagado, nenhum, recusado, mensagem) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Arrumo_Logic();
+                var ok = logic.AdicionaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7, nuStock = 3, dhData_Alteracao = DateTime.Now }, out _);
+                var alt = logic.AtualizaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7, nuStock = 5, loPrincipal = true, dhData_Alteracao = DateTime.Now }, out _);
+                var lido = logic.DevolveRegisto(9501, 1, 7).nuStock;
+                var apg = logic.ApagaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7 }, out _);
+                var rec = logic.AtualizaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7 }, out string msg);
+                return (ok, lido, alt, apg, logic.DevolveRegisto(9501, 1, 7) == null, rec, msg);
+            });
+            Assert.True(criado);
+            Assert.True(alterado);
+            Assert.Equal(5m, stock);
+            Assert.True(apagado);
+            Assert.True(nenhum);
+            Assert.False(recusado);
+            Assert.Equal("Arrumo inexistente", mensagem);
+        }
+
+        [Fact]
+        public void AssociadosERelacionadosDoArtigo()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9501 AND 9503; DELETE FROM tbArtigos_Associados WHERE inArtigo = 9501;" +
+                "DELETE FROM tbArtigos_Relacionados WHERE inArtigo = 9501;" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao) VALUES (9501,'Z5-A','Filtro'),(9502,'Z5-B','Junta'),(9503,'Z5-C','Anilha');" +
+                "INSERT INTO tbArtigos_Associados (inArtigo, inArtigo_Associado, nuQuantidade) VALUES (9501,9502,2),(9501,9503,1);" +
+                "INSERT INTO tbArtigos_Relacionados (inArtigo, inArtigo_Relacionado) VALUES (9501,9503)");
+            var (associados, quantidade, relacionado, nenhum) = AspNet.Executa(() =>
+            {
+                var associadosLogic = new tbArtigos_Associados_Logic();
+                var relacionadosLogic = new tbArtigos_Relacionados_Logic();
+                var lista = associadosLogic.DevolveRegistos(9501);
+                return (string.Join(",", lista.Select(a => a.teReferencia)), lista.First().nuQuantidade,
+                    relacionadosLogic.DevolveRegistos(9501).Single().teDesignacao, associadosLogic.DevolveRegistos(9502).Count + relacionadosLogic.DevolveRegistos(9502).Count);
+            });
+            Assert.Equal("Z5-B,Z5-C", associados);
+            Assert.Equal(2m, quantidade);
+            Assert.Equal("Anilha", relacionado);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void CaracteristicasCriadasFiltradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Caracteristicas WHERE inArtigo = 9501");
+            var (novo, filtradas, apagado, recusado, mensagem) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Caracteristicas_Logic();
+                int id = logic.NovoRegisto(new tbArtigos_Caracteristicas_Model { inArtigo = 9501, teDescricao = "Diâmetro", teValor = "80 mm" }, out _);
+                logic.NovoRegisto(new tbArtigos_Caracteristicas_Model { inArtigo = 9501, teDescricao = "Altura", teValor = "40 mm" }, out _);
+                var lista = string.Join(",", logic.DevolveRegistos(0, 9501, "metro").Select(c => c.teValor));
+                var apg = logic.ApagaRegisto(id, out _);
+                var rec = logic.ApagaRegisto(id, out string msg);
+                return (id, lista, apg, rec, msg);
+            });
+            Assert.True(novo > 0);
+            Assert.Equal("80 mm", filtradas);
+            Assert.True(apagado);
+            Assert.False(recusado);
+            Assert.Equal("Característica inexistente: " + novo, mensagem);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbArtigos_Caracteristicas WHERE inArtigo = 9501")));
+        }
+
+        [Fact]
+        public void ClassificacoesFiltradasPaginadasEAutoComplete()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Classificacoes; INSERT INTO tbArtigos_Classificacoes VALUES (1,'Novo'),(2,'Usado'),(3,'Recondicionado usado')");
+            var (usados, pagina2, nenhuma, auto) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Classificacoes_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "Usado", null, null).Select(c => c.inCodigo)),
+                    logic.DevolveRegistos(0, "", 2, 2).Single().teDescricao, logic.DevolveRegistos(0, "Partido", 1, 10).Count,
+                    string.Join(",", logic.DevolveRegistosAutoComplete().Select(c => c.id + ":" + c.value)));
+            });
+            Assert.Equal("2,3", usados);
+            Assert.Equal("Recondicionado usado", pagina2);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal("1:Novo,3:Recondicionado usado,2:Usado", auto);
+        }
+
+        [Fact]
+        public void GruposDeArtigosFiltradosPaginados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Grupos WHERE inCodigo BETWEEN 9501 AND 9503; INSERT INTO tbArtigos_Grupos VALUES (9501,'Z5 Travagem'),(9502,'Z5 Motor'),(9503,'Z5 Travagem pesados')");
+            var (travagem, pagina2, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Grupos_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "Z5 Travagem", null, null).Select(g => g.inCodigo)),
+                    logic.DevolveRegistos(0, "Z5 ", 2, 2).Single().teDescricao, logic.DevolveRegistos(9599, "", 1, 10).Count);
+            });
+            Assert.Equal("9501,9503", travagem);
+            Assert.Equal("Z5 Travagem pesados", pagina2);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void StocksCriadosAlteradosEApagadosPeloArtigo()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbStocks WHERE inArtigo = 9501");
+            var (criados, armazem2, alterado, recusado, apagado, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbStocks_Logic();
+                bool a = logic.NovoRegisto(new tbStocks_Model { inArtigo = 9501, byArmazem = 1, nuStock = 4, teLocalizacao = "A1" }, out _);
+                bool b = logic.NovoRegisto(new tbStocks_Model { inArtigo = 9501, byArmazem = 2, nuStock = 6, teLocalizacao = "B1" }, out _);
+                var stock = logic.DevolveRegistos(9501, 2).Single();
+                stock.nuStock += 1;
+                bool alt = logic.AtualizaRegisto(stock, out _);
+                bool rec = logic.AtualizaRegisto(new tbStocks_Model { inArtigo = 9501, byArmazem = 9 }, out string msg);
+                int todos = logic.DevolveRegistos(9501, 0).Count;
+                bool apg = logic.ApagaStocksPeloArtigo(9501, out _);
+                return (a && b && todos == 2, stock.teLocalizacao, alt, rec ? "" : msg, apg, logic.DevolveRegistos(9501, 0).Count);
+            });
+            Assert.True(criados);
+            Assert.Equal("B1", armazem2);
+            Assert.True(alterado);
+            Assert.Equal("Stock inexistente: artigo 9501, armazém 9", recusado);
+            Assert.True(apagado);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void FamiliasPaginadasFiltradasPorGrupoEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFamilias WHERE inCodigo BETWEEN 9501 AND 9503;" +
+                "INSERT INTO tbFamilias (inCodigo, teDescricao, inArtigo_Grupo) VALUES (9501,'Z5 Filtros',95),(9502,'Z5 Óleos',95),(9503,'Z5 Filtros ar',96)");
+            var (filtros, paginas, inicio, grupo, alterado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbFamilias_Logic();
+                var lista = string.Join(",", logic.DevolveRegistos("Z5 Filtros", 0, 1, 1, out int total).Select(f => f.inCodigo));
+                var comeco = logic.DevolveRegistosFiltro("Z5 F", 0, null, null, out _).Count;
+                var doGrupo = string.Join(",", logic.DevolveRegistosPorGrupoArtigo(95).Select(f => f.teDescricao));
+                var alt = logic.AlteraRegisto(new tbFamilias_Model { inCodigo = 9502, teDescricao = "Z5 Lubrificantes", inArtigo_Grupo = 96 }, out _);
+                logic.AlteraRegisto(new tbFamilias_Model { inCodigo = 9599, teDescricao = "x" }, out string msg);
+                return (lista, total, comeco, doGrupo, alt, msg);
+            });
+            Assert.Equal("9501", filtros);
+            Assert.Equal(2, paginas);
+            Assert.Equal(2, inicio);
+            Assert.Equal("Z5 Filtros,Z5 Óleos", grupo);
+            Assert.True(alterado);
+            Assert.Equal("Família inexistente: 9599", recusado);
+            Assert.Equal("Z5 Lubrificantes", BaseDados.Escalar("gestoc", "SELECT teDescricao FROM tbFamilias WHERE inCodigo = 9502"));
+        }
+
+        [Fact]
+        public void SubFamiliasDaFamiliaPaginadasEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbSubFamilias WHERE inCodigo BETWEEN 9501 AND 9503;" +
+                "INSERT INTO tbSubFamilias (inCodigo, teDescricao, inFamilia) VALUES (9501,'Z5 Óleo',9501),(9502,'Z5 Ar',9501),(9503,'Z5 Pólen',9502)");
+            var (pagina2, paginas, nenhuma, alterado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbSubFamilias_Logic();
+                var lista = logic.DevolveRegistos(0, "", 9501, 2, 1, out int total).Single().teDescricao;
+                var vazia = logic.DevolveRegistos(0, "Travões", 9501, 1, 10, out int totalVazio).Count + totalVazio;
+                var alt = logic.AlteraRegisto(new tbSubFamilias_Model { inCodigo = 9503, teDescricao = "Z5 Habitáculo", inFamilia = 9501 }, out _);
+                logic.AlteraRegisto(new tbSubFamilias_Model { inCodigo = 9599, teDescricao = "x" }, out string msg);
+                return (lista, total, vazia, alt, msg);
+            });
+            Assert.Equal("Z5 Ar", pagina2);
+            Assert.Equal(2, paginas);
+            Assert.Equal(0, nenhuma);
+            Assert.True(alterado);
+            Assert.Equal("Subfamília inexistente: 9599", recusado);
+            Assert.Equal(9501L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT inFamilia FROM tbSubFamilias WHERE inCodigo = 9503")));
+        }
+
+        [Fact]
+        public void MarcasCriadasFiltradasPorTecdocEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbMarcas WHERE teDescricao LIKE 'Z5 %'");
+            var (novo, tecdoc, porId, alterado, recusado, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbMarcas_Logic();
+                int id = logic.AdicionaRegisto(new tbMarcas_Model { teDescricao = "Z5 Bosch", loTecdoc = true, inTecdoc = 95030 }, out _);
+                logic.AdicionaRegisto(new tbMarcas_Model { teDescricao = "Z5 Genérica" }, out _);
+                var comTecdoc = string.Join(",", logic.DevolveRegistos("Z5 ", 0, 1, 10, true).Select(m => m.teDescricao));
+                var pelaTecdoc = logic.DevolveMarcaIdTecdoc(95030).inCodigo == id;
+                var alt = logic.AlteraMarca(new tbMarcas_Model { inCodigo = id, teDescricao = "Z5 Robert Bosch", loTecdoc = true, inTecdoc = 95030 }, out _);
+                logic.AlteraMarca(new tbMarcas_Model { inCodigo = -1, teDescricao = "x" }, out string msg);
+                return (id, comTecdoc, pelaTecdoc, alt, msg, logic.DevolveMarcaIdTecdoc(95031) == null);
+            });
+            Assert.True(novo > 0);
+            Assert.Equal("Z5 Bosch", tecdoc);
+            Assert.True(porId);
+            Assert.True(alterado);
+            Assert.Equal("Marca inexistente: -1", recusado);
+            Assert.True(nenhuma);
+            Assert.Equal("Z5 Robert Bosch", BaseDados.Escalar("gestoc", "SELECT teDescricao FROM tbMarcas WHERE inCodigo = " + novo));
+        }
+
+        [Fact]
+        public void DescontosDaMarcaPeloCodigoInteiroOuContido()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbMarcas_Descontos WHERE inMarca = 9501;" +
+                "INSERT INTO tbMarcas_Descontos (inMarca, teCodigo, teDescricao, nuDesconto) VALUES (9501,'A1','Base',10),(9501,'A12','Extra',15),(9501,'B2','Outro',5)");
+            var (inteiro, contido, pagina2, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbMarcas_Descontos_Logic();
+                return (logic.DevolveRegistos("A1", 9501, null, null, null).Single().nuDesconto,
+                    string.Join(",", logic.DevolveRegistos("A1", 9501, null, null, true).Select(d => d.teCodigo)),
+                    logic.DevolveRegistos("", 9501, 2, 2, null).Single().teCodigo, logic.DevolveRegistos("C", 9501, 1, 10, true).Count);
+            });
+            Assert.Equal(10m, inteiro);
+            Assert.Equal("A1,A12", contido);
+            Assert.Equal("B2", pagina2);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void EscaloesDeDescontoPorQuantidade()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbDescontos_Quantidade WHERE inDesconto IN (9501, 9502);" +
+                "INSERT INTO tbDescontos_Quantidade (inDesconto, nuQuantidade, nuDesconto) VALUES (9501,10,5),(9501,1,0),(9502,5,2)");
+            var (escaloes, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbDescontos_Quantidade_Logic();
+                return (string.Join(";", logic.DevolveRegistos(9501).Select(d => d.nuQuantidade.ToString("0") + "=" + d.nuDesconto.ToString("0"))), logic.DevolveRegistos(9503).Count);
+            });
+            Assert.Equal("1=0;10=5", escaloes);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void LocalizacaoCriadaELidaERepetidaRecusada()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbLocalizacao WHERE teDescricao LIKE 'Z5-%'");
+            var (criada, id, lida, repetida, mensagem, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbLocalizacao_Logic();
+                var ok = logic.AdicionaRegisto(new tbLocalizacao_Model { teDescricao = "Z5-AA-00-01" }, out int novo, out _);
+                var lidos = logic.DevolveRegistos("Z5-AA-00-01").Single().inCodigo;
+                var rep = logic.AdicionaRegisto(new tbLocalizacao_Model { teDescricao = "Z5-AA-00-01" }, out int semId, out string msg);
+                return (ok, novo, lidos, rep || semId != 0, msg, logic.DevolveRegistos("Z5-ZZ").Count);
+            });
+            Assert.True(criada);
+            Assert.Equal(id, lida);
+            Assert.False(repetida);
+            Assert.Contains("Duplicate", mensagem);
+            Assert.Equal(0, nenhuma);
+        }
+
+        [Fact]
+        public void CodigosDeNomenclaturaCriadosFiltradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCodigo_Nomenclatura WHERE inArtigo IN (9501, 9502);" +
+                "INSERT INTO tbCodigo_Nomenclatura (inArtigo, teCodigo, teDescricao) VALUES (9502,'87083010','Travões')");
+            var (criado, filtrados, apagado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbCodigo_Nomenclatura_Logic();
+                var ok = logic.NovoRegisto(new tbCodigo_Nomenclatura_Model { inArtigo = 9501, teCodigo = "84212300", teDescricao = "Filtros de óleo" }, out _);
+                var lista = string.Join(",", logic.DevolveRegistos(0, "8421", "", 1, 10).Select(c => c.inArtigo));
+                var apg = logic.ApagaRegisto(9501, out _);
+                logic.ApagaRegisto(9501, out string msg);
+                return (ok, lista, apg, msg);
+            });
+            Assert.True(criado);
+            Assert.Equal("9501", filtrados);
+            Assert.True(apagado);
+            Assert.Equal("O artigo 9501 não tem código de nomenclatura.", recusado);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCodigo_Nomenclatura WHERE inArtigo = 9502")));
+        }
+
+        [Fact]
+        public void NumerosOnuCriadosFiltradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbNumero_ONU WHERE inArtigo IN (9501, 9502);" +
+                "INSERT INTO tbNumero_ONU (inArtigo, teCodigo, teDescricao) VALUES (9502,'UN1202','Gasóleo')");
+            var (criado, filtrados, nenhum, apagado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbNumero_ONU_Logic();
+                var ok = logic.NovoRegisto(new tbNumero_ONU_Model { inArtigo = 9501, teCodigo = "UN2794", teDescricao = "Baterias com ácido" }, out _);
+                var lista = string.Join(",", logic.DevolveRegistos(9501, "", "ácido", null, null).Select(c => c.teCodigo));
+                var vazia = logic.DevolveRegistos(9501, "UN1202", "", 1, 10).Count;
+                var apg = logic.ApagaRegisto(9501, out _);
+                logic.ApagaRegisto(9501, out string msg);
+                return (ok, lista, vazia, apg, msg);
+            });
+            Assert.True(criado);
+            Assert.Equal("UN2794", filtrados);
+            Assert.Equal(0, nenhum);
+            Assert.True(apagado);
+            Assert.Equal("O artigo 9501 não tem número ONU.", recusado);
+        }
+
+        [Fact]
+        public void TiposDeEtiquetaEMarcasDePneusFiltradosPaginados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbEtiquetas_Tipo; INSERT INTO tbEtiquetas_Tipo VALUES (1,'Prateleira'),(2,'Artigo'),(3,'Artigo pequeno');" +
+                "DELETE FROM tbPneus_Marcas; INSERT INTO tbPneus_Marcas VALUES (1,'Michelin'),(2,'Continental'),(3,'Bridgestone')");
+            var (etiquetas, etiquetaPagina2, pneu, pneusPagina3, nenhum) = AspNet.Executa(() =>
+            {
+                var etiquetasLogic = new tbEtiquetas_Tipo_Logic();
+                var pneusLogic = new tbPneus_Marcas_Logic();
+                return (string.Join(",", etiquetasLogic.DevolveRegistos(0, "Artigo", null, null).Select(e => e.byCodigo)), etiquetasLogic.DevolveRegistos(0, "", 2, 2).Single().teDescricao,
+                    pneusLogic.DevolveRegistos(2, "", null, null).Single().teDescricao, pneusLogic.DevolveRegistos(0, "", 3, 1).Single().teDescricao,
+                    etiquetasLogic.DevolveRegistos(0, "Palete", 1, 10).Count + pneusLogic.DevolveRegistos(0, "Pirelli", 1, 10).Count);
+            });
+            Assert.Equal("2,3", etiquetas);
+            Assert.Equal("Artigo pequeno", etiquetaPagina2);
+            Assert.Equal("Continental", pneu);
+            Assert.Equal("Bridgestone", pneusPagina3);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void TiposDeVidroFiltrados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVidros_Tipos; INSERT INTO tbVidros_Tipos VALUES ('PB','Para-brisas'),('OT','Óculo traseiro'),('LT','Lateral')");
+            var (codigo, descricao, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbVidros_Tipos_Logic();
+                return (logic.DevolveRegistos("OT", "").Single().teDescricao, string.Join(",", logic.DevolveRegistos("", "ter").Select(v => v.inCodigo)),
+                    logic.DevolveRegistos("XX", "").Count);
+            });
+            Assert.Equal("Óculo traseiro", codigo);
+            Assert.Equal("LT", descricao);
+            Assert.Equal(0, nenhum);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+SELECT inCodigo, inDesconto, nuQuantidade, nuDesconto
+FROM tbDescontos_Quantidade
+WHERE inDesconto = @idDesconto
+ORDER BY nuQuantidade
