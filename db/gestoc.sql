@@ -681,11 +681,35 @@ CREATE TABLE IF NOT EXISTS tbMarcas_Descontos (
   nuDesconto DECIMAL(7,3) NOT NULL DEFAULT 0
 );
 
+CREATE TABLE IF NOT EXISTS tbDescontos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL DEFAULT 0,
+  inEntidade INT NOT NULL DEFAULT 0,
+  teCategoria VARCHAR(20) NOT NULL DEFAULT '',
+  inFamilia INT NOT NULL DEFAULT 0,
+  inSubFamilia INT NOT NULL DEFAULT 0,
+  inMarca INT NOT NULL DEFAULT 0,
+  inArtigo_Grupo INT NOT NULL DEFAULT 0,
+  tePreco_Tipo VARCHAR(1) NULL,
+  nuIncremento DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Segundo DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Terceiro DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Quarto DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Quinto DOUBLE NOT NULL DEFAULT 0
+);
+
 CREATE TABLE IF NOT EXISTS tbDescontos_Quantidade (
   inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   inDesconto INT NOT NULL,
-  nuQuantidade DECIMAL(14,3) NOT NULL,
-  nuDesconto DECIMAL(7,3) NOT NULL DEFAULT 0
+  nuMinimo DOUBLE NOT NULL,
+  nuMaximo DOUBLE NOT NULL,
+  nuIncremento DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Primeiro DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Segundo DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Terceiro DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Quarto DOUBLE NOT NULL DEFAULT 0,
+  nuDesconto_Quinto DOUBLE NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbLocalizacao (

@@ -6,8 +6,20 @@ namespace Model.Zensazo
 
         public int inDesconto { get; set; }
 
-        public decimal nuQuantidade { get; set; }
+        public double nuMinimo { get; set; }
 
-        public decimal nuDesconto { get; set; }
+        public double nuMaximo { get; set; }
+
+        public double nuIncremento { get; set; }
+
+        public double nuDesconto_Primeiro { get; set; }
+
+        public double nuDesconto_Segundo { get; set; }
+
+        public double nuDesconto_Terceiro { get; set; }
+
+        public double nuDesconto_Quarto { get; set; }
+
+        public double nuDesconto_Quinto { get; set; }
     }
 }

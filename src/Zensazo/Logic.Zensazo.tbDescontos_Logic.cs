@@ -1,5 +1,6 @@
 using Dal.Gestoc;
 using Model.Gestoc;
+using Model.Zensazo;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -230,14 +230,39 @@ namespace Logic.Tests
         public void EscaloesDeDescontoPorQuantidade()
         {
             BaseDados.Executa("gestoc", "DELETE FROM tbDescontos_Quantidade WHERE inDesconto IN (9501, 9502);" +
-                "INSERT INTO tbDescontos_Quantidade (inDesconto, nuQuantidade, nuDesconto) VALUES (9501,10,5),(9501,1,0),(9502,5,2)");
+                "INSERT INTO tbDescontos_Quantidade (inDesconto, nuMinimo, nuMaximo, nuDesconto_Primeiro) VALUES (9501,10,99,20),(9501,1,9,0),(9502,5,9,2)");
             var (escaloes, nenhum) = AspNet.Executa(() =>
             {
                 var logic = new tbDescontos_Quantidade_Logic();
-                return (string.Join(";", logic.DevolveRegistos(9501).Select(d => d.nuQuantidade.ToString("0") + "=" + d.nuDesconto.ToString("0"))), logic.DevolveRegistos(9503).Count);
+                return (string.Join(";", logic.DevolveRegistos(9501).Select(d => d.nuMinimo + "-" + d.nuMaximo + "=" + d.nuDesconto_Primeiro)), logic.DevolveRegistos(9503).Count);
             });
-            Assert.Equal("1=0;10=5", escaloes);
+            Assert.Equal("1-9=0;10-99=20", escaloes);
             Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void DescontoDoClienteDaFamiliaOuNenhumEPelaQuantidade()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbDescontos; DELETE FROM tbDescontos_Quantidade WHERE inDesconto = 9502;" +
+                "INSERT INTO tbDescontos (inCodigo, inArtigo, inEntidade, inFamilia, tePreco_Tipo, nuDesconto, nuDesconto_Segundo) VALUES (9501,9501,9501,0,'1',10,0),(9502,0,0,9501,'2',5,0);" +
+                "INSERT INTO tbDescontos_Quantidade (inDesconto, nuMinimo, nuMaximo, nuDesconto_Primeiro) VALUES (9502,10,99,20)");
+            var (cliente, familia, revenda, nenhum, quantidade, regras) = AspNet.Executa(() =>
+            {
+                var logic = new tbDescontos_Logic();
+                var artigo = new tbArtigos_Model { inNumero = 9501, inFamilia = 9501, moPreco_Venda = 100, moPreco_Revenda = 80 };
+                var precoCliente = logic.ValidaDesconto(artigo, 9501, 0, "", out decimal descontoCliente, out _, out _);
+                var precoFamilia = logic.ValidaDesconto(artigo, 0, 0, "", out _, out decimal baseFamilia, out _);
+                var outro = new tbArtigos_Model { inNumero = 9599, inFamilia = 9599, moPreco_Venda = 50 };
+                var semDesconto = logic.ValidaDesconto(outro, 0, 0, "", out decimal descontoNenhum, out _, out _);
+                var porQuantidade = logic.ValidaDescontoPermiteMargemAltaPelaQuantidade(artigo, 0, 0, "", false, 10, out _, out _, out _);
+                return (precoCliente + "/" + descontoCliente, precoFamilia, baseFamilia, semDesconto + "/" + descontoNenhum, porQuantidade, logic.DevolveRegistos().Count);
+            });
+            Assert.Equal("90/10", cliente.Replace(",", "."));
+            Assert.Equal(76m, familia);
+            Assert.Equal(80m, revenda);
+            Assert.Equal("50/0", nenhum.Replace(",", "."));
+            Assert.Equal(64m, quantidade);
+            Assert.Equal(2, regras);
         }
 
         [Fact]

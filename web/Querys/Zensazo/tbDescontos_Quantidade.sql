@@ -1,4 +1,4 @@
-SELECT inCodigo, inDesconto, nuQuantidade, nuDesconto
+SELECT inCodigo, inDesconto, nuMinimo, nuMaximo, nuIncremento, nuDesconto_Primeiro, nuDesconto_Segundo, nuDesconto_Terceiro, nuDesconto_Quarto, nuDesconto_Quinto
 FROM tbDescontos_Quantidade
 WHERE inDesconto = @idDesconto
-ORDER BY nuQuantidade
+ORDER BY nuMinimo
