@@ -578,13 +578,45 @@ CREATE TABLE IF NOT EXISTS tbVendas_Linhas (
 );
 
 CREATE TABLE IF NOT EXISTS tbArtigos (
-  inNumero INT NOT NULL PRIMARY KEY,
+  inNumero INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   teReferencia VARCHAR(50) NOT NULL,
   inFamilia INT NULL,
   inSubFamilia INT NULL,
   inMarca INT NULL,
   inGrupo INT NULL,
-  teDesignacao VARCHAR(150) NULL
+  teDesignacao VARCHAR(150) NULL,
+  moPreco_Custo DECIMAL(14,4) NOT NULL DEFAULT 0,
+  moPreco_Venda DECIMAL(14,4) NOT NULL DEFAULT 0,
+  moPreco_Revenda DECIMAL(14,4) NOT NULL DEFAULT 0,
+  moPreco_Primeiro DECIMAL(14,4) NOT NULL DEFAULT 0,
+  moPreco_Segundo DECIMAL(14,4) NOT NULL DEFAULT 0,
+  moPreco_Terceiro DECIMAL(14,4) NOT NULL DEFAULT 0,
+  nuStock_Real DOUBLE NOT NULL DEFAULT 0,
+  nuRequisicoes DOUBLE NOT NULL DEFAULT 0,
+  teCodigo VARCHAR(50) NULL,
+  loStock TINYINT(1) NOT NULL DEFAULT 0,
+  loInativo TINYINT(1) NOT NULL DEFAULT 0,
+  loServico_Interno TINYINT(1) NOT NULL DEFAULT 0,
+  loServico_Externo TINYINT(1) NOT NULL DEFAULT 0,
+  loGenerico TINYINT(1) NOT NULL DEFAULT 0,
+  loSuspenso TINYINT(1) NOT NULL DEFAULT 0,
+  loDestaque TINYINT(1) NOT NULL DEFAULT 0,
+  loCozinha TINYINT(1) NOT NULL DEFAULT 0,
+  loAlterado TINYINT(1) NOT NULL DEFAULT 0,
+  byArtigo_Stock_Tipo INT NOT NULL DEFAULT 0,
+  byIva INT NOT NULL DEFAULT 0,
+  teUnidade VARCHAR(10) NULL,
+  teReferencia_Segunda VARCHAR(50) NULL,
+  teCatalogo_Referencia1 VARCHAR(50) NULL,
+  teCatalogo_Referencia2 VARCHAR(50) NULL,
+  teCatalogo_Referencia3 VARCHAR(50) NULL,
+  teCatalogo_Referencia4 VARCHAR(50) NULL,
+  teCatalogo_Referencia5 VARCHAR(50) NULL,
+  teCodigo_Barras VARCHAR(50) NULL,
+  teMarca_Auto VARCHAR(50) NULL,
+  teModelo_Auto VARCHAR(50) NULL,
+  teVidro_Tipo VARCHAR(10) NULL,
+  teReferencia_Tecdoc VARCHAR(50) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbFamilias (
@@ -756,4 +788,10 @@ CREATE TABLE IF NOT EXISTS tbPneus_Marcas (
 CREATE TABLE IF NOT EXISTS tbVidros_Tipos (
   inCodigo VARCHAR(10) NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbEquivalencias_Internas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  inComponente INT NOT NULL
 );

@@ -47,5 +47,63 @@ namespace Model.Zensazo
         public List<tbStocks_Model> nmListaStocks { get; set; }
 
         public decimal nmPrecoIliquido { get; set; }
+
+        public double nuRequisicoes { get; set; }
+
+        public bool loStock { get; set; }
+
+        public bool loInativo { get; set; }
+
+        public bool loServico_Interno { get; set; }
+
+        public bool loServico_Externo { get; set; }
+
+        public bool loGenerico { get; set; }
+
+        public bool loSuspenso { get; set; }
+
+        public bool loDestaque { get; set; }
+
+        public bool loCozinha { get; set; }
+
+        public bool loAlterado { get; set; }
+
+        public int byArtigo_Stock_Tipo { get; set; }
+
+        public int byIva { get; set; }
+
+        public string teUnidade { get; set; }
+
+        public string teReferencia_Primeira { get; set; }
+
+        public string teReferencia_Segunda { get; set; }
+
+        public string teReferencia_Quarta { get; set; }
+
+        public string teCatalogo_Referencia1 { get; set; }
+
+        public string teCatalogo_Referencia2 { get; set; }
+
+        public string teCatalogo_Referencia3 { get; set; }
+
+        public string teCatalogo_Referencia4 { get; set; }
+
+        public string teCatalogo_Referencia5 { get; set; }
+
+        public string teCodigo_Barras { get; set; }
+
+        public string teMarca_Auto { get; set; }
+
+        public string teModelo_Auto { get; set; }
+
+        public string teVidro_Tipo { get; set; }
+
+        public string teReferencia_Tecdoc { get; set; }
+
+        public int inLocalizacao { get; set; }
+
+        public string teLocalizacao { get; set; }
+
+        public string teAlteracao_Dados { get; set; }
     }
 }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 using Model.Zensazo;
 using Dal.Zensazo;
-using Model.ZensazoSistema;
-using Logic.ZensazoSistema;
+using Model.GestocSistema;
+using Logic.GestocSistema;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 
 namespace Logic.Zensazo
@@ -64,7 +64,7 @@ namespace Logic.Zensazo
                 // A null idCliente is looked up as 0. The client data is then ignored unless
                 // idCliente is above zero, so an anonymous call prices with an empty category and
                 // a price tier of 0.
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, null, null, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 // idCliente > 0 is false for null, so the first client row is used only for a real
@@ -128,7 +128,7 @@ namespace Logic.Zensazo
             {
                 //Obter indicacoes do cliente
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, null, null, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 if (dadosCliente.Any() && idCliente > 0)
@@ -181,7 +181,7 @@ namespace Logic.Zensazo
             {
                 //Obter indicacoes do cliente
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, null, null, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 if (dadosCliente.Any() && idCliente > 0)
@@ -231,7 +231,7 @@ namespace Logic.Zensazo
             tbClientes_Logic logClientes = new tbClientes_Logic(con);
             // This overload of the client lookup takes nine arguments; the list methods call a
             // six-argument form.
-            var cliente = logClientes.DevolveRegistos(string.Empty, idCliente, string.Empty, null, null, null, null, null, null);
+            var cliente = logClientes.DevolveRegistos(string.Empty, idCliente, string.Empty, null, null, null, null, null, null, null, null);
             string teCategoria = "";
             int byPreco = 0;
             if (cliente.Any() && idCliente > 0)
@@ -263,7 +263,7 @@ namespace Logic.Zensazo
             {
                 //Obter indicacoes do cliente
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, null, null, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 if (dadosCliente.Any() && idCliente > 0)
@@ -322,7 +322,7 @@ namespace Logic.Zensazo
             if (idCliente > 0)
             {
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var cliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null).FirstOrDefault();
+                var cliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, null, null, null, null).FirstOrDefault();
                 if (null != cliente)
                 {
                     string teCategoria = "";
@@ -378,7 +378,7 @@ namespace Logic.Zensazo
             {
                 //Obter indicacoes do cliente
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, string.Empty, string.Empty);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, string.Empty, string.Empty, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 // A client with net pricing (loValor_Liquido) sees the discounted price as the
@@ -430,7 +430,7 @@ namespace Logic.Zensazo
             {
                 //Obter indicacoes do cliente
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, null, null, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 if (dadosCliente.Any() && idCliente > 0)
@@ -475,7 +475,7 @@ namespace Logic.Zensazo
             {
                 //Obter indicacoes do cliente
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, null, null, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 if (dadosCliente.Any() && idCliente > 0)
@@ -521,7 +521,7 @@ namespace Logic.Zensazo
             {
                 //Obter indicacoes do cliente
                 tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, string.Empty, string.Empty);
+                var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, string.Empty, string.Empty, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
                 bool temPrecoLiquido = false;

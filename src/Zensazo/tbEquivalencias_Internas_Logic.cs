@@ -1,7 +1,5 @@
 using Dal.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Logic.ZensazoOnline.DateTme.ExcecoesTrycatch.Classes;
-using Logic.ZensazoOnline.DateTme.LogEventos.Classes;
 using Model.Zensazo;
 using System.Collections.Generic;
 using System.Linq;
