@@ -361,5 +361,88 @@ namespace Logic.Tests
             Assert.Equal("LT", descricao);
             Assert.Equal(0, nenhum);
         }
+
+        private const string Artigos = "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9511 AND 9519 OR teReferencia LIKE 'Z5-%'; DELETE FROM tbMarcas WHERE inCodigo = 9511;" +
+            "INSERT INTO tbMarcas (inCodigo, teDescricao) VALUES (9511, 'Z5A Valeo');" +
+            "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inFamilia, inMarca, moPreco_Venda, nuStock_Real, loInativo) VALUES " +
+            "(9511,'Z5-FO-1','Filtro de óleo',9511,9511,100,3,0),(9512,'Z5-FO-2','Filtro de óleo longo',9511,9511,50,0,0),(9513,'Z5-PA-1','Pastilhas',9512,0,40,1,1)";
+
+        [Fact]
+        public void ArtigosComDescontoDoClienteStockPorArmazemEEscritas()
+        {
+            BaseDados.Executa("gestoc", Artigos + "; DELETE FROM tbDescontos; INSERT INTO tbDescontos (inFamilia, tePreco_Tipo, nuDesconto) VALUES (9511,'1',10);" +
+                "DELETE FROM tbClientes WHERE inCodigo = 9551; INSERT INTO tbClientes (inCodigo, teNome, byPreco) VALUES (9551,'Z5 Oficina',1);" +
+                "DELETE FROM tbStocks WHERE inArtigo = 9511; INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9511,1,2),(9511,2,1)");
+            BaseDados.Executa("gestocsistema", "DELETE FROM tbArmazens; INSERT INTO tbArmazens VALUES (1,'Sede'),(2,'Filial')");
+            var (pagina, paginas, comStock, nenhum, preco, escritas, recusa) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Logic();
+                var primeira = logic.DevolveRegistos(0, "Z5-FO", false, null, null, true, true, null, null, null, "", "", "", 9551, null, 1, null, 1, "teReferencia", null, null, null,
+                    "", true, null, "", "", "", "", "", "", "", "", null, out int total).Single();
+                var lida = primeira.teReferencia + "|" + primeira.teMarca_Descricao + "|" + primeira.nmPreco.ToString("0") + "|" + primeira.nmPrecoDescontado.ToString("0") + "|" +
+                    primeira.nmNumeroArmazens + "|" + string.Join(",", primeira.nmListaStocks.Select(s => s.byArmazem + "=" + s.nuStock.ToString("0")));
+                var stock = string.Join(",", logic.DevolveRegistos(0, "Z5-", null, null, null, null, null, null, null, null, "", "", "", null, null, null, null, null, "inNumero", null,
+                    null, 1, "", true, null, "", "", "", "", "", "", "", "", null, out _).Select(a => a.inNumero));
+                var vazia = logic.DevolveRegistos(0, "Z5-XX", null, null, null, null, null, null, null, null, "", "", "", null, null, 1, null, 10, "", null, null, null,
+                    "", true, null, "", "", "", "", "", "", "", "", null, out int totalVazio).Count + totalVazio;
+                var precoQuantidade = logic.DevolvePrecoArtigoQuantidade(9511, 1, false, 9551).PrecoDescontado;
+                int novo = logic.NovoRegisto(new tbArtigos_Model { teReferencia = "Z5-NV-1", teDesignacao = "Novo", inFamilia = 9511, moPreco_Venda = 10 }, out _);
+                var artigo = logic.DevolveRegistoInNumero(novo);
+                artigo.teDesignacao = "Novo alterado";
+                bool alterado = logic.AtualizaRegisto(artigo, out _);
+                var lidoAlterado = logic.DevolveRegistoInNumero(novo).teDesignacao;
+                bool apagado = logic.ApagaArtigo(novo, out _);
+                logic.ApagaArtigo(novo, out string msg);
+                return (lida, total, stock, vazia, precoQuantidade, alterado + "|" + lidoAlterado + "|" + apagado, msg.Replace(novo.ToString(), "N"));
+            });
+            Assert.Equal("Z5-FO-1|Z5A Valeo|100|90|2|1=2,2=1", pagina);
+            Assert.Equal(2, paginas);
+            Assert.Equal("9511,9513", comStock);
+            Assert.Equal(0, nenhum);
+            Assert.Equal(90m, preco);
+            Assert.Equal("True|Novo alterado|True", escritas);
+            Assert.Equal("Artigo inexistente: N", recusa);
+        }
+
+        [Fact]
+        public void EquivalenciasInternasComDetalhesDoComponente()
+        {
+            BaseDados.Executa("gestoc", Artigos + "; DELETE FROM tbEquivalencias_Internas WHERE inArtigo BETWEEN 9511 AND 9519;" +
+                "INSERT INTO tbEquivalencias_Internas (inArtigo, inComponente) VALUES (9511,9512),(9513,9511)");
+            var (detalhe, ambos, semDetalhe, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbEquivalencias_Internas_Logic();
+                var equivalente = logic.DevolveRegistos(9511, true).Single();
+                return (equivalente.nmReferencia + "|" + equivalente.nmDesignacao + "|" + equivalente.nmMarca + "|" + equivalente.nmPrecoPrimeiro.ToString("0"),
+                    string.Join(",", logic.DevolveRegistosV2(9511, false).Select(e => e.inComponente)), logic.DevolveRegistos(9511, false).Single().nmReferencia == null,
+                    logic.DevolveRegistos(9512, true).Count);
+            });
+            Assert.Equal("Z5-FO-2|Filtro de óleo longo|Z5A Valeo|50", detalhe);
+            Assert.Equal("9512,9513", ambos);
+            Assert.True(semDetalhe);
+            Assert.Equal(0, nenhuma);
+        }
+
+        [Fact]
+        public void RestricoesCriadasLidasEAtualizadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbRestricoes WHERE inEntidade = 9551");
+            var (novo, lida, codigos, mensagens, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbRestricoes_Logic();
+                int id = logic.NovaRestricao(new tbRestricoes_Model { byTipo = 1, teEntidade_Tipo = "Clientes", inEntidade = 9551, moLimite_Dinheiro = 500 }, out _);
+                var restricao = logic.DevolveRegistos(0, 9551, 1, "Clientes").Single();
+                restricao.loSuspenso = true;
+                var resultado = logic.AtualizaRestricoes(new List<tbRestricoes_Model> { restricao, new tbRestricoes_Model { inCodigo = -1, teEntidade_Tipo = "Clientes" } }, out List<string> msgs);
+                return (id, restricao.moLimite_Dinheiro, string.Join(",", resultado.Select(c => c == id ? "id" : c.ToString())), string.Join("|", msgs),
+                    logic.DevolveRegistos(0, 9551, 2, "").Count);
+            });
+            Assert.True(novo > 0);
+            Assert.Equal(500m, lida);
+            Assert.Equal("id,0", codigos);
+            Assert.Equal("|Restrição inexistente: -1", mensagens);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT loSuspenso FROM tbRestricoes WHERE inEntidade = 9551")));
+        }
     }
 }
