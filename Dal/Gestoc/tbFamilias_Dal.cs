@@ -13,7 +13,7 @@ namespace Dal.Gestoc
             this.con = con;
         }
 
-        private const string Campos = "SELECT inCodigo, teDescricao, inArtigo_Grupo FROM tbFamilias ";
+        private const string Campos = "SELECT inCodigo, teDescricao FROM tbFamilias ";
 
         /// <summary>
         /// Id 0 and an empty designation filter nothing; the designation matches in part.
@@ -33,14 +33,18 @@ namespace Dal.Gestoc
                 designacao, id, pagina, numeroRegistos, out totalPaginas);
         }
 
+        /// <summary>
+        /// The families that have articles of this article group.
+        /// </summary>
         public List<tbFamilias_Model> DevolveRegistosPorGrupoArtigo(int grupo)
         {
-            return BaseDados.DevolveLista<tbFamilias_Model>(con, Campos + "WHERE inArtigo_Grupo = @grupo ORDER BY teDescricao", BaseDados.Parametros(("grupo", grupo)));
+            return BaseDados.DevolveLista<tbFamilias_Model>(con, Campos + "WHERE inCodigo IN (SELECT inFamilia FROM tbArtigos WHERE inGrupo = @grupo) ORDER BY teDescricao",
+                BaseDados.Parametros(("grupo", grupo)));
         }
 
         public bool AlteraRegisto(tbFamilias_Model model, out string saiMensagem)
         {
-            return BaseDados.Escreve(con, "UPDATE tbFamilias SET teDescricao = @teDescricao, inArtigo_Grupo = @inArtigo_Grupo WHERE inCodigo = @inCodigo",
+            return BaseDados.Escreve(con, "UPDATE tbFamilias SET teDescricao = @teDescricao WHERE inCodigo = @inCodigo",
                 BaseDados.Parametros(model), out saiMensagem, "Família inexistente: " + model.inCodigo);
         }
 

@@ -5,7 +5,5 @@ namespace Model.Gestoc
         public int inCodigo { get; set; }
 
         public string teDescricao { get; set; }
-
-        public int inArtigo_Grupo { get; set; }
     }
 }

@@ -141,15 +141,16 @@ namespace Logic.Tests
         [Fact]
         public void FamiliasPaginadasFiltradasPorGrupoEAlteradas()
         {
-            BaseDados.Executa("gestoc", "DELETE FROM tbFamilias WHERE inCodigo BETWEEN 9501 AND 9503;" +
-                "INSERT INTO tbFamilias (inCodigo, teDescricao, inArtigo_Grupo) VALUES (9501,'Z5 Filtros',95),(9502,'Z5 Óleos',95),(9503,'Z5 Filtros ar',96)");
+            BaseDados.Executa("gestoc", "DELETE FROM tbFamilias WHERE inCodigo BETWEEN 9501 AND 9503; DELETE FROM tbArtigos WHERE inNumero BETWEEN 9521 AND 9523;" +
+                "INSERT INTO tbFamilias (inCodigo, teDescricao) VALUES (9501,'Z5 Filtros'),(9502,'Z5 Óleos'),(9503,'Z5 Filtros ar');" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, inFamilia, inGrupo) VALUES (9521,'Z5-G1',9501,95),(9522,'Z5-G2',9502,95),(9523,'Z5-G3',9503,96)");
             var (filtros, paginas, inicio, grupo, alterado, recusado) = AspNet.Executa(() =>
             {
                 var logic = new tbFamilias_Logic();
                 var lista = string.Join(",", logic.DevolveRegistos("Z5 Filtros", 0, 1, 1, out int total).Select(f => f.inCodigo));
                 var comeco = logic.DevolveRegistosFiltro("Z5 F", 0, null, null, out _).Count;
                 var doGrupo = string.Join(",", logic.DevolveRegistosPorGrupoArtigo(95).Select(f => f.teDescricao));
-                var alt = logic.AlteraRegisto(new tbFamilias_Model { inCodigo = 9502, teDescricao = "Z5 Lubrificantes", inArtigo_Grupo = 96 }, out _);
+                var alt = logic.AlteraRegisto(new tbFamilias_Model { inCodigo = 9502, teDescricao = "Z5 Lubrificantes" }, out _);
                 logic.AlteraRegisto(new tbFamilias_Model { inCodigo = 9599, teDescricao = "x" }, out string msg);
                 return (lista, total, comeco, doGrupo, alt, msg);
             });
