@@ -595,7 +595,7 @@ CREATE TABLE IF NOT EXISTS tbArtigos (
   nuRequisicoes DOUBLE NOT NULL DEFAULT 0,
   teCodigo VARCHAR(50) NULL,
   loStock TINYINT(1) NOT NULL DEFAULT 0,
-  loInativo TINYINT(1) NOT NULL DEFAULT 0,
+  loInactivo TINYINT(1) NOT NULL DEFAULT 0,
   loServico_Interno TINYINT(1) NOT NULL DEFAULT 0,
   loServico_Externo TINYINT(1) NOT NULL DEFAULT 0,
   loGenerico TINYINT(1) NOT NULL DEFAULT 0,
@@ -616,7 +616,15 @@ CREATE TABLE IF NOT EXISTS tbArtigos (
   teMarca_Auto VARCHAR(50) NULL,
   teModelo_Auto VARCHAR(50) NULL,
   teVidro_Tipo VARCHAR(10) NULL,
-  teReferencia_Tecdoc VARCHAR(50) NULL
+  teReferencia_Tecdoc VARCHAR(50) NULL,
+  teReferencia_Primeira VARCHAR(50) NULL,
+  teReferencia_Quarta VARCHAR(50) NULL,
+  teAlteracao_Dados VARCHAR(250) NULL,
+  meObservacoes TEXT NULL,
+  loEcoValor TINYINT(1) NOT NULL DEFAULT 0,
+  loNumero_Serie TINYINT(1) NOT NULL DEFAULT 0,
+  moPreco_Custo_Medio DECIMAL(14,4) NOT NULL DEFAULT 0,
+  nuPeso DOUBLE NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbFamilias (

@@ -7,10 +7,12 @@ namespace Dal.Zensazo
     public class tbArtigos_Dal
     {
         private const string Colunas = "teReferencia, teDesignacao, teCodigo, inFamilia, inSubFamilia, inMarca, moPreco_Custo, moPreco_Venda, moPreco_Revenda, " +
-            "moPreco_Primeiro, moPreco_Segundo, moPreco_Terceiro, loStock, loInativo, loServico_Interno, loServico_Externo, loGenerico, loSuspenso, loDestaque, " +
+            "moPreco_Primeiro, moPreco_Segundo, moPreco_Terceiro, loStock, loInactivo, loServico_Interno, loServico_Externo, loGenerico, loSuspenso, loDestaque, " +
             "loCozinha, byArtigo_Stock_Tipo, byIva, teUnidade, teReferencia_Segunda, teCatalogo_Referencia1, teCatalogo_Referencia2, teCatalogo_Referencia3, " +
-            "teCatalogo_Referencia4, teCatalogo_Referencia5, teCodigo_Barras, teMarca_Auto, teModelo_Auto, teVidro_Tipo, teReferencia_Tecdoc";
-        private const string Artigo = "SELECT a.*, a.inGrupo AS inArtigo_Grupo, m.teDescricao AS teMarca_Descricao FROM tbArtigos a LEFT JOIN tbMarcas m ON m.inCodigo = a.inMarca ";
+            "teCatalogo_Referencia4, teCatalogo_Referencia5, teCodigo_Barras, teMarca_Auto, teModelo_Auto, teVidro_Tipo, teReferencia_Tecdoc, teReferencia_Primeira, " +
+            "teReferencia_Quarta, teAlteracao_Dados, meObservacoes, loEcoValor, loNumero_Serie, moPreco_Custo_Medio, nuPeso";
+        private const string Artigo = "SELECT a.*, a.inGrupo AS inArtigo_Grupo, m.teDescricao AS teMarca_Descricao, i.nuTaxa AS nmTaxaIva FROM tbArtigos a LEFT JOIN tbMarcas m ON m.inCodigo = a.inMarca " +
+            "LEFT JOIN tbIva i ON i.byCodigo = a.byIva ";
         private readonly string con;
 
         public tbArtigos_Dal(string con)
@@ -93,7 +95,7 @@ namespace Dal.Zensazo
         /// </summary>
         public List<tbArtigosSimplificado_Model> DevolveArtigosReferencia(string referencia, bool? pesquisaParcial)
         {
-            return BaseDados.DevolveLista<tbArtigosSimplificado_Model>(con, Artigo + "WHERE a.loInativo = 0 AND (a.teReferencia = @referencia OR " +
+            return BaseDados.DevolveLista<tbArtigosSimplificado_Model>(con, Artigo + "WHERE a.loInactivo = 0 AND (a.teReferencia = @referencia OR " +
                 "(@parcial AND a.teReferencia LIKE CONCAT(@referencia, '%'))) ORDER BY a.teReferencia, a.inNumero",
                 BaseDados.Parametros(("referencia", referencia ?? ""), ("parcial", pesquisaParcial.GetValueOrDefault())));
         }
@@ -128,7 +130,7 @@ namespace Dal.Zensazo
         /// </summary>
         public List<tbArtigos_Model> DevolveRegistos_AutoComplete(string pesquisa, bool? existeStock, int filial)
         {
-            return BaseDados.DevolveLista<tbArtigos_Model>(con, Artigo + "WHERE a.loInativo = 0 AND (a.teReferencia LIKE CONCAT('%', @pesquisa, '%') OR " +
+            return BaseDados.DevolveLista<tbArtigos_Model>(con, Artigo + "WHERE a.loInactivo = 0 AND (a.teReferencia LIKE CONCAT('%', @pesquisa, '%') OR " +
                 "a.teDesignacao LIKE CONCAT('%', @pesquisa, '%')) AND (NOT @existeStock OR EXISTS (SELECT 1 FROM tbStocks s WHERE s.inArtigo = a.inNumero " +
                 "AND (@filial = 0 OR s.byArmazem = @filial) AND s.nuStock > 0)) ORDER BY a.teReferencia LIMIT 20",
                 BaseDados.Parametros(("pesquisa", pesquisa), ("existeStock", existeStock.GetValueOrDefault()), ("filial", filial)));
@@ -164,7 +166,7 @@ namespace Dal.Zensazo
 
         public bool AtivaArtigos(List<int> ids, out string saiMensagem)
         {
-            return BaseDados.Escreve(con, "UPDATE tbArtigos SET loInativo = 0, loAlterado = 1 WHERE FIND_IN_SET(inNumero, @ids)",
+            return BaseDados.Escreve(con, "UPDATE tbArtigos SET loInactivo = 0, loAlterado = 1 WHERE FIND_IN_SET(inNumero, @ids)",
                 BaseDados.Parametros(("ids", string.Join(",", ids ?? new List<int>()))), out saiMensagem, "Nenhum artigo a ativar.");
         }
 

@@ -52,7 +52,7 @@ namespace Model.Zensazo
 
         public bool loStock { get; set; }
 
-        public bool loInativo { get; set; }
+        public bool loInactivo { get; set; }
 
         public bool loServico_Interno { get; set; }
 
@@ -105,5 +105,17 @@ namespace Model.Zensazo
         public string teLocalizacao { get; set; }
 
         public string teAlteracao_Dados { get; set; }
+
+        public bool loEcoValor { get; set; }
+
+        public bool loNumero_Serie { get; set; }
+
+        public decimal moPreco_Custo_Medio { get; set; }
+
+        public double nuPeso { get; set; }
+
+        public string meObservacoes { get; set; }
+
+        public decimal nmTaxaIva { get; set; }
     }
 }

@@ -365,7 +365,7 @@ namespace Logic.Tests
 
         private const string Artigos = "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9511 AND 9519 OR teReferencia LIKE 'Z5-%'; DELETE FROM tbMarcas WHERE inCodigo = 9511;" +
             "INSERT INTO tbMarcas (inCodigo, teDescricao) VALUES (9511, 'Z5A Valeo');" +
-            "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inFamilia, inMarca, moPreco_Venda, nuStock_Real, loInativo) VALUES " +
+            "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inFamilia, inMarca, moPreco_Venda, nuStock_Real, loInactivo) VALUES " +
             "(9511,'Z5-FO-1','Filtro de óleo',9511,9511,100,3,0),(9512,'Z5-FO-2','Filtro de óleo longo',9511,9511,50,0,0),(9513,'Z5-PA-1','Pastilhas',9512,0,40,1,1)";
 
         [Fact]

@@ -1,13 +1,14 @@
-SELECT a.*, a.inGrupo AS inArtigo_Grupo, m.teDescricao AS teMarca_Descricao
+SELECT a.*, a.inGrupo AS inArtigo_Grupo, m.teDescricao AS teMarca_Descricao, i.nuTaxa AS nmTaxaIva
 FROM tbArtigos a
 LEFT JOIN tbMarcas m ON m.inCodigo = a.inMarca
+LEFT JOIN tbIva i ON i.byCodigo = a.byIva
 WHERE (@idArtigo = 0 OR a.inNumero = @idArtigo)
   AND (@ids = '' OR FIND_IN_SET(a.inNumero, @ids))
   AND (@referencia = '' OR a.teReferencia = @referencia
        OR (NOT @referenciaUnica AND a.teReferencia LIKE CONCAT(IF(@referenciaContida, '%', ''), @referencia, '%')))
   AND (@referencia2 = '' OR a.teReferencia_Segunda LIKE CONCAT('%', @referencia2, '%'))
   AND (@designacao = '' OR a.teDesignacao LIKE CONCAT('%', @designacao, '%'))
-  AND (@inativo IS NULL OR a.loInativo = @inativo)
+  AND (@inativo IS NULL OR a.loInactivo = @inativo)
   AND (@servicoInterno IS NULL OR a.loServico_Interno = @servicoInterno)
   AND (@servicoExterno IS NULL OR a.loServico_Externo = @servicoExterno)
   AND (@generico IS NULL OR a.loGenerico = @generico)
