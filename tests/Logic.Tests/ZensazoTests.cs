@@ -4,14 +4,16 @@ using System.IO;
 using System.Linq;
 using Logic.Zensazo;
 using Model.Gestoc;
+using Model.RececaoAtiva;
 using Model.Zensazo;
 using Xunit;
 
 namespace Logic.Tests
 {
     /// <summary>
-    /// src/Zensazo: zones and globals, clients and their current account (group Z3), treasury,
-    /// accounting and lookup tables (group Z4).
+    /// src/Zensazo: zones and globals, clients and their current account (Z3), treasury, accounting and
+    /// lookups (Z4), articles and stock (Z5), catalogues (Z6), vehicles (Z7), proposals and services (Z8),
+    /// employees and times (Z9), web portal tables (Z10).
     /// </summary>
     public class ZensazoTests
     {
@@ -1040,6 +1042,2263 @@ namespace Logic.Tests
             Assert.Equal("1,2", lojas);
             Assert.Equal("Telefone", porId);
             Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void ArrumoCriadoAlteradoEApagado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Arrumo WHERE inArtigo = 9501");
+            var (criado, stock, alterado, apagado, nenhum, recusado, mensagem) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Arrumo_Logic();
+                var ok = logic.AdicionaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7, nuStock = 3, dhData_Alteracao = DateTime.Now }, out _);
+                var alt = logic.AtualizaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7, nuStock = 5, loPrincipal = true, dhData_Alteracao = DateTime.Now }, out _);
+                var lido = logic.DevolveRegisto(9501, 1, 7).nuStock;
+                var apg = logic.ApagaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7 }, out _);
+                var rec = logic.AtualizaRegisto(new tbArtigos_Arrumo_Model { inArtigo = 9501, byArmazem = 1, inLocalizacao = 7 }, out string msg);
+                return (ok, lido, alt, apg, logic.DevolveRegisto(9501, 1, 7) == null, rec, msg);
+            });
+            Assert.True(criado);
+            Assert.True(alterado);
+            Assert.Equal(5m, stock);
+            Assert.True(apagado);
+            Assert.True(nenhum);
+            Assert.False(recusado);
+            Assert.Equal("Arrumo inexistente", mensagem);
+        }
+
+        [Fact]
+        public void AssociadosERelacionadosDoArtigo()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9501 AND 9503; DELETE FROM tbArtigos_Associados WHERE inArtigo = 9501;" +
+                "DELETE FROM tbArtigos_Relacionados WHERE inArtigo = 9501;" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao) VALUES (9501,'Z5-A','Filtro'),(9502,'Z5-B','Junta'),(9503,'Z5-C','Anilha');" +
+                "INSERT INTO tbArtigos_Associados (inArtigo, inArtigo_Associado, nuQuantidade) VALUES (9501,9502,2),(9501,9503,1);" +
+                "INSERT INTO tbArtigos_Relacionados (inArtigo, inArtigo_Relacionado) VALUES (9501,9503)");
+            var (associados, quantidade, relacionado, nenhum) = AspNet.Executa(() =>
+            {
+                var associadosLogic = new tbArtigos_Associados_Logic();
+                var relacionadosLogic = new tbArtigos_Relacionados_Logic();
+                var lista = associadosLogic.DevolveRegistos(9501);
+                return (string.Join(",", lista.Select(a => a.teReferencia)), lista.First().nuQuantidade,
+                    relacionadosLogic.DevolveRegistos(9501).Single().teDesignacao, associadosLogic.DevolveRegistos(9502).Count + relacionadosLogic.DevolveRegistos(9502).Count);
+            });
+            Assert.Equal("Z5-B,Z5-C", associados);
+            Assert.Equal(2m, quantidade);
+            Assert.Equal("Anilha", relacionado);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void CaracteristicasCriadasFiltradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Caracteristicas WHERE inArtigo = 9501");
+            var (novo, filtradas, apagado, recusado, mensagem) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Caracteristicas_Logic();
+                int id = logic.NovoRegisto(new tbArtigos_Caracteristicas_Model { inArtigo = 9501, teDescricao = "Diâmetro", teValor = "80 mm" }, out _);
+                logic.NovoRegisto(new tbArtigos_Caracteristicas_Model { inArtigo = 9501, teDescricao = "Altura", teValor = "40 mm" }, out _);
+                var lista = string.Join(",", logic.DevolveRegistos(0, 9501, "metro").Select(c => c.teValor));
+                var apg = logic.ApagaRegisto(id, out _);
+                var rec = logic.ApagaRegisto(id, out string msg);
+                return (id, lista, apg, rec, msg);
+            });
+            Assert.True(novo > 0);
+            Assert.Equal("80 mm", filtradas);
+            Assert.True(apagado);
+            Assert.False(recusado);
+            Assert.Equal("Característica inexistente: " + novo, mensagem);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbArtigos_Caracteristicas WHERE inArtigo = 9501")));
+        }
+
+        [Fact]
+        public void ClassificacoesFiltradasPaginadasEAutoComplete()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Classificacoes; INSERT INTO tbArtigos_Classificacoes VALUES (1,'Novo'),(2,'Usado'),(3,'Recondicionado usado')");
+            var (usados, pagina2, nenhuma, auto) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Classificacoes_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "Usado", null, null).Select(c => c.inCodigo)),
+                    logic.DevolveRegistos(0, "", 2, 2).Single().teDescricao, logic.DevolveRegistos(0, "Partido", 1, 10).Count,
+                    string.Join(",", logic.DevolveRegistosAutoComplete().Select(c => c.id + ":" + c.value)));
+            });
+            Assert.Equal("2,3", usados);
+            Assert.Equal("Recondicionado usado", pagina2);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal("1:Novo,3:Recondicionado usado,2:Usado", auto);
+        }
+
+        [Fact]
+        public void GruposDeArtigosFiltradosPaginados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos_Grupos WHERE inCodigo BETWEEN 9501 AND 9503; INSERT INTO tbArtigos_Grupos VALUES (9501,'Z5 Travagem'),(9502,'Z5 Motor'),(9503,'Z5 Travagem pesados')");
+            var (travagem, pagina2, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Grupos_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "Z5 Travagem", null, null).Select(g => g.inCodigo)),
+                    logic.DevolveRegistos(0, "Z5 ", 2, 2).Single().teDescricao, logic.DevolveRegistos(9599, "", 1, 10).Count);
+            });
+            Assert.Equal("9501,9503", travagem);
+            Assert.Equal("Z5 Travagem pesados", pagina2);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void StocksCriadosAlteradosEApagadosPeloArtigo()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbStocks WHERE inArtigo = 9501");
+            var (criados, armazem2, alterado, recusado, apagado, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbStocks_Logic();
+                bool a = logic.NovoRegisto(new tbStocks_Model { inArtigo = 9501, byArmazem = 1, nuStock = 4, teLocalizacao = "A1" }, out _);
+                bool b = logic.NovoRegisto(new tbStocks_Model { inArtigo = 9501, byArmazem = 2, nuStock = 6, teLocalizacao = "B1" }, out _);
+                var stock = logic.DevolveRegistos(9501, 2).Single();
+                stock.nuStock += 1;
+                bool alt = logic.AtualizaRegisto(stock, out _);
+                bool rec = logic.AtualizaRegisto(new tbStocks_Model { inArtigo = 9501, byArmazem = 9 }, out string msg);
+                int todos = logic.DevolveRegistos(9501, 0).Count;
+                bool apg = logic.ApagaStocksPeloArtigo(9501, out _);
+                return (a && b && todos == 2, stock.teLocalizacao, alt, rec ? "" : msg, apg, logic.DevolveRegistos(9501, 0).Count);
+            });
+            Assert.True(criados);
+            Assert.Equal("B1", armazem2);
+            Assert.True(alterado);
+            Assert.Equal("Stock inexistente: artigo 9501, armazém 9", recusado);
+            Assert.True(apagado);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void FamiliasPaginadasFiltradasPorGrupoEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFamilias WHERE inCodigo BETWEEN 9501 AND 9503; DELETE FROM tbArtigos WHERE inNumero BETWEEN 9521 AND 9523;" +
+                "INSERT INTO tbFamilias (inCodigo, teDescricao) VALUES (9501,'Z5 Filtros'),(9502,'Z5 Óleos'),(9503,'Z5 Filtros ar');" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, inFamilia, inGrupo) VALUES (9521,'Z5-G1',9501,95),(9522,'Z5-G2',9502,95),(9523,'Z5-G3',9503,96)");
+            var (filtros, paginas, inicio, grupo, alterado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbFamilias_Logic();
+                var lista = string.Join(",", logic.DevolveRegistos("Z5 Filtros", 0, 1, 1, out int total).Select(f => f.inCodigo));
+                var comeco = logic.DevolveRegistosFiltro("Z5 F", 0, null, null, out _).Count;
+                var doGrupo = string.Join(",", logic.DevolveRegistosPorGrupoArtigo(95).Select(f => f.teDescricao));
+                var alt = logic.AlteraRegisto(new tbFamilias_Model { inCodigo = 9502, teDescricao = "Z5 Lubrificantes" }, out _);
+                logic.AlteraRegisto(new tbFamilias_Model { inCodigo = 9599, teDescricao = "x" }, out string msg);
+                return (lista, total, comeco, doGrupo, alt, msg);
+            });
+            Assert.Equal("9501", filtros);
+            Assert.Equal(2, paginas);
+            Assert.Equal(2, inicio);
+            Assert.Equal("Z5 Filtros,Z5 Óleos", grupo);
+            Assert.True(alterado);
+            Assert.Equal("Família inexistente: 9599", recusado);
+            Assert.Equal("Z5 Lubrificantes", BaseDados.Escalar("gestoc", "SELECT teDescricao FROM tbFamilias WHERE inCodigo = 9502"));
+        }
+
+        [Fact]
+        public void SubFamiliasDaFamiliaPaginadasEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbSubFamilias WHERE inCodigo BETWEEN 9501 AND 9503;" +
+                "INSERT INTO tbSubFamilias (inCodigo, teDescricao, inFamilia) VALUES (9501,'Z5 Óleo',9501),(9502,'Z5 Ar',9501),(9503,'Z5 Pólen',9502)");
+            var (pagina2, paginas, nenhuma, alterado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbSubFamilias_Logic();
+                var lista = logic.DevolveRegistos(0, "", 9501, 2, 1, out int total).Single().teDescricao;
+                var vazia = logic.DevolveRegistos(0, "Travões", 9501, 1, 10, out int totalVazio).Count + totalVazio;
+                var alt = logic.AlteraRegisto(new tbSubFamilias_Model { inCodigo = 9503, teDescricao = "Z5 Habitáculo", inFamilia = 9501 }, out _);
+                logic.AlteraRegisto(new tbSubFamilias_Model { inCodigo = 9599, teDescricao = "x" }, out string msg);
+                return (lista, total, vazia, alt, msg);
+            });
+            Assert.Equal("Z5 Ar", pagina2);
+            Assert.Equal(2, paginas);
+            Assert.Equal(0, nenhuma);
+            Assert.True(alterado);
+            Assert.Equal("Subfamília inexistente: 9599", recusado);
+            Assert.Equal(9501L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT inFamilia FROM tbSubFamilias WHERE inCodigo = 9503")));
+        }
+
+        [Fact]
+        public void MarcasCriadasFiltradasPorTecdocEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbMarcas WHERE teDescricao LIKE 'Z5 %'");
+            var (novo, tecdoc, porId, alterado, recusado, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbMarcas_Logic();
+                int id = logic.AdicionaRegisto(new tbMarcas_Model { teDescricao = "Z5 Bosch", loTecdoc = true, inTecdoc = 95030 }, out _);
+                logic.AdicionaRegisto(new tbMarcas_Model { teDescricao = "Z5 Genérica" }, out _);
+                var comTecdoc = string.Join(",", logic.DevolveRegistos("Z5 ", 0, 1, 10, true).Select(m => m.teDescricao));
+                var pelaTecdoc = logic.DevolveMarcaIdTecdoc(95030).inCodigo == id;
+                var alt = logic.AlteraMarca(new tbMarcas_Model { inCodigo = id, teDescricao = "Z5 Robert Bosch", loTecdoc = true, inTecdoc = 95030 }, out _);
+                logic.AlteraMarca(new tbMarcas_Model { inCodigo = -1, teDescricao = "x" }, out string msg);
+                return (id, comTecdoc, pelaTecdoc, alt, msg, logic.DevolveMarcaIdTecdoc(95031) == null);
+            });
+            Assert.True(novo > 0);
+            Assert.Equal("Z5 Bosch", tecdoc);
+            Assert.True(porId);
+            Assert.True(alterado);
+            Assert.Equal("Marca inexistente: -1", recusado);
+            Assert.True(nenhuma);
+            Assert.Equal("Z5 Robert Bosch", BaseDados.Escalar("gestoc", "SELECT teDescricao FROM tbMarcas WHERE inCodigo = " + novo));
+        }
+
+        [Fact]
+        public void DescontosDaMarcaPeloCodigoInteiroOuContido()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbMarcas_Descontos WHERE inMarca = 9501;" +
+                "INSERT INTO tbMarcas_Descontos (inMarca, teCodigo, teDescricao, nuDesconto) VALUES (9501,'A1','Base',10),(9501,'A12','Extra',15),(9501,'B2','Outro',5)");
+            var (inteiro, contido, pagina2, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbMarcas_Descontos_Logic();
+                return (logic.DevolveRegistos("A1", 9501, null, null, null).Single().nuDesconto,
+                    string.Join(",", logic.DevolveRegistos("A1", 9501, null, null, true).Select(d => d.teCodigo)),
+                    logic.DevolveRegistos("", 9501, 2, 2, null).Single().teCodigo, logic.DevolveRegistos("C", 9501, 1, 10, true).Count);
+            });
+            Assert.Equal(10m, inteiro);
+            Assert.Equal("A1,A12", contido);
+            Assert.Equal("B2", pagina2);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void EscaloesDeDescontoPorQuantidade()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbDescontos_Quantidade WHERE inDesconto IN (9501, 9502);" +
+                "INSERT INTO tbDescontos_Quantidade (inDesconto, nuMinimo, nuMaximo, nuDesconto_Primeiro) VALUES (9501,10,99,20),(9501,1,9,0),(9502,5,9,2)");
+            var (escaloes, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbDescontos_Quantidade_Logic();
+                return (string.Join(";", logic.DevolveRegistos(9501).Select(d => d.nuMinimo + "-" + d.nuMaximo + "=" + d.nuDesconto_Primeiro)), logic.DevolveRegistos(9503).Count);
+            });
+            Assert.Equal("1-9=0;10-99=20", escaloes);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void DescontoDoClienteDaFamiliaOuNenhumEPelaQuantidade()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbDescontos; DELETE FROM tbDescontos_Quantidade WHERE inDesconto = 9502;" +
+                "INSERT INTO tbDescontos (inCodigo, inArtigo, inEntidade, inFamilia, tePreco_Tipo, nuDesconto, nuDesconto_Segundo) VALUES (9501,9501,9501,0,'1',10,0),(9502,0,0,9501,'2',5,0);" +
+                "INSERT INTO tbDescontos_Quantidade (inDesconto, nuMinimo, nuMaximo, nuDesconto_Primeiro) VALUES (9502,10,99,20)");
+            var (cliente, familia, revenda, nenhum, quantidade, regras) = AspNet.Executa(() =>
+            {
+                var logic = new tbDescontos_Logic();
+                var artigo = new tbArtigos_Model { inNumero = 9501, inFamilia = 9501, moPreco_Venda = 100, moPreco_Revenda = 80 };
+                var precoCliente = logic.ValidaDesconto(artigo, 9501, 0, "", out decimal descontoCliente, out _, out _);
+                var precoFamilia = logic.ValidaDesconto(artigo, 0, 0, "", out _, out decimal baseFamilia, out _);
+                var outro = new tbArtigos_Model { inNumero = 9599, inFamilia = 9599, moPreco_Venda = 50 };
+                var semDesconto = logic.ValidaDesconto(outro, 0, 0, "", out decimal descontoNenhum, out _, out _);
+                var porQuantidade = logic.ValidaDescontoPermiteMargemAltaPelaQuantidade(artigo, 0, 0, "", false, 10, out _, out _, out _);
+                return (precoCliente + "/" + descontoCliente, precoFamilia, baseFamilia, semDesconto + "/" + descontoNenhum, porQuantidade, logic.DevolveRegistos().Count);
+            });
+            Assert.Equal("90/10", cliente.Replace(",", "."));
+            Assert.Equal(76m, familia);
+            Assert.Equal(80m, revenda);
+            Assert.Equal("50/0", nenhum.Replace(",", "."));
+            Assert.Equal(64m, quantidade);
+            Assert.Equal(2, regras);
+        }
+
+        [Fact]
+        public void LocalizacaoCriadaELidaERepetidaRecusada()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbLocalizacao WHERE teDescricao LIKE 'Z5-%'");
+            var (criada, id, lida, repetida, mensagem, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbLocalizacao_Logic();
+                var ok = logic.AdicionaRegisto(new tbLocalizacao_Model { teDescricao = "Z5-AA-00-01" }, out int novo, out _);
+                var lidos = logic.DevolveRegistos("Z5-AA-00-01").Single().inCodigo;
+                var rep = logic.AdicionaRegisto(new tbLocalizacao_Model { teDescricao = "Z5-AA-00-01" }, out int semId, out string msg);
+                return (ok, novo, lidos, rep || semId != 0, msg, logic.DevolveRegistos("Z5-ZZ").Count);
+            });
+            Assert.True(criada);
+            Assert.Equal(id, lida);
+            Assert.False(repetida);
+            Assert.Contains("Duplicate", mensagem);
+            Assert.Equal(0, nenhuma);
+        }
+
+        [Fact]
+        public void CodigosDeNomenclaturaCriadosFiltradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCodigo_Nomenclatura WHERE inArtigo IN (9501, 9502);" +
+                "INSERT INTO tbCodigo_Nomenclatura (inArtigo, teCodigo, teDescricao) VALUES (9502,'87083010','Travões')");
+            var (criado, filtrados, apagado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbCodigo_Nomenclatura_Logic();
+                var ok = logic.NovoRegisto(new tbCodigo_Nomenclatura_Model { inArtigo = 9501, teCodigo = "84212300", teDescricao = "Filtros de óleo" }, out _);
+                var lista = string.Join(",", logic.DevolveRegistos(0, "8421", "", 1, 10).Select(c => c.inArtigo));
+                var apg = logic.ApagaRegisto(9501, out _);
+                logic.ApagaRegisto(9501, out string msg);
+                return (ok, lista, apg, msg);
+            });
+            Assert.True(criado);
+            Assert.Equal("9501", filtrados);
+            Assert.True(apagado);
+            Assert.Equal("O artigo 9501 não tem código de nomenclatura.", recusado);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCodigo_Nomenclatura WHERE inArtigo = 9502")));
+        }
+
+        [Fact]
+        public void NumerosOnuCriadosFiltradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbNumero_ONU WHERE inArtigo IN (9501, 9502);" +
+                "INSERT INTO tbNumero_ONU (inArtigo, teCodigo, teDescricao) VALUES (9502,'UN1202','Gasóleo')");
+            var (criado, filtrados, nenhum, apagado, recusado) = AspNet.Executa(() =>
+            {
+                var logic = new tbNumero_ONU_Logic();
+                var ok = logic.NovoRegisto(new tbNumero_ONU_Model { inArtigo = 9501, teCodigo = "UN2794", teDescricao = "Baterias com ácido" }, out _);
+                var lista = string.Join(",", logic.DevolveRegistos(9501, "", "ácido", null, null).Select(c => c.teCodigo));
+                var vazia = logic.DevolveRegistos(9501, "UN1202", "", 1, 10).Count;
+                var apg = logic.ApagaRegisto(9501, out _);
+                logic.ApagaRegisto(9501, out string msg);
+                return (ok, lista, vazia, apg, msg);
+            });
+            Assert.True(criado);
+            Assert.Equal("UN2794", filtrados);
+            Assert.Equal(0, nenhum);
+            Assert.True(apagado);
+            Assert.Equal("O artigo 9501 não tem número ONU.", recusado);
+        }
+
+        [Fact]
+        public void TiposDeEtiquetaEMarcasDePneusFiltradosPaginados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbEtiquetas_Tipo; INSERT INTO tbEtiquetas_Tipo VALUES (1,'Prateleira'),(2,'Artigo'),(3,'Artigo pequeno');" +
+                "DELETE FROM tbPneus_Marcas; INSERT INTO tbPneus_Marcas VALUES (1,'Michelin'),(2,'Continental'),(3,'Bridgestone')");
+            var (etiquetas, etiquetaPagina2, pneu, pneusPagina3, nenhum) = AspNet.Executa(() =>
+            {
+                var etiquetasLogic = new tbEtiquetas_Tipo_Logic();
+                var pneusLogic = new tbPneus_Marcas_Logic();
+                return (string.Join(",", etiquetasLogic.DevolveRegistos(0, "Artigo", null, null).Select(e => e.byCodigo)), etiquetasLogic.DevolveRegistos(0, "", 2, 2).Single().teDescricao,
+                    pneusLogic.DevolveRegistos(2, "", null, null).Single().teDescricao, pneusLogic.DevolveRegistos(0, "", 3, 1).Single().teDescricao,
+                    etiquetasLogic.DevolveRegistos(0, "Palete", 1, 10).Count + pneusLogic.DevolveRegistos(0, "Pirelli", 1, 10).Count);
+            });
+            Assert.Equal("2,3", etiquetas);
+            Assert.Equal("Artigo pequeno", etiquetaPagina2);
+            Assert.Equal("Continental", pneu);
+            Assert.Equal("Bridgestone", pneusPagina3);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void TiposDeVidroFiltrados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVidros_Tipos; INSERT INTO tbVidros_Tipos VALUES ('PB','Para-brisas'),('OT','Óculo traseiro'),('LT','Lateral')");
+            var (codigo, descricao, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbVidros_Tipos_Logic();
+                return (logic.DevolveRegistos("OT", "").Single().teDescricao, string.Join(",", logic.DevolveRegistos("", "ter").Select(v => v.inCodigo)),
+                    logic.DevolveRegistos("XX", "").Count);
+            });
+            Assert.Equal("Óculo traseiro", codigo);
+            Assert.Equal("LT", descricao);
+            Assert.Equal(0, nenhum);
+        }
+
+        private const string Artigos = "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9511 AND 9519 OR teReferencia LIKE 'Z5-%'; DELETE FROM tbMarcas WHERE inCodigo = 9511;" +
+            "INSERT INTO tbMarcas (inCodigo, teDescricao) VALUES (9511, 'Z5A Valeo');" +
+            "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inFamilia, inMarca, moPreco_Venda, nuStock_Real, loInactivo) VALUES " +
+            "(9511,'Z5-FO-1','Filtro de óleo',9511,9511,100,3,0),(9512,'Z5-FO-2','Filtro de óleo longo',9511,9511,50,0,0),(9513,'Z5-PA-1','Pastilhas',9512,0,40,1,1)";
+
+        [Fact]
+        public void ArtigosComDescontoDoClienteStockPorArmazemEEscritas()
+        {
+            BaseDados.Executa("gestoc", Artigos + "; DELETE FROM tbDescontos; INSERT INTO tbDescontos (inFamilia, tePreco_Tipo, nuDesconto) VALUES (9511,'1',10);" +
+                "DELETE FROM tbClientes WHERE inCodigo = 9551; INSERT INTO tbClientes (inCodigo, teNome, byPreco) VALUES (9551,'Z5 Oficina',1);" +
+                "DELETE FROM tbStocks WHERE inArtigo = 9511; INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9511,1,2),(9511,2,1)");
+            BaseDados.Executa("gestoc", "DELETE FROM tbArmazens; INSERT INTO tbArmazens VALUES (1,'Sede'),(2,'Filial')");
+            var (pagina, paginas, comStock, nenhum, preco, escritas, recusa) = AspNet.Executa(() =>
+            {
+                var logic = new tbArtigos_Logic();
+                var primeira = logic.DevolveRegistos(0, "Z5-FO", false, null, null, true, true, null, null, null, "", "", "", 9551, null, 1, null, 1, "teReferencia", null, null, null,
+                    "", true, null, "", "", "", "", "", "", "", "", null, out int total).Single();
+                var lida = primeira.teReferencia + "|" + primeira.teMarca_Descricao + "|" + primeira.nmPreco.ToString("0") + "|" + primeira.nmPrecoDescontado.ToString("0") + "|" +
+                    primeira.nmNumeroArmazens + "|" + string.Join(",", primeira.nmListaStocks.Select(s => s.byArmazem + "=" + s.nuStock.ToString("0")));
+                var stock = string.Join(",", logic.DevolveRegistos(0, "Z5-", null, null, null, null, null, null, null, null, "", "", "", null, null, null, null, null, "inNumero", null,
+                    null, 1, "", true, null, "", "", "", "", "", "", "", "", null, out _).Select(a => a.inNumero));
+                var vazia = logic.DevolveRegistos(0, "Z5-XX", null, null, null, null, null, null, null, null, "", "", "", null, null, 1, null, 10, "", null, null, null,
+                    "", true, null, "", "", "", "", "", "", "", "", null, out int totalVazio).Count + totalVazio;
+                var precoQuantidade = logic.DevolvePrecoArtigoQuantidade(9511, 1, false, 9551).PrecoDescontado;
+                int novo = logic.NovoRegisto(new tbArtigos_Model { teReferencia = "Z5-NV-1", teDesignacao = "Novo", inFamilia = 9511, moPreco_Venda = 10 }, out _);
+                var artigo = logic.DevolveRegistoInNumero(novo);
+                artigo.teDesignacao = "Novo alterado";
+                bool alterado = logic.AtualizaRegisto(artigo, out _);
+                var lidoAlterado = logic.DevolveRegistoInNumero(novo).teDesignacao;
+                bool apagado = logic.ApagaArtigo(novo, out _);
+                logic.ApagaArtigo(novo, out string msg);
+                return (lida, total, stock, vazia, precoQuantidade, alterado + "|" + lidoAlterado + "|" + apagado, msg.Replace(novo.ToString(), "N"));
+            });
+            Assert.Equal("Z5-FO-1|Z5A Valeo|100|90|2|1=2,2=1", pagina);
+            Assert.Equal(2, paginas);
+            Assert.Equal("9511,9513", comStock);
+            Assert.Equal(0, nenhum);
+            Assert.Equal(90m, preco);
+            Assert.Equal("True|Novo alterado|True", escritas);
+            Assert.Equal("Artigo inexistente: N", recusa);
+        }
+
+        [Fact]
+        public void EquivalenciasInternasComDetalhesDoComponente()
+        {
+            BaseDados.Executa("gestoc", Artigos + "; DELETE FROM tbEquivalencias_Internas WHERE inArtigo BETWEEN 9511 AND 9519;" +
+                "INSERT INTO tbEquivalencias_Internas (inArtigo, inComponente) VALUES (9511,9512),(9513,9511)");
+            var (detalhe, ambos, semDetalhe, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbEquivalencias_Internas_Logic();
+                var equivalente = logic.DevolveRegistos(9511, true).Single();
+                return (equivalente.nmReferencia + "|" + equivalente.nmDesignacao + "|" + equivalente.nmMarca + "|" + equivalente.nmPrecoPrimeiro.ToString("0"),
+                    string.Join(",", logic.DevolveRegistosV2(9511, false).Select(e => e.inComponente)), logic.DevolveRegistos(9511, false).Single().nmReferencia == null,
+                    logic.DevolveRegistos(9512, true).Count);
+            });
+            Assert.Equal("Z5-FO-2|Filtro de óleo longo|Z5A Valeo|50", detalhe);
+            Assert.Equal("9512,9513", ambos);
+            Assert.True(semDetalhe);
+            Assert.Equal(0, nenhuma);
+        }
+
+        [Fact]
+        public void RestricoesCriadasLidasEAtualizadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbRestricoes WHERE inEntidade = 9551");
+            var (novo, lida, codigos, mensagens, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbRestricoes_Logic();
+                int id = logic.NovaRestricao(new tbRestricoes_Model { byTipo = 1, teEntidade_Tipo = "Clientes", inEntidade = 9551, moLimite_Dinheiro = 500 }, out _);
+                var restricao = logic.DevolveRegistos(0, 9551, 1, "Clientes").Single();
+                restricao.loSuspenso = true;
+                var resultado = logic.AtualizaRestricoes(new List<tbRestricoes_Model> { restricao, new tbRestricoes_Model { inCodigo = -1, teEntidade_Tipo = "Clientes" } }, out List<string> msgs);
+                return (id, restricao.moLimite_Dinheiro, string.Join(",", resultado.Select(c => c == id ? "id" : c.ToString())), string.Join("|", msgs),
+                    logic.DevolveRegistos(0, 9551, 2, "").Count);
+            });
+            Assert.True(novo > 0);
+            Assert.Equal(500m, lida);
+            Assert.Equal("id,0", codigos);
+            Assert.Equal("|Restrição inexistente: -1", mensagens);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT loSuspenso FROM tbRestricoes WHERE inEntidade = 9551")));
+        }
+
+        [Fact]
+        public void ImagensDoArtigoAdicionadasRepetidaRecusadaEApagada()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_ArtigosImagens WHERE inArtigo BETWEEN 96000 AND 96999;" +
+                "INSERT INTO tbWebS_ArtigosImagens (inArtigo, inOrdem, teCaminho) VALUES (96001, 2, 'b.jpg'), (96002, 1, 'x.jpg')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_ArtigosImagens_Logic();
+                var novo = logic.AdicionaRegisto(new tbWebS_ArtigosImagens_Model { inArtigo = 96001, inOrdem = 1, teCaminho = "a.jpg", dhData = new DateTime(2026, 5, 1), teUtilizador = "z6" }, out _);
+                var repetida = logic.AdicionaRegisto(new tbWebS_ArtigosImagens_Model { inArtigo = 96001, inOrdem = 2, teCaminho = "c.jpg" }, out string mensagemRepetida);
+                var caminhos = string.Join(",", logic.DevolveRegistos(96001).Select(i => i.teCaminho));
+                var todas = logic.DevolveRegistos().Count(i => i.inArtigo >= 96000 && i.inArtigo <= 96999);
+                var apagada = logic.ApagaRegisto(96001, 2, out _);
+                var inexistente = logic.ApagaRegisto(96001, 2, out string mensagemInexistente);
+                return (novo, repetida, mensagemRepetida, caminhos, todas, apagada, (inexistente, mensagemInexistente, logic.DevolveRegistos(96999).Count));
+            });
+            Assert.True(r.Item1);
+            Assert.False(r.Item2);
+            Assert.Contains("Duplicate", r.Item3);
+            Assert.Equal("a.jpg,b.jpg", r.Item4);
+            Assert.Equal(3, r.Item5);
+            Assert.True(r.Item6);
+            Assert.False(r.Item7.Item1);
+            Assert.Equal("A imagem 2 do artigo 96001 não existe.", r.Item7.Item2);
+            Assert.Equal(0, r.Item7.Item3);
+            Assert.Equal("z6", BaseDados.Escalar("gestoc", "SELECT teUtilizador FROM tbWebS_ArtigosImagens WHERE inArtigo = 96001 AND inOrdem = 1"));
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebS_ArtigosImagens WHERE inArtigo = 96001"));
+        }
+
+        [Fact]
+        public void AplicacoesDoArtigoCriadasAlteradasApagadasECampos()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_CatalogosArtigos WHERE inArtigo BETWEEN 96000 AND 96999");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_CatalogosArtigos_Logic();
+                logic.AdicionaRegisto(new tbWebS_CatalogosArtigos_Model { inArtigo = 96011, teCampo1 = "Z6 Renault", teCampo2 = "Clio", teCampo20 = "1.5 dCi", teMatricula = "AA-00-01", nuStock = 2 }, out _);
+                logic.AdicionaRegisto(new tbWebS_CatalogosArtigos_Model { inArtigo = 96011, teCampo1 = "Z6 Renault", teCampo2 = "Megane", nuStock = 1 }, out _);
+                logic.AdicionaRegisto(new tbWebS_CatalogosArtigos_Model { inArtigo = 96012, teCampo1 = "Z6 Seat", teCampo2 = "Ibiza", nuStock = 1 }, out _);
+                var doArtigo = logic.DevolveRegistos(96011);
+                var aplicacao = doArtigo.First();
+                aplicacao.nuStock = 5;
+                var alterada = logic.AtualizaRegisto(aplicacao, out _);
+                var apagada = logic.ApagaRegisto(doArtigo.Last().inCodigo, out _);
+                var inexistente = logic.ApagaRegisto(doArtigo.Last().inCodigo, out string mensagem);
+                var dosDois = string.Join(",", logic.DevolveRegistos(new List<int> { 96011, 96012 }).Select(a => a.teCampo2));
+                var campo1 = string.Join(",", logic.DevolveCampo1().Where(c => c.StartsWith("Z6")));
+                return (doArtigo.Count, alterada, apagada, (inexistente, mensagem), dosDois, campo1,
+                    (string.Join(",", logic.DevolveCampo2("Z6 Renault")), logic.DevolveRegistos().Count(a => a.inArtigo == 96012), logic.DevolveRegistos(new List<int>()).Count));
+            });
+            Assert.Equal(2, r.Item1);
+            Assert.True(r.Item2);
+            Assert.True(r.Item3);
+            Assert.False(r.Item4.Item1);
+            Assert.StartsWith("A aplicação ", r.Item4.Item2);
+            Assert.Equal("Clio,Ibiza", r.Item5);
+            Assert.Equal("Z6 Renault,Z6 Seat", r.Item6);
+            Assert.Equal("Clio", r.Item7.Item1);
+            Assert.Equal(1, r.Item7.Item2);
+            Assert.Equal(0, r.Item7.Item3);
+            Assert.Equal(5m, BaseDados.Escalar("gestoc", "SELECT nuStock FROM tbWebS_CatalogosArtigos WHERE inArtigo = 96011"));
+            Assert.Equal("1.5 dCi", BaseDados.Escalar("gestoc", "SELECT teCampo20 FROM tbWebS_CatalogosArtigos WHERE inArtigo = 96011"));
+        }
+
+        [Fact]
+        public void DefinicoesDoCatalogoEContador()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_CatalogosDefinicoes WHERE inFamilia BETWEEN 960 AND 969 OR (inFamilia = 1 AND inSubFamilia = 117);" +
+                "INSERT INTO tbWebS_CatalogosDefinicoes (inFamilia, inSubFamilia, inContador, loEbay) VALUES (960, 2, 0, 1), (961, 1, 0, 0), (1, 117, 10, 0)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_CatalogosDefinicoes_Logic();
+                var nova = logic.AdicionaRegisto(new tbWebS_CatalogosDefinicoes_Model { inFamilia = 960, inSubFamilia = 1, inPeso = 3, loStd = true, teDescricaoStd = "Motor" }, out _);
+                var repetida = logic.AdicionaRegisto(new tbWebS_CatalogosDefinicoes_Model { inFamilia = 960, inSubFamilia = 1 }, out string mensagemRepetida);
+                var definicao = logic.DevolveRegisto(960, 1);
+                definicao.loCustoJusto = true;
+                var alterada = logic.AtualizaRegisto(definicao, out _);
+                var contador = logic.AlteraContador(960, 1, out _);
+                var contador117 = logic.AlteraContador(1, 5, out _);
+                var semDefinicao = logic.AlteraContador(969, 9, out string mensagemContador);
+                var daFamilia = string.Join(",", logic.DevolveRegistos(960, 0).Select(d => d.inSubFamilia));
+                var pares = string.Join(",", logic.DevolveRegistos(new List<Tuple<int, int>> { Tuple.Create(960, 2), Tuple.Create(961, 1), Tuple.Create(969, 9) })
+                    .Select(d => d.inFamilia + "/" + d.inSubFamilia));
+                var apagada = logic.ApagaRegisto(961, 1, out _);
+                return (nova, (repetida, mensagemRepetida), alterada, (contador, contador117, semDefinicao, mensagemContador), daFamilia, pares,
+                    (apagada, logic.DevolveRegisto(961, 1) == null, logic.DevolveRegistos(969, 0).Count));
+            });
+            Assert.True(r.Item1);
+            Assert.False(r.Item2.Item1);
+            Assert.Contains("Duplicate", r.Item2.Item2);
+            Assert.True(r.Item3);
+            Assert.Equal((true, true, false, "A família 969 / subfamília 9 não tem definição."), r.Item4);
+            Assert.Equal("1,2", r.Item5);
+            Assert.Equal("960/2,961/1", r.Item6);
+            Assert.Equal((true, true, 0), r.Item7);
+            Assert.Equal("1|1|Motor|1", Convert.ToString(BaseDados.Escalar("gestoc",
+                "SELECT CONCAT(inContador, '|', loCustoJusto, '|', teDescricaoStd, '|', loStd) FROM tbWebS_CatalogosDefinicoes WHERE inFamilia = 960 AND inSubFamilia = 1")));
+            Assert.Equal(11, BaseDados.Escalar("gestoc", "SELECT inContador FROM tbWebS_CatalogosDefinicoes WHERE inFamilia = 1 AND inSubFamilia = 117"));
+        }
+
+        [Fact]
+        public void FamiliasPadraoFiltradasPaginadasEVazias()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_FamiliasStd WHERE inCodigo BETWEEN 96000 AND 96999;" +
+                "INSERT INTO tbWebS_FamiliasStd VALUES (96001,'Z6-MOT','Z6 Motor','ana'),(96002,'Z6-TRA','Z6 Transmissão','rui'),(96003,'Z6-MOT2','Z6 Motor auxiliar','ana')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_FamiliasStd_Logic();
+                var motor = string.Join(",", logic.DevolveRegistos(0, "Z6 Motor", "", "", null, null, out int paginasMotor).Select(f => f.inCodigo));
+                var codigo = logic.DevolveRegistos(0, "", "Z6-TRA", "", null, null, out _).Single().teDescricao;
+                var pagina2 = string.Join(",", logic.DevolveRegistos(0, "Z6 ", "", "ana", 2, 1, out int paginasAna).Select(f => f.teCodigo));
+                var porCodigo = logic.DevolveRegistos(96002, "", "", "", 1, 1, out _).Single().teCodigo;
+                return (motor, paginasMotor, codigo, pagina2, paginasAna, porCodigo, logic.DevolveRegistos(0, "Z6 Travões", "", "", 1, 10, out int paginasNenhuma).Count + paginasNenhuma);
+            });
+            Assert.Equal(("96001,96003", 1, "Z6 Transmissão", "Z6-MOT2", 2, "Z6-TRA", 0), r);
+        }
+
+        [Fact]
+        public void SubFamiliasPadraoDaFamiliaPaginadasEVazias()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_SubFamiliasStd WHERE inCodigo BETWEEN 96000 AND 96999;" +
+                "INSERT INTO tbWebS_SubFamiliasStd VALUES (96101,96001,'Z6-BLO','Z6 Bloco','ana'),(96102,96001,'Z6-CAB','Z6 Cabeça','ana'),(96103,96002,'Z6-CAI','Z6 Caixa','rui')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_SubFamiliasStd_Logic();
+                var daFamilia = string.Join(",", logic.DevolveRegistos(0, 96001, "", "", "", 1, 1, out int paginas).Select(s => s.teCodigo));
+                var porCodigo = logic.DevolveRegistos(96103, 0, "", "", "", 1, 1, out _).Single().inFamiliaStd;
+                var porDescricao = string.Join(",", logic.DevolveRegistos(0, 0, "Z6 Ca", "", "rui", null, null, out _).Select(s => s.inCodigo));
+                return (daFamilia, paginas, porCodigo, porDescricao, logic.DevolveRegistos(0, 96009, "", "", "", null, null, out int nenhuma).Count + nenhuma);
+            });
+            Assert.Equal(("Z6-BLO", 2, 96002, "96103", 0), r);
+        }
+
+        [Fact]
+        public void AssociacoesASubFamiliasPadrao()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_StdAssociacaoSubFamilias WHERE inFamilia BETWEEN 960 AND 969;" +
+                "INSERT INTO tbWebS_StdAssociacaoSubFamilias VALUES (960, 1, 96101), (960, 2, 96101)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_StdAssociacaoSubFamilias_Logic();
+                var nova = logic.AdicionaRegisto(new tbWebS_StdAssociacaoSubFamilias_Model { inFamilia = 961, inSubFamilia = 1, inSubFamiliaStd = 96102 }, out _);
+                var repetida = logic.AdicionaRegisto(new tbWebS_StdAssociacaoSubFamilias_Model { inFamilia = 961, inSubFamilia = 1, inSubFamiliaStd = 96101 }, out string mensagem);
+                var associada = logic.DevolveRegisto(961, 1).inSubFamiliaStd;
+                var daPadrao = string.Join(",", logic.DevolveRegistos(96101, 0, 0).Select(a => a.inFamilia + "/" + a.inSubFamilia));
+                var apagadas = logic.ApagaRegisto(96101, 960, 0, out _);
+                var nenhuma = logic.ApagaRegisto(96101, 960, 0, out string mensagemNenhuma);
+                return (nova, repetida, mensagem.Contains("Duplicate"), associada, daPadrao, apagadas, (nenhuma, mensagemNenhuma, logic.DevolveRegisto(960, 1) == null));
+            });
+            Assert.Equal((true, false, true, 96102, "960/1,960/2", true), (r.Item1, r.Item2, r.Item3, r.Item4, r.Item5, r.Item6));
+            Assert.Equal((false, "A subfamília padrão 96101 não tem essa associação.", true), r.Item7);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebS_StdAssociacaoSubFamilias WHERE inFamilia BETWEEN 960 AND 969"));
+        }
+
+        [Fact]
+        public void PublicacoesLidasEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_Publicacoes WHERE inCodigo BETWEEN 96000 AND 96999;" +
+                "INSERT INTO tbWebS_Publicacoes VALUES (96001, 'Z6 StandVirtual', 1, 0), (96002, 'Z6 eBay', 3, 10)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_Publicacoes_Logic();
+                var publicacao = logic.DevolveRegisto(96002);
+                publicacao.moPercentagem = 12.5m;
+                var alterada = logic.AtualizaRegisto(publicacao, out _);
+                var inexistente = logic.AtualizaRegisto(new tbWebS_Publicacoes_Model { inCodigo = 96999, teDescricao = "x", inProtocolo = 1 }, out string mensagem);
+                return (publicacao.teDescricao + "/" + publicacao.inProtocolo, alterada, inexistente, mensagem, logic.DevolveRegistos(0).Count(p => p.inCodigo >= 96000 && p.inCodigo <= 96999),
+                    logic.DevolveRegistos(96001).Single().teDescricao, logic.DevolveRegisto(96999) == null);
+            });
+            Assert.Equal(("Z6 eBay/3", true, false, "A publicação 96999 não existe.", 2, "Z6 StandVirtual", true), r);
+            Assert.Equal(12.5m, BaseDados.Escalar("gestoc", "SELECT moPercentagem FROM tbWebS_Publicacoes WHERE inCodigo = 96002"));
+        }
+
+        [Fact]
+        public void ChavesDaPublicacaoLidasEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_PublicacoesChaves WHERE inPublicacao BETWEEN 96000 AND 96999;" +
+                "INSERT INTO tbWebS_PublicacoesChaves VALUES (96001, 'link', 'http://a'), (96001, 'token', 't1'), (96002, 'link', 'http://b')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_PublicacoesChaves_Logic();
+                var chaves = string.Join(",", logic.DevolveRegistos(96001, "").Select(c => c.teChave + "=" + c.teValor));
+                var alterada = logic.AtualizaRegisto(new tbWebS_PublicacoesChaves_Model { inPublicacao = 96001, teChave = "token", teValor = "t2" }, out _);
+                var inexistente = logic.AtualizaRegisto(new tbWebS_PublicacoesChaves_Model { inPublicacao = 96002, teChave = "token", teValor = "x" }, out string mensagem);
+                return (chaves, logic.DevolveRegistos(96001, "token").Single().teValor, alterada, inexistente, mensagem, logic.DevolveRegistos(96009, "").Count);
+            });
+            Assert.Equal(("link=http://a,token=t1", "t2", true, false, "A publicação 96002 não tem a chave token.", 0), r);
+        }
+
+        [Fact]
+        public void ArtigosAPublicarEARemoverPorCanal()
+        {
+            BaseDados.Executa("gestoc",
+                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 96000 AND 96999;" +
+                "DELETE FROM tbWebS_CatalogosDefinicoes WHERE inFamilia BETWEEN 960 AND 969;" +
+                "DELETE FROM tbWebS_ArtigosImagens WHERE inArtigo BETWEEN 96000 AND 96999;" +
+                "DELETE FROM tbWebS_CatalogosArtigos WHERE inArtigo BETWEEN 96000 AND 96999;" +
+                "DELETE FROM tbWebS_Publicacoes WHERE inCodigo BETWEEN 96000 AND 96999;" +
+                "DELETE FROM tbWebS_PublicacoesArtigos WHERE inArtigo BETWEEN 96000 AND 96999;" +
+                // 96201 engine (Std and eBay), 96202 gearbox (CustoJusto only), 96203 no images, 96204 no stock
+                "INSERT INTO tbArtigos (inNumero, teReferencia, inFamilia, inSubFamilia) VALUES (96201,'Z6A',960,1),(96202,'Z6B',960,2),(96203,'Z6C',960,1),(96204,'Z6D',960,1);" +
+                "INSERT INTO tbWebS_CatalogosDefinicoes (inFamilia, inSubFamilia, loStd, loCustoJusto, loEbay) VALUES (960,1,1,0,1),(960,2,0,1,0);" +
+                "INSERT INTO tbWebS_ArtigosImagens (inArtigo, inOrdem, teCaminho) VALUES (96201,1,'a'),(96202,1,'b'),(96204,1,'d');" +
+                "INSERT INTO tbWebS_CatalogosArtigos (inArtigo, nuStock) VALUES (96201,1),(96202,2),(96203,1),(96204,0);" +
+                "INSERT INTO tbWebS_Publicacoes VALUES (96001,'Z6 Std',1,0),(96002,'Z6 CJ',2,0),(96003,'Z6 eBay',3,0);" +
+                // 96201 already on eBay; 96202 on eBay, which its subfamily does not allow; 96204 on Std with no stock
+                "INSERT INTO tbWebS_PublicacoesArtigos (inArtigo, inPublicacao, teCodigo) VALUES (96201,96003,'E1'),(96202,96003,'E2'),(96204,96001,'S4')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbWebS_PublicacoesArtigos_Logic();
+                Func<List<int>, string> meus = l => string.Join(",", l.Where(a => a >= 96000 && a <= 96999));
+                return (meus(logic.DevolveArtigoPublicarStd()) + "|" + meus(logic.DevolveArtigoPublicarCustoJusto()) + "|" + meus(logic.DevolveArtigoPublicarEbay()),
+                    meus(logic.DevolveArtigosRemoverStd()) + "|" + meus(logic.DevolveArtigosRemoverCustoJusto()) + "|" + meus(logic.DevolveArtigosRemoverEbay()),
+                    string.Join(",", logic.DevolveArtigoRemoverStock().Where(p => p.Item1 >= 96000 && p.Item1 <= 96999).Select(p => p.Item1 + "/" + p.Item2)),
+                    string.Join(",", logic.DevolveRestigos(new List<int> { 96201, 96202, 96203 }).Select(p => p.teCodigo)),
+                    logic.DevolveRestigos(96201).Single().inPublicacao, logic.DevolveRestigos(96203).Count);
+            });
+            Assert.Equal("96201|96202|", r.Item1);
+            Assert.Equal("||96202", r.Item2);
+            Assert.Equal("96204/96001", r.Item3);
+            Assert.Equal("E1,E2", r.Item4);
+            Assert.Equal(96003, r.Item5);
+            Assert.Equal(0, r.Item6);
+        }
+
+        [Fact]
+        public void CatalogosPorReferencias()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCatalogos WHERE inCodigo BETWEEN 96000 AND 96999;" +
+                "INSERT INTO tbCatalogos VALUES (96001,'Z6 Renault','Clio','1.5','','', 'Clio 1.5'),(96002,'Z6 Renault','Clio','1.2','','','Clio 1.2'),(96003,'Z6 Renault','Megane','1.5','','','Megane')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCatalogos_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "Z6 Renault", "Clio", "", "", "").Select(c => c.inCodigo)),
+                    string.Join(",", logic.DevolveRegistos(0, "Z6 Renault", "", "1.5", "", "").Select(c => c.teDescricao)),
+                    logic.DevolveRegistos(96002, "", "", "", "", "").Single().teReferencia3,
+                    logic.DevolveRegistos(0, "Z6 Renault", "Twingo", "", "", "").Count);
+            });
+            Assert.Equal(("96002,96001", "Clio 1.5,Megane", "1.2", 0), r);
+        }
+
+        [Fact]
+        public void CatalogacaoPorCatalogoEArtigo()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCatalogacao WHERE inCatalogo BETWEEN 96000 AND 96999;" +
+                "INSERT INTO tbCatalogacao VALUES (96001, 96201), (96001, 96202), (96002, 96201)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCatalogacao_Logic();
+                return (string.Join(",", logic.DevolveRegistos(96001, 0).Select(c => c.inArtigo)),
+                    string.Join(",", logic.DevolveRegistos(0, 96201).Where(c => c.inCatalogo >= 96000).Select(c => c.inCatalogo)),
+                    logic.DevolveRegistos(96002, 96201).Count, logic.DevolveRegistos(96002, 96202).Count);
+            });
+            Assert.Equal(("96201,96202", "96001,96002", 1, 0), r);
+        }
+
+        [Fact]
+        public void CategoriasFiltradasPaginadasEVazias()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCategorias WHERE teCodigo LIKE 'Z6%';" +
+                "INSERT INTO tbCategorias VALUES ('Z6A','Z6 Oficinas'),('Z6B','Z6 Revenda'),('Z6C','Z6 Oficinas Norte')");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCategorias_Logic();
+                return (string.Join(",", logic.DevolveRegistos("", "Z6 Oficinas", null, null).Select(c => c.teCodigo)),
+                    logic.DevolveRegistos("Z6B", "", null, null).Single().teDescricao,
+                    string.Join(",", logic.DevolveRegistos("", "Z6 ", 2, 2).Select(c => c.teCodigo)),
+                    logic.DevolveRegistos("", "Z6 Particulares", 1, 10).Count);
+            });
+            Assert.Equal(("Z6A,Z6C", "Z6 Revenda", "Z6B", 0), r);
+        }
+
+        [Fact]
+        public void ObjetivosDaFilialCriadosRecusadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFiliais_Objetivos WHERE inAno = 2096");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbFiliais_Objetivos_Logic();
+                var geral = logic.AdicionaRegisto(new tbFiliais_Objetivos_Model { byFilial = 1, inAno = 2096, inMes = 1, moValor = 10000 }, out _);
+                var daFamilia = logic.AdicionaRegisto(new tbFiliais_Objetivos_Model { byFilial = 1, inAno = 2096, inMes = 1, inFamilia = 960, nuQuantidade = 50 }, out _);
+                var semDados = logic.AdicionaRegisto(new tbFiliais_Objetivos_Model { inMes = 2 }, out string mensagem);
+                var semValor = logic.AdicionaRegisto(new tbFiliais_Objetivos_Model { byFilial = 1, inAno = 2096, inMes = 2, inMarca = 3 }, out string mensagemValor);
+                var objetivo = logic.DevolveTodos(0).Single(o => o.inAno == 2096 && o.inFamilia == 960);
+                objetivo.nuQuantidade = 60;
+                var alterado = logic.AlteraRegisto(objetivo, out _);
+                var lido = logic.DevolveTodos(objetivo.inCodigo).Single().nuQuantidade;
+                var apagado = logic.ApagaRegisto(objetivo, out _);
+                var inexistente = logic.ApagaRegisto(objetivo, out string mensagemApaga);
+                return (geral && daFamilia, (semDados, mensagem), (semValor, mensagemValor), alterado, lido, apagado, (inexistente, mensagemApaga.StartsWith("O objetivo ")));
+            });
+            Assert.True(r.Item1);
+            Assert.Equal((false, "Preencha Filial.Preencha Ano.Preencha Valor."), r.Item2);
+            Assert.Equal((false, "Preencha Valor ou Quantidade"), r.Item3);
+            Assert.True(r.Item4);
+            Assert.Equal(60m, r.Item5);
+            Assert.True(r.Item6);
+            Assert.Equal((false, true), r.Item7);
+            Assert.Equal("1|1|10000.00", Convert.ToString(BaseDados.Escalar("gestoc",
+                "SELECT CONCAT(COUNT(*), '|', MIN(byFilial), '|', MIN(moValor)) FROM tbFiliais_Objetivos WHERE inAno = 2096")));
+        }
+
+        [Fact]
+        public void ViaturasCriadasProcuradasAlteradasInativadasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas WHERE teMatricula LIKE 'Z7-%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Logic();
+                logic.NovaViatura(new tbViaturas_Model { teMatricula = "Z7-00-01", teMarca = "Renault", teModelo = "Clio", inProprietario = 9701, teNome = "Rui",
+                    teContacto = "910000001", dhData_Livrete = new DateTime(2020, 5, 4) }, out _);
+                logic.NovaViatura(new tbViaturas_Model { teMatricula = "Z7-00-02", teMarca = "Renault", teModelo = "Megane", inProprietario = 9701, teNome = "Rui" }, out _);
+                logic.NovaViatura(new tbViaturas_Model { teMatricula = "Z7-00-03", teMarca = "Opel", teModelo = "Corsa", teNome = "Ana" }, out _);
+                var repetida = logic.NovaViatura(new tbViaturas_Model { teMatricula = "Z7-00-03" }, out string mensagemRepetida);
+                var renault = logic.DevolveRegistos("", "Renault", "", "Z7-", 2, 1, null, out int totalRenault).Single();
+                var doDono = logic.DevolveRegistosByProprietario(9701).Count;
+                var viatura = logic.DevolveRegistos("Z7-00-01", 1, 10, out _).Single();
+                viatura.teCor = "Azul";
+                viatura.teNome = "Rui Silva";
+                logic.UpdateViatura(viatura, out _);
+                viatura.teCor = "Verde";
+                viatura.teNome = "Outro";
+                logic.UpdateViatura_Zensazo(viatura, out _);
+                var inativa = logic.Inativa_Viatura("Z7-00-02", out _);
+                var ativas = string.Join(",", logic.DevolveRegistos("", "", "", "Z7-", null, null, false, out _).Select(v => v.teMatricula));
+                var listas = string.Join("|", logic.DevolveViaturasAutocomplete("Z7-00")) + ";" + string.Join("|", logic.Viaturas_AutoCompleteMatricula("7-00-03"))
+                    + ";" + logic.DevolveViaturaMatricula("Z7-00-03").teModelo + ";" + logic.DevolveDadosProprietarioByMatricula("Z7-00-01").teContacto
+                    + ";" + string.Join("|", logic.DevolveViaturasSimplificado("Z7-", 1, 2, out int totalSimplificado).Select(v => v.teMatricula)) + ";" + totalSimplificado;
+                var existe = logic.ExisteViatura("Z7-00-03", out string mensagemExiste) && logic.VerificaExisteRegisto("Z7-00-03") && !logic.VerificaExisteRegisto("Z7-99-99");
+                var apagada = logic.ApagaViatura("Z7-00-03", out _) && !logic.ApagaViatura("Z7-00-03", out string mensagemApaga) && mensagemApaga.Contains("inexistente");
+                return (repetida + ";" + (mensagemRepetida != ""), renault.teMatricula + ";" + totalRenault + ";" + doDono, inativa + ";" + ativas, listas,
+                    existe + ";" + mensagemExiste, apagada, logic.DevolveRegistos("Z7-00-99", null, null, out _).Count);
+            });
+            Assert.Equal("False;True", r.Item1);
+            Assert.Equal("Z7-00-02;2;2", r.Item2);
+            Assert.Equal("True;Z7-00-01,Z7-00-03", r.Item3);
+            Assert.Equal("Z7-00-01|Z7-00-03;Z7-00-03 - Opel Corsa;Corsa;910000001;Z7-00-01|Z7-00-02;3", r.Item4);
+            Assert.Equal("True;A viatura Z7-00-03 já existe.", r.Item5);
+            Assert.True(r.Item6);
+            Assert.Equal(0, r.Item7);
+            Assert.Equal("Verde|Rui Silva|2020-05-04", BaseDados.Escalar("gestoc", "SELECT CONCAT_WS('|', teCor, teNome, DATE(dhData_Livrete)) FROM tbViaturas WHERE teMatricula = 'Z7-00-01'"));
+        }
+
+        [Fact]
+        public void AlertasAdicionadosProcuradosETratados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Alertas WHERE teMatricula LIKE 'Z7-%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Alertas_Logic();
+                var primeiro = logic.AdicionaLinha(new tbViaturas_Alertas_Model { teMatricula = "Z7-00-01", teNatureza = "C", inCliente = 9701, loActivo = true, dhData = new DateTime(2026, 1, 1),
+                    teResumo = "Travões" }, out _);
+                logic.AdicionaLinhaV2(new tbViaturas_Alertas_Model { teMatricula = "Z7-00-01", teNatureza = "O", loActivo = true, dhData = new DateTime(2026, 1, 2), teResumo = "Encomenda",
+                    teDocTipo = "OR", inDocNumero = 9702 }, out int idEncomenda, out _);
+                logic.AdicionaLinhaV2(new tbViaturas_Alertas_Model { teMatricula = "Z7-00-02", teNatureza = "C", loActivo = true, dhData = new DateTime(2026, 1, 3), teResumo = "Pneus" },
+                    out int idPneus, out _);
+                var daViatura = string.Join(",", logic.DevolveRegistos("Z7-00-01", "", null, null).Select(a => a.teResumo));
+                var doCliente = logic.DevolveRegistos("Z7-00-01", "C", 9701, true).Single().teResumo;
+                var doDocumento = logic.DevolveRegistosTipoNrDoc("OR", 9702, true).Single().inCodigo == idEncomenda;
+                var porIds = string.Join(",", logic.DevolveRegistosListaIds(new List<int> { idEncomenda, idPneus }).Select(a => a.teResumo));
+                var tratado = logic.ColocaComoTratado(idPneus, out _);
+                var inexistente = logic.ColocaComoTratado(-1, out string mensagem);
+                return (primeiro, daViatura, doCliente, doDocumento, porIds, tratado + ";" + inexistente + ";" + mensagem,
+                    logic.DevolveRegistos("Z7-00-02", "", null, true).Count + logic.DevolveRegistosListaIds(new List<int>()).Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("Encomenda,Travões", r.Item2);
+            Assert.Equal("Travões", r.Item3);
+            Assert.True(r.Item4);
+            Assert.Equal("Pneus,Encomenda", r.Item5);
+            Assert.Equal("True;False;Alerta inexistente: -1", r.Item6);
+            Assert.Equal(0, r.Item7);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbViaturas_Alertas WHERE teMatricula = 'Z7-00-02' AND loTratado = 1 AND loActivo = 0")));
+        }
+
+        [Fact]
+        public void CilindradasCriadasFiltradasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Cilindradas WHERE teDescricao LIKE 'Z7%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Cilindradas_Logic();
+                int id = logic.AdicionaRegisto(new tbViaturas_Cilindradas_Model { teDescricao = "Z7 1200", inArtigo = 9701 }, out _);
+                logic.AdicionaRegisto(new tbViaturas_Cilindradas_Model { teDescricao = "Z7 1600", inArtigo = 9702 }, out _);
+                var doArtigo = logic.DevolveRegistos(0, "Z7", 9702).Single().teDescricao;
+                var cilindrada = logic.DevolveRegistos(id, "", 0).Single();
+                cilindrada.teDescricao = "Z7 1250";
+                var alterada = logic.AlteraRegisto(cilindrada, out _);
+                var apagada = logic.ApagaRegisto(id, out _);
+                var inexistente = logic.ApagaRegisto(id, out string mensagem);
+                return (id > 0, doArtigo, alterada && apagada, inexistente + ";" + mensagem.StartsWith("Cilindrada inexistente"), logic.DevolveRegistos(0, "Z7 9", 0).Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("Z7 1600", r.Item2);
+            Assert.True(r.Item3);
+            Assert.Equal("False;True", r.Item4);
+            Assert.Equal(0, r.Item5);
+            Assert.Equal("Z7 1600", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teDescricao) FROM tbViaturas_Cilindradas WHERE teDescricao LIKE 'Z7%'"));
+        }
+
+        [Fact]
+        public void EstadosESituacoesFiltradosPaginadosEVazios()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Estados WHERE inCodigo BETWEEN 9701 AND 9709; DELETE FROM tbViaturas_Situacao WHERE inCodigo BETWEEN 9701 AND 9709;" +
+                "INSERT INTO tbViaturas_Estados VALUES (9701,'Z7 Em reparação'),(9702,'Z7 Pronta'),(9703,'Z7 Em espera de peças');" +
+                "INSERT INTO tbViaturas_Situacao VALUES (9701,'Z7 Nova'),(9702,'Z7 Usada'),(9703,'Z7 Abatida')");
+            var r = AspNet.Executa(() =>
+            {
+                var estados = new tbViaturas_Estados_Logic();
+                var situacoes = new tbViaturas_Situacao_Logic();
+                return (string.Join(",", estados.DevolveRegistos(0, "Z7 Em").Select(e => e.inCodigo)), estados.DevolveRegistos(9702, "").Single().teDescricao,
+                    estados.DevolveRegistos(0, "Z7 Vendida").Count, string.Join(",", situacoes.DevolveRegistos(0, "Z7", 2, 2).Select(s => s.teDescricao)),
+                    situacoes.DevolveRegistos(9701, "", null, null).Single().teDescricao, situacoes.DevolveRegistos(0, "Z7 Roubada", 1, 10).Count);
+            });
+            Assert.Equal("9701,9703", r.Item1);
+            Assert.Equal("Z7 Pronta", r.Item2);
+            Assert.Equal(0, r.Item3);
+            Assert.Equal("Z7 Abatida", r.Item4);
+            Assert.Equal("Z7 Nova", r.Item5);
+            Assert.Equal(0, r.Item6);
+        }
+
+        [Fact]
+        public void GarantiasInseridasFiltradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Garantias WHERE teMatricula LIKE 'Z7-%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Garantias_Logic();
+                var inserida = logic.InsereRegisto(new tbViaturas_Garantias_Model { teMatricula = "Z7-00-01", teEntidadeGarantiaDesignacao = "Z7 Seguradora Norte", teApolice = "A1",
+                    dhData_Inicio = new DateTime(2026, 1, 1), dhData_Fim = new DateTime(2027, 1, 1) }, out _);
+                logic.InsereRegisto(new tbViaturas_Garantias_Model { teMatricula = "Z7-00-02", teEntidadeGarantiaDesignacao = "Z7 Garantia Marca" }, out _);
+                var recusada = logic.InsereRegisto(new tbViaturas_Garantias_Model { teMatricula = "Z7-00-03" }, out string mensagemRecusada);
+                var norte = logic.DevolveRegistos("Seguradora Norte").Single(g => g.teMatricula.StartsWith("Z7-"));
+                var apagada = logic.ApagaRegisto(norte, out _);
+                var inexistente = logic.ApagaRegisto(norte, out string mensagem);
+                return (inserida, norte.teApolice + ";" + norte.dhData_Fim.Year, recusada + ";" + (mensagemRecusada != ""), apagada + ";" + inexistente + ";" + mensagem.StartsWith("Garantia inexistente"),
+                    logic.DevolveRegistos("Z7 Nenhuma").Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("A1;2027", r.Item2);
+            Assert.Equal("False;True", r.Item3);
+            Assert.Equal("True;False;True", r.Item4);
+            Assert.Equal(0, r.Item5);
+            Assert.Equal("Z7-00-02", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teMatricula) FROM tbViaturas_Garantias WHERE teMatricula LIKE 'Z7-%'"));
+        }
+
+        [Fact]
+        public void ImagensInseridasPorMarcaModeloSerieEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Imagens WHERE inMarca = 9701");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Imagens_Logic();
+                int id = logic.InsereRegisto(new tbViaturas_Imagens_Model { inMarca = 9701, inModelo = 1, inSerie = 1, teDescricao = "Frente", teCaminho = "/img/z7a.jpg" }, out _);
+                logic.InsereRegisto(new tbViaturas_Imagens_Model { inMarca = 9701, inModelo = 2, inSerie = 0, teDescricao = "Lado", teCaminho = "/img/z7b.jpg" }, out _);
+                var recusada = logic.InsereRegisto(new tbViaturas_Imagens_Model { inMarca = 9701 }, out string mensagemRecusada);
+                var daMarca = logic.DevolveRegistos(9701, 0, 0).Count;
+                var daSerie = logic.DevolveRegistos(9701, 1, 1).Single().teCaminho;
+                var apagada = logic.ApagaRegisto(new tbViaturas_Imagens_Model { inCodigo = id }, out _);
+                return (id > 0, recusada + ";" + (mensagemRecusada != ""), daMarca, daSerie, apagada, logic.DevolveRegistos(9701, 3, 0).Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("0;True", r.Item2);
+            Assert.Equal(2, r.Item3);
+            Assert.Equal("/img/z7a.jpg", r.Item4);
+            Assert.True(r.Item5);
+            Assert.Equal(0, r.Item6);
+            Assert.Equal("Lado", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teDescricao) FROM tbViaturas_Imagens WHERE inMarca = 9701"));
+        }
+
+        [Fact]
+        public void MarcasCriadasPaginadasEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Marcas WHERE teDescricao LIKE 'Z7%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Marcas_Logic();
+                int id = logic.NovaViatura_Marca(new tbViaturas_Marcas_Model { teDescricao = "Z7 Alfa" }, out _);
+                logic.NovaViatura_Marca(new tbViaturas_Marcas_Model { teDescricao = "Z7 Beta" }, out _);
+                logic.NovaViatura_Marca(new tbViaturas_Marcas_Model { teDescricao = "Z7 Gama" }, out _);
+                int repetida = logic.NovaViatura_Marca(new tbViaturas_Marcas_Model { teDescricao = "Z7 Beta" }, out string mensagemRepetida);
+                var pagina2 = string.Join(",", logic.DevolveRegistos(0, "Z7", 2, 2).Select(m => m.teDescricao));
+                var alterada = logic.AtualizaViatura_Marca(new tbViaturas_Marcas_Model { inCodigo = id, teDescricao = "Z7 Alfa Romeo" }, out _);
+                var inexistente = logic.AtualizaViatura_Marca(new tbViaturas_Marcas_Model { inCodigo = -1, teDescricao = "Z7 X" }, out string mensagem);
+                return (id > 0, repetida + ";" + (mensagemRepetida != ""), pagina2, alterada + ";" + inexistente + ";" + mensagem, logic.DevolveRegistos(id, "", 0, 0).Single().teDescricao,
+                    logic.DevolveRegistos(0, "Z7 Delta", 1, 10).Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("0;True", r.Item2);
+            Assert.Equal("Z7 Gama", r.Item3);
+            Assert.Equal("True;False;Marca inexistente: -1", r.Item4);
+            Assert.Equal("Z7 Alfa Romeo", r.Item5);
+            Assert.Equal(0, r.Item6);
+        }
+
+        [Fact]
+        public void ModelosDaMarcaCriadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Modelos WHERE inMarca IN (9701, 9702)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Modelos_Logic();
+                int id = logic.NovoViatura_Modelo(new tbViaturas_Modelos_Model { inMarca = 9701, teDescricao = "Z7 Clio" }, out _);
+                logic.NovoViatura_Modelo(new tbViaturas_Modelos_Model { inMarca = 9701, teDescricao = "Z7 Megane" }, out _);
+                logic.NovoViatura_Modelo(new tbViaturas_Modelos_Model { inMarca = 9702, teDescricao = "Z7 Corsa" }, out _);
+                var daMarca = string.Join(",", logic.DevolveRegistos(0, "Z7", 9701, 0, 0).Select(m => m.teDescricao));
+                var pagina = string.Join(",", logic.DevolveRegistos(0, "Z7", 0, 1, 2).Select(m => m.teDescricao));
+                var alterado = logic.AtualizaViatura_Modelo(new tbViaturas_Modelos_Model { inCodigo = id, inMarca = 9701, teDescricao = "Z7 Clio IV" }, out _);
+                var apagado = logic.ApagaViatura_Modelo(id, out _);
+                var inexistente = logic.ApagaViatura_Modelo(id, out string mensagem);
+                return (daMarca, pagina, alterado && apagado, inexistente + ";" + mensagem.StartsWith("Modelo inexistente"), logic.DevolveRegistos(id, "", 0, 0, 0).Count);
+            });
+            Assert.Equal("Z7 Clio,Z7 Megane", r.Item1);
+            Assert.Equal("Z7 Clio,Z7 Corsa", r.Item2);
+            Assert.True(r.Item3);
+            Assert.Equal("False;True", r.Item4);
+            Assert.Equal(0, r.Item5);
+            Assert.Equal("Z7 Corsa,Z7 Megane", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teDescricao ORDER BY teDescricao) FROM tbViaturas_Modelos WHERE inMarca IN (9701, 9702)"));
+        }
+
+        [Fact]
+        public void SeriesDoModeloCriadasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Modelos_Series WHERE inMarca = 9701");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Modelos_Series_Logic();
+                int id = logic.NovoViatura_Modelo_Serie(new tbViaturas_Modelos_Series_Model { inMarca = 9701, inModelo = 1, teDescricao = "Z7 Fase 1" }, out _);
+                logic.NovoViatura_Modelo_Serie(new tbViaturas_Modelos_Series_Model { inMarca = 9701, inModelo = 1, teDescricao = "Z7 Fase 2" }, out _);
+                logic.NovoViatura_Modelo_Serie(new tbViaturas_Modelos_Series_Model { inMarca = 9701, inModelo = 2, teDescricao = "Z7 Fase 1" }, out _);
+                var doModelo = string.Join(",", logic.DevolveRegistos(0, 9701, 1, "", 0, 0).Select(s => s.teDescricao));
+                var fase1 = logic.DevolveRegistos(0, 9701, 0, "Fase 1", 1, 10).Count;
+                var alterada = logic.AtualizaViatura_Modelo_Serie(new tbViaturas_Modelos_Series_Model { inCodigo = id, inMarca = 9701, inModelo = 1, teDescricao = "Z7 Fase 1b" }, out _);
+                var apagada = logic.ApagaViatura_Modelo_Serie(id, out _);
+                var inexistente = logic.ApagaViatura_Modelo_Serie(id, out string mensagem);
+                return (doModelo, fase1, alterada && apagada, inexistente + ";" + mensagem.StartsWith("Série inexistente"), logic.DevolveRegistos(0, 9701, 3, "", 0, 0).Count);
+            });
+            Assert.Equal("Z7 Fase 1,Z7 Fase 2", r.Item1);
+            Assert.Equal(2, r.Item2);
+            Assert.True(r.Item3);
+            Assert.Equal("False;True", r.Item4);
+            Assert.Equal(0, r.Item5);
+            Assert.Equal(2L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbViaturas_Modelos_Series WHERE inMarca = 9701")));
+        }
+
+        [Fact]
+        public void PecasDaViaturaAdicionadasEncontradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Pecas WHERE teMatricula LIKE 'Z7-%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Pecas_Logic();
+                logic.AdicionaRegisto(new tbViaturas_Pecas_Model { teMatricula = "Z7-00-01", inArtigo = 9701, teDescricao = "Farol", teReferencia = "F1" }, out _, out int id);
+                logic.AdicionaRegisto(new tbViaturas_Pecas_Model { teMatricula = "Z7-00-01", inArtigo = 9702, teDescricao = "Porta", teReferencia = "P1" }, out _, out _);
+                var recusada = logic.AdicionaRegisto(new tbViaturas_Pecas_Model { inArtigo = 9703 }, out string mensagemRecusada, out int idRecusada);
+                var daViatura = string.Join(",", logic.DevolveRegistos("Z7-00-01", 0).Select(p => p.teReferencia));
+                var farol = logic.DevolveRegisto("Z7-00-01", 9701).inCodigo == id;
+                var nenhuma = logic.DevolveRegisto("Z7-00-02", 9701) == null;
+                var apagada = logic.ApagaRegisto(id, out _);
+                var inexistente = logic.ApagaRegisto(id, out string mensagem);
+                return (recusada + ";" + idRecusada + ";" + (mensagemRecusada != ""), daViatura, farol && nenhuma, apagada + ";" + inexistente + ";" + mensagem.StartsWith("Peça inexistente"));
+            });
+            Assert.Equal("False;0;True", r.Item1);
+            Assert.Equal("F1,P1", r.Item2);
+            Assert.True(r.Item3);
+            Assert.Equal("True;False;True", r.Item4);
+            Assert.Equal("P1", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teReferencia) FROM tbViaturas_Pecas WHERE teMatricula LIKE 'Z7-%'"));
+        }
+
+        [Fact]
+        public void MarcasModelosESeriesDaFrotaWeb()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebViaturas_Marcas WHERE teDescricao LIKE 'Z7%'; DELETE FROM tbWebViaturas_Modelos WHERE teDescricao LIKE 'Z7%';" +
+                "DELETE FROM tbWebViaturas_Modelos_Series WHERE teDescricao LIKE 'Z7%'");
+            var r = AspNet.Executa(() =>
+            {
+                var marcas = new tbWebViaturas_Marcas_Logic();
+                int marca = marcas.NovaViatura_Marca(new tbWebViaturas_Marcas_Model { teDescricao = "Z7 Iveco" }, out _);
+                marcas.NovaViatura_Marca(new tbWebViaturas_Marcas_Model { teDescricao = "Z7 Man" }, out _);
+                int repetida = marcas.NovaViatura_Marca(new tbWebViaturas_Marcas_Model { teDescricao = "Z7 Man" }, out _);
+                var marcaAlterada = marcas.AtualizaViatura_Marca(new tbWebViaturas_Marcas_Model { inCodigo = marca, teDescricao = "Z7 Iveco Daily" }, out _);
+                var listaMarcas = string.Join(",", marcas.DevolveRegistos(0, "Z7", 1, 10).Select(m => m.teDescricao));
+
+                var modelos = new tbWebViaturas_Modelos_Logic();
+                int modelo = modelos.NovoViatura_Modelo(new tbWebViaturas_Modelos_Model { inMarca = marca, teDescricao = "Z7 35S" }, out _);
+                int outroModelo = modelos.NovoViatura_Modelo(new tbWebViaturas_Modelos_Model { inMarca = marca, teDescricao = "Z7 50C" }, out _);
+                modelos.AtualizaViatura_Modelo(new tbWebViaturas_Modelos_Model { inCodigo = modelo, inMarca = marca, teDescricao = "Z7 35S14" }, out _);
+                var modeloApagado = modelos.ApagaViatura_Modelo(outroModelo, out _) && !modelos.ApagaViatura_Modelo(outroModelo, out _);
+                var listaModelos = string.Join(",", modelos.DevolveRegistos(0, "", marca, 0, 0).Select(m => m.teDescricao));
+
+                var series = new tbWebViaturas_Modelos_Series_Logic();
+                int serie = series.NovoViatura_Modelo_Serie(new tbWebViaturas_Modelos_Series_Model { inMarca = marca, inModelo = modelo, teDescricao = "Z7 2014" }, out _);
+                int outraSerie = series.NovoViatura_Modelo_Serie(new tbWebViaturas_Modelos_Series_Model { inMarca = marca, inModelo = modelo, teDescricao = "Z7 2019" }, out _);
+                series.AtualizaViatura_Modelo_Serie(new tbWebViaturas_Modelos_Series_Model { inCodigo = serie, inMarca = marca, inModelo = modelo, teDescricao = "Z7 2014 E6" }, out _);
+                var serieApagada = series.ApagaViatura_Modelo_Serie(outraSerie, out _) && !series.ApagaViatura_Modelo_Serie(outraSerie, out string mensagemSerie) && mensagemSerie.Contains("inexistente");
+                var listaSeries = string.Join(",", series.DevolveRegistos(0, marca, modelo, "", 1, 10).Select(s => s.teDescricao));
+                return (repetida + ";" + marcaAlterada + ";" + listaMarcas, modeloApagado + ";" + listaModelos, serieApagada + ";" + listaSeries,
+                    marcas.DevolveRegistos(0, "Z7 Volvo", 1, 10).Count + series.DevolveRegistos(0, marca, outroModelo, "", 0, 0).Count);
+            });
+            Assert.Equal("0;True;Z7 Iveco Daily,Z7 Man", r.Item1);
+            Assert.Equal("True;Z7 35S14", r.Item2);
+            Assert.Equal("True;Z7 2014 E6", r.Item3);
+            Assert.Equal(0, r.Item4);
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebViaturas_Modelos_Series WHERE teDescricao LIKE 'Z7%'")));
+        }
+
+        [Fact]
+        public void ActividadesFiltradasPaginadasEVazias()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbActividades WHERE inCodigo BETWEEN 9800 AND 9899;" +
+                "INSERT INTO tbActividades VALUES (9801,'Z8 Lavagem'),(9802,'Z8 Pintura'),(9803,'Z8 Lavagem motor')");
+            var (lavagens, codigo, pagina2, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbActividades_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "Z8 Lavagem", null, null).Select(a => a.inCodigo)),
+                    logic.DevolveRegistos(9802, "", null, null).Single().teDescricao,
+                    string.Join(",", logic.DevolveRegistos(0, "Z8 ", 2, 2).Select(a => a.teDescricao)),
+                    logic.DevolveRegistos(0, "Z8 Nada", 1, 10).Count);
+            });
+            Assert.Equal("9801,9803", lavagens);
+            Assert.Equal("Z8 Pintura", codigo);
+            Assert.Equal("Z8 Lavagem motor", pagina2);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void AvaliacoesFiltradasPaginadasEVazias()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbAvaliacoes WHERE inCodigo BETWEEN 9800 AND 9899;" +
+                "INSERT INTO tbAvaliacoes VALUES (9801,'Z8 Bom'),(9802,'Z8 Mau'),(9803,'Z8 Muito bom')");
+            var (bons, codigo, pagina2, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbAvaliacoes_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "bom", null, null).Where(a => a.inCodigo >= 9800).Select(a => a.inCodigo)),
+                    logic.DevolveRegistos(9802, "", null, null).Single().teDescricao,
+                    string.Join(",", logic.DevolveRegistos(0, "Z8 ", 2, 2).Select(a => a.teDescricao)),
+                    logic.DevolveRegistos(9899, "", 1, 10).Count);
+            });
+            Assert.Equal("9801,9803", bons);
+            Assert.Equal("Z8 Mau", codigo);
+            Assert.Equal("Z8 Muito bom", pagina2);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void SeguradorasFiltradasPaginadasEVazias()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbSeguradoras WHERE inCodigo BETWEEN 9800 AND 9899;" +
+                "INSERT INTO tbSeguradoras VALUES (9801,'Z8 Seguros Norte'),(9802,'Z8 Mutua'),(9803,'Z8 Seguros Sul')");
+            var (seguros, codigo, pagina1, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbSeguradoras_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, "Z8 Seguros", null, null).Select(s => s.inCodigo)),
+                    logic.DevolveRegistos(9802, null, null, null).Single().teDescricao,
+                    string.Join(",", logic.DevolveRegistos(0, "Z8 ", 1, 2).Select(s => s.inCodigo)),
+                    logic.DevolveRegistos(0, "Z8 Nenhuma", null, null).Count);
+            });
+            Assert.Equal("9801,9803", seguros);
+            Assert.Equal("Z8 Mutua", codigo);
+            Assert.Equal("9801,9802", pagina1);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void TiposDeServicoPorDesignacaoEId()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbTipo_Servico WHERE inCodigo BETWEEN 9800 AND 9899;" +
+                "INSERT INTO tbTipo_Servico VALUES (9801,'Z8 Mecanica'),(9802,'Z8 Chaparia'),(9803,'Z8 Mecanica rapida')");
+            var (mecanica, codigo, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbTipo_Servico_Logic();
+                return (string.Join(",", logic.DevolveRegistos("Z8 Mecanica", 0).Select(t => t.inCodigo)),
+                    logic.DevolveRegistos("", 9802).Single().teDesignacao,
+                    logic.DevolveRegistos("Z8 Pneus", 0).Count);
+            });
+            Assert.Equal("9801,9803", mecanica);
+            Assert.Equal("Z8 Chaparia", codigo);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void ServicosDoCabecalhoComDesignacao()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbServicos_Efectuar WHERE inCodigo BETWEEN 9800 AND 9899; DELETE FROM tbCabecalhos_Servicos WHERE teDocumento_Tipo = 'Z8';" +
+                "INSERT INTO tbServicos_Efectuar VALUES (9801,0,'Z8 Revisao'),(9802,0,'Z8 Travoes');" +
+                "INSERT INTO tbCabecalhos_Servicos VALUES ('Z8',1,9801),('Z8',1,9802),('Z8',2,9802)");
+            var (servicos, um, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbCabecalhos_Servicos_Logic();
+                return (string.Join(",", logic.DevolveRegistos("Z8", 1, 0).Select(s => s.teDesignacao)),
+                    logic.DevolveRegistos("Z8", 2, 0).Single().inServico,
+                    logic.DevolveRegistos("Z8", 1, 9803).Count);
+            });
+            Assert.Equal("Z8 Revisao,Z8 Travoes", servicos);
+            Assert.Equal(9802, um);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void ChecklistPartesCriadasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCabecalhos_checklist WHERE teDocumento_tipo = 'Z8'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCabecalhos_checklist_Logic();
+                logic.AdicionaRegisto(new tbCabecalhos_checklist_Model { teDocumento_tipo = "Z8", inDocumento_Numero = 5, inParteViatura = 1, teObservacoes = "Risco" }, out _);
+                logic.AdicionaRegisto(new tbCabecalhos_checklist_Model { teDocumento_tipo = "Z8", inDocumento_Numero = 5, inParteViatura = 2, teObservacoes = "Amolgadela" }, out _);
+                var repetida = logic.AdicionaRegisto(new tbCabecalhos_checklist_Model { teDocumento_tipo = "Z8", inDocumento_Numero = 5, inParteViatura = 1 }, out string msgRepetida);
+                var alterada = logic.AtualizaParteViaturaInfo(new tbCabecalhos_checklist_Model { teDocumento_tipo = "Z8", inDocumento_Numero = 5, inParteViatura = 2, teObservacoes = "Porta" }, out _);
+                var apagada = logic.ApagaParteViatura(new tbCabecalhos_checklist_Model { teDocumento_tipo = "Z8", inDocumento_Numero = 5, inParteViatura = 1 }, out _);
+                var inexistente = logic.AtualizaParteViaturaInfo(new tbCabecalhos_checklist_Model { teDocumento_tipo = "Z8", inDocumento_Numero = 5, inParteViatura = 9 }, out string msg);
+                return (repetida, msgRepetida, alterada, apagada, inexistente, msg,
+                    string.Join(",", logic.DevolveRegistos("Z8", 5, 0).Select(p => p.inParteViatura + ":" + p.teObservacoes)));
+            });
+            Assert.False(r.Item1);
+            Assert.Contains("Duplicate", r.Item2);
+            Assert.True(r.Item3);
+            Assert.True(r.Item4);
+            Assert.False(r.Item5);
+            Assert.Contains("inexistente", r.Item6);
+            Assert.Equal("2:Porta", r.Item7);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCabecalhos_checklist WHERE teDocumento_tipo = 'Z8'"));
+        }
+
+        [Fact]
+        public void DossierCriadoEProcurado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbDossier WHERE teMatricula LIKE 'Z8-%'");
+            var (novo, porDocumento, porMatricula, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbDossier_Logic();
+                var id = logic.NovoDossier(new tbDossier_Model { teMatricula = "Z8-00-AA", teDocumento_Tipo = "OR", inDocumento_Numero = 9801, dhData = new DateTime(2026, 3, 2) }, out _);
+                logic.NovoDossier(new tbDossier_Model { teMatricula = "Z8-00-BB", teDocumento_Tipo = "", inDocumento_Numero = 0, dhData = DateTime.Now }, out _);
+                return (id, logic.DevolveRegistos(0, "OR", 9801, "").Single().inCodigo, logic.DevolveRegistos(0, "", 0, "Z8-00-BB").Single().teMatricula,
+                    logic.DevolveRegistos(0, "OR", 9899, "").Count);
+            });
+            Assert.True(novo > 0);
+            Assert.Equal(novo, porDocumento);
+            Assert.Equal("Z8-00-BB", porMatricula);
+            Assert.Equal(0, nenhum);
+            Assert.Equal("2026-03-02", ((DateTime)BaseDados.Escalar("gestoc", "SELECT dhData FROM tbDossier WHERE inCodigo = " + novo)).ToString("yyyy-MM-dd"));
+        }
+
+        [Fact]
+        public void ConteudoDeDossierCriadoProcuradoEApagado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbDossier_Conteudo WHERE inDossier BETWEEN 980000 AND 980099");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbDossier_Conteudo_Logic();
+                var foto = logic.NovoDossier_Conteudo(new tbDossier_Conteudo_Model { inDossier = 980001, inParte = 2, teChave = "/tmp/z8/a.jpg", teTipo = "D", teGrupo = "D", teOrigem = "RA", inProgenitor = 1 }, out _);
+                logic.NovoDossier_Conteudo(new tbDossier_Conteudo_Model { inDossier = 980001, inParte = 3, teChave = "/tmp/z8/b.jpg", teTipo = "V", teGrupo = "V", teOrigem = "OF", inProgenitor = 1 }, out _);
+                var daParte = logic.DevolveRegistos(0, 980001, 2, "RA").Single().teChave;
+                var todos = logic.DevolveRegistos(0, 980001, 0, "").Count;
+                var apagado = logic.ApagaDossier_Conteudo(foto, out string msgApagado);
+                var outraVez = logic.ApagaDossier_Conteudo(foto, out string msg);
+                return (foto > 0, daParte, todos, apagado, outraVez, msg, logic.DevolveRegistos(0, 980001, 0, "RA").Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("/tmp/z8/a.jpg", r.Item2);
+            Assert.Equal(2, r.Item3);
+            Assert.True(r.Item4);
+            Assert.False(r.Item5);
+            Assert.Equal("Não existem registos com este código.", r.Item6);
+            Assert.Equal(0, r.Item7);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbDossier_Conteudo WHERE inDossier = 980001"));
+        }
+
+        [Fact]
+        public void EntidadesDeGarantiaCriadasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbEntidades_Garantias WHERE teDescricao LIKE 'Z8%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbEntidades_Garantias_Logic();
+                var id = logic.AdicionaRegisto(new tbEntidades_Garantias_Model { teDescricao = "Z8 Marca" }, out _);
+                var outra = logic.AdicionaRegisto(new tbEntidades_Garantias_Model { teDescricao = "Z8 Seguradora" }, out _);
+                var alterada = logic.AtualizaRegisto(new tbEntidades_Garantias_Model { inCodigo = id, teDescricao = "Z8 Fabricante" }, out _);
+                var lida = logic.DevolveRegistos(id).Single().teDescricao;
+                var apagada = logic.ApagaRegisto(outra, out _);
+                var inexistente = logic.AtualizaRegisto(new tbEntidades_Garantias_Model { inCodigo = outra, teDescricao = "x" }, out string msg);
+                return (id > 0, alterada, lida, apagada, inexistente, msg, logic.DevolveRegistos(outra).Count);
+            });
+            Assert.True(r.Item1);
+            Assert.True(r.Item2);
+            Assert.Equal("Z8 Fabricante", r.Item3);
+            Assert.True(r.Item4);
+            Assert.False(r.Item5);
+            Assert.Contains("inexistente", r.Item6);
+            Assert.Equal(0, r.Item7);
+            Assert.Equal("Z8 Fabricante", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teDescricao) FROM tbEntidades_Garantias WHERE teDescricao LIKE 'Z8%'"));
+        }
+
+        [Fact]
+        public void ServicosAEfectuarCriadosFiltradosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbServicos_Efectuar WHERE teDesignacao LIKE 'Z8b%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbServicos_Efectuar_Logic();
+                var oleo = logic.AdicionaRegisto(new tbServicos_Efectuar_Model { inGrupo = 98, teDesignacao = "Z8b Mudar oleo" }, out _);
+                var filtro = logic.AdicionaRegisto(new tbServicos_Efectuar_Model { inGrupo = 98, teDesignacao = "Z8b Mudar filtro" }, out _);
+                logic.AdicionaRegisto(new tbServicos_Efectuar_Model { inGrupo = 99, teDesignacao = "Z8b Alinhar direcao" }, out _);
+                var doGrupo = string.Join(",", logic.DevolveRegistos(0, 98, "Z8b").Select(s => s.teDesignacao));
+                var alterado = logic.AlteraRegisto(new tbServicos_Efectuar_Model { inCodigo = oleo, inGrupo = 99, teDesignacao = "Z8b Mudar oleo e filtro" }, out _);
+                var apagado = logic.ApagaRegisto(filtro, out _);
+                var inexistente = logic.ApagaRegisto(filtro, out string msg);
+                return (doGrupo, alterado, apagado, inexistente, msg, string.Join(",", logic.DevolveRegistos(0, 99, "Z8b").Select(s => s.teDesignacao)),
+                    logic.DevolveRegistos(0, 98, "Z8b").Count);
+            });
+            Assert.Equal("Z8b Mudar filtro,Z8b Mudar oleo", r.Item1);
+            Assert.True(r.Item2);
+            Assert.True(r.Item3);
+            Assert.False(r.Item4);
+            Assert.Contains("inexistente", r.Item5);
+            Assert.Equal("Z8b Alinhar direcao,Z8b Mudar oleo e filtro", r.Item6);
+            Assert.Equal(0, r.Item7);
+        }
+
+        [Fact]
+        public void GruposDeServicosCriadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbServicos_Grupos WHERE teCodigo LIKE 'Z8%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbServicos_Grupos_Logic();
+                var motor = logic.AdicionaRegisto(new tbServicos_Grupos_Model { teCodigo = "Z8MOT", teDesignacao = "Motor" }, out _);
+                var travoes = logic.AdicionaRegisto(new tbServicos_Grupos_Model { teCodigo = "Z8TRV", teDesignacao = "Travoes" }, out _);
+                var repetido = logic.AdicionaRegisto(new tbServicos_Grupos_Model { teCodigo = "Z8MOT", teDesignacao = "Outro" }, out string msgRepetido);
+                var alterado = logic.AlteraRegisto(new tbServicos_Grupos_Model { inGrupo = travoes, teCodigo = "Z8TRV", teDesignacao = "Travoes e discos" }, out _);
+                var lido = logic.DevolveRegistos(0, "Z8TRV", "").Single().teDesignacao;
+                var apagado = logic.ApagaRegisto(motor, out _);
+                return (motor > 0, repetido, msgRepetido, alterado, lido, apagado, logic.DevolveRegistos(motor, "", "").Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal(0, r.Item2);
+            Assert.Contains("Duplicate", r.Item3);
+            Assert.True(r.Item4);
+            Assert.Equal("Travoes e discos", r.Item5);
+            Assert.True(r.Item6);
+            Assert.Equal(0, r.Item7);
+            Assert.Equal("Z8TRV", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teCodigo) FROM tbServicos_Grupos WHERE teCodigo LIKE 'Z8%'"));
+        }
+
+        [Fact]
+        public void TarefasPredefinidasComTempoEmHorasMinutosESegundos()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbTarefas_Predefinidas WHERE teDescricao LIKE 'Z8%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbTarefas_Predefinidas_Logic();
+                logic.AdicionaRegisto(new tbTarefas_Predefinidas_Model { teDescricao = "Z8 Revisao", nuTempo = 7384 }, out int revisao, out _);
+                logic.AdicionaRegisto(new tbTarefas_Predefinidas_Model { teDescricao = "Z8 Lavagem", nuTempo = 900 }, out int lavagem, out _);
+                logic.AdicionaRegisto(new tbTarefas_Predefinidas_Model { teDescricao = "Z8 Pneus", nuTempo = 1800 }, out _, out _);
+                var t = logic.DevolveRegistos(revisao, "", null, null, out _).Single();
+                var pagina2 = logic.DevolveRegistos(null, "Z8 ", 2, 2, out int total);
+                var editada = logic.EditaRegisto(new tbTarefas_Predefinidas_Model { inCodigo = lavagem, teDescricao = "Z8 Lavagem completa", nuTempo = 1200 }, out _);
+                var apagada = logic.ApagaRegisto(lavagem, out _);
+                var inexistente = logic.EditaRegisto(new tbTarefas_Predefinidas_Model { inCodigo = lavagem, teDescricao = "x" }, out string msg);
+                return ($"{t.Horas}:{t.Minutos}:{t.Segundos}", string.Join(",", pagina2.Select(x => x.teDescricao)), total, editada, apagada, inexistente, msg);
+            });
+            Assert.Equal("2:3:4", r.Item1);
+            Assert.Equal("Z8 Revisao", r.Item2);
+            Assert.Equal(3, r.Item3);
+            Assert.True(r.Item4);
+            Assert.True(r.Item5);
+            Assert.False(r.Item6);
+            Assert.Contains("inexistente", r.Item7);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbTarefas_Predefinidas WHERE teDescricao LIKE 'Z8 %'"));
+        }
+
+        [Fact]
+        public void TarefasPredefinidasDosGruposAssociadasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbTarefas_Predefinidas_Grupos WHERE inTarefa BETWEEN 9800 AND 9899; DELETE FROM tbTarefas_Predefinidas WHERE inCodigo BETWEEN 9800 AND 9899;" +
+                "INSERT INTO tbTarefas_Predefinidas VALUES (9801,'Z8g Diagnostico',3725),(9802,'Z8g Limpeza',600)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbTarefas_Predefinidas_Grupos_Logic();
+                logic.AdicionaRegisto(new tbTarefas_Predefinidas_Grupos_Model { inTarefa = 9801, inGrupo = 1 }, out _);
+                logic.AdicionaRegisto(new tbTarefas_Predefinidas_Grupos_Model { inTarefa = 9801, inGrupo = 2 }, out _);
+                logic.AdicionaRegisto(new tbTarefas_Predefinidas_Grupos_Model { inTarefa = 9802, inGrupo = 2 }, out _);
+                var repetida = logic.AdicionaRegisto(new tbTarefas_Predefinidas_Grupos_Model { inTarefa = 9801, inGrupo = 1 }, out string msgRepetida);
+                var t = logic.DevolveRegistos(9801, 1).Single();
+                var doGrupo2 = string.Join(",", logic.DevolveRegistos(null, 2).Where(x => x.inTarefa >= 9800 && x.inTarefa < 9900).Select(x => x.teDescricao));
+                var apagada = logic.ApagaRegisto(9802, 2, out _);
+                var outraVez = logic.ApagaRegisto(9802, 2, out string msg);
+                var daTarefa = logic.ApagaRegistoInTarefa(9801, out _);
+                return ($"{t.Horas}:{t.Minutos}:{t.Segundos}", doGrupo2, repetida, msgRepetida, apagada, outraVez, (msg, daTarefa));
+            });
+            Assert.Equal("1:2:5", r.Item1);
+            Assert.Equal("Z8g Diagnostico,Z8g Limpeza", r.Item2);
+            Assert.False(r.Item3);
+            Assert.Contains("Duplicate", r.Item4);
+            Assert.True(r.Item5);
+            Assert.False(r.Item6);
+            Assert.Contains("inexistente", r.Item7.msg);
+            Assert.True(r.Item7.daTarefa);
+            Assert.Equal(0L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbTarefas_Predefinidas_Grupos WHERE inTarefa BETWEEN 9800 AND 9899"));
+        }
+
+        [Fact]
+        public void PropostasCriadasFiltradasEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViatura_Propostas WHERE teDocumento_Tipo = 'Z8P'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViatura_Propostas_Logic();
+                logic.NovaViatura_Propostas(new tbViatura_Propostas_Model { teDocumento_Tipo = "Z8P", inDocumento_Numero = 1, inEstado = 1, dhData = new DateTime(2026, 2, 10),
+                    teCliente_Nome = "Rui Costa", teCliente_Contribuinte = "500100200", teCliente_Contacto = "912000001", inMarca = 7, inModelo = 70, byFilial = 1, byVendedor = 3 }, out _);
+                logic.NovaViatura_Propostas(new tbViatura_Propostas_Model { teDocumento_Tipo = "Z8P", inDocumento_Numero = 2, inEstado = 1, dhData = new DateTime(2026, 3, 15),
+                    teCliente_Nome = "Ana Costa", teCliente_Contribuinte = "500100300", inMarca = 8, byFilial = 2 }, out _);
+                var repetida = logic.NovaViatura_Propostas(new tbViatura_Propostas_Model { teDocumento_Tipo = "Z8P", inDocumento_Numero = 1 }, out string msgRepetida);
+                var costas = logic.DevolveRegistos(0, "Z8P", 0, 0, 0, DateTime.MinValue, DateTime.MinValue, "Costa", "", "", 0, 0, 0, 0, 0);
+                var marco = logic.DevolveRegistos(0, "Z8P", 0, 1, 10, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), "", "", "", 0, 0, 0, 0, 0);
+                var proposta = logic.DevolveRegistos(1, "Z8P", 0, 0, 0, DateTime.MinValue, DateTime.MinValue, "", "", "", 7, 70, 0, 1, 3).Single();
+                proposta.inEstado = 2;
+                var alterada = logic.AtualizaViatura_Propostas(proposta, out _);
+                var inexistente = logic.AtualizaViatura_Propostas(new tbViatura_Propostas_Model { teDocumento_Tipo = "Z8P", inDocumento_Numero = 9 }, out string msg);
+                return (repetida, msgRepetida, string.Join(",", costas.Select(p => p.inDocumento_Numero)), string.Join(",", marco.Select(p => p.teCliente_Nome)),
+                    alterada, inexistente, (msg, logic.DevolveRegistos(0, "Z8P", 2, 0, 0, DateTime.MinValue, DateTime.MinValue, "", "", "", 0, 0, 0, 0, 0).Single().teCliente_Nome,
+                    logic.DevolveRegistos(0, "Z8P", 0, 0, 0, DateTime.MinValue, DateTime.MinValue, "", "500100999", "", 0, 0, 0, 0, 0).Count));
+            });
+            Assert.False(r.Item1);
+            Assert.Contains("Duplicate", r.Item2);
+            Assert.Equal("2,1", r.Item3);
+            Assert.Equal("Ana Costa", r.Item4);
+            Assert.True(r.Item5);
+            Assert.False(r.Item6);
+            Assert.Contains("inexistente", r.Item7.Item1);
+            Assert.Equal("Rui Costa", r.Item7.Item2);
+            Assert.Equal(0, r.Item7.Item3);
+        }
+
+        [Fact]
+        public void FotosDePropostaGravadasNaPastaDosDossiersELidas()
+        {
+            var anterior = BaseDados.Escalar("gestoc", "SELECT teValor FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'") as string;
+            if (Directory.Exists("/tmp/z8_dossiers")) Directory.Delete("/tmp/z8_dossiers", true);
+            BaseDados.Executa("gestoc", "DELETE FROM tbViatura_Propostas WHERE teDocumento_Tipo = 'Z8F'; DELETE FROM tbViatura_Propostas_Conteudo WHERE teDocumento_Tipo = 'Z8F';" +
+                "INSERT INTO tbViatura_Propostas (teDocumento_Tipo, inDocumento_Numero, dhData) VALUES ('Z8F', 41, NOW());" +
+                "REPLACE INTO tbGlobais VALUES ('Viaturas;Dossiers;Pasta', '/tmp/z8_dossiers')");
+            try
+            {
+                var r = AspNet.Executa(() =>
+                {
+                    var logic = new tbViatura_Propostas_Conteudo_Logic();
+                    var primeira = logic.AdicionaFotosPropostas(new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 1, 2, 3 } }, 41, "Z8F", out string mensagem);
+                    var segunda = logic.AdicionaFotosPropostas(new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 4, 5 } }, 41, "Z8F", out _);
+                    var caminhos = logic.DevolveRegistos(0, 41, "Z8F").Select(c => c.teCaminho).ToList();
+                    byte[] lidos;
+                    using (var s = logic.DevolveFotoProposta(primeira, 0, ""))
+                    {
+                        lidos = new byte[10];
+                        Array.Resize(ref lidos, s.Read(lidos, 0, 10));
+                    }
+                    string recusa;
+                    try { logic.AdicionaFotosPropostas(new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[1] }, 42, "Z8F", out _); recusa = ""; }
+                    catch (ArgumentException e) { recusa = e.Message; }
+                    var apagada = logic.ApagaRegisto(segunda, out _);
+                    return (primeira > 0 && segunda > primeira, caminhos.Count, caminhos.All(c => c.Replace('\\', '/').StartsWith("/tmp/z8_dossiers/Propostas/41/41_")),
+                        string.Join(",", lidos), recusa, apagada, logic.DevolveRegistos(0, 41, "Z8F").Count);
+                });
+                Assert.True(r.Item1);
+                Assert.Equal(2, r.Item2);
+                Assert.True(r.Item3);
+                Assert.Equal("1,2,3", r.Item4);
+                Assert.Contains("não existe", r.Item5);
+                Assert.True(r.Item6);
+                Assert.Equal(1, r.Item7);
+                Assert.Equal(2, Directory.GetFiles("/tmp/z8_dossiers/Propostas/41").Length);
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", anterior == null ? "DELETE FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"
+                    : "UPDATE tbGlobais SET teValor = '" + anterior.Replace("'", "''") + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'");
+                if (Directory.Exists("/tmp/z8_dossiers")) Directory.Delete("/tmp/z8_dossiers", true);
+            }
+        }
+
+        [Fact]
+        public void EstadosDePropostaCriadosFiltradosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViatura_Propostas_Estados WHERE teDescricao LIKE 'Z8%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViatura_Propostas_Estados_Logic();
+                var aberta = logic.AdicionaRegisto(new tbViatura_Propostas_Estados_Model { teDescricao = "Z8 Aberta", loInterno = false }, out _);
+                var interna = logic.AdicionaRegisto(new tbViatura_Propostas_Estados_Model { teDescricao = "Z8 Em analise", loInterno = true }, out _);
+                var internos = logic.DevolveRegistos(0, true).Where(e => e.teDescricao.StartsWith("Z8")).Select(e => e.inCodigo).ToList();
+                var todos = logic.DevolveRegistos(0, null).Count(e => e.teDescricao.StartsWith("Z8"));
+                var alterado = logic.AlteraRegisto(new tbViatura_Propostas_Estados_Model { inCodigo = aberta, teDescricao = "Z8 Aceite", loInterno = true }, out _);
+                var apagado = logic.ApagaRegisto(interna, out _);
+                var inexistente = logic.AlteraRegisto(new tbViatura_Propostas_Estados_Model { inCodigo = interna, teDescricao = "x" }, out string msg);
+                return (internos.Single() == interna, todos, alterado, apagado, inexistente, msg, logic.DevolveRegistos(aberta, true).Single().teDescricao);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal(2, r.Item2);
+            Assert.True(r.Item3);
+            Assert.True(r.Item4);
+            Assert.False(r.Item5);
+            Assert.Contains("inexistente", r.Item6);
+            Assert.Equal("Z8 Aceite", r.Item7);
+        }
+
+        [Fact]
+        public void HistoricoDeEstadosDaProposta()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViatura_Propostas_Estados_Historico WHERE teDocumento_Tipo = 'Z8P'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViatura_Propostas_Estados_Historico_Logic();
+                var nova = logic.NovaViatura_Propostas_Estados_Historico(new tbViatura_Propostas_Estados_Historico_Model { teDocumento_Tipo = "Z8P", inDocumento_Numero = 7, inEstado = 1, dhData = new DateTime(2026, 1, 5) }, out _);
+                logic.NovaViatura_Propostas_Estados_Historico(new tbViatura_Propostas_Estados_Historico_Model { teDocumento_Tipo = "Z8P", inDocumento_Numero = 7, inEstado = 2, dhData = new DateTime(2026, 1, 9) }, out _);
+                logic.NovaViatura_Propostas_Estados_Historico(new tbViatura_Propostas_Estados_Historico_Model { teDocumento_Tipo = "Z8P", inDocumento_Numero = 8, inEstado = 2, dhData = new DateTime(2026, 1, 9) }, out _);
+                return (nova, string.Join(",", logic.DevolveRegistos(7, "Z8P", 0, 1, 10).Select(h => h.inEstado)),
+                    string.Join(",", logic.DevolveRegistos(0, "Z8P", 2, 0, 0).Select(h => h.inDocumento_Numero)), logic.DevolveRegistos(9, "Z8P", 0, 0, 0).Count);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("1,2", r.Item2);
+            Assert.Equal("7,8", r.Item3);
+            Assert.Equal(0, r.Item4);
+        }
+
+        [Fact]
+        public void SmsDePropostasCriadasFiltradasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Propostas_SMS WHERE inMotivo BETWEEN 9800 AND 9899");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Propostas_SMS_Logic();
+                var a = logic.AdicionaRegisto(new tbViaturas_Propostas_SMS_Model { inMotivo = 9801, teMensagem = "Z8 Proposta pronta" }, out _);
+                var b = logic.AdicionaRegisto(new tbViaturas_Propostas_SMS_Model { inMotivo = 9801, teMensagem = "Z8 Proposta aceite" }, out _);
+                logic.AdicionaRegisto(new tbViaturas_Propostas_SMS_Model { inMotivo = 9802, teMensagem = "Z8 Viatura pronta" }, out _);
+                var doMotivo = logic.DevolveRegistos(0, 9801, null, null).Count;
+                var pagina2 = logic.DevolveRegistos(0, 9801, 2, 1).Single().inCodigo;
+                var alterada = logic.AlteraRegisto(new tbViaturas_Propostas_SMS_Model { inCodigo = a, inMotivo = 9802, teMensagem = "Z8 Proposta enviada" }, out _);
+                var apagada = logic.ApagaRegisto(b, out _);
+                var inexistente = logic.ApagaRegisto(b, out string msg);
+                return (doMotivo, pagina2 == b, alterada, apagada, inexistente, msg, logic.DevolveRegistos(0, 9801, 1, 10).Count);
+            });
+            Assert.Equal(2, r.Item1);
+            Assert.True(r.Item2);
+            Assert.True(r.Item3);
+            Assert.True(r.Item4);
+            Assert.False(r.Item5);
+            Assert.Contains("inexistente", r.Item6);
+            Assert.Equal(0, r.Item7);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbViaturas_Propostas_SMS WHERE inMotivo = 9802"));
+        }
+
+        [Fact]
+        public void MotivosDeSmsCriadosPaginadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbViaturas_Propostas_SMS_Motivos WHERE teDescricao LIKE 'Z8%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbViaturas_Propostas_SMS_Motivos_Logic();
+                var pronta = logic.AdicionaRegisto(new tbViaturas_Propostas_SMS_Motivos_Model { teDescricao = "Z8 Proposta pronta" }, out _);
+                var aceite = logic.AdicionaRegisto(new tbViaturas_Propostas_SMS_Motivos_Model { teDescricao = "Z8 Proposta aceite" }, out _);
+                var lido = logic.DevolveRegistos(aceite, null, null).Single().teDescricao;
+                var alterado = logic.AlteraRegisto(new tbViaturas_Propostas_SMS_Motivos_Model { inCodigo = pronta, teDescricao = "Z8 Pronta" }, out _);
+                var apagado = logic.ApagaRegisto(aceite, out _);
+                var inexistente = logic.AlteraRegisto(new tbViaturas_Propostas_SMS_Motivos_Model { inCodigo = aceite, teDescricao = "x" }, out string msg);
+                return (lido, alterado, apagado, inexistente, msg, logic.DevolveRegistos(pronta, 1, 1).Single().teDescricao, logic.DevolveRegistos(aceite, 1, 10).Count);
+            });
+            Assert.Equal("Z8 Proposta aceite", r.Item1);
+            Assert.True(r.Item2);
+            Assert.True(r.Item3);
+            Assert.False(r.Item4);
+            Assert.Contains("inexistente", r.Item5);
+            Assert.Equal("Z8 Pronta", r.Item6);
+            Assert.Equal(0, r.Item7);
+        }
+
+        [Fact]
+        public void FuncionariosFiltradosPaginadosCriadosEAlterados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Funcionario_Grupo WHERE inFuncionario BETWEEN 901 AND 999; DELETE FROM tbFuncionarios WHERE byCodigo BETWEEN 901 AND 999 OR teNome LIKE 'Z9%';" +
+                "INSERT INTO tbFuncionarios (byCodigo, teNome, teMail, byFilial, loInactivo, loVendedor) VALUES (901,'Z9 Ana','ana@z9.pt',1,0,1),(902,'Z9 Bruno',NULL,1,0,0),(903,'Z9 Carla',NULL,2,1,0);" +
+                "INSERT INTO tbFuncionarios_Funcionario_Grupo VALUES (902, 9901)");
+            var (vendedores, grupo, pagina2, nenhum, novo, alterado, inexistente) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Logic();
+                var id = logic.AdicionaRegisto(new tbFuncionarios_Model { teNome = "Z9 Duarte", byFilial = 2 }, out _);
+                var ok = logic.AlteraRegisto(new tbFuncionarios_Model { byCodigo = 901, teNome = "Z9 Ana Silva", teMail = "ana@z9.pt", byFilial = 1, loVendedor = true }, out _);
+                logic.AlteraRegisto(new tbFuncionarios_Model { byCodigo = 999, teNome = "Z9 Ninguém" }, out string erro);
+                return (string.Join(",", logic.DevolveRegistos(0, 0, "Z9", 1, false, null, null, true).Select(f => f.teNome)),
+                    logic.DevolveRegistos(0, 9901, "", 0, null, null, null, null).Single().teNome,
+                    string.Join(",", logic.DevolveRegistos(0, 0, "Z9", 0, null, 2, 2, null).Select(f => f.teNome)),
+                    logic.DevolveRegistos(0, 0, "Z9 Xavier", 0, null, 1, 10, null).Count, id, ok, erro);
+            });
+            Assert.Equal("Z9 Ana Silva", vendedores);
+            Assert.Equal("Z9 Bruno", grupo);
+            Assert.Equal("Z9 Carla,Z9 Duarte", pagina2);
+            Assert.Equal(0, nenhum);
+            Assert.True(novo > 0);
+            Assert.Equal("Z9 Duarte", BaseDados.Escalar("gestoc", "SELECT teNome FROM tbFuncionarios WHERE byCodigo = " + novo));
+            Assert.True(alterado);
+            Assert.Equal("O funcionário 999 não existe.", inexistente);
+        }
+
+        [Fact]
+        public void GruposDeFuncionariosCriadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Grupos WHERE teDescricao LIKE 'Z9%'");
+            var (id, lido, filtrados, alterado, apagado, inexistente, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Grupos_Logic();
+                var codigo = logic.InsereRegisto(new tbFuncionarios_Grupos_Model { teDescricao = "Z9 Mecânica" }, out _);
+                logic.InsereRegisto(new tbFuncionarios_Grupos_Model { teDescricao = "Z9 Pintura" }, out _);
+                var ok = logic.AlteraRegisto(new tbFuncionarios_Grupos_Model { inCodigo = codigo, teDescricao = "Z9 Mecânica Geral" }, out _);
+                var nome = logic.DevolveRegistos(codigo, "").Single().teDescricao;
+                var lista = string.Join(",", logic.DevolveRegistos(0, "Z9").Select(g => g.teDescricao));
+                var apaga = logic.ApagaRegisto(codigo, out _);
+                logic.ApagaRegisto(codigo, out string erro);
+                return (codigo, nome, lista, ok, apaga, erro, logic.DevolveRegistos(0, "Z9 Chapa").Count);
+            });
+            Assert.Equal("Z9 Mecânica Geral", lido);
+            Assert.Equal("Z9 Mecânica Geral,Z9 Pintura", filtrados);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.Equal("O grupo " + id + " não existe.", inexistente);
+            Assert.Equal(0, vazio);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbFuncionarios_Grupos WHERE teDescricao LIKE 'Z9%'"));
+        }
+
+        [Fact]
+        public void FuncionariosDoGrupoPorFilialEInactivos()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Funcionario_Grupo WHERE inFuncionario BETWEEN 911 AND 919; DELETE FROM tbFuncionarios WHERE byCodigo BETWEEN 911 AND 919;" +
+                "DELETE FROM tbFuncionarios_Grupos WHERE inCodigo IN (9911, 9912);" +
+                "INSERT INTO tbFuncionarios (byCodigo, teNome, byFilial, loInactivo) VALUES (911,'Z9 Rui',1,0),(912,'Z9 Sara',2,0),(913,'Z9 Tiago',1,1);" +
+                "INSERT INTO tbFuncionarios_Grupos VALUES (9911,'Z9 Oficina'),(9912,'Z9 Balcão');" +
+                "INSERT INTO tbFuncionarios_Funcionario_Grupo VALUES (911,9911),(912,9911),(913,9911),(911,9912)");
+            var (oficinaFilial1, gruposRui, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Funcionario_Grupo_Logic();
+                return (string.Join(",", logic.DevolveRegistos(0, 9911, 1, false).Select(r => r.teNome)),
+                    string.Join(",", logic.DevolveRegistos(911, 0, 0, null).Select(r => r.teGrupo)),
+                    logic.DevolveRegistos(912, 9912, 0, null).Count);
+            });
+            Assert.Equal("Z9 Rui", oficinaFilial1);
+            Assert.Equal("Z9 Balcão,Z9 Oficina", gruposRui);
+            Assert.Equal(0, vazio);
+        }
+
+        [Fact]
+        public void ServicosDosGruposDoFuncionario()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Grupo_Servico WHERE inGrupo IN (9921, 9922); DELETE FROM tbFuncionarios_Grupos WHERE inCodigo IN (9921, 9922);" +
+                "DELETE FROM tbFuncionarios_Funcionario_Grupo WHERE inFuncionario = 921;" +
+                "INSERT INTO tbFuncionarios_Grupos VALUES (9921,'Z9 Eletricidade'),(9922,'Z9 Pneus');" +
+                "INSERT INTO tbFuncionarios_Grupo_Servico VALUES (9921,71),(9921,72),(9922,73);" +
+                "INSERT INTO tbFuncionarios_Funcionario_Grupo VALUES (921,9922)");
+            var (doGrupo, doFuncionario, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Grupo_Servico_Logic();
+                return (string.Join(",", logic.DevolveRegistos(9921, 0, 0).Select(s => s.inServico)),
+                    string.Join(",", logic.DevolveRegistos(0, 0, 921).Select(s => s.teGrupo + ":" + s.inServico)),
+                    logic.DevolveRegistos(9922, 71, 0).Count);
+            });
+            Assert.Equal("71,72", doGrupo);
+            Assert.Equal("Z9 Pneus:73", doFuncionario);
+            Assert.Equal(0, vazio);
+        }
+
+        [Fact]
+        public void HorarioDoFuncionarioCriadoEAlterado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Horario WHERE inFuncionario IN (931, 932)");
+            var (dias, fim, outro, inexistente) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Horario_Logic();
+                var id = logic.InsereRegisto(new tbFuncionarios_Horario_Model { inFuncionario = 931, byDia_Semana = 2, dhInicio = new TimeSpan(9, 0, 0), dhFim = new TimeSpan(13, 0, 0) }, out _);
+                logic.InsereRegisto(new tbFuncionarios_Horario_Model { inFuncionario = 931, byDia_Semana = 1, dhInicio = new TimeSpan(9, 0, 0), dhFim = new TimeSpan(18, 0, 0) }, out _);
+                logic.AlteraRegisto(new tbFuncionarios_Horario_Model { inCodigo = id, inFuncionario = 931, byDia_Semana = 2, dhInicio = new TimeSpan(9, 0, 0), dhFim = new TimeSpan(12, 30, 0) }, out _);
+                logic.AlteraRegisto(new tbFuncionarios_Horario_Model { inCodigo = -1, inFuncionario = 931 }, out string erro);
+                var lista = logic.DevolveRegistos(931);
+                return (string.Join(",", lista.Select(h => h.byDia_Semana)), lista.Single(h => h.byDia_Semana == 2).dhFim.ToString(), logic.DevolveRegistos(932).Count, erro);
+            });
+            Assert.Equal("1,2", dias);
+            Assert.Equal("12:30:00", fim);
+            Assert.Equal(0, outro);
+            Assert.Equal("O horário -1 não existe.", inexistente);
+        }
+
+        [Fact]
+        public void TarefasFiltradasCriadasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Tarefas WHERE inFuncionario IN (941, 942)");
+            var (doDia, doDocumento, descricao, apagada, inexistente, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Tarefas_Logic();
+                var id = logic.InsereRegisto(new tbFuncionarios_Tarefas_Model { inFuncionario = 941, teDocumento_Tipo = "OR", inDocumento_Numero = 15, dhData_Inicio = new DateTime(2026, 5, 4, 9, 0, 0),
+                    dhData_Fim = new DateTime(2026, 5, 4, 11, 0, 0), teDescricao = "Revisão", inGrupo = 3 }, out _);
+                var outra = logic.InsereRegisto(new tbFuncionarios_Tarefas_Model { inFuncionario = 941, teDocumento_Tipo = "OR", inDocumento_Numero = 16, dhData_Inicio = new DateTime(2026, 5, 5, 9, 0, 0),
+                    dhData_Fim = new DateTime(2026, 5, 5, 10, 0, 0), teDescricao = "Pneus", inGrupo = 3 }, out _);
+                logic.AlteraRegisto(new tbFuncionarios_Tarefas_Model { inCodigo = id, inFuncionario = 941, teDocumento_Tipo = "OR", inDocumento_Numero = 15, dhData_Inicio = new DateTime(2026, 5, 4, 9, 0, 0),
+                    dhData_Fim = new DateTime(2026, 5, 4, 12, 0, 0), teDescricao = "Revisão geral", inGrupo = 3 }, out _);
+                var dia = logic.DevolveRegistos(0, 941, "", 0, new DateTime(2026, 5, 4), new DateTime(2026, 5, 5), "", 0).Single().teDescricao;
+                var documento = logic.DevolveRegistos(0, 0, "OR", 16, DateTime.MinValue, DateTime.MinValue, "", 3).Single().inCodigo == outra;
+                var texto = logic.DevolveRegistos(0, 941, "", 0, DateTime.MinValue, DateTime.MinValue, "geral", 0).Single().dhData_Fim.Hour;
+                var apaga = logic.ApagaRegisto(outra, out _);
+                logic.ApagaRegisto(outra, out string erro);
+                return (dia, documento, texto, apaga, erro == "A tarefa " + outra + " não existe.", logic.DevolveRegistos(0, 942, "", 0, DateTime.MinValue, DateTime.MinValue, "", 0).Count);
+            });
+            Assert.Equal("Revisão geral", doDia);
+            Assert.True(doDocumento);
+            Assert.Equal(12, descricao);
+            Assert.True(apagada);
+            Assert.True(inexistente);
+            Assert.Equal(0, vazio);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbFuncionarios_Tarefas WHERE inFuncionario = 941"));
+        }
+
+        [Fact]
+        public void FeriasListadasVerificadasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Ferias WHERE inFuncionario IN (951, 952)");
+            var (agosto, total, pagina2, sobrepostas, aprovadas, alheia, apagada) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Ferias_Logic();
+                var agostoId = logic.InsereRegisto(new tbFuncionarios_Ferias_Model { inFuncionario = 951, dhInicio = new DateTime(2026, 8, 3), dhFim = new DateTime(2026, 8, 15) }, out _);
+                logic.InsereRegisto(new tbFuncionarios_Ferias_Model { inFuncionario = 951, dhInicio = new DateTime(2026, 12, 21), dhFim = new DateTime(2026, 12, 24), loAprovado = true }, out _);
+                logic.InsereRegisto(new tbFuncionarios_Ferias_Model { inFuncionario = 951, dhInicio = new DateTime(2026, 4, 6), dhFim = new DateTime(2026, 4, 8), loRejeitado = true }, out _);
+                logic.AlteraRegisto(new tbFuncionarios_Ferias_Model { inCodigo = agostoId, inFuncionario = 951, dhInicio = new DateTime(2026, 8, 3), dhFim = new DateTime(2026, 8, 15), loAprovado = true }, out _);
+                var lista = logic.DevolveRegistos(0, 951, new DateTime(2026, 8, 1), new DateTime(2026, 8, 31), null, null, null, null, out int t1);
+                var pagina = logic.DevolveRegistos(0, 951, DateTime.MinValue, DateTime.MinValue, 2, 2, null, null, out int todas);
+                var existe = logic.DevolveRegistosExisteFerias(agostoId, 951, new DateTime(2026, 8, 10), new DateTime(2026, 12, 22), null, null, null, false, out _);
+                var aprov = logic.DevolveRegistos(0, null, DateTime.MinValue, DateTime.MinValue, 0, 0, true, null, out _).Count(f => f.inFuncionario == 951);
+                logic.ApagaRegistoFuncionario(agostoId, 952, out string erro);
+                var apaga = logic.ApagaRegisto(agostoId, out _);
+                return (lista.Single().loAprovado, todas, pagina.Single().dhInicio.Month, string.Join(",", existe.Select(f => f.dhInicio.Month)), aprov,
+                    erro == "As férias " + agostoId + " não são do funcionário 952.", apaga);
+            });
+            Assert.True(agosto);
+            Assert.Equal(3, total);
+            Assert.Equal(12, pagina2);
+            Assert.Equal("12", sobrepostas);
+            Assert.Equal(2, aprovadas);
+            Assert.True(alheia);
+            Assert.True(apagada);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbFuncionarios_Ferias WHERE inFuncionario = 951"));
+        }
+
+        [Fact]
+        public void DiasDeFeriasPorAnoComTotalERepetidoRecusado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Dias_Ferias WHERE inFuncionario IN (961, 962)");
+            var (inserido, repetido, dias, total, pagina2, apagado, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Dias_Ferias_Logic();
+                var ok = logic.InsereRegisto(new tbFuncionarios_Dias_Ferias_Model { inFuncionario = 961, inAno = 2025, inDias = 22 }, out _);
+                logic.InsereRegisto(new tbFuncionarios_Dias_Ferias_Model { inFuncionario = 961, inAno = 2026, inDias = 22 }, out _);
+                logic.InsereRegisto(new tbFuncionarios_Dias_Ferias_Model { inFuncionario = 961, inAno = 2024, inDias = 20 }, out _);
+                var duplicado = logic.InsereRegisto(new tbFuncionarios_Dias_Ferias_Model { inFuncionario = 961, inAno = 2026, inDias = 25 }, out _);
+                logic.AlteraRegisto(new tbFuncionarios_Dias_Ferias_Model { inFuncionario = 961, inAno = 2026, inDias = 25 }, out _);
+                var ano = logic.DevolveRegistos(961, 2026, null, null, out _).Single().inDias;
+                var pagina = logic.DevolveRegistos(961, 0, 2, 2, out int todos);
+                var apaga = logic.ApagaRegisto(961, 2024, out _);
+                return (ok, duplicado, ano, todos, pagina.Single().inAno, apaga, logic.DevolveRegistos(962, 0, 1, 10, out _).Count);
+            });
+            Assert.True(inserido);
+            Assert.False(repetido);
+            Assert.Equal(25, dias);
+            Assert.Equal(3, total);
+            Assert.Equal(2024, pagina2);
+            Assert.True(apagado);
+            Assert.Equal(0, vazio);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbFuncionarios_Dias_Ferias WHERE inFuncionario = 961"));
+        }
+
+        [Fact]
+        public void AusenciasComMotivoListadasVerificadasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Ausencias WHERE inFuncionario IN (971, 972); DELETE FROM tbFuncionarios_Ausencias_Motivos WHERE inCodigo = 9971;" +
+                "INSERT INTO tbFuncionarios_Ausencias_Motivos VALUES (9971, 'Z9 Consulta médica')");
+            var (motivo, pagina2, sobreposta, rejeitadas, alterada, apagada, inexistente) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Ausencias_Logic();
+                var manha = logic.AdicionaRegisto(new tbFuncionarios_Ausencias_Model { inFuncionario = 971, inMotivo = 9971, dhData_Inicio = new DateTime(2026, 3, 2, 9, 0, 0), dhData_Fim = new DateTime(2026, 3, 2, 12, 0, 0) }, out _);
+                var tarde = logic.AdicionaRegisto(new tbFuncionarios_Ausencias_Model { inFuncionario = 971, inMotivo = 9971, dhData_Inicio = new DateTime(2026, 3, 2, 14, 0, 0), dhData_Fim = new DateTime(2026, 3, 2, 18, 0, 0) }, out _);
+                logic.AdicionaRegisto(new tbFuncionarios_Ausencias_Model { inFuncionario = 971, inMotivo = 9971, dhData_Inicio = new DateTime(2026, 3, 9, 9, 0, 0), dhData_Fim = new DateTime(2026, 3, 9, 18, 0, 0), loRejeitado = true }, out _);
+                var ok = logic.AlteraRegisto(new tbFuncionarios_Ausencias_Model { inCodigo = manha, inFuncionario = 971, inMotivo = 9971, dhData_Inicio = new DateTime(2026, 3, 2, 9, 0, 0), dhData_Fim = new DateTime(2026, 3, 2, 12, 0, 0), loAprovado = true }, out _);
+                var lista = logic.DevolveRegistos(0, 971, 9971, 2, 2, DateTime.MinValue, DateTime.MinValue, null, null);
+                var existe = logic.DevolveRegistosExisteAusencia(tarde, 971, 0, 0, 0, new DateTime(2026, 3, 2, 11, 0, 0), new DateTime(2026, 3, 2, 15, 0, 0), null, false);
+                var rej = logic.DevolveRegistos(0, 971, 0, 0, 0, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), null, true).Count;
+                var apaga = logic.ApagaRegisto(tarde, out _);
+                logic.ApagaRegisto(tarde, out string erro);
+                return (logic.DevolveRegistos(manha, 0, 0, 0, 0, DateTime.MinValue, DateTime.MinValue, true, null).Single().teMotivo, lista.Single().dhData_Inicio.Day,
+                    existe.Single().inCodigo == manha, rej, ok, apaga, erro == "A ausência " + tarde + " não existe.");
+            });
+            Assert.Equal("Z9 Consulta médica", motivo);
+            Assert.Equal(9, pagina2);
+            Assert.True(sobreposta);
+            Assert.Equal(1, rejeitadas);
+            Assert.True(alterada);
+            Assert.True(apagada);
+            Assert.True(inexistente);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbFuncionarios_Ausencias WHERE inFuncionario = 971"));
+        }
+
+        [Fact]
+        public void MotivosDeAusenciaCriadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Ausencias_Motivos WHERE teDescricao LIKE 'Z9m%'");
+            var (lido, alterado, apagado, inexistente, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbFuncionarios_Ausencias_Motivos_Logic();
+                var id = logic.AdicionaRegisto(new tbFuncionarios_Ausencias_Motivos_Model { teDescricao = "Z9m Formação" }, out _);
+                var ok = logic.AlteraRegisto(new tbFuncionarios_Ausencias_Motivos_Model { inCodigo = id, teDescricao = "Z9m Formação externa" }, out _);
+                var nome = logic.DevolveRegistos(id).Single().teDescricao;
+                var apaga = logic.ApagaRegisto(id, out _);
+                logic.AlteraRegisto(new tbFuncionarios_Ausencias_Motivos_Model { inCodigo = id, teDescricao = "Z9m" }, out string erro);
+                return (nome, ok, apaga, erro == "O motivo de ausência " + id + " não existe.", logic.DevolveRegistos(id).Count);
+            });
+            Assert.Equal("Z9m Formação externa", lido);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.True(inexistente);
+            Assert.Equal(0, vazio);
+        }
+
+        [Fact]
+        public void FeriadosPorDataIntervaloEDiaRepetidoRecusado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFeriados WHERE YEAR(dhData_Feriado) = 2031");
+            var (natal, intervalo, unico, nenhum, repetido, alterado, apagado) = AspNet.Executa(() =>
+            {
+                var logic = new tbFeriados_Logic();
+                var id = logic.AdicionaRegisto(new tbFeriados_Model { dhData_Feriado = new DateTime(2031, 12, 25), teDescricao = "Natal" }, out _);
+                logic.AdicionaRegisto(new tbFeriados_Model { dhData_Feriado = new DateTime(2031, 12, 8), teDescricao = "Imaculada Conceição" }, out _);
+                logic.AdicionaRegisto(new tbFeriados_Model { dhData_Feriado = new DateTime(2031, 10, 5), teDescricao = "Implantação da República" }, out _);
+                var dup = logic.AdicionaRegisto(new tbFeriados_Model { dhData_Feriado = new DateTime(2031, 12, 25), teDescricao = "Outro" }, out string erro);
+                var ok = logic.AlteraRegisto(new tbFeriados_Model { inCodigo = id, dhData_Feriado = new DateTime(2031, 12, 25), teDescricao = "Dia de Natal" }, out _);
+                var porData = logic.DevolveRegistos(0, new DateTime(2031, 12, 25), "").Single().teDescricao;
+                var dezembro = string.Join(",", logic.DevolveRegistosIntervaloDatas(new DateTime(2031, 12, 1), new DateTime(2031, 12, 31)).Select(f => f.dhData_Feriado.Day));
+                var dia = logic.DevolveRegistoUnico(new DateTime(2031, 10, 5)).teDescricao;
+                var semFeriado = logic.DevolveRegistoUnico(new DateTime(2031, 10, 6)) == null;
+                var apaga = logic.ApagaRegisto(id, out _) && !logic.ApagaRegisto(id, out _);
+                return (porData, dezembro, dia, semFeriado, dup == 0 && erro.Contains("Duplicate"), ok, apaga);
+            });
+            Assert.Equal("Dia de Natal", natal);
+            Assert.Equal("8,25", intervalo);
+            Assert.Equal("Implantação da República", unico);
+            Assert.True(nenhum);
+            Assert.True(repetido);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbFeriados WHERE YEAR(dhData_Feriado) = 2031"));
+        }
+
+        [Fact]
+        public void PeriodosCriadosAtualizadosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbPeriodos WHERE teDescricao LIKE 'Z9%'");
+            var (lido, atualizado, apagado, inexistente, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbPeriodos_Logic();
+                var id = logic.AdicionaRegisto(new tbPeriodos_Model { teDescricao = "Z9 Manhã", dhData_Inicio = new DateTime(2026, 1, 1, 9, 0, 0), dhData_Fim = new DateTime(2026, 1, 1, 13, 0, 0) }, out _);
+                var ok = logic.AtualizaRegisto(new tbPeriodos_Model { inCodigo = id, teDescricao = "Z9 Manhã", dhData_Inicio = new DateTime(2026, 1, 1, 8, 30, 0), dhData_Fim = new DateTime(2026, 1, 1, 13, 0, 0) }, out _);
+                var inicio = logic.DevolveRegistos(id).Single().dhData_Inicio.ToString("HH:mm");
+                var apaga = logic.ApagaRegisto(id, out _);
+                logic.ApagaRegisto(id, out string erro);
+                return (inicio, ok, apaga, erro == "O período " + id + " não existe.", logic.DevolveRegistos(id).Count);
+            });
+            Assert.Equal("08:30", lido);
+            Assert.True(atualizado);
+            Assert.True(apagado);
+            Assert.True(inexistente);
+            Assert.Equal(0, vazio);
+        }
+
+        [Fact]
+        public void TempoNovoFechaOAbertoEDoisAbertosRecusados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbTempos WHERE inFuncionario IN (981, 982, 983);" +
+                "INSERT INTO tbTempos (inFuncionario, dhInicio, dhFim) VALUES (982, '2026-06-01 08:00', NULL), (982, '2026-06-01 09:00', NULL)");
+            BaseDados.Executa("gestocponto", "DELETE FROM tbTempos WHERE inFuncionario = 981");
+            var (primeiro, segundo, abertos, doDia, porInicio, recusado, mensagem, ponto) = AspNet.Executa(() =>
+            {
+                var logic = new tbTempos_Logic();
+                var a = logic.AdicionaRegistos(new tbTempos_Model { inFuncionario = 981, dhInicio = new DateTime(2026, 6, 1, 8, 0, 0), teDocumento_Tipo = "OR", inDocumento_Numero = 31 }, out _);
+                var b = logic.AdicionaRegistos(new tbTempos_Model { inFuncionario = 981, dhInicio = new DateTime(2026, 6, 2, 10, 30, 0), teDocumento_Tipo = "OR", inDocumento_Numero = 32 }, out _);
+                var aberto = logic.DevolveRegistos(981, DateTime.MinValue, DateTime.MinValue, "", 0, true).Single();
+                var dia = logic.DevolveRegistos(981, new DateTime(2026, 6, 2), new DateTime(2026, 6, 2), "", 0, false).Count;
+                var inicio = logic.DevolveRegistosByDataInicio(981, new DateTime(2026, 6, 2), new DateTime(2026, 6, 2), "OR", 0, false).Single().inDocumento_Numero;
+                aberto.inOcupacao = 4;
+                logic.AlteraRegisto(aberto, out _);
+                var r = logic.AdicionaRegistos(new tbTempos_Model { inFuncionario = 982, dhInicio = new DateTime(2026, 6, 1, 10, 0, 0) }, out string erro);
+                var p = new tbTempos_Logic().OfiAdicionaRegistos(new tbTempos_Model { inFuncionario = 981, dhInicio = new DateTime(2026, 6, 3, 8, 0, 0) }, true, out _);
+                return (a, b, aberto.inDocumento_Numero + ":" + aberto.dhFim.HasValue, dia, inicio, r, erro, p);
+            });
+            Assert.True(primeiro);
+            Assert.True(segundo);
+            Assert.Equal("32:False", abertos);
+            Assert.Equal(2, doDia);
+            Assert.Equal(32, porInicio);
+            Assert.False(recusado);
+            Assert.Equal("Erro Grave: Existe mais que um tempo para um funcionario!", mensagem);
+            Assert.True(ponto);
+            Assert.Equal("2026-06-02 10:30:00", Convert.ToDateTime(BaseDados.Escalar("gestoc", "SELECT dhFim FROM tbTempos WHERE inFuncionario = 981 AND inDocumento_Numero = 31")).ToString("yyyy-MM-dd HH:mm:ss"));
+            Assert.Equal(4, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inOcupacao FROM tbTempos WHERE inFuncionario = 981 AND inDocumento_Numero = 32")));
+            Assert.Equal(1L, BaseDados.Escalar("gestocponto", "SELECT COUNT(*) FROM tbTempos WHERE inFuncionario = 981"));
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbTempos WHERE inFuncionario = 982"));
+        }
+
+        [Fact]
+        public void HorasTrabalhadasPorDocumento()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbTempos WHERE inFuncionario IN (991, 992);" +
+                "INSERT INTO tbTempos (inFuncionario, dhInicio, dhFim, teDocumento_Tipo, inDocumento_Numero) VALUES " +
+                "(991, '2026-06-01 08:00', '2026-06-01 09:30', 'OR', 99101), (991, '2026-06-01 10:00', '2026-06-01 11:00', 'OR', 99101)," +
+                "(992, '2026-06-01 08:00', '2026-06-01 08:45', 'OR', 99101), (991, '2026-06-01 11:00', '2026-06-01 12:00', 'OR', 99102)," +
+                "(991, '2026-06-01 12:00', NULL, 'OR', 99103)");
+            var (horas, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbTemposHorasTrabalhadas_Logic();
+                return (string.Join(",", logic.DevolveRegistos(new List<int> { 99101, 99102, 99103 }).Select(h => h.inDocumento_Numero + "/" + h.inFuncionario + "=" + h.nuHoras.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))),
+                    logic.DevolveRegistos(new List<int> { 99199 }).Count);
+            });
+            Assert.Equal("99101/991=2.50,99101/992=0.75,99102/991=1.00", horas);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void OcupacoesLidasEAlteradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbTempos_Ocupacoes WHERE inCodigo IN (9981, 9982); INSERT INTO tbTempos_Ocupacoes VALUES (9981, 'Z9 Reparação', 1), (9982, 'Z9 Limpeza', 1)");
+            var (alterada, inexistente, lida, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbTempos_Ocupacoes_Logic();
+                var ok = logic.AlteraRegistos(new tbTempos_Ocupacoes_Model { inCodigo = 9982, teDescricao = "Z9 Limpeza da oficina", loProdutiva = false }, out _);
+                logic.AlteraRegistos(new tbTempos_Ocupacoes_Model { inCodigo = 9989, teDescricao = "Z9" }, out string erro);
+                var o = logic.DevolveRegistos(9982).Single();
+                return (ok, erro, o.teDescricao + ":" + o.loProdutiva, logic.DevolveRegistos(9989).Count);
+            });
+            Assert.True(alterada);
+            Assert.Equal("A ocupação 9989 não existe.", inexistente);
+            Assert.Equal("Z9 Limpeza da oficina:False", lida);
+            Assert.Equal(0, vazio);
+        }
+
+        [Fact]
+        public void MotivosDaOcupacaoCriadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbTempos_Ocupacoes_Motivos WHERE inOcupacao IN (9991, 9992)");
+            var (motivos, alterado, apagado, inexistente, vazio) = AspNet.Executa(() =>
+            {
+                var logic = new tbTempos_Ocupacoes_Motivos_Logic();
+                var id = logic.AdicionaRegisto(new tbTempos_Ocupacoes_Motivos_Model { inOcupacao = 9991, teDescricao = "Espera de peças" }, out _);
+                logic.AdicionaRegisto(new tbTempos_Ocupacoes_Motivos_Model { inOcupacao = 9991, teDescricao = "Avaria de equipamento" }, out _);
+                var ok = logic.AlteraRegisto(new tbTempos_Ocupacoes_Motivos_Model { inCodigo = id, inOcupacao = 9991, teDescricao = "Espera de peças do fornecedor" }, out _);
+                var lista = string.Join(",", logic.DevolveRegistos(9991).Select(m => m.teDescricao));
+                var apaga = logic.ApagaRegisto(id, out _);
+                logic.ApagaRegisto(id, out string erro);
+                return (lista, ok, apaga, erro == "O motivo " + id + " não existe.", logic.DevolveRegistos(9992).Count);
+            });
+            Assert.Equal("Avaria de equipamento,Espera de peças do fornecedor", motivos);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.True(inexistente);
+            Assert.Equal(0, vazio);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbTempos_Ocupacoes_Motivos WHERE inOcupacao = 9991"));
+        }
+
+        [Fact]
+        public void AcessosInseridosListadosEApagados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Acessos WHERE byOperador BETWEEN 1000 AND 1099; INSERT INTO tbWeb_Acessos VALUES (1,1001),(2,1001),(1,1002)");
+            var (doOperador, daAplicacao, repetido, mensagem, apagado, inexistente, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Acessos_Logic();
+                var novo = logic.InsereRegisto(3, 1001, out string m1);
+                var repetir = logic.InsereRegisto(3, 1001, out string m2);
+                var apagar = logic.ApagaRegisto(2, 1001, out string m3);
+                return (string.Join(",", logic.DevolveRegistos(1001, 0).Select(a => a.inAplicacao)),
+                    string.Join(",", logic.DevolveRegistos(0, 1).Where(a => a.byOperador >= 1000 && a.byOperador < 1100).Select(a => a.byOperador)),
+                    novo && !repetir, m2, apagar, logic.ApagaRegisto(2, 1001, out string m4), logic.DevolveRegistos(1099, 0).Count);
+            });
+            Assert.Equal("1,3", doOperador);
+            Assert.Equal("1001,1002", daAplicacao);
+            Assert.True(repetido);
+            Assert.Contains("Duplicate", mensagem);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void AgendamentosFiltradosPaginadosEAlterados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Agendamento WHERE IdCliente BETWEEN 1000 AND 1099");
+            var (ids, paginas, pagina2, porMatricula, alterado, apagado, inexistente) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Agendamento_Logic();
+                var a = logic.AdicionaRegisto(new tbWeb_Agendamento_Model { IdCliente = 1001, Matricula = "AA-00-01", Estado = 1, Data = new DateTime(2026, 3, 1, 9, 0, 0) }, out string m1);
+                var b = logic.AdicionaRegisto(new tbWeb_Agendamento_Model { IdCliente = 1001, Matricula = "AA-00-02", Estado = 1, Data = new DateTime(2026, 3, 2, 9, 0, 0) }, out string m2);
+                var c = logic.AdicionaRegisto(new tbWeb_Agendamento_Model { IdCliente = 1001, Matricula = "AA-00-01", Estado = 2, Data = new DateTime(2026, 3, 3, 9, 0, 0) }, out string m3);
+                logic.DevolveRegistos(0, 1001, "", 0, 2, 2, out int total);
+                var segunda = logic.DevolveRegistos(0, 1001, "", 0, 2, 2, out total).Single().Id == c;
+                var ok = logic.AtualizaRegisto(new tbWeb_Agendamento_Model { Id = a, IdCliente = 1001, Matricula = "AA-00-01", Estado = 2, Data = new DateTime(2026, 3, 1, 10, 0, 0), Observacoes = "Revisão" }, out string m4);
+                return (a > 0 && b > a && c > b, total, segunda,
+                    logic.DevolveRegistos(0, 1001, "AA-00-01", 2, null, null, out int t2).Count,
+                    ok, logic.ApagaRegisto(b, out string m5), logic.ApagaRegisto(b, out string m6));
+            });
+            Assert.True(ids);
+            Assert.Equal(2, paginas);
+            Assert.True(pagina2);
+            Assert.Equal(2, porMatricula);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal("Revisão", BaseDados.Escalar("gestoc", "SELECT Observacoes FROM tbWeb_Agendamento WHERE IdCliente = 1001 AND Data = '2026-03-01 10:00:00'"));
+        }
+
+        [Fact]
+        public void CampanhasPorMarcaEDatas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Campanhas_Linhas; DELETE FROM tbWeb_Campanhas");
+            var (naData, noPeriodo, paginas, alterado, inexistente, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Campanhas_Logic();
+                var a = logic.AdicionaRegisto(new tbWeb_Campanhas_Model { teDescricao = "Z10 Travões", inMarca = 7, dhDataInicio = new DateTime(2026, 1, 1), dhDataFim = new DateTime(2026, 1, 31) }, out string m1);
+                var b = logic.AdicionaRegisto(new tbWeb_Campanhas_Model { teDescricao = "Z10 Filtros", inMarca = 7, dhDataInicio = new DateTime(2026, 1, 15), dhDataFim = new DateTime(2026, 3, 15) }, out string m2);
+                logic.AdicionaRegisto(new tbWeb_Campanhas_Model { teDescricao = "Z10 Pneus", inMarca = 8, dhDataInicio = new DateTime(2026, 1, 10), dhDataFim = new DateTime(2026, 1, 20) }, out string m3);
+                var m = DateTime.MinValue;
+                var data = string.Join(",", logic.DevolveRegistos(0, 7, m, m, new DateTime(2026, 1, 20), null, null, out int t1).Select(c => c.teDescricao));
+                var periodo = string.Join(",", logic.DevolveRegistos(0, 0, new DateTime(2026, 1, 1), new DateTime(2026, 1, 31), m, null, null, out int t2).Select(c => c.teDescricao));
+                logic.DevolveRegistos(0, 0, m, m, m, 1, 2, out int total);
+                var ok = logic.AtualizaRegisto(new tbWeb_Campanhas_Model { inCodigo = b, teDescricao = "Z10 Filtros de óleo", inMarca = 7, dhDataInicio = new DateTime(2026, 2, 1), dhDataFim = new DateTime(2026, 3, 15) }, out string m4);
+                return (data, periodo, total, ok, logic.AtualizaRegisto(new tbWeb_Campanhas_Model { inCodigo = -1, teDescricao = "x" }, out string m5),
+                    logic.DevolveRegistos(0, 9, m, m, m, 1, 10, out int t3).Count);
+            });
+            Assert.Equal("Z10 Travões,Z10 Filtros", naData);
+            Assert.Equal("Z10 Travões,Z10 Pneus", noPeriodo);
+            Assert.Equal(2, paginas);
+            Assert.True(alterado);
+            Assert.False(inexistente);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal("Z10 Filtros de óleo", BaseDados.Escalar("gestoc", "SELECT teDescricao FROM tbWeb_Campanhas WHERE dhDataInicio = '2026-02-01'"));
+        }
+
+        [Fact]
+        public void LinhasDaCampanha()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Campanhas_Linhas; DELETE FROM tbWeb_Campanhas; INSERT INTO tbWeb_Campanhas VALUES (9001,'Z10 A',7,'2026-01-01','2026-01-31'),(9002,'Z10 B',7,'2026-01-01','2026-01-31')");
+            var (artigos, paginas, semCampanha, mensagem, apagado, inexistente, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Campanhas_Linhas_Logic();
+                var a = logic.AdicionaRegisto(new tbWeb_Campanhas_Linhas_Model { inCampanha = 9001, inArtigo = 11, nuDesconto = 10m }, out string m1);
+                logic.AdicionaRegisto(new tbWeb_Campanhas_Linhas_Model { inCampanha = 9001, inArtigo = 12, nuDesconto = 15.5m }, out string m2);
+                logic.AdicionaRegisto(new tbWeb_Campanhas_Linhas_Model { inCampanha = 9002, inArtigo = 13, nuDesconto = 5m }, out string m3);
+                var falhada = logic.AdicionaRegisto(new tbWeb_Campanhas_Linhas_Model { inCampanha = 9999, inArtigo = 14, nuDesconto = 5m }, out string m4);
+                var lista = string.Join(",", logic.DevolveRegistos(0, 9001, null, null, out int t1).Select(l => l.inArtigo + ":" + l.nuDesconto.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                logic.DevolveRegistos(0, 0, 1, 2, out int total);
+                return (lista, total, falhada, m4, logic.ApagaRegisto(a, out string m5), logic.ApagaRegisto(a, out string m6), logic.DevolveRegistos(0, 9003, 1, 10, out int t2).Count);
+            });
+            Assert.Equal("11:10.00,12:15.50", artigos);
+            Assert.Equal(2, paginas);
+            Assert.Equal(0, semCampanha);
+            Assert.Contains("foreign key", mensagem);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_Campanhas_Linhas"));
+        }
+
+        [Fact]
+        public void FormatosDeDocumentoValidadosEGravados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_FormatoDocumento");
+            var (id, porFormato, semPonto, semObservacao, alterado, apagado, inexistente) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_FormatoDocumento_Logic();
+                var pdf = logic.AdicionaRegisto(new tbWeb_FormatoDocumento_Model { teDesignacao = "Z10 PDF", teFormato = ".pdf", teObservacao = "Documentos" }, out string m1);
+                var jpg = logic.AdicionaRegisto(new tbWeb_FormatoDocumento_Model { teDesignacao = "Z10 Imagem", teFormato = ".jpg", teObservacao = "Fotos" }, out string m2);
+                logic.AdicionaRegisto(new tbWeb_FormatoDocumento_Model { teDesignacao = "Z10 Sem ponto", teFormato = "png", teObservacao = "x" }, out string m3);
+                logic.AdicionaRegisto(new tbWeb_FormatoDocumento_Model { teDesignacao = "Z10 Sem obs", teFormato = ".png" }, out string m4);
+                var ok = logic.AtualizaRegisto(new tbWeb_FormatoDocumento_Model { inId = jpg, teDesignacao = "Z10 Imagem JPEG", teFormato = ".jpg", teObservacao = "Fotos" }, out string m5);
+                return (pdf > 0 && jpg > pdf && logic.DevolveRegistos(pdf, "", "").Single().teFormato == ".pdf",
+                    string.Join(",", logic.DevolveRegistos(0, "Z10", ".jpg").Select(f => f.teDesignacao)), m3, m4, ok,
+                    logic.ApagaRegisto(pdf, out string m6), logic.ApagaRegisto(pdf, out string m7));
+            });
+            Assert.True(id);
+            Assert.Equal("Z10 Imagem JPEG", porFormato);
+            Assert.Equal("O formato deve começar com o caracter '.'", semPonto);
+            Assert.Equal("Observação Incorreta", semObservacao);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_FormatoDocumento"));
+        }
+
+        [Fact]
+        public void TiposDeDocumentoValidadosEGravados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_TipoDocumento");
+            var (porNome, semDesignacao, mensagem, alterado, apagado, inexistente, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_TipoDocumento_Logic();
+                var a = logic.AdicionaRegisto(new tbWeb_TipoDocumento_Model { teDesignacao = "Z10 Manual", teObservacao = "Manuais" }, out string m1);
+                logic.AdicionaRegisto(new tbWeb_TipoDocumento_Model { teDesignacao = "Z10 Catálogo", teObservacao = "Catálogos" }, out string m2);
+                var falhado = logic.AdicionaRegisto(new tbWeb_TipoDocumento_Model { teObservacao = "x" }, out string m3);
+                var ok = logic.AtualizaRegisto(new tbWeb_TipoDocumento_Model { inId = a, teDesignacao = "Z10 Manual técnico", teObservacao = "Manuais" }, out string m4);
+                return (string.Join(",", logic.DevolveRegistos(0, "Manual").Select(t => t.teDesignacao)), falhado, m3, ok,
+                    logic.ApagaRegisto(a, out string m5), logic.ApagaRegisto(a, out string m6), logic.DevolveRegistos(0, "Z10 Nada").Count);
+            });
+            Assert.Equal("Z10 Manual técnico", porNome);
+            Assert.Equal(0, semDesignacao);
+            Assert.Equal("Designação Incorreta", mensagem);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(0, nenhum);
+            Assert.Equal("Z10 Catálogo", BaseDados.Escalar("gestoc", "SELECT teDesignacao FROM tbWeb_TipoDocumento"));
+        }
+
+        [Fact]
+        public void DocumentosComFormatoETipo()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Documento; DELETE FROM tbWeb_FormatoDocumento; DELETE FROM tbWeb_TipoDocumento;" +
+                "INSERT INTO tbWeb_FormatoDocumento VALUES (9001,'Z10 PDF','.pdf','x'); INSERT INTO tbWeb_TipoDocumento VALUES (9001,'Z10 Manual','x')");
+            var (id, lido, formatoInvalido, tipoInvalido, semFicheiro, alterado, apagado) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Documento_Logic();
+                var novo = logic.AdicionaRegisto(new tbWeb_Documento_Model { inFormatoDocumneto = 9001, inTipoDocumento = 9001, teDesignacao = "Z10 Manual do portal", teObservacao = "v1", teCaminho = "/docs/manual.pdf" }, out string m1);
+                logic.AdicionaRegisto(new tbWeb_Documento_Model { inFormatoDocumneto = 9002, inTipoDocumento = 9001, teDesignacao = "x", teObservacao = "x", teCaminho = "x" }, out string m2);
+                logic.AdicionaRegisto(new tbWeb_Documento_Model { inFormatoDocumneto = 9001, inTipoDocumento = 9002, teDesignacao = "x", teObservacao = "x", teCaminho = "x" }, out string m3);
+                logic.AdicionaRegisto(new tbWeb_Documento_Model { inFormatoDocumneto = 9001, inTipoDocumento = 9001, teDesignacao = "x", teObservacao = "x" }, out string m4);
+                var doc = logic.DevolveRegistos(0, "portal").Single();
+                doc.teObservacao = "v2";
+                var ok = logic.AtualizaRegisto(doc, out string m5);
+                return (novo, doc.inFormatoDocumneto + ":" + doc.teCaminho, m2, m3, m4, ok, logic.ApagaRegisto(novo + 1, out string m6));
+            });
+            Assert.True(id > 0);
+            Assert.Equal("9001:/docs/manual.pdf", lido);
+            Assert.Equal("Formato inválido", formatoInvalido);
+            Assert.Equal("Tipo documento inválido", tipoInvalido);
+            Assert.Equal("Escolha um Ficheiro", semFicheiro);
+            Assert.True(alterado);
+            Assert.False(apagado);
+            Assert.Equal("v2", BaseDados.Escalar("gestoc", "SELECT teObservacao FROM tbWeb_Documento"));
+        }
+
+        [Fact]
+        public void DocumentosDasFiliais()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_DocumentosFiliais; INSERT INTO tbWeb_DocumentosFiliais VALUES (1,1,'FT'),(1,2,'GT')");
+            var (daFilial, repetido, mensagem, apagado, inexistente, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_DocumentosFiliais_Logic();
+                var novo = logic.AdicionaRegisto(new tbWeb_DocumentosFiliais_Model { inFilial = 1, inArmazem = 1, teDocumento_Tipo = "OR" }, out string m1);
+                var repetir = logic.AdicionaRegisto(new tbWeb_DocumentosFiliais_Model { inFilial = 1, inArmazem = 1, teDocumento_Tipo = "OR" }, out string m2);
+                var lista = string.Join(",", logic.DevolveRegistos(1, 1, "").Select(d => d.teDocumento_Tipo));
+                return (lista, novo && !repetir, m2, logic.ApagaRegisto(1, 2, "GT", out string m3), logic.ApagaRegisto(1, 2, "GT", out string m4), logic.DevolveRegistos(2, 0, "").Count);
+            });
+            Assert.Equal("FT,OR", daFilial);
+            Assert.True(repetido);
+            Assert.Contains("Duplicate", mensagem);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(0, nenhum);
+        }
+
+        [Fact]
+        public void MensagensEntreOperadores()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Mensagens");
+            var (enviadas, naoLidas, pagina2, total, lida, apagado, inexistente) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Mensagens_Logic();
+                var a = logic.AdicionaRegisto(new tbWeb_Mensagens_Model { byOperador_Envio = 1, byOperador_Destino = 2, teMensagem = "Z10 um", dhData = new DateTime(2026, 1, 1) }, out string m1);
+                var b = logic.AdicionaRegisto(new tbWeb_Mensagens_Model { byOperador_Envio = 1, byOperador_Destino = 2, teMensagem = "Z10 dois", dhData = new DateTime(2026, 1, 2) }, out string m2);
+                logic.AdicionaRegisto(new tbWeb_Mensagens_Model { byOperador_Envio = 3, byOperador_Destino = 2, teMensagem = "Z10 três", dhData = new DateTime(2026, 1, 3) }, out string m3);
+                var mensagem = logic.DevolveRegistos(a, 0, 0, null).Single();
+                mensagem.loLida = true;
+                var ok = logic.AtualizaRegisto(mensagem, out string m4);
+                var segunda = string.Join(",", logic.DevolveRegistosFuncionario(0, 2, 2, 2, null, out int totalRegistos).Select(m => m.teMensagem));
+                return (string.Join(",", logic.DevolveRegistos(0, 1, 2, null).Select(m => m.teMensagem)),
+                    logic.DevolveRegistosFuncionario(0, 2, 1, 10, false, out int t2).Count, segunda, totalRegistos, ok,
+                    logic.ApagaRegisto(b, out string m5), logic.ApagaRegisto(b, out string m6));
+            });
+            Assert.Equal("Z10 dois,Z10 um", enviadas);
+            Assert.Equal(2, naoLidas);
+            Assert.Equal("Z10 um", pagina2);
+            Assert.Equal(3, total);
+            Assert.True(lida);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(1, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT loLida FROM tbWeb_Mensagens WHERE teMensagem = 'Z10 um'")));
+        }
+
+        [Fact]
+        public void MensagensDaOficina()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Mensagens_Oficina");
+            var (doDocumento, paginas, naoLidas, alterado, apagado, inexistente, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Mensagens_Oficina_Logic();
+                var a = logic.AdicionaRegisto(new tbWeb_Mensagens_Oficina_Model { inCliente = 1001, teDocumento_Tipo = "OR", inDocumento_Numero = 15, teMensagem = "Z10 viatura pronta", dhData = new DateTime(2026, 1, 1) }, out string m1);
+                var b = logic.AdicionaRegisto(new tbWeb_Mensagens_Oficina_Model { inCliente = 1001, teDocumento_Tipo = "OR", inDocumento_Numero = 16, teMensagem = "Z10 orçamento", dhData = new DateTime(2026, 1, 2) }, out string m2);
+                logic.AdicionaRegisto(new tbWeb_Mensagens_Oficina_Model { inCliente = 1002, teDocumento_Tipo = "OR", inDocumento_Numero = 15, teMensagem = "Z10 outra", dhData = new DateTime(2026, 1, 3) }, out string m3);
+                var mensagem = logic.DevolveRegistos(0, 1001, 15, "OR", null, null, null, out int t1).Single();
+                mensagem.loLida = true;
+                var ok = logic.AtualizaRegisto(mensagem, out string m4);
+                logic.DevolveRegistos(0, 0, 0, "", null, 1, 2, out int total);
+                return (mensagem.teMensagem, total, logic.DevolveRegistos(0, 1001, 0, "", false, null, null, out int t2).Single().inCodigo == b, ok,
+                    logic.ApagaRegisto(b, out string m5), logic.ApagaRegisto(b, out string m6), logic.DevolveRegistos(0, 1099, 0, "", null, 1, 10, out int t3).Count);
+            });
+            Assert.Equal("Z10 viatura pronta", doDocumento);
+            Assert.Equal(2, paginas);
+            Assert.True(naoLidas);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_Mensagens_Oficina"));
+        }
+
+        [Fact]
+        public void PromocoesNoPeriodo()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Promocoes_Conteudo; DELETE FROM tbWeb_Promocoes");
+            var (noPeriodo, paginas, alterado, comConteudo, apagado, inexistente, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Promocoes_Logic();
+                var a = logic.AdicionaRegisto(new tbWeb_Promocoes_Model { teDescricao = "Z10 Inverno", dhDataInicio = new DateTime(2026, 1, 1), dhDataFim = new DateTime(2026, 2, 28) }, out string m1);
+                var b = logic.AdicionaRegisto(new tbWeb_Promocoes_Model { teDescricao = "Z10 Verão", dhDataInicio = new DateTime(2026, 6, 1), dhDataFim = new DateTime(2026, 8, 31) }, out string m2);
+                var c = logic.AdicionaRegisto(new tbWeb_Promocoes_Model { teDescricao = "Z10 Páscoa", dhDataInicio = new DateTime(2026, 3, 20), dhDataFim = new DateTime(2026, 4, 10) }, out string m3);
+                new tbWeb_Promocoes_Conteudo_Logic().AdicionaRegisto(new tbWeb_Promocoes_Conteudo_Model { inPromocao = c, teCaminho = "/tmp/x.jpg" }, out string m4);
+                var periodo = string.Join(",", logic.DevolveRegistos(0, new DateTime(2026, 2, 1), new DateTime(2026, 3, 31), null, null, out int t1).Select(p => p.teDescricao));
+                logic.DevolveRegistos(0, DateTime.MinValue, DateTime.MinValue, 1, 2, out int total);
+                var ok = logic.AtualizaRegisto(new tbWeb_Promocoes_Model { inCodigo = b, teDescricao = "Z10 Verão quente", dhDataInicio = new DateTime(2026, 6, 1), dhDataFim = new DateTime(2026, 9, 30) }, out string m5);
+                return (periodo, total, ok, logic.ApagaRegisto(c, out string m6), logic.ApagaRegisto(a, out string m7), logic.ApagaRegisto(a, out string m8),
+                    logic.DevolveRegistos(0, new DateTime(2027, 1, 1), new DateTime(2027, 12, 31), 1, 10, out int t2).Count);
+            });
+            Assert.Equal("Z10 Inverno,Z10 Páscoa", noPeriodo);
+            Assert.Equal(2, paginas);
+            Assert.True(alterado);
+            Assert.False(comConteudo);
+            Assert.True(apagado);
+            Assert.False(inexistente);
+            Assert.Equal(0, nenhuma);
+            Assert.Equal("Z10 Verão quente", BaseDados.Escalar("gestoc", "SELECT teDescricao FROM tbWeb_Promocoes WHERE dhDataFim = '2026-09-30'"));
+        }
+
+        [Fact]
+        public void ConteudosEFotosDasPromocoes()
+        {
+            var pasta = Path.Combine(Path.GetTempPath(), "z10dossiers");
+            if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            var anterior = BaseDados.Escalar("gestoc", "SELECT teValor FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'");
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Promocoes_Conteudo; DELETE FROM tbWeb_Promocoes; INSERT INTO tbWeb_Promocoes VALUES (9001,'Z10 Inverno','2026-01-01 08:00','2026-02-28');" +
+                "REPLACE INTO tbGlobais VALUES ('Viaturas;Dossiers;Pasta','" + pasta + "')");
+            try
+            {
+                var (caminho, segundo, lista, alterado, apagado, inexistente, semPromocao) = AspNet.Executa(() =>
+                {
+                    var logic = new tbWeb_Promocoes_Conteudo_Logic();
+                    var foto = new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 1, 2, 3 } };
+                    var id = logic.AdicionaFotosPromocoes(foto, 9001, 0, out string m1);
+                    var id2 = logic.AdicionaFotosPromocoes(foto, 9001, 0, out string m2);
+                    var conteudo = logic.DevolveRegistos(id, 9001).Single();
+                    var outro = logic.DevolveRegistos(id2, 0).Single();
+                    conteudo.teCaminho = "/tmp/z10.jpg";
+                    var ok = logic.AtualizaRegisto(conteudo, out string m3);
+                    bool recusada;
+                    try { logic.AdicionaFotosPromocoes(foto, 9999, 0, out string m4); recusada = false; }
+                    catch (ArgumentException) { recusada = true; }
+                    return (logic.DevolveRegistos(id, 0).Single().teCaminho == "/tmp/z10.jpg" ? outro.teCaminho : "", id2 > id,
+                        logic.DevolveRegistos(0, 9001).Count, ok, logic.ApagaRegisto(id, 9001, out string m5), logic.ApagaRegisto(id, 9001, out string m6), recusada);
+                });
+                Assert.StartsWith(Path.Combine(pasta, "Campanhas", "9001"), caminho.Replace('\\', '/'));
+                Assert.EndsWith(".jpg", caminho);
+                Assert.True(segundo);
+                Assert.Equal(2, lista);
+                Assert.True(alterado);
+                Assert.True(apagado);
+                Assert.False(inexistente);
+                Assert.True(semPromocao);
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(pasta, "Campanhas", "9001", "9001_01.jpg")));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(pasta, "Campanhas", "9001")).Length);
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", anterior == null ? "DELETE FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"
+                    : "UPDATE tbGlobais SET teValor = '" + anterior + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'");
+                if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            }
+        }
+
+        [Fact]
+        public void UtilizadoresComSenhaEncriptada()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_Utilizadores WHERE Utilizador LIKE 'z10%'");
+            var (novo, repetido, existe, porNome, senha, alterado, apagado) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_Utilizadores_Logic();
+                var ok = logic.AdicionaRegisto(new tbWeb_Utilizadores_Model { Utilizador = "z10ana", IdCliente = 1001, Nome = "Z10 Ana Sousa", Email = "ana@z10.pt", NifRegisto = "500000001",
+                    SenhaAcesso = "segredo", ChaveDesbloqueio = "desbloqueio01", Chave = "aplicacao" }, out string m1);
+                logic.AdicionaRegisto(new tbWeb_Utilizadores_Model { Utilizador = "z10rui", IdCliente = 1001, Nome = "Z10 Rui", SenhaAcesso = "outra", ChaveDesbloqueio = "desbloqueio02", Chave = "aplicacao" }, out string m2);
+                var repetir = logic.AdicionaRegisto(new tbWeb_Utilizadores_Model { Utilizador = "z10ana", IdCliente = 1, SenhaAcesso = "x", ChaveDesbloqueio = "desbloqueio03", Chave = "aplicacao" }, out string m3);
+                var ana = logic.DevolveRegistos("", 0, "", "", "Ana Sousa", 1, 10, out int t1).Single();
+                ana.SenhaAcesso = "nova senha";
+                ana.Chave = "aplicacao";
+                var mudou = logic.AtualizaRegisto(ana, out string m4);
+                var lida = logic.DevolveRegistos("z10ana", 0, "", "", "", null, null, out int t2).Single();
+                logic.DevolveRegistos("", 1001, "", "", "", 1, 1, out int paginas);
+                return (ok && paginas == 2, !repetir && m3.Contains("Duplicate"), logic.ExisteUtilizador("z10ana", out string m5) && !logic.ExisteUtilizador("z10nada", out string m6),
+                    ana.Email, lida.SenhaAcesso != "nova senha" && logic.DesencriptaSenha(lida.SenhaAcesso, "desbloqueio01", "aplicacao") == "nova senha", mudou,
+                    logic.ApagaRegisto("z10rui", out string m7) && !logic.ApagaRegisto("z10rui", out string m8));
+            });
+            Assert.True(novo);
+            Assert.True(repetido);
+            Assert.True(existe);
+            Assert.Equal("ana@z10.pt", porNome);
+            Assert.True(senha);
+            Assert.True(alterado);
+            Assert.True(apagado);
+            Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_Utilizadores WHERE Utilizador LIKE 'z10%'"));
         }
     }
 }
