@@ -565,6 +565,7 @@ CREATE TABLE IF NOT EXISTS tbVendas_Cabecalhos (
   dhData_Emissao DATETIME NOT NULL,
   moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
   inEstado INT NOT NULL DEFAULT 0,
+  teRequisicao VARCHAR(50) NULL,
   PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
@@ -1425,4 +1426,123 @@ CREATE TABLE IF NOT EXISTS tbEquivalencias_Internas (
 CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
+);
+
+-- src/Devolucoes (returns portal): incident types, reasons, states, their flows and user groups, incidents, their
+-- history and contents, portal users and groups; the delivery-note and order lines that the returns search reads
+-- (sales lines tables, also group Z1's, with only the columns these queries use).
+CREATE TABLE IF NOT EXISTS tbVendas_Guias_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbVendas_Encomendas_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DTiposIncidencia (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Descricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DMotivosIncidencia (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  TipoIncidencia INT NOT NULL,
+  Descricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DEstados (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Descricao VARCHAR(100) NOT NULL,
+  Operacional TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DEstadosIncidencia (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Estado INT NOT NULL,
+  TipoIncidencia INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DEstadosIncidenciaFlow (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Estado INT NOT NULL,
+  TipoIncidencia INT NOT NULL,
+  Flow INT NOT NULL,
+  GrupoUtilizador INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DGruposUtilizadores (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Descricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DEstadosGruposUtilizadores (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Estado INT NOT NULL,
+  GrupoUtilizador INT NOT NULL,
+  UNIQUE KEY (Estado, GrupoUtilizador)
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DUtilizadores (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IdCliente INT NOT NULL DEFAULT 0,
+  IdGrupoUtilizador INT NOT NULL DEFAULT 0,
+  Utilizador VARCHAR(100) NOT NULL,
+  SenhaAcesso VARCHAR(255) NULL,
+  Ativo TINYINT(1) NOT NULL DEFAULT 1,
+  Filial INT NOT NULL DEFAULT 0,
+  DataCriacao DATETIME NULL,
+  UtilizadorCriacao VARCHAR(100) NULL,
+  DataAlteracao DATETIME NULL,
+  UtilizadorAlteracao VARCHAR(100) NULL,
+  UNIQUE KEY (Utilizador)
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DIncidencias (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  TipoIncidencia INT NOT NULL,
+  Motivo INT NOT NULL DEFAULT 0,
+  Estado INT NOT NULL DEFAULT 0,
+  Cliente INT NOT NULL DEFAULT 0,
+  Fornecedor INT NOT NULL DEFAULT 0,
+  TipoDocumento VARCHAR(10) NULL,
+  NumeroDocumento INT NOT NULL DEFAULT 0,
+  IdArtigo INT NOT NULL DEFAULT 0,
+  Referencia VARCHAR(50) NULL,
+  Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  Observacoes VARCHAR(500) NULL,
+  DataCriacao DATETIME NULL,
+  UtilizadorCriacao VARCHAR(100) NULL,
+  DataAlteracao DATETIME NULL,
+  UtilizadorAlteracao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DHistoricoIncidencias (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IdIncidencia INT NOT NULL,
+  Estado INT NOT NULL,
+  DataCriacao DATETIME NULL,
+  UtilizadorCriacao VARCHAR(100) NULL,
+  DataAlteracao DATETIME NULL,
+  UtilizadorAlteracao VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_DConteudoIncidencias (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Incidencia INT NOT NULL,
+  Caminho VARCHAR(500) NOT NULL,
+  Observacoes VARCHAR(500) NULL,
+  Estado INT NOT NULL DEFAULT 0,
+  GuidUnico VARCHAR(50) NULL,
+  DataCriacao DATETIME NULL,
+  UtilizadorCriacao VARCHAR(100) NULL,
+  DataAlteracao DATETIME NULL,
+  UtilizadorAlteracao VARCHAR(100) NULL
 );

@@ -187,7 +187,7 @@ namespace Logic.Devolucoes
             string caminhoDocs = "";
             // The base folder comes from the global setting "Viaturas;Dossiers;Pasta"; First
             // throws if that setting has no record.
-            var caminhoPath = new Gestoc.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
+            var caminhoPath = new Zensazo.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
             caminhoDocs = caminhoPath;
             caminhoDocs += string.Format(@"\Devolucoes\Incidencia\{0}", incidencia);
             DirectoryInfo diDestino = new DirectoryInfo(caminhoDocs);
@@ -259,7 +259,7 @@ namespace Logic.Devolucoes
         {
             string caminho = "";
             string caminhoDocs = "";
-            var caminhoPath = new Gestoc.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
+            var caminhoPath = new Zensazo.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
             caminhoDocs = caminhoPath;
             caminhoDocs += string.Format(@"\Devolucoes\IncidenciaTemporaria\{0}\{1}", guidUnico, incidencia);
             // Checked before the folder is created, because guidUnico comes from the caller and
@@ -379,7 +379,7 @@ namespace Logic.Devolucoes
             saiMensagem = "";
             string caminhoOrigem = "";
             string auxCaminhoOrigem = "";
-            auxCaminhoOrigem = new Gestoc.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
+            auxCaminhoOrigem = new Zensazo.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
             caminhoOrigem = auxCaminhoOrigem;
             caminhoOrigem += string.Format(@"\Devolucoes\IncidenciaTemporaria\{0}\{1}", guidUnico, linha);
             // guidUnico and linha come from the caller, so the source is checked to stay under the
