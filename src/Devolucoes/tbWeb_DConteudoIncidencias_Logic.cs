@@ -79,7 +79,7 @@ namespace Logic.Devolucoes
             if (incidencia <= 0)
                 throw new ArgumentException("A incidência têm que estar definido.");
             String imgUrl = "\\Fotos\\" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
-            String dir = HostingEnvironment.MapPath(imgUrl);
+            String dir = HostingEnvironment.MapPath(imgUrl.Replace('\\', '/'));
             string caminhoImagem = string.Empty;
             //construir o caminho onde será guardado o documento
             try
@@ -136,7 +136,7 @@ namespace Logic.Devolucoes
             if (incidencia <= 0)
                 throw new ArgumentException("A incidência têm que estar definido.");
             String imgUrl = "\\Fotos\\" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
-            String dir = HostingEnvironment.MapPath(imgUrl);
+            String dir = HostingEnvironment.MapPath(imgUrl.Replace('\\', '/'));
             string caminhoImagem = string.Empty;
             //construir o caminho onde será guardado o documento
             try
