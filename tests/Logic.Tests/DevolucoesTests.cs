@@ -195,13 +195,13 @@ namespace Logic.Tests
         public void UtilizadoresComSenhaELogin()
         {
             BaseDados.Executa("gestoc", "DELETE FROM tbWeb_DUtilizadores; DELETE FROM tbWeb_DGruposUtilizadores; INSERT INTO tbWeb_DGruposUtilizadores VALUES (5,'Balcão');" +
-                "DELETE FROM tbClientes WHERE inCodigo = 95001; INSERT INTO tbClientes (inCodigo, teNome) VALUES (95001, 'Oficina Devolve')");
+                "DELETE FROM tbClientes WHERE inCodigo = 9851; INSERT INTO tbClientes (inCodigo, teNome) VALUES (9851, 'Oficina Devolve')");
             try
             {
                 var (cliente, grupo, total, login, errada, inactivo, repetido, existe, filial, alterado, apagado) = AspNet.Executa(() =>
                 {
                     var logic = new tbWeb_DUtilizadores_Logic();
-                    var ok = logic.NovoUtilizador(new tbWeb_DUtilizadores_Model { IdCliente = 95001, IdGrupoUtilizador = 5, Utilizador = "rui", SenhaAcesso = "segredo1",
+                    var ok = logic.NovoUtilizador(new tbWeb_DUtilizadores_Model { IdCliente = 9851, IdGrupoUtilizador = 5, Utilizador = "rui", SenhaAcesso = "segredo1",
                         Ativo = true, ChaveDesbloqueio = "chave-dev-01", ConfiguracaoChave = "aplicacao" }, out string m1);
                     logic.NovoUtilizador(new tbWeb_DUtilizadores_Model { Utilizador = "ana", SenhaAcesso = "x", Ativo = false, ChaveDesbloqueio = "chave-dev-01", ConfiguracaoChave = "aplicacao" }, out string m2);
                     logic.NovoUtilizador(new tbWeb_DUtilizadores_Model { Utilizador = "rui", SenhaAcesso = "y", ChaveDesbloqueio = "chave-dev-01", ConfiguracaoChave = "aplicacao" }, out string m3);
@@ -237,7 +237,7 @@ namespace Logic.Tests
             }
             finally
             {
-                BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo = 95001");
+                BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo = 9851");
             }
         }
 
@@ -266,12 +266,12 @@ namespace Logic.Tests
         public void IncidenciasComHistoricoTopsEPreDevolucoes()
         {
             BaseDados.Executa("gestoc", "DELETE FROM tbWeb_DIncidencias; DELETE FROM tbWeb_DHistoricoIncidencias;" +
-                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 95001 AND 95009; DELETE FROM tbMarcas WHERE inCodigo BETWEEN 95001 AND 95009;" +
-                "INSERT INTO tbMarcas (inCodigo, teDescricao) VALUES (95001,'Bosch Dev'),(95002,'Valeo Dev');" +
-                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca) VALUES (95001,'DV-F1','Filtro óleo',95001),(95002,'DV-P2','Pastilhas',95001),(95003,'DV-E3','Escova',95002);" +
+                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9851 AND 9859; DELETE FROM tbMarcas WHERE inCodigo BETWEEN 9851 AND 9859;" +
+                "INSERT INTO tbMarcas (inCodigo, teDescricao) VALUES (9851,'Bosch Dev'),(9852,'Valeo Dev');" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca) VALUES (9851,'DV-F1','Filtro óleo',9851),(9852,'DV-P2','Pastilhas',9851),(9853,'DV-E3','Escova',9852);" +
                 "INSERT INTO tbWeb_DIncidencias (Id, TipoIncidencia, Motivo, Estado, Cliente, Fornecedor, TipoDocumento, NumeroDocumento, IdArtigo, Referencia, DataCriacao) VALUES " +
-                "(1,1,1,1,10,20,'FT',100,95001,'DV-F1','2026-03-01 10:00'),(2,1,2,1,10,20,'FT',101,95001,'DV-F1','2026-03-05 10:00')," +
-                "(3,2,1,2,11,21,'GT',102,95003,'DV-E3','2026-03-10 10:00'),(4,1,1,1,11,20,'GT',103,95002,'DV-P2','2026-04-01 10:00')");
+                "(1,1,1,1,10,20,'FT',100,9851,'DV-F1','2026-03-01 10:00'),(2,1,2,1,10,20,'FT',101,9851,'DV-F1','2026-03-05 10:00')," +
+                "(3,2,1,2,11,21,'GT',102,9853,'DV-E3','2026-03-10 10:00'),(4,1,1,1,11,20,'GT',103,9852,'DV-P2','2026-04-01 10:00')");
             try
             {
                 var (marco, total, pagina, novaId, historicoNova, mudouEstado, mesmoEstado, artigos, marcas, preDevolucoes, apagado, inexistente) = AspNet.Executa(() =>
@@ -279,7 +279,7 @@ namespace Logic.Tests
                     var logic = new tbWeb_DIncidencias_Logic();
                     var m = string.Join(",", logic.DevolveRegistos(0, 1, 0, "", "DV-F", 0, 0, 10, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), null, null, out int t1).Select(i => i.Id));
                     var p = logic.DevolveRegistos(0, 0, 0, "", "", 0, 0, 0, DateTime.MinValue, DateTime.MinValue, 2, 3, out int t).Single().Id;
-                    logic.NovaIncidencia(new tbWeb_DIncidencias_Model { TipoIncidencia = 1, Estado = 1, Cliente = 12, IdArtigo = 95003, Referencia = "DV-E3", UtilizadorCriacao = "rui",
+                    logic.NovaIncidencia(new tbWeb_DIncidencias_Model { TipoIncidencia = 1, Estado = 1, Cliente = 12, IdArtigo = 9853, Referencia = "DV-E3", UtilizadorCriacao = "rui",
                         UtilizadorAlteracao = "rui" }, out string m1, out int id);
                     var hist = new tbWeb_DHistoricoIncidencias_Logic().DevolveRegistos(0, id).Single().Estado;
                     var inc = logic.DevolveRegistos(id, 0, 0, "", "", 0, 0, 0, DateTime.MinValue, DateTime.MinValue, null, null, out int t2).Single();
@@ -312,7 +312,7 @@ namespace Logic.Tests
             }
             finally
             {
-                BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero BETWEEN 95001 AND 95009; DELETE FROM tbMarcas WHERE inCodigo BETWEEN 95001 AND 95009");
+                BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9851 AND 9859; DELETE FROM tbMarcas WHERE inCodigo BETWEEN 9851 AND 9859");
             }
         }
 
@@ -375,18 +375,18 @@ namespace Logic.Tests
         private const string Documentos =
             "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo LIKE 'DV%'; DELETE FROM tbVendas_Guias_Linhas WHERE teDocumento_Tipo LIKE 'DV%';" +
             "DELETE FROM tbVendas_Encomendas_Linhas WHERE teDocumento_Tipo LIKE 'DV%'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo LIKE 'DV%';" +
-            "DELETE FROM tbArtigos WHERE inNumero BETWEEN 95001 AND 95009;" +
-            "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao) VALUES (95001,'DV-F1','Filtro óleo'),(95002,'DV-P2','Pastilhas');" +
+            "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9851 AND 9859;" +
+            "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao) VALUES (9851,'DV-F1','Filtro óleo'),(9852,'DV-P2','Pastilhas');" +
             "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teRequisicao) VALUES " +
-            "('DVF',9101,95001,'2026-03-01','REQ-77'),('DVF',9102,95001,'2026-03-20',NULL),('DVG',9201,95001,'2026-03-10',NULL),('DVE',9301,95001,'2026-03-15',NULL),('DVF',9103,95002,'2026-03-02',NULL);" +
-            "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade) VALUES ('DVF',9101,95001,2),('DVF',9101,95002,1),('DVF',9102,95002,4),('DVF',9103,95001,1);" +
-            "INSERT INTO tbVendas_Guias_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade) VALUES ('DVG',9201,95001,3);" +
-            "INSERT INTO tbVendas_Encomendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade) VALUES ('DVE',9301,95002,5)";
+            "('DVF',9101,9851,'2026-03-01','REQ-77'),('DVF',9102,9851,'2026-03-20',NULL),('DVG',9201,9851,'2026-03-10',NULL),('DVE',9301,9851,'2026-03-15',NULL),('DVF',9103,9852,'2026-03-02',NULL);" +
+            "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade) VALUES ('DVF',9101,9851,2),('DVF',9101,9852,1),('DVF',9102,9852,4),('DVF',9103,9851,1);" +
+            "INSERT INTO tbVendas_Guias_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade) VALUES ('DVG',9201,9851,3);" +
+            "INSERT INTO tbVendas_Encomendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade) VALUES ('DVE',9301,9852,5)";
 
         private const string ApagaDocumentos =
             "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo LIKE 'DV%'; DELETE FROM tbVendas_Guias_Linhas WHERE teDocumento_Tipo LIKE 'DV%';" +
             "DELETE FROM tbVendas_Encomendas_Linhas WHERE teDocumento_Tipo LIKE 'DV%'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo LIKE 'DV%';" +
-            "DELETE FROM tbArtigos WHERE inNumero BETWEEN 95001 AND 95009";
+            "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9851 AND 9859";
 
         [Fact]
         public void DocumentosDoCliente()
@@ -398,12 +398,12 @@ namespace Logic.Tests
                 {
                     var logic = new tbWeb_DDocumentos_Logic();
                     var tipos = new List<string> { "DVF", "DVG", "DVE" };
-                    var p = string.Join(",", logic.DevolveRegistos(tipos, "DVF 91", "", DateTime.MinValue, 95001, "").Select(d => d.TipoDocumento + d.NumeroDocumento));
-                    var r = logic.DevolveRegistos(tipos, "", "", DateTime.MinValue, 95001, "REQ").Single().NumeroDocumento;
-                    var n = string.Join(",", logic.DevolveRegistos_ByNumeroDocumento(tipos, "92", "", new DateTime(2026, 3, 1), 95001).Select(d => d.TipoDocumento + d.NumeroDocumento));
-                    var f = string.Join(",", logic.DevolveDocumentosFiltrados(tipos, "9", "", DateTime.MinValue, 95001).Select(d => d.Item1 + d.Item2 + "@" + d.Item3.Day));
-                    var refs = string.Join(",", logic.DevolveDocumentosFiltradosByReferencia(tipos, "DV-F", "", DateTime.MinValue, 95001).Select(d => d.Item1 + d.Item2));
-                    return (p, r, n, f, refs, logic.DevolveRegistos(tipos, "", "", new DateTime(2026, 4, 1), 95001, "").Count);
+                    var p = string.Join(",", logic.DevolveRegistos(tipos, "DVF 91", "", DateTime.MinValue, 9851, "").Select(d => d.TipoDocumento + d.NumeroDocumento));
+                    var r = logic.DevolveRegistos(tipos, "", "", DateTime.MinValue, 9851, "REQ").Single().NumeroDocumento;
+                    var n = string.Join(",", logic.DevolveRegistos_ByNumeroDocumento(tipos, "92", "", new DateTime(2026, 3, 1), 9851).Select(d => d.TipoDocumento + d.NumeroDocumento));
+                    var f = string.Join(",", logic.DevolveDocumentosFiltrados(tipos, "9", "", DateTime.MinValue, 9851).Select(d => d.Item1 + d.Item2 + "@" + d.Item3.Day));
+                    var refs = string.Join(",", logic.DevolveDocumentosFiltradosByReferencia(tipos, "DV-F", "", DateTime.MinValue, 9851).Select(d => d.Item1 + d.Item2));
+                    return (p, r, n, f, refs, logic.DevolveRegistos(tipos, "", "", new DateTime(2026, 4, 1), 9851, "").Count);
                 });
                 Assert.Equal("DVF9102,DVF9101", pesquisa);
                 Assert.Equal(9101, requisicao);
@@ -428,12 +428,12 @@ namespace Logic.Tests
                 {
                     var logic = new tbWeb_DDocumentosLinhas_Logic();
                     var tipos = new List<string> { "DVF", "DVG", "DVE" };
-                    var f = string.Join(",", logic.DevolveRegistos(tipos, 9101, "DVF", "", 95001, DateTime.MinValue, null, null, out int t).Select(l => l.Referencia + "x" + l.Quantidade.ToString("0")));
-                    var g = logic.DevolveRegistos_Guias(tipos, 0, "", "", 95001, DateTime.MinValue, null, null, out int tg).Single().Descricao;
-                    var e = logic.DevolveRegistos_Encomendas(tipos, 9301, "DVE", "", 95001, DateTime.MinValue, null, null, out int te).Single().Referencia;
-                    var a = string.Join(",", logic.LinhasFiltradas_DevolveRegistos(tipos, 0, "", "DV-P", 95001, DateTime.MinValue, null, null, out int ta).Select(l => l.TipoDocumento + l.NumeroDocumento));
-                    var p = logic.DevolveRegistos(tipos, 0, "", "", 95001, DateTime.MinValue, 2, 2, out int tp).Single().NumeroDocumento + "/" + tp;
-                    return (f, t, g, e, a + "/" + ta, p, logic.DevolveRegistos(tipos, 0, "", "", 95001, new DateTime(2026, 4, 1), null, null, out int tv).Count);
+                    var f = string.Join(",", logic.DevolveRegistos(tipos, 9101, "DVF", "", 9851, DateTime.MinValue, null, null, out int t).Select(l => l.Referencia + "x" + l.Quantidade.ToString("0")));
+                    var g = logic.DevolveRegistos_Guias(tipos, 0, "", "", 9851, DateTime.MinValue, null, null, out int tg).Single().Descricao;
+                    var e = logic.DevolveRegistos_Encomendas(tipos, 9301, "DVE", "", 9851, DateTime.MinValue, null, null, out int te).Single().Referencia;
+                    var a = string.Join(",", logic.LinhasFiltradas_DevolveRegistos(tipos, 0, "", "DV-P", 9851, DateTime.MinValue, null, null, out int ta).Select(l => l.TipoDocumento + l.NumeroDocumento));
+                    var p = logic.DevolveRegistos(tipos, 0, "", "", 9851, DateTime.MinValue, 2, 2, out int tp).Single().NumeroDocumento + "/" + tp;
+                    return (f, t, g, e, a + "/" + ta, p, logic.DevolveRegistos(tipos, 0, "", "", 9851, new DateTime(2026, 4, 1), null, null, out int tv).Count);
                 });
                 Assert.Equal("DV-F1x2,DV-P2x1", faturas);
                 Assert.Equal(2, total);
