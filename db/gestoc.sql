@@ -1426,3 +1426,107 @@ CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- PelneRex (src/PelneRex, ~/Querys/RotaMais/ and ~/Querys/PelneRex/): fleet routes and vehicles, their movements and
+-- documents, incidents, maintenance, and the files of incidents, maintenance and fuel records
+CREATE TABLE IF NOT EXISTS tbRotas_Filiais (
+  byRota INT NOT NULL,
+  byFilial SMALLINT NOT NULL,
+  PRIMARY KEY (byRota, byFilial)
+);
+
+CREATE TABLE IF NOT EXISTS tbRota_Cliente_Documentos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inRota INT NOT NULL DEFAULT 0,
+  byFilial SMALLINT NOT NULL DEFAULT 0,
+  inCliente INT NOT NULL DEFAULT 0,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inEstado INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Frota (
+  teMatricula VARCHAR(20) NOT NULL PRIMARY KEY,
+  teMarca VARCHAR(100) NULL,
+  teModelo VARCHAR(100) NULL,
+  byFilial SMALLINT NOT NULL DEFAULT 0,
+  loInterna TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Viaturas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NOT NULL,
+  byFilial SMALLINT NOT NULL DEFAULT 0,
+  byOperador INT NOT NULL DEFAULT 0,
+  inRota INT NOT NULL DEFAULT 0,
+  dhSaida DATETIME NOT NULL,
+  dhChegada DATETIME NULL,
+  inQuilometrosSaida INT NOT NULL DEFAULT 0,
+  inQuilometrosChegada INT NOT NULL DEFAULT 0,
+  teObservacoes VARCHAR(250) NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Viaturas_Documentos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inRegisto_Viatura INT NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  loEntregue TINYINT(1) NOT NULL DEFAULT 0,
+  FOREIGN KEY (inRegisto_Viatura) REFERENCES tbWeb_Viaturas (inCodigo)
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Viaturas_Documentos_Temp (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  byOperador SMALLINT NOT NULL DEFAULT 0,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  dhCriacao DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Motivos_Incidencias (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL UNIQUE
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Incidencias (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NOT NULL,
+  inMotivo INT NOT NULL,
+  byOperador INT NOT NULL DEFAULT 0,
+  dhData DATETIME NOT NULL,
+  teObservacoes VARCHAR(250) NULL,
+  FOREIGN KEY (inMotivo) REFERENCES tbWeb_Motivos_Incidencias (inCodigo)
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Incidencias_Conteudo (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inIncidencia INT NOT NULL,
+  teDesignacao VARCHAR(150) NULL,
+  teCaminho VARCHAR(500) NOT NULL,
+  FOREIGN KEY (inIncidencia) REFERENCES tbWebViaturas_Incidencias (inCodigo)
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Manutencoes (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teMatricula VARCHAR(20) NOT NULL,
+  dhData DATETIME NOT NULL,
+  teDescricao VARCHAR(250) NULL,
+  moValor DECIMAL(15,2) NOT NULL DEFAULT 0,
+  inQuilometros INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Manutencoes_Conteudo (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inManutencao INT NOT NULL,
+  teDesignacao VARCHAR(150) NULL,
+  teCaminho VARCHAR(500) NOT NULL,
+  FOREIGN KEY (inManutencao) REFERENCES tbWebViaturas_Manutencoes (inCodigo)
+);
+
+CREATE TABLE IF NOT EXISTS tbWebViaturas_Combustivel_Conteudo (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inRegistoCombustivel INT NOT NULL,
+  teDesignacao VARCHAR(150) NULL,
+  teCaminho VARCHAR(500) NOT NULL,
+  FOREIGN KEY (inRegistoCombustivel) REFERENCES tbWebViaturas_Combustivel (inCodigo)
+);

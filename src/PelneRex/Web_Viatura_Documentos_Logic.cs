@@ -1,10 +1,8 @@
-using Dal.GestocOnline.DateTme;
+using Dal.GestocOnline.Data;
 using Dal.RotaMais;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.PelneRex;
-using Logic.BravaTro;
 using Model.RotaMais;
-using Model.BravaTro;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Hosting;

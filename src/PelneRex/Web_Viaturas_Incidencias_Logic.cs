@@ -1,12 +1,10 @@
-using Dal.GestocOnline.DateTme;
+using Dal.GestocOnline.Data;
 using Dal.RotaMais;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.Zensazo;
 using Logic.PelneRex;
-using Logic.BravaTro;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.RotaMais;
-using Model.BravaTro;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,6 @@
 using Dal.PelneRex;
 using Model.PelneRex;
+using Model.RotaMais;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,7 +48,7 @@ namespace Logic.PelneRex
         /// Saves the attachment bytes as the next numbered file for the maintenance, then records
         /// its path. Returns the new content id, never 0.
         /// </summary>
-        public int AdicionaAnexosManutencao(Model.PelneRex.Anexos_Model anexo, string matricula,int mautencao,string designacao, out string saiMensagem)
+        public int AdicionaAnexosManutencao(Model.RotaMais.Anexos_Model anexo, string matricula,int mautencao,string designacao, out string saiMensagem)
         {
             if (mautencao <= 0)
                 throw new ArgumentException("A Incidência têm que estar definida.");
@@ -195,7 +196,7 @@ namespace Logic.PelneRex
             var step = "begin";
             try
             {
-                List<Model.PelneRex.Web_Viaturas_Manutencoes_Conteudo_Model> list = new Web_Viaturas_Manutencoes_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
+                List<Model.RotaMais.Web_Viaturas_Manutencoes_Conteudo_Model> list = new Web_Viaturas_Manutencoes_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
                 if (list == null || !list.Any())
                 {
                     throw new Exception("O id indicado(" + inRegisto + ") não existe na tabela tbWeb_Manutencoes_Conteudo.");

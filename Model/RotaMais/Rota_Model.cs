@@ -1,0 +1,11 @@
+namespace Model.RotaMais
+{
+    public class Rota_Model
+    {
+        public int byCodigo { get; set; }
+
+        public string teDescricao { get; set; }
+
+        public short byFilial { get; set; }
+    }
+}
