@@ -65,7 +65,7 @@ namespace Logic.PelneRex
                 throw new ArgumentException("O tipo de ficheiro indicado não é válido.");
 
             FileStream wrt;
-            string relativePath = "\\Fotos\\" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
+            string relativePath = "/Fotos/" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
             string path = HostingEnvironment.MapPath(relativePath);
             string fileName = string.Empty;
 

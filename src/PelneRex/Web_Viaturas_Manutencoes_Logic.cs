@@ -52,7 +52,7 @@ namespace Logic.PelneRex
         {
             if (mautencao <= 0)
                 throw new ArgumentException("A Incidência têm que estar definida.");
-            string PrefixoCaminhoFicheiro = @"\Fotos\" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
+            string PrefixoCaminhoFicheiro = "/Fotos/" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
             string ficheiroServidor = System.Web.Hosting.HostingEnvironment.MapPath(PrefixoCaminhoFicheiro);
             string caminhoDestinoFicheiro = string.Empty;
             try

@@ -59,7 +59,7 @@ namespace Logic.Zensazo
 
             // caminho and ficheiroCaminho are built, but the file is written to
             // caminhoDefinitivoFTP.
-            string caminho = "\\Fotos\\" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
+            string caminho = "/Fotos/" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
 
             string ficheiroCaminho = System.Web.Hosting.HostingEnvironment.MapPath(caminho);
             string caminhoDefinitivoFTP = string.Empty;
@@ -208,7 +208,7 @@ namespace Logic.Zensazo
             string step = "begin";
             try
             {
-                List<Model.RotaMais.Web_Viaturas_Manutencoes_Conteudo_Model> regManutencaoConteudo = new PelneRex.Web_Viaturas_Manutencoes_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
+                List<Model.RotaMais.Web_Viaturas_Combustivel_Conteudo_Model> regManutencaoConteudo = new PelneRex.Web_Viaturas_Combustivel_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
 
                 if (regManutencaoConteudo == null || !regManutencaoConteudo.Any())
                 {
