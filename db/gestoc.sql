@@ -565,6 +565,7 @@ CREATE TABLE IF NOT EXISTS tbVendas_Cabecalhos (
   dhData_Emissao DATETIME NOT NULL,
   moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
   inEstado INT NOT NULL DEFAULT 0,
+  loIntegrado TINYINT(1) NOT NULL DEFAULT 0,
   PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
@@ -574,7 +575,8 @@ CREATE TABLE IF NOT EXISTS tbVendas_Linhas (
   inDocumento_Numero INT NOT NULL,
   inArtigo INT NOT NULL,
   nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
-  moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0
+  moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
+  byArmazem INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbArtigos (
