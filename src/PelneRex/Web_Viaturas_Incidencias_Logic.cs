@@ -1,12 +1,10 @@
-using Dal.GestocOnline.DateTme;
+using Dal.GestocOnline.Data;
 using Dal.RotaMais;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.Zensazo;
 using Logic.PelneRex;
-using Logic.BravaTro;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.RotaMais;
-using Model.BravaTro;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,7 +65,7 @@ namespace Logic.PelneRex
                 throw new ArgumentException("O tipo de ficheiro indicado não é válido.");
 
             FileStream wrt;
-            string relativePath = "\\Fotos\\" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
+            string relativePath = "/Fotos/" + Guid.NewGuid().ToString() + "." + anexo.TipoFicheiro;
             string path = HostingEnvironment.MapPath(relativePath);
             string fileName = string.Empty;
 
