@@ -1426,3 +1426,154 @@ CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Group Z2: purchases & suppliers (supplier current account, suppliers, internal suppliers of warehouses)
+CREATE TABLE IF NOT EXISTS tbCCForDocumentos (
+  teCodigo VARCHAR(10) NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL DEFAULT '',
+  byTipo INT NOT NULL DEFAULT 0,
+  teDocumento_Fiscal VARCHAR(5) NOT NULL DEFAULT '',
+  teSerie VARCHAR(20) NOT NULL DEFAULT '',
+  inNumerador INT NOT NULL DEFAULT 0,
+  teNumExterno VARCHAR(20) NOT NULL DEFAULT '',
+  teFiliais_Numeradores VARCHAR(500) NOT NULL DEFAULT '',
+  loBloqueado TINYINT(1) NOT NULL DEFAULT 0,
+  loIntegracao_Interna TINYINT(1) NOT NULL DEFAULT 0,
+  loCredito TINYINT(1) NOT NULL DEFAULT 0,
+  loDebito TINYINT(1) NOT NULL DEFAULT 0,
+  loFinanceiro TINYINT(1) NOT NULL DEFAULT 0,
+  loPendente TINYINT(1) NOT NULL DEFAULT 0,
+  loConMeiPagamento TINYINT(1) NOT NULL DEFAULT 0,
+  teRequisicao_Documento VARCHAR(10) NOT NULL DEFAULT '',
+  teDocumentos_Liquidacao VARCHAR(200) NOT NULL DEFAULT '',
+  loStock_Movimenta TINYINT(1) NOT NULL DEFAULT 0,
+  loStock_Entrada TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbCCForHistorico (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocTipo VARCHAR(10) NOT NULL,
+  inDocNumero INT NOT NULL,
+  inFornecedor INT NOT NULL DEFAULT 0,
+  teDocNumExterno VARCHAR(20) NULL DEFAULT '',
+  dhDatEmissao DATETIME NOT NULL,
+  dhDatVencimento DATETIME NOT NULL,
+  byConPagamento INT NOT NULL DEFAULT 0,
+  teDescricao VARCHAR(200) NULL DEFAULT '',
+  byFuncionario INT NOT NULL DEFAULT 0,
+  inViatura INT NOT NULL DEFAULT 0,
+  byRubrica INT NOT NULL DEFAULT 0,
+  meImprimir TEXT NULL,
+  moCredito DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moDebito DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moBruto DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moLiquido DECIMAL(15,2) NOT NULL DEFAULT 0,
+  loDesLiquido TINYINT(1) NOT NULL DEFAULT 0,
+  nuDesPercentagem DECIMAL(9,4) NOT NULL DEFAULT 0,
+  moDesValor DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moTotal DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moValPago DECIMAL(15,2) NOT NULL DEFAULT 0,
+  loLiquidacao TINYINT(1) NOT NULL DEFAULT 0,
+  loLiquidado TINYINT(1) NOT NULL DEFAULT 0,
+  inOrdem INT NOT NULL DEFAULT 0,
+  loLetras TINYINT(1) NOT NULL DEFAULT 0,
+  teLetTipo VARCHAR(10) NULL DEFAULT '',
+  inLetNumero INT NOT NULL DEFAULT 0,
+  teLetConta VARCHAR(30) NULL DEFAULT '',
+  byLetSeccao INT NOT NULL DEFAULT 0,
+  byOperador_Numero INT NOT NULL DEFAULT 0,
+  teOperador_Nome VARCHAR(100) NULL DEFAULT '',
+  teOperador_Chave VARCHAR(50) NULL DEFAULT '',
+  teValor_Extenso VARCHAR(300) NULL DEFAULT '',
+  teComplementar_Tipo VARCHAR(10) NULL DEFAULT '',
+  inComplementar_Numero INT NOT NULL DEFAULT 0,
+  teContrapartida_Tipo VARCHAR(10) NULL DEFAULT '',
+  inContrapartida_Numero INT NOT NULL DEFAULT 0,
+  dhData_Liquidacao DATETIME NULL,
+  inTesouraria_Numero INT NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  dhData_Execucao DATETIME NULL,
+  loMensagem_Imprime TINYINT(1) NOT NULL DEFAULT 0,
+  teDocumento_Fornecedor VARCHAR(50) NULL DEFAULT '',
+  inExportacao INT NOT NULL DEFAULT 0,
+  loPredatados TINYINT(1) NOT NULL DEFAULT 0,
+  loInapto TINYINT(1) NOT NULL DEFAULT 0,
+  byTipo INT NOT NULL DEFAULT 0,
+  inMoeda INT NOT NULL DEFAULT 0,
+  nuCambio DECIMAL(15,6) NOT NULL DEFAULT 1,
+  dhData_Transferencia DATETIME NULL,
+  UNIQUE KEY uqCCForHistorico_Documento (teDocTipo, inDocNumero, byFilial)
+);
+
+CREATE TABLE IF NOT EXISTS tbCCForPendentes (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocTipo VARCHAR(10) NOT NULL,
+  inDocNumero INT NOT NULL,
+  teDocNumExterno VARCHAR(20) NULL DEFAULT '',
+  teConta VARCHAR(30) NULL DEFAULT '',
+  bySeccao INT NOT NULL DEFAULT 0,
+  inFornecedor INT NOT NULL DEFAULT 0,
+  dhDatEmissao DATETIME NOT NULL,
+  dhDatVencimento DATETIME NOT NULL,
+  teDescricao VARCHAR(200) NULL DEFAULT '',
+  moValor DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moLiquido DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moPendente DECIMAL(15,2) NOT NULL DEFAULT 0,
+  inOrdem INT NOT NULL DEFAULT 0,
+  teDocumentos_Liquidacao VARCHAR(200) NULL DEFAULT '',
+  loLetras TINYINT(1) NOT NULL DEFAULT 0,
+  moPago DECIMAL(15,2) NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  dhData_Execucao DATETIME NULL,
+  loPredatados TINYINT(1) NOT NULL DEFAULT 0,
+  byTipo INT NOT NULL DEFAULT 0,
+  inMoeda INT NOT NULL DEFAULT 0,
+  nuCambio DECIMAL(15,6) NOT NULL DEFAULT 1,
+  UNIQUE KEY uqCCForPendentes_Documento (teDocTipo, inDocNumero, byFilial)
+);
+
+CREATE TABLE IF NOT EXISTS tbFornecedores (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teNome VARCHAR(100) NOT NULL,
+  teContribuinte VARCHAR(20) NULL DEFAULT '',
+  teMorada VARCHAR(200) NULL DEFAULT '',
+  teCodigo_Postal VARCHAR(20) NULL DEFAULT '',
+  teLocalidade VARCHAR(100) NULL DEFAULT '',
+  tePais VARCHAR(5) NULL DEFAULT 'PT',
+  teTelefone VARCHAR(30) NULL DEFAULT '',
+  teTelemovel VARCHAR(30) NULL DEFAULT '',
+  teEmail VARCHAR(100) NULL DEFAULT '',
+  byMercado_Tipo INT NOT NULL DEFAULT 0,
+  loInactivo TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbArmazens_Fornecedores_Internos (
+  byArmazem INT NOT NULL,
+  inFornecedor INT NOT NULL,
+  PRIMARY KEY (byArmazem, inFornecedor)
+);
+
+CREATE TABLE IF NOT EXISTS tbCompras_Cabecalhos (
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inFornecedor INT NOT NULL DEFAULT 0,
+  teNome VARCHAR(100) NOT NULL DEFAULT '',
+  teContribuinte VARCHAR(20) NOT NULL DEFAULT '',
+  dhData_Emissao DATETIME NOT NULL,
+  moTotal_Mercadoria DECIMAL(15,2) NOT NULL DEFAULT 0,
+  moTotal_Liquido DECIMAL(15,2) NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  byArmazem INT NOT NULL DEFAULT 0,
+  byTipo INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE IF NOT EXISTS tbCompras_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NOT NULL DEFAULT 0,
+  teDescricao VARCHAR(200) NOT NULL DEFAULT '',
+  nuQuantidade DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moTotal_Liquido DECIMAL(15,2) NOT NULL DEFAULT 0
+);

@@ -1,6 +1,7 @@
 using Model.Gestoc;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace Logic.Zensazo
 {

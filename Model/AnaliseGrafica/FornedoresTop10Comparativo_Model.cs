@@ -1,0 +1,13 @@
+using System;
+
+namespace Model.AnaliseGrafica
+{
+    public class FornedoresTop10Comparativo_Model
+    {
+        public int inFornecedor { get; set; }
+        public string teNome { get; set; }
+        public decimal moTotal { get; set; }
+        public decimal moTotalAnterior { get; set; }
+        public string GafricoBackgroung { get; set; }
+    }
+}
