@@ -1447,7 +1447,9 @@ CREATE TABLE IF NOT EXISTS tbCCForDocumentos (
   teRequisicao_Documento VARCHAR(10) NOT NULL DEFAULT '',
   teDocumentos_Liquidacao VARCHAR(200) NOT NULL DEFAULT '',
   loStock_Movimenta TINYINT(1) NOT NULL DEFAULT 0,
-  loStock_Entrada TINYINT(1) NOT NULL DEFAULT 0
+  loStock_Entrada TINYINT(1) NOT NULL DEFAULT 0,
+  loPedidos_Movimenta TINYINT(1) NOT NULL DEFAULT 0,
+  loPedidos_Entrada TINYINT(1) NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbCCForHistorico (
@@ -1576,4 +1578,52 @@ CREATE TABLE IF NOT EXISTS tbCompras_Linhas (
   teDescricao VARCHAR(200) NOT NULL DEFAULT '',
   nuQuantidade DECIMAL(15,4) NOT NULL DEFAULT 0,
   moTotal_Liquido DECIMAL(15,2) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbCompras_Encomendas_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teEncomenda_Tipo VARCHAR(100) NULL DEFAULT '',
+  inEncomenda_Numero INT NOT NULL DEFAULT 0,
+  byOperador INT NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  byArmazem INT NOT NULL DEFAULT 0,
+  inArtigo INT NOT NULL DEFAULT 0,
+  teArtigo_Codigo VARCHAR(100) NULL DEFAULT '',
+  teReferencia VARCHAR(100) NULL DEFAULT '',
+  teDescricao VARCHAR(200) NULL DEFAULT '',
+  teUnidade VARCHAR(100) NULL DEFAULT '',
+  nuQuantidade DECIMAL(15,4) NOT NULL DEFAULT 0,
+  nuDesconto_Linha_Percentagem DECIMAL(15,4) NOT NULL DEFAULT 0,
+  nuDesconto_Percentagem DECIMAL(15,4) NOT NULL DEFAULT 0,
+  nuDesconto_Linha_Primeiro_Percentagem DECIMAL(15,4) NOT NULL DEFAULT 0,
+  nuIva_Taxa DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moPreco_Unitario_Bruto DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moPreco_Unitario_Descontado DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moPreco_Unitario_Liquido DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moPreco_Total_Bruto DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moPreco_Total_Descontado DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moPreco_Total_Liquido DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moDesconto_Linha_Unitario_Valor DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moDesconto_Linha_Total_Valor DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moDesconto_Total_Valor DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moIva_Unitario_Valor DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moIva_Total_Valor DECIMAL(15,4) NOT NULL DEFAULT 0,
+  moPreco_Medio DECIMAL(15,4) NOT NULL DEFAULT 0,
+  dhData DATETIME NULL,
+  dhData_Execucao DATETIME NULL,
+  dhData_Hora DATETIME NULL,
+  teDocumento_Tipo VARCHAR(100) NULL DEFAULT '',
+  inDocumento_Codigo INT NOT NULL DEFAULT 0,
+  inDocumento_Numero INT NOT NULL DEFAULT 0,
+  teGuia_Tipo VARCHAR(100) NULL DEFAULT '',
+  inGuia_Numero INT NOT NULL DEFAULT 0,
+  inGuia_Codigo INT NOT NULL DEFAULT 0,
+  teComplementar_Referencia VARCHAR(100) NULL DEFAULT '',
+  tePosicao VARCHAR(100) NULL DEFAULT '',
+  inEntidade INT NOT NULL DEFAULT 0,
+  loEncomenda_Entrada TINYINT(1) NOT NULL DEFAULT 0,
+  loEncomenda_Saida TINYINT(1) NOT NULL DEFAULT 0,
+  teVenda_Tipo VARCHAR(100) NULL DEFAULT '',
+  inVenda_Numero INT NOT NULL DEFAULT 0,
+  byVenda_Tipo INT NOT NULL DEFAULT 0
 );

@@ -21,5 +21,7 @@ namespace Model.Zensazo
         public string teDocumentos_Liquidacao { get; set; }
         public bool loStock_Movimenta { get; set; }
         public bool loStock_Entrada { get; set; }
+        public bool loPedidos_Movimenta { get; set; }
+        public bool loPedidos_Entrada { get; set; }
     }
 }

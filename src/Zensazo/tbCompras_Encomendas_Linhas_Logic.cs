@@ -162,13 +162,13 @@ namespace Logic.Zensazo
                         // stock of 10 to 15.
                         if (doc.loStock_Entrada)
                         {
-                            stock.nuStock += linhaModel.nuQuantidade;
+                            stock.nuStock += (decimal)linhaModel.nuQuantidade;
                             artigo.nuStock_Real += linhaModel.nuQuantidade;
                             linhaModel.loEncomenda_Entrada = true;
                         }
                         else
                         {
-                            stock.nuStock -= linhaModel.nuQuantidade;
+                            stock.nuStock -= (decimal)linhaModel.nuQuantidade;
                             artigo.nuStock_Real -= linhaModel.nuQuantidade;
                             linhaModel.loEncomenda_Saida = true;
                         }
@@ -276,12 +276,12 @@ namespace Logic.Zensazo
                         // both the warehouse row and the article.
                         if (doc.loPedidos_Entrada)
                         {
-                            stock.nuRequisicoes += linhaModel.nuQuantidade;
+                            stock.nuRequisicoes += (decimal)linhaModel.nuQuantidade;
                             artigo.nuRequisicoes += linhaModel.nuQuantidade;
                         }
                         else
                         {
-                            stock.nuRequisicoes -= linhaModel.nuQuantidade;
+                            stock.nuRequisicoes -= (decimal)linhaModel.nuQuantidade;
                             artigo.nuRequisicoes -= linhaModel.nuQuantidade;
                         }
 

@@ -230,5 +230,63 @@ namespace Logic.Tests
             Assert.True(r.Item8);
             Assert.Equal(0, r.Item9);
         }
+
+        /// <summary>
+        /// Purchase order lines: written under a type that moves stock in (stock and article go up, the line is
+        /// marked) and under one that moves requisitions; no lines and an unknown type are refused; read by order,
+        /// reference and code; changed, linked to a document, a delivery note and a sale; deleted at quantity 0.
+        /// </summary>
+        [Fact]
+        public void LinhasDeEncomendasDeCompra()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCompras_Encomendas_Linhas WHERE inEncomenda_Numero BETWEEN 920000 AND 929999;" +
+                "DELETE FROM tbCCForDocumentos WHERE teCodigo LIKE 'Z2%'; DELETE FROM tbStocks WHERE inArtigo BETWEEN 9200 AND 9299;" +
+                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9200 AND 9299;" +
+                "INSERT INTO tbCCForDocumentos (teCodigo, teDescricao, loStock_Movimenta, loStock_Entrada, loPedidos_Movimenta, loPedidos_Entrada) VALUES " +
+                "('Z2E','Z2 Encomenda com entrada',1,1,0,0),('Z2P','Z2 Pedido',0,0,1,1);" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, nuStock_Real, loGenerico) VALUES (9211,'Z2-DISCO','Disco',5,1);" +
+                "INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9211,1,5)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCompras_Encomendas_Linhas_Logic();
+                var codigos = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model> {
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2E", inEncomenda_Numero = 920100, byArmazem = 1, inArtigo = 9211, teReferencia = "Z2-DISCO", teDescricao = "Disco", nuQuantidade = 3, inEntidade = 9201, dhData = DateTime.Today },
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2E", inEncomenda_Numero = 920100, teDescricao = "Nota", dhData = DateTime.Today } }, out string mensagem);
+                var pedido = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model> {
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2P", inEncomenda_Numero = 920101, byArmazem = 1, inArtigo = 9211, nuQuantidade = 2 } }, out _);
+                var semLinhas = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model>(), out string mensagemSemLinhas);
+                var tipoDesconhecido = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model> {
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2X", inEncomenda_Numero = 920102 } }, out string mensagemTipo);
+                var daEncomenda = logic.DevolveRegistos(0, 920100, "Z2E", "", "", 0);
+                var porReferencia = logic.DevolveRegistos(0, 0, "", "DISCO", "", 9201).Single();
+                var vazio = logic.DevolveRegistos(0, 920100, "Z2P", "", "", 0).Count;
+                var simplificado = logic.DevolveRegistos_Simplificado(920100, "Z2E").First();
+                porReferencia.nuQuantidade = 4;
+                var altera = logic.AlteraLinha(porReferencia, true, out string mensagemAltera);
+                var linha = logic.AlteraCamposLinha(920500, "Z2F", 77, codigos[0], out _);
+                var guia = logic.AlteraCamposGuia(920600, "Z2G", 88, codigos[0], out _);
+                var venda = logic.AlteraCamposVenda("Z2E", 920100, "FT", 920700, 2, out _);
+                var nota = logic.DevolveRegistos(codigos[1], 0, "", "", "", 0).Single();
+                nota.nuQuantidade = 0;
+                var apaga = logic.AlteraLinhaZensazo(nota, true, out _);
+                var inexistente = logic.AlteraLinha(new tbCompras_Encomendas_Linhas_Model { inCodigo = -1 }, false, out string mensagemErro);
+                return (codigos.Count + "|" + mensagem + "|" + pedido.Count, mensagemSemLinhas + "|" + semLinhas.Count, tipoDesconhecido.Count + "|" + mensagemTipo,
+                    string.Join(",", daEncomenda.Select(l => l.teDescricao + ":" + l.nuQuantidade + ":" + l.loEncomenda_Entrada)) + "|" + vazio,
+                    simplificado.teEncomenda_Tipo + simplificado.inEncomenda_Numero + ":" + simplificado.loEncomenda_Entrada,
+                    altera + mensagemAltera + linha + guia + venda + apaga, inexistente + "|" + mensagemErro, codigos[0]);
+            });
+            Assert.Equal("2||1", r.Item1);
+            Assert.Equal("Sem linhas a registar|0", r.Item2);
+            Assert.Equal("0|Documento nao identificado!", r.Item3);
+            Assert.Equal("Disco:3:True,Nota:0:False|0", r.Item4);
+            Assert.Equal("Z2E920100:True", r.Item5);
+            Assert.Equal("TrueTrueTrueTrueTrue", r.Item6);
+            Assert.Equal("False|A linha -1 não existe.", r.Item7);
+            Assert.Equal("8.000|2.000|2", BaseDados.Escalar("gestoc", "SELECT CONCAT(s.nuStock, '|', s.nuRequisicoes, '|', a.nuRequisicoes) " +
+                "FROM tbStocks s JOIN tbArtigos a ON a.inNumero = s.inArtigo WHERE s.inArtigo = 9211 AND s.byArmazem = 1"));
+            Assert.Equal("4|Z2F920500/77|Z2G920600/88|FT920700/2|1", BaseDados.Escalar("gestoc", "SELECT CONCAT(FORMAT(nuQuantidade, 0), '|', teDocumento_Tipo, inDocumento_Numero, '/', inDocumento_Codigo, '|', " +
+                "teGuia_Tipo, inGuia_Numero, '/', inGuia_Codigo, '|', teVenda_Tipo, inVenda_Numero, '/', byVenda_Tipo, '|', loEncomenda_Entrada) FROM tbCompras_Encomendas_Linhas WHERE inCodigo = " + r.Item8));
+            Assert.Equal(3L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCompras_Encomendas_Linhas WHERE inEncomenda_Numero BETWEEN 920100 AND 920102"));
+        }
     }
 }

@@ -1,0 +1,12 @@
+using System;
+
+namespace Model.Zensazo
+{
+    public class tbCompras_Encomendas_Simplificado_Model
+    {
+        public int inEncomenda_Numero { get; set; }
+        public string teEncomenda_Tipo { get; set; }
+        public bool loEncomenda_Entrada { get; set; }
+        public bool loEncomenda_Saida { get; set; }
+    }
+}
