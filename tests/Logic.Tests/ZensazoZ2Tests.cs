@@ -201,7 +201,7 @@ namespace Logic.Tests
                 "INSERT INTO tbCompras_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inFornecedor, dhData_Emissao, moTotal_Liquido) VALUES " +
                 "('VFA',920001,9201,NOW(),900000000),('VFA',920002,9202,NOW(),800000000),('VFA',920003,9203,NOW(),700000000),('VFA',920004,9201,NOW(),100000000)," +
                 "('VFA',920005,9202,CURDATE() - INTERVAL 13 MONTH,5);" +
-                "INSERT INTO tbCompras_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moTotal_Liquido) VALUES " +
+                "INSERT INTO tbCompras_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moPreco_Total_Liquido) VALUES " +
                 "('VFA',920001,9201,2,300),('VFA',920001,9202,10,50),('VFA',920002,9201,1,900)");
             var r = AspNet.Executa(() =>
             {
