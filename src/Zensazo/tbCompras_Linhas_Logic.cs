@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dal.Gestoc;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Model.Gestoc;
+using Model.Zensazo;
 
 namespace Logic.Zensazo
 {
