@@ -1426,3 +1426,39 @@ CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Third wave, helper w6: src/GestocSistema (scopes, companies, operators, operator profiles), src/OfiMaster,
+-- src/Vendas, src/WsStocks, src/BravaTro, src/Notificacoes, src/MonitorGuias.
+CREATE TABLE IF NOT EXISTS tbAmbitos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbEmpresas (
+  byCodigo SMALLINT NOT NULL PRIMARY KEY,
+  teDesignacao_Primeira VARCHAR(150) NOT NULL,
+  tePrefixo VARCHAR(10) NULL,
+  teContribuinte VARCHAR(20) NULL,
+  teMorada VARCHAR(150) NULL,
+  teLocalidade VARCHAR(100) NULL,
+  teCodigo_Postal VARCHAR(20) NULL,
+  teTelefone VARCHAR(30) NULL,
+  byArmazem SMALLINT NOT NULL DEFAULT 0,
+  teLigacao_Externa VARCHAR(50) NULL,
+  loDocumento_Controla_Credito TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbOperadores (
+  byNumero SMALLINT NOT NULL PRIMARY KEY,
+  byCodigo SMALLINT NOT NULL DEFAULT 0,
+  teNome VARCHAR(50) NOT NULL,
+  teSenha VARCHAR(50) NOT NULL DEFAULT '',
+  teChave VARCHAR(50) NULL,
+  teMail VARCHAR(100) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbOperadores_Perfil (
+  byCodigo SMALLINT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
