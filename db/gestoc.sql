@@ -1196,7 +1196,8 @@ CREATE TABLE IF NOT EXISTS tbFuncionarios_Tarefas (
   dhData_Inicio DATETIME NOT NULL,
   dhData_Fim DATETIME NOT NULL,
   teDescricao VARCHAR(255) NULL,
-  inGrupo INT NOT NULL DEFAULT 0
+  inGrupo INT NOT NULL DEFAULT 0,
+  loConcluida TINYINT(1) NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbFuncionarios_Ferias (

@@ -8,3 +8,10 @@ CREATE TABLE IF NOT EXISTS tbTempos (
   inDocumento_Numero INT NOT NULL DEFAULT 0,
   inOcupacao INT NOT NULL DEFAULT 0
 );
+
+-- Third wave, helper w6 (src/OfiMaster OfiTemposFuncionarios_Logic with the time-clock connection): the employees and their branch.
+CREATE TABLE IF NOT EXISTS tbFuncionarios (
+  byCodigo SMALLINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teNome VARCHAR(100) NOT NULL,
+  byFilial SMALLINT NOT NULL DEFAULT 0
+);
