@@ -123,11 +123,11 @@ namespace Logic.Notificacoes
                     posicao = posicao - 8;
                     var distancia = 150;
                     // Widens the window 20 characters at a time, starting at 170, until it holds
-                    // the closing "</tr>". Substring throws if the template ends first.
+                    // the closing "</tr>", or up to the end of the template.
                     do
                     {
                         distancia = distancia + 20;
-                        var altera = modeloHtml.Substring(posicao, distancia);
+                        var altera = modeloHtml.Substring(posicao, Math.Min(distancia, modeloHtml.Length - posicao));
                         posicaoFim = altera.IndexOf("</tr>");
 
                     } while (posicaoFim < 0);
@@ -208,9 +208,9 @@ namespace Logic.Notificacoes
                         "            <td><strong>Total</strong></td>" +
                         "        </tr>" +
                         "        <tr id=\"LinhasProdutos\">" +
-                        "            <td>##CODIGODOCUMENTO##</td>" +
-                        "            <td>##DESCRICAO##</td>" +
-                        "            <td>##TOTAL##</td>" +
+                        "            <td>##REFPRODUTO##</td>" +
+                        "            <td>##DESPRODUTO##</td>" +
+                        "            <td>##QTDPRODUTO##</td>" +
                         "        </tr>" +
                         "    </tbody>" +
                         "</table>";
