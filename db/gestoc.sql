@@ -565,6 +565,7 @@ CREATE TABLE IF NOT EXISTS tbVendas_Cabecalhos (
   dhData_Emissao DATETIME NOT NULL,
   moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
   inEstado INT NOT NULL DEFAULT 0,
+  teMatricula VARCHAR(20) NULL,
   PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
