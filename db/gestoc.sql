@@ -1475,3 +1475,14 @@ CREATE TABLE IF NOT EXISTS tbNotificacoes (
   teModelo_Html VARCHAR(50) NOT NULL DEFAULT '',
   loActiva TINYINT(1) NOT NULL DEFAULT 1
 );
+
+-- The lines that an integration document (src/BravaTro) brought into each sales or purchase lines table (teTabela).
+CREATE TABLE IF NOT EXISTS tbIntegracao_Documentos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teTabela VARCHAR(30) NOT NULL,
+  teDocumento_Tipo_Integracao VARCHAR(10) NOT NULL,
+  inDocumento_Numero_Integracao INT NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inLinha INT NOT NULL
+);
