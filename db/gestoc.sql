@@ -566,6 +566,12 @@ CREATE TABLE IF NOT EXISTS tbVendas_Cabecalhos (
   moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
   inEstado INT NOT NULL DEFAULT 0,
   teMatricula VARCHAR(20) NULL,
+  byFilial SMALLINT NOT NULL DEFAULT 0,
+  byOperador SMALLINT NOT NULL DEFAULT 0,
+  inTipo_Servico INT NOT NULL DEFAULT 0,
+  teExpedicao VARCHAR(50) NULL,
+  teLocal_Descarga VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
   PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
@@ -575,7 +581,22 @@ CREATE TABLE IF NOT EXISTS tbVendas_Linhas (
   inDocumento_Numero INT NOT NULL,
   inArtigo INT NOT NULL,
   nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
-  moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0
+  moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
+  inNumero_Linha INT NOT NULL DEFAULT 0,
+  teReferencia VARCHAR(50) NULL,
+  teReferencia_Fornecedor VARCHAR(50) NULL,
+  teDescricao VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
+  loRecolhida TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Recolha DATETIME NULL,
+  inOperador_Recolha INT NOT NULL DEFAULT 0,
+  tePosicao VARCHAR(50) NULL,
+  teComplementar_Marca VARCHAR(50) NULL,
+  teComplementar_Referencia VARCHAR(50) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0,
+  nuSeparados_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  teFornecedor VARCHAR(100) NULL,
+  loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbArtigos (
@@ -1485,4 +1506,52 @@ CREATE TABLE IF NOT EXISTS tbIntegracao_Documentos (
   teDocumento_Tipo VARCHAR(10) NOT NULL,
   inDocumento_Numero INT NOT NULL,
   inLinha INT NOT NULL
+);
+
+-- Delivery-note and order lines as src/MonitorGuias reads them (group Z1 declares these tables too: at merge keep one
+-- CREATE of each with both sets of columns).
+CREATE TABLE IF NOT EXISTS tbVendas_Guias_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  inNumero_Linha INT NOT NULL DEFAULT 0,
+  teReferencia VARCHAR(50) NULL,
+  teReferencia_Fornecedor VARCHAR(50) NULL,
+  teDescricao VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
+  loRecolhida TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Recolha DATETIME NULL,
+  inOperador_Recolha INT NOT NULL DEFAULT 0,
+  tePosicao VARCHAR(50) NULL,
+  teComplementar_Marca VARCHAR(50) NULL,
+  teComplementar_Referencia VARCHAR(50) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0,
+  nuSeparados_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  teFornecedor VARCHAR(100) NULL,
+  loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbVendas_Encomendas_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  inNumero_Linha INT NOT NULL DEFAULT 0,
+  teReferencia VARCHAR(50) NULL,
+  teReferencia_Fornecedor VARCHAR(50) NULL,
+  teDescricao VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
+  loRecolhida TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Recolha DATETIME NULL,
+  inOperador_Recolha INT NOT NULL DEFAULT 0,
+  tePosicao VARCHAR(50) NULL,
+  teComplementar_Marca VARCHAR(50) NULL,
+  teComplementar_Referencia VARCHAR(50) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0,
+  nuSeparados_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  teFornecedor VARCHAR(100) NULL,
+  loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
 );

@@ -131,7 +131,7 @@ namespace Logic.MonitorGuias.Data.Classes
             var vendas = false;
             foreach (var documentoCompra in tiposDocumento)
             {
-                var documentoCompraLogic = new Gestoc.tbCCCliDocumentos_Logic();
+                var documentoCompraLogic = new Zensazo.tbCCCliDocumentos_Logic();
                 // FirstOrDefault gives null for an unknown document code, and reading byTipo then
                 // throws.
                 var documentoCompraModel = documentoCompraLogic.DevolveRegistos(documentoCompra).FirstOrDefault();
