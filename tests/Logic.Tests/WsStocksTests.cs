@@ -14,8 +14,8 @@ namespace Logic.Tests
         public void MovimentosDeStockDoPeriodo()
         {
             BaseDados.Executa("gestoc",
-                "DELETE FROM tbVendas_Linhas WHERE inDocumento_Numero BETWEEN 9601 AND 9609; DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 9601 AND 9609;" +
-                "DELETE FROM tbCompras_Linhas WHERE inDocumento_Numero BETWEEN 9601 AND 9609; DELETE FROM tbCompras_Cabecalhos WHERE inDocumento_Numero BETWEEN 9601 AND 9609;" +
+                "DELETE FROM tbVendas_Linhas WHERE inDocumento_Numero BETWEEN 9601 AND 9603 AND teDocumento_Tipo IN ('FT','FS','GR','FF'); DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 9601 AND 9603 AND teDocumento_Tipo IN ('FT','FS','GR','FF');" +
+                "DELETE FROM tbCompras_Linhas WHERE inDocumento_Numero BETWEEN 9601 AND 9603 AND teDocumento_Tipo IN ('FT','FS','GR','FF'); DELETE FROM tbCompras_Cabecalhos WHERE inDocumento_Numero BETWEEN 9601 AND 9603 AND teDocumento_Tipo IN ('FT','FS','GR','FF');" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao) VALUES ('FT',9601,1,'1996-05-02 10:00'),('FS',9602,1,'1996-05-20'),('GR',9603,1,'1996-05-03');" +
                 "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade) VALUES ('FT',9601,961,2),('FS',9602,962,1),('GR',9603,961,5);" +
                 "INSERT INTO tbCompras_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inFornecedor, dhData_Emissao) VALUES ('FF',9601,1,'1996-05-01');" +
