@@ -567,6 +567,13 @@ CREATE TABLE IF NOT EXISTS tbVendas_Cabecalhos (
   inEstado INT NOT NULL DEFAULT 0,
   loIntegrado TINYINT(1) NOT NULL DEFAULT 0,
   teRequisicao VARCHAR(50) NULL,
+  teMatricula VARCHAR(20) NULL,
+  byFilial SMALLINT NOT NULL DEFAULT 0,
+  byOperador SMALLINT NOT NULL DEFAULT 0,
+  inTipo_Servico INT NOT NULL DEFAULT 0,
+  teExpedicao VARCHAR(50) NULL,
+  teLocal_Descarga VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
   PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
@@ -577,7 +584,22 @@ CREATE TABLE IF NOT EXISTS tbVendas_Linhas (
   inArtigo INT NOT NULL,
   nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
   moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
-  byArmazem INT NOT NULL DEFAULT 0
+  byArmazem INT NOT NULL DEFAULT 0,
+  inNumero_Linha INT NOT NULL DEFAULT 0,
+  teReferencia VARCHAR(50) NULL,
+  teReferencia_Fornecedor VARCHAR(50) NULL,
+  teDescricao VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
+  loRecolhida TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Recolha DATETIME NULL,
+  inOperador_Recolha INT NOT NULL DEFAULT 0,
+  tePosicao VARCHAR(50) NULL,
+  teComplementar_Marca VARCHAR(50) NULL,
+  teComplementar_Referencia VARCHAR(50) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0,
+  nuSeparados_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  teFornecedor VARCHAR(100) NULL,
+  loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbArtigos (
@@ -1199,7 +1221,8 @@ CREATE TABLE IF NOT EXISTS tbFuncionarios_Tarefas (
   dhData_Inicio DATETIME NOT NULL,
   dhData_Fim DATETIME NOT NULL,
   teDescricao VARCHAR(255) NULL,
-  inGrupo INT NOT NULL DEFAULT 0
+  inGrupo INT NOT NULL DEFAULT 0,
+  loConcluida TINYINT(1) NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbFuncionarios_Ferias (
@@ -1535,24 +1558,8 @@ CREATE TABLE IF NOT EXISTS tbWebViaturas_Combustivel_Conteudo (
 );
 
 -- src/Devolucoes (returns portal): incident types, reasons, states, their flows and user groups, incidents, their
--- history and contents, portal users and groups; the delivery-note and order lines that the returns search reads
--- (sales lines tables, also group Z1's, with only the columns these queries use).
-CREATE TABLE IF NOT EXISTS tbVendas_Guias_Linhas (
-  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  teDocumento_Tipo VARCHAR(10) NOT NULL,
-  inDocumento_Numero INT NOT NULL,
-  inArtigo INT NOT NULL,
-  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0
-);
-
-CREATE TABLE IF NOT EXISTS tbVendas_Encomendas_Linhas (
-  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  teDocumento_Tipo VARCHAR(10) NOT NULL,
-  inDocumento_Numero INT NOT NULL,
-  inArtigo INT NOT NULL,
-  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0
-);
-
+-- history and contents, portal users and groups (the returns search also reads the delivery-note and order lines,
+-- declared below with src/MonitorGuias).
 CREATE TABLE IF NOT EXISTS tbWeb_DTiposIncidencia (
   Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Descricao VARCHAR(100) NOT NULL
@@ -1962,4 +1969,109 @@ CREATE TABLE IF NOT EXISTS tbCompras_Guias_Linhas (
   loGuia_Saida TINYINT(1) NOT NULL DEFAULT 0,
   loEncomenda_Entrada TINYINT(1) NOT NULL DEFAULT 0,
   loEncomenda_Saida TINYINT(1) NOT NULL DEFAULT 0
+);
+
+-- Third wave, helper w6: src/GestocSistema (scopes, companies, operators, operator profiles), src/OfiMaster,
+-- src/Vendas, src/WsStocks, src/BravaTro, src/Notificacoes, src/MonitorGuias.
+CREATE TABLE IF NOT EXISTS tbAmbitos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbEmpresas (
+  byCodigo SMALLINT NOT NULL PRIMARY KEY,
+  teDesignacao_Primeira VARCHAR(150) NOT NULL,
+  tePrefixo VARCHAR(10) NULL,
+  teContribuinte VARCHAR(20) NULL,
+  teMorada VARCHAR(150) NULL,
+  teLocalidade VARCHAR(100) NULL,
+  teCodigo_Postal VARCHAR(20) NULL,
+  teTelefone VARCHAR(30) NULL,
+  byArmazem SMALLINT NOT NULL DEFAULT 0,
+  teLigacao_Externa VARCHAR(50) NULL,
+  loDocumento_Controla_Credito TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbOperadores (
+  byNumero SMALLINT NOT NULL PRIMARY KEY,
+  byCodigo SMALLINT NOT NULL DEFAULT 0,
+  teNome VARCHAR(50) NOT NULL,
+  teSenha VARCHAR(50) NOT NULL DEFAULT '',
+  teChave VARCHAR(50) NULL,
+  teMail VARCHAR(100) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbOperadores_Perfil (
+  byCodigo SMALLINT NOT NULL PRIMARY KEY,
+  teDescricao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbNotificacoes (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teNome VARCHAR(100) NOT NULL,
+  teFuncionarios VARCHAR(500) NOT NULL DEFAULT '',
+  teGrupos VARCHAR(500) NOT NULL DEFAULT '',
+  teEmail_Geral VARCHAR(1000) NOT NULL DEFAULT '',
+  loHtml TINYINT(1) NOT NULL DEFAULT 0,
+  teModelo_Html VARCHAR(50) NOT NULL DEFAULT '',
+  loActiva TINYINT(1) NOT NULL DEFAULT 1
+);
+
+-- The lines that an integration document (src/BravaTro) brought into each sales or purchase lines table (teTabela).
+CREATE TABLE IF NOT EXISTS tbIntegracao_Documentos (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teTabela VARCHAR(30) NOT NULL,
+  teDocumento_Tipo_Integracao VARCHAR(10) NOT NULL,
+  inDocumento_Numero_Integracao INT NOT NULL,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inLinha INT NOT NULL
+);
+
+-- Delivery-note and order lines as src/MonitorGuias and src/Devolucoes read them.
+CREATE TABLE IF NOT EXISTS tbVendas_Guias_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  inNumero_Linha INT NOT NULL DEFAULT 0,
+  teReferencia VARCHAR(50) NULL,
+  teReferencia_Fornecedor VARCHAR(50) NULL,
+  teDescricao VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
+  loRecolhida TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Recolha DATETIME NULL,
+  inOperador_Recolha INT NOT NULL DEFAULT 0,
+  tePosicao VARCHAR(50) NULL,
+  teComplementar_Marca VARCHAR(50) NULL,
+  teComplementar_Referencia VARCHAR(50) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0,
+  nuSeparados_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  teFornecedor VARCHAR(100) NULL,
+  loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbVendas_Encomendas_Linhas (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NOT NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  inNumero_Linha INT NOT NULL DEFAULT 0,
+  teReferencia VARCHAR(50) NULL,
+  teReferencia_Fornecedor VARCHAR(50) NULL,
+  teDescricao VARCHAR(150) NULL,
+  teObservacoes VARCHAR(500) NULL,
+  loRecolhida TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Recolha DATETIME NULL,
+  inOperador_Recolha INT NOT NULL DEFAULT 0,
+  tePosicao VARCHAR(50) NULL,
+  teComplementar_Marca VARCHAR(50) NULL,
+  teComplementar_Referencia VARCHAR(50) NULL,
+  inFuncionario INT NOT NULL DEFAULT 0,
+  nuSeparados_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  teFornecedor VARCHAR(100) NULL,
+  loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
 );
