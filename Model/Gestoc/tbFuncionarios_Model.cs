@@ -3,6 +3,7 @@ namespace Model.Gestoc
     public class tbFuncionarios_Model
     {
         public short byCodigo { get; set; }
+        public int inGrupo { get; set; }
 
         public string teNome { get; set; }
 

@@ -35,7 +35,7 @@ namespace Logic.PortalDasOficinas
             // hTrabalho is read by fixed positions as "HH:mm" fields: 0-4 morning start, 6-10
             // morning end, 12-16 afternoon start, 18-22 afternoon end. A shorter value makes
             // Substring throw.
-            string hTrabalho = new Gestoc.tbGlobais_Logic().DevolveRegistos("Tempos;Horario").First().teValor;
+            string hTrabalho = new Zensazo.tbGlobais_Logic().DevolveRegistos("Tempos;Horario").First().teValor;
             var provider = CultureInfo.InvariantCulture;
             var data = DateTime.Now;
             string strInicioManha = String.Format("{0:dd/MM/yyyy} {1}", data, hTrabalho.Substring(0, 5));
@@ -75,7 +75,7 @@ namespace Logic.PortalDasOficinas
                 dtInicioTarde = dtInicioTarde.AddMinutes(minutos);
             }
 
-            Gestoc.tbFeriados_Logic logicFeriados = new Gestoc.tbFeriados_Logic();
+            Zensazo.tbFeriados_Logic logicFeriados = new Zensazo.tbFeriados_Logic();
             List<Feriado> feriados = new List<Feriado>();
             var resultado = logicFeriados.DevolveRegistos(0, DateTime.MinValue, "").ToList();
             if (resultado != null)
@@ -93,7 +93,7 @@ namespace Logic.PortalDasOficinas
                 }
             }
 
-            var funcionarios = new Gestoc.tbFuncionarios_Logic().DevolveRegistos(0, 0, string.Empty, byFilial);
+            var funcionarios = new Zensazo.tbFuncionarios_Logic().DevolveRegistos(0, 0, string.Empty, byFilial, null, null, null, null);
             DateTime minInicio = DateTime.MinValue;
             DateTime minFim = DateTime.MinValue;
             // This is the same list as periodosManha, not a copy, so the afternoon periods are
@@ -105,7 +105,7 @@ namespace Logic.PortalDasOficinas
             foreach (var funcionario in funcionarios)
             {
                 int totalFerias;
-                var ferias = new Gestoc.tbFuncionarios_Ferias_Logic().DevolveRegistos(0, funcionario.byCodigo, DateTime.MinValue, DateTime.MinValue, 0, 0, null, null, out totalFerias);
+                var ferias = new Zensazo.tbFuncionarios_Ferias_Logic().DevolveRegistos(0, funcionario.byCodigo, DateTime.MinValue, DateTime.MinValue, 0, 0, null, null, out totalFerias);
                 // Tasks are loaded from the earliest day in the range. If days is empty, First()
                 // throws.
                 var tarefas = new AgendaTarefas_Logic().DevolveRegistos(0, funcionario.byCodigo, new List<string>(), 0, days.OrderBy(x => x.Date).First().Date, DateTime.MinValue, string.Empty, string.Empty, 0, false, new List<string>(), 0);

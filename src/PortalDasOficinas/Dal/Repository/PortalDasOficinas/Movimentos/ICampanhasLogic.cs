@@ -1,4 +1,4 @@
-using PortalDasOficinas.Dal.Model.PortalDasOficinas.Campanhas;
+using ZenreDex.Dal.Model.ZenreDex.Campanhas;
 using System.Collections.Generic;
 
 namespace PortalDasOficinas.Dal.Repository.PortalDasOficinas.Movimentos

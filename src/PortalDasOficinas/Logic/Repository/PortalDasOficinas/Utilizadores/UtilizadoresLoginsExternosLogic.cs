@@ -2,6 +2,7 @@ using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using PortalDasOficinas.Dal.Repository.PortalDasOficinas.Utilizadores;
 using PortalDasOficinas.Logic.Model.PortalDasOficinas.Utilizadores;
 using PortalDasOficinas.Logic.Translates.PortalDasOficinas.Utilizadores;
+using ZenreDex.Logic.Repository.ZenreDex.Utilizadores;
 using System.Collections.Generic;
 
 namespace PortalDasOficinas.Logic.Repository.PortalDasOficinas.Utilizadores

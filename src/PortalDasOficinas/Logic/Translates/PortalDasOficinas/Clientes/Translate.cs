@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using PortalDasOficinas.Dal.Model.PortalDasOficinas.Campanhas;
+using ZenreDex.Dal.Model.ZenreDex.Campanhas;
 using PortalDasOficinas.Dal.Model.PortalDasOficinas.Utilizadores;
 using PortalDasOficinas.Logic.Model.PortalDasOficinas.Utilizadores;
 using System.Configuration;

@@ -1,7 +1,8 @@
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using ZenreDex.Dal.Model.ZenreDex.Campanhas;
 using ZenreDex.Dal.Repository.ZenreDex.Clientes;
-using ZenreDex.Logic.Translates.ZenreDex.Clientes;
+using PortalDasOficinas.Logic.Translates.PortalDasOficinas.Clientes;
+using PortalDasOficinas.Dal.Repository.PortalDasOficinas.Movimentos;
 using System.Collections.Generic;
 
 namespace ZenreDex.Dal.Repository.ZenreDex.Movimentos

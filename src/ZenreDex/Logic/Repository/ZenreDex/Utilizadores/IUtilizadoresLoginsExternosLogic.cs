@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ZenreDex.Logic.Model.ZenreDex.Utilizadores;
+using PortalDasOficinas.Logic.Model.PortalDasOficinas.Utilizadores;
 
 namespace ZenreDex.Logic.Repository.ZenreDex.Utilizadores
 {

@@ -1,0 +1,16 @@
+using System;
+
+namespace PortalDasOficinas.Dal.Model.PortalDasOficinas.Utilizadores
+{
+    public class TbUtilizadoresHistoricoAcessos
+    {
+        public string Id { get; set; }
+        public string GrupoUtilizador { get; set; }
+        public string Utilizador { get; set; }
+        public string IpExterno { get; set; }
+        public string IpInterno { get; set; }
+        public DateTime DataAcesso { get; set; }
+        public string NomeComputador { get; set; }
+        public string Resultado { get; set; }
+    }
+}
