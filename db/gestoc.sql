@@ -924,7 +924,8 @@ CREATE TABLE IF NOT EXISTS tbWeb_Agendamento (
   Matricula VARCHAR(20) NOT NULL,
   Estado INT NOT NULL,
   Data DATETIME NOT NULL,
-  Observacoes VARCHAR(500) NULL
+  Observacoes VARCHAR(500) NULL,
+  UtilizadorCriacao VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbWeb_Campanhas (
@@ -988,7 +989,10 @@ CREATE TABLE IF NOT EXISTS tbWeb_Mensagens_Oficina (
   inDocumento_Numero INT NOT NULL DEFAULT 0,
   teMensagem TEXT NOT NULL,
   dhData DATETIME NOT NULL,
-  loLida TINYINT(1) NOT NULL DEFAULT 0
+  loLida TINYINT(1) NOT NULL DEFAULT 0,
+  loAceite TINYINT(1) NOT NULL DEFAULT 0,
+  loBroadcast TINYINT(1) NOT NULL DEFAULT 0,
+  teChave_Broadcast VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbWeb_Promocoes (
@@ -1012,7 +1016,16 @@ CREATE TABLE IF NOT EXISTS tbWeb_Utilizadores (
   Email VARCHAR(100) NULL,
   Nome VARCHAR(100) NULL,
   SenhaAcesso VARCHAR(200) NOT NULL,
-  ChaveDesbloqueio VARCHAR(100) NOT NULL
+  ChaveDesbloqueio VARCHAR(100) NOT NULL,
+  Chave VARCHAR(100) NOT NULL DEFAULT '',
+  Morada VARCHAR(250) NULL,
+  CodigoPostal VARCHAR(20) NULL,
+  Localidade VARCHAR(100) NULL,
+  Telemovel VARCHAR(30) NULL,
+  Genero VARCHAR(20) NULL,
+  Ativo TINYINT(1) NOT NULL DEFAULT 1,
+  ContaConfirmada TINYINT(1) NOT NULL DEFAULT 0,
+  Validado TINYINT(1) NOT NULL DEFAULT 0
 );
 
 -- Z8: proposals, dossiers and workshop services
@@ -1425,4 +1438,15 @@ CREATE TABLE IF NOT EXISTS tbEquivalencias_Internas (
 CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
+);
+
+-- Workshops portal V2 (src/PortalOficinasV2): quote requests made in the portal
+CREATE TABLE IF NOT EXISTS tbWeb_Orcamentos (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IdCliente INT NOT NULL,
+  Matricula VARCHAR(20) NOT NULL,
+  Descricao VARCHAR(1000) NULL,
+  Data DATETIME NOT NULL,
+  IdEstado INT NOT NULL DEFAULT 0,
+  UtilizadorCriacao VARCHAR(100) NOT NULL
 );

@@ -1,7 +1,5 @@
-using Dal.Gestoc.Sisged;
 using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Logic.PortalOficinasV2.GestaoDeRede;
 using Model.Gestoc;
 using Model.PortalOficinasV2;
 using System;
@@ -12,8 +10,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
 using Dal.PortalOficinasV2;
-using Model.Gestoc.Sisged;
-using Logic.Zensazo.Sisged.Classes;
 
 namespace Logic.PortalOficinasV2
 {
