@@ -684,7 +684,9 @@ CREATE TABLE IF NOT EXISTS tbViaturas (
   teComplementar_6 VARCHAR(100) NULL,
   teComplementar_7 VARCHAR(100) NULL,
   teComplementar_8 VARCHAR(100) NULL,
-  loInativo TINYINT(1) NOT NULL DEFAULT 0
+  loInativo TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Seguro DATETIME NULL,
+  dhData_Inspecao DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbViaturas_Alertas (
@@ -1449,4 +1451,12 @@ CREATE TABLE IF NOT EXISTS tbWeb_Orcamentos (
   Data DATETIME NOT NULL,
   IdEstado INT NOT NULL DEFAULT 0,
   UtilizadorCriacao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Orcamentos_Linhas (
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inLinha INT NOT NULL,
+  dhData DATETIME NOT NULL,
+  PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inLinha)
 );

@@ -65,7 +65,7 @@ namespace Logic.PortalOficinasV2
 
             string caminhoFicheiro = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
 
-            string curFile = HostingEnvironment.MapPath(caminhoFicheiro);
+            string curFile = HostingEnvironment.MapPath(caminhoFicheiro.Replace('\\', '/'));
 
             var promocaoModel = new PromocoesLogic().DevolveId(inCodigo);
 

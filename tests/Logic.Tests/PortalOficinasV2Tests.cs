@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Logic.PortalOficinasV2;
 using Model.Gestoc;
@@ -182,6 +183,110 @@ namespace Logic.Tests
             Assert.True(r.apagada);
             Assert.Equal("Promoção não existe!", r.msgDesconhecida);
             Assert.Equal(0L, BaseDados.Escalar(Bd, $"SELECT COUNT(*) FROM tbWeb_Promocoes WHERE inCodigo = {r.id}"));
+        }
+
+        [Fact]
+        public void ViaturasDoClienteCadastroEOrcamentoValidado()
+        {
+            BaseDados.Executa(Bd, "DELETE FROM tbWeb_Orcamentos_Linhas WHERE inDocumento_Numero IN (990701, 990702); DELETE FROM tbVendas_Linhas WHERE inDocumento_Numero IN (990701, 990702);"
+                + "DELETE FROM tbVendas_Cabecalhos WHERE inEntidade = 9907; DELETE c FROM tbDossier_Conteudo c JOIN tbDossier d ON d.inCodigo = c.inDossier WHERE d.teMatricula = 'V2-TS-01';"
+                + "DELETE FROM tbDossier WHERE teMatricula = 'V2-TS-01'; DELETE FROM tbViaturas WHERE inProprietario = 9907; DELETE FROM tbWeb_Mensagens_Oficina WHERE inCliente = 9907;"
+                + "DELETE FROM tbWeb_Utilizadores WHERE Utilizador = 'v2.viaturas@oficina.pt'; INSERT INTO tbWeb_Utilizadores (Utilizador, IdCliente, SenhaAcesso, ChaveDesbloqueio) VALUES ('v2.viaturas@oficina.pt', 9907, 'x', 'x');"
+                + "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, inProprietario, dhData_Seguro) VALUES ('V2-TS-01', 'Renault', 'Clio', 9907, '2027-03-01'), ('V2-TS-02', 'Fiat', 'Punto', 9907, NULL);"
+                + "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, moTotal_Liquido) VALUES ('FT', 990701, 9907, '2026-02-01', 80), ('ORC', 990702, 9907, '2026-02-03', 300);"
+                + "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moTotal_Liquido) VALUES ('FT', 990701, 0, 1, 80), ('ORC', 990702, 0, 2, 200), ('ORC', 990702, 0, 1, 100);"
+                + "INSERT INTO tbDossier (teMatricula, teDocumento_Tipo, inDocumento_Numero) VALUES ('V2-TS-01', 'FT', 990701), ('V2-TS-01', 'ORC', 990702);"
+                + "INSERT INTO tbDossier_Conteudo (inDossier, teChave, teDesignacao) SELECT inCodigo, '/dossiers/ft990701.pdf', 'Fatura' FROM tbDossier WHERE teMatricula = 'V2-TS-01' AND teDocumento_Tipo = 'FT';"
+                + "INSERT INTO tbWeb_Mensagens_Oficina (inCliente, teDocumento_Tipo, inDocumento_Numero, teMensagem, dhData) VALUES (9907, 'ORC', 990702, 'Orçamento', NOW())");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new VeiculosLogic();
+                var viaturas = logic.DevolveVeiculos(9907, "clio", 1, 10, out int totalViaturas);
+                var viatura = logic.DevolveVeiculosMatricula("V2-TS-02");
+                viatura.DataInspecao = new DateTime(2027, 1, 15);
+                logic.AlteraRegisto(viatura, out string m);
+                string inspecao = string.Join(",", logic.DevolveTop5VeiculosInspecao(new DateTime(2027, 1, 1), 9907).Select(x => x.Matricula));
+                string seguro = string.Join(",", logic.DevolveTop5VeiculosSeguro(new DateTime(2027, 1, 1), 9907).Select(x => x.Matricula));
+                var cadastro = logic.DevolveCadastro("V2-TS-01", 1, 10, out int totalCadastro);
+                logic.DevolveCadastroPesquisa("V2-TS-01", 1, 10, "990701", out int totalPesquisa);
+                var detalhe = logic.DevolveCadastroDetalhe("FT", 990701, 1, 10, out int totalDetalhe);
+                var ficheiros = logic.DevolveFicheirosCadastro("FT", 990701);
+                string porId = logic.DevolveFicheirosCadastroId(ficheiros.Single().Id).Single().Designacao;
+                var orcamentos = logic.DevolveOrcamentos("V2-TS-01", 1, 10, out int totalOrcamentos);
+                return (totalViaturas, viaturas.Single().Matricula, inspecao, seguro, totalCadastro, cadastro.Single().NumeroDocumento, totalPesquisa, totalDetalhe, ficheiros.Single().Ficheiro, porId, totalOrcamentos, orcamentos.Single().Total, logic.DevolveFicheirosOrcamento("ORC", 990702).Count);
+            });
+            Assert.Equal(1, r.Item1);
+            Assert.Equal("V2-TS-01", r.Item2);
+            Assert.Equal("V2-TS-02", r.Item3);
+            Assert.Equal("V2-TS-01", r.Item4);
+            Assert.Equal(1, r.Item5);
+            Assert.Equal(990701, r.Item6);
+            Assert.Equal(1, r.Item7);
+            Assert.Equal(1, r.Item8);
+            Assert.Equal("/dossiers/ft990701.pdf", r.Item9);
+            Assert.Equal("Fatura", r.Item10);
+            Assert.Equal(1, r.Item11);
+            Assert.Equal(300m, r.Item12);
+            Assert.Equal(0, r.Item13);
+
+            var o = AspNet.Executa(() =>
+            {
+                var logic = new VeiculosLogic();
+                int linhaFatura = logic.DevolveCadastroDetalhe("FT", 990701, 1, 10, out int _).Single().Linha;
+                var linhas = logic.DevolveOrcamentoDetalhe("ORC", 990702, 1, 10, out int totalLinhas);
+                int idMensagem = new MensagensLogic().DevolveRegistos("v2.viaturas@oficina.pt", 1, 10, null, out int _).Single().Id;
+                logic.ValidaItemsOrcamento(idMensagem, new List<int>(), out string msgSemLinhas);
+                bool alheia = logic.ValidaItemsOrcamento(idMensagem, new List<int> { linhaFatura }, out string msgAlheia);
+                bool validou = logic.ValidaItemsOrcamento(idMensagem, new List<int> { linhas.First().Linha }, out string m);
+                var depois = logic.DevolveOrcamentoDetalhe("ORC", 990702, 1, 10, out totalLinhas);
+                return (totalLinhas, msgSemLinhas, alheia, msgAlheia, validou, depois.First().Validado, depois.Last().Validado);
+            });
+            Assert.Equal(2, o.totalLinhas);
+            Assert.Equal("Sem linhas para validar!", o.msgSemLinhas);
+            Assert.False(o.alheia);
+            Assert.Equal("Linhas não pertencem ao orçamento!", o.msgAlheia);
+            Assert.True(o.validou);
+            Assert.True(o.Item6);
+            Assert.False(o.Item7);
+            Assert.Equal(1L, BaseDados.Escalar(Bd, "SELECT COUNT(*) FROM tbWeb_Orcamentos_Linhas WHERE inDocumento_Numero = 990702"));
+        }
+
+        [Fact]
+        public void FotoDaPromocaoGravadaNaPastaDosDossiersELida()
+        {
+            var anterior = BaseDados.Escalar(Bd, "SELECT teValor FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'") as string;
+            if (Directory.Exists("/tmp/v2_dossiers")) Directory.Delete("/tmp/v2_dossiers", true);
+            BaseDados.Executa(Bd, "DELETE c FROM tbWeb_Promocoes_Conteudo c JOIN tbWeb_Promocoes p ON p.inCodigo = c.inPromocao WHERE p.teDescricao = 'V2 Fotos'; DELETE FROM tbWeb_Promocoes WHERE teDescricao = 'V2 Fotos';"
+                + "INSERT INTO tbWeb_Promocoes (teDescricao, dhDataInicio, dhDataFim) VALUES ('V2 Fotos', '2026-05-01', '2026-05-31');"
+                + "REPLACE INTO tbGlobais VALUES ('Viaturas;Dossiers;Pasta', '/tmp/v2_dossiers')");
+            try
+            {
+                var r = AspNet.Executa(() =>
+                {
+                    int promocao = new PromocoesLogic().DevolveTodos(0, 1, 100, out int _).Single(x => x.Descricao == "V2 Fotos").Id;
+                    var logic = new PromocoesConteudoLogic();
+                    int id = logic.AdicionaFotosPromocoes(new AnexosModel { TipoFicheiro = ".jpg", Bytes = new byte[] { 7, 8, 9 } }, promocao, 0, out string mensagem);
+                    byte[] lidos = new byte[10];
+                    using (var s = logic.DevolveAnexos(id, promocao))
+                        Array.Resize(ref lidos, s.Read(lidos, 0, 10));
+                    string recusa;
+                    try { logic.AdicionaFotosPromocoes(new AnexosModel { TipoFicheiro = ".jpg", Bytes = new byte[1] }, 999999, 0, out _); recusa = ""; }
+                    catch (ArgumentException e) { recusa = e.Message; }
+                    return (id > 0, mensagem, string.Join(",", lidos), logic.DevolveRegistos(id, promocao).Single().teCaminho.Replace('\\', '/'), recusa, promocao);
+                });
+                Assert.True(r.Item1);
+                Assert.Equal("", r.mensagem);
+                Assert.Equal("7,8,9", r.Item3);
+                Assert.Equal($"/tmp/v2_dossiers/Campanhas/{r.promocao}/{r.promocao}_01.jpg", r.Item4);
+                Assert.Equal("A campanha identificada não existe na base de dados.", r.recusa);
+            }
+            finally
+            {
+                BaseDados.Executa(Bd, (anterior == null ? "DELETE FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"
+                    : "UPDATE tbGlobais SET teValor = '" + anterior.Replace("'", "''") + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'")
+                    + "; DELETE c FROM tbWeb_Promocoes_Conteudo c JOIN tbWeb_Promocoes p ON p.inCodigo = c.inPromocao WHERE p.teDescricao = 'V2 Fotos'; DELETE FROM tbWeb_Promocoes WHERE teDescricao = 'V2 Fotos'");
+                if (Directory.Exists("/tmp/v2_dossiers")) Directory.Delete("/tmp/v2_dossiers", true);
+            }
         }
 
         [Fact]

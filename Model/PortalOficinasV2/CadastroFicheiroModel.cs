@@ -1,0 +1,13 @@
+using System;
+
+namespace Model.PortalOficinasV2
+{
+    public class CadastroFicheiroModel
+    {
+        public int Id { get; set; }
+
+        public string Ficheiro { get; set; }
+
+        public string Designacao { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace Model.PortalOficinasV2
+{
+    public class OrcamentoDetalheModel
+    {
+        public int Linha { get; set; }
+
+        public string Referencia { get; set; }
+
+        public string Designacao { get; set; }
+
+        public decimal Quantidade { get; set; }
+
+        public decimal Total { get; set; }
+
+        public bool Validado { get; set; }
+    }
+}
