@@ -92,7 +92,13 @@ namespace Logic.Tests
                 var historico = new UtilizadoresHistoricoAcessosLogic();
                 historico.AdicionaRegisto(new UtilizadoresHistoricoAcessosModel { Utilizador = "teste.po", GrupoUtilizador = lido.GrupoUtilizadorDesignacao, IpExterno = "10.0.0.1", Resultado = "OK" }, out m, out int idAcesso);
                 int acessos = historico.DevolveRegistoPeloUtilizador("teste.po").Count;
-                return (criado, repetido, msgRepetido, codRepetido, loginAntes, codLogin, loginDepois, lido.SenhaAcesso, lido.GrupoUtilizadorDesignacao, logic.VerificaSeExistePeloNifRegisto("500000001"), acessos);
+                string senhaLida = lido.SenhaAcesso;
+                bool nifRegistado = logic.VerificaSeExistePeloNifRegisto("500000001");
+                lido.Nome = "Teste Norte";
+                logic.AlteraRegisto(lido, out m, out id);
+                bool loginAlterado = logic.LoginCorrecto("teste.po", "segredo2", out id) && logic.DevolveRegistoPeloId("teste.po").Nome == "Teste Norte";
+                bool apagado = logic.ApagaRegisto("teste.po", out m, out id) && !logic.VerificaSeExiste("teste.po");
+                return (criado, repetido, msgRepetido, codRepetido, loginAntes, codLogin, loginDepois, senhaLida, lido.GrupoUtilizadorDesignacao, nifRegistado, acessos, loginAlterado, apagado);
             });
             Assert.True(r.Item1);
             Assert.False(r.Item2);
@@ -105,8 +111,9 @@ namespace Logic.Tests
             Assert.Equal("Clientes", r.Item9);
             Assert.True(r.Item10);
             Assert.Equal(1, r.Item11);
-            Assert.NotEqual("segredo2", BaseDados.Escalar(Bd, "SELECT SenhaAcesso FROM tbUtilizadores WHERE Utilizador = 'teste.po'"));
-            Assert.Equal(1L, BaseDados.Escalar(Bd, "SELECT COUNT(*) FROM tbUtilizadores WHERE Utilizador = 'teste.po' AND ContaConfirmada = 1"));
+            Assert.True(r.Item12);
+            Assert.True(r.Item13);
+            Assert.Equal(0L, BaseDados.Escalar(Bd, "SELECT COUNT(*) FROM tbUtilizadores WHERE Utilizador = 'teste.po'"));
         }
 
         [Fact]

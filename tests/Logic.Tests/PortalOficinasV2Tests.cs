@@ -45,8 +45,10 @@ namespace Logic.Tests
                 int confirmadas = logic.DevolveUtilizadores("v2.conta", false).Count;
                 int porConfirmar = logic.DevolveUtilizadores("v2.conta", true).Count;
                 string senha = logic.DesencriptaSenha(lido.SenhaAcesso);
+                logic.RecuperarPassword("v2.conta@oficina.pt", out m);
+                logic.ValidaLogin("v2.conta@oficina.pt", "novo456", out string msgRecuperada);
                 bool apagada = logic.ApagaRegisto(lido, out m);
-                return (login, msgAntiga, mudou, loginNovo, lido.Nome, lido.Localidade, lido.Validado, confirmadas, porConfirmar, senha, logic.DevolveIdCliente("v2.conta@oficina.pt"), apagada);
+                return (login, msgAntiga, mudou, loginNovo, lido.Nome, lido.Localidade, lido.Validado, confirmadas, porConfirmar, senha, logic.DevolveIdCliente("v2.conta@oficina.pt"), apagada, msgRecuperada);
             });
             Assert.True(s.Item1);
             Assert.Equal("Senha antiga não corresponde!", s.Item2);
@@ -60,6 +62,7 @@ namespace Logic.Tests
             Assert.Equal("novo456", s.Item10);
             Assert.Equal(0, s.Item11);
             Assert.True(s.Item12);
+            Assert.Equal("Login Incorreto!", s.Item13);
         }
 
         [Fact]
