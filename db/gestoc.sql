@@ -709,7 +709,9 @@ CREATE TABLE IF NOT EXISTS tbViaturas (
   teComplementar_6 VARCHAR(100) NULL,
   teComplementar_7 VARCHAR(100) NULL,
   teComplementar_8 VARCHAR(100) NULL,
-  loInativo TINYINT(1) NOT NULL DEFAULT 0
+  loInativo TINYINT(1) NOT NULL DEFAULT 0,
+  dhData_Seguro DATETIME NULL,
+  dhData_Inspecao DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbViaturas_Alertas (
@@ -949,7 +951,8 @@ CREATE TABLE IF NOT EXISTS tbWeb_Agendamento (
   Matricula VARCHAR(20) NOT NULL,
   Estado INT NOT NULL,
   Data DATETIME NOT NULL,
-  Observacoes VARCHAR(500) NULL
+  Observacoes VARCHAR(500) NULL,
+  UtilizadorCriacao VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbWeb_Campanhas (
@@ -1013,7 +1016,10 @@ CREATE TABLE IF NOT EXISTS tbWeb_Mensagens_Oficina (
   inDocumento_Numero INT NOT NULL DEFAULT 0,
   teMensagem TEXT NOT NULL,
   dhData DATETIME NOT NULL,
-  loLida TINYINT(1) NOT NULL DEFAULT 0
+  loLida TINYINT(1) NOT NULL DEFAULT 0,
+  loAceite TINYINT(1) NOT NULL DEFAULT 0,
+  loBroadcast TINYINT(1) NOT NULL DEFAULT 0,
+  teChave_Broadcast VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbWeb_Promocoes (
@@ -1037,7 +1043,16 @@ CREATE TABLE IF NOT EXISTS tbWeb_Utilizadores (
   Email VARCHAR(100) NULL,
   Nome VARCHAR(100) NULL,
   SenhaAcesso VARCHAR(200) NOT NULL,
-  ChaveDesbloqueio VARCHAR(100) NOT NULL
+  ChaveDesbloqueio VARCHAR(100) NOT NULL,
+  Chave VARCHAR(100) NOT NULL DEFAULT '',
+  Morada VARCHAR(250) NULL,
+  CodigoPostal VARCHAR(20) NULL,
+  Localidade VARCHAR(100) NULL,
+  Telemovel VARCHAR(30) NULL,
+  Genero VARCHAR(20) NULL,
+  Ativo TINYINT(1) NOT NULL DEFAULT 1,
+  ContaConfirmada TINYINT(1) NOT NULL DEFAULT 0,
+  Validado TINYINT(1) NOT NULL DEFAULT 0
 );
 
 -- Z8: proposals, dossiers and workshop services
@@ -2074,4 +2089,23 @@ CREATE TABLE IF NOT EXISTS tbVendas_Encomendas_Linhas (
   nuSeparados_Quantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
   teFornecedor VARCHAR(100) NULL,
   loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
+);
+
+-- Workshops portal V2 (src/PortalOficinasV2): quote requests made in the portal
+CREATE TABLE IF NOT EXISTS tbWeb_Orcamentos (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IdCliente INT NOT NULL,
+  Matricula VARCHAR(20) NOT NULL,
+  Descricao VARCHAR(1000) NULL,
+  Data DATETIME NOT NULL,
+  IdEstado INT NOT NULL DEFAULT 0,
+  UtilizadorCriacao VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWeb_Orcamentos_Linhas (
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inLinha INT NOT NULL,
+  dhData DATETIME NOT NULL,
+  PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inLinha)
 );
