@@ -1,7 +1,7 @@
 using Dal.GestocOnline.Data.Pendentes.Classes;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocOnline.Model.Pendentes;
-using Logic.GestocOnline.Translate.Pendentes;
+using Logic.ZensazoOnline.Translate.Pendentes;
 using System;
 using System.Web;
 
