@@ -2,7 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Logic.GestocOnline.Data.Documentacao.Classes;
 using Logic.GestocOnline.Data.Pendentes.Classes;
+using Logic.GestocOnline.Data.Slides.Classes;
+using Logic.GestocOnline.Data.TipoAnexos.Classes;
+using Logic.GestocOnline.Model.Documentacao;
+using Logic.GestocOnline.Model.Slides;
+using Logic.GestocOnline.Model.TipoAnexos;
 using Logic.GestocOnline.Data.Configuracoes.Classes;
 using Logic.GestocOnline.Model.Configuracoes;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
@@ -106,6 +112,75 @@ namespace Logic.Tests
             Assert.Equal(new List<string> { "9702:60", "9703:40" }, grupo);
             Assert.Equal("1359/310/80/30/200/1179/1159", recebimentos);
             Assert.Equal("40/40", pagamentos);
+        }
+            /// <summary>
+        /// An attachment type with a document of it; a document of an unknown type and deleting a type in use are refused.
+        /// </summary>
+        [Fact]
+        public void TiposDeAnexoEDocumentacao()
+        {
+            BaseDados.Executa("gestoconline", "DELETE FROM tbDocumentacao; DELETE FROM tbTipoAnexos;");
+            var r = AspNet.Executa(() =>
+            {
+                var tipos = new TipoAnexosLogic();
+                tipos.NovoRegisto(new TipoAnexosModel { Designacao = "Manuais", Ativo = true, UtilizadorCriacao = "ana" }, out _, out int idTipo);
+                tipos.NovoRegisto(new TipoAnexosModel { Designacao = "Catalogos", Ativo = true, UtilizadorCriacao = "ana" }, out _, out _);
+                var tipo = tipos.DevolveRegistoPorId(idTipo);
+                tipo.Designacao = "Manuais tecnicos";
+                tipo.UtilizadorAlteracao = "rui";
+                bool alterado = tipos.AlterarRegisto(tipo, out _);
+                var docs = new DocumentacaoLogic();
+                bool novo = docs.NovoRegisto(new DocumentacaoModel { IdTipoAnexo = idTipo, Designacao = "Manual do travao", Ordem = 2, Caminho = "/docs/travao.pdf", Ativo = true, UtilizadorCriacao = "ana" }, out _, out int idDoc);
+                bool semTipo = docs.NovoRegisto(new DocumentacaoModel { IdTipoAnexo = idTipo + 100, Designacao = "Orfao" }, out string msgSemTipo, out int idSemTipo);
+                bool tipoApagado = tipos.ApagaRegisto(idTipo, out string msgEmUso);
+                var doc = docs.DevolveRegistoPorId(idDoc);
+                return (alterado, novo, semTipo, idSemTipo, msgSemTipo != "", tipoApagado, msgEmUso != "",
+                    string.Join(",", tipos.DevolveRegistos(0, "manuais").Select(t => t.Designacao + ":" + t.UtilizadorAlteracao)),
+                    tipos.DevolveRegistos(0, "").Count, doc.Designacao + "|" + doc.DesignacaoTipoAnexo + "|" + doc.Caminho,
+                    docs.DevolveRegistos(0, "inexistente").Count, docs.ApagaRegisto(idDoc, out _), docs.ApagaRegisto(idDoc, out string msgApagado), msgApagado);
+            });
+            Assert.True(r.Item1 && r.Item2);
+            Assert.False(r.Item3);
+            Assert.Equal(0, r.Item4);
+            Assert.True(r.Item5);
+            Assert.False(r.Item6);
+            Assert.True(r.Item7);
+            Assert.Equal("Manuais tecnicos:rui", r.Item8);
+            Assert.Equal(2, r.Item9);
+            Assert.Equal("Manual do travao|Manuais tecnicos|/docs/travao.pdf", r.Item10);
+            Assert.Equal(0, r.Item11);
+            Assert.True(r.Item12);
+            Assert.False(r.Item13);
+            Assert.Contains("não existe", r.Item14);
+            Assert.Equal(1L, BaseDados.Escalar("gestoconline", "SELECT COUNT(*) FROM tbTipoAnexos WHERE Designacao = 'Manuais tecnicos' AND UtilizadorCriacao = 'ana'"));
+        }
+
+        /// <summary>
+        /// Slides come back in their order; a change to a slide that does not exist is refused.
+        /// </summary>
+        [Fact]
+        public void SlidesOrdenadosAlteradosEApagados()
+        {
+            BaseDados.Executa("gestoconline", "DELETE FROM tbSlides;");
+            var (ordem, alterado, inexistente, msg, porId, restantes) = AspNet.Executa(() =>
+            {
+                var logic = new SlidesLogic();
+                logic.NovoRegisto(new SlidesModel { Designacao = "Promocao pneus", Ordem = 2, Caminho = "/img/pneus.jpg", Ativo = true }, out _, out int idPneus);
+                logic.NovoRegisto(new SlidesModel { Designacao = "Promocao oleo", Ordem = 1, Caminho = "/img/oleo.jpg", Ativo = true }, out _, out int idOleo);
+                var lista = string.Join(",", logic.DevolveRegistos(0, "Promocao").Select(x => x.Designacao));
+                var slide = logic.DevolveRegistoPorId(idPneus);
+                slide.Ativo = false;
+                bool ok = logic.AlterarRegisto(slide, out _);
+                bool falhou = logic.AlterarRegisto(new SlidesModel { Id = idPneus + idOleo, Designacao = "Nada" }, out string m);
+                logic.ApagaRegisto(idOleo, out _);
+                return (lista, ok, falhou, m, logic.DevolveRegistoPorId(idPneus).Ativo, logic.DevolveRegistos(0, "").Count);
+            });
+            Assert.Equal("Promocao oleo,Promocao pneus", ordem);
+            Assert.True(alterado);
+            Assert.False(inexistente);
+            Assert.Contains("não existe", msg);
+            Assert.False(porId);
+            Assert.Equal(1, restantes);
         }
     }
 }

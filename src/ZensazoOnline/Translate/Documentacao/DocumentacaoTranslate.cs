@@ -3,6 +3,7 @@ using System.Linq;
 
 namespace Logic.ZensazoOnline.Translate.Documentacao
 {
+    using Model = Logic.GestocOnline.Model;
     public static class DocumentacaoTranslate
     {
         /// <summary>

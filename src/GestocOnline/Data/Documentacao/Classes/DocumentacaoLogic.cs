@@ -3,12 +3,12 @@ using System.Web.Hosting;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Dal.GestocOnline.Data.Documentacao.Classes;
 using Dal.GestocOnline.Data.Documentacao.Interfaces;
-using Dal.GestocOnline.Model.Documentacao;
+using Dal.ZensazoOnline.Model.Documentacao;
 using Logic.Zensazo;
 using Logic.GestocOnline.Data.Documentacao.Interfaces;
 using Logic.GestocOnline.Model.Documentacao;
-using Logic.GestocOnline.Translate.Documentacao;
-using Model.Gestoc;
+using Logic.ZensazoOnline.Translate.Documentacao;
+using Model.Zensazo;
 using Model.RececaoAtiva;
 
 namespace Logic.GestocOnline.Data.Documentacao.Classes
