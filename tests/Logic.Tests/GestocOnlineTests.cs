@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Logic.GestocOnline.Data.Artigos.Classes;
 using Logic.GestocOnline.Data.Documentacao.Classes;
 using Logic.GestocOnline.Data.Pendentes.Classes;
 using Logic.GestocOnline.Data.Slides.Classes;
 using Logic.GestocOnline.Data.TipoAnexos.Classes;
+using Logic.GestocOnline.Model.Artigos;
 using Logic.GestocOnline.Model.Documentacao;
 using Logic.GestocOnline.Model.Slides;
 using Logic.GestocOnline.Model.TipoAnexos;
@@ -181,6 +183,70 @@ namespace Logic.Tests
             Assert.Contains("não existe", msg);
             Assert.False(porId);
             Assert.Equal(1, restantes);
+        }
+            /// <summary>
+        /// Article 9751 sold this month this year and last year, with a credit note (W3NC) this year; two articles with stock
+        /// add their quantity and value to the stock totals, the first of them leads the detail.
+        /// </summary>
+        [Fact]
+        public void AcumuladosEExistenciasDosArtigos()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Linhas WHERE inDocumento_Numero BETWEEN 975000 AND 975999;" +
+                "DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 975000 AND 975999;" +
+                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9750 AND 9799; DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('W3FT','W3NC');" +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, loCredito) VALUES ('W3FT',0),('W3NC',1);" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao) VALUES (9751,'W3-PAST','Pastilhas W3');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao) VALUES " +
+                "('W3FT',975001,1,CURDATE()),('W3NC',975002,1,CURDATE()),('W3FT',975003,1,CURDATE() - INTERVAL 1 YEAR);" +
+                "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moTotal_Liquido) VALUES " +
+                "('W3FT',975001,9751,2,300),('W3FT',975001,1,1,999),('W3NC',975002,9751,1,50),('W3FT',975003,9751,1,120)");
+            var (meses, mesAtual, quantidade, valor, primeiro, pagina) = AspNet.Executa(() =>
+            {
+                var logic = new Artigos_Logic();
+                var acumulados = logic.DevolveRegistos(9751);
+                var atual = acumulados.Single(a => a.MesNumero == System.DateTime.Today.Month);
+                var antes = logic.DevoExistencias();
+                BaseDados.Executa("gestoc", "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, nuStock_Real, moPreco_Custo_Medio) VALUES " +
+                    "(9752,'W3-STK1','Stock W3 1',1000000,2.5),(9753,'W3-STK2','Stock W3 2',4,10)");
+                var depois = logic.DevoExistencias();
+                var detalhe = logic.DevoExistenciasDetalhe(1, 1).Single();
+                return (acumulados.Count, atual.Mes + ":" + string.Join("/", new[] { atual.VendasAno, atual.CreditosAno, atual.TotalAno, atual.VendasAnoAnterior, atual.CreditosAnoAnterior, atual.TotalAnoAnterior }.Select(v => v.ToString("0"))),
+                    (depois.Quantidade - antes.Quantidade).ToString("0"), (depois.Total - antes.Total).ToString("0"),
+                    detalhe.IdArtigo + ":" + detalhe.Referencia + ":" + detalhe.Total.ToString("0"), detalhe.NumeroRegistos >= 2);
+            });
+            Assert.Equal(12, meses);
+            Assert.Equal("Dezembro:300/50/250/120/0/120".Replace("Dezembro", new[] { "Janeiro", "Fevereiro", "Março", "Abril", "Maio", "Junho", "Julho", "Agosto", "Setembro", "Outubro", "Novembro", "Dezembro" }[DateTime.Today.Month - 1]), mesAtual);
+            Assert.Equal("1000004", quantidade);
+            Assert.Equal("2500040", valor);
+            Assert.Equal("9752:W3-STK1:2500000", primeiro);
+            Assert.True(pagina);
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9750 AND 9799;");
+        }
+
+        /// <summary>
+        /// Searches made for client 9761 (its name taken from the clients) and for nobody; filters by user, term and date.
+        /// </summary>
+        [Fact]
+        public void PesquisasDosClientesRegistadasEFiltradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo = 9761; INSERT INTO tbClientes (inCodigo, teNome) VALUES (9761,'W3 Oficina Lima');");
+            BaseDados.Executa("gestoconline", "DELETE FROM tbPesquisasClientes;");
+            var (gravado, doUtilizador, doTermo, hoje, nome, total) = AspNet.Executa(() =>
+            {
+                var logic = new PesquisaClientes_Logic();
+                bool ok = logic.AdicionaRegisto(new PesquisasClientes_Model { IdCliente = 9761, UtilizadorPesquisa = "ana", TermoPesquisa = "filtro oleo", Existe = true, NumeroRegistos = 3 }, out _);
+                logic.AdicionaRegisto(new PesquisasClientes_Model { IdCliente = 0, UtilizadorPesquisa = "rui", TermoPesquisa = "pastilhas", NomeCliente = "Balcao" }, out _);
+                var porUtilizador = logic.DevolveRegistos(1, 10, "ana", "", "", DateTime.MinValue, DateTime.MinValue);
+                return (ok, porUtilizador.Count, logic.DevolveRegistos(1, 10, "", "", "pastilha", DateTime.MinValue, DateTime.MinValue).Single().UtilizadorPesquisa,
+                    logic.DevolveRegistos(1, 1, "", "", "", DateTime.Today, DateTime.Today).Single().TotalRegistos,
+                    porUtilizador.Single().NomeCliente, logic.DevolveRegistos(1, 10, "", "", "", DateTime.Today.AddDays(1), DateTime.MinValue).Count);
+            });
+            Assert.True(gravado);
+            Assert.Equal(1, doUtilizador);
+            Assert.Equal("rui", doTermo);
+            Assert.Equal(2, hoje);
+            Assert.Equal("W3 Oficina Lima", nome);
+            Assert.Equal(0, total);
         }
     }
 }
