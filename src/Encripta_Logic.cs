@@ -19,7 +19,7 @@ namespace Logic
             return keys;
         }
         
-        public static string EncriptaSenha(string password, string chaveDesbloqueio, string chaveAplicacao)
+        public static string EncriptaSenha(this string password, string chaveDesbloqueio, string chaveAplicacao)
         {
             RijndaelManaged keys = NovoRijndaelManaged(chaveDesbloqueio, chaveAplicacao);
             ICryptoTransform encriptador = keys.CreateEncryptor(keys.Key, keys.IV);
@@ -34,7 +34,7 @@ namespace Logic
             return Convert.ToBase64String(msEncriptograma.ToArray());
         }
 
-        public static string DesencriptaSenha(string password, string chaveDesbloqueio, string chaveAplicacao)
+        public static string DesencriptaSenha(this string password, string chaveDesbloqueio, string chaveAplicacao)
         {
             RijndaelManaged keys = NovoRijndaelManaged(chaveDesbloqueio, chaveAplicacao);
             ICryptoTransform desencriptador = keys.CreateDecryptor(keys.Key, keys.IV);

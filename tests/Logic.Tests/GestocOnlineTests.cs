@@ -6,6 +6,9 @@ using Logic.GestocOnline.Data.Artigos.Classes;
 using Logic.GestocOnline.Data.Documentacao.Classes;
 using Logic.GestocOnline.Data.Pendentes.Classes;
 using Logic.GestocOnline.Data.Slides.Classes;
+using Logic.GestocOnline.Data.Utilizadores.Classes;
+using Logic.GestocOnline.ValdaZo.Utilizadores.Classes;
+using Logic.GestocOnline.Model.Utilizadores;
 using Logic.GestocOnline.Data.TipoAnexos.Classes;
 using Logic.GestocOnline.Model.Artigos;
 using Logic.GestocOnline.Model.Documentacao;
@@ -247,6 +250,60 @@ namespace Logic.Tests
             Assert.Equal(2, hoje);
             Assert.Equal("W3 Oficina Lima", nome);
             Assert.Equal(0, total);
+        }
+            /// <summary>
+        /// Sellers are the active employees marked as such, found by part of the name.
+        /// </summary>
+        [Fact]
+        public void VendedoresPorNome()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios WHERE byCodigo BETWEEN 9771 AND 9779;" +
+                "INSERT INTO tbFuncionarios (byCodigo, teNome, loVendedor, loInactivo) VALUES (9771,'W3 Vendedor Rita',1,0),(9772,'W3 Vendedor Joao',1,0)," +
+                "(9773,'W3 Mecanico Luis',0,0),(9774,'W3 Vendedor Antigo',1,1)");
+            var (w3, rita, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new Vendedores_Logic();
+                return (string.Join(",", logic.DevolveRegistos("W3 ").Select(v => v.IdVendedor + ":" + v.Nome)),
+                    logic.DevolveRegistos("Rita").Single().IdVendedor, logic.DevolveRegistos("W3 Mecanico").Count);
+            });
+            Assert.Equal("9772:W3 Vendedor Joao,9771:W3 Vendedor Rita", w3);
+            Assert.Equal(9771, rita);
+            Assert.Equal(0, nenhum);
+        }
+
+        /// <summary>
+        /// A group is given a page, which then shows as selected for it only; a page without a controller is refused,
+        /// and removing a page the group does not have says the record does not exist.
+        /// </summary>
+        [Fact]
+        public void PaginasDosGruposDeUtilizadores()
+        {
+            BaseDados.Executa("gestoconline", "DELETE FROM tbGruposUtilizadoresPaginas; DELETE FROM tbPaginas;" +
+                "INSERT INTO tbPaginas (Controller, Pagina, DesignacaoPagina, Menu, TextoMenu, OrdemMenu) VALUES " +
+                "('Clientes','Index','Clientes','Vendas','Clientes',1),('Pendentes','Index','Pendentes','Vendas','Pendentes',2),('Utilizadores','Index','Utilizadores','Admin','Utilizadores',1)");
+            var r = AspNet.Executa(() =>
+            {
+                var grupos = new tbGruposUtilizadoresPaginas_Logic();
+                bool novo = grupos.NovoGrupoUtilizadorPagina(new GruposUtilizadoresPaginas_Model { IdGrupoUtilizador = 3, PaginaController = "Pendentes", PaginaPagina = "Index", Ativo = true, UtilizadorCriacao = "ana" }, out _);
+                bool invalido = grupos.NovoGrupoUtilizadorPagina(new GruposUtilizadoresPaginas_Model { IdGrupoUtilizador = 3, PaginaPagina = "Index" }, out string msgInvalido);
+                var paginas = new tbPaginas_Logic();
+                var doGrupo = string.Join(",", paginas.DevolveRegistos(3).Select(p => p.Controller + (p.Seleccionado ? "*" : "")));
+                var deOutro = paginas.DevolveRegistos(4).Count(p => p.Seleccionado);
+                bool existe = grupos.ExisteGrupoUtilizadorPagina(3, "Pendentes", "Index", out _);
+                bool apagaInexistente = grupos.ApagaGrupoUtilizadorPagina(3, "Clientes", "Index", out string msgInexistente);
+                bool apagado = grupos.ApagaGrupoUtilizadorPagina(3, "Pendentes", "Index", out _);
+                return (novo, invalido, msgInvalido, doGrupo, deOutro, existe, apagaInexistente, msgInexistente, apagado);
+            });
+            Assert.True(r.Item1);
+            Assert.False(r.Item2);
+            Assert.Contains("PaginaController", r.Item3);
+            Assert.Equal("Utilizadores,Clientes,Pendentes*", r.Item4);
+            Assert.Equal(0, r.Item5);
+            Assert.True(r.Item6);
+            Assert.False(r.Item7);
+            Assert.Equal("Registo inexistente", r.Item8);
+            Assert.True(r.Item9);
+            Assert.Equal(0L, BaseDados.Escalar("gestoconline", "SELECT COUNT(*) FROM tbGruposUtilizadoresPaginas"));
         }
     }
 }

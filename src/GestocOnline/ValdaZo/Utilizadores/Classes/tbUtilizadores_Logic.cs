@@ -5,6 +5,7 @@ using Logic.GestocOnline.ValdaZo.Utilizadores.Interfaces;
 using Logic.GestocOnline.Model.Utilizadores;
 using Logic.GestocOnline.Translate.Utilizadores;
 using Logic.GestocSistema;
+using Logic.ZensazoOnline.DateTme.Utilizadores.Classes;
 using Model;
 using System;
 using System.Collections.Generic;

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Dal.ZensazoOnline.Data.Utilizadores.Classes;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Logic.ZensazoOnline.DateTme.Utilizadores.Interfaces;
-using Logic.ZensazoOnline.Model.Utilizadores;
-using Logic.ZensazoOnline.Translate.Utilizadores;
+using Logic.GestocOnline.ValdaZo.Utilizadores.Interfaces;
+using Logic.GestocOnline.Model.Utilizadores;
+using Logic.GestocOnline.Translate.Utilizadores;
 
 namespace Logic.ZensazoOnline.DateTme.Utilizadores.Classes
 {

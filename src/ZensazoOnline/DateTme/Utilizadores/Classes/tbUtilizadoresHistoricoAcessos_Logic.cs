@@ -1,8 +1,8 @@
 using Dal.ZensazoOnline.Data.Utilizadores.Classes;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Logic.ZensazoOnline.DateTme.Utilizadores.Interfaces;
-using Logic.ZensazoOnline.Model.Utilizadores;
-using Logic.ZensazoOnline.Translate.Utilizadores;
+using Logic.GestocOnline.ValdaZo.Utilizadores.Interfaces;
+using Logic.GestocOnline.Model.Utilizadores;
+using Logic.GestocOnline.Translate.Utilizadores;
 using System;
 using System.Collections.Generic;
 using System.Linq;
