@@ -548,7 +548,25 @@ CREATE TABLE IF NOT EXISTS tbContactos (
   teNome VARCHAR(150) NOT NULL,
   inCliente INT NULL,
   teTelefone VARCHAR(30) NULL,
-  teEmail VARCHAR(150) NULL
+  teEmail VARCHAR(150) NULL,
+  teSegundo_Nome VARCHAR(150) NULL,
+  teMorada VARCHAR(150) NULL,
+  inLocalidade INT NOT NULL DEFAULT 0,
+  inCodigo_Postal INT NOT NULL DEFAULT 0,
+  teFax VARCHAR(30) NULL,
+  teSite VARCHAR(150) NULL,
+  teSMS VARCHAR(30) NULL,
+  teContacto_Preferencial VARCHAR(50) NULL,
+  byZona INT NOT NULL DEFAULT 0,
+  bySubZona INT NOT NULL DEFAULT 0,
+  teCategoria VARCHAR(20) NULL,
+  byGestor INT NOT NULL DEFAULT 0,
+  teContacto VARCHAR(100) NULL,
+  teNib VARCHAR(50) NULL,
+  inActividade INT NOT NULL DEFAULT 0,
+  teContribuinte VARCHAR(20) NULL,
+  byVendedor INT NOT NULL DEFAULT 0,
+  meObservacoes TEXT NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbContactos_Visitas (
@@ -1425,4 +1443,14 @@ CREATE TABLE IF NOT EXISTS tbEquivalencias_Internas (
 CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
+);
+
+-- GestocOnline / ZensazoOnline (helper w3): the prospecting checklist of each contact.
+CREATE TABLE IF NOT EXISTS tbContactos_Prospecao (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inContacto INT NOT NULL,
+  inOrdem INT NOT NULL DEFAULT 0,
+  teCondicao VARCHAR(150) NOT NULL,
+  loEstado TINYINT(1) NOT NULL DEFAULT 0,
+  teObservacoes VARCHAR(500) NULL
 );

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Logic.GestocOnline.Data.Artigos.Classes;
+using Logic.GestocOnline.Data.Contactos.Classes;
 using Logic.GestocOnline.Data.Documentacao.Classes;
 using Logic.GestocOnline.Data.Pendentes.Classes;
 using Logic.GestocOnline.Data.Slides.Classes;
@@ -304,6 +305,34 @@ namespace Logic.Tests
             Assert.Equal("Registo inexistente", r.Item8);
             Assert.True(r.Item9);
             Assert.Equal(0L, BaseDados.Escalar("gestoconline", "SELECT COUNT(*) FROM tbGruposUtilizadoresPaginas"));
+        }
+            /// <summary>
+        /// Contact 9781 with its locality, zone, activity and seller by name, found by code and by part of the name,
+        /// with its prospecting checklist in order; an unknown name finds nothing.
+        /// </summary>
+        [Fact]
+        public void ContactosEProspecao()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbContactos WHERE inCodigo BETWEEN 9780 AND 9789; DELETE FROM tbContactos_Prospecao WHERE inContacto BETWEEN 9780 AND 9789;" +
+                "DELETE FROM tbLocalidades WHERE inCodigo = 9781; DELETE FROM tbZonas WHERE byCodigo = 97; DELETE FROM tbActividades WHERE inCodigo = 9781; DELETE FROM tbFuncionarios WHERE byCodigo = 9781;" +
+                "INSERT INTO tbLocalidades VALUES (9781,'W3 Braga'); INSERT INTO tbZonas VALUES (97,'W3 Norte'); INSERT INTO tbActividades VALUES (9781,'W3 Oficina');" +
+                "INSERT INTO tbFuncionarios (byCodigo, teNome, loVendedor) VALUES (9781,'W3 Comercial Vasco',0);" +
+                "INSERT INTO tbContactos (inCodigo, teNome, teSegundo_Nome, teTelefone, inLocalidade, byZona, inActividade, byVendedor, meObservacoes) VALUES " +
+                "(9781,'W3 Auto Reparadora','Reparadora Lda','253000000',9781,97,9781,9781,'Visitar em maio'),(9782,'W3 Pneus Minho',NULL,NULL,0,0,0,0,NULL);" +
+                "INSERT INTO tbContactos_Prospecao (inContacto, inOrdem, teCondicao, loEstado, teObservacoes) VALUES (9781,2,'Enviar tabela',0,NULL),(9781,1,'Primeira visita',1,'Feita')");
+            var (contacto, porNome, prospecao, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new Contactos_Logic();
+                var c = logic.DevolveRegistos(9781, "").Single();
+                return (string.Join("|", c.Nome, c.Segundo_Nome, c.Telefone, c.Localidade, c.Zona, c.Actividade, c.Vendedor, c.Observacoes),
+                    string.Join(",", logic.DevolveRegistos(0, "W3 ").Select(x => x.Id)),
+                    string.Join(",", logic.DevolveProspecao(9781).Select(p => p.Condicao + ":" + p.Estado)),
+                    logic.DevolveRegistos(0, "W3 Inexistente").Count + logic.DevolveProspecao(9782).Count);
+            });
+            Assert.Equal("W3 Auto Reparadora|Reparadora Lda|253000000|W3 Braga|W3 Norte|W3 Oficina|W3 Comercial Vasco|Visitar em maio", contacto);
+            Assert.Equal("9781,9782", porNome);
+            Assert.Equal("Primeira visita:True,Enviar tabela:False", prospecao);
+            Assert.Equal(0, nenhum);
         }
     }
 }

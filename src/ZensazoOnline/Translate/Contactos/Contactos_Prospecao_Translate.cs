@@ -3,6 +3,7 @@ using System.Linq;
 
 namespace Logic.ZensazoOnline.Translate.Contactos
 {
+    using Model = Logic.GestocOnline.Model;
     public static class Contactos_Prospecao_Translate
     {
         /// <summary>

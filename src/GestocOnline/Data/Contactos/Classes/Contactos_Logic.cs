@@ -5,6 +5,7 @@ using Dal.GestocOnline.Data.Contactos.Classes;
 using Logic.GestocOnline.Data.Contactos.Interfaces;
 using Logic.GestocOnline.Model.Contactos;
 using Logic.GestocOnline.Translate.Contactos;
+using Logic.ZensazoOnline.Translate.Contactos;
 
 namespace Logic.GestocOnline.Data.Contactos.Classes
 {
