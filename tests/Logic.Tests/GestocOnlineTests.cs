@@ -6,6 +6,7 @@ using Logic.GestocOnline.Data.Artigos.Classes;
 using Logic.GestocOnline.Data.Contactos.Classes;
 using Logic.GestocOnline.Data.Documentacao.Classes;
 using Logic.GestocOnline.Data.Pendentes.Classes;
+using Logic.GestocOnline.Data.Rapel.Classes;
 using Logic.GestocOnline.Data.Slides.Classes;
 using Logic.GestocOnline.Data.Utilizadores.Classes;
 using Logic.GestocOnline.ValdaZo.Utilizadores.Classes;
@@ -333,6 +334,42 @@ namespace Logic.Tests
             Assert.Equal("9781,9782", porNome);
             Assert.Equal("Primeira visita:True,Enviar tabela:False", prospecao);
             Assert.Equal(0, nenhum);
+        }
+            /// <summary>
+        /// Client 9791's 2026 rappel on family 9791 (article 9792 excluded): what it bought of the family in the period,
+        /// less a credit note, and the detail a page at a time; a purchase out of the period or of another family does not count.
+        /// </summary>
+        [Fact]
+        public void RapelAcumuladoEDetalhado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Linhas WHERE inDocumento_Numero BETWEEN 976000 AND 976999;" +
+                "DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 976000 AND 976999; DELETE FROM tbClientes WHERE inCodigo = 9791;" +
+                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9790 AND 9799; DELETE FROM tbFamilias WHERE inCodigo BETWEEN 9790 AND 9799;" +
+                "DELETE FROM tbRapel_Excecao WHERE inRapel IN (SELECT inCodigo FROM tbRapel WHERE teNome LIKE 'W3 %'); DELETE FROM tbRapel WHERE teNome LIKE 'W3 %';" +
+                "INSERT IGNORE INTO tbCCCliDocumentos (teCodigo, loCredito) VALUES ('W3FT',0),('W3NC',1);" +
+                "INSERT INTO tbClientes (inCodigo, teNome, teCategoria) VALUES (9791,'W3 Auto Rapel','W3CAT');" +
+                "INSERT INTO tbFamilias (inCodigo, teDescricao) VALUES (9791,'W3 Travoes'),(9792,'W3 Filtros');" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inFamilia) VALUES (9791,'W3-DISC','Disco W3',9791),(9792,'W3-PAST','Pastilha W3',9791),(9793,'W3-FILT','Filtro W3',9792);" +
+                "INSERT INTO tbRapel (teNome, teEntidade_Tipo, inEntidade, teCategoria, dhData_Inicio, dhData_Fim, inFamilia, moTotal_Compras, moPercentagem_Devolucao) VALUES " +
+                "('W3 Travoes 2026','Cliente',9791,'W3CAT','2026-01-01','2026-12-31',9791,1000,2.5);" +
+                "INSERT INTO tbRapel_Excecao (inRapel, inArtigo) SELECT inCodigo, 9792 FROM tbRapel WHERE teNome = 'W3 Travoes 2026';" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao) VALUES " +
+                "('W3FT',976001,9791,'2026-03-01'),('W3NC',976002,9791,'2026-04-01'),('W3FT',976003,9791,'2025-06-01');" +
+                "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moTotal_Liquido) VALUES " +
+                "('W3FT',976001,9791,10,200),('W3FT',976001,9792,5,100),('W3FT',976001,9793,1,50),('W3NC',976002,9791,2,40),('W3FT',976003,9791,1,30)");
+            var (rapel, detalhe, segunda) = AspNet.Executa(() =>
+            {
+                var logic = new RapelLogic();
+                var r = logic.DevolveRegistos(9791, "Cliente", new DateTime(2026, 1, 1), new DateTime(2026, 12, 31)).Single();
+                var d = logic.DevolveRegistosDetalhados(r.IdRapel, 9791, 1, 10);
+                var p = logic.DevolveRegistosDetalhados(r.IdRapel, 9791, 2, 1).Single();
+                return (string.Join("|", r.NomeRapel, r.Valor.ToString("0"), r.Quantidade.ToString("0"), r.ObjetivoCompras.ToString("0"), r.NomeFamilia, r.PercentagemDevolucao.ToString("0.0")),
+                    string.Join(",", d.Select(x => x.TipoDocumento + x.Documento + ":" + x.Referencia + ":" + x.Quantidade.ToString("0") + "x" + x.PrecoUnitario.ToString("0") + "=" + x.Total.ToString("0") + "/" + x.NRegistos)),
+                    p.TipoDocumento);
+            });
+            Assert.Equal("W3 Travoes 2026|160|8|1000|W3 Travoes|2.5", rapel);
+            Assert.Equal("W3FT976001:W3-DISC:10x20=200/2,W3NC976002:W3-DISC:-2x20=-40/2", detalhe);
+            Assert.Equal("W3NC", segunda);
         }
     }
 }

@@ -3,7 +3,7 @@ using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocOnline.Model.Rapel;
 using Logic.GestocOnline.Translate.Rapel;
-using Model.Gestoc;
+using Model.Zensazo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -84,7 +84,7 @@ namespace Logic.GestocOnline.Data.Rapel.Classes
             tbClientes_Logic clientesLogic = new tbClientes_Logic(con);
             // The customer is looked up first because its code and category drive the rebate
             // search; if no customer matches, cliente is null and the next statements throw.
-            var cliente = clientesLogic.DevolveRegistos("", inEntidade).FirstOrDefault();
+            var cliente = clientesLogic.DevolveRegistos("", inEntidade, "", null, null, null, null, "", "", null, null).FirstOrDefault();
 
             List<tbRapel_Model> rapelModel = new List<tbRapel_Model>();
 
@@ -188,7 +188,7 @@ namespace Logic.GestocOnline.Data.Rapel.Classes
 
             tbRapel_Logic tbRapelLogic = new tbRapel_Logic(con);
             // If no rebate has this id, rapelModel is null and reading its dates below throws.
-            var rapelModel = tbRapelLogic.DevolveTodos(idRapel).FirstOrDefault();
+            var rapelModel = tbRapelLogic.DevolveTodos(idRapel, "", 0, "", DateTime.MinValue, DateTime.MinValue).FirstOrDefault();
             tbRapel_Excecao_Logic rapel_ExcluirLogic = new tbRapel_Excecao_Logic(con);
             var excecao = rapel_ExcluirLogic.DevolveTodos(0, idRapel);
 
