@@ -6,6 +6,7 @@ using Logic.GestocOnline.Data.Artigos.Classes;
 using Logic.GestocOnline.Data.Contactos.Classes;
 using Logic.GestocOnline.Data.Documentacao.Classes;
 using Logic.GestocOnline.Data.Pendentes.Classes;
+using Logic.GestocOnline.Data.Protocolos.Classes;
 using Logic.GestocOnline.Data.Rapel.Classes;
 using Logic.GestocOnline.Data.Slides.Classes;
 using Logic.GestocOnline.Data.Utilizadores.Classes;
@@ -370,6 +371,46 @@ namespace Logic.Tests
             Assert.Equal("W3 Travoes 2026|160|8|1000|W3 Travoes|2.5", rapel);
             Assert.Equal("W3FT976001:W3-DISC:10x20=200/2,W3NC976002:W3-DISC:-2x20=-40/2", detalhe);
             Assert.Equal("W3NC", segunda);
+        }
+            /// <summary>
+        /// With Multibanco references switched on, order 1234 of 12,50 gets its reference under entity 11604;
+        /// an amount under 1 is refused with the reason, and with the setting off no reference is made.
+        /// </summary>
+        [Fact]
+        public void ReferenciaMultibanco()
+        {
+            var ficheiro = Path.Combine(AspNet.RaizWeb, "Configuracoes", "Online", "Configuracoes.xml");
+            var original = File.ReadAllText(ficheiro);
+            try
+            {
+                File.WriteAllText(ficheiro, original
+                    .Replace("Id=\"PortalVendedores_EntidadeReferencia\" Designacao=\"Pagamentos por referência multibanco\" Valor=\"false\"", "Id=\"PortalVendedores_EntidadeReferencia\" Designacao=\"Pagamentos por referência multibanco\" Valor=\"true\"")
+                    .Replace("Valor=\"11111\"", "Valor=\"11604\"").Replace("Id=\"PortalVendedores_EntidadeReferencia_SubEntidade\" Designacao=\"Subentidade multibanco\" Valor=\"111\"", "Id=\"PortalVendedores_EntidadeReferencia_SubEntidade\" Designacao=\"Subentidade multibanco\" Valor=\"999\""));
+                var (ok, referencia, entidade, pequeno, motivo) = AspNet.Executa(() =>
+                {
+                    var logic = new EntidadeReferenciaLogic();
+                    bool feito = logic.DevolveReferencia(1234, 12.5m, out string r, out string e);
+                    bool recusado = logic.DevolveReferencia(1235, 0.5m, out string m, out _);
+                    return (feito, r, e, recusado, m);
+                });
+                Assert.True(ok);
+                Assert.Equal("999 123 424", referencia);
+                Assert.Equal("11604", entidade);
+                Assert.False(pequeno);
+                Assert.Contains("valor", motivo);
+                File.WriteAllText(ficheiro, original);
+                var (desligado, vazia) = AspNet.Executa(() =>
+                {
+                    bool feito = new EntidadeReferenciaLogic().DevolveReferencia(1234, 12.5m, out string r, out _);
+                    return (feito, r);
+                });
+                Assert.False(desligado);
+                Assert.Equal("", vazia);
+            }
+            finally
+            {
+                File.WriteAllText(ficheiro, original);
+            }
         }
     }
 }
