@@ -114,3 +114,24 @@ CREATE TABLE IF NOT EXISTS tbUtilizadoresHistoricoAcessos (
   DataAcesso DATETIME NOT NULL,
   Resultado VARCHAR(100) NULL
 );
+
+CREATE TABLE IF NOT EXISTS tbNotificacoes (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Titulo VARCHAR(150) NULL,
+  Mensagem TEXT NULL,
+  Data DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbNotificacoesImagens (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IdNotificacao INT NOT NULL,
+  Imagem VARCHAR(500) NOT NULL,
+  FOREIGN KEY (IdNotificacao) REFERENCES tbNotificacoes (Id)
+);
+
+CREATE TABLE IF NOT EXISTS tbNotificacoesUtilizadores (
+  IdNotificacao INT NOT NULL,
+  IdUtilizador INT NOT NULL,
+  PRIMARY KEY (IdNotificacao, IdUtilizador),
+  FOREIGN KEY (IdNotificacao) REFERENCES tbNotificacoes (Id)
+);

@@ -5,6 +5,7 @@ using System.Linq;
 using Logic.GestocOnline.Data.Artigos.Classes;
 using Logic.GestocOnline.Data.Contactos.Classes;
 using Logic.GestocOnline.Data.Documentacao.Classes;
+using Logic.GestocOnline.Data.Notificacoes;
 using Logic.GestocOnline.Data.Pendentes.Classes;
 using Logic.GestocOnline.Data.Protocolos.Classes;
 using Logic.GestocOnline.Data.Rapel.Classes;
@@ -410,6 +411,60 @@ namespace Logic.Tests
             finally
             {
                 File.WriteAllText(ficheiro, original);
+            }
+        }
+            /// <summary>
+        /// Notifications listed a page at a time with their total, found by a column, changed; one is given to two users
+        /// and an image, which is written under the dossiers folder and read back; removing one that does not exist is refused.
+        /// </summary>
+        [Fact]
+        public void NotificacoesUtilizadoresEImagens()
+        {
+            BaseDados.Executa("gestoconline", "DELETE FROM tbNotificacoesImagens; DELETE FROM tbNotificacoesUtilizadores; DELETE FROM tbNotificacoes;");
+            var anterior = BaseDados.Escalar("gestoc", "SELECT teValor FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'") as string;
+            if (Directory.Exists("/tmp/w3_dossiers")) Directory.Delete("/tmp/w3_dossiers", true);
+            BaseDados.Executa("gestoc", "REPLACE INTO tbGlobais VALUES ('Viaturas;Dossiers;Pasta', '/tmp/w3_dossiers')");
+            try
+            {
+                var r = AspNet.Executa(() =>
+                {
+                    var logic = new tbNotificacoes_Logic();
+                    int id1 = logic.AdicionaRegisto(new Dal.GestocOnline.Model.Notificacoes.tbNotificacoes_Model { Titulo = "Inventario", Mensagem = "Dia 3", Data = new DateTime(2026, 3, 1) }, out _);
+                    int id2 = logic.AdicionaRegisto(new Dal.GestocOnline.Model.Notificacoes.tbNotificacoes_Model { Titulo = "Feriado", Mensagem = "Loja fechada", Data = new DateTime(2026, 4, 25) }, out _);
+                    var pagina = logic.DevolveRegistos(0, 1, 1, DateTime.MinValue, DateTime.MinValue, out int total);
+                    int deMarco = logic.DevolveRegistos(0, 1, 10, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), out _).Single().Id;
+                    var feriado = logic.DevolveRegistosParametro("Titulo", "Feriado").Single();
+                    feriado.Mensagem = "Loja e oficina fechadas";
+                    logic.AlteraRegisto(feriado, out _);
+                    var utilizadores = new tbNotificacoesUtilizadores_Logic();
+                    utilizadores.AdicionaRegisto(new Dal.GestocOnline.Model.Notificacoes.tbNotificacoesUtilizadores_Model { IdNotificacao = id2, IdUtilizador = 7 }, out _);
+                    utilizadores.AdicionaRegisto(new Dal.GestocOnline.Model.Notificacoes.tbNotificacoesUtilizadores_Model { IdNotificacao = id2, IdUtilizador = 8 }, out _);
+                    utilizadores.RemoveRegisto(id2, 7, out _);
+                    bool imagem = logic.AdicionaImagensNotificacoes(new Model.RececaoAtiva.Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 1, 2, 3 } }, id1, out _);
+                    var imagens = new tbNotificacoesImagens_Logic().DevolveRegistos(0, id1);
+                    byte[] lido;
+                    using (var stream = logic.DevolveAnexos(0, id1)) { lido = new byte[3]; stream.Read(lido, 0, 3); }
+                    bool inexistente = logic.RemoveRegisto(id2 + 100, out string msg);
+                    return (pagina.Single().Titulo, total, deMarco == id1, logic.DevolveRegistos(id2, 1, 1, DateTime.MinValue, DateTime.MinValue, out _).Single().Mensagem,
+                        string.Join(",", utilizadores.DevolveRegistosParametro("IdNotificacao", id2.ToString()).Select(u => u.IdUtilizador)),
+                        imagem, imagens.Single().Imagem.Replace('\\', '/'), string.Join(",", lido), inexistente, msg, logic.GetMaxInId() == id2);
+                });
+                Assert.Equal("Feriado", r.Item1);
+                Assert.Equal(2, r.Item2);
+                Assert.True(r.Item3);
+                Assert.Equal("Loja e oficina fechadas", r.Item4);
+                Assert.Equal("8", r.Item5);
+                Assert.True(r.Item6);
+                Assert.StartsWith("/tmp/w3_dossiers/Notificacoes/", r.Item7);
+                Assert.Equal("1,2,3", r.Item8);
+                Assert.False(r.Item9);
+                Assert.Contains("não existe", r.Item10);
+                Assert.True(r.Item11);
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", anterior == null ? "DELETE FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"
+                    : "UPDATE tbGlobais SET teValor = '" + anterior.Replace("'", "''") + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'");
             }
         }
     }

@@ -4,7 +4,7 @@ using Dal.GestocOnline.Data.Notificacoes;
 using Dal.GestocOnline.Model.Notificacoes;
 using System.Web.Hosting;
 using Logic.Zensazo;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.RececaoAtiva;
 
 namespace Logic.GestocOnline.Data.Notificacoes

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web.Hosting;
 using Logic.Zensazo;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.RececaoAtiva;
 
 namespace Logic.GestocOnline.Data.Notificacoes
@@ -78,7 +78,7 @@ namespace Logic.GestocOnline.Data.Notificacoes
                 throw new ArgumentException("O tipo de ficheiro indicado não é válido.");
 
             var fileSpec = "\\Fotos\\" + Guid.NewGuid() + "." + foto.TipoFicheiro;
-            var newFile = HostingEnvironment.MapPath(fileSpec);
+            var newFile = HostingEnvironment.MapPath(fileSpec.Replace('\\', '/'));
 
             // A new default-constructed instance is used for the lookup, so it reads from the
             // configured connection and not from the one given to this instance.
