@@ -467,5 +467,23 @@ namespace Logic.Tests
                     : "UPDATE tbGlobais SET teValor = '" + anterior.Replace("'", "''") + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'");
             }
         }
+            /// <summary>
+        /// Documents of types W3T1/W3T2 issued in the first quarter (one in March): totals with and without VAT and received,
+        /// for the period and for March; another type and a date out of the period do not count.
+        /// </summary>
+        [Fact]
+        public void TotaisDeVendas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCCCliPendentes WHERE teDocTipo IN ('W3T1','W3T2','W3T3');" +
+                "INSERT INTO tbCCCliPendentes (teDocTipo, inDocNumero, inCliente, dhDatEmissao, dhDatVencimento, moValor, moLiquido, moPago) VALUES " +
+                "('W3T1',1,9701,'2026-01-10','2026-02-10',123,100,50),('W3T2',2,9701,'2026-03-05','2026-04-05',246,200,246)," +
+                "('W3T3',3,9701,'2026-03-06','2026-04-06',999,999,999),('W3T1',4,9701,'2025-12-31','2026-01-31',777,777,777)");
+            var totais = AspNet.Executa(() =>
+            {
+                var t = new TotaisVendedores_Logic().DevolveRegistos(new DateTime(2026, 1, 1), new DateTime(2026, 3, 31), new List<string> { "W3T1", "W3T2" });
+                return string.Join("/", new[] { t.VendasComIva, t.VendasSemIva, t.ValorRecebido, t.VendasComIvaMes, t.VendasSemIvaMes, t.ValorRecebidoMes }.Select(v => v.ToString("0")));
+            });
+            Assert.Equal("369/300/296/246/200/246", totais);
+        }
     }
 }
