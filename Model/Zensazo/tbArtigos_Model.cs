@@ -112,7 +112,7 @@ namespace Model.Zensazo
 
         public decimal moPreco_Custo_Medio { get; set; }
 
-        public double nuPeso { get; set; }
+        public float nuPeso { get; set; }
 
         public string meObservacoes { get; set; }
 

@@ -16,6 +16,8 @@ using Logic.GestocOnline.Model.Utilizadores;
 using Logic.GestocOnline.Data.TipoAnexos.Classes;
 using Logic.GestocOnline.Model.Artigos;
 using Logic.GestocOnline.Model.Documentacao;
+using Logic.GestocOnline.Model.Encomendas;
+using Logic.GestocOnline.ValdaZo.Encomendas.Classes;
 using Logic.GestocOnline.Model.Slides;
 using Logic.GestocOnline.Model.TipoAnexos;
 using Logic.GestocOnline.Data.Configuracoes.Classes;
@@ -484,6 +486,36 @@ namespace Logic.Tests
                 return string.Join("/", new[] { t.VendasComIva, t.VendasSemIva, t.ValorRecebido, t.VendasComIvaMes, t.VendasSemIvaMes, t.ValorRecebidoMes }.Select(v => v.ToString("0")));
             });
             Assert.Equal("369/300/296/246/200/246", totais);
+        }
+            /// <summary>
+        /// Basket 9701 gets two lines (numbered 1 and 2); the first is set to 3 units at 10 less 10% with 23% VAT, its weight
+        /// from the article; a quantity of 0 removes the second; removing a line that is not there is refused.
+        /// </summary>
+        [Fact]
+        public void LinhasDoCarrinhoDeEncomenda()
+        {
+            BaseDados.Executa("gestoconline", "DELETE FROM tbEncomendasTemp_Lin WHERE IdEncomendasTemp_Cab = 9701;");
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero = 9795; INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, nuPeso) VALUES (9795,'W3-AMORT','Amortecedor W3',1.5);");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new EncomendasTemp_Lin_Logic();
+                logic.NovoRegisto(new EncomendasTemp_Lin_Model { IdEncomendasTemp_Cab = 9701, IdProduto = 9795, Referencia = "W3-AMORT", Designacao = "Amortecedor W3", Quantidade = 1, PrecoUni = 10, PrecoUniDescontado = 10, TaxaIva = 23 }, out _);
+                logic.NovoRegisto(new EncomendasTemp_Lin_Model { IdEncomendasTemp_Cab = 9701, IdProduto = 9795, Referencia = "W3-AMORT", Quantidade = 2, PrecoUni = 10, PrecoUniDescontado = 10, TaxaIva = 23 }, out _);
+                var numeros = string.Join(",", logic.DevolveRegistos(9701, null).Select(l => l.IdLinha));
+                bool alterado = logic.AlteraQuantidadeRegisto(9701, 1, 3, 10, 10, 0);
+                var linha = logic.DevolveRegistos(9701, new int?[] { 1 }).Single();
+                bool removido = logic.AlteraQuantidadeRegisto(9701, 2, 0, null, null, null);
+                bool inexistente = logic.RemoveLinha(9701, 5);
+                return (numeros, alterado, string.Join("/", new[] { linha.Quantidade, linha.PrecoUniDescontado, linha.TotalLiquido, linha.TotalIva, linha.Total, linha.Peso }.Select(v => v.ToString("0.00"))),
+                    removido, inexistente, logic.DevolveRegistos(9701, new int?[0]).Count);
+            });
+            Assert.Equal("1,2", r.Item1);
+            Assert.True(r.Item2);
+            Assert.Equal("3.00/9.00/27.00/6.21/33.21/4.50", r.Item3.Replace(',', '.'));
+            Assert.True(r.Item4);
+            Assert.False(r.Item5);
+            Assert.Equal(1, r.Item6);
+            BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero = 9795;");
         }
     }
 }

@@ -1,4 +1,4 @@
-using Logic.ZensazoOnline.Model.Encomendas;
+using Logic.GestocOnline.Model.Encomendas;
 using System.Collections.Generic;
 
 namespace Logic.ZensazoOnline.Translate.Encomendas

@@ -7,7 +7,7 @@ using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocOnline.ValdaZo.Encomendas.Interfaces;
 using Logic.GestocOnline.Model.Encomendas;
-using Logic.GestocOnline.Translate.Encomendas;
+using Logic.ZensazoOnline.Translate.Encomendas;
 
 namespace Logic.GestocOnline.ValdaZo.Encomendas.Classes
 {

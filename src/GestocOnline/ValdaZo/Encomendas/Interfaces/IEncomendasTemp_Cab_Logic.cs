@@ -1,5 +1,4 @@
 using Logic.GestocOnline.Model.Encomendas;
-using Logic.GestocOnline.Model.Packs;
 using System.Collections.Generic;
 
 namespace Logic.GestocOnline.ValdaZo.Encomendas.Interfaces
