@@ -136,6 +136,21 @@ CREATE TABLE IF NOT EXISTS tbNotificacoesUtilizadores (
   FOREIGN KEY (IdNotificacao) REFERENCES tbNotificacoes (Id)
 );
 
+CREATE TABLE IF NOT EXISTS tbEncomendasTemp_Cab (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Utilizador VARCHAR(50) NOT NULL,
+  IdCliente INT NOT NULL DEFAULT 0,
+  TipoDocumento VARCHAR(10) NULL,
+  Nome VARCHAR(150) NULL,
+  Morada VARCHAR(150) NULL,
+  LocalidadePostal VARCHAR(100) NULL,
+  CodigoPostal VARCHAR(100) NULL,
+  Nif VARCHAR(20) NULL,
+  IdTipo INT NOT NULL DEFAULT 0,
+  IdVendedor INT NOT NULL DEFAULT 0,
+  IdArmazem INT NOT NULL DEFAULT 0
+);
+
 CREATE TABLE IF NOT EXISTS tbEncomendasTemp_Lin (
   IdEncomendasTemp_Cab INT NOT NULL DEFAULT 0,
   IdLinha INT NOT NULL DEFAULT 0,
