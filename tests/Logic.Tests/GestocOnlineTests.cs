@@ -517,5 +517,30 @@ namespace Logic.Tests
             Assert.Equal(1, r.Item6);
             BaseDados.Executa("gestoc", "DELETE FROM tbArtigos WHERE inNumero = 9795;");
         }
+
+        [Fact]
+        public void UtilizadorCriadoComSenhaEncriptadaEValidadoNoLogin()
+        {
+            BaseDados.Executa("gestoconline", "DELETE FROM tbUtilizadores WHERE Utilizador LIKE 'lg_%'; DELETE FROM tbUtilizadoresHistoricoAcessos WHERE Utilizador LIKE 'lg_%';" +
+                "DELETE FROM tbGruposUtilizadores WHERE Id = 901; INSERT INTO tbGruposUtilizadores (Id, Designacao) VALUES (901, 'Balcao')");
+            var (criado, (recusado, mensagem), certo, errado, inexistente, grupo) = AspNet.Executa(() =>
+            {
+                var logic = new tbUtilizadores_Logic();
+                var novo = new Utilizadores_Model { IdGrupoUtilizador = 901, Utilizador = "lg_ana", SenhaAcesso = "segredo1", ChaveDesbloqueio = "desbloqueio-ana", ChaveAplicacao = "aplicacao-portal", Ativo = true };
+                var ok = logic.NovoUtilizador(novo, out _);
+                var falha = logic.NovoUtilizador(new Utilizadores_Model { IdGrupoUtilizador = 0, Utilizador = "lg_rui", SenhaAcesso = "x", ChaveDesbloqueio = "c", ChaveAplicacao = "a" }, out string msg);
+                var bom = logic.ValidaLogin("lg_ana", "segredo1", "127.0.0.1", out Utilizadores_Model modelo);
+                return (ok, (falha, msg), bom, logic.ValidaLogin("lg_ana", "outra", "127.0.0.1", out _), logic.ValidaLogin("lg_ninguem", "x", "127.0.0.1", out _), modelo.GrupoUtilizadorDesignacao);
+            });
+            Assert.True(criado);
+            Assert.False(recusado);
+            Assert.Contains("Id Grupo Utilizador com valor inválido", mensagem);
+            Assert.True(certo);
+            Assert.False(errado);
+            Assert.False(inexistente);
+            Assert.Equal("Balcao", grupo);
+            Assert.NotEqual("segredo1", BaseDados.Escalar("gestoconline", "SELECT SenhaAcesso FROM tbUtilizadores WHERE Utilizador = 'lg_ana'"));
+            Assert.Equal("ERRO - PASSWORD ERRADA", BaseDados.Escalar("gestoconline", "SELECT Resultado FROM tbUtilizadoresHistoricoAcessos WHERE Utilizador = 'lg_ana' ORDER BY DataAcesso DESC, Resultado LIMIT 1"));
+        }
     }
 }
