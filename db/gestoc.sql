@@ -1426,3 +1426,31 @@ CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL
 );
+
+-- Group Z1 (sales documents): temporary headers and lines, order and delivery-note lines.
+CREATE TABLE IF NOT EXISTS tbVendas_Cabecalhos_Temp (
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  byTipo INT NOT NULL DEFAULT 0,
+  byOperador INT NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0,
+  inEntidade INT NOT NULL DEFAULT 0,
+  dhData DATETIME NOT NULL,
+  loAlterado TINYINT(1) NOT NULL DEFAULT 0,
+  teAssinatura VARCHAR(200) NULL,
+  inMesa INT NOT NULL DEFAULT 0,
+  moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE IF NOT EXISTS tbVendas_Linhas_Temp (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  teDocumento_Tipo VARCHAR(10) NOT NULL,
+  inDocumento_Numero INT NOT NULL,
+  inArtigo INT NULL,
+  teReferencia VARCHAR(50) NULL,
+  teDescricao VARCHAR(150) NULL,
+  nuQuantidade DECIMAL(14,3) NOT NULL DEFAULT 0,
+  moPreco_Unitario DECIMAL(14,4) NOT NULL DEFAULT 0,
+  moTotal_Liquido DECIMAL(14,2) NOT NULL DEFAULT 0
+);
