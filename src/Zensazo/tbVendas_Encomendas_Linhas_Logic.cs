@@ -1,7 +1,6 @@
 using Dal.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Zensazo;
-using Model.ZensazoOnline.Configuracoes.Classes;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,7 @@
 using Dal.Gestoc;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Model.Gestoc;
+using Model.Zensazo;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -68,5 +68,39 @@ namespace Logic.Tests
             Assert.Equal(1, restantes);
             Assert.Equal("3.000;15.00", BaseDados.Escalar("gestoc", "SELECT CONCAT(nuQuantidade,';',moTotal_Liquido) FROM tbVendas_Linhas_Temp WHERE teDocumento_Tipo = 'Z1OR'"));
         }
+
+        [Fact]
+        public void LinhasDeEncomendaMexemStockFiltradasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo LIKE 'Z1%';" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1EC'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, loStock_Movimenta, loStock_Entrada) VALUES ('Z1EC','Encomenda Z1',1,0);" +
+                "DELETE FROM tbArtigos WHERE inNumero IN (9101, 9102); INSERT INTO tbArtigos (inNumero, teReferencia, nuStock_Real, loStock, loGenerico) VALUES (9101,'Z1-FLT',10,0,1),(9102,'Z1-SRV',0,1,1);" +
+                "DELETE FROM tbStocks WHERE inArtigo IN (9101, 9102); INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9101,1,10)");
+            var (ids, filtro, vazio, alterou, apagou, restantes, recusa) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Encomendas_Linhas_Logic();
+                var novas = logic.AdicionaLinha(new List<tbVendas_Encomendas_Linhas_Model> {
+                    new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1EC", inEncomenda_Numero = 1, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", teDescricao = "Filtro de óleo", nuQuantidade = 3, inEntidade = 77 },
+                    new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1EC", inEncomenda_Numero = 1, inArtigo = 9102, byArmazem = 1, teReferencia = "Z1-SRV", teDescricao = "Mão de obra", nuQuantidade = 1, inEntidade = 77 },
+                    new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1EC", inEncomenda_Numero = 1, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", teDescricao = "Filtro de óleo", nuQuantidade = 2, inEntidade = 77 } }, out _);
+                var filtradas = logic.DevolveRegistos(0, 1, "Z1EC", "", "óleo", 77);
+                var nenhuma = logic.DevolveRegistos(0, 1, "Z1EC", "", "", 78).Count;
+                var servico = logic.DevolveRegistos(novas[1], 0, "", "", "", 0).Single();
+                servico.nuQuantidade = 0;
+                var ok = logic.AlteraLinha(servico, true, out _);
+                var apaga = logic.ApagaLinha(novas[2], out _);
+                var mau = logic.AdicionaLinha(new List<tbVendas_Encomendas_Linhas_Model> { new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1XX", inEncomenda_Numero = 1 } }, out string msg).Count + ":" + msg;
+                return (string.Join(",", novas.Select(i => i > 0)), string.Join(",", filtradas.Select(l => l.inNumero_Linha + ":" + l.nuQuantidade + ":" + l.loEncomenda_Saida)), nenhuma, ok, apaga,
+                    logic.DevolveRegistos(0, 1, "Z1EC", "", "", 0).Count, mau);
+            });
+            Assert.Equal("True,True,True", ids);
+            Assert.Equal("1:3:True,3:2:True", filtro);
+            Assert.Equal(0, vazio);
+            Assert.True(alterou);
+            Assert.True(apagou);
+            Assert.Equal(1, restantes);
+            Assert.Equal("0:Documento nao identificado!", recusa);
+            Assert.Equal(7m, BaseDados.Escalar("gestoc", "SELECT nuStock FROM tbStocks WHERE inArtigo = 9101 AND byArmazem = 1"));
+        }
     }
 }

@@ -1,0 +1,8 @@
+using System;
+
+namespace Model.Zensazo
+{
+    public class tbVendas_Cabecalhos_Model
+    {
+    }
+}
