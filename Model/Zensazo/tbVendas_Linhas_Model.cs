@@ -8,7 +8,7 @@ namespace Model.Zensazo
 
         public int inCodigo { get; set; }
 
-        public short byArmazem { get; set; }
+        public int byArmazem { get; set; }
 
         public int inDocumento_Numero { get; set; }
 
@@ -42,17 +42,17 @@ namespace Model.Zensazo
 
         public string teGuia_Tipo { get; set; }
 
-        public short byCompras_Tipo { get; set; }
+        public int byCompras_Tipo { get; set; }
 
-        public short byFilial { get; set; }
+        public int byFilial { get; set; }
 
-        public short byIntegracao_Tipo { get; set; }
+        public int byIntegracao_Tipo { get; set; }
 
-        public short byOperador { get; set; }
+        public int byOperador { get; set; }
 
-        public short byPosto_Integrador { get; set; }
+        public int byPosto_Integrador { get; set; }
 
-        public short byVendedor { get; set; }
+        public int byVendedor { get; set; }
 
         public DateTime dhData { get; set; }
 
@@ -136,7 +136,7 @@ namespace Model.Zensazo
 
         public decimal moPreco_Total_Liquido { get; set; }
 
-        public decimal moPreco_Unitario_Bruto { get; set; }
+        public double moPreco_Unitario_Bruto { get; set; }
 
         public decimal moPreco_Unitario_Bruto_Com_Iva { get; set; }
 

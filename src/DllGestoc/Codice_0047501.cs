@@ -2,7 +2,7 @@ using Logic.DllGestoc;
 using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocSistema;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.GestocSistema;
 using System;
 using System.Collections.Generic;
@@ -60,8 +60,8 @@ namespace Logic.DllGestoc
             // Loads the document numbered one less of the same type as the chain predecessor. This
             // assumes numbering within a type is consecutive, so a gap links to whatever record,
             // if any, holds number - 1.
-            List<tbVendas_Cabecalhos_Model> ultimoDocumento = logDocumento.DevolveRegistos(new List<int>(), false, new List<string> { tipoDocumento }, Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), numeroDocumento - 1, "", 1, Int32.MaxValue, out conta, "", "", 0, 0).ToList();
-            List<tbVendas_Cabecalhos_Model> documentoAssinar = logDocumento.DevolveRegistos(new List<int>(), false, new List<string> { tipoDocumento }, Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), numeroDocumento, "", 1, Int32.MaxValue, out conta, "", "", 0, 0).ToList();
+            List<tbVendas_Cabecalhos_Model> ultimoDocumento = logDocumento.DevolveRegistos(new List<int>(), false, new List<string> { tipoDocumento }, Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), numeroDocumento - 1, "", 1, Int32.MaxValue, out conta, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).ToList();
+            List<tbVendas_Cabecalhos_Model> documentoAssinar = logDocumento.DevolveRegistos(new List<int>(), false, new List<string> { tipoDocumento }, Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), numeroDocumento, "", 1, Int32.MaxValue, out conta, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).ToList();
             // Exactly one document must match the type and number. Zero or several matches abort
             // before anything is signed.
             if (!documentoAssinar.Any() || documentoAssinar.Count > 1)
@@ -158,7 +158,7 @@ namespace Logic.DllGestoc
         {
             int conta = 0;
             tbVendas_Cabecalhos_Logic logDocumento = new tbVendas_Cabecalhos_Logic(con);
-            List<tbVendas_Cabecalhos_Model> documentoAssinar = logDocumento.DevolveRegistos(new List<int>(), false, new List<string> { tipoDocumento }, Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), numeroDocumento, "", 1, Int32.MaxValue, out conta, string.Empty, string.Empty, 0, 0).ToList();
+            List<tbVendas_Cabecalhos_Model> documentoAssinar = logDocumento.DevolveRegistos(new List<int>(), false, new List<string> { tipoDocumento }, Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), Convert.ToDateTime("01/01/0001 00:00:00"), numeroDocumento, "", 1, Int32.MaxValue, out conta, string.Empty, string.Empty, 0, 0, null, null, null, null, null, null, null, null, null, null, null).ToList();
             if (!documentoAssinar.Any() || documentoAssinar.Count() > 1)
             {
                 saiMensagem = "Erro ao gerar o Código AT. Documento  nao identificado";
@@ -266,7 +266,7 @@ namespace Logic.DllGestoc
 
                     bool isNacional = true;
                     tbClientes_Logic logCliente = new tbClientes_Logic(con);
-                    tbClientes_Model cliente = logCliente.DevolveRegistos(string.Empty, doc.inEntidade, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty).FirstOrDefault();
+                    tbClientes_Model cliente = logCliente.DevolveRegistos(string.Empty, doc.inEntidade, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, null, null).FirstOrDefault();
                     // isNacional is only taken from the customer when there is an entity and the
                     // document type's process is not 3. It defaults to true.
                     if (doc.inEntidade != 0 && tipoDocumentoSerie.First().byProcesso != 3) isNacional = cliente.loMercado_Nacional;

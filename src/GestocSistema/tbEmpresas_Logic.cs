@@ -42,8 +42,8 @@ namespace Logic.GestocSistema
         /// Paging is optional: pagina and numeroRegistos are passed through as null when the caller
         /// gives none.
         /// </summary>
-        public List<tbEmpresas_Model> DevolveRegistos(int byCodigo, string teDesignacao_Primeira, int? pagina,
-            int? numeroRegistos)
+        public List<tbEmpresas_Model> DevolveRegistos(int byCodigo, string teDesignacao_Primeira = "", int? pagina = null,
+            int? numeroRegistos = null)
         {
             var pastaFicheiroSql = pastaFicheirosSql + "tbEmpresas.sql";
 

@@ -36,7 +36,7 @@ namespace Logic.GestocSistema
         }
         #region Leitura Informação
 
-        public List<tbOperadores_Model> DevolveRegistos(string nome, int byNumero, int byCodigo)
+        public List<tbOperadores_Model> DevolveRegistos(string nome, int byNumero, int byCodigo = 0)
         {
             var pastaFicheiroSql = pastaFicheirosSql + "tbOperadores.sql";
 

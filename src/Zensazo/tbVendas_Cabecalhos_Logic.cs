@@ -1,10 +1,8 @@
 using CrystalDecisions.Shared;
 using Dal.Zensazo;
-using Logic.ZensazoSistema.tbSistema_Documentos.Classes;
-using Logic.Sistema;
 using Model;
 using Model.Zensazo;
-using Model.ZensazoSistema;
+using Model.GestocSistema;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -618,7 +616,7 @@ namespace Logic.Zensazo
                     if (regNumerador.loFinanceiro && (regNumerador.loCredito || regNumerador.loDebito))
                     {
                         // Dados relacionados a "Operador"
-                        var tbOperadoresLogic = new Logic.ZensazoSistema.tbOperadores_Logic(con);
+                        var tbOperadoresLogic = new Logic.GestocSistema.tbOperadores_Logic(con);
                         var modelOperador = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador).FirstOrDefault();
 
                         var tbCondPagamentoLogic = new tbCondicoes_Pagamento_Logic(con);
@@ -737,7 +735,7 @@ namespace Logic.Zensazo
                             var movDocLogic = new tbConDocumentos_Logic(con);
                             var modelMovDoc = movDocLogic.DevolveRegistos("", meioLiq.byMovimento).FirstOrDefault();
 
-                            var tbOperadoresLogic = new Logic.ZensazoSistema.tbOperadores_Logic(con);
+                            var tbOperadoresLogic = new Logic.GestocSistema.tbOperadores_Logic(con);
                             var modelOperador = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador).FirstOrDefault();
 
                             decimal nmDebito = 0;
@@ -895,7 +893,7 @@ namespace Logic.Zensazo
                         try
                         {
                             //Assinatura
-                            var codice = new Logic.DllZensazo.Codice_0047501(con);
+                            var codice = new Logic.DllGestoc.Codice_0047501(con);
                             retAssinatura = codice.AssinaDocumento(modelo.inDocumento_Numero, modelo.teDocumento_Tipo, out saiMensagem);
 
                             if (!retAssinatura)
@@ -1290,7 +1288,7 @@ namespace Logic.Zensazo
                     if (regNumerador.loFinanceiro && (regNumerador.loCredito || regNumerador.loDebito))
                     {
                         // Dados relacionados a "Operador"
-                        var tbOperadoresLogic = new Logic.ZensazoSistema.tbOperadores_Logic(con);
+                        var tbOperadoresLogic = new Logic.GestocSistema.tbOperadores_Logic(con);
                         var modelOperador = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador).FirstOrDefault();
 
                         var tbCondPagamentoLogic = new tbCondicoes_Pagamento_Logic(con);
@@ -1403,7 +1401,7 @@ namespace Logic.Zensazo
                             var movDocLogic = new tbConDocumentos_Logic(con);
                             var modelMovDoc = movDocLogic.DevolveRegistos("", meioLiq.byMovimento).FirstOrDefault();
 
-                            var tbOperadoresLogic = new Logic.ZensazoSistema.tbOperadores_Logic(con);
+                            var tbOperadoresLogic = new Logic.GestocSistema.tbOperadores_Logic(con);
                             var modelOperador = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador).FirstOrDefault();
 
                             decimal nmDebito = 0;
@@ -1557,7 +1555,7 @@ namespace Logic.Zensazo
                         try
                         {
                             //Assinatura
-                            var codice = new Logic.DllZensazo.Codice_0047501(con);
+                            var codice = new Logic.DllGestoc.Codice_0047501(con);
                             retAssinatura = codice.AssinaDocumento(modelo.inDocumento_Numero, modelo.teDocumento_Tipo, out saiMensagem);
 
                             if (!retAssinatura)
@@ -1926,7 +1924,7 @@ namespace Logic.Zensazo
                     if (regNumerador.loFinanceiro && (regNumerador.loCredito || regNumerador.loDebito))
                     {
                         // Dados relacionados a "Operador"
-                        var tbOperadoresLogic = new Logic.ZensazoSistema.tbOperadores_Logic(con);
+                        var tbOperadoresLogic = new Logic.GestocSistema.tbOperadores_Logic(con);
                         var modelOperador = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador).FirstOrDefault();
 
                         var tbCondPagamentoLogic = new tbCondicoes_Pagamento_Logic(con);
@@ -2039,7 +2037,7 @@ namespace Logic.Zensazo
                             var movDocLogic = new tbConDocumentos_Logic(con);
                             var modelMovDoc = movDocLogic.DevolveRegistos("", meioLiq.byMovimento).FirstOrDefault();
 
-                            var tbOperadoresLogic = new Logic.ZensazoSistema.tbOperadores_Logic(con);
+                            var tbOperadoresLogic = new Logic.GestocSistema.tbOperadores_Logic(con);
                             var modelOperador = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador).FirstOrDefault();
 
                             decimal nmDebito = 0;
@@ -2193,7 +2191,7 @@ namespace Logic.Zensazo
                         try
                         {
                             //Assinatura
-                            var codice = new Logic.DllZensazo.Codice_0047501(con);
+                            var codice = new Logic.DllGestoc.Codice_0047501(con);
                             retAssinatura = codice.AssinaDocumento(modelo.inDocumento_Numero, modelo.teDocumento_Tipo, out saiMensagem);
 
                             if (!retAssinatura)
@@ -2346,7 +2344,7 @@ namespace Logic.Zensazo
             //vamos criar o registo da remoção
             var logicConfigurador = new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
             var historicoConString = logicConfigurador.DevolveRegistoUnico("Global_ConnectionHistorico").Valor;
-            var modelRemocao = new Model.ZensazoHistorico.tbRemocoes_Model()
+            var modelRemocao = new Model.GestocHistorico.tbRemocoes_Model()
             {
                 dhData = DateTime.Now,
                 byOperador = byOperador,
@@ -2356,7 +2354,7 @@ namespace Logic.Zensazo
                 moTotal = cabecalho.moTotal_Liquido,
                 loLiquidado = cabecalho.loLiquidado
             };
-            var tbRemocoesLogic = new Logic.ZensazoHistorico.tbRemocoes_Logic(historicoConString);
+            var tbRemocoesLogic = new Logic.GestocHistorico.tbRemocoes_Logic(historicoConString);
             bool criaRegistoRemocoes = tbRemocoesLogic.AdicionaRegisto(modelRemocao, out saiMensagem);
 
             // The header and lines are copied to history only for financial types, and only when
@@ -2366,7 +2364,7 @@ namespace Logic.Zensazo
                 //o documento tinha efeitos na cc do cliente
 
                 //criar o cabecalho no historico
-                var modelHistorico = new Model.ZensazoHistorico.tbVendas_CabecalhoHistorico_Model()
+                var modelHistorico = new Model.GestocHistorico.tbVendas_CabecalhoHistorico_Model()
                 {
                     byArmazem = cabecalho.byArmazem,
                     byCondicao_Pagamento = cabecalho.byCondicao_Pagamento,
@@ -2482,7 +2480,7 @@ namespace Logic.Zensazo
                     teTipo = "Remoção"
                 };
 
-                var tbVendasCabecalhoHistoricoLogic = new Logic.ZensazoHistorico.tbVendas_CabecalhoHistorico_Logic(historicoConString);
+                var tbVendasCabecalhoHistoricoLogic = new Logic.GestocHistorico.tbVendas_CabecalhoHistorico_Logic(historicoConString);
 
                 int numRegHistorico = tbVendasCabecalhoHistoricoLogic.AdicionaRegisto(modelHistorico, out saiMensagem, null);
 
@@ -2492,10 +2490,10 @@ namespace Logic.Zensazo
                 {
                     //criar as linhas no historico
                     // Meter na List das linhas em questão
-                    var listLinhasHistorico = new List<Model.ZensazoHistorico.tbVendas_LinhasHistorico_Model>();
+                    var listLinhasHistorico = new List<Model.GestocHistorico.tbVendas_LinhasHistorico_Model>();
                     foreach (var linha in listaLinhas)
                     {
-                        var linhaHistorico = new Model.ZensazoHistorico.tbVendas_LinhasHistorico_Model()
+                        var linhaHistorico = new Model.GestocHistorico.tbVendas_LinhasHistorico_Model()
                         {
                             inCodigo_Alteracao = numRegHistorico,
                             byArmazem = (short)linha.byArmazem,
@@ -2602,7 +2600,7 @@ namespace Logic.Zensazo
                         };
                         listLinhasHistorico.Add(linhaHistorico);
                     }
-                    var ligaLinhasHistorico = new Logic.ZensazoHistorico.tbVendas_LinhasHistorico_Logic(historicoConString);
+                    var ligaLinhasHistorico = new Logic.GestocHistorico.tbVendas_LinhasHistorico_Logic(historicoConString);
                     var retLinhas = ligaLinhasHistorico.AdicionaLinha(listLinhasHistorico, out saiMensagem);
                 }
                 else

@@ -1,0 +1,3 @@
+SELECT byCodigo, teDescricao
+FROM tbOperadores_Perfil
+ORDER BY byCodigo
