@@ -148,9 +148,9 @@ namespace Model.GestocHistorico
 
         public double nuDesconto_Comercial_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Primeiro_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Primeiro_Percentagem { get; set; }
 
         public double nuDesconto_Linha_Proposta_Percentagem { get; set; }
 
@@ -162,9 +162,9 @@ namespace Model.GestocHistorico
 
         public double nuDesconto_Linha_Terceiro_Percentagem { get; set; }
 
-        public double nuDesconto_Percentagem { get; set; }
+        public decimal nuDesconto_Percentagem { get; set; }
 
-        public double nuIva_Taxa { get; set; }
+        public decimal nuIva_Taxa { get; set; }
 
         public double nuLargura { get; set; }
 

@@ -126,7 +126,7 @@ namespace Model.Zensazo
 
         public decimal moPreco_Total_Liquido { get; set; }
 
-        public double moPreco_Unitario_Bruto { get; set; }
+        public decimal moPreco_Unitario_Bruto { get; set; }
 
         public decimal moPreco_Unitario_Bruto_Com_Iva { get; set; }
 
@@ -134,7 +134,7 @@ namespace Model.Zensazo
 
         public decimal moPreco_Unitario_Bruto_Unico { get; set; }
 
-        public double moPreco_Unitario_Descontado { get; set; }
+        public decimal moPreco_Unitario_Descontado { get; set; }
 
         public decimal moPreco_Unitario_Liquido { get; set; }
 
@@ -146,9 +146,9 @@ namespace Model.Zensazo
 
         public double nuDesconto_Comercial_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Primeiro_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Primeiro_Percentagem { get; set; }
 
         public double nuDesconto_Linha_Proposta_Percentagem { get; set; }
 
@@ -160,9 +160,9 @@ namespace Model.Zensazo
 
         public double nuDesconto_Linha_Terceiro_Percentagem { get; set; }
 
-        public double nuDesconto_Percentagem { get; set; }
+        public decimal nuDesconto_Percentagem { get; set; }
 
-        public double nuIva_Taxa { get; set; }
+        public decimal nuIva_Taxa { get; set; }
 
         public double nuLargura { get; set; }
 
@@ -218,8 +218,8 @@ namespace Model.Zensazo
 
         public string guiaTipo { get; set; }
 
-        public double preco { get; set; }
+        public decimal preco { get; set; }
 
-        public double quantidade { get; set; }
+        public decimal quantidade { get; set; }
     }
 }

@@ -134,7 +134,7 @@ namespace Model.Zensazo
 
         public decimal moPreco_Total_Liquido { get; set; }
 
-        public double moPreco_Unitario_Bruto { get; set; }
+        public decimal moPreco_Unitario_Bruto { get; set; }
 
         public decimal moPreco_Unitario_Bruto_Com_Iva { get; set; }
 
@@ -154,9 +154,9 @@ namespace Model.Zensazo
 
         public double nuDesconto_Comercial_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Primeiro_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Primeiro_Percentagem { get; set; }
 
         public double nuDesconto_Linha_Proposta_Percentagem { get; set; }
 
@@ -168,9 +168,9 @@ namespace Model.Zensazo
 
         public double nuDesconto_Linha_Terceiro_Percentagem { get; set; }
 
-        public double nuDesconto_Percentagem { get; set; }
+        public decimal nuDesconto_Percentagem { get; set; }
 
-        public double nuIva_Taxa { get; set; }
+        public decimal nuIva_Taxa { get; set; }
 
         public double nuLargura { get; set; }
 

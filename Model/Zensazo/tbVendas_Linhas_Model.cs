@@ -136,7 +136,7 @@ namespace Model.Zensazo
 
         public decimal moPreco_Total_Liquido { get; set; }
 
-        public double moPreco_Unitario_Bruto { get; set; }
+        public decimal moPreco_Unitario_Bruto { get; set; }
 
         public decimal moPreco_Unitario_Bruto_Com_Iva { get; set; }
 
@@ -156,9 +156,9 @@ namespace Model.Zensazo
 
         public double nuDesconto_Comercial_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Percentagem { get; set; }
 
-        public double nuDesconto_Linha_Primeiro_Percentagem { get; set; }
+        public decimal nuDesconto_Linha_Primeiro_Percentagem { get; set; }
 
         public double nuDesconto_Linha_Proposta_Percentagem { get; set; }
 
@@ -170,9 +170,9 @@ namespace Model.Zensazo
 
         public double nuDesconto_Linha_Terceiro_Percentagem { get; set; }
 
-        public double nuDesconto_Percentagem { get; set; }
+        public decimal nuDesconto_Percentagem { get; set; }
 
-        public double nuIva_Taxa { get; set; }
+        public decimal nuIva_Taxa { get; set; }
 
         public double nuLargura { get; set; }
 
