@@ -306,16 +306,12 @@ namespace Dal.Zensazo
                 "JOIN tbVendas_Cabecalhos o ON o.teFecho_Tipo = f.teDocumento_Tipo AND o.inFecho_Numero = f.inDocumento_Numero " +
                 "WHERE (@tipos = '' OR FIND_IN_SET(f.teDocumento_Tipo, @tipos) > 0) AND (@tipo = '' OR f.teDocumento_Tipo = @tipo) AND (@numero IS NULL OR f.inDocumento_Numero = @numero) " +
                 "AND (@cliente = '' OR f.teNome LIKE CONCAT('%', @cliente, '%')) AND (@nif = '' OR f.teContribuinte = @nif) " +
-                "AND (@inicio IS NULL OR f.dhData_Emissao >= @inicio) AND (@fim IS NULL OR f.dhData_Emissao < DATE_ADD(@fim, INTERVAL 1 DAY)) " +
-                "AND (@giaf = '' OR o.teDocumento_Tipo = @giaf) ORDER BY f.dhData_Emissao DESC, f.inDocumento_Numero DESC LIMIT @inicioPagina, @numeroRegistos";
+                "AND (@dataInicial IS NULL OR f.dhData_Emissao >= DATE(@dataInicial)) AND (@dataFinal IS NULL OR f.dhData_Emissao < DATE_ADD(DATE(@dataFinal), INTERVAL 1 DAY)) " +
+                "AND (@giaf = '' OR o.teDocumento_Tipo = @giaf) ORDER BY f.dhData_Emissao DESC, f.inDocumento_Numero DESC LIMIT @inicio, @numeroRegistos";
             var parametros = BaseDados.Parametros(("tipos", Lista(docsfaturacao)), ("tipo", docFaturacao ?? ""), ("numero", nrDocFaturacao), ("cliente", cliente ?? ""), ("nif", nif ?? ""),
-                ("inicio", Data(dataEmissaoInicial)), ("fim", Data(dataEmissaoFinal)), ("giaf", docGiaf ?? ""));
-            var pagina = new Dictionary<string, object>(parametros).Paginacao(page, nRegistos);
-            pagina["inicioPagina"] = pagina["inicio"];
-            var todos = new Dictionary<string, object>(parametros).Paginacao(null, null);
-            todos["inicioPagina"] = 0;
-            totalRegistos = Convert.ToInt32(BaseDados.Escalar(con, "SELECT COUNT(*) FROM (" + sql + ") registos", todos));
-            return BaseDados.DevolveLista<VendasOrsFaturadasModel>(con, sql, pagina);
+                ("dataInicial", Data(dataEmissaoInicial)), ("dataFinal", Data(dataEmissaoFinal)), ("giaf", docGiaf ?? ""));
+            totalRegistos = Convert.ToInt32(BaseDados.Escalar(con, "SELECT COUNT(*) FROM (" + sql + ") registos", new Dictionary<string, object>(parametros).Paginacao(null, null)));
+            return BaseDados.DevolveLista<VendasOrsFaturadasModel>(con, sql, parametros.Paginacao(page, nRegistos));
         }
 
         /// <summary>

@@ -88,5 +88,28 @@ namespace Logic.Tests
             Assert.Equal("0:Documento nao identificado!", recusa);
             Assert.Equal("1:8.000,2:2.000", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(byArmazem, ':', nuStock ORDER BY byArmazem) FROM tbStocks WHERE inArtigo = 9101"));
         }
+
+        [Fact]
+        public void OrdensFechadasEmFaturaProcuradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo LIKE 'Z1%';" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teNome, teContribuinte, moTotal_Liquido, teMatricula, teFecho_Tipo, inFecho_Numero) VALUES " +
+                "('Z1FT',21,77,'2026-03-05','Oficina Z1','500000001',80,NULL,NULL,0),('Z1OR',3,77,'2026-03-01','Oficina Z1',NULL,0,'AA-00-01','Z1FT',21)," +
+                "('Z1OR',4,77,'2026-03-02','Oficina Z1',NULL,0,'AA-00-02','Z1FT',21),('Z1OR',6,78,'2026-03-04','Garagem Z1',NULL,0,'BB-00-01',NULL,0)");
+            var (faturadas, total, fechados, existe, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Cabecalhos_Logic();
+                var lista = logic.DevolveFaturasOrsFaturadas("Oficina", "", null, null, new List<string> { "Z1FT" }, "", null, "Z1OR", 1, 10, out int registos);
+                var pelaFatura = logic.DevolveDocumentosPeloFecho("Z1FT", 21);
+                return (string.Join(",", lista.Select(f => f.inDocumento_Numero + ":" + f.inOr_Numero + ":" + f.teMatricula)), registos,
+                    string.Join(",", pelaFatura.Select(d => d.Item1 + d.Item2)), logic.VerificaExisteDocumentoFecho("Z1OR", "Z1FT", 21),
+                    logic.DevolveFaturasOrsFaturadas("", "", new DateTime(2026, 4, 1), null, new List<string> { "Z1FT" }, "", null, "", 1, 10, out _).Count);
+            });
+            Assert.Equal("21:3:AA-00-01,21:4:AA-00-02", string.Join(",", faturadas.Split(',').OrderBy(x => x)));
+            Assert.Equal(2, total);
+            Assert.Equal("Z1OR3,Z1OR4", fechados);
+            Assert.True(existe);
+            Assert.Equal(0, nenhuma);
+        }
     }
 }
