@@ -111,5 +111,32 @@ namespace Logic.Tests
             Assert.True(existe);
             Assert.Equal(0, nenhuma);
         }
+
+        [Fact]
+        public void LinhasDeVendaComStockMatriculaEApagadasComDevolucao()
+        {
+            BaseDados.Executa("gestoc", Preparacao + ";INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teMatricula) VALUES ('Z1FT',30,77,'2026-03-02','AA-11-22')");
+            var (ids, posicao, matricula, outraMatricula, apagou, semLinhas) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Linhas_Logic();
+                var novas = logic.AdicionaLinha(new List<tbVendas_Linhas_Model> {
+                    new tbVendas_Linhas_Model { teDocumento_Tipo = "Z1FT", inDocumento_Numero = 30, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", nuQuantidade = 4, tePosicao = "A1", inEntidade = 77 },
+                    new tbVendas_Linhas_Model { teDocumento_Tipo = "Z1FT", inDocumento_Numero = 30, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", nuQuantidade = 1, tePosicao = "B2", inEntidade = 77 } }, out _);
+                var a1 = logic.DevolveRegistos(0, 30, "Z1FT", "", "", 0, "A1").Single().nuQuantidade;
+                var porMatricula = logic.DevolveRegistosMatricula(30, "Z1FT", "AA-11-22").Count;
+                var outra = logic.DevolveRegistosMatricula(30, "Z1FT", "ZZ-99-99").Count;
+                var ok = logic.ApagaLinha(novas[0], out _);
+                var vazio = logic.AdicionaLinha(new List<tbVendas_Linhas_Model>(), out string msg).Count + ":" + msg;
+                return (novas.Count, a1, porMatricula, outra, ok, vazio);
+            });
+            Assert.Equal(2, ids);
+            Assert.Equal(4d, posicao);
+            Assert.Equal(2, matricula);
+            Assert.Equal(0, outraMatricula);
+            Assert.True(apagou);
+            Assert.Equal("0:Sem linhas a registar", semLinhas);
+            Assert.Equal(9m, BaseDados.Escalar("gestoc", "SELECT nuStock FROM tbStocks WHERE inArtigo = 9101 AND byArmazem = 1"));
+            Assert.Equal("1:True", BaseDados.Escalar("gestoc", "SELECT CONCAT(COUNT(*), ':', IF(MIN(loDocumento_Saida) = 1, 'True', 'False')) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'Z1FT' AND inDocumento_Numero = 30"));
+        }
     }
 }
