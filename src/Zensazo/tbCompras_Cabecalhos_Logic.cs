@@ -1,5 +1,5 @@
 using Dal;
-using Logic.DllZensazo;
+using Logic.DllGestoc;
 using Model.Zensazo;
 using Newtonsoft.Json;
 using System;
@@ -161,7 +161,7 @@ namespace Logic.Zensazo
                     //Criar Historico
                     if (documentoCCForModel.loFinanceiro && (documentoCCForModel.loCredito || documentoCCForModel.loDebito))
                     {
-                        ZensazoSistema.tbOperadores_Logic tbOperadoresLogic = new ZensazoSistema.tbOperadores_Logic(con);
+                        GestocSistema.tbOperadores_Logic tbOperadoresLogic = new GestocSistema.tbOperadores_Logic(con);
                         var tbOperadoresModelo = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador, 0).FirstOrDefault();
 
                         tbCondicoes_Pagamento_Logic tbCondicoesPagamentoLogic = new tbCondicoes_Pagamento_Logic(con);
@@ -283,7 +283,7 @@ namespace Logic.Zensazo
                             // document type whose counter numbers this movement.
                             var conDocumento = tbConDocumentosLogic.DevolveRegistos("", meioLiquidacao.byMovimento).FirstOrDefault();
 
-                            ZensazoSistema.tbOperadores_Logic tbOperadoresLogic = new ZensazoSistema.tbOperadores_Logic(con);
+                            GestocSistema.tbOperadores_Logic tbOperadoresLogic = new GestocSistema.tbOperadores_Logic(con);
                             var tbOperadoresModelo = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador, 0).FirstOrDefault();
 
                             decimal moCredito = 0;
@@ -728,7 +728,7 @@ namespace Logic.Zensazo
                     //Criar Historico
                     if (documentoCCForModel.loFinanceiro && (documentoCCForModel.loCredito || documentoCCForModel.loDebito))
                     {
-                        ZensazoSistema.tbOperadores_Logic tbOperadoresLogic = new ZensazoSistema.tbOperadores_Logic(con);
+                        GestocSistema.tbOperadores_Logic tbOperadoresLogic = new GestocSistema.tbOperadores_Logic(con);
                         var tbOperadoresModelo = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador, 0).FirstOrDefault();
 
                         tbCondicoes_Pagamento_Logic tbCondicoesPagamentoLogic = new tbCondicoes_Pagamento_Logic(con);
@@ -836,7 +836,7 @@ namespace Logic.Zensazo
                             tbConDocumentos_Logic tbConDocumentosLogic = new tbConDocumentos_Logic(con);
                             var conDocumento = tbConDocumentosLogic.DevolveRegistos("", meioLiquidacao.byMovimento).FirstOrDefault();
 
-                            ZensazoSistema.tbOperadores_Logic tbOperadoresLogic = new ZensazoSistema.tbOperadores_Logic(con);
+                            GestocSistema.tbOperadores_Logic tbOperadoresLogic = new GestocSistema.tbOperadores_Logic(con);
                             var tbOperadoresModelo = tbOperadoresLogic.DevolveRegistos("", modelo.byOperador, 0).FirstOrDefault();
 
                             decimal moCredito = 0;

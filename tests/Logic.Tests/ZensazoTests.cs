@@ -5,15 +5,16 @@ using System.Linq;
 using Logic.Zensazo;
 using Model.Gestoc;
 using Model.RececaoAtiva;
+using Model.RotaMais;
 using Model.Zensazo;
 using Xunit;
 
 namespace Logic.Tests
 {
     /// <summary>
-    /// src/Zensazo: zones and globals, clients and their current account (Z3), treasury, accounting and
-    /// lookups (Z4), articles and stock (Z5), catalogues (Z6), vehicles (Z7), proposals and services (Z8),
-    /// employees and times (Z9), web portal tables (Z10).
+    /// src/Zensazo: zones and globals, sales (Z1), purchases and suppliers (Z2), clients and their current
+    /// account (Z3), treasury, accounting and lookups (Z4), articles and stock (Z5), catalogues (Z6), vehicles
+    /// (Z7), proposals and services (Z8), employees and times (Z9), web portal tables (Z10).
     /// </summary>
     public class ZensazoTests
     {
@@ -174,7 +175,7 @@ namespace Logic.Tests
         [Fact]
         public void ClientesProcuradosCriadosEAlterados()
         {
-            BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo BETWEEN 9300 AND 9399 OR teNome LIKE 'Z3 %';" +
+            BaseDados.Executa("gestoc", "DELETE FROM tbClientes;" +
                 "INSERT INTO tbClientes (inCodigo, teNome, teContribuinte, byVendedor, loInativo, teMail) VALUES " +
                 "(9301,'Z3 Auto Norte','930000001',1,0,NULL),(9302,'Z3 Auto Sul','930000002',2,1,NULL),(9303,'Z3 Pneus Norte','931000003',1,0,'pneus@norte.pt')");
             var r = AspNet.Executa(() =>
@@ -3299,6 +3300,549 @@ namespace Logic.Tests
             Assert.True(alterado);
             Assert.True(apagado);
             Assert.Equal(1L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_Utilizadores WHERE Utilizador LIKE 'z10%'"));
+        }
+
+        [Fact]
+        public void CabecalhoTemporarioNumeradoFiltradoMudaDeTipoEApagado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos_Temp WHERE teDocumento_Tipo LIKE 'Z1%';" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('Z1FT','Z1OR'); INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('Z1FT','Fatura Z1',3),('Z1OR','Orçamento Z1',1);" +
+                "INSERT INTO tbVendas_Cabecalhos_Temp (teDocumento_Tipo, inDocumento_Numero, byOperador, byFilial, dhData, inMesa) VALUES ('Z1OR',4,7,1,'2026-03-02',2)");
+            var (numero, mesa2, vazio, mudou, recusado, msgRecusa, apagado) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Cabecalhos_Temp_Logic();
+                var n = logic.AdicionaRegisto(new tbVendas_Cabecalhos_Temp_Model { teDocumento_Tipo = "Z1OR", byOperador = 7, byFilial = 1, dhData = new DateTime(2026, 3, 5), inMesa = 3, moTotal_Liquido = 12.5m }, out _);
+                var mesa = logic.DevolveRegistos("Z1OR", 0, 7, 1, null, "", 2, DateTime.MinValue).Single().inDocumento_Numero;
+                var nenhum = logic.DevolveRegistos("Z1OR", 0, 7, 1, null, "", 0, new DateTime(2026, 3, 9)).Count;
+                var ok = logic.AlteraRegisto(new tbVendas_Cabecalhos_Temp_Model { teDocumento_Tipo = "Z1OR", inDocumento_Numero = n, byOperador = 7, byFilial = 1 }, true, "Z1FT", out _);
+                var mau = logic.AlteraRegisto(new tbVendas_Cabecalhos_Temp_Model { teDocumento_Tipo = "Z1OR", inDocumento_Numero = 4, byOperador = 7, byFilial = 1 }, true, "Z1XX", out string msg);
+                var apaga = logic.ApagaRegisto(new tbVendas_Cabecalhos_Temp_Model { teDocumento_Tipo = "Z1OR", inDocumento_Numero = 4 }, out _);
+                return (n, mesa, nenhum, ok, mau, msg, apaga);
+            });
+            Assert.Equal(5, numero);
+            Assert.Equal(4, mesa2);
+            Assert.Equal(0, vazio);
+            Assert.True(mudou);
+            Assert.False(recusado);
+            Assert.Contains("inexistente", msgRecusa);
+            Assert.True(apagado);
+            Assert.Equal("Z1FT;3;12.50", BaseDados.Escalar("gestoc", "SELECT CONCAT(teDocumento_Tipo,';',byTipo,';',moTotal_Liquido) FROM tbVendas_Cabecalhos_Temp WHERE inDocumento_Numero = 5 AND byOperador = 7"));
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbVendas_Cabecalhos_Temp WHERE teDocumento_Tipo LIKE 'Z1%'")));
+        }
+
+        [Fact]
+        public void LinhasTemporariasCriadasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Linhas_Temp WHERE teDocumento_Tipo = 'Z1OR'");
+            var (ids, diversos, lidas, alterou, apagou, restantes) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Linhas_Temp_Logic();
+                var novas = logic.AdicionaLinha(new List<tbVendas_Linhas_Temp_Model> {
+                    new tbVendas_Linhas_Temp_Model { teDocumento_Tipo = "Z1OR", inDocumento_Numero = 8, inArtigo = 11, teReferencia = "FLT1", nuQuantidade = 2, moPreco_Unitario = 5, moTotal_Liquido = 10 },
+                    new tbVendas_Linhas_Temp_Model { teDocumento_Tipo = "Z1OR", inDocumento_Numero = 8, inArtigo = 12, teReferencia = "PAS2", nuQuantidade = 1, moPreco_Unitario = 30, moTotal_Liquido = 30 } }, out _);
+                var div = logic.AdicionaLinha_Diversos(new List<tbVendas_Linhas_Temp_Model> {
+                    new tbVendas_Linhas_Temp_Model { teDocumento_Tipo = "Z1OR", inDocumento_Numero = 8, inArtigo = 99, teDescricao = "Mão de obra", nuQuantidade = 1 } }, out _).Count;
+                var linhas = logic.DevolveRegistos(8, "Z1OR");
+                var lista = string.Join(",", linhas.Select(l => (l.teReferencia ?? "") + ":" + (l.inArtigo?.ToString() ?? "-")));
+                linhas[0].nuQuantidade = 3; linhas[0].moTotal_Liquido = 15;
+                linhas[1].nuQuantidade = 0;
+                var ok = logic.AlteraLinha(linhas.Take(2).ToList(), true, out _);
+                var apaga = logic.ApagaLinha(linhas[2], out _);
+                return (novas.Count, div, lista, ok, apaga, logic.DevolveRegistos(8, "Z1OR").Count);
+            });
+            Assert.Equal(2, ids);
+            Assert.Equal(1, diversos);
+            Assert.Equal("FLT1:11,PAS2:12,:-", lidas);
+            Assert.True(alterou);
+            Assert.True(apagou);
+            Assert.Equal(1, restantes);
+            Assert.Equal("3.000;15.00", BaseDados.Escalar("gestoc", "SELECT CONCAT(nuQuantidade,';',moTotal_Liquido) FROM tbVendas_Linhas_Temp WHERE teDocumento_Tipo = 'Z1OR'"));
+        }
+
+        [Fact]
+        public void LinhasDeEncomendaMexemStockFiltradasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo LIKE 'Z1%';" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1EC'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, loStock_Movimenta, loStock_Entrada) VALUES ('Z1EC','Encomenda Z1',1,0);" +
+                "DELETE FROM tbArtigos WHERE inNumero IN (9101, 9102); INSERT INTO tbArtigos (inNumero, teReferencia, nuStock_Real, loStock, loGenerico) VALUES (9101,'Z1-FLT',10,0,1),(9102,'Z1-SRV',0,1,1);" +
+                "DELETE FROM tbStocks WHERE inArtigo IN (9101, 9102); INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9101,1,10)");
+            var (ids, filtro, vazio, alterou, apagou, restantes, recusa) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Encomendas_Linhas_Logic();
+                var novas = logic.AdicionaLinha(new List<tbVendas_Encomendas_Linhas_Model> {
+                    new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1EC", inEncomenda_Numero = 1, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", teDescricao = "Filtro de óleo", nuQuantidade = 3, inEntidade = 77 },
+                    new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1EC", inEncomenda_Numero = 1, inArtigo = 9102, byArmazem = 1, teReferencia = "Z1-SRV", teDescricao = "Mão de obra", nuQuantidade = 1, inEntidade = 77 },
+                    new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1EC", inEncomenda_Numero = 1, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", teDescricao = "Filtro de óleo", nuQuantidade = 2, inEntidade = 77 } }, out _);
+                var filtradas = logic.DevolveRegistos(0, 1, "Z1EC", "", "óleo", 77);
+                var nenhuma = logic.DevolveRegistos(0, 1, "Z1EC", "", "", 78).Count;
+                var servico = logic.DevolveRegistos(novas[1], 0, "", "", "", 0).Single();
+                servico.nuQuantidade = 0;
+                var ok = logic.AlteraLinha(servico, true, out _);
+                var apaga = logic.ApagaLinha(novas[2], out _);
+                var mau = logic.AdicionaLinha(new List<tbVendas_Encomendas_Linhas_Model> { new tbVendas_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z1XX", inEncomenda_Numero = 1 } }, out string msg).Count + ":" + msg;
+                return (string.Join(",", novas.Select(i => i > 0)), string.Join(",", filtradas.Select(l => l.inNumero_Linha + ":" + l.nuQuantidade + ":" + l.loEncomenda_Saida)), nenhuma, ok, apaga,
+                    logic.DevolveRegistos(0, 1, "Z1EC", "", "", 0).Count, mau);
+            });
+            Assert.Equal("True,True,True", ids);
+            Assert.Equal("1:3:True,3:2:True", filtro);
+            Assert.Equal(0, vazio);
+            Assert.True(alterou);
+            Assert.True(apagou);
+            Assert.Equal(1, restantes);
+            Assert.Equal("0:Documento nao identificado!", recusa);
+            Assert.Equal(7m, BaseDados.Escalar("gestoc", "SELECT nuStock FROM tbStocks WHERE inArtigo = 9101 AND byArmazem = 1"));
+        }
+
+        private const string Preparacao =
+            "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo LIKE 'Z1%'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo LIKE 'Z1%';" +
+            "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo LIKE 'Z1%';" +
+            "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes','Z1FT',1,'A','ATCUD1',10);" +
+            "DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('Z1FT','Z1SS'); INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, loStock_Movimenta, loStock_Entrada) VALUES ('Z1FT','Fatura Z1',0,1,0),('Z1SS','Sem série Z1',0,0,0);" +
+            "DELETE FROM tbArtigos WHERE inNumero = 9101; INSERT INTO tbArtigos (inNumero, teReferencia, nuStock_Real, loStock, loGenerico) VALUES (9101,'Z1-FLT',10,0,1);" +
+            "DELETE FROM tbStocks WHERE inArtigo = 9101; INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9101,1,10)";
+
+        [Fact]
+        public void DocumentoCriadoComLinhasNumeradoListadoAlteradoEAnulado()
+        {
+            BaseDados.Executa("gestoc", Preparacao);
+            BaseDados.Executa("gestochistorico", "DELETE FROM tbRemocoes WHERE teDocumento_tipo LIKE 'Z1%'");
+            var (primeiro, segundo, semSerie, pagina, totalPaginas, porCliente, nenhum, estado, anulado) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Cabecalhos_Logic();
+                var linhas = new List<tbLinhas_Model> { new tbLinhas_Model { inArtigo = 9101, teReferencia = "Z1-FLT", teDescricao = "Filtro", quantidade = 3, moPreco_Unitario_Bruto = 10, moPreco_Unitario_Descontado = 10, nuIva_Taxa = 23 } };
+                var n1 = logic.AdicionaRegisto(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FT", byFilial = 1, byArmazem = 1, inEntidade = 77, teNome = "Oficina Z1", dhData_Emissao = new DateTime(2026, 3, 2), moTotal_Liquido = 36.9m }, out _, new List<Tuple<int, decimal>>(), linhas);
+                var n2 = logic.AdicionaRegisto(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FT", byFilial = 1, byArmazem = 1, inEntidade = 78, teNome = "Garagem Z1", dhData_Emissao = new DateTime(2026, 3, 3), moTotal_Liquido = 12m }, out _, new List<Tuple<int, decimal>>(), null);
+                var n0 = logic.AdicionaRegisto(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1SS", byFilial = 1 }, out _, new List<Tuple<int, decimal>>(), null);
+                var lista = logic.DevolveRegistos(new List<int>(), false, new List<string> { "Z1FT" }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue,
+                    0, "", 1, 1, out int paginas, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
+                var cliente = logic.DevolveRegistosV2("Z1FT", DateTime.MinValue, DateTime.MinValue, "", 1, 10, out int totalCliente, 1, "Oficina", null).Single().inDocumento_Numero;
+                var vazio = logic.DevolveRegistos(new List<int>(), false, new List<string> { "Z1FT" }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, new DateTime(2026, 4, 1), DateTime.MinValue,
+                    0, "", 1, 10, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "").Count;
+                var mudou = logic.AlteraEstado(n1, "Z1FT", 3, out _) && logic.AlteraEstadoLinhasDocumento(n1, "Z1FT", 3, out _);
+                var anula = logic.AnularVenda(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FT", inDocumento_Numero = n1 }, 5, "Erro", out _);
+                return (n1, n2, n0, lista.Single().inDocumento_Numero, paginas, cliente, vazio, mudou, anula);
+            });
+            Assert.Equal(11, primeiro);
+            Assert.Equal(12, segundo);
+            Assert.Equal(0, semSerie);
+            Assert.Equal(12, pagina);
+            Assert.Equal(2, totalPaginas);
+            Assert.Equal(11, porCliente);
+            Assert.Equal(0, nenhum);
+            Assert.True(estado);
+            Assert.True(anulado);
+            Assert.Equal(12, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumerador FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'Z1FT'")));
+            Assert.Equal(7m, BaseDados.Escalar("gestoc", "SELECT nuStock FROM tbStocks WHERE inArtigo = 9101 AND byArmazem = 1"));
+            Assert.Equal("12", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(inDocumento_Numero) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'Z1FT'"));
+            Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'Z1FT'")));
+            Assert.Equal(36.9m, Convert.ToDecimal(BaseDados.Escalar("gestochistorico", "SELECT moTotal FROM tbRemocoes WHERE teDocumento_tipo = 'Z1FT' AND inDocumento_Numero = 11")));
+        }
+
+        [Fact]
+        public void LinhasDeGuiaTransferemStockFiltradasAlteradasEApagadas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo LIKE 'Z1%'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo LIKE 'Z1%';" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, byArmazem) VALUES ('Z1GT',5,77,'2026-03-02',2);" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1GT'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, byProcesso, loStock_Movimenta) VALUES ('Z1GT','Guia Z1',1,2,1);" +
+                "DELETE FROM tbArtigos WHERE inNumero = 9101; INSERT INTO tbArtigos (inNumero, teReferencia, nuStock_Real, loStock, loGenerico) VALUES (9101,'Z1-FLT',10,0,1);" +
+                "DELETE FROM tbStocks WHERE inArtigo = 9101; INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9101,1,10)");
+            var (ids, filtro, vazio, alterou, restantes, recusa) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Guias_Linhas_Logic();
+                var novas = logic.AdicionaLinha(new List<tbVendas_Guias_Linhas_Model> {
+                    new tbVendas_Guias_Linhas_Model { teGuia_Tipo = "Z1GT", inGuia_Numero = 5, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", teDescricao = "Filtro", nuQuantidade = 2, inEntidade = 77 },
+                    new tbVendas_Guias_Linhas_Model { teGuia_Tipo = "Z1GT", inGuia_Numero = 5, inArtigo = 0, teDescricao = "Transporte", nuQuantidade = 1, inEntidade = 77 } }, out _);
+                var filtradas = logic.DevolveRegistos(0, 5, "Z1GT", "Z1-FLT", "", 77);
+                var nenhuma = logic.DevolveRegistos(0, 5, "Z1GT", "", "", 78).Count;
+                var transporte = logic.DevolveRegistos(novas[1], 0, "", "", "", 0).Single();
+                transporte.nuQuantidade = 0;
+                var ok = logic.AlteraLinha(transporte, true, out _);
+                var mau = logic.AdicionaLinha(new List<tbVendas_Guias_Linhas_Model> { new tbVendas_Guias_Linhas_Model { teGuia_Tipo = "Z1XX", inGuia_Numero = 1 } }, out string msg).Count + ":" + msg;
+                return (novas.Count, string.Join(",", filtradas.Select(l => l.inNumero_Linha + ":" + l.nuQuantidade + ":" + l.loGuia_Saida)), nenhuma, ok, logic.DevolveRegistos(0, 5, "Z1GT", "", "", 0).Count, mau);
+            });
+            Assert.Equal(2, ids);
+            Assert.Equal("1:2:True", filtro);
+            Assert.Equal(0, vazio);
+            Assert.True(alterou);
+            Assert.Equal(1, restantes);
+            Assert.Equal("0:Documento nao identificado!", recusa);
+            Assert.Equal("1:8.000,2:2.000", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(byArmazem, ':', nuStock ORDER BY byArmazem) FROM tbStocks WHERE inArtigo = 9101"));
+        }
+
+        [Fact]
+        public void OrdensFechadasEmFaturaProcuradas()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo LIKE 'Z1%';" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teNome, teContribuinte, moTotal_Liquido, teMatricula, teFecho_Tipo, inFecho_Numero) VALUES " +
+                "('Z1FT',21,77,'2026-03-05','Oficina Z1','500000001',80,NULL,NULL,0),('Z1OR',3,77,'2026-03-01','Oficina Z1',NULL,0,'AA-00-01','Z1FT',21)," +
+                "('Z1OR',4,77,'2026-03-02','Oficina Z1',NULL,0,'AA-00-02','Z1FT',21),('Z1OR',6,78,'2026-03-04','Garagem Z1',NULL,0,'BB-00-01',NULL,0)");
+            var (faturadas, total, fechados, existe, nenhuma) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Cabecalhos_Logic();
+                var lista = logic.DevolveFaturasOrsFaturadas("Oficina", "", null, null, new List<string> { "Z1FT" }, "", null, "Z1OR", 1, 10, out int registos);
+                var pelaFatura = logic.DevolveDocumentosPeloFecho("Z1FT", 21);
+                return (string.Join(",", lista.Select(f => f.inDocumento_Numero + ":" + f.inOr_Numero + ":" + f.teMatricula)), registos,
+                    string.Join(",", pelaFatura.Select(d => d.Item1 + d.Item2)), logic.VerificaExisteDocumentoFecho("Z1OR", "Z1FT", 21),
+                    logic.DevolveFaturasOrsFaturadas("", "", new DateTime(2026, 4, 1), null, new List<string> { "Z1FT" }, "", null, "", 1, 10, out _).Count);
+            });
+            Assert.Equal("21:3:AA-00-01,21:4:AA-00-02", string.Join(",", faturadas.Split(',').OrderBy(x => x)));
+            Assert.Equal(2, total);
+            Assert.Equal("Z1OR3,Z1OR4", fechados);
+            Assert.True(existe);
+            Assert.Equal(0, nenhuma);
+        }
+
+        [Fact]
+        public void LinhasDeVendaComStockMatriculaEApagadasComDevolucao()
+        {
+            BaseDados.Executa("gestoc", Preparacao + ";INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teMatricula) VALUES ('Z1FT',30,77,'2026-03-02','AA-11-22')");
+            var (ids, posicao, matricula, outraMatricula, apagou, semLinhas) = AspNet.Executa(() =>
+            {
+                var logic = new tbVendas_Linhas_Logic();
+                var novas = logic.AdicionaLinha(new List<tbVendas_Linhas_Model> {
+                    new tbVendas_Linhas_Model { teDocumento_Tipo = "Z1FT", inDocumento_Numero = 30, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", nuQuantidade = 4, tePosicao = "A1", inEntidade = 77 },
+                    new tbVendas_Linhas_Model { teDocumento_Tipo = "Z1FT", inDocumento_Numero = 30, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", nuQuantidade = 1, tePosicao = "B2", inEntidade = 77 } }, out _);
+                var a1 = logic.DevolveRegistos(0, 30, "Z1FT", "", "", 0, "A1").Single().nuQuantidade;
+                var porMatricula = logic.DevolveRegistosMatricula(30, "Z1FT", "AA-11-22").Count;
+                var outra = logic.DevolveRegistosMatricula(30, "Z1FT", "ZZ-99-99").Count;
+                var ok = logic.ApagaLinha(novas[0], out _);
+                var vazio = logic.AdicionaLinha(new List<tbVendas_Linhas_Model>(), out string msg).Count + ":" + msg;
+                return (novas.Count, a1, porMatricula, outra, ok, vazio);
+            });
+            Assert.Equal(2, ids);
+            Assert.Equal(4d, posicao);
+            Assert.Equal(2, matricula);
+            Assert.Equal(0, outraMatricula);
+            Assert.True(apagou);
+            Assert.Equal("0:Sem linhas a registar", semLinhas);
+            Assert.Equal(9m, BaseDados.Escalar("gestoc", "SELECT nuStock FROM tbStocks WHERE inArtigo = 9101 AND byArmazem = 1"));
+            Assert.Equal("1:True", BaseDados.Escalar("gestoc", "SELECT CONCAT(COUNT(*), ':', IF(MIN(loDocumento_Saida) = 1, 'True', 'False')) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'Z1FT' AND inDocumento_Numero = 30"));
+        }
+
+        /// <summary>
+        /// Supplier document types: lookups (all, one, internal integration), level, lock and unlock, counter update.
+        /// </summary>
+        [Fact]
+        public void TiposDeDocumentoDeFornecedor()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCCForDocumentos WHERE teCodigo LIKE 'Z2%';" +
+                "INSERT INTO tbCCForDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, inNumerador, teFiliais_Numeradores, loIntegracao_Interna) VALUES " +
+                "('Z2F','Z2 Fatura fornecedor',0,'FT',40,'1;10;2;25',1),('Z2G','Z2 Guia fornecedor',1,'GR',7,'',0)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCCForDocumentos_Logic();
+                var todos = logic.DevolveRegistos("").Where(d => d.teCodigo.StartsWith("Z2")).Select(d => d.teCodigo);
+                var fatura = logic.DevolveRegistosNumeradores("Z2F").Single();
+                var lida = fatura.teDocumento_Fiscal + "|" + fatura.teFiliais_Numeradores;
+                var internos = logic.DevolveRegistosIntegracaoInterna("").Where(d => d.teCodigo.StartsWith("Z2")).Select(d => d.teCodigo);
+                var primeiro = logic.ValidaDocumentoBloqueado("Z2G");
+                var segundo = logic.ValidaDocumentoBloqueado("Z2G");
+                var desbloqueia = logic.DesbloqueiaDocumento("Z2G");
+                fatura.inNumerador = 41;
+                fatura.teFiliais_Numeradores = "1;41;2;25";
+                var altera = logic.AlteraRegisto(fatura, out string mensagem);
+                var inexistente = logic.AlteraRegisto(new tbCCForDocumentos_Model { teCodigo = "Z2X", teDescricao = "Nada" }, out string mensagemErro);
+                return (string.Join(",", todos), lida, string.Join(",", internos),
+                    primeiro + "|" + segundo + "|" + desbloqueia, logic.DevolveNivelDocumento_PorCodigo("Z2G") + "|" + logic.DevolveNivelDocumento_PorCodigo("Z2X"),
+                    altera + "|" + mensagem, inexistente + "|" + mensagemErro);
+            });
+            Assert.Equal("Z2F,Z2G", r.Item1);
+            Assert.Equal("FT|1;10;2;25", r.Item2);
+            Assert.Equal("Z2F", r.Item3);
+            Assert.Equal("False|True|True", r.Item4);
+            Assert.Equal("1|-1", r.Item5);
+            Assert.Equal("True|", r.Item6);
+            Assert.Equal("False|Tipo de documento inexistente: Z2X", r.Item7);
+            Assert.Equal("41|1;41;2;25|0", BaseDados.Escalar("gestoc",
+                "SELECT CONCAT(inNumerador, '|', teFiliais_Numeradores, '|', loBloqueado) FROM tbCCForDocumentos WHERE teCodigo = 'Z2F'"));
+            Assert.Equal(0, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT loBloqueado FROM tbCCForDocumentos WHERE teCodigo = 'Z2G'")));
+        }
+
+        /// <summary>
+        /// Supplier history: two documents of one supplier and one of another, read back by supplier and type, paged,
+        /// with an empty result; the codes follow the highest one.
+        /// </summary>
+        [Fact]
+        public void HistoricoDeFornecedor()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCCForHistorico WHERE teDocTipo LIKE 'Z2%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCCForHistorico_Logic();
+                var antes = logic.GetMaxInCodigo();
+                var escritas = new List<string>();
+                foreach (var (tipo, numero, fornecedor, valor) in new[] { ("Z2F", 1, 9201, 100m), ("Z2F", 2, 9201, 50m), ("Z2N", 1, 9202, 30m) })
+                {
+                    var ok = logic.AdicionaRegisto(new tbCCForHistorico_Model { teDocTipo = tipo, inDocNumero = numero, inFornecedor = fornecedor, dhDatEmissao = DateTime.Today,
+                        dhDatVencimento = DateTime.Today.AddDays(30), teDescricao = "FATURA Nº " + numero, moCredito = valor, moTotal = valor, byFilial = 1, nuCambio = 1,
+                        dhData_Liquidacao = DateTime.Now, dhData_Execucao = DateTime.Now, dhData_Transferencia = DateTime.Now }, out string mensagem);
+                    escritas.Add(ok + mensagem);
+                }
+                var doFornecedor = logic.DevolveRegistos(9201, new List<string> { "Z2F", "Z2N" }, DateTime.Today, DateTime.Today, 1, null, null, "", out string query);
+                var pagina2 = logic.DevolveRegistos(9201, new List<string> { "Z2F" }, null, null, 0, 2, 1, "", out _);
+                var soNotas = logic.DevolveRegistos(0, new List<string> { "Z2F", "Z2N" }, null, null, 0, null, null, "Z2N", out _);
+                var vazio = logic.DevolveRegistos(9201, new List<string> { "Z2F" }, DateTime.Today.AddDays(1), null, 0, null, null, "", out _);
+                return (string.Join(",", escritas), string.Join(",", doFornecedor.Select(h => h.inDocNumero + ":" + h.moCredito.ToString("0"))),
+                    pagina2.Single().inDocNumero, soNotas.Single().inFornecedor, vazio.Count, query.Contains("tbCCForHistorico"), logic.GetMaxInCodigo() - antes);
+            });
+            Assert.Equal("True,True,True", r.Item1);
+            Assert.Equal("1:100,2:50", r.Item2);
+            Assert.Equal(2, r.Item3);
+            Assert.Equal(9202, r.Item4);
+            Assert.Equal(0, r.Item5);
+            Assert.True(r.Item6);
+            Assert.Equal(3, r.Item7);
+            Assert.Equal(150m, Convert.ToDecimal(BaseDados.Escalar("gestoc", "SELECT SUM(moCredito) FROM tbCCForHistorico WHERE inFornecedor = 9201 AND teDocTipo LIKE 'Z2%'")));
+        }
+
+        /// <summary>
+        /// Supplier open items: written with the next code, read by kind and type, paged; the same document twice is refused.
+        /// </summary>
+        [Fact]
+        public void PendentesDeFornecedor()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCCForPendentes WHERE teDocTipo LIKE 'Z2%'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCCForPendentes_Logic();
+                var escritas = new List<string>();
+                foreach (var (tipo, numero, byTipo, valor) in new[] { ("Z2F", 1, 3, 100m), ("Z2F", 2, 3, 60m), ("Z2G", 1, 4, 10m), ("Z2F", 1, 3, 100m) })
+                {
+                    var ok = logic.AdicionaRegisto(new tbCCForPendentes_Model { teDocTipo = tipo, inDocNumero = numero, inFornecedor = 9201, byTipo = byTipo, dhDatEmissao = DateTime.Today,
+                        dhDatVencimento = DateTime.Today.AddDays(numero), moValor = valor, moPendente = valor, byFilial = 1, nuCambio = 1, dhData_Execucao = DateTime.Now }, out string mensagem);
+                    escritas.Add(ok + (ok ? "" : mensagem.Contains("Duplicate") ? "Duplicado" : mensagem));
+                }
+                var faturas = logic.DevolveRegistos(3, new List<string> { "Z2F", "Z2G" }, DateTime.Today, DateTime.Today, 1, null, null);
+                var pagina2 = logic.DevolveRegistos(0, new List<string> { "Z2F", "Z2G" }, null, null, 0, 2, 2);
+                var vazio = logic.DevolveRegistos(3, new List<string> { "Z2G" }, null, null, 0, null, null);
+                return (string.Join(",", escritas), string.Join(",", faturas.Select(p => p.inDocNumero + ":" + p.moPendente.ToString("0"))),
+                    string.Join(",", pagina2.Select(p => p.teDocTipo + p.inDocNumero)), vazio.Count, logic.GetMaxInCodigo());
+            });
+            Assert.Equal("True,True,True,FalseDuplicado", r.Item1);
+            Assert.Equal("1:100,2:60", r.Item2);
+            Assert.Equal("Z2F2", r.Item3);
+            Assert.Equal(0, r.Item4);
+            Assert.Equal(r.Item5, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT MAX(inCodigo) FROM tbCCForPendentes")));
+            Assert.Equal(3L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCCForPendentes WHERE teDocTipo LIKE 'Z2%'"));
+        }
+
+        /// <summary>
+        /// Suppliers: a new one, found by code (with its locality and postcode), by name, tax id or contact, paged and
+        /// ordered by code; changed; an unknown one is refused.
+        /// </summary>
+        [Fact]
+        public void Fornecedores()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFornecedores WHERE teNome LIKE 'Z2 %'");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbFornecedores_Logic();
+                var id = logic.NovoFornecedor(new tbFornecedores_Model { teNome = "Z2 Pecas Norte", teContribuinte = "509000001", teMorada = "Rua A", teCodigo_Postal = "4700-001",
+                    teLocalidade = "Braga", tePais = "PT", teTelefone = "253000001" }, out string mensagem);
+                var id2 = logic.NovoFornecedor(new tbFornecedores_Model { teNome = "Z2 Pecas Espanha", teContribuinte = "B1234", tePais = "ES", byMercado_Tipo = 1, loInactivo = true }, out _);
+                var porCodigo = logic.DevolveRegistos("", id, "", null, null, null, "", "").Single();
+                var porNome = logic.DevolveRegistos("Z2 Pecas", 0, "", 1, null, 10, "", "inCodigo").Select(f => f.inCodigo);
+                var pagina2 = logic.DevolveRegistos("Z2 Pecas", 0, "", 2, null, 1, "", "inCodigo").Single().inCodigo;
+                var ativos = logic.DevolveRegistos("Z2 ", 0, "", null, false, null, "", "").Select(f => f.teNome);
+                var porNifContacto = logic.DevolveRegistos("", 0, "509000001", null, null, null, "253000", "").Count;
+                var vazio = logic.DevolveRegistos("Z2 Ninguem", 0, "", null, null, null, "", "").Count;
+                porCodigo.teNome = "Z2 Pecas Norte Lda";
+                var altera = logic.AtualizaFornecedor(porCodigo, out string mensagemAltera);
+                var inexistente = logic.AtualizaFornecedor(new tbFornecedores_Model { inCodigo = -1, teNome = "Z2 X" }, out string mensagemErro);
+                return (id > 0 && id2 > id, mensagem, porCodigo.nmLocalidadeDescricao + "|" + porCodigo.nmCodigoPostalDescricao,
+                    string.Join(",", porNome) == id + "," + id2, pagina2 == id2, string.Join(",", ativos), porNifContacto + "|" + vazio,
+                    altera + mensagemAltera, inexistente + "|" + mensagemErro, id);
+            });
+            Assert.True(r.Item1);
+            Assert.Equal("", r.Item2);
+            Assert.Equal("Braga|4700-001", r.Item3);
+            Assert.True(r.Item4);
+            Assert.True(r.Item5);
+            Assert.Equal("Z2 Pecas Norte", r.Item6);
+            Assert.Equal("1|0", r.Item7);
+            Assert.Equal("True", r.Item8);
+            Assert.Equal("False|O fornecedor -1 não existe.", r.Item9);
+            Assert.Equal("Z2 Pecas Norte Lda", BaseDados.Escalar("gestoc", "SELECT teNome FROM tbFornecedores WHERE inCodigo = " + r.Item10));
+        }
+
+        /// <summary>
+        /// Internal suppliers of the warehouses, by warehouse, by supplier, both and neither.
+        /// </summary>
+        [Fact]
+        public void FornecedoresInternosDosArmazens()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbArmazens_Fornecedores_Internos WHERE inFornecedor BETWEEN 9200 AND 9299;" +
+                "DELETE FROM tbFornecedores WHERE inCodigo BETWEEN 9200 AND 9299;" +
+                "INSERT INTO tbFornecedores (inCodigo, teNome) VALUES (9201,'Z2 Armazem Central'),(9202,'Z2 Armazem Porto');" +
+                "INSERT INTO tbArmazens_Fornecedores_Internos VALUES (921,9201),(921,9202),(922,9201)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbArmazens_Fornecedores_Internos_Logic();
+                return (string.Join(",", logic.DevolveRegistos(921, null).Select(a => a.inFornecedor + ":" + a.teFornecedor_Nome)),
+                    string.Join(",", logic.DevolveRegistos(null, 9201).Select(a => a.byArmazem)),
+                    logic.DevolveRegistos(922, 9202).Count,
+                    logic.DevolveRegistos(null, null).Count(a => a.inFornecedor >= 9200 && a.inFornecedor < 9300));
+            });
+            Assert.Equal("9201:Z2 Armazem Central,9202:Z2 Armazem Porto", r.Item1);
+            Assert.Equal("921,922", r.Item2);
+            Assert.Equal(0, r.Item3);
+            Assert.Equal(3, r.Item4);
+        }
+
+        /// <summary>
+        /// Supplier charts: top purchases this year and in the last six months (with the colours), the comparison with a
+        /// year before, the family analyses of one supplier (settings: by quantity and by value, descending), the monthly
+        /// totals; an unknown analysis type gives nothing.
+        /// </summary>
+        [Fact]
+        public void GraficosDosFornecedores()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFornecedores WHERE inCodigo BETWEEN 9200 AND 9299;" +
+                "DELETE FROM tbCompras_Linhas WHERE inDocumento_Numero BETWEEN 920000 AND 929999;" +
+                "DELETE FROM tbCompras_Cabecalhos WHERE inDocumento_Numero BETWEEN 920000 AND 929999;" +
+                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9200 AND 9299; DELETE FROM tbFamilias WHERE inCodigo BETWEEN 9200 AND 9299;" +
+                "INSERT INTO tbFornecedores (inCodigo, teNome) VALUES (9201,'Z2 Pecas Norte'),(9202,'Z2 Pecas Sul'),(9203,'Z2 Pecas Centro');" +
+                "INSERT INTO tbFamilias VALUES (9201,'Z2 Travoes'),(9202,'Z2 Filtros');" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, inFamilia) VALUES (9201,'Z2-PAST',9201),(9202,'Z2-FILT',9202);" +
+                "INSERT INTO tbCompras_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inFornecedor, dhData_Emissao, moTotal_Liquido) VALUES " +
+                "('VFA',920001,9201,NOW(),900000000),('VFA',920002,9202,NOW(),800000000),('VFA',920003,9203,NOW(),700000000),('VFA',920004,9201,NOW(),100000000)," +
+                "('VFA',920005,9202,CURDATE() - INTERVAL 13 MONTH,5);" +
+                "INSERT INTO tbCompras_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moPreco_Total_Liquido) VALUES " +
+                "('VFA',920001,9201,2,300),('VFA',920001,9202,10,50),('VFA',920002,9201,1,900)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new Fornecedores_Logic();
+                var ano = logic.TopComprasAnoAtual(3);
+                var seis = logic.TopComprasUltimos6Meses(2);
+                var comp = logic.TopComprasUltimos6MesesComparativo(10).Where(f => f.inFornecedor >= 9200 && f.inFornecedor < 9300);
+                var quant = logic.AnaliseQuantitativa(9201, out string tipo);
+                var qual = logic.AnaliseQualitativa(9201, out string tipoQual);
+                var todos = logic.AnaliseQualitativaTipo(1, 0).Where(a => a.Descricao.StartsWith("Z2"));
+                var mes = logic.DevolveAnaliseQualitativaAgrupada().Single(t => t.inAno == DateTime.Now.Year && t.inMes == DateTime.Now.Month);
+                return (string.Join(",", ano.Select(f => f.teNome + ":" + f.moTotal.ToString("0"))), string.Join(";", ano.Select(f => f.GafricoBackgroung)),
+                    string.Join(",", seis.Select(f => f.inFornecedor)),
+                    string.Join(",", comp.Select(f => f.inFornecedor + ":" + f.moTotalAnterior.ToString("0"))),
+                    string.Join(",", quant.Select(a => a.Descricao + ":" + a.Quantidade.ToString("0"))) + "|" + string.Join(",", qual.Select(a => a.Descricao + ":" + a.Valor.ToString("0"))),
+                    string.Join(",", todos.Select(a => a.Descricao + ":" + a.Valor.ToString("0"))), tipo + "|" + tipoQual,
+                    mes.moTotal >= 2500000000m, logic.AnaliseQuantitativaTipo(7, 0).Count);
+            });
+            Assert.Equal("Z2 Pecas Norte:1000000000,Z2 Pecas Sul:800000000,Z2 Pecas Centro:700000000", r.Item1);
+            Assert.Equal("rgba(54, 162, 235, 1);rgba(255, 99, 132, 1);rgba(255, 206, 86, 1)", r.Item2);
+            Assert.Equal("9201,9202", r.Item3);
+            Assert.Equal("9201:0,9202:5,9203:0", r.Item4);
+            Assert.Equal("Z2 Filtros:10,Z2 Travoes:2|Z2 Travoes:300,Z2 Filtros:50", r.Item5);
+            Assert.Equal("Z2 Travoes:1200,Z2 Filtros:50", r.Item6);
+            Assert.Equal("Descrição Familia|Descrição Familia", r.Item7);
+            Assert.True(r.Item8);
+            Assert.Equal(0, r.Item9);
+        }
+
+        /// <summary>
+        /// Purchase order lines: written under a type that moves stock in (stock and article go up, the line is
+        /// marked) and under one that moves requisitions; no lines and an unknown type are refused; read by order,
+        /// reference and code; changed, linked to a document, a delivery note and a sale; deleted at quantity 0.
+        /// </summary>
+        [Fact]
+        public void LinhasDeEncomendasDeCompra()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCompras_Encomendas_Linhas WHERE inEncomenda_Numero BETWEEN 920000 AND 929999;" +
+                "DELETE FROM tbCCForDocumentos WHERE teCodigo LIKE 'Z2%'; DELETE FROM tbStocks WHERE inArtigo BETWEEN 9200 AND 9299;" +
+                "DELETE FROM tbArtigos WHERE inNumero BETWEEN 9200 AND 9299;" +
+                "INSERT INTO tbCCForDocumentos (teCodigo, teDescricao, loStock_Movimenta, loStock_Entrada, loPedidos_Movimenta, loPedidos_Entrada) VALUES " +
+                "('Z2E','Z2 Encomenda com entrada',1,1,0,0),('Z2P','Z2 Pedido',0,0,1,1);" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, nuStock_Real, loGenerico) VALUES (9211,'Z2-DISCO','Disco',5,1);" +
+                "INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9211,1,5)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new tbCompras_Encomendas_Linhas_Logic();
+                var codigos = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model> {
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2E", inEncomenda_Numero = 920100, byArmazem = 1, inArtigo = 9211, teReferencia = "Z2-DISCO", teDescricao = "Disco", nuQuantidade = 3, inEntidade = 9201, dhData = DateTime.Today },
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2E", inEncomenda_Numero = 920100, teDescricao = "Nota", dhData = DateTime.Today } }, out string mensagem);
+                var pedido = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model> {
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2P", inEncomenda_Numero = 920101, byArmazem = 1, inArtigo = 9211, nuQuantidade = 2 } }, out _);
+                var semLinhas = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model>(), out string mensagemSemLinhas);
+                var tipoDesconhecido = logic.AdicionaLinha(new List<tbCompras_Encomendas_Linhas_Model> {
+                    new tbCompras_Encomendas_Linhas_Model { teEncomenda_Tipo = "Z2X", inEncomenda_Numero = 920102 } }, out string mensagemTipo);
+                var daEncomenda = logic.DevolveRegistos(0, 920100, "Z2E", "", "", 0);
+                var porReferencia = logic.DevolveRegistos(0, 0, "", "DISCO", "", 9201).Single();
+                var vazio = logic.DevolveRegistos(0, 920100, "Z2P", "", "", 0).Count;
+                var simplificado = logic.DevolveRegistos_Simplificado(920100, "Z2E").First();
+                porReferencia.nuQuantidade = 4;
+                var altera = logic.AlteraLinha(porReferencia, true, out string mensagemAltera);
+                var linha = logic.AlteraCamposLinha(920500, "Z2F", 77, codigos[0], out _);
+                var guia = logic.AlteraCamposGuia(920600, "Z2G", 88, codigos[0], out _);
+                var venda = logic.AlteraCamposVenda("Z2E", 920100, "FT", 920700, 2, out _);
+                var nota = logic.DevolveRegistos(codigos[1], 0, "", "", "", 0).Single();
+                nota.nuQuantidade = 0;
+                var apaga = logic.AlteraLinhaZensazo(nota, true, out _);
+                var inexistente = logic.AlteraLinha(new tbCompras_Encomendas_Linhas_Model { inCodigo = -1 }, false, out string mensagemErro);
+                return (codigos.Count + "|" + mensagem + "|" + pedido.Count, mensagemSemLinhas + "|" + semLinhas.Count, tipoDesconhecido.Count + "|" + mensagemTipo,
+                    string.Join(",", daEncomenda.Select(l => l.teDescricao + ":" + l.nuQuantidade + ":" + l.loEncomenda_Entrada)) + "|" + vazio,
+                    simplificado.teEncomenda_Tipo + simplificado.inEncomenda_Numero + ":" + simplificado.loEncomenda_Entrada,
+                    altera + mensagemAltera + linha + guia + venda + apaga, inexistente + "|" + mensagemErro, codigos[0]);
+            });
+            Assert.Equal("2||1", r.Item1);
+            Assert.Equal("Sem linhas a registar|0", r.Item2);
+            Assert.Equal("0|Documento nao identificado!", r.Item3);
+            Assert.Equal("Disco:3:True,Nota:0:False|0", r.Item4);
+            Assert.Equal("Z2E920100:True", r.Item5);
+            Assert.Equal("TrueTrueTrueTrueTrue", r.Item6);
+            Assert.Equal("False|A linha -1 não existe.", r.Item7);
+            Assert.Equal("8.000|2.000|2", BaseDados.Escalar("gestoc", "SELECT CONCAT(s.nuStock, '|', s.nuRequisicoes, '|', a.nuRequisicoes) " +
+                "FROM tbStocks s JOIN tbArtigos a ON a.inNumero = s.inArtigo WHERE s.inArtigo = 9211 AND s.byArmazem = 1"));
+            Assert.Equal("4|Z2F920500/77|Z2G920600/88|FT920700/2|1", BaseDados.Escalar("gestoc", "SELECT CONCAT(FORMAT(nuQuantidade, 0), '|', teDocumento_Tipo, inDocumento_Numero, '/', inDocumento_Codigo, '|', " +
+                "teGuia_Tipo, inGuia_Numero, '/', inGuia_Codigo, '|', teVenda_Tipo, inVenda_Numero, '/', byVenda_Tipo, '|', loEncomenda_Entrada) FROM tbCompras_Encomendas_Linhas WHERE inCodigo = " + r.Item8));
+            Assert.Equal(3L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCompras_Encomendas_Linhas WHERE inEncomenda_Numero BETWEEN 920100 AND 920102"));
+        }
+
+        [Fact]
+        public void CombustivelEFotosDosTaloes()
+        {
+            const string pasta = "/tmp/z7b_dossiers";
+            var anterior = BaseDados.Escalar("gestoc", "SELECT teValor FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'") as string;
+            if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            BaseDados.Executa("gestoc", "DELETE c FROM tbWebViaturas_Combustivel_Conteudo c JOIN tbWebViaturas_Combustivel r ON r.inCodigo = c.inRegistoCombustivel WHERE r.teMatricula LIKE 'Z7B-%';" +
+                "DELETE FROM tbWebViaturas_Combustivel WHERE teMatricula LIKE 'Z7B-%'; REPLACE INTO tbGlobais VALUES ('Viaturas;Dossiers;Pasta', '" + pasta + "')");
+            try
+            {
+                var r = AspNet.Executa(() =>
+                {
+                    var logic = new tbWebViaturas_Combustivel_Logic();
+                    var a = logic.AdicionaRegisto(new tbWebViaturas_Combustivel_Model { teMatricula = "Z7B-01", byOperador = 3, dhData = new DateTime(2026, 3, 1, 9, 0, 0), nuLitros = 40.5m, moValor = 70m, inQuilometros = 1200 }, out string m1);
+                    logic.AdicionaRegisto(new tbWebViaturas_Combustivel_Model { teMatricula = "Z7B-01", byOperador = 3, dhData = new DateTime(2026, 3, 9, 9, 0, 0), nuLitros = 30m }, out string m2);
+                    logic.AdicionaRegisto(new tbWebViaturas_Combustivel_Model { teMatricula = "Z7B-02", byOperador = 4, dhData = new DateTime(2026, 3, 5, 9, 0, 0), nuLitros = 20m }, out string m3);
+                    var pagina = logic.DevolveRegistos(0, "Z7B-01", 3, 2, 1, DateTime.MinValue, DateTime.MinValue, out int total).Single().inCodigo == a;
+                    var periodo = string.Join(",", logic.DevolveRegistos(0, "", 0, null, null, new DateTime(2026, 3, 2), new DateTime(2026, 3, 9), out int t1).Where(c => c.teMatricula.StartsWith("Z7B")).Select(c => c.teMatricula));
+                    var foto1 = logic.AdicionaAnexosCombustivel(new Anexos_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 5, 6 } }, "Z7B-01", a, "Talão", out string m4);
+                    var foto2 = logic.AdicionaAnexosCombustivel(new Anexos_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 7 } }, "Z7B-01", a, "Fatura", out string m5);
+                    byte[] lidos;
+                    using (var s = logic.DevolveFotoCombustivel(foto1))
+                    {
+                        lidos = new byte[10];
+                        Array.Resize(ref lidos, s.Read(lidos, 0, 10));
+                    }
+                    string recusa;
+                    try { logic.AdicionaAnexosCombustivel(new Anexos_Model { TipoFicheiro = ".jpg", Bytes = new byte[1] }, "Z7B-01", 0, "", out string m6); recusa = ""; }
+                    catch (ArgumentException e) { recusa = e.Message; }
+                    return (pagina && total == 2, periodo, foto2 > foto1, string.Join(",", lidos), recusa,
+                        logic.DevolveRegistos(0, "Z7B-09", 0, 1, 10, DateTime.MinValue, DateTime.MinValue, out int t2).Count + t2, a);
+                });
+                Assert.True(r.Item1);
+                Assert.Equal("Z7B-01,Z7B-02", r.Item2);
+                Assert.True(r.Item3);
+                Assert.Equal("5,6", r.Item4);
+                Assert.Contains("combustivel", r.Item5);
+                Assert.Equal(0, r.Item6);
+                Assert.Equal(2, Directory.GetFiles(pasta + "/Combustivel/" + r.Item7).Length);
+                Assert.Equal(new byte[] { 5, 6 }, File.ReadAllBytes(pasta + "/Combustivel/" + r.Item7 + "/" + r.Item7 + "_01.jpg"));
+                Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebViaturas_Combustivel_Conteudo WHERE inRegistoCombustivel = " + r.Item7 + " AND teDesignacao IN ('Talão', 'Fatura')"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", anterior == null ? "DELETE FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"
+                    : "UPDATE tbGlobais SET teValor = '" + anterior.Replace("'", "''") + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'");
+                if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            }
         }
     }
 }
