@@ -10,7 +10,7 @@ namespace Dal.Zensazo
             "moPreco_Primeiro, moPreco_Segundo, moPreco_Terceiro, loStock, loInactivo, loServico_Interno, loServico_Externo, loGenerico, loSuspenso, loDestaque, " +
             "loCozinha, byArtigo_Stock_Tipo, byIva, teUnidade, teReferencia_Segunda, teCatalogo_Referencia1, teCatalogo_Referencia2, teCatalogo_Referencia3, " +
             "teCatalogo_Referencia4, teCatalogo_Referencia5, teCodigo_Barras, teMarca_Auto, teModelo_Auto, teVidro_Tipo, teReferencia_Tecdoc, teReferencia_Primeira, " +
-            "teReferencia_Quarta, teAlteracao_Dados, meObservacoes, loEcoValor, loNumero_Serie, moPreco_Custo_Medio, nuPeso";
+            "teReferencia_Quarta, teAlteracao_Dados, meObservacoes, loEcoValor, loNumero_Serie, moPreco_Custo_Medio, nuPeso, nuStock_Real, nuRequisicoes";
         private const string Artigo = "SELECT a.*, a.inGrupo AS inArtigo_Grupo, m.teDescricao AS teMarca_Descricao, i.nuTaxa AS nmTaxaIva FROM tbArtigos a LEFT JOIN tbMarcas m ON m.inCodigo = a.inMarca " +
             "LEFT JOIN tbIva i ON i.byCodigo = a.byIva ";
         private readonly string con;

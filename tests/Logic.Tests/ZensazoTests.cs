@@ -3788,7 +3788,7 @@ namespace Logic.Tests
             Assert.Equal("Z2E920100:True", r.Item5);
             Assert.Equal("TrueTrueTrueTrueTrue", r.Item6);
             Assert.Equal("False|A linha -1 não existe.", r.Item7);
-            Assert.Equal("8.000|2.000|2", BaseDados.Escalar("gestoc", "SELECT CONCAT(s.nuStock, '|', s.nuRequisicoes, '|', a.nuRequisicoes) " +
+            Assert.Equal("8.000|2.000|2|8", BaseDados.Escalar("gestoc", "SELECT CONCAT(s.nuStock, '|', s.nuRequisicoes, '|', a.nuRequisicoes, '|', a.nuStock_Real) " +
                 "FROM tbStocks s JOIN tbArtigos a ON a.inNumero = s.inArtigo WHERE s.inArtigo = 9211 AND s.byArmazem = 1"));
             Assert.Equal("4|Z2F920500/77|Z2G920600/88|FT920700/2|1", BaseDados.Escalar("gestoc", "SELECT CONCAT(FORMAT(nuQuantidade, 0), '|', teDocumento_Tipo, inDocumento_Numero, '/', inDocumento_Codigo, '|', " +
                 "teGuia_Tipo, inGuia_Numero, '/', inGuia_Codigo, '|', teVenda_Tipo, inVenda_Numero, '/', byVenda_Tipo, '|', loEncomenda_Entrada) FROM tbCompras_Encomendas_Linhas WHERE inCodigo = " + r.Item8));
