@@ -76,7 +76,7 @@ namespace Logic.AnaliseGrafica
                 "", campoOrdenacao, "", null, null, idVendedor,
                 ficheiroSql);
             Logic.Zensazo.tbCCCliPendentes_Logic ccCliPendentesLogic = new Zensazo.tbCCCliPendentes_Logic(con);
-            Logic.ZensazoOnline.Data.Pendentes.Classes.GuiasPendentes_Logic guiasPendentesLogic = new ZensazoOnline.Data.Pendentes.Classes.GuiasPendentes_Logic(con);
+            Logic.GestocOnline.Data.Pendentes.Classes.GuiasPendentes_Logic guiasPendentesLogic = new GestocOnline.Data.Pendentes.Classes.GuiasPendentes_Logic(con);
             //Vou ler os acumulados de faturas, FR e GR destes clientes
             List<Model.Zensazo.tbCCCliPendentesAcumulados_Model> listaAcummuladosFa = new List<Model.Zensazo.tbCCCliPendentesAcumulados_Model>();
             List<Model.Zensazo.tbCCCliPendentesAcumulados_Model> listaAcummuladosFr = new List<Model.Zensazo.tbCCCliPendentesAcumulados_Model>();
