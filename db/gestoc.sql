@@ -2535,3 +2535,58 @@ CREATE TABLE IF NOT EXISTS tbVendas_Guias_Linhas (
   teFornecedor VARCHAR(100) NULL,
   loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
 );
+
+-- RececaoAtiva (fourth wave, v6): check-ups and service groups/items of the active reception
+CREATE TABLE IF NOT EXISTS tbWeb_CheckUpGrupos (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  Designacao VARCHAR(100) NULL,
+  Ativo TINYINT(1) NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS tbWeb_CheckUpItem (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  IdGrupo INT NOT NULL DEFAULT 0,
+  Designacao VARCHAR(100) NULL,
+  Ativo TINYINT(1) NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS tbWeb_DocumentoCheckUpcab (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  DocNumero INT NOT NULL,
+  DocTipo VARCHAR(20) NOT NULL,
+  Matricula VARCHAR(20) NULL,
+  TextoLivre VARCHAR(1000) NULL,
+  AvisosReparacao VARCHAR(1000) NULL,
+  UtilizadorCriacao VARCHAR(100) NULL,
+  DataCriacao DATETIME NULL,
+  UtilizadorAlteracao VARCHAR(100) NULL,
+  DataAlteracao DATETIME NULL,
+  UNIQUE KEY (DocTipo, DocNumero)
+);
+CREATE TABLE IF NOT EXISTS tbWeb_DocumentoCheckUpLin (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  DocNumero INT NOT NULL,
+  DocTipo VARCHAR(20) NOT NULL,
+  IdCheckUpItem INT NOT NULL,
+  Valor1 INT NOT NULL DEFAULT 0,
+  Valor2 VARCHAR(500) NULL,
+  UtilizadorCriacao VARCHAR(100) NULL,
+  DataCriacao DATETIME NULL,
+  UtilizadorAlteracao VARCHAR(100) NULL,
+  DataAlteracao DATETIME NULL
+);
+CREATE TABLE IF NOT EXISTS tbWeb_ServicoGrupo (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  Designacao VARCHAR(100) NULL,
+  Ativo TINYINT(1) NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS tbWeb_ServicoItem (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  IdGrupo INT NOT NULL DEFAULT 0,
+  Referencia VARCHAR(100) NOT NULL,
+  Designacao VARCHAR(250) NULL
+);
+CREATE TABLE IF NOT EXISTS tbWeb_ServicoItemOR (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  DocTipo VARCHAR(20) NOT NULL,
+  DocNum INT NOT NULL,
+  Referencia VARCHAR(100) NOT NULL
+);

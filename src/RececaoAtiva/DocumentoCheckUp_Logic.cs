@@ -2,7 +2,7 @@ using Dal.RececaoAtiva;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.Zensazo;
 using Logic.GestocSistema;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.GestocSistema;
 using Model.RececaoAtiva;
 using System;

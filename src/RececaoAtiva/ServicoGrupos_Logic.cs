@@ -1,6 +1,6 @@
 using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.RececaoAtiva;
 using Newtonsoft.Json;
 using System;

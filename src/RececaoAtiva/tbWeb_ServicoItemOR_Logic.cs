@@ -1,7 +1,7 @@
 using Dal.RececaoAtiva;
 using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.RececaoAtiva;
 using System;
 using System.Collections.Generic;
@@ -106,7 +106,7 @@ namespace Logic.RececaoAtiva
             int nivelDoc = new tbCCCliDocumentos_Logic().DevolveNivelDocumento_PorCodigo(modelo.DocTipo);
             // This assumes a header exists for the type and number; a null result throws on the
             // next line.
-            tbVendas_Cabecalhos_Model cabecalhoModel = new tbVendas_Cabecalhos_Logic().DevolveRegistos(new List<int> { },false, new List<string> { modelo.DocTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, modelo.DocNum, string.Empty, 0, 0, out int nRegTView, string.Empty, string.Empty, 0, 0).FirstOrDefault();            
+            tbVendas_Cabecalhos_Model cabecalhoModel = new tbVendas_Cabecalhos_Logic().DevolveRegistos(new List<int> { },false, new List<string> { modelo.DocTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, modelo.DocNum, string.Empty, 0, 0, out int nRegTView, string.Empty, string.Empty, 0, 0, null, null, null, null, null, null, null, null, null, null, null).FirstOrDefault();            
             int inEntidade = cabecalhoModel.inEntidade;
             string teProcesso = cabecalhoModel.teProcesso;
 
@@ -163,8 +163,8 @@ namespace Logic.RececaoAtiva
                             nuLargura = 1,
                             nuAltura = 1,
                             nuDesconto_Comercial_Percentagem = 0.01F,
-                            nuDesconto_Linha_Percentagem = 0.01F,
-                            nuDesconto_Percentagem = 0.01F,
+                            nuDesconto_Linha_Percentagem = 0.01M,
+                            nuDesconto_Percentagem = 0.01M,
                             nuIva_Taxa = 23,
 
                             loServico_Interno = true,
@@ -214,8 +214,8 @@ namespace Logic.RececaoAtiva
                             nuLargura = 1,
                             nuAltura = 1,
                             nuDesconto_Comercial_Percentagem = 0.01F,
-                            nuDesconto_Linha_Percentagem = 0.01F,
-                            nuDesconto_Percentagem = 0.01F,
+                            nuDesconto_Linha_Percentagem = 0.01M,
+                            nuDesconto_Percentagem = 0.01M,
                             nuIva_Taxa = 23,
 
                             loServico_Interno = true,
@@ -264,8 +264,8 @@ namespace Logic.RececaoAtiva
                             nuLargura = 1,
                             nuAltura = 1,
                             nuDesconto_Comercial_Percentagem = 0.01F,
-                            nuDesconto_Linha_Percentagem = 0.01F,
-                            nuDesconto_Percentagem = 0.01F,
+                            nuDesconto_Linha_Percentagem = 0.01M,
+                            nuDesconto_Percentagem = 0.01M,
                             nuIva_Taxa = 23,
 
                             loServico_Interno = true,

@@ -1,0 +1,1 @@
+SELECT * FROM tbWeb_DocumentoCheckUpcab WHERE DocNumero = @docNumero AND DocTipo = @docTipo

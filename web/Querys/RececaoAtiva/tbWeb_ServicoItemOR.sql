@@ -1,0 +1,1 @@
+SELECT * FROM tbWeb_ServicoItemOR WHERE (@id = 0 OR Id = @id) AND (@docTipo = '' OR DocTipo = @docTipo) AND (@docNum = 0 OR DocNum = @docNum) AND (@referencia = '' OR Referencia = @referencia) ORDER BY Id
