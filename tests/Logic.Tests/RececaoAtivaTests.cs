@@ -41,5 +41,59 @@ namespace Logic.Tests
             Assert.Equal(0, linhas);
             Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_CheckUpItem WHERE IdGrupo = 9601")));
         }
+
+        [Fact]
+        public void DocumentoCheckUpGravadoEDevolvidoComOficinaEViatura()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_DocumentoCheckUpcab WHERE DocTipo = 'RAC'; DELETE FROM tbWeb_DocumentoCheckUpLin WHERE DocTipo = 'RAC';" +
+                "DELETE FROM tbWeb_CheckUpItem WHERE IdGrupo = 9602; DELETE FROM tbViaturas WHERE teMatricula = 'RA-00-01';" +
+                "INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teTelefone) SELECT 1, 'Oficina RA', '210000000' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tbEmpresas WHERE byCodigo = 1);" +
+                "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teNome, teContacto, teMail) VALUES ('RA-00-01', 'Seat', 'Ibiza', 'Rui Alves', '910000000', 'rui@localhost');" +
+                "INSERT INTO tbWeb_CheckUpItem (IdGrupo, Designacao) VALUES (9602, 'Óleo'), (9602, 'Pneus')");
+            var (gravou, regravou, cab, extra, linhas, valores) = AspNet.Executa(() =>
+            {
+                var itens = new tbWeb_CheckUpItem_Logic().DevolveRegistos(0, 9602).Select(i => i.Id).ToList();
+                var logic = new DocumentoCheckUp_Logic();
+                bool g1 = logic.GravaDocumento(77, "RAC", "RA-00-01", "livre", "avisos", itens[0] + ":1:baixo|" + itens[1] + ":0:|", "ana");
+                bool g2 = logic.GravaDocumento(77, "RAC", "XX-99-99", "livre 2", "avisos 2", itens[0] + ":2:trocado|", "rui");
+                var d = logic.DevolveDocumentoCheckUp(77, "RAC");
+                return (g1, g2, d.Cab.Matricula + ";" + d.Cab.TextoLivre + ";" + d.Cab.UtilizadorCriacao + ";" + d.Cab.UtilizadorAlteracao,
+                    d.Extra.MarcaModelo + ";" + d.Extra.NomeCliente + ";" + d.Extra.EmailCliente + ";" + (d.Extra.NomeOficina.Length > 0),
+                    string.Join("|", d.Linhas.Select(l => l.Valor1 + ":" + l.Valor2)),
+                    new tbWeb_CheckUpItem_Logic().GetValores(77, "RAC", 9602) == itens[0] + "=2%3Atrocado&" + itens[1] + "=0%3A");
+            });
+            Assert.True(gravou);
+            Assert.True(regravou);
+            Assert.Equal("RA-00-01;livre 2;ana;rui", cab);
+            Assert.Equal("Seat/Ibiza;Rui Alves;rui@localhost;True", extra);
+            Assert.Equal("2:trocado|0:", linhas);
+            Assert.True(valores);
+            Assert.Equal(2L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_DocumentoCheckUpLin WHERE DocTipo = 'RAC' AND DocNumero = 77")));
+        }
+
+        [Fact]
+        public void GruposDeServicosAtivosComOsServicos()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_ServicoItem WHERE Referencia LIKE 'RA-%' OR Referencia LIKE 'AWNTX%';" +
+                "DELETE FROM tbWeb_ServicoGrupo WHERE Designacao IN ('RA Revisão', 'RA Inativo', 'BOSCH');" +
+                "INSERT INTO tbWeb_ServicoGrupo (Designacao, Ativo) VALUES ('RA Revisão', 1), ('RA Inativo', 0), ('BOSCH', 1);" +
+                "INSERT INTO tbWeb_ServicoItem (IdGrupo, Referencia, Designacao) SELECT Id, 'RA-OLEO', 'Mudar óleo' FROM tbWeb_ServicoGrupo WHERE Designacao = 'RA Revisão';" +
+                "INSERT INTO tbWeb_ServicoItem (IdGrupo, Referencia, Designacao) SELECT Id, 'RA-FILTRO', 'Filtro' FROM tbWeb_ServicoGrupo WHERE Designacao = 'RA Revisão';" +
+                "INSERT INTO tbWeb_ServicoItem (IdGrupo, Referencia, Designacao) SELECT Id, 'AWNTXDG050', 'Diagnóstico' FROM tbWeb_ServicoGrupo WHERE Designacao = 'BOSCH';" +
+                "INSERT INTO tbWeb_ServicoItem (IdGrupo, Referencia, Designacao) SELECT Id, 'RA-OUTRO', 'Outro' FROM tbWeb_ServicoGrupo WHERE Designacao = 'BOSCH'");
+            var (grupos, revisao, bosch, semServicos) = AspNet.Executa(() =>
+            {
+                var logic = new ServicoGrupos_Logic();
+                var lista = logic.DevolveGruposServicosEfectuar(true).Where(g => g.Grupo.Designacao.StartsWith("RA ") || g.Grupo.Designacao == "BOSCH").ToList();
+                return (string.Join(";", lista.Select(g => g.Grupo.Designacao)),
+                    string.Join(";", lista.Single(g => g.Grupo.Designacao == "RA Revisão").Servicos.Select(s => s.Referencia)),
+                    string.Join(";", lista.Single(g => g.Grupo.Designacao == "BOSCH").Servicos.Select(s => s.Referencia)),
+                    logic.DevolveGruposServicosEfectuar(false).All(g => g.Servicos == null));
+            });
+            Assert.Equal("RA Revisão;BOSCH", grupos);
+            Assert.Equal("RA-OLEO;RA-FILTRO", revisao);
+            Assert.Equal("AWNTXDG050", bosch);
+            Assert.True(semServicos);
+        }
     }
 }
