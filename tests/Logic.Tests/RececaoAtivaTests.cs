@@ -95,5 +95,37 @@ namespace Logic.Tests
             Assert.Equal("AWNTXDG050", bosch);
             Assert.True(semServicos);
         }
+
+        [Fact]
+        public void ServicosDoDocumentoAcertamAQuantidadeDaLinhaDeVenda()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbWeb_ServicoItemOR WHERE DocTipo = 'RAV'; DELETE FROM tbWeb_ServicoItem WHERE Referencia = 'RA-SRV1';" +
+                "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'RAV'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAV';" +
+                "INSERT IGNORE INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('RAV', 'Reparação RA', 0);" +
+                "INSERT INTO tbWeb_ServicoItem (IdGrupo, Referencia, Designacao) VALUES (0, 'RA-SRV1', 'Alinhamento');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teProcesso, dhData_Emissao) VALUES ('RAV', 9601, 9601, 'P1', NOW());" +
+                "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inEntidade, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES ('RAV', 9601, 9601, -2, 'RA-SRV1', 'RA-SRV1', 0)");
+            var (ids, depoisDeDois, apagou, servicos, recusa) = AspNet.Executa(() =>
+            {
+                var logic = new tbWeb_ServicoItemOR_Logic();
+                int a = logic.AdicionaRegisto(new tbWeb_ServicoItemOR_Model { DocTipo = "RAV", DocNum = 9601, Referencia = "RA-SRV1" }, out _);
+                int b = logic.AdicionaRegisto(new tbWeb_ServicoItemOR_Model { DocTipo = "RAV", DocNum = 9601, Referencia = "RA-SRV1" }, out _);
+                string quantidade = QuantidadeDaLinha();
+                bool apa = logic.ApagaServicoOR(a, "RAV", 9601, "RA-SRV1", out _);
+                bool rec = logic.AtualizaRegisto(new tbWeb_ServicoItemOR_Model { Id = -1, DocTipo = "RAV", DocNum = 9601, Referencia = "RA-SRV1" }, out string m);
+                return ((a > 0 && b > a), quantidade, apa, string.Join(";", logic.GetServicosOR("RAV", 9601).Select(x => x.Id == b)), rec + ":" + m);
+            });
+            Assert.True(ids);
+            Assert.Equal("2", depoisDeDois);
+            Assert.True(apagou);
+            Assert.Equal("True", servicos);
+            Assert.Equal("False:Serviço não encontrado", recusa);
+            Assert.Equal(1.0, Convert.ToDouble(BaseDados.Escalar("gestoc", "SELECT nuQuantidade FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'RAV' AND inDocumento_Numero = 9601")));
+        }
+
+        private static string QuantidadeDaLinha()
+        {
+            return new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, 9601, "RAV", "RA-SRV1", "", 0, "").Single().nuQuantidade.ToString("0");
+        }
     }
 }
