@@ -16,7 +16,8 @@ namespace Dal
         }
 
         /// <summary>
-        /// The ids of the new lines, in order; stops at the first line the database refuses, with its message. With
+        /// The ids of the new lines, in order, and "OK", which the callers check; stops at the first line the database
+        /// refuses, with its message. With
         /// numera, the lines take the document's next line numbers (inNumero_Linha); with executaProcedureNULL, null
         /// texts are written as ''.
         /// </summary>
@@ -40,6 +41,7 @@ namespace Dal
                 typeof(T).GetProperty("inCodigo").SetValue(linha, id);
                 if (numera) typeof(T).GetProperty("inNumero_Linha").SetValue(linha, parametros["inNumero_Linha"]);
                 ids.Add(id);
+                saiMensagem = "OK";
             }
             return ids;
         }
