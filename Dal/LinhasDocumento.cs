@@ -17,9 +17,8 @@ namespace Dal
 
         /// <summary>
         /// The ids of the new lines, in order, and "OK", which the callers check; stops at the first line the database
-        /// refuses, with its message. With
-        /// numera, the lines take the document's next line numbers (inNumero_Linha); with executaProcedureNULL, null
-        /// texts are written as ''.
+        /// refuses, with its message. With numera, the lines take the document's next line numbers (inNumero_Linha);
+        /// with executaProcedureNULL, null texts are written as ''.
         /// </summary>
         public static List<int> Insere<T>(string con, string tabela, string colunaTipo, string colunaNumero, string[] colunas, List<T> linhas,
             bool numera, bool executaProcedureNULL, out string saiMensagem)
