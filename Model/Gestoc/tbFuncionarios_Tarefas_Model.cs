@@ -1,9 +1,26 @@
 using System;
+using Model.Agenda;
 
 namespace Model.Gestoc
 {
     public class tbFuncionarios_Tarefas_Model
     {
+        public tbFuncionarios_Tarefas_Model()
+        {
+        }
+
+        public tbFuncionarios_Tarefas_Model(AgendaTarefa_Model tarefa)
+        {
+            inCodigo = tarefa.inCodigo;
+            inFuncionario = tarefa.inFuncionario;
+            teDocumento_Tipo = tarefa.teDocumento_Tipo;
+            inDocumento_Numero = tarefa.inDocumento_Numero;
+            dhData_Inicio = tarefa.dhData_Inicio;
+            dhData_Fim = tarefa.dhData_Fim;
+            teDescricao = tarefa.teDescricao;
+            inGrupo = tarefa.inGrupo;
+        }
+
         public int inCodigo { get; set; }
 
         public int inFuncionario { get; set; }

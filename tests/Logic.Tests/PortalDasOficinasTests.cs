@@ -1,4 +1,8 @@
+using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
+using Logic.PortalDasOficinas;
 using PortalDasOficinas.Logic.Model.PortalDasOficinas.GruposUtilizadores;
 using PortalDasOficinas.Logic.Model.PortalDasOficinas.Membros;
 using PortalDasOficinas.Logic.Model.PortalDasOficinas.Utilizadores;
@@ -136,6 +140,29 @@ namespace Logic.Tests
             Assert.Equal(1, doUtilizador);
             Assert.True(apagado);
             Assert.False(existeDepois);
+        }
+
+        [Fact]
+        public void VagasDosFuncionariosForaDeTarefasFeriasEFeriados()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbFuncionarios_Tarefas WHERE inFuncionario IN (8801, 8802);" +
+                "DELETE FROM tbFuncionarios_Ferias WHERE inFuncionario IN (8801, 8802);" +
+                "DELETE FROM tbFuncionarios_Funcionario_Grupo WHERE inFuncionario IN (8801, 8802);" +
+                "DELETE FROM tbFuncionarios WHERE byCodigo IN (8801, 8802); DELETE FROM tbFeriados WHERE dhData_Feriado = '2031-02-19';" +
+                "INSERT INTO tbFuncionarios (byCodigo, teNome, byFilial) VALUES (8801,'Oficina Ana',88),(8802,'Oficina Bruno',88);" +
+                "INSERT INTO tbFuncionarios_Funcionario_Grupo (inFuncionario, inGrupo) VALUES (8801, 881);" +
+                "INSERT INTO tbFuncionarios_Tarefas (inFuncionario, dhData_Inicio, dhData_Fim, teDescricao) VALUES (8801,'2031-02-18 10:00','2031-02-18 11:00','Revisao');" +
+                "INSERT INTO tbFuncionarios_Ferias (inFuncionario, dhInicio, dhFim, loAprovado) VALUES (8802,'2031-02-18 14:00','2031-02-19 00:00',1);" +
+                "INSERT INTO tbFeriados (dhData_Feriado, teDescricao) VALUES ('2031-02-19','Feriado da agenda');" +
+                "REPLACE INTO tbGlobais (teDesignacao, teValor) VALUES ('Tempos;Horario','09:00;12:00;14:00;17:00');");
+            var vagas = AspNet.Executa(() =>
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-PT");
+                return new PortalDasOficinas_Logic().DevolveVagas(new DateTime(2031, 2, 18), new DateTime(2031, 2, 19), 88)
+                    .Select(x => x.IdGrupoGestoc + " " + x.DataInicio.ToString("dd HH:mm") + "-" + x.DataFim.ToString("dd HH:mm")).ToList();
+            });
+            BaseDados.Executa("gestoc", "DELETE FROM tbFeriados WHERE dhData_Feriado = '2031-02-19'");
+            Assert.Equal(new[] { "881 18 09:00-18 09:45", "881 18 11:15-18 17:00", "0 18 09:00-18 12:00" }, vagas);
         }
     }
 }
