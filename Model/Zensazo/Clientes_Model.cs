@@ -12,6 +12,8 @@ namespace Model.Zensazo
 
         public int inLocalidade { get; set; }
 
+        public int inCodigo_Postal { get; set; }
+
         public string teTelefone { get; set; }
 
         public string teContacto { get; set; }

@@ -1,9 +1,32 @@
 using System;
+using Model.Agenda;
 
 namespace Model.Zensazo
 {
     public class tbVendas_Cabecalhos_Model
     {
+        public tbVendas_Cabecalhos_Model()
+        {
+        }
+
+        public tbVendas_Cabecalhos_Model(AgendaDocumento_Model documento)
+        {
+            teDocumento_Tipo = documento.DocTipo;
+            inDocumento_Numero = documento.DocNum;
+            byFilial = (short)documento.Filial;
+            dhData_Emissao = DateTime.Now;
+            teMatricula = documento.Matricula;
+            teResumo = documento.Resumo;
+            meTrabalhos_Efectuar = documento.TrabalhosEfectuar;
+            teQuilometros = documento.Quilometros;
+            dhData_Inicio = documento.DataEntrada;
+            dhData_Fim = documento.DataSaida;
+            dhData_Prevista_Entrega = documento.DataPrevistaEntrega;
+            inEstado = documento.Estado;
+            inEntidade = documento.IdEntidade;
+            inCliente = documento.IdCliente;
+        }
+
         public short byArmazem { get; set; }
 
         public short byCondicao_Pagamento { get; set; }

@@ -2,9 +2,9 @@ using Dal.Agenda;
 using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocSistema;
-using Logic.Rent_a_Car;
 using Model.Agenda;
 using Model.Gestoc;
+using Model.Zensazo;
 using Model.GestocSistema;
 using System;
 using System.Collections.Generic;
@@ -76,7 +76,7 @@ namespace Logic.Agenda
             if (viatura.inProprietario != 0)
             { 
                 saiM = "Get Cliente";
-                tbClientes_Model cliente = new tbClientes_Logic().DevolveRegistos(string.Empty, viatura.inProprietario, string.Empty, 0).FirstOrDefault();
+                tbClientes_Model cliente = new tbClientes_Logic().DevolveRegistos(string.Empty, viatura.inProprietario, string.Empty, 0, null, null, null, null, null, null, null).FirstOrDefault();
                 if (cliente != null)
                 {
                     docModel.inEntidade = cliente.inCodigo;
@@ -101,7 +101,7 @@ namespace Logic.Agenda
                         // Locality and postal code are stored as codes on the client and resolved
                         // to text. If the lookup finds nothing, the field stays as the constructor
                         // left it.
-                        tbLocalidades_Model loc = new tbLocalidades_Logic().DevolveRegistos(cliente.inLocalidade).FirstOrDefault();
+                        tbLocalidades_Model loc = new tbLocalidades_Logic().DevolveRegistos(cliente.inLocalidade, "", null, null).FirstOrDefault();
                         if (loc != null)
                         {
                             docModel.teLocalidade = loc.teDescricao;
@@ -109,7 +109,7 @@ namespace Logic.Agenda
                     }
                     if (cliente.inCodigo_Postal != 0)
                     {
-                        tbCodigos_Postais_Model cp = new tbCodigos_Postais_Logic().DevolveRegistos(cliente.inCodigo_Postal).FirstOrDefault();
+                        tbCodigos_Postais_Model cp = new tbCodigos_Postais_Logic().DevolveRegistos(cliente.inCodigo_Postal, "", null, null).FirstOrDefault();
                         if (cp != null)
                         {
                             docModel.teCodigo_Postal = cp.teDescricao;
@@ -124,9 +124,9 @@ namespace Logic.Agenda
                 // This uses First(), which throws InvalidOperationException when the code has no
                 // matching row, unlike the FirstOrDefault lookups in the owner branch.
                 if (viatura.inLocalidade > 0) 
-                    docModel.teLocalidade = new tbLocalidades_Logic().DevolveRegistos(viatura.inLocalidade).First().teDescricao;
+                    docModel.teLocalidade = new tbLocalidades_Logic().DevolveRegistos(viatura.inLocalidade, "", null, null).First().teDescricao;
                 if (viatura.inCodigo_Postal > 0) 
-                    docModel.teCodigo_Postal = new tbCodigos_Postais_Logic().DevolveRegistos(viatura.inCodigo_Postal).First().teDescricao;
+                    docModel.teCodigo_Postal = new tbCodigos_Postais_Logic().DevolveRegistos(viatura.inCodigo_Postal, "", null, null).First().teDescricao;
                 docModel.teContacto = viatura.teContacto;
                 docModel.teContribuinte = viatura.teContribuinte;
             }
@@ -140,7 +140,7 @@ namespace Logic.Agenda
                 saiM = "Adiciona doc.";
                 // The new id comes from the header insert. The message it sets replaces the step
                 // label.
-                int newId = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(docModel, out saiM);
+                int newId = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(docModel, out saiM, null);
                 return newId;
             }
             catch (Exception e)
@@ -185,8 +185,8 @@ namespace Logic.Agenda
             saiM = "Get Cliente";
             // The entity and the client are fetched separately, because the document can bill a
             // client other than the entity.
-            Clientes_Model entidade = new tbClientes_Logic().DevolveRegistosV2(string.Empty, model.IdEntidade, string.Empty, 0).FirstOrDefault();
-            Clientes_Model cliente = new tbClientes_Logic().DevolveRegistosV2(string.Empty, model.IdCliente, string.Empty, 0).FirstOrDefault();
+            Clientes_Model entidade = new tbClientes_Logic().DevolveRegistosV2(string.Empty, model.IdEntidade, string.Empty, 0, null, null, null, null, null, null, null).FirstOrDefault();
+            Clientes_Model cliente = new tbClientes_Logic().DevolveRegistosV2(string.Empty, model.IdCliente, string.Empty, 0, null, null, null, null, null, null, null).FirstOrDefault();
 
             docModel.inEntidade = model.IdEntidade;
             // With no IdCliente, the entity also acts as the client.
@@ -208,7 +208,7 @@ namespace Logic.Agenda
             // as the constructor default.
             if (model.IdEntidade > 0 && entidade.inLocalidade != 0)
             {
-                tbLocalidades_Model loc = new tbLocalidades_Logic().DevolveRegistos(entidade.inLocalidade).FirstOrDefault();
+                tbLocalidades_Model loc = new tbLocalidades_Logic().DevolveRegistos(entidade.inLocalidade, "", null, null).FirstOrDefault();
                 if (loc != null)
                 {
                     docModel.teLocalidade = loc.teDescricao;
@@ -220,7 +220,7 @@ namespace Logic.Agenda
             }
             if (model.IdEntidade > 0 && entidade.inCodigo_Postal != 0)
             {
-                tbCodigos_Postais_Model cp = new tbCodigos_Postais_Logic().DevolveRegistos(entidade.inCodigo_Postal).FirstOrDefault();
+                tbCodigos_Postais_Model cp = new tbCodigos_Postais_Logic().DevolveRegistos(entidade.inCodigo_Postal, "", null, null).FirstOrDefault();
                 if (cp != null)
                 {
                     docModel.teCodigo_Postal = cp.teDescricao;
@@ -238,7 +238,7 @@ namespace Logic.Agenda
             try
             {
                 saiM = "Adiciona doc.";
-                int newId = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(docModel, out saiM);
+                int newId = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(docModel, out saiM, null);
                 return newId;
             }
             catch (Exception e)
@@ -268,7 +268,7 @@ namespace Logic.Agenda
             }
             // Looks up by type and number alone, with the remaining filters left at their empty or
             // minimum values. The first match is the one updated.
-            List<tbVendas_Cabecalhos_Model> doc = cabecalhosLgc.DevolveRegistos(new List<int>(), false, new List<string>() { modelo.DocTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, modelo.DocNum, string.Empty, 0, 0, out _);
+            List<tbVendas_Cabecalhos_Model> doc = cabecalhosLgc.DevolveRegistos(new List<int>(), false, new List<string>() { modelo.DocTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, modelo.DocNum, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null);
             if (doc == null || !doc.Any())
             {
                 saiMensagem = "Não existe nenhum documento com este tipo e número." + "| Tipo - " + modelo.DocTipo + " | Numero - " + modelo.DocNum;

@@ -1,4 +1,4 @@
-SELECT inCodigo, teNome, teContribuinte, teMorada, inLocalidade, teTelefone, teContacto, teSMS, teMail, teEntidadeId
+SELECT inCodigo, teNome, teContribuinte, teMorada, inLocalidade, inCodigo_Postal, teTelefone, teContacto, teSMS, teMail, teEntidadeId
 FROM tbClientes
 WHERE (@id = 0 OR inCodigo = @id)
   AND (@designacao = '' OR teNome LIKE CONCAT('%', @designacao, '%'))
