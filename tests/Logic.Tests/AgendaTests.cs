@@ -132,6 +132,8 @@ namespace Logic.Tests
                 "DELETE FROM tbClientes WHERE inCodigo = 87001; INSERT INTO tbClientes (inCodigo, teNome, teMorada, teContribuinte, teContacto) VALUES (87001,'Cliente Agenda','Rua da Oficina','500000087','912000087');" +
                 "DELETE FROM tbViaturas WHERE teMatricula = 'AG-87-09'; INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, inProprietario, teNome) VALUES ('AG-87-09','Renault','Clio',87001,'Cliente Agenda');" +
                 "DELETE FROM tbViaturas_Estados WHERE inCodigo IN (871, 872); INSERT INTO tbViaturas_Estados (inCodigo, teDescricao) VALUES (871,'Agenda em espera'),(872,'Agenda em curso');" +
+                "DELETE FROM tbEmpresas WHERE byCodigo = 87; INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, byArmazem) VALUES (87,'Oficina Agenda',2);" +
+                "DELETE FROM tbOperadores WHERE byNumero = 8701; INSERT INTO tbOperadores (byNumero, byCodigo, teNome) VALUES (8701, 1, 'Agenda Operador');" +
                 "INSERT INTO tbFuncionarios_Tarefas (inFuncionario, teDocumento_Tipo, inDocumento_Numero, dhData_Inicio, dhData_Fim, teDescricao) VALUES (8701,'AGRP',41,'2031-02-18 09:00','2031-02-18 10:00','Diagnostico')");
             var r = AspNet.Executa(() =>
             {
@@ -140,7 +142,8 @@ namespace Logic.Tests
                     DataEntrada = new DateTime(2031, 2, 18, 9, 0, 0), DataSaida = new DateTime(2031, 2, 18, 18, 0, 0), DataPrevistaEntrega = new DateTime(2031, 2, 18, 17, 0, 0) };
                 int numero = logic.NovoDocumentoV2(novo, 3, 1, out string m);
                 int semViatura = logic.NovoDocumentoV2(new AgendaDocumento_Model { DocTipo = "AGRP", Filial = 87, Matricula = "AG-87-00" }, 3, 1, out string msgViatura);
-                int semEmpresa = logic.NovoDocumento(new AgendaDocumento_Model { DocTipo = "AGRP", Filial = 87, Matricula = "AG-87-09" }, "", out string msgEmpresa);
+                int semEmpresa = logic.NovoDocumento(new AgendaDocumento_Model { DocTipo = "AGRP", Filial = 86, Matricula = "AG-87-09" }, "", out string msgEmpresa);
+                int segundo = logic.NovoDocumento(new AgendaDocumento_Model { DocTipo = "AGRP", Filial = 87, Matricula = "AG-87-09", Estado = 871 }, "Agenda Operador", out m);
                 var doc = logic.DevolveDocumento("AGRP", numero);
                 doc.Estado = 872;
                 doc.TrabalhosEfectuar = "Trocar oleo\r\nFiltro\r\nPastilhas";
@@ -154,22 +157,23 @@ namespace Logic.Tests
                 bool autoriza = logic.Viatura_AutorizaTransmissaoDados(true, "AG-87-09");
                 bool semMatricula = logic.Viatura_AutorizaTransmissaoDados(true, " ");
                 var viatura = logic.DevolveViaturas("AG-87-09").Single();
-                return (numero, semViatura + ":" + msgViatura + ":" + semEmpresa + ":" + msgEmpresa, doc.Nome + "|" + doc.Contribuinte + "|" + doc.Marca, alterado, recusado + ":" + msgRecusa,
+                return (numero + ":" + segundo, semViatura + ":" + msgViatura + ":" + semEmpresa + ":" + msgEmpresa, doc.Nome + "|" + doc.Contribuinte + "|" + doc.Marca, alterado, recusado + ":" + msgRecusa,
                     resumo.Tarefas.Count + "|" + resumo.Estado + "|" + resumo.ResumoServicosEfetuar + "|" + resumo.Quilometros + "|" + resumo.Modelo,
-                    pagina.Count + ":" + paginas + ":" + total + ":" + vazio.Count + ":" + totalVazio, string.Join(";", estados),
+                    pagina.Count + ":" + paginas + ":" + total + ":" + string.Join(",", vazio.Select(x => x.DocNum)) + ":" + totalVazio, string.Join(";", estados),
                     autoriza + ":" + semMatricula + ":" + viatura.AutorizaTransmissaoDados);
             });
-            Assert.Equal(41, r.Item1);
+            Assert.Equal("41:42", r.Item1);
             Assert.Equal("0:Viatura inexistente.:0:Empresa inexistente.", r.Item2);
             Assert.Equal("Cliente Agenda|500000087|Renault", r.Item3);
             Assert.True(r.Item4);
             Assert.Equal("False:O tipo de documento e número são necessários", r.Item5);
             Assert.Equal("1|Agenda em curso|Trocar oleo|120000|Clio", r.Item6);
-            Assert.Equal("1:1:1:0:0", r.Item7);
+            Assert.Equal("1:1:1:42:1", r.Item7);
             Assert.Equal("Agenda em espera;Agenda em curso", r.Item8);
             Assert.Equal("True:False:True", r.Item9);
             Assert.Equal("Filtro\r\nPastilhas", BaseDados.Escalar("gestoc", "SELECT meTrabalhos_Efectuar FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'AGRP' AND inDocumento_Numero = 41"));
-            Assert.Equal(41, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumerador FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'AGRP'")));
+            Assert.Equal(42, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumerador FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'AGRP'")));
+            Assert.Equal("87001:Cliente Agenda:2:8701", BaseDados.Escalar("gestoc", "SELECT CONCAT(inEntidade, ':', teNome, ':', byArmazem, ':', byOperador) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'AGRP' AND inDocumento_Numero = 42"));
         }
     }
 }
