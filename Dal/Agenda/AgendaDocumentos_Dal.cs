@@ -9,6 +9,11 @@ namespace Dal.Agenda
     {
         private readonly string con;
 
+        private class Estado
+        {
+            public string teDescricao { get; set; }
+        }
+
         public AgendaDocumentos_Dal(string con)
         {
             this.con = con;
@@ -37,9 +42,9 @@ namespace Dal.Agenda
         /// </summary>
         public List<string> DevolveEstadosDocumentos(List<int> estados)
         {
-            return BaseDados.DevolveLista<AgendaViatura_Model>(con, "SELECT teDescricao AS Marca FROM tbViaturas_Estados " +
+            return BaseDados.DevolveLista<Estado>(con, "SELECT teDescricao FROM tbViaturas_Estados " +
                 "WHERE (@estados = '' OR FIND_IN_SET(inCodigo, @estados) > 0) ORDER BY inCodigo",
-                BaseDados.Parametros(("estados", string.Join(",", estados ?? new List<int>())))).Select(x => x.Marca).ToList();
+                BaseDados.Parametros(("estados", string.Join(",", estados ?? new List<int>())))).Select(x => x.teDescricao).ToList();
         }
 
         public List<AgendaViatura_Model> DevolveViaturas(string matricula, string ficheiroSql)
