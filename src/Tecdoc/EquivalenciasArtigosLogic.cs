@@ -36,7 +36,7 @@ namespace Logic.Tecdoc
 
             tbArtigos_Logic _artigoLogic = new tbArtigos_Logic();
             var list = listaArtigos.Select(x => x.IdGestoc).ToList();
-            List<Model.Gestoc.tbArtigos_Model> _lstArtigos = new List<Model.Gestoc.tbArtigos_Model>();
+            List<Model.Zensazo.tbArtigos_Model> _lstArtigos = new List<Model.Zensazo.tbArtigos_Model>();
             // Workshop prices are fetched only for workshop callers. Otherwise rows keep whatever
             // price the data layer set.
             if (oficina)

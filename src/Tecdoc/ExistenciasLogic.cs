@@ -26,7 +26,7 @@ namespace Logic.Tecdoc
         public List<Model.Tecdoc.ExistenciasResponseModel> DevolveExistencias(List<int> idGestoc, int idCliente, int idArmazemFavorito)
         {
             tbArtigos_Logic _artigoLogic = new tbArtigos_Logic();
-            List<Model.Gestoc.tbArtigos_Model> _lstArtigos = _artigoLogic.DevolveRegistos(idGestoc, true, true, idCliente, con);
+            List<Model.Zensazo.tbArtigos_Model> _lstArtigos = _artigoLogic.DevolveRegistos(idGestoc, true, true, idCliente, con);
             List<Model.Tecdoc.ExistenciasResponseModel> listaExistencias = new List<Model.Tecdoc.ExistenciasResponseModel>();
             foreach (var item in _lstArtigos)
             {

@@ -1,0 +1,7 @@
+namespace Model.Tecdoc
+{
+    public class OrdenacaoProdutosRequest
+    {
+        public int IdGestoc { get; set; }
+    }
+}
