@@ -15,7 +15,7 @@ namespace Logic.Vhc
             List<VendasLinhas_Model> ret = new List<VendasLinhas_Model>();
             tbVendas_Cabecalhos_Logic vCabLogic = new tbVendas_Cabecalhos_Logic();
             List<tbVendas_Cabecalhos_Model> cabecalhos = vCabLogic.DevolveRegistos(new List<int>(), false, new List<string>() {tipoDocumento}, DateTime.MinValue, DateTime.MinValue,
-                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, documento, string.Empty,0, 0,out int regTotais,string.Empty, string.Empty,0,0);
+                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, documento, string.Empty,0, 0,out int regTotais,string.Empty, string.Empty,0,0, null, null, null, null, null, null, null, null, null, null, null);
 
 
             if (cabecalhos.Count == 1)
