@@ -4,6 +4,21 @@ namespace Model.Zensazo
 {
     public class tbVendas_Guias_Linhas_Model
     {
+        public tbVendas_Guias_Linhas_Model()
+        {
+        }
+
+        /// <summary>
+        /// The line that Tempos_Logic builds, for this table.
+        /// </summary>
+        public tbVendas_Guias_Linhas_Model(Tempos.LinhaGenerica_Model linha)
+        {
+            Tempos.LinhaGenerica_Model.Copia(linha, this);
+            teGuia_Tipo = linha.teDocumento_tipo;
+            inGuia_Numero = linha.inDocumento_Numero;
+            inDocumento_Numero = 0;
+        }
+
         public int inArtigo { get; set; }
 
         public int byArmazem { get; set; }

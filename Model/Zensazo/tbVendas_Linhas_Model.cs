@@ -4,6 +4,19 @@ namespace Model.Zensazo
 {
     public class tbVendas_Linhas_Model
     {
+        public tbVendas_Linhas_Model()
+        {
+        }
+
+        /// <summary>
+        /// The line that Tempos_Logic builds, for this table.
+        /// </summary>
+        public tbVendas_Linhas_Model(Tempos.LinhaGenerica_Model linha)
+        {
+            Tempos.LinhaGenerica_Model.Copia(linha, this);
+            teDocumento_Tipo = linha.teDocumento_tipo;
+        }
+
         public int inArtigo { get; set; }
 
         public int inCodigo { get; set; }

@@ -18,9 +18,9 @@ namespace Logic.Tempos
         /// <param name="num">Numero Documento Ex: 20110021</param>
         public Model.Tempos.Documento_Model DevolveDocumento(string tipo, int num)
         {
-            Logic.Zensazo.tbVendas_Cabecalhos_Logic cabecalhosLogic = new Gestoc.tbVendas_Cabecalhos_Logic();
+            Logic.Zensazo.tbVendas_Cabecalhos_Logic cabecalhosLogic = new Zensazo.tbVendas_Cabecalhos_Logic();
 
-            Model.Gestoc.tbVendas_Cabecalhos_Model documento = cabecalhosLogic.DevolveRegistos(new List<int>() { }, false, new List<string>() { tipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, num, "", 0, 0, out int total).FirstOrDefault();
+            Model.Zensazo.tbVendas_Cabecalhos_Model documento = cabecalhosLogic.DevolveRegistos(new List<int>() { }, false, new List<string>() { tipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, num, "", 0, 0, out int total, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).FirstOrDefault();
 
             // If no header matches the type and number, this returns an empty model, never null,
             // so callers must check its fields rather than test for null.
@@ -34,18 +34,18 @@ namespace Logic.Tempos
             switch (documento.byTipo)
             {
                 case 0:
-                    List<Model.Gestoc.tbVendas_Linhas_Model> linhasVendas = new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, num, tipo);
+                    List<Model.Zensazo.tbVendas_Linhas_Model> linhasVendas = new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, num, tipo, "", "", 0, "");
 
                     doc.Linhas = linhasVendas.Select(x => new Model.Tempos.LinhaGenerica_Model(x)).ToList();
                     break;
                 case 1:
-                    List<Model.Gestoc.tbVendas_Guias_Linhas_Model> linhasGuias = new Logic.Zensazo.tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, num, tipo);
+                    List<Model.Zensazo.tbVendas_Guias_Linhas_Model> linhasGuias = new Logic.Zensazo.tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, num, tipo, "", "", 0);
 
                     doc.Linhas = linhasGuias.Select(x => new Model.Tempos.LinhaGenerica_Model(x)).ToList();
                     break;
 
                 case 2:
-                    List<Model.Gestoc.tbVendas_Encomendas_Linhas_Model> linhasEncmendas = new Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, num, tipo);
+                    List<Model.Zensazo.tbVendas_Encomendas_Linhas_Model> linhasEncmendas = new Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, num, tipo, "", "", 0);
 
                     doc.Linhas = linhasEncmendas.Select(x => new Model.Tempos.LinhaGenerica_Model(x)).ToList();
                     break;
@@ -68,9 +68,9 @@ namespace Logic.Tempos
         /// <param name="quantidade">Quantidade</param>
         public Boolean AdicionaLinha(string docTipo, int docNum, int idArtigo, float quantidade, int operador)
         {
-            Model.Gestoc.tbVendas_Cabecalhos_Model documento = new Logic.Zensazo.tbVendas_Cabecalhos_Logic().DevolveRegistos(new List<int>() { }, false, new List<string>() { docTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, docNum, "", 0, 0, out int total).FirstOrDefault();
+            Model.Zensazo.tbVendas_Cabecalhos_Model documento = new Logic.Zensazo.tbVendas_Cabecalhos_Logic().DevolveRegistos(new List<int>() { }, false, new List<string>() { docTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, docNum, "", 0, 0, out int total, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).FirstOrDefault();
 
-            Model.Gestoc.tbArtigos_Model artigo = new Logic.Zensazo.tbArtigos_Logic().DevolveRegistos(idArtigo, "", null, null, null, null, null, null, null, null, "", "", "", null, null, null, null, null, "", null, null, null, "", false, null, "", "", "", "", "", "", "", "", null, out int totalArtigos).FirstOrDefault();
+            Model.Zensazo.tbArtigos_Model artigo = new Logic.Zensazo.tbArtigos_Logic().DevolveRegistos(idArtigo, "", null, null, null, null, null, null, null, null, "", "", "", null, null, null, null, null, "", null, null, null, "", false, null, "", "", "", "", "", "", "", "", null, out int totalArtigos).FirstOrDefault();
 
             Model.GestocSistema.tbOperadores_Model tbOperador = new Logic.GestocSistema.tbOperadores_Logic().DevolveRegistos("", operador, 0).FirstOrDefault();
 
@@ -116,14 +116,14 @@ namespace Logic.Tempos
             switch (documento.byTipo)
             {
                 case 0:
-                    Model.Gestoc.tbVendas_Linhas_Model linhaVenda = new Model.Gestoc.tbVendas_Linhas_Model(linha);
-                    List<Model.Gestoc.tbVendas_Linhas_Model> vendalin = new List<Model.Gestoc.tbVendas_Linhas_Model>() { linhaVenda };
+                    Model.Zensazo.tbVendas_Linhas_Model linhaVenda = new Model.Zensazo.tbVendas_Linhas_Model(linha);
+                    List<Model.Zensazo.tbVendas_Linhas_Model> vendalin = new List<Model.Zensazo.tbVendas_Linhas_Model>() { linhaVenda };
 
                     new Logic.Zensazo.tbVendas_Linhas_Logic().AdicionaLinha(vendalin, out erro);
 
                     // The lines are read back after the insert, so the recalculated totals include
                     // the new line.
-                    List<Model.Gestoc.tbVendas_Linhas_Model> linhasVendas = new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, documento.inDocumento_Numero, documento.teDocumento_Tipo);
+                    List<Model.Zensazo.tbVendas_Linhas_Model> linhasVendas = new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, documento.inDocumento_Numero, documento.teDocumento_Tipo, "", "", 0, "");
                     // The sums are rounded to 2 decimals only once, after summing, not per line.
                     // Math.Round with no mode rounds midpoints to even, so 0.125 becomes 0.12.
                     documento.moTotal_Iva = Math.Round(linhasVendas.Sum(x => x.moIva_Total_Valor), 2);
@@ -145,12 +145,12 @@ namespace Logic.Tempos
                     }
                     break;
                 case 1:
-                    Model.Gestoc.tbVendas_Guias_Linhas_Model linhaGuia = new Model.Gestoc.tbVendas_Guias_Linhas_Model(linha);
-                    List<Model.Gestoc.tbVendas_Guias_Linhas_Model> vendalin2 = new List<Model.Gestoc.tbVendas_Guias_Linhas_Model>() { linhaGuia };
+                    Model.Zensazo.tbVendas_Guias_Linhas_Model linhaGuia = new Model.Zensazo.tbVendas_Guias_Linhas_Model(linha);
+                    List<Model.Zensazo.tbVendas_Guias_Linhas_Model> vendalin2 = new List<Model.Zensazo.tbVendas_Guias_Linhas_Model>() { linhaGuia };
 
                     new Logic.Zensazo.tbVendas_Guias_Linhas_Logic().AdicionaLinha(vendalin2, out erro);
 
-                    List<Model.Gestoc.tbVendas_Guias_Linhas_Model> linhasGuias = new Logic.Zensazo.tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, documento.inDocumento_Numero, documento.teDocumento_Tipo);
+                    List<Model.Zensazo.tbVendas_Guias_Linhas_Model> linhasGuias = new Logic.Zensazo.tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, documento.inDocumento_Numero, documento.teDocumento_Tipo, "", "", 0);
                     documento.moTotal_Iva = Math.Round(linhasGuias.Sum(x => x.moIva_Total_Valor), 2);
                     documento.moTotal_Mercadoria = Math.Round(linhasGuias.Sum(x => x.moPreco_Total_Bruto), 2);
                     documento.moTotal_Liquido = Math.Round(linhasGuias.Sum(x => x.moPreco_Total_Liquido), 2);
@@ -166,12 +166,12 @@ namespace Logic.Tempos
                     break;
 
                 case 2:
-                    Model.Gestoc.tbVendas_Encomendas_Linhas_Model linhaEncomenda = new Model.Gestoc.tbVendas_Encomendas_Linhas_Model(linha);
-                    List<Model.Gestoc.tbVendas_Encomendas_Linhas_Model> vendalin3 = new List<Model.Gestoc.tbVendas_Encomendas_Linhas_Model>() { linhaEncomenda };
+                    Model.Zensazo.tbVendas_Encomendas_Linhas_Model linhaEncomenda = new Model.Zensazo.tbVendas_Encomendas_Linhas_Model(linha);
+                    List<Model.Zensazo.tbVendas_Encomendas_Linhas_Model> vendalin3 = new List<Model.Zensazo.tbVendas_Encomendas_Linhas_Model>() { linhaEncomenda };
 
                     new Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic().AdicionaLinha(vendalin3, out erro);
 
-                    List<Model.Gestoc.tbVendas_Encomendas_Linhas_Model> linhasEncomendas = new Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, documento.inDocumento_Numero, documento.teDocumento_Tipo);
+                    List<Model.Zensazo.tbVendas_Encomendas_Linhas_Model> linhasEncomendas = new Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, documento.inDocumento_Numero, documento.teDocumento_Tipo, "", "", 0);
                     documento.moTotal_Iva = Math.Round(linhasEncomendas.Sum(x => x.moIva_Total_Valor), 2);
                     documento.moTotal_Mercadoria = Math.Round(linhasEncomendas.Sum(x => x.moPreco_Total_Bruto), 2);
                     documento.moTotal_Liquido = Math.Round(linhasEncomendas.Sum(x => x.moPreco_Total_Liquido), 2);
@@ -201,12 +201,12 @@ namespace Logic.Tempos
         public Boolean AdicionaLinhaDiversos(string docTipo, int docNum, int operador, string designacao, string referencia, string referencia2, float quantidade, decimal precoCompra, decimal descontoCompra, decimal pvpArtigo, decimal descontoArtigo)
         {
             Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic _confLogic = new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
-            Model.Gestoc.tbVendas_Cabecalhos_Model documento = new Logic.Zensazo.tbVendas_Cabecalhos_Logic().DevolveRegistos(new List<int>() { }, false, new List<string>() { docTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, docNum, "", 0, 0, out int total).FirstOrDefault();
+            Model.Zensazo.tbVendas_Cabecalhos_Model documento = new Logic.Zensazo.tbVendas_Cabecalhos_Logic().DevolveRegistos(new List<int>() { }, false, new List<string>() { docTipo }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, docNum, "", 0, 0, out int total, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).FirstOrDefault();
             Model.GestocSistema.tbOperadores_Model tbOperador = new Logic.GestocSistema.tbOperadores_Logic().DevolveRegistos("", operador, 0).FirstOrDefault();
             // The configuration value "Global_ArtigoDiversos" must hold an integer. Int32.Parse
             // runs before the validation below, so a non-numeric or null value throws instead of
             // returning false.
-            Model.Gestoc.tbArtigos_Model artigo = new Logic.Zensazo.tbArtigos_Logic().DevolveArtigoGenerico(Int32.Parse(_confLogic.DevolveRegistoUnico("Global_ArtigoDiversos").Valor));
+            Model.Zensazo.tbArtigos_Model artigo = new Logic.Zensazo.tbArtigos_Logic().DevolveArtigoGenerico(Int32.Parse(_confLogic.DevolveRegistoUnico("Global_ArtigoDiversos").Valor));
             // Designacao and referencia are required. Referencia2 may be empty and is stored as
             // given, without trimming or length limits.
             if (documento == null || tbOperador == null || tbOperador.byNumero == 0 || String.IsNullOrEmpty(designacao) || String.IsNullOrEmpty(referencia))
@@ -249,21 +249,21 @@ namespace Logic.Tempos
             switch (documento.byTipo)
             {
                 case 0:
-                    Model.Gestoc.tbVendas_Linhas_Model linhaVenda = new Model.Gestoc.tbVendas_Linhas_Model(linha);
-                    List<Model.Gestoc.tbVendas_Linhas_Model> vendalin = new List<Model.Gestoc.tbVendas_Linhas_Model>() { linhaVenda };
+                    Model.Zensazo.tbVendas_Linhas_Model linhaVenda = new Model.Zensazo.tbVendas_Linhas_Model(linha);
+                    List<Model.Zensazo.tbVendas_Linhas_Model> vendalin = new List<Model.Zensazo.tbVendas_Linhas_Model>() { linhaVenda };
 
                     new Logic.Zensazo.tbVendas_Linhas_Logic().AdicionaLinha(vendalin, out erro);
                     break;
                 case 1:
-                    Model.Gestoc.tbVendas_Guias_Linhas_Model linhaGuia = new Model.Gestoc.tbVendas_Guias_Linhas_Model(linha);
-                    List<Model.Gestoc.tbVendas_Guias_Linhas_Model> vendalin2 = new List<Model.Gestoc.tbVendas_Guias_Linhas_Model>() { linhaGuia };
+                    Model.Zensazo.tbVendas_Guias_Linhas_Model linhaGuia = new Model.Zensazo.tbVendas_Guias_Linhas_Model(linha);
+                    List<Model.Zensazo.tbVendas_Guias_Linhas_Model> vendalin2 = new List<Model.Zensazo.tbVendas_Guias_Linhas_Model>() { linhaGuia };
 
                     new Logic.Zensazo.tbVendas_Guias_Linhas_Logic().AdicionaLinha(vendalin2, out erro);
                     break;
 
                 case 2:
-                    Model.Gestoc.tbVendas_Encomendas_Linhas_Model linhaEncomenda = new Model.Gestoc.tbVendas_Encomendas_Linhas_Model(linha);
-                    List<Model.Gestoc.tbVendas_Encomendas_Linhas_Model> vendalin3 = new List<Model.Gestoc.tbVendas_Encomendas_Linhas_Model>() { linhaEncomenda };
+                    Model.Zensazo.tbVendas_Encomendas_Linhas_Model linhaEncomenda = new Model.Zensazo.tbVendas_Encomendas_Linhas_Model(linha);
+                    List<Model.Zensazo.tbVendas_Encomendas_Linhas_Model> vendalin3 = new List<Model.Zensazo.tbVendas_Encomendas_Linhas_Model>() { linhaEncomenda };
 
                     new Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic().AdicionaLinha(vendalin3, out erro);
                     break;
