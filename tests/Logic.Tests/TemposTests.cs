@@ -35,7 +35,7 @@ namespace Logic.Tests
                         string.Join(",", docGuia.Linhas.ConvertAll(x => x.teDocumento_tipo + "/" + x.inDocumento_Numero + "/" + x.nuQuantidade)),
                         logic.DevolveDocumento("TPO", 1).Linhas.Count,
                         logic.AdicionaLinha("TPO", 20110021, 97951, 2, 97),
-                        logic.AdicionaLinha("TPO", 20110021, 97951, 2, 98),
+                        logic.AdicionaLinha("TPO", 20110021, 97951, 2, 32123),
                         logic.AdicionaLinhaDiversos("TPO", 20110021, 97, "Escovas", "ESC-1", "", 2, 5, 0, 12.5m, 10),
                         logic.AdicionaLinhaDiversos("TPO", 20110021, 97, "", "ESC-1", "", 2, 5, 0, 12.5m, 10));
                 });
