@@ -4,6 +4,27 @@ namespace Model.Zensazo
 {
     public class tbVendas_Cabecalhos_Model
     {
+        public tbVendas_Cabecalhos_Model()
+        {
+        }
+
+        /// <summary>
+        /// A header sent by the vehicle health check, at the level (byTipo) of its document type.
+        /// </summary>
+        public tbVendas_Cabecalhos_Model(Vhc.VendasCabecalhos_Model cabecalho, int nivelDocumento)
+        {
+            teDocumento_Tipo = cabecalho.teDocumento_Tipo;
+            inDocumento_Numero = cabecalho.inDocumento_Numero;
+            inEntidade = cabecalho.inEntidade;
+            teNome = cabecalho.teNome;
+            teContribuinte = cabecalho.teContribuinte;
+            teProcesso = cabecalho.teProcesso;
+            byArmazem = (short)cabecalho.byArmazem;
+            dhData_Emissao = dhData_Execucao = dhData_Vencimento = cabecalho.dhData_Emissao == System.DateTime.MinValue ? System.DateTime.Now : cabecalho.dhData_Emissao;
+            moTotal_Liquido = cabecalho.moTotal_Liquido;
+            byTipo = (short)nivelDocumento;
+        }
+
         public short byArmazem { get; set; }
 
         public short byCondicao_Pagamento { get; set; }

@@ -9,6 +9,29 @@ namespace Model.Zensazo
         }
 
         /// <summary>
+        /// A line sent by the vehicle health check.
+        /// </summary>
+        public tbVendas_Linhas_Model(Vhc.Linhas_Model linha)
+        {
+            teDocumento_Tipo = linha.TipoDocumento;
+            inDocumento_Numero = linha.NumeroDocumento;
+            inArtigo = linha.IdGestoc;
+            teReferencia = linha.PecaReferencia;
+            teDescricao = linha.Descricao;
+            nuQuantidade = (double)linha.Quantidade;
+            moPreco_Unitario_Bruto = linha.PrecoOriginal;
+            nuDesconto_Linha_Percentagem = linha.TaxaDesconto;
+            moPreco_Unitario_Descontado = linha.PrecoUnitarioDescontado;
+            nuIva_Taxa = linha.TaxaIva;
+            moPreco_Unitario_Liquido = linha.PrecoUnitarioDescontado * (1 + linha.TaxaIva / 100);
+            moPreco_Total_Bruto = linha.PrecoOriginal * linha.Quantidade;
+            moPreco_Total_Descontado = linha.PrecoUnitarioDescontado * linha.Quantidade;
+            moPreco_Total_Liquido = moPreco_Unitario_Liquido * linha.Quantidade;
+            moPreco_Total_Descontado_Com_Iva = moPreco_Total_Liquido;
+            dhData = dhData_Hora = dhData_Execucao = System.DateTime.Now;
+        }
+
+        /// <summary>
         /// The line that Tempos_Logic builds, for this table.
         /// </summary>
         public tbVendas_Linhas_Model(Tempos.LinhaGenerica_Model linha)

@@ -2,7 +2,7 @@ using Dal.Vhc;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.Zensazo;
 using Logic.GestocSistema;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.Vhc;
 using System;
 using System.Collections.Generic;
@@ -148,11 +148,11 @@ namespace Logic.Vhc
                 if (documentoExistente != null && documentoExistente.inDocumento_Numero > 0)
                     documentoId = documentoExistente.inDocumento_Numero;
                 else
-                    documentoId = logicDoc.AdicionaRegisto(vendasCabecalhosModel, out var erroCabecalho);
+                    documentoId = logicDoc.AdicionaRegisto(vendasCabecalhosModel, out var erroCabecalho, new List<Tuple<int, decimal>>());
             }
             else
             {
-                documentoId = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(vendasCabecalhosModel, out var erroCabecalho);
+                documentoId = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(vendasCabecalhosModel, out var erroCabecalho, new List<Tuple<int, decimal>>());
             }
 
             // The add methods return 0 on failure, and this is the only check made on their
@@ -219,10 +219,10 @@ namespace Logic.Vhc
                                         dhData = DateTime.Now,
                                         dhData_Execucao = DateTime.Now,
                                         dhData_Hora = DateTime.Now,
-                                        moPreco_Unitario_Bruto = (float) linhaVhc.PrecoOriginal,
-                                        nuDesconto_Linha_Percentagem = (float) linhaVhc.TaxaDesconto,
+                                        moPreco_Unitario_Bruto = (decimal) linhaVhc.PrecoOriginal,
+                                        nuDesconto_Linha_Percentagem = (decimal) linhaVhc.TaxaDesconto,
                                         moPreco_Unitario_Descontado = linhaVhc.PrecoUnitarioDescontado,
-                                        nuIva_Taxa = (float) linhaVhc.TaxaIva,
+                                        nuIva_Taxa = (decimal) linhaVhc.TaxaIva,
                                         moPreco_Unitario_Liquido = linhaVhc.PrecoUnitarioDescontado * (1 + linhaVhc.TaxaIva / 100),
                                         nuQuantidade = (float) linhaVhc.Quantidade,
                                         moPreco_Total_Bruto = linhaVhc.PrecoOriginal * linhaVhc.Quantidade,
@@ -251,10 +251,10 @@ namespace Logic.Vhc
                                             dhData = DateTime.Now,
                                             dhData_Execucao = DateTime.Now,
                                             dhData_Hora = DateTime.Now,
-                                            moPreco_Unitario_Bruto = (float) linhaVhc.PrecoOriginal,
-                                            nuDesconto_Linha_Percentagem = (float) linhaVhc.TaxaDesconto,
+                                            moPreco_Unitario_Bruto = (decimal) linhaVhc.PrecoOriginal,
+                                            nuDesconto_Linha_Percentagem = (decimal) linhaVhc.TaxaDesconto,
                                             moPreco_Unitario_Descontado = linhaVhc.PrecoUnitarioDescontado,
-                                            nuIva_Taxa = (float) linhaVhc.TaxaIva,
+                                            nuIva_Taxa = (decimal) linhaVhc.TaxaIva,
                                             moPreco_Unitario_Liquido = linhaVhc.PrecoUnitarioDescontado * (1 + linhaVhc.TaxaIva / 100),
                                             nuQuantidade = (float) linhaVhc.Quantidade,
                                             moPreco_Total_Bruto = linhaVhc.PrecoOriginal * linhaVhc.Quantidade,
@@ -307,7 +307,7 @@ namespace Logic.Vhc
                         moTotal_Iva = nmLinhasPara_VhcGestoc.Sum(x => x.moPreco_Total_Descontado_Com_Iva) - nmLinhasPara_VhcGestoc.Sum(x => x.moPreco_Total_Descontado)
                     };
 
-                    var idDocumento = cagbecalhoLogic.AdicionaRegisto(cabecalhoDoc, out var erroCabecalho);
+                    var idDocumento = cagbecalhoLogic.AdicionaRegisto(cabecalhoDoc, out var erroCabecalho, new List<Tuple<int, decimal>>());
                     // A level outside 0 to 2 still saves the order header, but no lines are
                     // written for it.
                     if (niveldoc == 0)
@@ -343,7 +343,7 @@ namespace Logic.Vhc
                                 dhData = DateTime.Now,
                                 dhData_Execucao = DateTime.Now,
                                 dhData_Hora = DateTime.Now,
-                                moPreco_Unitario_Bruto = x.moPreco_Unitario_Bruto,
+                                moPreco_Unitario_Bruto = (double) x.moPreco_Unitario_Bruto,
                                 nuDesconto_Linha_Percentagem = x.nuDesconto_Linha_Percentagem,
                                 moPreco_Unitario_Descontado = x.moPreco_Unitario_Descontado,
                                 nuIva_Taxa = x.nuIva_Taxa,

@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Logic.Vhc;
+using Model.Vhc;
 using Xunit;
 
 namespace Logic.Tests
@@ -49,6 +52,54 @@ namespace Logic.Tests
             finally
             {
                 BaseDados.Executa("gestoc", Limpa);
+            }
+        }
+        private const string LimpaDocumentos = "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'VHD'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo IN ('VHD', 'VHL');" +
+            "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'VHD'; DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'VHD'; DELETE FROM tbEmpresas WHERE byCodigo = 97;" +
+            "DELETE FROM tbArtigos WHERE inNumero = 97911;";
+
+        [Fact]
+        public void DocumentosDoDiaEDocumentoRecebido()
+        {
+            BaseDados.Executa("gestoc", LimpaDocumentos +
+                "INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teLigacao_Externa) VALUES (97, 'VH Oficina', 'VHC-LOC');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teNome, dhData_Emissao, byFilial, moTotal_Liquido) VALUES " +
+                "('VHL', 1, 7, 'Cliente VH', '2026-03-10 09:00', 97, 50), ('VHL', 2, 7, 'Cliente VH', '2026-03-11 09:00', 97, 60), ('VHL', 3, 8, 'Outro VH', '2026-03-10 10:00', 1, 70);" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, inNumerador) VALUES ('Clientes', 'VHD', 1, 'A', 40);" +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('VHD', 'Orcamento VHC', 0);" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, moPreco_Venda) VALUES (97911, 'VH-MO1', 'Mao de obra VHC', 30)");
+            try
+            {
+                var (dia, outroLocal, novo, repetido, nulo, adicionou) = AspNet.Executa(() =>
+                {
+                    var logic = new VendasCabecalhos_Logic();
+                    var documento = new VendasCabecalhos_Model { teDocumento_Tipo = "VHD", inEntidade = 7, teNome = "Cliente VH", teProcesso = "AA-11-VH",
+                        linhasDocumento = new List<Linhas_Model> {
+                            new Linhas_Model { TipoDocumento = "VHD", PecaId = "MO", PecaReferencia = "VH-MO1", Descricao = "Mao de obra VHC", Quantidade = 2, PrecoOriginal = 30, PrecoUnitarioDescontado = 30, TaxaIva = 23 },
+                            new Linhas_Model { TipoDocumento = "VHD", PecaId = "X", Descricao = "Nota", Quantidade = 1 } } };
+                    var criado = logic.AdicionaDocumento(documento, "VHD");
+                    documento.inDocumento_Numero = 41;
+                    documento.linhasDocumento = null;
+                    var outraVez = logic.AdicionaDocumento(documento, "VHD");
+                    bool recusado;
+                    try { logic.AdicionaDocumento(null, "VHD"); recusado = false; } catch (ArgumentNullException) { recusado = true; }
+                    var linhas = logic.AdicionaLinhas(new List<Linhas_Model> { new Linhas_Model { TipoDocumento = "VHD", NumeroDocumento = 41, PecaReferencia = "VH-OLEO", Descricao = "Oleo", Quantidade = 1, PrecoOriginal = 10, PrecoUnitarioDescontado = 10 } });
+                    return (string.Join(",", logic.DevolveRegistos(new DateTime(2026, 3, 10), DateTime.MaxValue, "VHC-LOC").Select(x => x.teDocumento_Tipo + x.inDocumento_Numero + ":" + x.moTotal_Liquido)),
+                        logic.DevolveRegistos(new DateTime(2026, 3, 10), DateTime.MaxValue, "NADA").Count, criado, outraVez, recusado, linhas);
+                });
+                Assert.Equal("VHL1:50.00", dia);
+                Assert.Equal(0, outroLocal);
+                Assert.True(novo);
+                Assert.True(repetido);
+                Assert.True(nulo);
+                Assert.True(adicionou);
+                Assert.Equal("41", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(inDocumento_Numero) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'VHD'"));
+                Assert.Equal("97911:VH-MO1:2.000:73.8000,0::1.000:0.0000,0:VH-OLEO:1.000:10.0000", BaseDados.Escalar("gestoc",
+                    "SELECT GROUP_CONCAT(CONCAT_WS(':', inArtigo, COALESCE(teReferencia, ''), nuQuantidade, moPreco_Total_Liquido) ORDER BY inCodigo) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'VHD' AND inDocumento_Numero = 41"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", LimpaDocumentos);
             }
         }
     }
