@@ -858,7 +858,9 @@ CREATE TABLE IF NOT EXISTS tbArtigos (
   loEcoValor TINYINT(1) NOT NULL DEFAULT 0,
   loNumero_Serie TINYINT(1) NOT NULL DEFAULT 0,
   moPreco_Custo_Medio DECIMAL(14,4) NOT NULL DEFAULT 0,
-  nuPeso DOUBLE NOT NULL DEFAULT 0
+  nuPeso DOUBLE NOT NULL DEFAULT 0,
+  inLocalizacao INT NOT NULL DEFAULT 0,
+  teLocalizacao VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbFamilias (
@@ -2534,4 +2536,14 @@ CREATE TABLE IF NOT EXISTS tbVendas_Guias_Linhas (
   inOperador_Recolha INT NOT NULL DEFAULT 0,
   teFornecedor VARCHAR(100) NULL,
   loFornecedor_Externo TINYINT(1) NOT NULL DEFAULT 0
+);
+
+-- Sucata (fourth wave, v7): scrap parts' history.
+
+CREATE TABLE IF NOT EXISTS tbWebS_ArtigosHistorico (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  teResultado VARCHAR(500) NULL,
+  teUtilizador VARCHAR(50) NULL,
+  dhData DATETIME NULL
 );

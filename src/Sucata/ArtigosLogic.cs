@@ -5,6 +5,7 @@ using Model.Sucata;
 using Dal.Sucata;
 using Logic.Zensazo;
 using Model.Gestoc;
+using Model.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using System.IO;
 using Dal.Gestoc;
