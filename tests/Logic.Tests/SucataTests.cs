@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Logic.Sucata;
+using Model.Gestoc;
+using Model.Zensazo;
+using Xunit;
+
+namespace Logic.Tests
+{
+    /// <summary>
+    /// src/Sucata: scrap parts (their listings, creation with fitments, images and vehicle parts, price, location,
+    /// history) and the vehicles they come from.
+    /// </summary>
+    public class SucataTests
+    {
+        private const string LimpaArtigos = "DELETE FROM tbWebS_PublicacoesArtigos WHERE inArtigo IN (SELECT inNumero FROM tbArtigos WHERE teReferencia LIKE 'SUC-%');" +
+            "DELETE FROM tbViaturas_Pecas WHERE teReferencia LIKE 'SUC-%' OR teMatricula LIKE 'SU-%';" +
+            "DELETE FROM tbWebS_CatalogosArtigos WHERE teMatricula LIKE 'SU-%';" +
+            "DELETE FROM tbWebS_ArtigosImagens WHERE inArtigo IN (SELECT inNumero FROM tbArtigos WHERE teReferencia LIKE 'SUC-%');" +
+            "DELETE FROM tbArtigos_Arrumo WHERE inArtigo IN (SELECT inNumero FROM tbArtigos WHERE teReferencia LIKE 'SUC-%');" +
+            "DELETE FROM tbWebS_ArtigosHistorico WHERE inArtigo IN (SELECT inNumero FROM tbArtigos WHERE teReferencia LIKE 'SUC-%');" +
+            "DELETE FROM tbArtigos WHERE teReferencia LIKE 'SUC-%'; DELETE FROM tbLocalizacao WHERE teDescricao LIKE 'SUC-%' OR teDescricao LIKE 'SU-%';";
+
+        [Fact]
+        public void ListagensDePecasFiltradasPaginadasEVazias()
+        {
+            BaseDados.Executa("gestoc", LimpaArtigos +
+                "INSERT INTO tbArtigos (teReferencia, teDesignacao, inFamilia, inSubFamilia, moPreco_Venda, nuStock_Real, loInactivo, teLocalizacao) VALUES " +
+                "('SUC-A1','Porta',93,9301,50,1,0,'SUC-P1'),('SUC-A2','Capot',93,9302,80,2,0,'SUC-P1'),('SUC-A3','Farol',93,9301,20,1,1,'SUC-P2');" +
+                "INSERT INTO tbViaturas_Pecas (teMatricula, inArtigo, teReferencia) SELECT 'SU-00-01', inNumero, teReferencia FROM tbArtigos WHERE teReferencia IN ('SUC-A1','SUC-A2');" +
+                "INSERT INTO tbWebS_PublicacoesArtigos (inArtigo, inPublicacao, teCodigo) SELECT inNumero, 93, 'X1' FROM tbArtigos WHERE teReferencia = 'SUC-A2'");
+            var r = AspNet.Executa(() =>
+            {
+                var l = new ArtigosLogic();
+                var todos = l.DevolveListagemArtigos(0, "SUC-A", "", 93, null, "", "", 1, 10, null, null, null, null, null, true, "", out int total, out int viaturas);
+                var ativos = l.DevolveListagemArtigos(0, "SUC-A", "", null, null, "", "", 1, 10, null, null, null, null, null, false, "", out int totalAtivos, out _);
+                var pagina2 = l.DevolveListagemArtigos(0, "SUC-", "", null, null, "", "", 2, 1, null, null, 10, 60, null, null, "", out _, out _);
+                var publicadas = l.DevolveListagemPubicacoes(0, "SUC-", "", null, null, "", "", 1, 10, null, null, null, null, null, 93, null, "", out _, out _);
+                var naoPublicadas = l.DevolveListagemPubicacoes(0, "SUC-", "", null, null, "", "", 1, 10, null, null, null, null, null, null, 93, "Porta", out _, out _);
+                var nenhuma = l.DevolveListagemVendas(0, "SUC-ZZ", "", null, null, "", "", 1, 10, null, null, null, null, null, "", true, out int totalNenhuma, out _);
+                return (total, viaturas, string.Join(",", todos.Select(x => x.Referencia)), totalAtivos, string.Join(",", pagina2.Select(x => x.Referencia)),
+                    string.Join(",", publicadas.Select(x => x.Referencia + ":" + x.PublicacoesArtigos.Single().teCodigo)),
+                    string.Join(",", naoPublicadas.Select(x => x.Referencia)), nenhuma.Count + totalNenhuma);
+            });
+            Assert.Equal(3, r.Item1);
+            Assert.Equal(1, r.Item2);
+            Assert.Equal("SUC-A3,SUC-A2,SUC-A1", r.Item3);
+            Assert.Equal(2, r.Item4);
+            Assert.Equal("SUC-A1", r.Item5);
+            Assert.Equal("SUC-A2:X1", r.Item6);
+            Assert.Equal("SUC-A1", r.Item7);
+            Assert.Equal(0, r.Item8);
+        }
+
+        [Fact]
+        public void PecaCriadaComAplicacoesImagensEAlterada()
+        {
+            Directory.CreateDirectory("/tmp/sucata_imagens");
+            BaseDados.Executa("gestoc", LimpaArtigos +
+                "REPLACE INTO tbGlobais VALUES ('Gestoc_1004_Predefinida','23'),('Artigos;Pasta_Imagens','/tmp/sucata_imagens/');" +
+                "REPLACE INTO tbFamilias VALUES (93,'Carroçaria'); REPLACE INTO tbSubFamilias VALUES (9301,'Porta frente',93);" +
+                "REPLACE INTO tbWebS_CatalogosDefinicoes (inFamilia, inSubFamilia, inContador) VALUES (93,9301,4)");
+            var r = AspNet.Executa(() =>
+            {
+                var l = new ArtigosLogic();
+                var aplicacoes = new List<tbWebS_CatalogosArtigos_Model>
+                {
+                    new tbWebS_CatalogosArtigos_Model { teCampo1 = "Renault", teCampo2 = "Clio", teMatricula = "SU-00-02", nuStock = 1 },
+                    new tbWebS_CatalogosArtigos_Model { teCampo1 = "Renault", teCampo2 = "Megane", teMatricula = "SU-00-03", nuStock = 2 }
+                };
+                var imagens = new List<Tuple<string, byte[]>> { Tuple.Create("porta frente.jpg", new byte[] { 1, 2, 3 }) };
+                bool criado = l.AdicionaArtigo(new tbArtigos_Model { teReferencia = "SUC-N1", moPreco_Venda = 123, inFamilia = 93, inSubFamilia = 9301,
+                    teLocalizacao = "SUC-L1", teAlteracao_Dados = "ana" }, aplicacoes, imagens, out string mensagem, out int id);
+                bool preco = l.AlteraPreco(id, 75m, out _);
+                bool localizacao = l.AlteraLocalizacao(id, "SUC-L2", out _);
+                bool recusado = l.AlteraPreco(-1, 10m, out string mensagemRecusa);
+                var historico = l.DevolveHistorico(id).Single();
+                return (criado, mensagem, id, l.ExisteReferencia("SUC-N1"), l.ExisteReferencia("SUC-NADA"), l.ExisteStock(id),
+                    preco && localizacao, recusado, mensagemRecusa, historico.teResultado + "/" + historico.teUtilizador);
+            });
+            Assert.True(r.criado, r.mensagem);
+            Assert.True(r.Item4);
+            Assert.False(r.Item5);
+            Assert.True(r.Item6);
+            Assert.True(r.Item7);
+            Assert.False(r.recusado);
+            Assert.Equal("Artigo inexistente: -1", r.mensagemRecusa);
+            Assert.Equal("Artigo Criado com sucesso/ana", r.Item10);
+            string onde = " WHERE inNumero = " + r.id;
+            Assert.Equal("75.0000|3|Porta frente|SUC-L2|SUC-L1", BaseDados.Escalar("gestoc", "SELECT CONCAT_WS('|', moPreco_Venda, nuStock_Real, teDesignacao, teLocalizacao, " +
+                "teReferencia_Primeira) FROM tbArtigos" + onde));
+            Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbLocalizacao l JOIN tbArtigos a ON a.inLocalizacao = l.inCodigo AND l.teDescricao = 'SUC-L2'" + onde)));
+            Assert.Equal("Renault Clio", BaseDados.Escalar("gestoc", "SELECT teReferencia_Quarta FROM tbArtigos" + onde));
+            Assert.Equal("SU-00-02:1.000,SU-00-03:2.000", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(l.teDescricao, ':', r.nuStock ORDER BY l.teDescricao) " +
+                "FROM tbArtigos_Arrumo r JOIN tbLocalizacao l ON l.inCodigo = r.inLocalizacao WHERE r.inArtigo = " + r.id));
+            Assert.Equal(2L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbViaturas_Pecas WHERE inArtigo = " + r.id)));
+            string imagem = BaseDados.Escalar("gestoc", "SELECT teCaminho FROM tbWebS_ArtigosImagens WHERE inOrdem = 1 AND inArtigo = " + r.id).ToString();
+            Assert.EndsWith("_portafrente.jpg", imagem);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes("/tmp/sucata_imagens/" + imagem));
+            Assert.Equal(5, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inContador FROM tbWebS_CatalogosDefinicoes WHERE inFamilia = 93 AND inSubFamilia = 9301")));
+        }
+
+        [Fact]
+        public void ViaturaLidaEInativadaComAsSuasPecas()
+        {
+            BaseDados.Executa("gestoc", LimpaArtigos + "DELETE FROM tbViaturas WHERE teMatricula LIKE 'SU-%'; DELETE FROM tbArtigos WHERE teReferencia LIKE 'SU-%';" +
+                "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teCombustivel) VALUES ('SU-00-09','Fiat','Punto','Gasolina');" +
+                "INSERT INTO tbArtigos (teReferencia, teDesignacao) VALUES ('SU-00-09','Porta'),('SUC-OUTRA','Farol')");
+            var r = AspNet.Executa(() =>
+            {
+                var l = new ViaturasLogic();
+                var viatura = l.DevolveDadosViatura("SU-00-09");
+                bool inativa = l.ViaturaInativa("SU-00-09", out string mensagem);
+                bool recusada = l.ViaturaInativa("SU-99-99", out string mensagemRecusa);
+                return (viatura.teMarca + " " + viatura.teModelo, l.DevolveDadosViatura("SU-99-99") == null,
+                    l.DevolveViaturasExcel().Where(x => x.teMatricula.StartsWith("SU-")).Select(x => x.teMatricula + ":" + x.loInativo).Single(),
+                    inativa, recusada, mensagemRecusa);
+            });
+            Assert.Equal("Fiat Punto", r.Item1);
+            Assert.True(r.Item2);
+            Assert.Equal("SU-00-09:True", r.Item3);
+            Assert.True(r.inativa);
+            Assert.False(r.recusada);
+            Assert.Equal("Viatura inexistente: SU-99-99", r.mensagemRecusa);
+            Assert.Equal("1,0", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(loInactivo ORDER BY teReferencia) FROM tbArtigos WHERE teReferencia IN ('SU-00-09','SUC-OUTRA')"));
+        }
+    }
+}
