@@ -2547,3 +2547,7 @@ CREATE TABLE IF NOT EXISTS tbWebS_ArtigosHistorico (
   teUtilizador VARCHAR(50) NULL,
   dhData DATETIME NULL
 );
+
+CREATE TABLE IF NOT EXISTS tbWebS_ListagemStd (
+  teCodigo VARCHAR(50) NOT NULL PRIMARY KEY
+);

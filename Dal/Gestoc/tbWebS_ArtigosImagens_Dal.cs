@@ -23,6 +23,12 @@ namespace Dal.Gestoc
                 BaseDados.Parametros(("inArtigo", inArtigo)));
         }
 
+        public bool ExisteRegisto(int inArtigo)
+        {
+            return System.Convert.ToInt32(BaseDados.Escalar(con, "SELECT COUNT(*) FROM tbWebS_ArtigosImagens WHERE inArtigo = @inArtigo",
+                BaseDados.Parametros(("inArtigo", inArtigo)))) > 0;
+        }
+
         public List<tbWebS_ArtigosImagens_Model> DevolveRegistos()
         {
             return BaseDados.DevolveLista<tbWebS_ArtigosImagens_Model>(con, Selecao + "ORDER BY inArtigo, inOrdem");

@@ -42,6 +42,12 @@ namespace Dal.Gestoc
                 Selecao + "WHERE inArtigo IN (@" + string.Join(", @", parametros.Keys) + ") ORDER BY inArtigo, inCodigo", parametros);
         }
 
+        public bool ExisteRegisto(int inArtigo)
+        {
+            return System.Convert.ToInt32(BaseDados.Escalar(con, "SELECT COUNT(*) FROM tbWebS_CatalogosArtigos WHERE inArtigo = @inArtigo",
+                BaseDados.Parametros(("inArtigo", inArtigo)))) > 0;
+        }
+
         public bool AdicionaRegisto(tbWebS_CatalogosArtigos_Model model, out string saiMensagem)
         {
             return BaseDados.Escreve(con, "INSERT INTO tbWebS_CatalogosArtigos (" + string.Join(", ", Colunas) + ") VALUES (@" + string.Join(", @", Colunas) + ")",

@@ -40,6 +40,56 @@ namespace Dal.Gestoc
                 BaseDados.Parametros(("inArtigo", inArtigo)));
         }
 
+        /// <summary>
+        /// Null when the article is not on the publication.
+        /// </summary>
+        public tbWebS_PublicacoesArtigos_Model DevolveRegisto(int inArtigo, int inPublicacao)
+        {
+            return BaseDados.DevolveLista<tbWebS_PublicacoesArtigos_Model>(con, Selecao + "WHERE inArtigo = @inArtigo AND inPublicacao = @inPublicacao",
+                BaseDados.Parametros(("inArtigo", inArtigo), ("inPublicacao", inPublicacao))).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// An article already on the publication is refused with the database's message.
+        /// </summary>
+        public bool AdiconarRegisto(tbWebS_PublicacoesArtigos_Model model, ref string saiMensagem)
+        {
+            bool resultado = BaseDados.Escreve(con, "INSERT INTO tbWebS_PublicacoesArtigos (inArtigo, inPublicacao, teCodigo, teUtilizador, dhData) " +
+                "VALUES (@inArtigo, @inPublicacao, @teCodigo, @teUtilizador, @dhData)", BaseDados.Parametros(model), out string mensagem);
+            saiMensagem = mensagem;
+            return resultado;
+        }
+
+        public bool ApagaRegisto(tbWebS_PublicacoesArtigos_Model model, ref string saiMensagem)
+        {
+            bool resultado = BaseDados.Escreve(con, "DELETE FROM tbWebS_PublicacoesArtigos WHERE inArtigo = @inArtigo AND inPublicacao = @inPublicacao",
+                BaseDados.Parametros(model), out string mensagem, "O artigo " + model.inArtigo + " não está na publicação " + model.inPublicacao + ".");
+            saiMensagem = mensagem;
+            return resultado;
+        }
+
+        /// <summary>
+        /// (article, advert code) of the StandVirtual adverts whose article changed since it was published.
+        /// </summary>
+        public List<Tuple<int, string>> DevolveArtigosAlterarStd()
+        {
+            return BaseDados.DevolveLista<tbWebS_PublicacoesArtigos_Model>(con, "SELECT pa.inArtigo, pa.teCodigo FROM tbWebS_PublicacoesArtigos pa " +
+                "JOIN tbWebS_Publicacoes p ON p.inCodigo = pa.inPublicacao AND p.inProtocolo = 1 JOIN tbArtigos a ON a.inNumero = pa.inArtigo " +
+                "WHERE a.loAlterado = 1 ORDER BY pa.inArtigo").Select(p => Tuple.Create(p.inArtigo, p.teCodigo)).ToList();
+        }
+
+        /// <summary>
+        /// Keeps the advert ids that StandVirtual lists now, in place of the previous listing.
+        /// </summary>
+        public bool InsereListagemStd(List<string> codigos, out string saiMensagem)
+        {
+            if (!BaseDados.Escreve(con, "DELETE FROM tbWebS_ListagemStd", null, out saiMensagem)) return false;
+            foreach (var codigo in codigos)
+                if (!BaseDados.Escreve(con, "INSERT INTO tbWebS_ListagemStd (teCodigo) VALUES (@teCodigo)", BaseDados.Parametros(("teCodigo", codigo)), out saiMensagem))
+                    return false;
+            return true;
+        }
+
         public List<int> DevolveArtigoPublicarStd() { return Publicar(1, "loStd"); }
 
         public List<int> DevolveArtigoPublicarCustoJusto() { return Publicar(2, "loCustoJusto"); }

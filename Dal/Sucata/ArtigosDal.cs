@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using Model.Gestoc;
+using Model.Sucata;
 using Model.Zensazo;
 
 namespace Dal.Sucata
@@ -68,6 +70,23 @@ namespace Dal.Sucata
                 "loAlterado = 1 WHERE inNumero = @inNumero", BaseDados.Parametros(artigo), out string mensagem, "Artigo inexistente: " + artigo.inNumero);
             saiMensagem = mensagem;
             return resultado;
+        }
+
+        /// <summary>
+        /// Null when no article has the id.
+        /// </summary>
+        public ArtigosModel DevolveRegisto(int inArtigo)
+        {
+            return BaseDados.DevolveLista<ArtigosModel>(con, "SELECT a.inNumero AS Id, a.teReferencia_Primeira AS Referencia1, a.teDesignacao AS Descricao, " +
+                "IFNULL(a.inFamilia, 0) AS IdFamilia, IFNULL(a.inSubFamilia, 0) AS IdSubFamilia, a.moPreco_Venda AS Preco, IFNULL(i.nuTaxa, 0) AS TaxaIva, " +
+                "a.nuStock_Real AS Stock FROM tbArtigos a LEFT JOIN tbIva i ON i.byCodigo = a.byIva WHERE a.inNumero = @inArtigo",
+                BaseDados.Parametros(("inArtigo", inArtigo))).FirstOrDefault();
+        }
+
+        public bool ExistePreco(int inArtigo)
+        {
+            return System.Convert.ToInt32(BaseDados.Escalar(con, "SELECT COUNT(*) FROM tbArtigos WHERE inNumero = @inArtigo AND moPreco_Venda > 0",
+                BaseDados.Parametros(("inArtigo", inArtigo)))) > 0;
         }
 
         public bool ExisteReferencia(string referencia)

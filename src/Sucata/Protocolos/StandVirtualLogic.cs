@@ -101,7 +101,7 @@ namespace Logic.Sucata.Protocolos
             // The advert code is saved before activation and promotion. If either later step
             // fails, the database still holds the code, so the advert can be found and deleted
             // afterwards.
-            resultadoEnviarPedido = daRegisto.AdiconarRegisto(regRegisto,out saaiMensagem1);
+            resultadoEnviarPedido = daRegisto.AdiconarRegisto(regRegisto,ref saaiMensagem1);
 
             if (!resultadoEnviarPedido)
             {
