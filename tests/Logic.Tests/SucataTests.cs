@@ -126,5 +126,45 @@ namespace Logic.Tests
             Assert.Equal("Viatura inexistente: SU-99-99", r.mensagemRecusa);
             Assert.Equal("1,0", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(loInactivo ORDER BY teReferencia) FROM tbArtigos WHERE teReferencia IN ('SU-00-09','SUC-OUTRA')"));
         }
+
+        private const string PreparaPublicacoes = LimpaArtigos + "DELETE FROM tbWebS_Publicacoes WHERE inCodigo IN (9301, 9302, 9303);" +
+            "DELETE FROM tbWebS_PublicacoesChaves WHERE inPublicacao IN (9301, 9302, 9303);" +
+            "REPLACE INTO tbWebS_CatalogosDefinicoes (inFamilia, inSubFamilia, inPeso, loStd, loCustoJusto, loEbay, teDescricaoFrances, teDescricaoStd, teDescricaoCustoJusto) " +
+            "VALUES (93,9301,3,1,1,1,'porte avant','Porta da frente','Porta frente');" +
+            "INSERT INTO tbArtigos (teReferencia, teReferencia_Primeira, teDesignacao, inFamilia, inSubFamilia, moPreco_Venda, nuStock_Real, byIva) VALUES " +
+            "('SUC-E1','7700 1','Porta',93,9301,100,1,1),('SUC-E2','7700 2','Capot',93,9301,100,1,1);" +
+            "INSERT INTO tbWebS_CatalogosArtigos (inArtigo, teCampo1, teCampo2, teMatricula, nuStock) SELECT inNumero, 'Renault', 'Clio', 'SU-00-05', 1 FROM tbArtigos WHERE teReferencia LIKE 'SUC-E%';" +
+            "INSERT INTO tbWebS_ArtigosImagens (inArtigo, inOrdem, teCaminho) SELECT inNumero, 1, CONCAT(inNumero, '_1.jpg') FROM tbArtigos WHERE teReferencia = 'SUC-E1';";
+
+        [Fact]
+        public void PecaPublicadaERetiradaDoEbay()
+        {
+            BaseDados.Executa("gestoc", PreparaPublicacoes +
+                "INSERT INTO tbWebS_Publicacoes VALUES (9303,'eBay França',3,10);" +
+                "INSERT INTO tbWebS_PublicacoesChaves VALUES (9303,'devId','dev'),(9303,'appId','app'),(9303,'certId','cert'),(9303,'token','tok')," +
+                "(9303,'link','http://127.0.0.1:1/ws/api.dll'),(9303,'codigoPostal','4700-000'),(9303,'emailPaypal','loja@exemplo.pt'),(9303,'cidade','Braga')");
+            int e1 = Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumero FROM tbArtigos WHERE teReferencia = 'SUC-E1'"));
+            int e2 = Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumero FROM tbArtigos WHERE teReferencia = 'SUC-E2'"));
+            BaseDados.Executa("gestoc", "DELETE FROM tbWebS_ArtigosHistorico WHERE inArtigo IN (" + e1 + "," + e2 + ")");
+            var r = AspNet.Executa(() =>
+            {
+                var l = new tbWebS_PublicacoesArtigosLogic();
+                int a1 = new ArtigosLogic().DevolveListagemArtigos(0, "SUC-E1", "", null, null, "", "", 1, 1, null, null, null, null, null, true, "", out _, out _).Single().Id;
+                int a2 = new ArtigosLogic().DevolveListagemArtigos(0, "SUC-E2", "", null, null, "", "", 1, 1, null, null, null, null, null, true, "", out _, out _).Single().Id;
+                bool semImagens = l.AdicionaRegisto(a2, 9303, "ana", out string mensagemSemImagens);
+                bool publicado = l.AdicionaRegisto(a1, 9303, "ana", out string mensagem);
+                string codigo = new Logic.Zensazo.tbWebS_PublicacoesArtigos_Logic().DevolveRestigos(a1).Single().teCodigo;
+                bool retirado = l.RemoveRegisto(a1, 9303, "rui", out string mensagemRetirado);
+                return (semImagens, mensagemSemImagens, publicado, mensagem, codigo, retirado, mensagemRetirado);
+            });
+            Assert.False(r.semImagens);
+            Assert.Equal("Artigo sem imagens.", r.mensagemSemImagens);
+            Assert.True(r.publicado, r.mensagem);
+            Assert.Matches("^[0-9]{12}$", r.codigo);
+            Assert.True(r.retirado, r.mensagemRetirado);
+            Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebS_PublicacoesArtigos WHERE inArtigo = " + e1)));
+            Assert.Equal(2L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebS_ArtigosHistorico WHERE inArtigo = " + e1)));
+            Assert.Contains(r.codigo, BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teResultado) FROM tbWebS_ArtigosHistorico WHERE inArtigo = " + e1).ToString());
+        }
     }
 }
