@@ -166,5 +166,84 @@ namespace Logic.Tests
             Assert.Equal(2L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebS_ArtigosHistorico WHERE inArtigo = " + e1)));
             Assert.Contains(r.codigo, BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teResultado) FROM tbWebS_ArtigosHistorico WHERE inArtigo = " + e1).ToString());
         }
+
+        /// <summary>
+        /// A marketplace on 127.0.0.1: answers each request with the first reply whose key (method and path) it matches, and
+        /// keeps what it was sent.
+        /// </summary>
+        private sealed class Mercado : IDisposable
+        {
+            private readonly System.Net.HttpListener ouvinte = new System.Net.HttpListener();
+            public readonly List<string> Pedidos = new List<string>();
+            public readonly string Endereco;
+
+            public Mercado(Dictionary<string, string> respostas)
+            {
+                int porta = new Random().Next(20000, 40000);
+                Endereco = "http://127.0.0.1:" + porta;
+                ouvinte.Prefixes.Add(Endereco + "/");
+                ouvinte.Start();
+                new System.Threading.Thread(() =>
+                {
+                    while (ouvinte.IsListening)
+                    {
+                        System.Net.HttpListenerContext c;
+                        try { c = ouvinte.GetContext(); } catch { return; }
+                        string chave = c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath;
+                        string corpo = new StreamReader(c.Request.InputStream).ReadToEnd();
+                        lock (Pedidos) Pedidos.Add(chave + " " + c.Request.Headers["Authorization"] + " " + corpo);
+                        var resposta = respostas.FirstOrDefault(x => x.Key == chave);
+                        c.Response.StatusCode = resposta.Key == null ? 404 : 200;
+                        var bytes = System.Text.Encoding.UTF8.GetBytes(resposta.Value ?? "{}");
+                        c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        c.Response.Close();
+                    }
+                }) { IsBackground = true }.Start();
+            }
+
+            public void Dispose() { ouvinte.Close(); }
+        }
+
+        [Fact]
+        public void PecaPublicadaERetiradaDoStandVirtual()
+        {
+            using (var mercado = new Mercado(new Dictionary<string, string>
+            {
+                ["POST /oauth/token"] = "{\"access_token\":\"T93\"}",
+                ["POST /imageCollections"] = "{\"id\":\"77\"}",
+                ["POST /account/adverts"] = "{\"id\":5551,\"status\":\"new\"}",
+                ["POST /account/adverts/5551/activate"] = "",
+                ["POST /account/adverts/5551/promotions/"] = "{}",
+                ["DELETE /adverts/5551"] = ""
+            }))
+            {
+                BaseDados.Executa("gestoc", PreparaPublicacoes +
+                    "INSERT INTO tbWebS_Publicacoes VALUES (9301,'StandVirtual',1,0);" +
+                    "INSERT INTO tbWebS_PublicacoesChaves VALUES (9301,'link','" + mercado.Endereco + "'),(9301,'username','u'),(9301,'password','p'),(9301,'client_id','c')," +
+                    "(9301,'client_secret','s'),(9301,'partner_code','pc'),(9301,'grant_type','partner');" +
+                    "REPLACE INTO tbWebS_FamiliasStd VALUES (9301,'F93','Carroçaria',NULL); REPLACE INTO tbWebS_SubFamiliasStd VALUES (9301,9301,'S931','Portas',NULL);" +
+                    "REPLACE INTO tbWebS_StdAssociacaoSubFamilias VALUES (93,9301,9301)");
+                int e1 = Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumero FROM tbArtigos WHERE teReferencia = 'SUC-E1'"));
+                var r = AspNet.Executa(() =>
+                {
+                    var l = new tbWebS_PublicacoesArtigosLogic();
+                    int a1 = new ArtigosLogic().DevolveListagemArtigos(0, "SUC-E1", "", null, null, "", "", 1, 1, null, null, null, null, null, true, "", out _, out _).Single().Id;
+                    bool publicado = l.AdicionaRegisto(a1, 9301, "ana", out string mensagem);
+                    string codigo = new Logic.Zensazo.tbWebS_PublicacoesArtigos_Logic().DevolveRestigos(a1).Single().teCodigo;
+                    bool retirado = l.RemoveRegisto(a1, 9301, "rui", out string mensagemRetirado);
+                    return (publicado, mensagem, codigo, retirado, mensagemRetirado);
+                });
+                Assert.True(r.publicado, r.mensagem);
+                Assert.Equal("5551", r.codigo);
+                Assert.True(r.retirado, r.mensagemRetirado);
+                Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebS_PublicacoesArtigos WHERE inArtigo = " + e1)));
+                var anuncio = mercado.Pedidos.Single(x => x.StartsWith("POST /account/adverts Bearer T93 "));
+                Assert.Contains("\"image_collection_id\":\"77\"", anuncio);
+                Assert.Contains("\"value\":123.00", anuncio);
+                Assert.Contains("\"type\":\"F93\",\"subtype\":\"S931\"", anuncio);
+                Assert.Contains(mercado.Pedidos, x => x.StartsWith("POST /imageCollections Bearer T93 {\"1\":\"http://localhost:8080/Dossiers/" + e1 + "_1.jpg\"}"));
+                Assert.Contains(mercado.Pedidos, x => x.StartsWith("DELETE /adverts/5551 Bearer T93"));
+            }
+        }
     }
 }
