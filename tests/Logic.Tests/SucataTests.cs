@@ -245,5 +245,48 @@ namespace Logic.Tests
                 Assert.Contains(mercado.Pedidos, x => x.StartsWith("DELETE /adverts/5551 Bearer T93"));
             }
         }
+
+        [Fact]
+        public void PecaPublicadaERetiradaDoCustoJusto()
+        {
+            using (var mercado = new Mercado(new Dictionary<string, string>
+            {
+                ["POST /images/ads"] = "{\"image\":{\"id\":\"IMG9\"}}",
+                ["POST /partner/entries"] = "{\"results\":[{\"field\":\"id\",\"value\":\"CJ77\"}]}",
+                ["GET /partner/entries/CJ77"] = "{\"listID\":\"L88\",\"status\":\"active\"}",
+                ["DELETE /partner/entries/L88"] = "{\"results\":[{\"field\":\"id\",\"value\":\"L88\"}]}"
+            }))
+            {
+                Directory.CreateDirectory("/tmp/sucata_imagens");
+                BaseDados.Executa("gestoc", PreparaPublicacoes +
+                    "REPLACE INTO tbGlobais VALUES ('Artigos;Pasta_Imagens','/tmp/sucata_imagens/');" +
+                    "INSERT INTO tbWebS_Publicacoes VALUES (9302,'CustoJusto',2,0);" +
+                    "INSERT INTO tbWebS_PublicacoesChaves VALUES (9302,'link','" + mercado.Endereco + "'),(9302,'token','K93'),(9302,'author->email','loja@exemplo.pt')," +
+                    "(9302,'author->name','Sucata'),(9302,'author->phone','253000000'),(9302,'author->phoneDisabled','false'),(9302,'auth->professionalAd','true')," +
+                    "(9302,'author->salesmanDisabled','false'),(9302,'author->vatNumber','500000000'),(9302,'category','2040'),(9302,'location->area','3')," +
+                    "(9302,'location->cp6','4700-000'),(9302,'location->district','1'),(9302,'location->subArea','7'),(9302,'type','s')");
+                int e1 = Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumero FROM tbArtigos WHERE teReferencia = 'SUC-E1'"));
+                File.WriteAllBytes("/tmp/sucata_imagens/" + e1 + "_1.jpg", new byte[] { 9, 8, 7 });
+                var r = AspNet.Executa(() =>
+                {
+                    var l = new tbWebS_PublicacoesArtigosLogic();
+                    int a1 = new ArtigosLogic().DevolveListagemArtigos(0, "SUC-E1", "", null, null, "", "", 1, 1, null, null, null, null, null, true, "", out _, out _).Single().Id;
+                    bool publicado = l.AdicionaRegisto(a1, 9302, "ana", out string mensagem);
+                    string codigo = new Logic.Zensazo.tbWebS_PublicacoesArtigos_Logic().DevolveRestigos(a1).Single().teCodigo;
+                    bool retirado = l.RemoveRegisto(a1, 9302, "rui", out string mensagemRetirado);
+                    return (publicado, mensagem, codigo, retirado, mensagemRetirado);
+                });
+                Assert.True(r.publicado, r.mensagem);
+                Assert.Equal("CJ77", r.codigo);
+                Assert.True(r.retirado, r.mensagemRetirado);
+                Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebS_PublicacoesArtigos WHERE inArtigo = " + e1)));
+                var anuncio = mercado.Pedidos.Single(x => x.StartsWith("POST /partner/entries "));
+                Assert.Contains("\"images\":[\"IMG9\"]", anuncio);
+                Assert.Contains("\"price\":123,", anuncio);
+                Assert.Contains("\"cp6\":\"4700-000\"", anuncio);
+                Assert.Contains(mercado.Pedidos, x => x.StartsWith("POST /images/ads Token K93 ") && x.Contains(e1 + "_1.jpg"));
+                Assert.Contains(mercado.Pedidos, x => x.StartsWith("DELETE /partner/entries/L88"));
+            }
+        }
     }
 }
