@@ -168,7 +168,7 @@ namespace Logic.Tests
         }
 
         /// <summary>
-        /// A marketplace on 127.0.0.1: answers each request with the first reply whose key (method and path) it matches, and
+        /// A marketplace on 127.0.0.1: answers each request with the reply whose key (method, path and query) it matches, and
         /// keeps what it was sent.
         /// </summary>
         private sealed class Mercado : IDisposable
@@ -189,7 +189,7 @@ namespace Logic.Tests
                     {
                         System.Net.HttpListenerContext c;
                         try { c = ouvinte.GetContext(); } catch { return; }
-                        string chave = c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath;
+                        string chave = c.Request.HttpMethod + " " + c.Request.Url.PathAndQuery;
                         string corpo = new StreamReader(c.Request.InputStream).ReadToEnd();
                         lock (Pedidos) Pedidos.Add(chave + " " + c.Request.Headers["Authorization"] + " " + corpo);
                         var resposta = respostas.FirstOrDefault(x => x.Key == chave);
@@ -286,6 +286,41 @@ namespace Logic.Tests
                 Assert.Contains("\"cp6\":\"4700-000\"", anuncio);
                 Assert.Contains(mercado.Pedidos, x => x.StartsWith("POST /images/ads Token K93 ") && x.Contains(e1 + "_1.jpg"));
                 Assert.Contains(mercado.Pedidos, x => x.StartsWith("DELETE /partner/entries/L88"));
+            }
+        }
+
+        /// <summary>
+        /// The account's listing and the text updates always go through publication 1's keys.
+        /// </summary>
+        [Fact]
+        public void AnunciosDoStandVirtualListadosEAtualizados()
+        {
+            using (var mercado = new Mercado(new Dictionary<string, string>
+            {
+                ["POST /oauth/token"] = "{\"access_token\":\"T1\"}",
+                ["GET /account/adverts?page=1"] = "{\"results\":[{\"id\":7001},{\"id\":7002}],\"current_page\":1,\"total_pages\":2}",
+                ["GET /account/adverts?page=2"] = "{\"results\":[{\"id\":7003}],\"current_page\":2,\"total_pages\":2}",
+                ["PATCH /account/adverts"] = "{}"
+            }))
+            {
+                BaseDados.Executa("gestoc", PreparaPublicacoes + "DELETE FROM tbWebS_Publicacoes WHERE inCodigo = 1; DELETE FROM tbWebS_PublicacoesChaves WHERE inPublicacao = 1;" +
+                    "INSERT INTO tbWebS_Publicacoes VALUES (1,'StandVirtual',1,0);" +
+                    "INSERT INTO tbWebS_PublicacoesChaves VALUES (1,'link','" + mercado.Endereco + "'),(1,'username','u'),(1,'password','p'),(1,'client_id','c')," +
+                    "(1,'client_secret','s'),(1,'partner_code','pc'),(1,'grant_type','partner');" +
+                    "UPDATE tbArtigos SET loAlterado = 1 WHERE teReferencia = 'SUC-E1';" +
+                    "INSERT INTO tbWebS_PublicacoesArtigos (inArtigo, inPublicacao, teCodigo) SELECT inNumero, 1, '7002' FROM tbArtigos WHERE teReferencia LIKE 'SUC-E%'");
+                var r = AspNet.Executa(() =>
+                {
+                    var l = new Logic.Sucata.Protocolos.StandVirtualLogic();
+                    return (l.DevolveArtigos(), l.AtualizaDescricao());
+                });
+                Assert.True(r.Item1);
+                Assert.True(r.Item2);
+                Assert.Equal("7001,7002,7003", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teCodigo ORDER BY teCodigo) FROM tbWebS_ListagemStd"));
+                var alteracao = mercado.Pedidos.Single(x => x.StartsWith("PATCH /account/adverts Bearer T1 "));
+                Assert.Contains("{\"id\":7002,\"title\":\"Porta 7700 1 Renault Clio \",\"description\":\"Porta 7700 1 Renault Clio   <br>Porta da frente\"}", alteracao);
+                Assert.DoesNotContain("7700 2", alteracao);
+                BaseDados.Executa("gestoc", "DELETE FROM tbWebS_PublicacoesArtigos WHERE inPublicacao = 1; DELETE FROM tbWebS_PublicacoesChaves WHERE inPublicacao = 1; DELETE FROM tbWebS_Publicacoes WHERE inCodigo = 1");
             }
         }
     }
