@@ -146,7 +146,8 @@ namespace Dal.Zensazo
         /// </summary>
         public int NovoRegisto(tbArtigos_Model modelo, out string saiMensagem)
         {
-            BaseDados.EscreveNovo(con, "INSERT INTO tbArtigos (" + Colunas + ", inGrupo, loAlterado) VALUES (@" + Colunas.Replace(", ", ", @") + ", @inArtigo_Grupo, 1)",
+            BaseDados.EscreveNovo(con, "INSERT INTO tbArtigos (" + Colunas + ", inGrupo, inLocalizacao, teLocalizacao, loAlterado) VALUES (@" + Colunas.Replace(", ", ", @") +
+                ", @inArtigo_Grupo, @inLocalizacao, @teLocalizacao, 1)",
                 BaseDados.Parametros(modelo), out int numero, out saiMensagem);
             return numero;
         }

@@ -73,14 +73,17 @@ namespace Logic.Tests
                 var imagens = new List<Tuple<string, byte[]>> { Tuple.Create("porta frente.jpg", new byte[] { 1, 2, 3 }) };
                 bool criado = l.AdicionaArtigo(new tbArtigos_Model { teReferencia = "SUC-N1", moPreco_Venda = 123, inFamilia = 93, inSubFamilia = 9301,
                     teLocalizacao = "SUC-L1", teAlteracao_Dados = "ana" }, aplicacoes, imagens, out string mensagem, out int id);
+                int naLocalizacao = l.DevolveListagemArtigos(0, "", "", null, null, "", "", 1, 10, null, null, null, null,
+                    new Logic.Zensazo.tbLocalizacao_Logic().DevolveRegistos("SUC-L1").Single().inCodigo, true, "", out _, out _).Single().Id;
                 bool preco = l.AlteraPreco(id, 75m, out _);
                 bool localizacao = l.AlteraLocalizacao(id, "SUC-L2", out _);
                 bool recusado = l.AlteraPreco(-1, 10m, out string mensagemRecusa);
                 var historico = l.DevolveHistorico(id).Single();
-                return (criado, mensagem, id, l.ExisteReferencia("SUC-N1"), l.ExisteReferencia("SUC-NADA"), l.ExisteStock(id),
+                return (criado, mensagem, id: id == naLocalizacao ? id : -id, l.ExisteReferencia("SUC-N1"), l.ExisteReferencia("SUC-NADA"), l.ExisteStock(id),
                     preco && localizacao, recusado, mensagemRecusa, historico.teResultado + "/" + historico.teUtilizador);
             });
             Assert.True(r.criado, r.mensagem);
+            Assert.True(r.id > 0, "the new part is listed under its location");
             Assert.True(r.Item4);
             Assert.False(r.Item5);
             Assert.True(r.Item6);
