@@ -858,7 +858,9 @@ CREATE TABLE IF NOT EXISTS tbArtigos (
   loEcoValor TINYINT(1) NOT NULL DEFAULT 0,
   loNumero_Serie TINYINT(1) NOT NULL DEFAULT 0,
   moPreco_Custo_Medio DECIMAL(14,4) NOT NULL DEFAULT 0,
-  nuPeso DOUBLE NOT NULL DEFAULT 0
+  nuPeso DOUBLE NOT NULL DEFAULT 0,
+  inLocalizacao INT NOT NULL DEFAULT 0,
+  teLocalizacao VARCHAR(100) NULL
 );
 
 CREATE TABLE IF NOT EXISTS tbFamilias (
@@ -2589,4 +2591,18 @@ CREATE TABLE IF NOT EXISTS tbWeb_ServicoItemOR (
   DocTipo VARCHAR(20) NOT NULL,
   DocNum INT NOT NULL,
   Referencia VARCHAR(100) NOT NULL
+);
+
+-- Sucata (fourth wave, v7): scrap parts' history.
+
+CREATE TABLE IF NOT EXISTS tbWebS_ArtigosHistorico (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  teResultado VARCHAR(500) NULL,
+  teUtilizador VARCHAR(50) NULL,
+  dhData DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS tbWebS_ListagemStd (
+  teCodigo VARCHAR(50) NOT NULL PRIMARY KEY
 );
