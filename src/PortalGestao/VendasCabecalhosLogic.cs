@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using Model.Gestoc;
+using Model.Zensazo;
 
 namespace Logic.PortalGestao
 {
@@ -95,7 +95,7 @@ namespace Logic.PortalGestao
             // header gets it back, and the new header is saved with 0.
             var canalVenda = novoDocumento.inCanal_Venda;
             novoDocumento.inCanal_Venda = 0;
-            idDocumentoNovo = logicGestoc.AdicionaRegisto(novoDocumento, out saiStringSQLError);
+            idDocumentoNovo = logicGestoc.AdicionaRegisto(novoDocumento, out saiStringSQLError, new List<Tuple<int, decimal>>());
             // AdicionaRegisto signals failure by returning id 0.
             if (idDocumentoNovo == 0)
             {
@@ -121,9 +121,9 @@ namespace Logic.PortalGestao
                             // unit discount of 1.5 and a total discount of 6. With a gross total
                             // of 40 the discounted total is 34. With 23% VAT that gives 7.82 VAT
                             // and 41.82 including VAT.
-                            tbVendasLinhasModel.nuDesconto_Linha_Primeiro_Percentagem = (float)tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem;
-                        tbVendasLinhasModel.moDesconto_Unitario_Valor = tbVendasLinhasModel.moPreco_Unitario_Bruto * (tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem / 100);
-                        tbVendasLinhasModel.moDesconto_Total_Valor = tbVendasLinhasModel.moDesconto_Unitario_Valor * tbVendasLinhasModel.nuQuantidade;
+                            tbVendasLinhasModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem;
+                        tbVendasLinhasModel.moDesconto_Unitario_Valor = tbVendasLinhasModel.moPreco_Unitario_Bruto * ((decimal)tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem / 100);
+                        tbVendasLinhasModel.moDesconto_Total_Valor = tbVendasLinhasModel.moDesconto_Unitario_Valor * (decimal)tbVendasLinhasModel.nuQuantidade;
                         tbVendasLinhasModel.moPreco_Total_Descontado = tbVendasLinhasModel.moPreco_Total_Bruto - tbVendasLinhasModel.moDesconto_Total_Valor;
                         tbVendasLinhasModel.moPreco_Total_Descontado_Com_Iva = tbVendasLinhasModel.moPreco_Total_Descontado * (decimal.One + (tbVendasLinhasModel.nuIva_Taxa / 100));
                         tbVendasLinhasModel.moIva_Total_Valor = tbVendasLinhasModel.moPreco_Total_Descontado * (tbVendasLinhasModel.nuIva_Taxa / 100);
@@ -150,9 +150,9 @@ namespace Logic.PortalGestao
                         tbVendasLinhasModel.inGuia_Numero = idDocumentoNovo;
                         if (idLinhasRetorno.Contains(tbVendasLinhasModel.inCodigo))
                         {
-                            tbVendasLinhasModel.nuDesconto_Linha_Primeiro_Percentagem = (float) tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem;
-                        tbVendasLinhasModel.moDesconto_Unitario_Valor = tbVendasLinhasModel.moPreco_Unitario_Bruto * (tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem / 100);
-                        tbVendasLinhasModel.moDesconto_Total_Valor = tbVendasLinhasModel.moDesconto_Unitario_Valor * tbVendasLinhasModel.nuQuantidade;
+                            tbVendasLinhasModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem;
+                        tbVendasLinhasModel.moDesconto_Unitario_Valor = (decimal)(tbVendasLinhasModel.moPreco_Unitario_Bruto * (tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem / 100));
+                        tbVendasLinhasModel.moDesconto_Total_Valor = tbVendasLinhasModel.moDesconto_Unitario_Valor * (decimal)tbVendasLinhasModel.nuQuantidade;
                         tbVendasLinhasModel.moPreco_Total_Descontado = tbVendasLinhasModel.moPreco_Total_Bruto - tbVendasLinhasModel.moDesconto_Total_Valor;
                         tbVendasLinhasModel.moPreco_Total_Descontado_Com_Iva = tbVendasLinhasModel.moPreco_Total_Descontado * (decimal.One + (tbVendasLinhasModel.nuIva_Taxa / 100));
                         tbVendasLinhasModel.moIva_Total_Valor = tbVendasLinhasModel.moPreco_Total_Descontado * (tbVendasLinhasModel.nuIva_Taxa / 100);
@@ -178,9 +178,9 @@ namespace Logic.PortalGestao
                         tbVendasLinhasModel.inEncomenda_Numero = idDocumentoNovo;
                         if (idLinhasRetorno.Contains(tbVendasLinhasModel.inCodigo))
                         {
-                            tbVendasLinhasModel.nuDesconto_Linha_Primeiro_Percentagem = (float) tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem;
-                        tbVendasLinhasModel.moDesconto_Unitario_Valor = tbVendasLinhasModel.moPreco_Unitario_Bruto * (tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem / 100);
-                        tbVendasLinhasModel.moDesconto_Total_Valor = tbVendasLinhasModel.moDesconto_Unitario_Valor * tbVendasLinhasModel.nuQuantidade;
+                            tbVendasLinhasModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem;
+                        tbVendasLinhasModel.moDesconto_Unitario_Valor = tbVendasLinhasModel.moPreco_Unitario_Bruto * ((decimal)tbVendasLinhasModel.nuDesconto_Linha_Proposta_Percentagem / 100);
+                        tbVendasLinhasModel.moDesconto_Total_Valor = tbVendasLinhasModel.moDesconto_Unitario_Valor * (decimal)tbVendasLinhasModel.nuQuantidade;
                         tbVendasLinhasModel.moPreco_Total_Descontado = tbVendasLinhasModel.moPreco_Total_Bruto - tbVendasLinhasModel.moDesconto_Total_Valor;
                         tbVendasLinhasModel.moPreco_Total_Descontado_Com_Iva = tbVendasLinhasModel.moPreco_Total_Descontado * (decimal.One + (tbVendasLinhasModel.nuIva_Taxa / 100));
                         tbVendasLinhasModel.moIva_Total_Valor = tbVendasLinhasModel.moPreco_Total_Descontado * (tbVendasLinhasModel.nuIva_Taxa / 100);
@@ -210,7 +210,7 @@ namespace Logic.PortalGestao
                 documentoEncontrado.inCanal_Venda = canalVenda;
                 // The original must be saved before its link fields are cleared below, because
                 // those fields may belong to the same object as the new header.
-                result = logicGestoc.AlteraRegistoGestoc(documentoEncontrado, out saiStringSQLError);
+                result = logicGestoc.AlteraRegistoZensazo(documentoEncontrado, out saiStringSQLError);
                 if (!result)
                 {
                     saiMensagem = "Erro ao alterar o documento inicial. Erro:" + saiStringSQLError;
@@ -247,7 +247,7 @@ namespace Logic.PortalGestao
                 documentoEncontrado.teFecho_Tipo = "";
                 documentoEncontrado.teRequisicao = "";
                 documentoEncontrado.inFecho_Numero = 0;
-                result = logicGestoc.AlteraRegistoGestoc(novoDocumento, out saiStringSQLError);
+                result = logicGestoc.AlteraRegistoZensazo(novoDocumento, out saiStringSQLError);
                 if (!result)
                 {
                     saiMensagem = "Erro ao alterar o documento final com os totais. Erro:" + saiStringSQLError;
@@ -298,7 +298,7 @@ namespace Logic.PortalGestao
             var idDocumentoNovo = 0;
             var canalVenda = novoDocumento.inCanal_Venda;
             novoDocumento.inCanal_Venda = 0;
-            idDocumentoNovo = logicGestoc.AdicionaRegisto(novoDocumento, out saiStringSQLError);
+            idDocumentoNovo = logicGestoc.AdicionaRegisto(novoDocumento, out saiStringSQLError, new List<Tuple<int, decimal>>());
             if (idDocumentoNovo == 0)
             {
                 saiMensagem = "Erro ao adicionar novo documento. Erro: " + saiStringSQLError;
@@ -392,7 +392,7 @@ namespace Logic.PortalGestao
                 // fields.
                 documentoEncontrado.inDocumento_Numero = inDocumentoNumero;
                 documentoEncontrado.inCanal_Venda = canalVenda;
-                result = logicGestoc.AlteraRegistoGestoc(documentoEncontrado, out saiStringSQLError);
+                result = logicGestoc.AlteraRegistoZensazo(documentoEncontrado, out saiStringSQLError);
                 if (!result)
                 {
                     saiMensagem = "Erro ao alterar o documento inicial. Erro:" + saiStringSQLError;
@@ -441,7 +441,7 @@ namespace Logic.PortalGestao
                 documentoEncontrado.teFecho_Tipo = "";
                 documentoEncontrado.teRequisicao = "";
                 documentoEncontrado.inFecho_Numero = 0;
-                result = logicGestoc.AlteraRegistoGestoc(novoDocumento, out saiStringSQLError);
+                result = logicGestoc.AlteraRegistoZensazo(novoDocumento, out saiStringSQLError);
                 if (!result)
                 {
                     saiMensagem = "Erro ao alterar o documento final com os totais. Erro:" + saiStringSQLError;
