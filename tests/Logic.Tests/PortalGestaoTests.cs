@@ -160,5 +160,27 @@ namespace Logic.Tests
             Assert.False(r.Item4);
             Assert.Equal("Encontrado mais que um documento!", r.Item5);
         }
+
+        [Fact]
+        public void NovoCabecalhoCopiaAsLinhasComODescontoAprovadoEFechaOOriginal()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'PGFT'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'PGFT';" +
+                "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'PGFT'; DELETE FROM tbEmpresas WHERE byCodigo = 95;" +
+                "INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, tePrefixo) VALUES (95, 'Empresa PG', 'PG');" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes','PGFT',95,'A','ATCUDPG',10);" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'PGFT'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, loStock_Movimenta, loStock_Entrada) VALUES ('PGFT','Fatura PG',0,0,0);" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, moTotal_Liquido, byFilial, byTipo, inCanal_Venda) VALUES ('PGFT', 5, 9501, '2031-05-10', 89.3, 95, 0, 3);" +
+                "INSERT INTO tbVendas_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moPreco_Unitario_Bruto, moPreco_Total_Bruto, moPreco_Total_Descontado, nuIva_Taxa, moIva_Total_Valor, nuDesconto_Linha_Proposta_Percentagem, loServico_Interno) VALUES " +
+                "(9500001, 'PGFT', 5, 0, 4, 10, 40, 40, 23, 9.2, 15, 0), (9500002, 'PGFT', 5, 0, 1, 20, 20, 20, 23, 4.6, 10, 1)");
+            var r = AspNet.Executa(() =>
+            {
+                var ok = new VendasCabecalhosLogic().NovoCabecalho(5, "PGFT", "9500001;", out string msg);
+                return (ok, msg);
+            });
+            Assert.True(r.Item1, r.Item2);
+            Assert.Equal("PGFT;PGFT 11;11;3", BaseDados.Escalar("gestoc", "SELECT CONCAT(teFecho_Tipo, ';', teRequisicao, ';', inFecho_Numero, ';', inCanal_Venda) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'PGFT' AND inDocumento_Numero = 5"));
+            Assert.Equal("6.00;54.00;66.42;0", BaseDados.Escalar("gestoc", "SELECT CONCAT(FORMAT(moTotal_Desconto, 2), ';', FORMAT(moTotal_Descontado, 2), ';', FORMAT(moTotal_Liquido, 2), ';', inCanal_Venda) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'PGFT' AND inDocumento_Numero = 11"));
+            Assert.Equal("0:5:1,6:5:4", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(FORMAT(moDesconto_Total_Valor, 0), ':', SUBSTRING_INDEX(SUBSTRING_INDEX(tePosicao, ';', 3), ';', -1), ':', ROUND(nuQuantidade) ORDER BY nuQuantidade) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'PGFT' AND inDocumento_Numero = 11"));
+        }
     }
 }
