@@ -15,18 +15,18 @@ namespace Logic.Tests
         {
             BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Linhas WHERE inDocumento_Numero BETWEEN 950001 AND 950099;" +
                 "DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 950001 AND 950099;" +
-                "DELETE FROM tbArtigos WHERE inNumero IN (950001, 950002); DELETE FROM tbFamilias WHERE inCodigo IN (9501, 9502);" +
-                "DELETE FROM tbSubFamilias WHERE inCodigo IN (9511, 9512); DELETE FROM tbArtigos_Grupos WHERE inCodigo IN (9521, 9522);" +
+                "DELETE FROM tbArtigos WHERE inNumero IN (950001, 950002); DELETE FROM tbFamilias WHERE inCodigo IN (956001, 956002);" +
+                "DELETE FROM tbSubFamilias WHERE inCodigo IN (957001, 957002); DELETE FROM tbArtigos_Grupos WHERE inCodigo IN (958001, 958002);" +
                 "DELETE FROM tbFiliais_Objetivos WHERE byFilial = 95;" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, moTotal_Liquido, byFilial, byVendedor, byOperador, inFecho_Numero, inEstado, moTotal_Mercadoria, moTotal_Servicos_Internos, moTotal_Servicos_Externos, teMatricula) VALUES " +
                 "('FT', 950001, 9501, '2031-05-10', 100, 95, 951, 952, 0, 2, 80, 30, 0, '95-PG-01'), ('FT', 950002, 9502, '2031-05-20', 200, 95, 951, 953, 7, 1, 150, 0, 50, '95-PG-02')," +
                 "('NC', 950003, 9501, '2031-04-15', 50, 95, 954, 952, 0, 1, 0, 0, 0, '95-PG-01'), ('OR', 950004, 9501, '2031-05-12', 300, 95, 951, 952, 0, 1, 200, 100, 0, '95-PG-01');" +
                 "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, nuQuantidade, moPreco_Total_Descontado, moCompra_Preco) VALUES " +
                 "('FT', 950001, 950001, 2, 100, 30), ('FT', 950002, 950002, 1, 200, 120), ('NC', 950003, 950001, 1, 50, 30);" +
-                "INSERT INTO tbArtigos (inNumero, teReferencia, inFamilia, inSubFamilia, inGrupo) VALUES (950001, 'PG1', 9501, 9511, 9521), (950002, 'PG2', 9502, 9512, 9522);" +
-                "INSERT INTO tbFamilias (inCodigo, teDescricao) VALUES (9501, 'Travões PG'), (9502, 'Filtros PG');" +
-                "INSERT INTO tbSubFamilias (inCodigo, teDescricao, inFamilia) VALUES (9511, 'Pastilhas PG', 9501), (9512, 'Filtros óleo PG', 9502);" +
-                "INSERT INTO tbArtigos_Grupos (inCodigo, teDescricao) VALUES (9521, 'Grupo PG1'), (9522, 'Grupo PG2');" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, inFamilia, inSubFamilia, inGrupo) VALUES (950001, 'PG1', 956001, 957001, 958001), (950002, 'PG2', 956002, 957002, 958002);" +
+                "INSERT INTO tbFamilias (inCodigo, teDescricao) VALUES (956001, 'Travões PG'), (956002, 'Filtros PG');" +
+                "INSERT INTO tbSubFamilias (inCodigo, teDescricao, inFamilia) VALUES (957001, 'Pastilhas PG', 956001), (957002, 'Filtros óleo PG', 956002);" +
+                "INSERT INTO tbArtigos_Grupos (inCodigo, teDescricao) VALUES (958001, 'Grupo PG1'), (958002, 'Grupo PG2');" +
                 "INSERT INTO tbFiliais_Objetivos (byFilial, inAno, inMes, moValor) VALUES (95, 2031, 5, 1000)");
         }
 
@@ -98,16 +98,16 @@ namespace Logic.Tests
                 var pagina2 = l.GetAnaliseVendasGrupoPorGrupo(de, ate, 95, "", 2, 1, out int total);
                 var umGrupo = l.GetAnaliseVendasGrupoPorGrupo(de, ate, 95, "Grupo PG2", 1, 10, out int totalGrupo);
                 var nenhum = l.GetAnaliseVendasGrupoPorGrupo(de, ate, 95, "Sem grupo", 1, 10, out int totalNenhum);
-                var custos = l.GetAnaliseVendasCustos(de, ate).Where(x => x.inFamilia == 9501 || x.inFamilia == 9502);
-                var sub = l.GetAnaliseVendasSubfamiliaCustos(de, ate).Single(x => x.inSubFamilia == 9511);
+                var custos = l.GetAnaliseVendasCustos(de, ate).Where(x => x.inFamilia == 956001 || x.inFamilia == 956002);
+                var sub = l.GetAnaliseVendasSubfamiliaCustos(de, ate).Single(x => x.inSubFamilia == 957001);
                 return (string.Join("|", vendas.Select(x => $"{x.teDocumento_Tipo};{x.inDocumentos};{x.moTotal:0}")),
                     string.Join(",", grupos.Select(x => x.teGrupo)) + " " + string.Join(",", doCliente.Select(x => $"{x.inGrupo};{x.nuQuantidade:0};{x.moTotal:0}")),
                     $"{pagina2.Single().inGrupo} {total} {umGrupo.Single().moTotal:0} {totalGrupo} {nenhum.Count} {totalNenhum}",
                     string.Join("|", custos.Select(x => $"{x.teFamilia};{x.moVendas:0};{x.moCusto:0}")), $"{sub.teSubFamilia};{sub.moVendas:0};{sub.moCusto:0}");
             });
             Assert.Equal("FT;2;300", r.Item1);
-            Assert.Equal("Grupo PG2,Grupo PG1 9521;2;100", r.Item2);
-            Assert.Equal("9521 2 200 1 0 0", r.Item3);
+            Assert.Equal("Grupo PG2,Grupo PG1 958001;2;100", r.Item2);
+            Assert.Equal("958001 2 200 1 0 0", r.Item3);
             Assert.Equal("Travões PG;100;60|Filtros PG;200;120", r.Item4);
             Assert.Equal("Pastilhas PG;100;60", r.Item5);
         }
@@ -133,7 +133,7 @@ namespace Logic.Tests
                 var l = new VendedoresLogic();
                 DateTime de = new DateTime(2031, 4, 1), ate = new DateTime(2031, 5, 31);
                 var todos = l.GetAnaliseVendedores(de, ate, new List<int> { 951, 954 }, 0);
-                var familia = l.GetAnaliseVendedores(de, ate, new List<int> { 951, 954 }, 9502);
+                var familia = l.GetAnaliseVendedores(de, ate, new List<int> { 951, 954 }, 956002);
                 return (string.Join("|", todos.Select(x => $"{x.byVendedor};{x.moVendas:0};{x.moCustos_Preparacao:0};{x.moBonus:0};{x.moCSU:0}")),
                     string.Join("|", familia.Select(x => $"{x.byVendedor};{x.moVendas:0}")));
             });
