@@ -1,6 +1,6 @@
 using iTextSharp.text.pdf;
 using Logic.Zensazo;
-using Model.Gestoc;
+using Model.Zensazo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +85,7 @@ namespace Logic.Auxiliar
                 {
                     tbVendas_Cabecalhos_Model tbVendas_CabecalhosModel_model = tbVendas_Cabecalhos_Logic
                         .DevolveRegistos(new List<int> { 0 }, false, new List<string> { teDoc_Tipo }, DateTime.MinValue, DateTime.MinValue,
-                                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, inDocumento_Numero, "", 0, 0, out _).First();
+                                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, inDocumento_Numero, "", 0, 0, out _, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).First();
                     if (tbVendas_CabecalhosModel_model != null)
                     {
                         f.SetField("inDocumento_Numero", tbVendas_CabecalhosModel_model.inDocumento_Numero.ToString());

@@ -6,7 +6,7 @@ using CrystalDecisions.Shared;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocOnline.ValdaZo.Utilizadores.Classes;
 using Logic.GestocOnline.Model.Utilizadores;
-using Model.Gestoc;
+using Model.Zensazo;
 using Logic.Zensazo;
 
 using System.Web;
@@ -170,7 +170,7 @@ namespace Logic.PortalVendedores
             string etapa = "";
             try
             {
-                Logic.PortalVendedores.Auxiliar_Logic auxilar = new Logic.PortalVendedores.Auxiliar_Logic();
+                Logic.Auxiliar_Logic auxilar = new Logic.Auxiliar_Logic();
 
                 // nome is appended unchanged, so it must be a file name relative to the Reports
                 // folder.
@@ -221,7 +221,7 @@ namespace Logic.PortalVendedores
             string etapa = "";
             try
             {
-                Logic.PortalVendedores.Auxiliar_Logic auxilar = new Logic.PortalVendedores.Auxiliar_Logic();
+                Logic.Auxiliar_Logic auxilar = new Logic.Auxiliar_Logic();
 
                 string relatorio = "Reports\\" + nome;
 
@@ -321,9 +321,9 @@ namespace Logic.PortalVendedores
 
             string mensagemEnvio;
             // Sender address and name are passed as empty strings here, unlike the receipt email.
-            bool Recebido = Email_Logic.SendEmailWithAttach(saiNomeemail, corpoEmail, assuntoEmail.Replace("##", cabecalhoModel.inDocumento_Numero.ToString()), by: destinatario, copia: remetenteCopia,
-                usernameEmail: saiUtilizadorCliente, enderecoEmail: saiServidorEnvio, passwordEmail: saiPassword, porta: int.Parse(saiPorta), caminhoAnexo: caminhoAnexo, remetente: "", nomeRemetente: "", UltilizaSSL: saiUltilizaSSL,
-                saiMensagem: out mensagemEnvio);
+            bool Recebido = Email_Logic.SendEmailWithAttach(saiNomeemail, corpoEmail, assuntoEmail.Replace("##", cabecalhoModel.inDocumento_Numero.ToString()), destinatario, remetenteCopia,
+                saiUtilizadorCliente, saiServidorEnvio, saiPassword, int.Parse(saiPorta), caminhoAnexo, "", "", saiUltilizaSSL,
+                out mensagemEnvio);
 
             if (!Recebido)
                 saiMensagem = mensagemEnvio;
@@ -342,7 +342,7 @@ namespace Logic.PortalVendedores
             tbCCCliDocumentos_Model documentos;
             documentos = tbCCCliDocumentoslogic.DevolveRegistos(cabecalho.teDocumento_Tipo).FirstOrDefault();
 
-            string str = Logic.PortalVendedores.Email_Logic.ConstoiCorpoEmailPendentes(10, cabecalho.byFilial);
+            string str = Logic.Email_Logic.ConstoiCorpoEmailPendentes(10, cabecalho.byFilial);
 
             str = str.Replace("##NOMECLIENTE##", cabecalho.teNome);
             str = str.Replace("##TIPODOCUMENTO##", documentos.teDescricao.ToString());
@@ -406,9 +406,9 @@ namespace Logic.PortalVendedores
             string mensagemEnvio;
             // The subject has no "##", so this Replace leaves it as it is, but
             // FirstOrDefault().inDocNumero still throws on an empty list.
-            bool Recebido = Email_Logic.SendEmailWithAttach(saiNomeemail, corpoEmail, assuntoEmail.Replace("##", pendentes.FirstOrDefault().inDocNumero.ToString()), by: destinatario, copia: remetenteCopia,
-               usernameEmail: saiUtilizadorCliente, enderecoEmail: saiServidorEnvio, passwordEmail: saiPassword, porta: int.Parse(saiPorta), caminhoAnexo: caminhoAnexo, remetente: "", nomeRemetente: "", UltilizaSSL: saiUltilizaSSL,
-               saiMensagem: out mensagemEnvio);
+            bool Recebido = Email_Logic.SendEmailWithAttach(saiNomeemail, corpoEmail, assuntoEmail.Replace("##", pendentes.FirstOrDefault().inDocNumero.ToString()), destinatario, remetenteCopia,
+               saiUtilizadorCliente, saiServidorEnvio, saiPassword, int.Parse(saiPorta), caminhoAnexo, "", "", saiUltilizaSSL,
+               out mensagemEnvio);
             if (!Recebido)
                 saiMensagem = mensagemEnvio;
 
@@ -435,9 +435,9 @@ namespace Logic.PortalVendedores
 
             tbClientes_Logic tbClienteslogic = new tbClientes_Logic();
             tbClientes_Model tbClientesmodel;
-            tbClientesmodel = tbClienteslogic.DevolveRegistos(string.Empty, inCliente: pendentes.FirstOrDefault().inCliente).FirstOrDefault();
+            tbClientesmodel = tbClienteslogic.DevolveRegistos(string.Empty, pendentes.FirstOrDefault().inCliente, "", null, null, null, "", "", "", null, null).FirstOrDefault();
 
-            string str = Logic.PortalVendedores.Email_Logic.ConstoiCorpoEmailPendentes(11, pendentes.FirstOrDefault().byFilial);
+            string str = Logic.Email_Logic.ConstoiCorpoEmailPendentes(11, pendentes.FirstOrDefault().byFilial);
 
             string dadosEnvio = tbClientesmodel.teNome + "<br/>";
             dadosEnvio = dadosEnvio + tbClientesmodel.teMorada + "<br/>";
@@ -565,9 +565,9 @@ namespace Logic.PortalVendedores
             corpoEmail = ConstroiHtmlRecibo(historicoModel, saiNomeemail, remetente, vendedor_email);
 
             string mensagemEnvio;
-            bool Recebido = Email_Logic.SendEmailWithAttach(saiNomeemail, corpoEmail, assuntoEmail.Replace("##", historicoModel.inDocNumero.ToString()), by: destinatario, copia: remetenteCopia,
-               usernameEmail: saiUtilizadorCliente, enderecoEmail: saiServidorEnvio, passwordEmail: saiPassword, porta: int.Parse(saiPorta), caminhoAnexo: caminhoAnexo, remetente: remetente, nomeRemetente: vendedor_email, UltilizaSSL: saiUltilizaSSL,
-               saiMensagem: out mensagemEnvio);
+            bool Recebido = Email_Logic.SendEmailWithAttach(saiNomeemail, corpoEmail, assuntoEmail.Replace("##", historicoModel.inDocNumero.ToString()), destinatario, remetenteCopia,
+               saiUtilizadorCliente, saiServidorEnvio, saiPassword, int.Parse(saiPorta), caminhoAnexo, remetente, vendedor_email, saiUltilizaSSL,
+               out mensagemEnvio);
 
             if (!Recebido)
                 saiMensagem = mensagemEnvio;
@@ -586,9 +586,9 @@ namespace Logic.PortalVendedores
             tbClientes_Logic tbClienteslogic = new tbClientes_Logic();
             tbClientes_Model tbClientesmodel;
             // The client is looked up by historico.inCliente; a missing client makes teNome throw.
-            tbClientesmodel = tbClienteslogic.DevolveRegistos(string.Empty, historico.inCliente, string.Empty, 1).FirstOrDefault();
+            tbClientesmodel = tbClienteslogic.DevolveRegistos(string.Empty, historico.inCliente, string.Empty, 1, null, null, "", "", "", null, null).FirstOrDefault();
 
-            string str = Logic.PortalVendedores.Email_Logic.ConstoiCorpoEmailPendentes(10, historico.byFilial);
+            string str = Logic.Email_Logic.ConstoiCorpoEmailPendentes(10, historico.byFilial);
 
             str = str.Replace("##NOMECLIENTE##", tbClientesmodel.teNome);
             str = str.Replace("##TIPODOCUMENTO##", documentos.teDescricao.ToString());
