@@ -74,7 +74,8 @@ namespace Logic.Auxiliar
 
                 //Leitura do pdf e do stram para escrita
                 var reader = new iTextSharp.text.pdf.PdfReader(tempFilePath_temp);
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(tempFilePath, FileMode.Create, FileAccess.Write, FileShare.None));
+                var saida = new FileStream(tempFilePath, FileMode.Create, FileAccess.Write, FileShare.None);
+                PdfStamper stamper = new PdfStamper(reader, saida);
 
                 //Variável que dá acesso dos campos do formulário no template (no crystal convertido)
                 var f = stamper.AcroFields;
@@ -136,6 +137,7 @@ namespace Logic.Auxiliar
                 }
 
                 stamper.Close();
+                saida.Close();
                 reader.Close();
                 reader.Dispose();
 
