@@ -297,6 +297,70 @@ namespace Logic.Tests
         }
     }
 
+    [Collection("ReportsTemp")]
+    public class DocumentosPDFTests
+    {
+        [Fact]
+        public void FormularioPreenchidoComDocumentoViaturaECliente()
+        {
+            var modelo = Path.Combine(AspNet.RaizWeb, "Reports", "DPT_Modelo.pdf");
+            Directory.CreateDirectory(Path.GetDirectoryName(modelo));
+            Directory.CreateDirectory(Path.Combine(AspNet.RaizWeb, "ReportsTemp"));
+            using (var ficheiro = new FileStream(modelo, FileMode.Create))
+            {
+                var documento = new iTextSharp.text.Document();
+                var escritor = iTextSharp.text.pdf.PdfWriter.GetInstance(documento, ficheiro);
+                documento.Open();
+                documento.Add(new iTextSharp.text.Paragraph("Modelo"));
+                var campos = new[] { "inDocumento_Numero", "teMatricula", "teMarca", "teNome", "Localidade" };
+                for (int i = 0; i < campos.Length; i++)
+                    escritor.AddAnnotation(new iTextSharp.text.pdf.TextField(escritor, new iTextSharp.text.Rectangle(50, 700 - i * 30, 300, 720 - i * 30), campos[i]).GetTextField());
+                documento.Close();
+            }
+            BaseDados.Executa("gestoc",
+                "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'DPT';" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, inEstado) VALUES ('DPT', 8123, 9881, '2026-03-05', 1);" +
+                "DELETE FROM tbViaturas WHERE teMatricula = 'DP-81-23'; INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teChassi, teComplementar_1, teLivrete, dhData_Livrete, teComplementar_2, teComplementar_3, teComplementar_4, teComplementar_6, teComplementar_7, teComplementar_8, teCor, teCilindrada, teCombustivel, teTipo, inProprietario) " +
+                "VALUES ('DP-81-23', 'Opel', 'Corsa', 'W0L000', '', 'L1', '2020-01-02', '', '', '', '', '', '', 'Azul', '1200', 'Gasolina', 'Ligeiro', 9881);" +
+                "DELETE FROM tbClientes WHERE inCodigo = 9881; INSERT INTO tbClientes (inCodigo, teNome, teContribuinte, teMorada, inLocalidade) VALUES (9881, 'Oficina DPT', '501234567', 'Rua A', 9881);" +
+                "DELETE FROM tbLocalidades WHERE inCodigo = 9881; INSERT INTO tbLocalidades (inCodigo, teDescricao) VALUES (9881, 'Braga');");
+            try
+            {
+                var (nome, numero, matricula, marca, cliente, localidade, temporarioApagado, erro) = AspNet.Executa(() =>
+                {
+                    var logic = new DocumentosPDF_Logic();
+                    byte[] conteudo;
+                    using (var pdf = logic.ConstroiPDF_StringPath(8123, "DPT", "DP-81-23", 9881, "DPT_8123", "DPT_Modelo.pdf"))
+                    using (var memoria = new MemoryStream())
+                    {
+                        pdf.CopyTo(memoria);
+                        conteudo = memoria.ToArray();
+                    }
+                    var campos = new iTextSharp.text.pdf.PdfReader(conteudo).AcroFields;
+                    var pasta = System.Web.Hosting.HostingEnvironment.MapPath("~/ReportsTemp");
+                    string mensagem = "";
+                    try { logic.ConstroiPDF_StringPath(8123, "DPT", "", 0, "DPT_8123", "DPT_Modelo.txt"); }
+                    catch (Exception e) { mensagem = e.Message; }
+                    return (Encoding.ASCII.GetString(conteudo, 0, 4), campos.GetField("inDocumento_Numero"), campos.GetField("teMatricula"), campos.GetField("teMarca"),
+                        campos.GetField("teNome"), campos.GetField("Localidade"), !File.Exists(Path.Combine(pasta, "DPT_8123_TMP.pdf")), mensagem);
+                });
+                Assert.Equal("%PDF", nome);
+                Assert.Equal("8123", numero);
+                Assert.Equal("DP-81-23", matricula);
+                Assert.Equal("Opel", marca);
+                Assert.Equal("Oficina DPT", cliente);
+                Assert.Equal("Braga", localidade);
+                Assert.True(temporarioApagado);
+                Assert.Equal("Extenção do ficheiro não é '.pdf'", erro);
+            }
+            finally
+            {
+                File.Delete(modelo);
+                BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'DPT'; DELETE FROM tbViaturas WHERE teMatricula = 'DP-81-23'; DELETE FROM tbClientes WHERE inCodigo = 9881; DELETE FROM tbLocalidades WHERE inCodigo = 9881;");
+            }
+        }
+    }
+
     /// <summary>LogicProcessor's threads run until StopProcessing; the test process can only end after it.</summary>
     public class ProcessadorFixture : IDisposable
     {

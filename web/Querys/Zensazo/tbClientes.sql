@@ -1,7 +1,8 @@
 SELECT inCodigo, teNome, teContribuinte, teMorada, inCodigo_Postal, inLocalidade, teTelefone, teContacto, teSMS, teMail,
        inGrupo, byVendedor, teCategoria, byPreco, byExpedicao, nuDesconto, moLimite_Dinheiro, inLimite_Dias, loValor_Liquido,
        loMercado_Nacional, loAutorizo_Transmissao_Dados, teNumero_Identificacao, dhNumero_Identificacao_Data_Validade,
-       loInativo, loAlterado
+       loInativo, loAlterado, IFNULL((SELECT teDescricao FROM tbLocalidades WHERE tbLocalidades.inCodigo = tbClientes.inLocalidade), '') AS nmLocalidadeDescricao,
+       IFNULL((SELECT teDescricao FROM tbCodigos_Postais WHERE tbCodigos_Postais.inCodigo = tbClientes.inCodigo_Postal), '') AS nmCodigosPostaisDescricao
 FROM tbClientes
 WHERE (@id = 0 OR inCodigo = @id)
   AND (@codigoCliente = '' OR CAST(inCodigo AS CHAR) = @codigoCliente)
