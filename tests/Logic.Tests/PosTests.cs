@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Logic.Tests
 {
-    [Collection("ReportsTemp")]
     public class PosTests
     {
         /// <summary>The text drawn on the first page of a PDF (its content stream, inflated).</summary>

@@ -297,7 +297,6 @@ namespace Logic.Tests
         }
     }
 
-    [Collection("ReportsTemp")]
     public class DocumentosPDFTests
     {
         [Fact]
