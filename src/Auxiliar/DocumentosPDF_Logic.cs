@@ -1,6 +1,6 @@
 using iTextSharp.text.pdf;
 using Logic.Zensazo;
-using Model.Gestoc;
+using Model.Zensazo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,7 +74,8 @@ namespace Logic.Auxiliar
 
                 //Leitura do pdf e do stram para escrita
                 var reader = new iTextSharp.text.pdf.PdfReader(tempFilePath_temp);
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(tempFilePath, FileMode.Create, FileAccess.Write, FileShare.None));
+                var saida = new FileStream(tempFilePath, FileMode.Create, FileAccess.Write, FileShare.None);
+                PdfStamper stamper = new PdfStamper(reader, saida);
 
                 //Variável que dá acesso dos campos do formulário no template (no crystal convertido)
                 var f = stamper.AcroFields;
@@ -85,7 +86,7 @@ namespace Logic.Auxiliar
                 {
                     tbVendas_Cabecalhos_Model tbVendas_CabecalhosModel_model = tbVendas_Cabecalhos_Logic
                         .DevolveRegistos(new List<int> { 0 }, false, new List<string> { teDoc_Tipo }, DateTime.MinValue, DateTime.MinValue,
-                                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, inDocumento_Numero, "", 0, 0, out _).First();
+                                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, inDocumento_Numero, "", 0, 0, out _, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).First();
                     if (tbVendas_CabecalhosModel_model != null)
                     {
                         f.SetField("inDocumento_Numero", tbVendas_CabecalhosModel_model.inDocumento_Numero.ToString());
@@ -136,6 +137,7 @@ namespace Logic.Auxiliar
                 }
 
                 stamper.Close();
+                saida.Close();
                 reader.Close();
                 reader.Dispose();
 
