@@ -12,7 +12,7 @@ namespace Dal
     {
         public static string[] Colunas<T>(params string[] naoColunas)
         {
-            return typeof(T).GetProperties().Select(p => p.Name).Where(n => n != "inCodigo" && !naoColunas.Contains(n)).ToArray();
+            return typeof(T).GetProperties().Select(p => p.Name).Where(n => n != "inCodigo" && !n.StartsWith("nm") && !naoColunas.Contains(n)).ToArray();
         }
 
         /// <summary>

@@ -212,5 +212,11 @@ namespace Model.Zensazo
 
 
         public decimal moTotal_Liquido { get; set; }
+
+        public string nmDescricaoMarca { get; set; }
+
+        public string nmLocalizacaoArtigo { get; set; }
+
+        public string nmReferenciaSegunda { get; set; }
     }
 }

@@ -1,6 +1,6 @@
 using Dal.OfiMaster;
 using Logic.Zensazo;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.OfiMaster;
 using System;
 using System.Collections.Generic;

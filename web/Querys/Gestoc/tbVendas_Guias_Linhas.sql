@@ -1,9 +1,12 @@
-SELECT *
-FROM tbVendas_Guias_Linhas
-WHERE (@inCodigo = 0 OR inCodigo = @inCodigo)
-  AND (@inDocumento_Numero = 0 OR inGuia_Numero = @inDocumento_Numero)
-  AND (@teDocumento_Tipo = '' OR teGuia_Tipo = @teDocumento_Tipo)
-  AND (@teReferencia = '' OR teReferencia LIKE CONCAT('%', @teReferencia, '%'))
-  AND (@teDescricao = '' OR teDescricao LIKE CONCAT('%', @teDescricao, '%'))
-  AND (@inEntidade = 0 OR inEntidade = @inEntidade)
-ORDER BY teGuia_Tipo, inGuia_Numero, inNumero_Linha, inCodigo
+SELECT l.*, m.teDescricao AS nmDescricaoMarca, s.teLocalizacao AS nmLocalizacaoArtigo, a.teReferencia_Segunda AS nmReferenciaSegunda
+FROM tbVendas_Guias_Linhas l
+LEFT JOIN tbArtigos a ON a.inNumero = l.inArtigo
+LEFT JOIN tbMarcas m ON m.inCodigo = a.inMarca
+LEFT JOIN tbStocks s ON s.inArtigo = l.inArtigo AND s.byArmazem = l.byArmazem
+WHERE (@inCodigo = 0 OR l.inCodigo = @inCodigo)
+  AND (@inDocumento_Numero = 0 OR l.inGuia_Numero = @inDocumento_Numero)
+  AND (@teDocumento_Tipo = '' OR l.teGuia_Tipo = @teDocumento_Tipo)
+  AND (@teReferencia = '' OR l.teReferencia LIKE CONCAT('%', @teReferencia, '%'))
+  AND (@teDescricao = '' OR l.teDescricao LIKE CONCAT('%', @teDescricao, '%'))
+  AND (@inEntidade = 0 OR l.inEntidade = @inEntidade)
+ORDER BY l.teGuia_Tipo, l.inGuia_Numero, l.inNumero_Linha, l.inCodigo

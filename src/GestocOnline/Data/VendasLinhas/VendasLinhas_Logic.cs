@@ -5,7 +5,7 @@ using Logic.Zensazo;
 using Logic.GestocOnline.Data.VendasLinhas.Interfaces;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocOnline.Model.Artigos;
-using Model.Gestoc;
+using Model.Zensazo;
 
 namespace Logic.GestocOnline.Data.VendasLinhas
 {
@@ -53,7 +53,7 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                     // Lines whose first discount equals exactly 0.01 are left out. The comparison
                     // is an exact float equality, so a stored value only close to 0.01 still
                     // passes.
-                    var linhas = tbVendasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01f);
+                    var linhas = tbVendasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento, string.Empty, string.Empty, 0, string.Empty).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01m);
                     foreach (var linha in linhas)
                     {
                         cabecalhoRetorno.Add(new VendasLinhas_Model
@@ -79,7 +79,7 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                 {
                     tbVendas_Guias_Linhas_Logic tbVendasGuiasLinhasLogic = new tbVendas_Guias_Linhas_Logic(con);
                     // Same exclusion rule as for invoice lines.
-                    var linhas = tbVendasGuiasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01f);
+                    var linhas = tbVendasGuiasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento, string.Empty, string.Empty, 0).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01m);
                     foreach (var linha in linhas)
                     {
                         cabecalhoRetorno.Add(new VendasLinhas_Model
@@ -104,7 +104,7 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                 {
                     tbVendas_Encomendas_Linhas_Logic tbVendasEncomendasLinhasLogic = new tbVendas_Encomendas_Linhas_Logic(con);
                     // Same exclusion rule as for invoice lines.
-                    var linhas = tbVendasEncomendasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01f);
+                    var linhas = tbVendasEncomendasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento, string.Empty, string.Empty, 0).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01m);
                     foreach (var linha in linhas)
                     {
                         cabecalhoRetorno.Add(new VendasLinhas_Model
