@@ -11,6 +11,7 @@ using Logic.GestocOnline.Data.Protocolos.Classes;
 using Logic.GestocOnline.Data.Rapel.Classes;
 using Logic.GestocOnline.Data.Slides.Classes;
 using Logic.GestocOnline.Data.Utilizadores.Classes;
+using Logic.GestocOnline.Data.VendasLinhas;
 using Logic.GestocOnline.ValdaZo.Utilizadores.Classes;
 using Logic.GestocOnline.Model.Utilizadores;
 using Logic.GestocOnline.Data.TipoAnexos.Classes;
@@ -541,6 +542,31 @@ namespace Logic.Tests
             Assert.Equal("Balcao", grupo);
             Assert.NotEqual("segredo1", BaseDados.Escalar("gestoconline", "SELECT SenhaAcesso FROM tbUtilizadores WHERE Utilizador = 'lg_ana'"));
             Assert.Equal("ERRO - PASSWORD ERRADA", BaseDados.Escalar("gestoconline", "SELECT Resultado FROM tbUtilizadoresHistoricoAcessos WHERE Utilizador = 'lg_ana' ORDER BY DataAcesso DESC, Resultado LIMIT 1"));
+        }
+    
+        [Fact]
+        public void LinhasDoDocumentoPeloTipoDoCabecalho()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo IN ('VLF','VLG'); DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'VLF';" +
+                "DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo = 'VLG'; DELETE FROM tbArtigos WHERE inNumero = 9841; DELETE FROM tbMarcas WHERE inCodigo = 9841;" +
+                "DELETE FROM tbStocks WHERE inArtigo = 9841;" +
+                "INSERT INTO tbMarcas (inCodigo, teDescricao) VALUES (9841, 'Bosch'); INSERT INTO tbArtigos (inNumero, teReferencia, inMarca, teReferencia_Segunda) VALUES (9841, 'VL-1', 9841, 'B-77');" +
+                "INSERT INTO tbStocks (inArtigo, byArmazem, teLocalizacao) VALUES (9841, 1, 'A3');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, byTipo) VALUES ('VLF',9841,1,'2026-03-02',0),('VLG',9841,1,'2026-03-02',1);" +
+                "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, byArmazem, inNumero_Linha, teReferencia, teDescricao, nuQuantidade, moPreco_Unitario_Bruto, nuDesconto_Linha_Percentagem, moPreco_Unitario_Descontado, moPreco_Total_Descontado, teReferencia_Fornecedor, nuDesconto_Linha_Primeiro_Percentagem) VALUES " +
+                "('VLF',9841,9841,1,1,'VL-1','Filtro',2,10,10,9,18,'B-77',10),('VLF',9841,9841,1,2,'VL-1','Filtro oculto',1,10,0,10,10,'X',0.01),('VLF',9841,0,1,3,'MO','Mão de obra',1,30,0,30,30,'F-9',0);" +
+                "INSERT INTO tbVendas_Guias_Linhas (teGuia_Tipo, inGuia_Numero, inArtigo, inNumero_Linha, teReferencia, teDescricao, nuQuantidade, moPreco_Unitario_Bruto, moPreco_Total_Descontado) VALUES ('VLG',9841,0,1,'G-1','Guia',3,5,15)");
+            var (fatura, guia, nenhum) = AspNet.Executa(() =>
+            {
+                var logic = new VendasLinhas_Logic();
+                return (string.Join(";", logic.DevolveLinhasDocumento(9841, "VLF").Select(l => l.NumeroLinha + ":" + l.Referencia + "/" + l.Quantidade.ToString("0") + "/" + l.Desc.ToString("0") + "/" +
+                            l.PrecoLiquido.ToString("0") + "/" + l.Total.ToString("0") + "/" + l.DescricaoMarca + "/" + l.LocalizacaoArtigo + "/" + l.ReferenciaSegunda)),
+                        string.Join(";", logic.DevolveLinhasDocumento(9841, "VLG").Select(l => l.Referencia + "/" + l.Total.ToString("0"))),
+                        logic.DevolveLinhasDocumento(9842, "VLF").Count);
+            });
+            Assert.Equal("1:VL-1/2/10/9/18/Bosch/A3/;3:MO/1/0/30/30///F-9", fatura);
+            Assert.Equal("G-1/15", guia);
+            Assert.Equal(0, nenhum);
         }
     }
 }

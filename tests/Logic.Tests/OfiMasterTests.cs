@@ -88,5 +88,31 @@ namespace Logic.Tests
             Assert.Equal("Carlos:240:False,Marta:45:False", progresso);
             Assert.Equal(0, marta);
         }
+    
+        [Fact]
+        public void HistoricoDaViaturaEAsLinhasDasTresOrigens()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo IN ('OVF','OVG'); DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'OVF';" +
+                "DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo = 'OVF'; DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'OVF';" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teMatricula, inEstado, moTotal_Liquido) VALUES " +
+                "('OVF',9842,0,'2026-03-02','96-OV-01',1,55),('OVG',9843,0,'2026-03-03','96-OV-01',2,10),('OVF',9844,0,'2026-03-04','96-OV-02',1,5);" +
+                "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, nuQuantidade, moPreco_Unitario_Bruto, moPreco_Total_Descontado) VALUES ('OVF',9842,0,'FAT',1,40,40);" +
+                "INSERT INTO tbVendas_Guias_Linhas (teGuia_Tipo, inGuia_Numero, inArtigo, teReferencia, nuQuantidade, moPreco_Unitario_Bruto, moPreco_Total_Descontado) VALUES ('OVF',9842,0,'FO',2,5,10);" +
+                "INSERT INTO tbVendas_Encomendas_Linhas (teEncomenda_Tipo, inEncomenda_Numero, inArtigo, teReferencia, nuQuantidade, moPreco_Unitario_Bruto, moPreco_Total_Descontado) VALUES ('OVF',9842,0,'ORC',1,5,5)");
+            var r = AspNet.Executa(() =>
+            {
+                var logic = new OfiViaturas_Logic();
+                var historico = logic.DevolveViaturasHistorico(new List<int> { 2 }, false, new List<string> { "OVF", "OVG" }, "96-OV-01", new DateTime(2026, 3, 1), new DateTime(2026, 3, 31));
+                var linhas = logic.DevolveLinhasHistorico("OVF", 9842);
+                return (string.Join(";", historico.Select(h => h.teDocumento_Tipo + h.inDocumento_Numero + ":" + h.moTotal_Liquido.ToString("0"))),
+                    string.Join(";", linhas.Select(l => l.Referencia + "/" + l.Quantidade.ToString("0") + "/" + l.Total.ToString("0"))),
+                    linhas.Select(l => l.Id).SequenceEqual(linhas.Select(l => l.Id).OrderBy(i => i)),
+                    logic.DevolveLinhasHistorico("OVF", 9844).Count);
+            });
+            Assert.Equal("OVF9842:55", r.Item1);
+            Assert.Equal(new[] { "FAT/1/40", "FO/2/10", "ORC/1/5" }, r.Item2.Split(';').OrderBy(x => x));
+            Assert.True(r.Item3);
+            Assert.Equal(0, r.Item4);
+        }
     }
 }
