@@ -1674,7 +1674,8 @@ CREATE TABLE IF NOT EXISTS tbEquivalencias_Internas (
 -- since tbArtigos_Logic also reads them through the Gestoc connection that it is given.
 CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
-  teDescricao VARCHAR(100) NOT NULL
+  teDescricao VARCHAR(100) NOT NULL,
+  byFilial INT NOT NULL DEFAULT 0
 );
 
 -- PelneRex (src/PelneRex, ~/Querys/RotaMais/ and ~/Querys/PelneRex/): fleet routes and vehicles, their movements and

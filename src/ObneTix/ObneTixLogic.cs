@@ -1,7 +1,7 @@
 using Logic.Zensazo;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocSistema;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.ObneTix;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,10 +29,10 @@ namespace Logic.ObneTix
 
             var tipoDocumentoIntegracao = configLogic.DevolveRegistoUnico("ObneTix_DocuemntosGerarEncomenda").Valor;
 
-            var cliente = clienteLogic.DevolveRegistos(string.Empty, cabecalhoModel.IdCliente, string.Empty).FirstOrDefault();
+            var cliente = clienteLogic.DevolveRegistos(string.Empty, cabecalhoModel.IdCliente, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, null, null).FirstOrDefault();
             var restricoes = restricaoLogic.DevolveRegistos(0, cliente.inCodigo, 1, "").FirstOrDefault();
             var condiPagamento = condicoesPagamentoLogic.DevolveRegistos(restricoes.byCondicao_Pagamento).FirstOrDefault();
-            var expedicoes = expedicoesLogic.DevolveRegistos(cabecalhoModel.IdMetodoEnvio).FirstOrDefault();
+            var expedicoes = expedicoesLogic.DevolveRegistos(cabecalhoModel.IdMetodoEnvio, null, string.Empty, null, null).FirstOrDefault();
             var tiposDocs = ccCliDocLogic.DevolveRegistos(tipoDocumentoIntegracao).FirstOrDefault();
             var registoOperador = operadoresLogic.DevolveRegistos(string.Empty, cabecalhoModel.IdOperador, 0).FirstOrDefault();
             var registoArmazem = (from x in armazensLogic.DevolveTodos()
@@ -163,7 +163,7 @@ namespace Logic.ObneTix
                     inVersao = 0,
                     teEntidade_Facturacao = "E",
                     nuCambio = 1f,
-                    loMostrar_Mensagem_Outras_Isencoes = 0,
+                    loMostrar_Mensagem_Outras_Isencoes = false,
                     teAssinatura_Dados = "",
                     teCodigo_Identificacao_AT = "",
                     inPrecos_Imprimiu = 0,
@@ -178,7 +178,7 @@ namespace Logic.ObneTix
                 };
 
                 string msg;
-                int cabDocumento = cabecalhosLogic.AdicionaRegisto(cabecalhos, out msg);
+                int cabDocumento = cabecalhosLogic.AdicionaRegisto(cabecalhos, out msg, null);
 
                 if (msg != "OK" || cabDocumento == 0)
                 {
@@ -276,11 +276,11 @@ namespace Logic.ObneTix
                             {
                                 linha.moPreco_Medio = linhaArtigo.moPreco_Custo_Medio;
                             }
-                            linha.moPreco_Unitario_Bruto = (float)item.PrecoUnitario;
+                            linha.moPreco_Unitario_Bruto = (decimal)item.PrecoUnitario;
                             linha.moPreco_Unitario_Descontado = item.PrecoUnitarioDescontado;
                             linha.moPreco_Unitario_Liquido = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.nuQuantidade = (float)item.Quantidade;
-                            linha.nuDesconto_Linha_Primeiro_Percentagem = (float)item.Desconto;
+                            linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)item.Desconto;
                             linha.nuDesconto_Linha_Segundo_Percentagem = 0;
                             linha.nuDesconto_Linha_Terceiro_Percentagem = 0;
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
@@ -293,8 +293,8 @@ namespace Logic.ObneTix
                             linha.moDesconto_Comercial_Total_Valor = 0;
                             linha.moDesconto_Unitario_Valor = linha.moDesconto_Linha_Unitario_Valor + linha.moDesconto_Comercial_Unitario_Valor;
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
-                            linha.nuDesconto_Percentagem = (float)item.Desconto;
-                            linha.nuIva_Taxa = (float)decimal.Parse(taxaIvaRecuperavelGlobal);
+                            linha.nuDesconto_Percentagem = (decimal)item.Desconto;
+                            linha.nuIva_Taxa = (decimal)decimal.Parse(taxaIvaRecuperavelGlobal);
                             linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
@@ -406,7 +406,7 @@ namespace Logic.ObneTix
                             linha.moPreco_Unitario_Descontado = item.PrecoUnitarioDescontado;
                             linha.moPreco_Unitario_Liquido = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.nuQuantidade = (float)item.Quantidade;
-                            linha.nuDesconto_Linha_Primeiro_Percentagem = (float)item.Desconto;
+                            linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)item.Desconto;
                             linha.nuDesconto_Linha_Segundo_Percentagem = 0;
                             linha.nuDesconto_Linha_Terceiro_Percentagem = 0;
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
@@ -419,8 +419,8 @@ namespace Logic.ObneTix
                             linha.moDesconto_Comercial_Total_Valor = 0;
                             linha.moDesconto_Unitario_Valor = linha.moDesconto_Linha_Unitario_Valor + linha.moDesconto_Comercial_Unitario_Valor;
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
-                            linha.nuDesconto_Percentagem = (float)item.Desconto;
-                            linha.nuIva_Taxa = (float)decimal.Parse(taxaIvaRecuperavelGlobal);
+                            linha.nuDesconto_Percentagem = (decimal)item.Desconto;
+                            linha.nuIva_Taxa = (decimal)decimal.Parse(taxaIvaRecuperavelGlobal);
                             linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
@@ -528,11 +528,11 @@ namespace Logic.ObneTix
                             {
                                 linha.moPreco_Medio = linhaArtigo.moPreco_Custo_Medio;
                             }
-                            linha.moPreco_Unitario_Bruto = (float)item.PrecoUnitario;
+                            linha.moPreco_Unitario_Bruto = (decimal)item.PrecoUnitario;
                             linha.moPreco_Unitario_Descontado = item.PrecoUnitarioDescontado;
                             linha.moPreco_Unitario_Liquido = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.nuQuantidade = (float)item.Quantidade;
-                            linha.nuDesconto_Linha_Primeiro_Percentagem = (float)item.Desconto;
+                            linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)item.Desconto;
                             linha.nuDesconto_Linha_Segundo_Percentagem = 0;
                             linha.nuDesconto_Linha_Terceiro_Percentagem = 0;
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
@@ -545,8 +545,8 @@ namespace Logic.ObneTix
                             linha.moDesconto_Comercial_Total_Valor = 0;
                             linha.moDesconto_Unitario_Valor = linha.moDesconto_Linha_Unitario_Valor + linha.moDesconto_Comercial_Unitario_Valor;
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
-                            linha.nuDesconto_Percentagem = (float)item.Desconto;
-                            linha.nuIva_Taxa = (float)decimal.Parse(taxaIvaRecuperavelGlobal);
+                            linha.nuDesconto_Percentagem = (decimal)item.Desconto;
+                            linha.nuIva_Taxa = (decimal)decimal.Parse(taxaIvaRecuperavelGlobal);
                             linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
