@@ -18,7 +18,7 @@ namespace Dal
         /// <summary>
         /// The ids of the new lines, in order; stops at the first line the database refuses, with its message. With
         /// numera, the lines take the document's next line numbers (inNumero_Linha); with executaProcedureNULL, null
-        /// texts are written as ''.
+        /// texts are written as ''. The message is "OK" when every line went in.
         /// </summary>
         public static List<int> Insere<T>(string con, string tabela, string colunaTipo, string colunaNumero, string[] colunas, List<T> linhas,
             bool numera, bool executaProcedureNULL, out string saiMensagem)
@@ -41,6 +41,7 @@ namespace Dal
                 if (numera) typeof(T).GetProperty("inNumero_Linha").SetValue(linha, parametros["inNumero_Linha"]);
                 ids.Add(id);
             }
+            if (ids.Count == linhas.Count) saiMensagem = "OK";
             return ids;
         }
 

@@ -1405,7 +1405,7 @@ namespace Logic.Tests
             BaseDados.Executa("gestoc", Artigos + "; DELETE FROM tbDescontos; INSERT INTO tbDescontos (inFamilia, tePreco_Tipo, nuDesconto) VALUES (9511,'1',10);" +
                 "DELETE FROM tbClientes WHERE inCodigo = 9551; INSERT INTO tbClientes (inCodigo, teNome, byPreco) VALUES (9551,'Z5 Oficina',1);" +
                 "DELETE FROM tbStocks WHERE inArtigo = 9511; INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9511,1,2),(9511,2,1)");
-            BaseDados.Executa("gestoc", "DELETE FROM tbArmazens; INSERT INTO tbArmazens VALUES (1,'Sede'),(2,'Filial')");
+            BaseDados.Executa("gestoc", "DELETE FROM tbArmazens; INSERT INTO tbArmazens (byCodigo, teDescricao) VALUES (1,'Sede'),(2,'Filial')");
             var (pagina, paginas, comStock, nenhum, preco, escritas, recusa) = AspNet.Executa(() =>
             {
                 var logic = new tbArtigos_Logic();
