@@ -5,13 +5,14 @@ using Dal.ZensazoOnline.Data.Encomendas.Classes;
 using System.Web.Configuration;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.Zensazo;
-using Logic.ZensazoOnline.Model.Encomendas;
-using Logic.ZensazoOnline.DateTme.Utilizadores.Classes;
+using Logic.GestocOnline.Model.Encomendas;
+using Logic.GestocOnline.ValdaZo.Utilizadores.Classes;
+using Logic.GestocOnline.ValdaZo.Encomendas.Classes;
 using System.Web;
 
 namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
 {
-    public class EncomendasTemp_Cab_Logic : Interfaces.IEncomendasTemp_Cab_Logic
+    public class EncomendasTemp_Cab_Logic : GestocOnline.ValdaZo.Encomendas.Interfaces.IEncomendasTemp_Cab_Logic
     {
         private tbEncomendasTemp_Cab_Dal tbEncomendasTempCabDal = new tbEncomendasTemp_Cab_Dal(new Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazoOnline").Valor);
 
@@ -26,19 +27,19 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
 
         public decimal DevolveValorEncomenda(string utilizador, int idCliente, string tipoDocumento, out int idCabecalho)
         {
-            Logic.ZensazoOnline.DateTme.Utilizadores.Classes.tbUtilizadores_Logic tbUtilizadoresLogic=new tbUtilizadores_Logic();
+            Logic.GestocOnline.ValdaZo.Utilizadores.Classes.tbUtilizadores_Logic tbUtilizadoresLogic=new tbUtilizadores_Logic();
             int day = tbUtilizadoresLogic.DevolveRegistoPorId(utilizador).IdUltimoArmazem;
             idCabecalho = DevolveRegistos(0, idCliente, day, tipoDocumento, utilizador).Select(x => x.Id).FirstOrDefault();
             if (idCabecalho == 0) return 0;
 
-            Logic.ZensazoOnline.DateTme.Encomendas.Classes.EncomendasTemp_Lin_Logic linhasLogic = new EncomendasTemp_Lin_Logic();
-            decimal b = linhasLogic.DevolveRegistos(idCabecalho).Sum(x => x.Total);
+            Logic.GestocOnline.ValdaZo.Encomendas.Classes.EncomendasTemp_Lin_Logic linhasLogic = new EncomendasTemp_Lin_Logic();
+            decimal b = linhasLogic.DevolveRegistos(idCabecalho, null).Sum(x => x.Total);
             return b;
         }
         public bool ApagaRegisto(int idCabecalho, out string saiMensagem)
         {
             EncomendasTemp_Lin_Logic encomendasTemp_Lin_Logic = new EncomendasTemp_Lin_Logic();
-            List<EncomendasTemp_Lin_Model> linhasEncomenda = encomendasTemp_Lin_Logic.DevolveRegistos(idCabecalho);
+            List<EncomendasTemp_Lin_Model> linhasEncomenda = encomendasTemp_Lin_Logic.DevolveRegistos(idCabecalho, null);
 
             foreach (EncomendasTemp_Lin_Model linha in linhasEncomenda)
             {
@@ -55,10 +56,10 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             total = 0;
             saiMensagemFora = "OK";
             Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic configuracoes_Logic=new Configuracoes_Logic();
-            Logic.ZensazoOnline.DateTme.Encomendas.Classes.EncomendasTemp_Lin_Logic linhasLogic = new EncomendasTemp_Lin_Logic();
+            Logic.GestocOnline.ValdaZo.Encomendas.Classes.EncomendasTemp_Lin_Logic linhasLogic = new EncomendasTemp_Lin_Logic();
             tbArtigos_Logic tbArtigosLogic = new tbArtigos_Logic();
 
-            List<Logic.ZensazoOnline.Model.Encomendas.EncomendasTemp_Cab_Model> registos = DevolveRegistos(0, idCliente, idArmazem, tipoDocumento, utilizador);
+            List<Logic.GestocOnline.Model.Encomendas.EncomendasTemp_Cab_Model> registos = DevolveRegistos(0, idCliente, idArmazem, tipoDocumento, utilizador);
             if (registos.Count == 0)
             {
                 bool adicionaCabecalho = NovoRegisto(utilizador, idCliente, tipoDocumento, idVendedor, idArmazem, out idCabecalho);
@@ -71,7 +72,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             else
             {
                 idCabecalho = registos.First().Id;
-                var linhasOrdenadas = linhasLogic.DevolveRegistos(idCabecalho).OrderByDescending(x => x.IdLinha);
+                var linhasOrdenadas = linhasLogic.DevolveRegistos(idCabecalho, null).OrderByDescending(x => x.IdLinha);
                 if (linhasOrdenadas.Any())
                     idProximaLinha = linhasOrdenadas.FirstOrDefault().IdLinha;
             }
@@ -89,7 +90,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             decimal pesoRate = diversos == true ? (decimal)artigoGenerico.nuPeso : (decimal)lc1.First().nuPeso;
             if (precoCompra == 0) precoCompra = lc1.FirstOrDefault().moPreco_Custo;
 
-            Logic.ZensazoOnline.Model.Encomendas.EncomendasTemp_Lin_Model linha = new EncomendasTemp_Lin_Model
+            Logic.GestocOnline.Model.Encomendas.EncomendasTemp_Lin_Model linha = new EncomendasTemp_Lin_Model
             {
                 IdProduto = diversos == true ? artigoGenerico.inNumero : lc1.First().inNumero,
                 Designacao = diversos == true ? descricao : lc1.First().teDesignacao,
@@ -152,10 +153,10 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
         public bool NovoRegisto(string utilizador, int idCliente, string tipoDocumento, int idVendedor, int idArmazem, out int saiId)
         {
             Logic.Zensazo.tbClientes_Logic clientesLogic = new tbClientes_Logic();
-            global::Model.Zensazo.tbClientes_Model clientesModel = clientesLogic.DevolveRegistos(string.Empty, idCliente).FirstOrDefault();
+            global::Model.Zensazo.tbClientes_Model clientesModel = clientesLogic.DevolveRegistos(string.Empty, idCliente, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, null, null).FirstOrDefault();
             Logic.Zensazo.tbCCCliDocumentos_Logic cCCliDocumentos_Logic = new Logic.Zensazo.tbCCCliDocumentos_Logic();
             int idTipo = cCCliDocumentos_Logic.DevolveNivelDocumento_PorCodigo(tipoDocumento);
-            Logic.ZensazoOnline.Model.Encomendas.EncomendasTemp_Cab_Model cabecalho = new EncomendasTemp_Cab_Model
+            Logic.GestocOnline.Model.Encomendas.EncomendasTemp_Cab_Model cabecalho = new EncomendasTemp_Cab_Model
             {
                 Id = 0,
                 Utilizador = utilizador,
@@ -189,15 +190,15 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             Logic.Zensazo.tbCondicoes_Pagamento_Logic tbCondicoes_PagamentoLogic = new Zensazo.tbCondicoes_Pagamento_Logic();
             Logic.Zensazo.tbExpedicoes_Logic tbExpedicoesLogic = new Zensazo.tbExpedicoes_Logic();
             Logic.Zensazo.tbCCCliDocumentos_Logic tbCCCliDocumentosLogic = new Zensazo.tbCCCliDocumentos_Logic();
-            Logic.ZensazoOnline.DateTme.Utilizadores.Classes.tbUtilizadores_Logic tbUtilizadoresLogic = new tbUtilizadores_Logic();
-            Logic.ZensazoSistema.tbArmazens_Logic tbArmazensLogic = new Logic.ZensazoSistema.tbArmazens_Logic();
+            Logic.GestocOnline.ValdaZo.Utilizadores.Classes.tbUtilizadores_Logic tbUtilizadoresLogic = new tbUtilizadores_Logic();
+            Logic.GestocSistema.tbArmazens_Logic tbArmazensLogic = new Logic.GestocSistema.tbArmazens_Logic();
             Logic.Zensazo.tbVendas_Cabecalhos_Logic linhasLogic = new Logic.Zensazo.tbVendas_Cabecalhos_Logic();
             EncomendasTemp_Lin_Logic tmpLinLogic = new EncomendasTemp_Lin_Logic();
             Logic.Zensazo.tbVendas_Linhas_Logic zensazoLinhasLogic = new Logic.Zensazo.tbVendas_Linhas_Logic();
             Logic.Zensazo.tbVendas_Guias_Linhas_Logic zensazoGuiasLinhasLogic = new Logic.Zensazo.tbVendas_Guias_Linhas_Logic();
             Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic zensazoEncomendasLinhastLogic = new Logic.Zensazo.tbVendas_Encomendas_Linhas_Logic();
             Logic.Zensazo.tbGlobais_Logic tbGlobaisLogic=new Logic.Zensazo.tbGlobais_Logic();
-            Logic.ZensazoOnline.Model.Encomendas.EncomendasTemp_Cab_Model cabecalho = DevolveRegistos(idCabecalho, 0, 0, string.Empty, string.Empty).FirstOrDefault();
+            Logic.GestocOnline.Model.Encomendas.EncomendasTemp_Cab_Model cabecalho = DevolveRegistos(idCabecalho, 0, 0, string.Empty, string.Empty).FirstOrDefault();
 
             if(cabecalho==null)
             {
@@ -205,22 +206,22 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                 return false;
             }
 
-            global::Model.Zensazo.tbClientes_Model clientesModel = tbClientesLogic.DevolveRegistos(string.Empty, cabecalho.IdCliente).FirstOrDefault(); 
+            global::Model.Zensazo.tbClientes_Model clientesModel = tbClientesLogic.DevolveRegistos(string.Empty, cabecalho.IdCliente, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, null, null).FirstOrDefault(); 
             if (clientesModel == null)
             {
                 saiMensagemFinalizar = "Clinte não encontrado";
                 return false;
             }
 
-            global::Model.Zensazo.tbRestricoes_Model restricao = tbRestricoesLogic.DevolveRegistos(0, clientesModel.inCodigo, 1).FirstOrDefault();
+            global::Model.Zensazo.tbRestricoes_Model restricao = tbRestricoesLogic.DevolveRegistos(0, clientesModel.inCodigo, 1, "").FirstOrDefault();
             global::Model.Zensazo.tbCondicoes_Pagamento_Model condicoesPagamentoModel = tbCondicoes_PagamentoLogic.DevolveRegistos(restricao.byCondicao_Pagamento).FirstOrDefault();
-            global::Model.Zensazo.tbExpedicoes_Model expedicaoModel = tbExpedicoesLogic.DevolveRegistos(metodoEnvio != 0 ? metodoEnvio : clientesModel.byExpedicao).FirstOrDefault();
+            global::Model.Zensazo.tbExpedicoes_Model expedicaoModel = tbExpedicoesLogic.DevolveRegistos(metodoEnvio != 0 ? metodoEnvio : clientesModel.byExpedicao, null, string.Empty, null, null).FirstOrDefault();
             global::Model.Zensazo.tbCCCliDocumentos_Model ccCliDocumentosModel = tbCCCliDocumentosLogic.DevolveRegistos(cabecalho.TipoDocumento).FirstOrDefault();
             var utilizador = tbUtilizadoresLogic.DevolveRegistos(0, utilizadorLogado).FirstOrDefault();
             var armazem = tbArmazensLogic.DevolveTodos().Where(x => x.byCodigo == cabecalho.IdArmazem).FirstOrDefault();
 
 
-            List<Logic.ZensazoOnline.Model.Encomendas.EncomendasTemp_Lin_Model> linhasEncomenda = tmpLinLogic.DevolveRegistos(cabecalho.Id);
+            List<Logic.GestocOnline.Model.Encomendas.EncomendasTemp_Lin_Model> linhasEncomenda = tmpLinLogic.DevolveRegistos(cabecalho.Id, null);
 
             string taxaIva = tbGlobaisLogic.DevolveRegistos("Zensazo_1004_Predefinida").First().teValor;
             decimal totalLiquido = 0 ;
@@ -324,7 +325,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                 inVersao = 0,
                 teEntidade_Facturacao = "E",
                 nuCambio = 1,
-                loMostrar_Mensagem_Outras_Isencoes = 0,
+                loMostrar_Mensagem_Outras_Isencoes = false,
                 teAssinatura_Dados = "",
                 teCodigo_Identificacao_AT = "",
                 inPrecos_Imprimiu = 0,
@@ -338,7 +339,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                 inDocumento_Numero=0                
             };
 
-            int saiNumeroDocumento = linhasLogic.AdicionaRegisto(cab, out string mensagem);
+            int saiNumeroDocumento = linhasLogic.AdicionaRegisto(cab, out string mensagem, null);
             if (mensagem != "OK" || idCabecalho==0)
             {
                 saiMensagemFinalizar = "Erro ao criar o cabeçalho" + mensagem;
@@ -431,16 +432,16 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
                     else
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (float)linha.PrecoUni;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)linha.PrecoUni;
                     linhasZensazoModel.moPreco_Unitario_Descontado = linha.PrecoUniDescontado;
                     linhasZensazoModel.moPreco_Unitario_Liquido = linha.PrecoUniComIva;
                     linhasZensazoModel.nuQuantidade = (float)linha.Quantidade;
-                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (float)linha.DscPrimeiro;
+                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)linha.DscPrimeiro;
                     linhasZensazoModel.nuDesconto_Linha_Segundo_Percentagem = (float)linha.DscSegundo;
                     linhasZensazoModel.nuDesconto_Linha_Terceiro_Percentagem = (float)linha.DscTerceiro;
                     linhasZensazoModel.nuDesconto_Linha_Quarto_Percentagem = (float)linha.DscQuarto;
                     linhasZensazoModel.nuDesconto_Linha_Quinto_Percentagem = (float)linha.DscQuinto;
-                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (float)linha.PercentagemDescontosLin;
+                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (decimal)linha.PercentagemDescontosLin;
                     linhasZensazoModel.moDesconto_Linha_Unitario_Valor = linha.TotalPrimeiroDscUni + linha.TotalDscSegundoUni + linha.TotalDscTerceiroUni + linha.TotalDscQuartoUni + linha.TotalDscQuintoUni;
                     linhasZensazoModel.moDesconto_Linha_Total_Valor = linha.TotalPrimeiroDsc + linha.TotalDscSegundo + linha.TotalDscTerceiro + linha.TotalDscQuarto + linha.TotalDscQuinto;
                     linhasZensazoModel.nuDesconto_Comercial_Percentagem = (float)linha.DscCliente;
@@ -448,8 +449,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Comercial_Total_Valor = linha.TotalDscCliente;
                     linhasZensazoModel.moDesconto_Unitario_Valor = linhasZensazoModel.moDesconto_Linha_Unitario_Valor + linhasZensazoModel.moDesconto_Comercial_Unitario_Valor;
                     linhasZensazoModel.moDesconto_Total_Valor = linhasZensazoModel.moDesconto_Linha_Total_Valor + linhasZensazoModel.moDesconto_Comercial_Total_Valor;
-                    linhasZensazoModel.nuDesconto_Percentagem = (float)linha.PercentagemDescontosTot;
-                    linhasZensazoModel.nuIva_Taxa = (float)linha.TaxaIva;
+                    linhasZensazoModel.nuDesconto_Percentagem = (decimal)linha.PercentagemDescontosTot;
+                    linhasZensazoModel.nuIva_Taxa = (decimal)linha.TaxaIva;
                     linhasZensazoModel.moIva_Unitario_Valor = linha.TotalIvaUn;
                     linhasZensazoModel.moIva_Total_Valor = linha.TotalIva;
                     linhasZensazoModel.moPreco_Total_Bruto = linha.TotalIliquido;
@@ -532,7 +533,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.loNumero_Serie = false;
                     linhasZensazoModel.teReferencia_Fornecedor = "";
                     linhasZensazoModel.moPreco_Medio = 0;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (float)valorPortes;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Descontado = valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Liquido = valorPortes;
                     linhasZensazoModel.nuQuantidade = 1;
@@ -550,7 +551,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Unitario_Valor = 0;
                     linhasZensazoModel.moDesconto_Total_Valor = 0;
                     linhasZensazoModel.nuDesconto_Percentagem = 0;
-                    linhasZensazoModel.nuIva_Taxa = float.Parse(taxaIva);
+                    linhasZensazoModel.nuIva_Taxa = decimal.Parse(taxaIva);
                     linhasZensazoModel.moIva_Unitario_Valor = 0;
                     linhasZensazoModel.moIva_Total_Valor = 0;
                     linhasZensazoModel.moPreco_Total_Bruto = valorPortes;
@@ -756,12 +757,12 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moPreco_Unitario_Descontado = linha.PrecoUniDescontado;
                     linhasZensazoModel.moPreco_Unitario_Liquido = linha.PrecoUniComIva;
                     linhasZensazoModel.nuQuantidade = (float)linha.Quantidade;
-                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (float)linha.DscPrimeiro;
+                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)linha.DscPrimeiro;
                     linhasZensazoModel.nuDesconto_Linha_Segundo_Percentagem = (float)linha.DscSegundo;
                     linhasZensazoModel.nuDesconto_Linha_Terceiro_Percentagem = (float)linha.DscTerceiro;
                     linhasZensazoModel.nuDesconto_Linha_Quarto_Percentagem = (float)linha.DscQuarto;
                     linhasZensazoModel.nuDesconto_Linha_Quinto_Percentagem = (float)linha.DscQuinto;
-                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (float)linha.PercentagemDescontosLin;
+                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (decimal)linha.PercentagemDescontosLin;
                     linhasZensazoModel.moDesconto_Linha_Unitario_Valor = linha.TotalPrimeiroDscUni + linha.TotalDscSegundoUni + linha.TotalDscTerceiroUni + linha.TotalDscQuartoUni + linha.TotalDscQuintoUni;
                     linhasZensazoModel.moDesconto_Linha_Total_Valor = linha.TotalPrimeiroDsc + linha.TotalDscSegundo + linha.TotalDscTerceiro + linha.TotalDscQuarto + linha.TotalDscQuinto;
                     linhasZensazoModel.nuDesconto_Comercial_Percentagem = (float)linha.DscCliente;
@@ -769,8 +770,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Comercial_Total_Valor = linha.TotalDscCliente;
                     linhasZensazoModel.moDesconto_Unitario_Valor = linhasZensazoModel.moDesconto_Linha_Unitario_Valor + linhasZensazoModel.moDesconto_Comercial_Unitario_Valor;
                     linhasZensazoModel.moDesconto_Total_Valor = linhasZensazoModel.moDesconto_Linha_Total_Valor + linhasZensazoModel.moDesconto_Comercial_Total_Valor;
-                    linhasZensazoModel.nuDesconto_Percentagem = (float)linha.PercentagemDescontosTot;
-                    linhasZensazoModel.nuIva_Taxa = (float)linha.TaxaIva;
+                    linhasZensazoModel.nuDesconto_Percentagem = (decimal)linha.PercentagemDescontosTot;
+                    linhasZensazoModel.nuIva_Taxa = (decimal)linha.TaxaIva;
                     linhasZensazoModel.moIva_Unitario_Valor = linha.TotalIvaUn;
                     linhasZensazoModel.moIva_Total_Valor = linha.TotalIva;
                     linhasZensazoModel.moPreco_Total_Bruto = linha.TotalIliquido;
@@ -871,7 +872,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Unitario_Valor = 0;
                     linhasZensazoModel.moDesconto_Total_Valor = 0;
                     linhasZensazoModel.nuDesconto_Percentagem = 0;
-                    linhasZensazoModel.nuIva_Taxa = float.Parse(taxaIva);
+                    linhasZensazoModel.nuIva_Taxa = decimal.Parse(taxaIva);
                     linhasZensazoModel.moIva_Unitario_Valor = 0;
                     linhasZensazoModel.moIva_Total_Valor = 0;
                     linhasZensazoModel.moPreco_Total_Bruto = valorPortes;
@@ -1071,16 +1072,16 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
                     else
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (float)linha.PrecoUni;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)linha.PrecoUni;
                     linhasZensazoModel.moPreco_Unitario_Descontado = linha.PrecoUniDescontado;
                     linhasZensazoModel.moPreco_Unitario_Liquido = linha.PrecoUniComIva;
                     linhasZensazoModel.nuQuantidade = (float)linha.Quantidade;
-                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (float)linha.DscPrimeiro;
+                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)linha.DscPrimeiro;
                     linhasZensazoModel.nuDesconto_Linha_Segundo_Percentagem = (float)linha.DscSegundo;
                     linhasZensazoModel.nuDesconto_Linha_Terceiro_Percentagem = (float)linha.DscTerceiro;
                     linhasZensazoModel.nuDesconto_Linha_Quarto_Percentagem = (float)linha.DscQuarto;
                     linhasZensazoModel.nuDesconto_Linha_Quinto_Percentagem = (float)linha.DscQuinto;
-                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (float)linha.PercentagemDescontosLin;
+                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (decimal)linha.PercentagemDescontosLin;
                     linhasZensazoModel.moDesconto_Linha_Unitario_Valor = linha.TotalPrimeiroDscUni + linha.TotalDscSegundoUni + linha.TotalDscTerceiroUni + linha.TotalDscQuartoUni + linha.TotalDscQuintoUni;
                     linhasZensazoModel.moDesconto_Linha_Total_Valor = linha.TotalPrimeiroDsc + linha.TotalDscSegundo + linha.TotalDscTerceiro + linha.TotalDscQuarto + linha.TotalDscQuinto;
                     linhasZensazoModel.nuDesconto_Comercial_Percentagem = (float)linha.DscCliente;
@@ -1088,8 +1089,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Comercial_Total_Valor = linha.TotalDscCliente;
                     linhasZensazoModel.moDesconto_Unitario_Valor = linhasZensazoModel.moDesconto_Linha_Unitario_Valor + linhasZensazoModel.moDesconto_Comercial_Unitario_Valor;
                     linhasZensazoModel.moDesconto_Total_Valor = linhasZensazoModel.moDesconto_Linha_Total_Valor + linhasZensazoModel.moDesconto_Comercial_Total_Valor;
-                    linhasZensazoModel.nuDesconto_Percentagem = (float)linha.PercentagemDescontosTot;
-                    linhasZensazoModel.nuIva_Taxa = (float)linha.TaxaIva;
+                    linhasZensazoModel.nuDesconto_Percentagem = (decimal)linha.PercentagemDescontosTot;
+                    linhasZensazoModel.nuIva_Taxa = (decimal)linha.TaxaIva;
                     linhasZensazoModel.moIva_Unitario_Valor = linha.TotalIvaUn;
                     linhasZensazoModel.moIva_Total_Valor = linha.TotalIva;
                     linhasZensazoModel.moPreco_Total_Bruto = linha.TotalIliquido;
@@ -1172,7 +1173,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.loNumero_Serie = false;
                     linhasZensazoModel.teReferencia_Fornecedor = "";
                     linhasZensazoModel.moPreco_Medio = 0;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (float)valorPortes;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Descontado = valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Liquido = valorPortes;
                     linhasZensazoModel.nuQuantidade = 1;
@@ -1190,7 +1191,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Unitario_Valor = 0;
                     linhasZensazoModel.moDesconto_Total_Valor = 0;
                     linhasZensazoModel.nuDesconto_Percentagem = 0;
-                    linhasZensazoModel.nuIva_Taxa = float.Parse(taxaIva);
+                    linhasZensazoModel.nuIva_Taxa = decimal.Parse(taxaIva);
                     linhasZensazoModel.moIva_Unitario_Valor = 0;
                     linhasZensazoModel.moIva_Total_Valor = 0;
                     linhasZensazoModel.moPreco_Total_Bruto = valorPortes;
