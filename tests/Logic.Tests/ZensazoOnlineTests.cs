@@ -1,6 +1,7 @@
 using System.Linq;
 using Logic.GestocOnline.Model.Utilizadores;
 using Logic.ZensazoOnline.DateTme.Utilizadores.Classes;
+using Logic.ZensazoOnline.DateTme.Encomendas.Classes;
 using Xunit;
 
 namespace Logic.Tests
@@ -69,6 +70,45 @@ namespace Logic.Tests
             Assert.False(r.Item5);
             Assert.Contains("IpExterno", r.Item6);
             Assert.Equal(3L, BaseDados.Escalar("gestoconline", "SELECT COUNT(*) FROM tbUtilizadoresHistoricoAcessos WHERE Utilizador LIKE 'w3%'"));
+        }
+    
+        [Fact]
+        public void CarrinhoCriadoComOClienteValorDasLinhasEApagado()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo = 9852; INSERT INTO tbClientes (inCodigo, teNome, teMorada, teContribuinte) VALUES (9852, 'Cliente Carrinho', 'Rua A', '985200001');" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'V4EN'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('V4EN', 'Encomenda V4', 2)");
+            BaseDados.Executa("gestoconline", "DELETE FROM tbEncomendasTemp_Lin WHERE IdEncomendasTemp_Cab IN (SELECT Id FROM tbEncomendasTemp_Cab WHERE Utilizador = 'v4_ana');" +
+                "DELETE FROM tbEncomendasTemp_Cab WHERE Utilizador = 'v4_ana'; DELETE FROM tbUtilizadores WHERE Utilizador = 'v4_ana';" +
+                "INSERT IGNORE INTO tbGruposUtilizadores (Id, Designacao) VALUES (984, 'Carrinho V4')");
+            var (criado, id, cabecalho, vazio) = AspNet.Executa(() =>
+            {
+                new Logic.GestocOnline.ValdaZo.Utilizadores.Classes.tbUtilizadores_Logic().NovoUtilizador(new Utilizadores_Model { IdGrupoUtilizador = 984, Utilizador = "v4_ana",
+                    SenhaAcesso = "segredo1", ChaveDesbloqueio = "desbloqueio-v4", ChaveAplicacao = "aplicacao-portal", Ativo = true }, out _);
+                var logic = new EncomendasTemp_Cab_Logic();
+                var ok = logic.NovoRegisto("v4_ana", 9852, "V4EN", 7, 98, out int saiId);
+                var c = logic.DevolveRegistos(0, 9852, 98, "V4EN", "v4_ana").Single();
+                return (ok, saiId, c.Id + ";" + c.Nome + ";" + c.Morada + ";" + c.Nif + ";" + c.IdTipo + ";" + c.IdVendedor, logic.DevolveRegistos(0, 9852, 97, "V4EN", "v4_ana").Count);
+            });
+            Assert.True(criado);
+            Assert.Equal(id + ";Cliente Carrinho;Rua A;985200001;2;7", cabecalho);
+            Assert.Equal(0, vazio);
+            BaseDados.Executa("gestoconline", "UPDATE tbUtilizadores SET IdUltimoArmazem = 98 WHERE Utilizador = 'v4_ana';" +
+                "INSERT INTO tbEncomendasTemp_Lin (IdEncomendasTemp_Cab, IdLinha, Referencia, Quantidade, Total) VALUES (" + id + ", 1, 'A', 1, 12.5), (" + id + ", 2, 'B', 2, 7.5)");
+            var (valor, idValor, apagado, mensagem, recusado, mensagemRecusa) = AspNet.Executa(() =>
+            {
+                var logic = new EncomendasTemp_Cab_Logic();
+                var v = logic.DevolveValorEncomenda("v4_ana", 9852, "V4EN", out int idCabecalho);
+                var a = logic.ApagaRegisto(idCabecalho, out string m);
+                var r = logic.ApagaRegisto(idCabecalho, out string mr);
+                return (v, idCabecalho, a, m, r, mr);
+            });
+            Assert.Equal(20m, valor);
+            Assert.Equal(id, idValor);
+            Assert.True(apagado);
+            Assert.Equal("OK", mensagem);
+            Assert.False(recusado);
+            Assert.Equal("O cabeçalho " + id + " não existe.", mensagemRecusa);
+            Assert.Equal(0L, System.Convert.ToInt64(BaseDados.Escalar("gestoconline", "SELECT COUNT(*) FROM tbEncomendasTemp_Lin WHERE IdEncomendasTemp_Cab = " + id)));
         }
     }
 }
