@@ -73,10 +73,11 @@ namespace Logic.Tests
         }
     
         [Fact]
-        public void CarrinhoCriadoComOClienteValorDasLinhasEApagado()
+        public void CarrinhoCriadoComOClienteArtigoAdicionadoValorEApagado()
         {
             BaseDados.Executa("gestoc", "DELETE FROM tbClientes WHERE inCodigo = 9852; INSERT INTO tbClientes (inCodigo, teNome, teMorada, teContribuinte) VALUES (9852, 'Cliente Carrinho', 'Rua A', '985200001');" +
-                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'V4EN'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('V4EN', 'Encomenda V4', 2)");
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'V4EN'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('V4EN', 'Encomenda V4', 2);" +
+                "DELETE FROM tbArtigos WHERE inNumero = 9853; INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, byIva, moPreco_Custo, nuPeso) VALUES (9853, 'CR-1', 'Escovas', 0, 5, 0.5)");
             BaseDados.Executa("gestoconline", "DELETE FROM tbEncomendasTemp_Lin WHERE IdEncomendasTemp_Cab IN (SELECT Id FROM tbEncomendasTemp_Cab WHERE Utilizador = 'v4_ana');" +
                 "DELETE FROM tbEncomendasTemp_Cab WHERE Utilizador = 'v4_ana'; DELETE FROM tbUtilizadores WHERE Utilizador = 'v4_ana';" +
                 "INSERT IGNORE INTO tbGruposUtilizadores (Id, Designacao) VALUES (984, 'Carrinho V4')");
@@ -94,15 +95,19 @@ namespace Logic.Tests
             Assert.Equal(0, vazio);
             BaseDados.Executa("gestoconline", "UPDATE tbUtilizadores SET IdUltimoArmazem = 98 WHERE Utilizador = 'v4_ana';" +
                 "INSERT INTO tbEncomendasTemp_Lin (IdEncomendasTemp_Cab, IdLinha, Referencia, Quantidade, Total) VALUES (" + id + ", 1, 'A', 1, 12.5), (" + id + ", 2, 'B', 2, 7.5)");
-            var (valor, idValor, apagado, mensagem, recusado, mensagemRecusa) = AspNet.Executa(() =>
+            var (adicionado, inexistente, valor, idValor, apagado, mensagem, recusado, mensagemRecusa) = AspNet.Executa(() =>
             {
                 var logic = new EncomendasTemp_Cab_Logic();
+                var a1 = logic.AdicionaCarrinho("v4_ana", 9852, "V4EN", 7, 10m, 9m, 0m, 0m, 10m, 98, 9853, 2, out decimal total, out string m1, false, "", "", "");
+                var a2 = logic.AdicionaCarrinho("v4_ana", 9852, "V4EN", 7, 10m, 9m, 0m, 0m, 10m, 98, 9859, 1, out _, out string m2, false, "", "", "");
                 var v = logic.DevolveValorEncomenda("v4_ana", 9852, "V4EN", out int idCabecalho);
                 var a = logic.ApagaRegisto(idCabecalho, out string m);
                 var r = logic.ApagaRegisto(idCabecalho, out string mr);
-                return (v, idCabecalho, a, m, r, mr);
+                return (a1 + ";" + m1 + ";" + total.ToString("0.00"), a2 + ";" + m2, v, idCabecalho, a, m, r, mr);
             });
-            Assert.Equal(20m, valor);
+            Assert.Equal("True;OK;18.00", adicionado.Replace(',', '.'));
+            Assert.Equal("False;Artigo Inexistente!", inexistente);
+            Assert.Equal(38m, valor);
             Assert.Equal(id, idValor);
             Assert.True(apagado);
             Assert.Equal("OK", mensagem);
