@@ -12,7 +12,7 @@ namespace Dal
     {
         public static string[] Colunas<T>(params string[] naoColunas)
         {
-            return typeof(T).GetProperties().Select(p => p.Name).Where(n => n != "inCodigo" && !naoColunas.Contains(n)).ToArray();
+            return typeof(T).GetProperties().Select(p => p.Name).Where(n => n != "inCodigo" && !n.StartsWith("nm") && !naoColunas.Contains(n)).ToArray();
         }
 
         /// <summary>
@@ -40,8 +40,8 @@ namespace Dal
                 typeof(T).GetProperty("inCodigo").SetValue(linha, id);
                 if (numera) typeof(T).GetProperty("inNumero_Linha").SetValue(linha, parametros["inNumero_Linha"]);
                 ids.Add(id);
-                saiMensagem = "OK";
             }
+            if (ids.Count == linhas.Count) saiMensagem = "OK";
             return ids;
         }
 
