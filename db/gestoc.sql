@@ -922,7 +922,10 @@ CREATE TABLE IF NOT EXISTS tbViaturas (
   teComplementar_8 VARCHAR(100) NULL,
   loInativo TINYINT(1) NOT NULL DEFAULT 0,
   dhData_Seguro DATETIME NULL,
-  dhData_Inspecao DATETIME NULL
+  dhData_Inspecao DATETIME NULL,
+  inEstado INT NOT NULL DEFAULT 0,
+  inArtigo INT NOT NULL DEFAULT 0,
+  byFilial INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tbViaturas_Alertas (
@@ -2605,4 +2608,27 @@ CREATE TABLE IF NOT EXISTS tbWebS_ArtigosHistorico (
 
 CREATE TABLE IF NOT EXISTS tbWebS_ListagemStd (
   teCodigo VARCHAR(50) NOT NULL PRIMARY KEY
+);
+
+-- Viaturas (fourth wave, x3): the ISV and IUC brackets by cylinder capacity with their tax articles, and the
+-- articles that are vehicle extras.
+
+CREATE TABLE IF NOT EXISTS tbViaturas_ISV (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  inCilindrada_Minima INT NOT NULL DEFAULT 0,
+  inCilindrada_Maxima INT NOT NULL DEFAULT 0,
+  moValor DECIMAL(14,4) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_IUC (
+  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inArtigo INT NOT NULL,
+  inCilindrada_Minima INT NOT NULL DEFAULT 0,
+  inCilindrada_Maxima INT NOT NULL DEFAULT 0,
+  moValor DECIMAL(14,4) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tbViaturas_Extras (
+  inArtigo INT NOT NULL PRIMARY KEY
 );

@@ -1,17 +1,14 @@
 using Dal.Viaturas;
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
-using Logic.ZensazoOnline.Helps;
-using Logic.ZensazoOnline.Model.Configuracoes;
 using Logic.Zensazo;
-using Logic.ZensazoSistema;
+using Logic.GestocSistema;
 using Model.Viaturas;
 using Model.Zensazo;
-using Model.ZensazoOnline.Helps;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using Model.ZensazoSistema;
+using Model.GestocSistema;
 
 namespace Logic.Viaturas
 {
@@ -134,7 +131,7 @@ namespace Logic.Viaturas
             return enviarEmailInterno;
         }
 
-        private string ConstroiHtmlProposta(CabecalhoProposta_Model cabecalho, List<LinhasProposta_Model> linhasProposta, tbFuncionarios_Model funcionario)
+        private string ConstroiHtmlProposta(CabecalhoProposta_Model cabecalho, List<LinhasProposta_Model> linhasProposta, Model.Gestoc.tbFuncionarios_Model funcionario)
         {
             string auxSubject;
             string moradaEnvio;
@@ -242,7 +239,7 @@ namespace Logic.Viaturas
         public bool Vendas_Guias_AlteraLinha(tbVendas_Guias_Linhas_Model modelo, bool apagaSeQuantidadeZero, out string saiMensagem)
         {
             tbVendas_Guias_Linhas_Logic logic = new tbVendas_Guias_Linhas_Logic();
-            var registos = logic.DevolveRegistos(modelo.inCodigo, modelo.inDocumento_Numero, modelo.teDocumento_Tipo, "", "", 0);
+            var registos = logic.DevolveRegistos(modelo.inCodigo, modelo.inGuia_Numero, modelo.teGuia_Tipo, "", "", 0);
 
             if (registos.Any())
             {
