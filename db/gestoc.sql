@@ -1676,7 +1676,8 @@ CREATE TABLE IF NOT EXISTS tbEquivalencias_Internas (
 -- since tbArtigos_Logic also reads them through the Gestoc connection that it is given.
 CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
-  teDescricao VARCHAR(100) NOT NULL
+  teDescricao VARCHAR(100) NOT NULL,
+  byFilial SMALLINT NOT NULL DEFAULT 0
 );
 
 -- PelneRex (src/PelneRex, ~/Querys/RotaMais/ and ~/Querys/PelneRex/): fleet routes and vehicles, their movements and

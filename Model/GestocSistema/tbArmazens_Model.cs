@@ -5,5 +5,7 @@ namespace Model.GestocSistema
         public int byCodigo { get; set; }
 
         public string teDescricao { get; set; }
+
+        public short byFilial { get; set; }
     }
 }

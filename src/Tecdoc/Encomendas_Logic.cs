@@ -89,7 +89,7 @@ namespace Logic.Tecdoc
             //CLIENTE
 
 
-            Model.Gestoc.tbClientes_Model cli = clientesLogic.DevolveRegistos(string.Empty, cab.IdCliente, string.Empty).FirstOrDefault();
+            Model.Zensazo.tbClientes_Model cli = clientesLogic.DevolveRegistos(string.Empty, cab.IdCliente, string.Empty, null, null, null, "", "", "", null, null).FirstOrDefault();
 
             // Only the first client matching cab.IdCliente is used. If there is none, nothing is
             // written and the method returns false.
@@ -97,24 +97,24 @@ namespace Logic.Tecdoc
             {
 
                 //OBTEM DESCONTOS E INFORMAÇÃO DO CLIENTE
-                Model.Gestoc.tbRestricoes_Model res = restricoesLogic.DevolveRegistos(0, cli.inCodigo, 1, "").FirstOrDefault();
+                Model.Zensazo.tbRestricoes_Model res = restricoesLogic.DevolveRegistos(0, cli.inCodigo, 1, "").FirstOrDefault();
                 // Takes the first restrictions record for the client with scope 1. Its payment
                 // condition code then selects cpag, whose byValor later sets the settlement date.
-                Model.Gestoc.tbCondicoes_Pagamento_Model cpag = condPagamentoLogic.DevolveRegistos(res.byCondicao_Pagamento).FirstOrDefault();
+                Model.Zensazo.tbCondicoes_Pagamento_Model cpag = condPagamentoLogic.DevolveRegistos(res.byCondicao_Pagamento).FirstOrDefault();
                 // A carrier id of 0 in the order means "use the client's default". The header
                 // stores cli.byExpedicao as the code but takes its description from the carrier
                 // chosen here. Below, the document type comes from cab.TipoDocumento, and the
                 // warehouse for the header and every line comes from the first order line only.
-                Model.Gestoc.tbExpedicoes_Model exped = expedicoesLogic.DevolveRegistos(cab.IdTransportadora != 0 ? cab.IdTransportadora : cli.byExpedicao).FirstOrDefault();
+                Model.Zensazo.tbExpedicoes_Model exped = expedicoesLogic.DevolveRegistos(cab.IdTransportadora != 0 ? cab.IdTransportadora : cli.byExpedicao, null, "", null, null).FirstOrDefault();
 
                 //TIPO DOCUMENTO
-                Model.Gestoc.tbCCCliDocumentos_Model doc = cccliDocumentosLogic.DevolveRegistos(cab.TipoDocumento).FirstOrDefault();
+                Model.Zensazo.tbCCCliDocumentos_Model doc = cccliDocumentosLogic.DevolveRegistos(cab.TipoDocumento).FirstOrDefault();
 
                 //ARMAZEM
                 Model.GestocSistema.tbArmazens_Model armLin = armazensLogic.DevolveTodos().Where(x => x.byCodigo == linhas.First().IdArmazem).FirstOrDefault();
 
                 //CABEÇALHO
-                Model.Gestoc.tbVendas_Cabecalhos_Model modelo_cab = new Model.Gestoc.tbVendas_Cabecalhos_Model()
+                Model.Zensazo.tbVendas_Cabecalhos_Model modelo_cab = new Model.Zensazo.tbVendas_Cabecalhos_Model()
                 {
                     inEntidade = cli.inCodigo,
                     inCliente = cli.inCodigo,
@@ -126,7 +126,7 @@ namespace Logic.Tecdoc
                     byCondicao_Pagamento = cpag.byCodigo,
                     byOperador = 1,
                     byMoeda = 1, 
-                    byTipo = doc.byTipo,
+                    byTipo = (short)doc.byTipo,
                     teEncomenda = cab.Matricula,
                     teRequisicao = cab.Requisicao == "" ? "ENCOMENDAS ONLINE" : cab.Requisicao,
                     nuDesconto_Comercial = (float)cli.nuDesconto,
@@ -140,7 +140,7 @@ namespace Logic.Tecdoc
                     moTotal_Servicos_Internos = 0,
                     moTotal_Servicos_Externos = 0,
                     meObservacoes = cab.Observacoes,
-                    byExpedicao = cli.byExpedicao,
+                    byExpedicao = (short)cli.byExpedicao,
                     teLocal_Carga = doc.teLocal_Carga,
                     dhData_Carga = DateTime.Now,
                     dhHora_Carga = DateTime.Now,
@@ -198,14 +198,14 @@ namespace Logic.Tecdoc
                     inVersao = 0,
                     teEntidade_Facturacao = "E",
                     nuCambio = 1,
-                    loMostrar_Mensagem_Outras_Isencoes = 0,
+                    loMostrar_Mensagem_Outras_Isencoes = false,
                     teAssinatura_Dados = "",
                     teCodigo_Identificacao_AT = "",
                     inPrecos_Imprimiu = 0,
                     inAutorizador = 0,
                     teFuncionarios = "",
                     byFilial = armLin.byFilial,
-                    byArmazem = armLin.byCodigo,
+                    byArmazem = (short)armLin.byCodigo,
                     teContribuinte = cli.teContribuinte,
                     dhData_Emissao = DateTime.Now,
                     teDocumento_Tipo = cab.TipoDocumento,
@@ -245,7 +245,7 @@ namespace Logic.Tecdoc
 
                         if (!existeViatura)
                         {
-                            viaturaLogic.NovaViatura(new Model.Gestoc.tbViaturas_Model { teMatricula = item }, out erroOut);
+                            viaturaLogic.NovaViatura(new Model.Zensazo.tbViaturas_Model { teMatricula = item }, out erroOut);
                         }
 
                     }
@@ -256,7 +256,7 @@ namespace Logic.Tecdoc
                     // header and vehicles are already saved.
                     if (modelo_cab.byTipo == 0) //FATURA
                     {
-                        var lista_linhas = new List<Model.Gestoc.tbVendas_Linhas_Model>();
+                        var lista_linhas = new List<Model.Zensazo.tbVendas_Linhas_Model>();
                         // Line numbers start at 1 and follow the order of linhas.
                         int num_linha = 0;
 
@@ -267,7 +267,7 @@ namespace Logic.Tecdoc
                             // Lines flagged Gestoc are looked up as a generic article by
                             // IdProduto, which is cast to int. Other lines are looked up by
                             // catalogue brand id and name.
-                            Model.Gestoc.tbArtigos_Model artIns;
+                            Model.Zensazo.tbArtigos_Model artIns;
                             if (fatlin.Gestoc)
                                 artIns = artigosLogic.DevolveArtigoGenerico((int)fatlin.IdProduto);
                             else
@@ -283,7 +283,7 @@ namespace Logic.Tecdoc
 
                             num_linha++;
 
-                            var model_linha = new Model.Gestoc.tbVendas_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             model_linha.inNumero_Linha = num_linha;
@@ -371,16 +371,16 @@ namespace Logic.Tecdoc
                                 model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
                             // The unit gross price is stored as float, so decimal precision beyond
                             // float's range is lost for this field only.
-                            model_linha.moPreco_Unitario_Bruto = (float)fatlin.PrecoUni;
+                            model_linha.moPreco_Unitario_Bruto = (decimal)fatlin.PrecoUni;
                             model_linha.moPreco_Unitario_Descontado = fatlin.PrecoUniDescontado;
                             model_linha.moPreco_Unitario_Liquido = fatlin.PrecoUniComIva;
                             model_linha.nuQuantidade = (float)fatlin.Quantidade;
-                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (float)fatlin.DscPrimeiro;
+                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)fatlin.DscPrimeiro;
                             model_linha.nuDesconto_Linha_Segundo_Percentagem = (float)fatlin.DscSegundo;
                             model_linha.nuDesconto_Linha_Terceiro_Percentagem = (float)fatlin.DscTerceiro;
                             model_linha.nuDesconto_Linha_Quarto_Percentagem = (float)fatlin.DscQuarto;
                             model_linha.nuDesconto_Linha_Quinto_Percentagem = (float)fatlin.DscQuinto;
-                            model_linha.nuDesconto_Linha_Percentagem = (float)fatlin.PercentagemDescontosLin;
+                            model_linha.nuDesconto_Linha_Percentagem = (decimal)fatlin.PercentagemDescontosLin;
                             // The unit line discount is the sum of the five cascaded unit
                             // discounts. The next line sums the five totals in the same way.
                             model_linha.moDesconto_Linha_Unitario_Valor = fatlin.TotalPrimeiroDscUni + fatlin.TotalDscSegundoUni + fatlin.TotalDscTerceiroUni + fatlin.TotalDscQuartoUni + fatlin.TotalDscQuintoUni;
@@ -393,8 +393,8 @@ namespace Logic.Tecdoc
                             // commercial discount of 0.50 gives 2.50.
                             model_linha.moDesconto_Unitario_Valor = model_linha.moDesconto_Linha_Unitario_Valor + model_linha.moDesconto_Comercial_Unitario_Valor;
                             model_linha.moDesconto_Total_Valor = model_linha.moDesconto_Linha_Total_Valor + model_linha.moDesconto_Comercial_Total_Valor;
-                            model_linha.nuDesconto_Percentagem = (float)fatlin.PercentagemDescontosTot;
-                            model_linha.nuIva_Taxa = (float)fatlin.TaxaIva;
+                            model_linha.nuDesconto_Percentagem = (decimal)fatlin.PercentagemDescontosTot;
+                            model_linha.nuIva_Taxa = (decimal)fatlin.TaxaIva;
                             model_linha.moIva_Unitario_Valor = fatlin.TotalIvaUn;
                             model_linha.moIva_Total_Valor = fatlin.TotalIva;
                             model_linha.moPreco_Total_Bruto = fatlin.TotalIliquido;
@@ -411,7 +411,7 @@ namespace Logic.Tecdoc
                         // rate of 0. It is written only when portes is above 0.
                         if (portes > 0)
                         {
-                            var model_linha = new Model.Gestoc.tbVendas_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             // Numbered after the last item line.
@@ -484,7 +484,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (float)portes;
+                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;
@@ -502,7 +502,7 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Unitario_Valor = 0;
                             model_linha.moDesconto_Total_Valor = 0;
                             model_linha.nuDesconto_Percentagem = 0;
-                            model_linha.nuIva_Taxa = (float)0;
+                            model_linha.nuIva_Taxa = (decimal)0;
                             model_linha.moIva_Unitario_Valor = 0;
                             model_linha.moIva_Total_Valor = 0;
                             model_linha.moPreco_Total_Bruto = portes;
@@ -519,7 +519,7 @@ namespace Logic.Tecdoc
                         // neither null nor empty.
                         if (!string.IsNullOrEmpty(cab.Observacoes))
                         {
-                            var model_linha = new Model.Gestoc.tbVendas_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             // Takes the current value of num_linha, which is the number of the
@@ -593,7 +593,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (float)portes;
+                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;
@@ -611,7 +611,7 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Unitario_Valor = 0;
                             model_linha.moDesconto_Total_Valor = 0;
                             model_linha.nuDesconto_Percentagem = 0;
-                            model_linha.nuIva_Taxa = (float)0;
+                            model_linha.nuIva_Taxa = (decimal)0;
                             model_linha.moIva_Unitario_Valor = 0;
                             model_linha.moIva_Total_Valor = 0;
                             model_linha.moPreco_Total_Bruto = portes;
@@ -636,14 +636,14 @@ namespace Logic.Tecdoc
                         // Delivery note lines follow the same rules as the invoice lines above.
                         // The header number goes into the guia fields instead of the document
                         // fields.
-                        var lista_linhas = new List<Model.Gestoc.tbVendas_Guias_Linhas_Model>();
+                        var lista_linhas = new List<Model.Zensazo.tbVendas_Guias_Linhas_Model>();
                         int num_linha = 0;
 
 
                         foreach (var fatlin in linhas)
                         {
 
-                            Model.Gestoc.tbArtigos_Model artIns;
+                            Model.Zensazo.tbArtigos_Model artIns;
                             if (fatlin.Gestoc)
                                 artIns = artigosLogic.DevolveArtigoGenerico((int)fatlin.IdProduto);
                             else
@@ -656,7 +656,7 @@ namespace Logic.Tecdoc
 
                             num_linha++;
 
-                            var model_linha = new Model.Gestoc.tbVendas_Guias_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Guias_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             model_linha.inNumero_Linha = num_linha;
@@ -739,12 +739,12 @@ namespace Logic.Tecdoc
                             model_linha.moPreco_Unitario_Descontado = fatlin.PrecoUniDescontado;
                             model_linha.moPreco_Unitario_Liquido = fatlin.PrecoUniComIva;
                             model_linha.nuQuantidade = (float)fatlin.Quantidade;
-                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (float)fatlin.DscPrimeiro;
+                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)fatlin.DscPrimeiro;
                             model_linha.nuDesconto_Linha_Segundo_Percentagem = (float)fatlin.DscSegundo;
                             model_linha.nuDesconto_Linha_Terceiro_Percentagem = (float)fatlin.DscTerceiro;
                             model_linha.nuDesconto_Linha_Quarto_Percentagem = (float)fatlin.DscQuarto;
                             model_linha.nuDesconto_Linha_Quinto_Percentagem = (float)fatlin.DscQuinto;
-                            model_linha.nuDesconto_Linha_Percentagem = (float)fatlin.PercentagemDescontosLin;
+                            model_linha.nuDesconto_Linha_Percentagem = (decimal)fatlin.PercentagemDescontosLin;
                             model_linha.moDesconto_Linha_Unitario_Valor = fatlin.TotalPrimeiroDscUni + fatlin.TotalDscSegundoUni + fatlin.TotalDscTerceiroUni + fatlin.TotalDscQuartoUni + fatlin.TotalDscQuintoUni;
                             model_linha.moDesconto_Linha_Total_Valor = fatlin.TotalPrimeiroDsc + fatlin.TotalDscSegundo + fatlin.TotalDscTerceiro + fatlin.TotalDscQuarto + fatlin.TotalDscQuinto;
                             model_linha.nuDesconto_Comercial_Percentagem = (float)fatlin.DscCliente;
@@ -752,8 +752,8 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Comercial_Total_Valor = fatlin.TotalDscCliente;
                             model_linha.moDesconto_Unitario_Valor = model_linha.moDesconto_Linha_Unitario_Valor + model_linha.moDesconto_Comercial_Unitario_Valor;
                             model_linha.moDesconto_Total_Valor = model_linha.moDesconto_Linha_Total_Valor + model_linha.moDesconto_Comercial_Total_Valor;
-                            model_linha.nuDesconto_Percentagem = (float)fatlin.PercentagemDescontosTot;
-                            model_linha.nuIva_Taxa = (float)fatlin.TaxaIva;
+                            model_linha.nuDesconto_Percentagem = (decimal)fatlin.PercentagemDescontosTot;
+                            model_linha.nuIva_Taxa = (decimal)fatlin.TaxaIva;
                             model_linha.moIva_Unitario_Valor = fatlin.TotalIvaUn;
                             model_linha.moIva_Total_Valor = fatlin.TotalIva;
                             model_linha.moPreco_Total_Bruto = fatlin.TotalIliquido;
@@ -769,7 +769,7 @@ namespace Logic.Tecdoc
                         // only when portes is above 0.
                         if (portes > 0)
                         {
-                            var model_linha = new Model.Gestoc.tbVendas_Guias_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Guias_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             // Takes the current value of num_linha, the number of the last item
@@ -861,7 +861,7 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Unitario_Valor = 0;
                             model_linha.moDesconto_Total_Valor = 0;
                             model_linha.nuDesconto_Percentagem = 0;
-                            model_linha.nuIva_Taxa = (float)0;
+                            model_linha.nuIva_Taxa = (decimal)0;
                             model_linha.moIva_Unitario_Valor = 0;
                             model_linha.moIva_Total_Valor = 0;
                             model_linha.moPreco_Total_Bruto = portes;
@@ -878,7 +878,7 @@ namespace Logic.Tecdoc
                         if (!string.IsNullOrEmpty(cab.Observacoes))
                         {
 
-                            var model_linha = new Model.Gestoc.tbVendas_Guias_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Guias_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             model_linha.inNumero_Linha = num_linha;
@@ -966,7 +966,7 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Unitario_Valor = 0;
                             model_linha.moDesconto_Total_Valor = 0;
                             model_linha.nuDesconto_Percentagem = 0;
-                            model_linha.nuIva_Taxa = (float)0;
+                            model_linha.nuIva_Taxa = (decimal)0;
                             model_linha.moIva_Unitario_Valor = 0;
                             model_linha.moIva_Total_Valor = 0;
                             model_linha.moPreco_Total_Bruto = portes;
@@ -989,14 +989,14 @@ namespace Logic.Tecdoc
 
                         // Order lines follow the same rules as the invoice lines above. The header
                         // number goes into the encomenda fields.
-                        var lista_linhas = new List<Model.Gestoc.tbVendas_Encomendas_Linhas_Model>();
+                        var lista_linhas = new List<Model.Zensazo.tbVendas_Encomendas_Linhas_Model>();
                         int num_linha = 0;
 
 
                         foreach (var fatlin in linhas)
                         {
 
-                            Model.Gestoc.tbArtigos_Model artIns;
+                            Model.Zensazo.tbArtigos_Model artIns;
                             if (fatlin.Gestoc)
                                 artIns = artigosLogic.DevolveArtigoGenerico((int)fatlin.IdProduto);
                             else
@@ -1009,7 +1009,7 @@ namespace Logic.Tecdoc
 
                             num_linha++;
 
-                            var model_linha = new Model.Gestoc.tbVendas_Encomendas_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Encomendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             model_linha.inNumero_Linha = num_linha;
@@ -1089,16 +1089,16 @@ namespace Logic.Tecdoc
                                 model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
                             else
                                 model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
-                            model_linha.moPreco_Unitario_Bruto = (float)fatlin.PrecoUni;
+                            model_linha.moPreco_Unitario_Bruto = (decimal)fatlin.PrecoUni;
                             model_linha.moPreco_Unitario_Descontado = fatlin.PrecoUniDescontado;
                             model_linha.moPreco_Unitario_Liquido = fatlin.PrecoUniComIva;
                             model_linha.nuQuantidade = (float)fatlin.Quantidade;
-                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (float)fatlin.DscPrimeiro;
+                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)fatlin.DscPrimeiro;
                             model_linha.nuDesconto_Linha_Segundo_Percentagem = (float)fatlin.DscSegundo;
                             model_linha.nuDesconto_Linha_Terceiro_Percentagem = (float)fatlin.DscTerceiro;
                             model_linha.nuDesconto_Linha_Quarto_Percentagem = (float)fatlin.DscQuarto;
                             model_linha.nuDesconto_Linha_Quinto_Percentagem = (float)fatlin.DscQuinto;
-                            model_linha.nuDesconto_Linha_Percentagem = (float)fatlin.PercentagemDescontosLin;
+                            model_linha.nuDesconto_Linha_Percentagem = (decimal)fatlin.PercentagemDescontosLin;
                             model_linha.moDesconto_Linha_Unitario_Valor = fatlin.TotalPrimeiroDscUni + fatlin.TotalDscSegundoUni + fatlin.TotalDscTerceiroUni + fatlin.TotalDscQuartoUni + fatlin.TotalDscQuintoUni;
                             model_linha.moDesconto_Linha_Total_Valor = fatlin.TotalPrimeiroDsc + fatlin.TotalDscSegundo + fatlin.TotalDscTerceiro + fatlin.TotalDscQuarto + fatlin.TotalDscQuinto;
                             model_linha.nuDesconto_Comercial_Percentagem = (float)fatlin.DscCliente;
@@ -1106,8 +1106,8 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Comercial_Total_Valor = fatlin.TotalDscCliente;
                             model_linha.moDesconto_Unitario_Valor = model_linha.moDesconto_Linha_Unitario_Valor + model_linha.moDesconto_Comercial_Unitario_Valor;
                             model_linha.moDesconto_Total_Valor = model_linha.moDesconto_Linha_Total_Valor + model_linha.moDesconto_Comercial_Total_Valor;
-                            model_linha.nuDesconto_Percentagem = (float)fatlin.PercentagemDescontosTot;
-                            model_linha.nuIva_Taxa = (float)fatlin.TaxaIva;
+                            model_linha.nuDesconto_Percentagem = (decimal)fatlin.PercentagemDescontosTot;
+                            model_linha.nuIva_Taxa = (decimal)fatlin.TaxaIva;
                             model_linha.moIva_Unitario_Valor = fatlin.TotalIvaUn;
                             model_linha.moIva_Total_Valor = fatlin.TotalIva;
                             model_linha.moPreco_Total_Bruto = fatlin.TotalIliquido;
@@ -1122,7 +1122,7 @@ namespace Logic.Tecdoc
                         // portes is above 0.
                         if (portes > 0)
                         {
-                            var model_linha = new Model.Gestoc.tbVendas_Encomendas_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Encomendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             model_linha.inNumero_Linha = num_linha;
@@ -1194,7 +1194,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (float)portes;
+                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;
@@ -1212,7 +1212,7 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Unitario_Valor = 0;
                             model_linha.moDesconto_Total_Valor = 0;
                             model_linha.nuDesconto_Percentagem = 0;
-                            model_linha.nuIva_Taxa = (float)0;
+                            model_linha.nuIva_Taxa = (decimal)0;
                             model_linha.moIva_Unitario_Valor = 0;
                             model_linha.moIva_Total_Valor = 0;
                             model_linha.moPreco_Total_Bruto = portes;
@@ -1229,7 +1229,7 @@ namespace Logic.Tecdoc
                         // when Observacoes is not empty.
                         if (!string.IsNullOrEmpty(cab.Observacoes))
                         {
-                            var model_linha = new Model.Gestoc.tbVendas_Encomendas_Linhas_Model();
+                            var model_linha = new Model.Zensazo.tbVendas_Encomendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             model_linha.inNumero_Linha = num_linha;
@@ -1297,7 +1297,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (float)portes;
+                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;
@@ -1315,7 +1315,7 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Unitario_Valor = 0;
                             model_linha.moDesconto_Total_Valor = 0;
                             model_linha.nuDesconto_Percentagem = 0;
-                            model_linha.nuIva_Taxa = (float)0;
+                            model_linha.nuIva_Taxa = (decimal)0;
                             model_linha.moIva_Unitario_Valor = 0;
                             model_linha.moIva_Total_Valor = 0;
                             model_linha.moPreco_Total_Bruto = portes;
