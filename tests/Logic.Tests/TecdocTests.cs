@@ -53,5 +53,50 @@ namespace Logic.Tests
                 BaseDados.Executa("gestoc", Limpa);
             }
         }
+
+        private const string LimpaEncomenda = "DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'TDEC'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC';" +
+            "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'TDEC'; DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'TDEC'; DELETE FROM tbClientes WHERE inCodigo = 97811;" +
+            "DELETE FROM tbRestricoes WHERE inCodigo = 97811; DELETE FROM tbCondicoes_Pagamento WHERE byCodigo = 9781; DELETE FROM tbExpedicoes WHERE byCodigo IN (9781, 9782);" +
+            "DELETE FROM tbArmazens WHERE byCodigo = 9783; DELETE FROM tbArtigos WHERE inNumero = 97811; DELETE FROM tbViaturas WHERE teMatricula = 'TD-77-EC';";
+
+        [Fact]
+        public void EncomendaDoCatalogoComCabecalhoELinhas()
+        {
+            BaseDados.Executa("gestoc", LimpaEncomenda +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teFiliais_Numeradores, inNumerador, loStock_Movimenta, loStock_Entrada) VALUES ('TDEC', 'Encomenda TD', 2, '1;0;0', 0, 0, 0);" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'TDEC', 1, 'A', 'ATCTD', 0);" +
+                "INSERT INTO tbClientes (inCodigo, teNome, teContribuinte, teContacto, teTelefone, teMail, byExpedicao, nuDesconto) VALUES (97811, 'Oficina TD', '501000001', 'Rui', '210000000', 'td@oficina.pt', 9781, 5);" +
+                "INSERT INTO tbRestricoes (inCodigo, byTipo, teEntidade_Tipo, inEntidade, byCondicao_Pagamento) VALUES (97811, 1, 'C', 97811, 9781);" +
+                "INSERT INTO tbCondicoes_Pagamento (byCodigo, teDescricao, byValor) VALUES (9781, '30 dias TD', 30);" +
+                "INSERT INTO tbExpedicoes (byCodigo, teDescricao) VALUES (9781, 'Carrinha TD'), (9782, 'Transportadora TD');" +
+                "INSERT INTO tbArmazens (byCodigo, teDescricao, byFilial) VALUES (9783, 'TD Encomendas', 1);" +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca, teReferencia_Tecdoc, teUnidade, loStock) VALUES (97811, 'TD-E1', 'Filtro TD', 9785, 'TD ENC 1', 'UN', 0);");
+            try
+            {
+                var (criada, recusada) = AspNet.Executa(() =>
+                {
+                    var logic = new Encomendas_Logic();
+                    var linhas = new List<EncomendasLinhas_Model> {
+                        new EncomendasLinhas_Model { nmIdMarca = 9785, nmNomeMarca = "TD ENC 1", Designacao = "Filtro de óleo", Matricula = "TD-77-EC", IdArmazem = 9783, Quantidade = 2, PrecoUni = 10, PrecoUniDescontado = 10, PrecoUniComIva = 12.3m, TaxaIva = 23, TotalIliquido = 20, TotalLiquido = 20, TotalIva = 4.6m, Total = 24.6m },
+                        new EncomendasLinhas_Model { nmIdMarca = 9785, nmNomeMarca = "TD SEM ART", Designacao = "Pastilhas", Matricula = "TD-77-EC", IdArmazem = 9783, Quantidade = 1, PrecoUni = 30, PrecoUniDescontado = 27, PrecoUniComIva = 33.21m, DscPrimeiro = 10, TotalPrimeiroDsc = 3, TaxaIva = 23, TotalIliquido = 30, TotalDescontos = 3, TotalLiquido = 27, TotalIva = 6.21m, Total = 33.21m } };
+                    var cab = new EncomendasCabecalhos_Model { IdCliente = 97811, Nome = "Oficina TD", Morada = "Rua A", LocalidadePostal = "Lisboa", CodigoPostal = "1000-001", IdVendedor = 3, IdTransportadora = 9782, TipoDocumento = "TDEC", Requisicao = "", Observacoes = "Entregar de manhã" };
+                    var ok = logic.IntegraEncomendasGestoc(cab, linhas);
+                    cab.IdCliente = 97899;
+                    return (ok, logic.IntegraEncomendasGestoc(cab, linhas));
+                });
+                Assert.True(criada);
+                Assert.False(recusada);
+                Assert.Equal("1", BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC'").ToString());
+                Assert.Equal("1|97811|Oficina TD|ENCOMENDAS ONLINE|Transportadora TD|9781|9781|57.81|50.0000|3.0000|9783",
+                    BaseDados.Escalar("gestoc", "SELECT CONCAT_WS('|', inDocumento_Numero, inCliente, teNome, teRequisicao, teExpedicao_Descricao, byExpedicao, byCondicao_Pagamento, moTotal_Liquido, moTotal_Mercadoria, moTotal_Desconto, byArmazem) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC'"));
+                Assert.Equal("1:97811:TD-E1:Filtro de óleo:24.6000,2:0:TD SEM ART:Pastilhas:33.2100,3:-2::Entregar de manhã:0.0000",
+                    BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(CONCAT_WS(':', inNumero_Linha, inArtigo, teReferencia, teDescricao, moPreco_Total_Liquido) ORDER BY inArtigo < 0, inNumero_Linha) FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'TDEC' AND inEncomenda_Numero = 1"));
+                Assert.Equal("1", BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbViaturas WHERE teMatricula = 'TD-77-EC'").ToString());
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", LimpaEncomenda);
+            }
+        }
     }
 }
