@@ -1680,7 +1680,7 @@ CREATE TABLE IF NOT EXISTS tbEquivalencias_Internas (
 CREATE TABLE IF NOT EXISTS tbArmazens (
   byCodigo INT NOT NULL PRIMARY KEY,
   teDescricao VARCHAR(100) NOT NULL,
-  byFilial INT NOT NULL DEFAULT 0
+  byFilial SMALLINT NOT NULL DEFAULT 0
 );
 
 -- PelneRex (src/PelneRex, ~/Querys/RotaMais/ and ~/Querys/PelneRex/): fleet routes and vehicles, their movements and

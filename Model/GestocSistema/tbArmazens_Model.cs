@@ -6,6 +6,6 @@ namespace Model.GestocSistema
 
         public string teDescricao { get; set; }
 
-        public int byFilial { get; set; }
+        public short byFilial { get; set; }
     }
 }
