@@ -4,6 +4,31 @@ namespace Model.Zensazo
 {
     public class tbClientes_Model
     {
+        public tbClientes_Model()
+        {
+        }
+
+        /// <summary>
+        /// The client typed at the reception (Documento_Logic.AdicionaCliente).
+        /// </summary>
+        public tbClientes_Model(RececaoAtiva.Cliente_Model cliente)
+        {
+            inCodigo = cliente.Id;
+            teNome = cliente.Nome;
+            teContribuinte = cliente.NIF;
+            teMorada = cliente.Morada;
+            inCodigo_Postal = cliente.CodigoPostal?.Id ?? 0;
+            inLocalidade = cliente.Localidade?.Id ?? 0;
+            teTelefone = cliente.Telefone;
+            teContacto = cliente.Contacto;
+            teSMS = cliente.SMS;
+            teMail = cliente.Email;
+            loAutorizo_Transmissao_Dados = cliente.AutorizaTransmissaoDados;
+            teNumero_Identificacao = cliente.CartaoCidadao;
+            if (DateTime.TryParse(cliente.ValidadeCartaoCidadao, out DateTime validade))
+                dhNumero_Identificacao_Data_Validade = validade;
+        }
+
         public int inCodigo { get; set; }
 
         public string teNome { get; set; }

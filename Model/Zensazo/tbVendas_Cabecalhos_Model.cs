@@ -28,6 +28,44 @@ namespace Model.Zensazo
         }
 
         /// <summary>
+        /// The reception document (Documento_Logic.AdicionaDocumento); unset dates are today.
+        /// </summary>
+        public tbVendas_Cabecalhos_Model(RececaoAtiva.Documento_Model documento)
+        {
+            teDocumento_Tipo = documento.TipoDoc;
+            inDocumento_Numero = documento.NumDoc;
+            byTipo = (short)documento.Nivel;
+            inEstado = documento.inEstado;
+            byOperador = (short)documento.IdOperador;
+            byFilial = (short)(documento.Filial?.Id ?? 0);
+            inCentro = documento.IdCentro;
+            dhData_Emissao = documento.DtEmissao == DateTime.MinValue ? DateTime.Now : documento.DtEmissao;
+            dhData_Execucao = documento.DtExecucao == DateTime.MinValue ? DateTime.Now : documento.DtExecucao;
+            dhData_Inicio = documento.DtEntrada == DateTime.MinValue ? DateTime.Now : documento.DtEntrada;
+            dhData_Fim = documento.DtSaida == DateTime.MinValue ? DateTime.Now : documento.DtSaida;
+            dhData_Prevista_Entrega = documento.DtPrevista == DateTime.MinValue ? DateTime.Now : documento.DtPrevista;
+            teResumo = documento.ResumoServicosEfectuar;
+            teQuilometros = documento.Quilometros;
+            moTotal_Liquido = documento.TotalLiquido;
+            teEncomenda = documento.Encomenda;
+            teRequisicao = documento.Requisicao;
+            inCliente = documento.Cliente.Id;
+            inEntidade = documento.Cliente.Id;
+            teNome = string.IsNullOrEmpty(documento.Cliente.Nome) ? documento.Nome : documento.Cliente.Nome;
+            teContribuinte = documento.Cliente.NIF;
+            teMorada = documento.Cliente.Morada;
+            teCodigo_Postal = documento.Cliente.CodigoPostal?.Designacao;
+            teLocalidade = documento.Cliente.Localidade?.Designacao;
+            teMail = documento.Cliente.Email;
+            teTelefone = string.IsNullOrEmpty(documento.Cliente.Telefone) ? documento.Telefone : documento.Cliente.Telefone;
+            teTelemovel = string.IsNullOrEmpty(documento.Cliente.SMS) ? documento.Telemovel : documento.Cliente.SMS;
+            teContacto = string.IsNullOrEmpty(documento.Contacto) ? documento.Cliente.Contacto : documento.Contacto;
+            teMatricula = documento.Viatura?.Matricula;
+            teProcesso = documento.Viatura?.Matricula;
+            teFuncionarios = documento.Funcionario?.Id.ToString();
+        }
+
+        /// <summary>
         /// A header sent by the vehicle health check, at the level (byTipo) of its document type.
         /// </summary>
         public tbVendas_Cabecalhos_Model(Vhc.VendasCabecalhos_Model cabecalho, int nivelDocumento)

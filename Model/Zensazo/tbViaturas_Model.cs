@@ -4,6 +4,40 @@ namespace Model.Zensazo
 {
     public class tbViaturas_Model
     {
+        public tbViaturas_Model()
+        {
+        }
+
+        /// <summary>
+        /// The vehicle typed at the reception (Documento_Logic.AdicionaViatura).
+        /// </summary>
+        public tbViaturas_Model(RececaoAtiva.Viatura_Model viatura)
+        {
+            teMatricula = viatura.Matricula;
+            inMarca = viatura.Marca?.Id ?? 0;
+            teMarca = viatura.Marca?.Designacao;
+            inModelo = viatura.Modelo?.Id ?? 0;
+            teModelo = viatura.Modelo?.Designacao;
+            teChassi = viatura.NumChassis;
+            teCilindrada = viatura.Cilindrada;
+            teCombustivel = viatura.Combustivel;
+            teTipo = viatura.Tipo;
+            teCor = viatura.Cor;
+            dhData_Matricula = viatura.DataMatricula;
+            dhData_Livrete = viatura.DataLivrete;
+            inProprietario = viatura.Proprietario?.Id ?? 0;
+            teNome = viatura.Proprietario?.Nome;
+            teMorada = viatura.Proprietario?.Morada;
+            teContribuinte = viatura.Proprietario?.NIF;
+            inLocalidade = viatura.Proprietario?.Localidade?.Id ?? 0;
+            inCodigo_Postal = viatura.Proprietario?.CodigoPostal?.Id ?? 0;
+            loAutorizo_Transmissao_Dados = viatura.Proprietario?.AutorizaTransmissaoDados ?? false;
+            teMail = viatura.Email;
+            teTelefone = viatura.Telefone;
+            teSMS = viatura.Sms;
+            teContacto = viatura.Contacto;
+        }
+
         public string teMatricula { get; set; }
 
         public int inMarca { get; set; }

@@ -1,6 +1,6 @@
 using Logic.GestocOnline.ValdaZo.Configuracoes.Classes;
 using Logic.GestocSistema;
-using Model.Gestoc;
+using Model.Zensazo;
 using Model.GestocSistema;
 using Model.RececaoAtiva;
 using System;
@@ -10,7 +10,7 @@ using System.Linq;
 using System.Web.Hosting;
 using tiposDoc = Logic.Zensazo.tbCCCliDocumentos_Logic;
 using vendas_Cabecalhos = Logic.Zensazo.tbVendas_Cabecalhos_Logic;
-using model_gestoc = Model.Gestoc;
+using model_gestoc = Model.Zensazo;
 using Logic.Zensazo;
 
 namespace Logic.RececaoAtiva
@@ -51,7 +51,7 @@ namespace Logic.RececaoAtiva
 
             //Devolve os documentos pendentes da viatura recebida
             var documentos = new vendas_Cabecalhos().DevolveRegistos(estadosValidosKiosk, false, tipos, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, matricula, 0, 0, out _);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, matricula, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             // An empty closing type means the document is still open. Closed documents are
             // dropped.
@@ -72,7 +72,7 @@ namespace Logic.RececaoAtiva
                 modelo = new Model.RececaoAtiva.Documento_Model(documentos.First()) { Linhas = new List<DocumentoLinha_Model>() };
 
                 //Devolve as linhas da guia.
-                var linhas = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhas = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhas != null && linhas.Any())
                 {
                     //se a guia tiver linhas adiciona ao model
@@ -80,7 +80,7 @@ namespace Logic.RececaoAtiva
                         modelo.Linhas.Add(new DocumentoLinha_Model(item));
                 }
 
-                var encomendaLinha = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var encomendaLinha = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (encomendaLinha != null && encomendaLinha.Any())
                 {
                     //se a encomenda tiver linhas adiciona ao model
@@ -88,7 +88,7 @@ namespace Logic.RececaoAtiva
                         modelo.Linhas.Add(new DocumentoLinha_Model(item));
                 }
 
-                var pecas = new tbCabecalhos_checklist_Logic().DevolveRegistos(modelo.TipoDoc, modelo.NumDoc);
+                var pecas = new tbCabecalhos_checklist_Logic().DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, 0);
                 modelo.PartesInfo = IncluiPartesViaturaInfo(pecas);
                 modelo.ServicosEfectuar = new List<tbWeb_ServicoItemOR_Model>();
             }
@@ -120,15 +120,15 @@ namespace Logic.RececaoAtiva
                 // Id 0 means no postal code, so the description is left empty instead of being
                 // looked up.
                 modelo.Cliente.CodigoPostal.Designacao = modelo.Cliente.CodigoPostal.Id == 0 ? ""
-                                : new tbCodigos_Postais_Logic().DevolveRegistos(modelo.Cliente.CodigoPostal.Id).First().teDescricao;
+                                : new tbCodigos_Postais_Logic().DevolveRegistos(modelo.Cliente.CodigoPostal.Id, "", null, null).First().teDescricao;
 
                 modelo.Cliente.Localidade.Designacao = modelo.Cliente.Localidade.Id == 0 ? ""
-                                : new tbLocalidades_Logic().DevolveRegistos(modelo.Cliente.Localidade.Id).First().teDescricao;
+                                : new tbLocalidades_Logic().DevolveRegistos(modelo.Cliente.Localidade.Id, "", null, null).First().teDescricao;
             }
 
 
             //Devolve a informação sobre os alertas referentes à viatura.
-            var alertas = new tbViaturas_Alertas_Logic().DevolveRegistos(matricula, "C");
+            var alertas = new tbViaturas_Alertas_Logic().DevolveRegistos(matricula, "C", null, null);
             foreach (var item in alertas)
                 modelo.Viatura.Alertas.Add(new Model.RececaoAtiva.Alerta_Model(item));
 
@@ -171,7 +171,7 @@ namespace Logic.RececaoAtiva
 
             //Devolve os documentos pendentes da viatura recebida
             var documentos = new vendas_Cabecalhos().DevolveRegistos(estadosValidosKiosk, false, new List<string>() { tipo }, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, numero, string.Empty, 0, 0, out _);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, numero, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             documentos = documentos.Where(x => string.IsNullOrEmpty(x.teFecho_Tipo)).ToList();
 
@@ -194,7 +194,7 @@ namespace Logic.RececaoAtiva
                 modelo = new Model.RececaoAtiva.Documento_Model(documentos.First()) { Linhas = new List<DocumentoLinha_Model>() };
 
                 //Devolve as linhas da guia.
-                var linhas = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhas = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhas != null && linhas.Any())
                 {
                     //se a guia tiver linhas adiciona ao model
@@ -202,7 +202,7 @@ namespace Logic.RececaoAtiva
                         modelo.Linhas.Add(new DocumentoLinha_Model(item));
                 }
 
-                var encomendaLinha = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var encomendaLinha = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (encomendaLinha != null && encomendaLinha.Any())
                 {
                     //se a encomenda tiver linhas adiciona ao model
@@ -210,7 +210,7 @@ namespace Logic.RececaoAtiva
                         modelo.Linhas.Add(new DocumentoLinha_Model(item));
                 }
 
-                var pecas = new tbCabecalhos_checklist_Logic().DevolveRegistos(modelo.TipoDoc, modelo.NumDoc);
+                var pecas = new tbCabecalhos_checklist_Logic().DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, 0);
                 modelo.PartesInfo = IncluiPartesViaturaInfo(pecas);
                 modelo.ServicosEfectuar = new List<tbWeb_ServicoItemOR_Model>();
             }
@@ -242,14 +242,14 @@ namespace Logic.RececaoAtiva
                 modelo.Cliente = modelo.Viatura.Proprietario;
                 modelo.Nome = modelo.Viatura.Proprietario.Nome;
                 modelo.Cliente.CodigoPostal.Designacao = modelo.Cliente.CodigoPostal.Id == 0 ? ""
-                                : new tbCodigos_Postais_Logic().DevolveRegistos(modelo.Cliente.CodigoPostal.Id).First().teDescricao;
+                                : new tbCodigos_Postais_Logic().DevolveRegistos(modelo.Cliente.CodigoPostal.Id, "", null, null).First().teDescricao;
 
                 modelo.Cliente.Localidade.Designacao = modelo.Cliente.Localidade.Id == 0 ? ""
-                                : new tbLocalidades_Logic().DevolveRegistos(modelo.Cliente.Localidade.Id).First().teDescricao;
+                                : new tbLocalidades_Logic().DevolveRegistos(modelo.Cliente.Localidade.Id, "", null, null).First().teDescricao;
             }
 
             //Devolve a informação sobre os alertas referentes à viatura.
-            var alertas = new tbViaturas_Alertas_Logic().DevolveRegistos(matricula, "C");
+            var alertas = new tbViaturas_Alertas_Logic().DevolveRegistos(matricula, "C", null, null);
 
             modelo.Viatura.Alertas.AddRange(alertas.Select(x => new Alerta_Model(x)).ToList());
 
@@ -281,7 +281,7 @@ namespace Logic.RececaoAtiva
             int estado = Int32.Parse(preAgendadoEstado.Valor);
 
             var documentos = new vendas_Cabecalhos().DevolveRegistos(new List<int>() { estado, estadoRececao }, true, tipos, DateTime.MinValue, DateTime.MinValue,
-                                                           DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, string.Empty, pagina, pageSize, out totalPaginas);
+                                                           DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, string.Empty, pagina, pageSize, out totalPaginas, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             var docs = documentos.Where(x => string.IsNullOrEmpty(x.teFecho_Tipo));
 
@@ -324,7 +324,7 @@ namespace Logic.RececaoAtiva
                 0,
                 0,
                 false,
-                inFilial);
+                inFilial, null, "", null, "", "", null, null, "", "");
 
             var documentosModel = documentos.Select(doc => new Model.RececaoAtiva.Documento_Model(doc)).ToList();
 
@@ -332,7 +332,7 @@ namespace Logic.RececaoAtiva
             {
                 documento.Viatura = new Viatura_Model(new tbViaturas_Logic().DevolveRegistos(documento.Viatura.Matricula, null, null, null, null, null, null, out _).First());
 
-                var alertas = new tbViaturas_Alertas_Logic().DevolveRegistos(documento.Viatura.Matricula, "C");
+                var alertas = new tbViaturas_Alertas_Logic().DevolveRegistos(documento.Viatura.Matricula, "C", null, null);
 
                 // The vehicle's own alerts replace the list created with the vehicle.
                 documento.Viatura.Alertas = alertas.Select(alerta => new Alerta_Model(alerta)).ToList();
@@ -498,7 +498,7 @@ namespace Logic.RececaoAtiva
 
             // A returned number of 0 means the insert failed, and saiMensagem then holds the
             // reason.
-            int numDoc = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(entidadeCabecalho, out saiMensagem);
+            int numDoc = new tbVendas_Cabecalhos_Logic().AdicionaRegisto(entidadeCabecalho, out saiMensagem, null);
 
             if (numDoc == 0)
                 throw new ArgumentException("Erro a inserir o cabecalho - " + saiMensagem, "modelo");
@@ -567,7 +567,7 @@ namespace Logic.RececaoAtiva
 
             //devolver doc pr inserir
             var cabecalhos = bllVendas_Cabecalhos.DevolveRegistos(new List<int>(), false, new List<string>() { modelo.TipoDoc }, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, modelo.NumDoc, string.Empty, 0, 0, out _);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, modelo.NumDoc, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             if (cabecalhos == null || !cabecalhos.Any())
             {
@@ -752,7 +752,7 @@ namespace Logic.RececaoAtiva
 
             //Devolve os documentos pendentes da viatura recebida
             var documentos = new vendas_Cabecalhos().DevolveRegistos(estadosValidosKiosk, false, tipos, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, matricula, 0, 0, out _);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, matricula, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             documentos = documentos.Where(x => string.IsNullOrEmpty(x.teFecho_Tipo)).OrderBy(x => x.inDocumento_Numero).ToList();
 
@@ -786,14 +786,14 @@ namespace Logic.RececaoAtiva
             if (modelo.Marca.Id == 0)
             {
                 Logic.Zensazo.tbViaturas_Marcas_Logic tbViaturas_Marcas_Logic = new Logic.Zensazo.tbViaturas_Marcas_Logic();
-                var x = tbViaturas_Marcas_Logic.DevolveRegistos(0, modelo.Marca.Designacao, 0);
+                var x = tbViaturas_Marcas_Logic.DevolveRegistos(0, modelo.Marca.Designacao, 0, 0);
                 if (x.Any())
                 {
                     modelo.Marca.Id = x.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbViaturas_Marcas_Model tbViaturas_Marcas_Model = new Model.Gestoc.tbViaturas_Marcas_Model();
+                    Model.Zensazo.tbViaturas_Marcas_Model tbViaturas_Marcas_Model = new Model.Zensazo.tbViaturas_Marcas_Model();
                     tbViaturas_Marcas_Model.teDescricao = modelo.Marca.Designacao;
                     modelo.Marca.Id = tbViaturas_Marcas_Logic.NovaViatura_Marca(tbViaturas_Marcas_Model, out saiMensagem);
                 }
@@ -804,14 +804,14 @@ namespace Logic.RececaoAtiva
                 Logic.Zensazo.tbViaturas_Modelos_Logic tbViaturas_Modelos_Logic = new Logic.Zensazo.tbViaturas_Modelos_Logic();
                 // Models are looked up within the resolved brand, so the brand must be resolved
                 // first.
-                var x = tbViaturas_Modelos_Logic.DevolveRegistos(0, modelo.Modelo.Designacao, modelo.Marca.Id, 0);
+                var x = tbViaturas_Modelos_Logic.DevolveRegistos(0, modelo.Modelo.Designacao, modelo.Marca.Id, 0, 0);
                 if (x.Any())
                 {
                     modelo.Modelo.Id = x.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbViaturas_Modelos_Model tbViaturas_Modelos_Model = new Model.Gestoc.tbViaturas_Modelos_Model();
+                    Model.Zensazo.tbViaturas_Modelos_Model tbViaturas_Modelos_Model = new Model.Zensazo.tbViaturas_Modelos_Model();
                     tbViaturas_Modelos_Model.inMarca = modelo.Marca.Id;
                     tbViaturas_Modelos_Model.teDescricao = modelo.Modelo.Designacao;
                     modelo.Modelo.Id = tbViaturas_Modelos_Logic.NovoViatura_Modelo(tbViaturas_Modelos_Model, out saiMensagem);
@@ -828,14 +828,14 @@ namespace Logic.RececaoAtiva
             if (modelo.Proprietario.CodigoPostal.Id == 0 && !string.IsNullOrEmpty(modelo.Proprietario.CodigoPostal.Designacao))
             {
                 Logic.Zensazo.tbCodigos_Postais_Logic tbCodigos_Postais_Logic = new Logic.Zensazo.tbCodigos_Postais_Logic();
-                var resultCodigo = tbCodigos_Postais_Logic.DevolveRegistos(0, modelo.Proprietario.CodigoPostal.Designacao);
+                var resultCodigo = tbCodigos_Postais_Logic.DevolveRegistos(0, modelo.Proprietario.CodigoPostal.Designacao, null, null);
                 if (resultCodigo.Any())
                 {
                     modelo.Proprietario.CodigoPostal.Id = resultCodigo.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Gestoc.tbCodigos_Postais_Model();
+                    Model.Zensazo.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Zensazo.tbCodigos_Postais_Model();
                     tbCodigos_Postais_Model.teDescricao = modelo.Proprietario.CodigoPostal.Designacao;
                     modelo.Proprietario.CodigoPostal.Id = tbCodigos_Postais_Logic.NovoCodigo_Postal(tbCodigos_Postais_Model, out saiMensagem);
                 }
@@ -844,7 +844,7 @@ namespace Logic.RececaoAtiva
             if (modelo.Proprietario.Localidade.Id == 0 && !string.IsNullOrEmpty(modelo.Proprietario.Localidade.Designacao))
             {
                 Logic.Zensazo.tbLocalidades_Logic tbLocalidades_Logic = new Logic.Zensazo.tbLocalidades_Logic();
-                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Proprietario.Localidade.Designacao);
+                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Proprietario.Localidade.Designacao, null, null);
                 if (resultLocalidade.Any())
                 {
                     modelo.Proprietario.Localidade.Id = resultLocalidade.First().inCodigo;
@@ -858,7 +858,7 @@ namespace Logic.RececaoAtiva
             }
 
 
-            Model.Gestoc.tbViaturas_Model viaturaGestoc = new Model.Gestoc.tbViaturas_Model(modelo);
+            Model.Zensazo.tbViaturas_Model viaturaGestoc = new Model.Zensazo.tbViaturas_Model(modelo);
             Logic.Zensazo.tbViaturas_Logic tbViaturas_Logic = new Logic.Zensazo.tbViaturas_Logic();
             return tbViaturas_Logic.NovaViatura(viaturaGestoc, out saiMensagem);
         }
@@ -904,7 +904,7 @@ namespace Logic.RececaoAtiva
                 matricula,
                 0,
                 0,
-                out _);
+                out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             List<Model.RececaoAtiva.Documento_Model> modelos = new List<Model.RececaoAtiva.Documento_Model>();
 
@@ -915,7 +915,7 @@ namespace Logic.RececaoAtiva
                 if (modelo.Funcionario != null && modelo.Funcionario.Id > 0)
                 {
                     // First throws if the employee id no longer exists.
-                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id).First();
+                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id, 0, "", 0, null, null, null, null).First();
                     modelo.Funcionario = new Funcionario_Model(funcionario);
                 }
 
@@ -929,7 +929,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da guia.
-                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasGuia != null && linhasGuia.Any())
                 {
                     foreach (var item in linhasGuia)
@@ -937,7 +937,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da encomenda.
-                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasEncomenda != null && linhasEncomenda.Any())
                 {
                     foreach (var item in linhasEncomenda)
@@ -991,7 +991,7 @@ namespace Logic.RececaoAtiva
                 matricula,
                 pagina,
                 nRegistos,
-                out totalRegistos);
+                out totalRegistos, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             //Devolve as linhas.
             foreach (var documento in documentos)
@@ -1000,7 +1000,7 @@ namespace Logic.RececaoAtiva
 
                 if (modelo.Funcionario != null && modelo.Funcionario.Id > 0)
                 {
-                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id).First();
+                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id, 0, "", 0, null, null, null, null).First();
                     modelo.Funcionario = new Funcionario_Model(funcionario);
                 }
 
@@ -1013,7 +1013,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da guia.
-                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasGuia != null && linhasGuia.Any())
                 {
                     foreach (var item in linhasGuia)
@@ -1021,7 +1021,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da encomenda.
-                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasEncomenda != null && linhasEncomenda.Any())
                 {
                     foreach (var item in linhasEncomenda)
@@ -1065,7 +1065,7 @@ namespace Logic.RececaoAtiva
                 matricula,
                 0,
                 0,
-                out _);
+                out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             foreach (var documento in documentos)
             {
@@ -1073,7 +1073,7 @@ namespace Logic.RececaoAtiva
 
                 if (modelo.Funcionario != null && modelo.Funcionario.Id > 0)
                 {
-                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id).First();
+                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id, 0, "", 0, null, null, null, null).First();
                     modelo.Funcionario = new Funcionario_Model(funcionario);
                 }
 
@@ -1086,7 +1086,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da guia.
-                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasGuia != null && linhasGuia.Any())
                 {
                     foreach (var item in linhasGuia)
@@ -1094,7 +1094,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da encomenda.
-                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasEncomenda != null && linhasEncomenda.Any())
                 {
                     foreach (var item in linhasEncomenda)
@@ -1143,7 +1143,7 @@ namespace Logic.RececaoAtiva
                 matricula,
                 pagina,
                 nRegistos,
-                out totalRegisto);
+                out totalRegisto, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
 
             foreach (var documento in documentos)
@@ -1152,7 +1152,7 @@ namespace Logic.RececaoAtiva
 
                 if (modelo.Funcionario != null && modelo.Funcionario.Id > 0)
                 {
-                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id).First();
+                    var funcionario = funcionariosLogic.DevolveRegistos(modelo.Funcionario.Id, 0, "", 0, null, null, null, null).First();
                     modelo.Funcionario = new Funcionario_Model(funcionario);
                 }
 
@@ -1165,7 +1165,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da guia.
-                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasGuia = new tbVendas_Guias_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasGuia != null && linhasGuia.Any())
                 {
                     foreach (var item in linhasGuia)
@@ -1173,7 +1173,7 @@ namespace Logic.RececaoAtiva
                 }
 
                 //Devolve as linhas da encomenda.
-                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc);
+                var linhasEncomenda = new tbVendas_Encomendas_Linhas_Logic().DevolveRegistos(0, modelo.NumDoc, modelo.TipoDoc, "", "", 0);
                 if (linhasEncomenda != null && linhasEncomenda.Any())
                 {
                     foreach (var item in linhasEncomenda)
@@ -1268,14 +1268,14 @@ namespace Logic.RececaoAtiva
             if (modelo.Marca.Id == 0)
             {
                 Logic.Zensazo.tbViaturas_Marcas_Logic tbViaturas_Marcas_Logic = new Logic.Zensazo.tbViaturas_Marcas_Logic();
-                var x = tbViaturas_Marcas_Logic.DevolveRegistos(0, modelo.Marca.Designacao, 0);
+                var x = tbViaturas_Marcas_Logic.DevolveRegistos(0, modelo.Marca.Designacao, 0, 0);
                 if (x.Any())
                 {
                     modelo.Marca.Id = x.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbViaturas_Marcas_Model tbViaturas_Marcas_Model = new Model.Gestoc.tbViaturas_Marcas_Model();
+                    Model.Zensazo.tbViaturas_Marcas_Model tbViaturas_Marcas_Model = new Model.Zensazo.tbViaturas_Marcas_Model();
                     tbViaturas_Marcas_Model.teDescricao = modelo.Marca.Designacao;
                     modelo.Marca.Id = tbViaturas_Marcas_Logic.NovaViatura_Marca(tbViaturas_Marcas_Model, out saiMensagem);
                 }
@@ -1285,14 +1285,14 @@ namespace Logic.RececaoAtiva
             {
 
                 Logic.Zensazo.tbViaturas_Modelos_Logic tbViaturas_Modelos_Logic = new Logic.Zensazo.tbViaturas_Modelos_Logic();
-                var x = tbViaturas_Modelos_Logic.DevolveRegistos(0, modelo.Modelo.Designacao, modelo.Marca.Id, 0);
+                var x = tbViaturas_Modelos_Logic.DevolveRegistos(0, modelo.Modelo.Designacao, modelo.Marca.Id, 0, 0);
                 if (x.Any())
                 {
                     modelo.Modelo.Id = x.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbViaturas_Modelos_Model tbViaturas_Modelos_Model = new Model.Gestoc.tbViaturas_Modelos_Model()
+                    Model.Zensazo.tbViaturas_Modelos_Model tbViaturas_Modelos_Model = new Model.Zensazo.tbViaturas_Modelos_Model()
                     {
                         inMarca = modelo.Marca.Id,
                         teDescricao = modelo.Modelo.Designacao
@@ -1305,14 +1305,14 @@ namespace Logic.RececaoAtiva
             if (modelo.Proprietario.CodigoPostal.Id == 0 && !string.IsNullOrEmpty(modelo.Proprietario.CodigoPostal.Designacao))
             {
                 Logic.Zensazo.tbCodigos_Postais_Logic tbCodigos_Postais_Logic = new Logic.Zensazo.tbCodigos_Postais_Logic();
-                var resultCodigo = tbCodigos_Postais_Logic.DevolveRegistos(0, modelo.Proprietario.CodigoPostal.Designacao);
+                var resultCodigo = tbCodigos_Postais_Logic.DevolveRegistos(0, modelo.Proprietario.CodigoPostal.Designacao, null, null);
                 if (resultCodigo.Any())
                 {
                     modelo.Proprietario.CodigoPostal.Id = resultCodigo.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Gestoc.tbCodigos_Postais_Model();
+                    Model.Zensazo.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Zensazo.tbCodigos_Postais_Model();
                     tbCodigos_Postais_Model.teDescricao = modelo.Proprietario.CodigoPostal.Designacao;
                     modelo.Proprietario.CodigoPostal.Id = tbCodigos_Postais_Logic.NovoCodigo_Postal(tbCodigos_Postais_Model, out saiMensagem);
                 }
@@ -1321,7 +1321,7 @@ namespace Logic.RececaoAtiva
             if (modelo.Proprietario.Localidade.Id == 0 && !string.IsNullOrEmpty(modelo.Proprietario.Localidade.Designacao))
             {
                 Logic.Zensazo.tbLocalidades_Logic tbLocalidades_Logic = new Logic.Zensazo.tbLocalidades_Logic();
-                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Proprietario.Localidade.Designacao);
+                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Proprietario.Localidade.Designacao, null, null);
                 if (resultLocalidade.Any())
                 {
                     modelo.Proprietario.Localidade.Id = resultLocalidade.First().inCodigo;
@@ -1335,7 +1335,7 @@ namespace Logic.RececaoAtiva
             }
 
 
-            Model.Gestoc.tbViaturas_Model entidade = tbViaturas_Logic.DevolveRegistos(modelo.Matricula, null, null, null, null, null, null, out _).First();
+            Model.Zensazo.tbViaturas_Model entidade = tbViaturas_Logic.DevolveRegistos(modelo.Matricula, null, null, null, null, null, null, out _).First();
 
             if (entidade.inProprietario != modelo.Proprietario.Id) entidade.inProprietario = modelo.Proprietario.Id;
             if (entidade.inMarca != modelo.Marca.Id) entidade.inMarca = modelo.Marca.Id;
@@ -1378,10 +1378,10 @@ namespace Logic.RececaoAtiva
             {
                 var modelo = new Model.RececaoAtiva.Viatura_Model(viatura.First());
                 modelo.Proprietario.Localidade.Designacao = modelo.Proprietario.Localidade.Id == 0 ? ""
-                    : new tbLocalidades_Logic().DevolveRegistos(modelo.Proprietario.Localidade.Id).First().teDescricao;
+                    : new tbLocalidades_Logic().DevolveRegistos(modelo.Proprietario.Localidade.Id, "", null, null).First().teDescricao;
 
                 modelo.Proprietario.CodigoPostal.Designacao = modelo.Proprietario.CodigoPostal.Id == 0 ? ""
-                    : new tbCodigos_Postais_Logic().DevolveRegistos(modelo.Proprietario.CodigoPostal.Id).First().teDescricao;
+                    : new tbCodigos_Postais_Logic().DevolveRegistos(modelo.Proprietario.CodigoPostal.Id, "", null, null).First().teDescricao;
 
                 return modelo;
             }
@@ -1393,7 +1393,7 @@ namespace Logic.RececaoAtiva
         /// Turns checklist parts into view models. Each part's photos come from every dossier of
         /// its document, filtered to that part and to origin "RA".
         /// </summary>
-        private List<Model.RececaoAtiva.ParteViaturaInfo_Model> IncluiPartesViaturaInfo(List<Model.Gestoc.tbCabecalhos_checklist_Model> modelo)
+        private List<Model.RececaoAtiva.ParteViaturaInfo_Model> IncluiPartesViaturaInfo(List<Model.Zensazo.tbCabecalhos_checklist_Model> modelo)
         {
             List<Model.RececaoAtiva.ParteViaturaInfo_Model> modelos = new List<Model.RececaoAtiva.ParteViaturaInfo_Model>();
 
@@ -1401,7 +1401,7 @@ namespace Logic.RececaoAtiva
             var dosierLogic = new tbDossier_Logic();
             foreach (var parte in modelo)
             {
-                List<Model.Gestoc.tbDossier_Model> dossiers = dosierLogic.DevolveRegistos(0, parte.teDocumento_tipo, parte.inDocumento_Numero, string.Empty);
+                List<Model.Zensazo.tbDossier_Model> dossiers = dosierLogic.DevolveRegistos(0, parte.teDocumento_tipo, parte.inDocumento_Numero, string.Empty);
                 Model.RececaoAtiva.ParteViaturaInfo_Model modelito = new Model.RececaoAtiva.ParteViaturaInfo_Model(parte);
                 modelito.Fotos = new List<Model.RececaoAtiva.Foto_Model>();
                 foreach (var dossier in dossiers)
@@ -1443,7 +1443,7 @@ namespace Logic.RececaoAtiva
             List<Model.RececaoAtiva.ParteViaturaInfo_Model> modelos = new List<Model.RececaoAtiva.ParteViaturaInfo_Model>();
 
             var bllVendas_Checklist = new tbCabecalhos_checklist_Logic();
-            List<Model.Gestoc.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(teDocumentoTipo, inDocumentoNumero);
+            List<Model.Zensazo.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(teDocumentoTipo, inDocumentoNumero, 0);
             foreach (var item in checklists)
             {
                 Model.RececaoAtiva.ParteViaturaInfo_Model modelo = new Model.RececaoAtiva.ParteViaturaInfo_Model(item)
@@ -1491,13 +1491,13 @@ namespace Logic.RececaoAtiva
             if (modelo != null)
             {
                 var bllVendas_Checklist = new tbCabecalhos_checklist_Logic();
-                List<Model.Gestoc.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, modelo.IdParte);
+                List<Model.Zensazo.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, modelo.IdParte);
                 if (checklists.Any())
                 {
                     throw new ArgumentException("A parte indicada já existe para o documento indicado.");
                 }
 
-                Model.Gestoc.tbCabecalhos_checklist_Model checklist = new Model.Gestoc.tbCabecalhos_checklist_Model(modelo);
+                Model.Zensazo.tbCabecalhos_checklist_Model checklist = new Model.Zensazo.tbCabecalhos_checklist_Model(modelo);
 
                 return bllVendas_Checklist.AdicionaRegisto(checklist, out saiMensagem);
             }
@@ -1518,14 +1518,14 @@ namespace Logic.RececaoAtiva
             if (modelo != null)
             {
                 var bllVendas_Checklist = new tbCabecalhos_checklist_Logic();
-                List<Model.Gestoc.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, modelo.IdParte);
+                List<Model.Zensazo.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, modelo.IdParte);
                 if (!checklists.Any())
                 {
                     throw new ArgumentException("A parte indicada não existe associada ao documento indicado.");
                 }
 
                 saiMensagem = "Converte Entidade";
-                Model.Gestoc.tbCabecalhos_checklist_Model checklist = new Model.Gestoc.tbCabecalhos_checklist_Model(modelo);
+                Model.Zensazo.tbCabecalhos_checklist_Model checklist = new Model.Zensazo.tbCabecalhos_checklist_Model(modelo);
 
                 saiMensagem = "Atualiza";
                 return bllVendas_Checklist.AtualizaParteViaturaInfo(checklist, out saiMensagem);
@@ -1547,13 +1547,13 @@ namespace Logic.RececaoAtiva
             if (modelo != null)
             {
                 var bllVendas_Checklist = new tbCabecalhos_checklist_Logic();
-                List<Model.Gestoc.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, modelo.IdParte);
+                List<Model.Zensazo.tbCabecalhos_checklist_Model> checklists = bllVendas_Checklist.DevolveRegistos(modelo.TipoDoc, modelo.NumDoc, modelo.IdParte);
                 if (!checklists.Any())
                 {
                     throw new ArgumentException("A parte indicada não existe para o documento indicado.");
                 }
                 saiMensagem = "Apaga";
-                Model.Gestoc.tbCabecalhos_checklist_Model checklist = new Model.Gestoc.tbCabecalhos_checklist_Model(modelo);
+                Model.Zensazo.tbCabecalhos_checklist_Model checklist = new Model.Zensazo.tbCabecalhos_checklist_Model(modelo);
                 return bllVendas_Checklist.ApagaParteViatura(checklist, out saiMensagem);
             }
             else
@@ -1711,7 +1711,7 @@ namespace Logic.RececaoAtiva
             saiMensagem = "4";
             //Obtem o documento do gestoc para obter a matricula e a data de entrada da viatura (ETC)
             var documentos = new vendas_Cabecalhos().DevolveRegistos(new List<int>(), true, new List<string>() { parte.TipoDoc }, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, parte.NumDoc, string.Empty, 0, 0, out _);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, parte.NumDoc, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             saiMensagem = "6";
             if (documentos == null || !documentos.Any())
@@ -1726,12 +1726,12 @@ namespace Logic.RececaoAtiva
             //verificar a existencia do dossier para o documento pretendido
             var dossiers = dossierLogic.DevolveRegistos(0, parte.TipoDoc, parte.NumDoc, string.Empty);
             saiMensagem = "8";
-            Model.Gestoc.tbDossier_Model dossier;
+            Model.Zensazo.tbDossier_Model dossier;
             if (dossiers == null || !dossiers.Any())
             {
                 saiMensagem = "9";
                 //NOVO DOSSIER
-                dossier = new Model.Gestoc.tbDossier_Model()
+                dossier = new Model.Zensazo.tbDossier_Model()
                 {
                     teMatricula = documento.teProcesso,
                     teDocumento_Tipo = parte.TipoDoc,
@@ -1780,7 +1780,7 @@ namespace Logic.RececaoAtiva
             saiMensagem = "17 | Caminho : " + path;
 
             //REGISTAR NA BASE DE DADOS AS CONFIGURAÇÕES DO FICHEIRO
-            var dossierConteudoFoto = new Model.Gestoc.tbDossier_Conteudo_Model()
+            var dossierConteudoFoto = new Model.Zensazo.tbDossier_Conteudo_Model()
             {
                 inDossier = dossier.inCodigo,
                 inParte = parte.IdParte,
@@ -1902,7 +1902,7 @@ namespace Logic.RececaoAtiva
             saiMensagem = "4";
             //Obtem o documento do gestoc para obter a matricula e a data de entrada da viatura (ETC)
             var documentos = new vendas_Cabecalhos().DevolveRegistos(new List<int>(), true, new List<string>() { tipoDoc }, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, numDoc, string.Empty, 0, 0, out _);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, numDoc, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             saiMensagem = "6";
             if (documentos == null || !documentos.Any())
@@ -1917,12 +1917,12 @@ namespace Logic.RececaoAtiva
             //verificar a existencia do dossier para o documento pretendido
             var dossiers = dossierLogic.DevolveRegistos(0, tipoDoc, numDoc, string.Empty);
             saiMensagem = "8";
-            Model.Gestoc.tbDossier_Model dossier;
+            Model.Zensazo.tbDossier_Model dossier;
             if (dossiers == null || !dossiers.Any())
             {
                 saiMensagem = "9";
                 //NOVO DOSSIER
-                dossier = new Model.Gestoc.tbDossier_Model()
+                dossier = new Model.Zensazo.tbDossier_Model()
                 {
                     teMatricula = documento.teProcesso,
                     teDocumento_Tipo = tipoDoc,
@@ -1969,7 +1969,7 @@ namespace Logic.RececaoAtiva
             saiMensagem = "17 | Caminho : " + path;
 
             //REGISTAR NA BASE DE DADOS AS CONFIGURAÇÕES DO FICHEIRO
-            var dossierConteudoFoto = new Model.Gestoc.tbDossier_Conteudo_Model()
+            var dossierConteudoFoto = new Model.Zensazo.tbDossier_Conteudo_Model()
             {
                 inDossier = dossier.inCodigo,
                 inParte = 0,
@@ -2006,7 +2006,7 @@ namespace Logic.RececaoAtiva
             saiMensagem = "4";
             //Obtem o documento do gestoc para obter a matricula e a data de entrada da viatura (ETC)
             var documentos = new vendas_Cabecalhos().DevolveRegistos(new List<int>(), true, new List<string>() { tipoDoc }, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, numDoc, string.Empty, 0, 0, out _);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, numDoc, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             saiMensagem = "6";
             if (documentos == null || !documentos.Any())
@@ -2021,12 +2021,12 @@ namespace Logic.RececaoAtiva
             //verificar a existencia do dossier para o documento pretendido
             var dossiers = dossierLogic.DevolveRegistos(0, tipoDoc, numDoc, string.Empty);
             saiMensagem = "8";
-            Model.Gestoc.tbDossier_Model dossier;
+            Model.Zensazo.tbDossier_Model dossier;
             if (dossiers == null || !dossiers.Any())
             {
                 saiMensagem = "9";
                 //NOVO DOSSIER
-                dossier = new Model.Gestoc.tbDossier_Model()
+                dossier = new Model.Zensazo.tbDossier_Model()
                 {
                     teMatricula = documento.teProcesso,
                     teDocumento_Tipo = tipoDoc,
@@ -2073,7 +2073,7 @@ namespace Logic.RececaoAtiva
             saiMensagem = "17 | Caminho : " + path;
 
             //REGISTAR NA BASE DE DADOS AS CONFIGURAÇÕES DO FICHEIRO
-            var dossierConteudoFoto = new Model.Gestoc.tbDossier_Conteudo_Model()
+            var dossierConteudoFoto = new Model.Zensazo.tbDossier_Conteudo_Model()
             {
                 inDossier = dossier.inCodigo,
                 inParte = 0,
@@ -2108,16 +2108,16 @@ namespace Logic.RececaoAtiva
             //verificar a existencia do dossier para o documento pretendido
             saiMensagem = "7";
 
-            var dossiers = new List<Model.Gestoc.tbDossier_Model>();
+            var dossiers = new List<Model.Zensazo.tbDossier_Model>();
             // A code of 0 or less always creates a new dossier dated now, with no document.
             if (codigoDossier > 0)
                 dossiers = dossierLogic.DevolveRegistos(codigoDossier, "", 0, string.Empty);
 
-            Model.Gestoc.tbDossier_Model dossier;
+            Model.Zensazo.tbDossier_Model dossier;
             if (dossiers == null || !dossiers.Any())
             {
                 //NOVO DOSSIER
-                dossier = new Model.Gestoc.tbDossier_Model()
+                dossier = new Model.Zensazo.tbDossier_Model()
                 {
                     teMatricula = matricula,
                     teDocumento_Tipo = "",
@@ -2157,7 +2157,7 @@ namespace Logic.RececaoAtiva
             fs.Dispose();
 
             //REGISTAR NA BASE DE DADOS AS CONFIGURAÇÕES DO FICHEIRO
-            var dossierConteudoFoto = new Model.Gestoc.tbDossier_Conteudo_Model()
+            var dossierConteudoFoto = new Model.Zensazo.tbDossier_Conteudo_Model()
             {
                 inDossier = dossier.inCodigo,
                 inParte = 0,
@@ -2279,14 +2279,14 @@ namespace Logic.RececaoAtiva
             if (modelo.CodigoPostal.Id == 0 && !string.IsNullOrEmpty(modelo.CodigoPostal.Designacao))
             {
                 Logic.Zensazo.tbCodigos_Postais_Logic logic = new Logic.Zensazo.tbCodigos_Postais_Logic();
-                var resultCodigo = logic.DevolveRegistos(0, modelo.CodigoPostal.Designacao);
+                var resultCodigo = logic.DevolveRegistos(0, modelo.CodigoPostal.Designacao, null, null);
                 if (resultCodigo.Any())
                 {
                     modelo.CodigoPostal.Id = resultCodigo.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Gestoc.tbCodigos_Postais_Model();
+                    Model.Zensazo.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Zensazo.tbCodigos_Postais_Model();
                     tbCodigos_Postais_Model.teDescricao = modelo.CodigoPostal.Designacao;
                     modelo.CodigoPostal.Id = logic.NovoCodigo_Postal(tbCodigos_Postais_Model, out saiMensagem);
                 }
@@ -2295,7 +2295,7 @@ namespace Logic.RececaoAtiva
             if (modelo.Localidade.Id == 0 && !string.IsNullOrEmpty(modelo.Localidade.Designacao))
             {
                 Logic.Zensazo.tbLocalidades_Logic tbLocalidades_Logic = new Logic.Zensazo.tbLocalidades_Logic();
-                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Localidade.Designacao);
+                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Localidade.Designacao, null, null);
                 if (resultLocalidade.Any())
                 {
                     modelo.Localidade.Id = resultLocalidade.First().inCodigo;
@@ -2309,7 +2309,7 @@ namespace Logic.RececaoAtiva
             }
 
             //Converter o Cliente Model para a entidade do gestoc.
-            Model.Gestoc.tbClientes_Model clienteGestoc = new Model.Gestoc.tbClientes_Model(modelo);
+            Model.Zensazo.tbClientes_Model clienteGestoc = new Model.Zensazo.tbClientes_Model(modelo);
 
             //Inserir o cliente.
             int idCliente = new tbClientes_Logic().NovoCliente(clienteGestoc, out saiMensagem);
@@ -2320,7 +2320,7 @@ namespace Logic.RececaoAtiva
 
             //Tem que ser inserida uma restrição para o cliente ser criado
 
-            var model = new Model.Gestoc.tbRestricoes_Model()
+            var model = new Model.Zensazo.tbRestricoes_Model()
             {
                 inCodigo = 0,
                 byTipo = (short)(1),
@@ -2350,7 +2350,7 @@ namespace Logic.RececaoAtiva
             //Validar o valor do id.
             if (id > 0)
             {
-                var cliente = new tbClientes_Logic().DevolveRegistos(string.Empty, id);
+                var cliente = new tbClientes_Logic().DevolveRegistos(string.Empty, id, "", null, null, null, "", "", "", null, null);
                 //Converter a entidade do gestoc para o modelo.
                 if (cliente.Any())
                 {
@@ -2374,7 +2374,7 @@ namespace Logic.RececaoAtiva
             if (string.IsNullOrEmpty(nome) && string.IsNullOrEmpty(nif))
                 throw new ArgumentException("Para pesquisar clientes é obrigatório indicar o nome ou o nº de contribuinte.");
 
-            var listaClientes = new tbClientes_Logic().DevolveRegistos(nome, 0, nif);
+            var listaClientes = new tbClientes_Logic().DevolveRegistos(nome, 0, nif, null, null, null, "", "", "", null, null);
 
             //Converte a lista de clientes para um modelo do Cliente_Model
             List<Cliente_Model> clientes = new List<Cliente_Model>();
@@ -2401,14 +2401,14 @@ namespace Logic.RececaoAtiva
             if (modelo.CodigoPostal.Id == 0 && !string.IsNullOrEmpty(modelo.CodigoPostal.Designacao))
             {
                 Logic.Zensazo.tbCodigos_Postais_Logic logic = new Logic.Zensazo.tbCodigos_Postais_Logic();
-                var resultCodigo = logic.DevolveRegistos(0, modelo.CodigoPostal.Designacao);
+                var resultCodigo = logic.DevolveRegistos(0, modelo.CodigoPostal.Designacao, null, null);
                 if (resultCodigo.Any())
                 {
                     modelo.CodigoPostal.Id = resultCodigo.First().inCodigo;
                 }
                 else
                 {
-                    Model.Gestoc.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Gestoc.tbCodigos_Postais_Model();
+                    Model.Zensazo.tbCodigos_Postais_Model tbCodigos_Postais_Model = new Model.Zensazo.tbCodigos_Postais_Model();
                     tbCodigos_Postais_Model.teDescricao = modelo.CodigoPostal.Designacao;
                     modelo.CodigoPostal.Id = logic.NovoCodigo_Postal(tbCodigos_Postais_Model, out saiMensagem);
                 }
@@ -2417,7 +2417,7 @@ namespace Logic.RececaoAtiva
             if (modelo.Localidade.Id == 0 && !string.IsNullOrEmpty(modelo.Localidade.Designacao))
             {
                 Logic.Zensazo.tbLocalidades_Logic tbLocalidades_Logic = new Logic.Zensazo.tbLocalidades_Logic();
-                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Localidade.Designacao);
+                var resultLocalidade = tbLocalidades_Logic.DevolveRegistos(0, modelo.Localidade.Designacao, null, null);
                 if (resultLocalidade.Any())
                 {
                     modelo.Localidade.Id = resultLocalidade.First().inCodigo;
@@ -2431,7 +2431,7 @@ namespace Logic.RececaoAtiva
             }
 
             //Devolver o cliente que contenha o id fornecido.
-            var cliente = new tbClientes_Logic().DevolveRegistos(string.Empty, modelo.Id)?.FirstOrDefault();
+            var cliente = new tbClientes_Logic().DevolveRegistos(string.Empty, modelo.Id, "", null, null, null, "", "", "", null, null)?.FirstOrDefault();
             if (cliente == null || cliente.inCodigo == 0)
             {
                 return false;
@@ -2526,7 +2526,7 @@ namespace Logic.RececaoAtiva
                             // Sums the pending amounts of the client, excluding bills of exchange
                             // (loLetras). Example: pending 300 and 250 against a limit of 500
                             // gives 550 ≥ 500, so the alert reads "Limite de Crédito (550)".
-                            var valorCredito = new tbCCCliPendentes_Logic().DevolveRegistos(idCliente, 1, tiposSemCredito.ToList()).Where(x => !x.loLetras).Sum(x => x.moPendente);
+                            var valorCredito = new tbCCCliPendentes_Logic().DevolveRegistos(idCliente, 1, tiposSemCredito.ToList(), null, null, 0, null, null).Where(x => !x.loLetras).Sum(x => x.moPendente);
 
                             if (valorCredito >= item.moLimite_Dinheiro)
                             {
@@ -2545,7 +2545,7 @@ namespace Logic.RececaoAtiva
                     int? diasLimite = item.inLimite_Dias;
                     // Only open amounts above zero are considered. Credit notes and settled rows
                     // do not move the oldest due date.
-                    var alertasDatas = new tbCCCliPendentes_Logic().DevolveRegistos(idCliente, 1, tiposSemCredito.ToList()).Where(x => x.moPendente > 0);
+                    var alertasDatas = new tbCCCliPendentes_Logic().DevolveRegistos(idCliente, 1, tiposSemCredito.ToList(), null, null, 0, null, null).Where(x => x.moPendente > 0);
                     if (alertasDatas.Any())
                     {
                         DateTime? datAntigaFaturaPendente = alertasDatas.Min(x => x.dhDatVencimento);
@@ -2605,7 +2605,7 @@ namespace Logic.RececaoAtiva
             List<Cliente_Model> listaClientes = new List<Cliente_Model>();
 
             List<tbVendas_Cabecalhos_Model> cabecalho = new Logic.Zensazo.tbVendas_Cabecalhos_Logic().DevolveRegistos(new List<int>(), false, new List<string>(), DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, string.Empty, 0, 0, out int totalRegistos, nif, contacto);
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, string.Empty, 0, 0, out int totalRegistos, nif, contacto, 0, 0, null, null, null, "", null, "", "", null, null, "", "");
 
             if (cabecalho.Any())
             {
@@ -2643,7 +2643,7 @@ namespace Logic.RececaoAtiva
             {
                 var ClientesLogic = new tbClientes_Logic();
 
-                Model.Gestoc.tbClientes_Model clienteFennonex = ClientesLogic.DevolveRegistos(string.Empty, cliente.Id).First();
+                Model.Zensazo.tbClientes_Model clienteFennonex = ClientesLogic.DevolveRegistos(string.Empty, cliente.Id, "", null, null, null, "", "", "", null, null).First();
 
                 clienteFennonex.teContacto = cliente.Contacto;
                 clienteFennonex.teMorada = cliente.Morada;
@@ -2657,7 +2657,7 @@ namespace Logic.RececaoAtiva
             {
                 var ViaturasLogic = new tbViaturas_Logic();
 
-                Model.Gestoc.tbViaturas_Model viaturaFennonex = ViaturasLogic.DevolveRegistos(matricula, null, null, null, null, null, null, out _).First();
+                Model.Zensazo.tbViaturas_Model viaturaFennonex = ViaturasLogic.DevolveRegistos(matricula, null, null, null, null, null, null, out _).First();
 
                 viaturaFennonex.teContacto = cliente.Contacto;
                 viaturaFennonex.teMorada = cliente.Morada;
@@ -2671,8 +2671,8 @@ namespace Logic.RececaoAtiva
             {
                 var cabecalhosLogic = new tbVendas_Cabecalhos_Logic();
 
-                Model.Gestoc.tbVendas_Cabecalhos_Model cabecalho = cabecalhosLogic.DevolveRegistos(new List<int>(), false, new List<string>() { docTipo }, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, docNum, string.Empty, 0, 0, out _).First();
+                Model.Zensazo.tbVendas_Cabecalhos_Model cabecalho = cabecalhosLogic.DevolveRegistos(new List<int>(), false, new List<string>() { docTipo }, DateTime.MinValue, DateTime.MinValue,
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, docNum, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "").First();
 
                 cabecalho.teContacto = cliente.Contacto;
                 cabecalho.teMorada = cliente.Morada;
@@ -2935,7 +2935,7 @@ namespace Logic.RececaoAtiva
         {
             var bll = new Logic.Zensazo.tbViaturas_Logic();
 
-            Model.Gestoc.tbViaturas_Model viaturas = bll.DevolveRegistos(matricula, null, null, null, null, null, null, out _).FirstOrDefault();
+            Model.Zensazo.tbViaturas_Model viaturas = bll.DevolveRegistos(matricula, null, null, null, null, null, null, out _).FirstOrDefault();
             viaturas.teContacto = contacto;
 
             bool result = bll.UpdateViatura(viaturas, out saiMensagem);
@@ -2955,8 +2955,8 @@ namespace Logic.RececaoAtiva
         {
             var bll = new Logic.Zensazo.tbVendas_Cabecalhos_Logic();
 
-            Model.Gestoc.tbVendas_Cabecalhos_Model or = bll.DevolveRegistos(new List<int>(), true, new List<string>() { tipoDoc }, DateTime.MinValue, DateTime.MinValue,
-                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, doc, string.Empty, 0, 0, out _).FirstOrDefault();
+            Model.Zensazo.tbVendas_Cabecalhos_Model or = bll.DevolveRegistos(new List<int>(), true, new List<string>() { tipoDoc }, DateTime.MinValue, DateTime.MinValue,
+                                                            DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, doc, string.Empty, 0, 0, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "").FirstOrDefault();
 
             or.teContacto = contacto;
 
@@ -2980,9 +2980,9 @@ namespace Logic.RececaoAtiva
             {
                 //vai buscar o cliente
                 Logic.Zensazo.tbClientes_Logic logic = new Logic.Zensazo.tbClientes_Logic();
-                var vendasCliente = logic.DevolveRegistos(string.Empty, inCliente);
+                var vendasCliente = logic.DevolveRegistos(string.Empty, inCliente, "", null, null, null, "", "", "", null, null);
 
-                Model.Gestoc.tbClientes_Model cliente = vendasCliente.FirstOrDefault();
+                Model.Zensazo.tbClientes_Model cliente = vendasCliente.FirstOrDefault();
                 cliente.teContacto = contacto;
                 bool result = logic.AtualizaCliente(cliente, out saiMensagem);
                 if (!result)
