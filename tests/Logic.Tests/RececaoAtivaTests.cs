@@ -123,6 +123,69 @@ namespace Logic.Tests
             Assert.Equal(1.0, Convert.ToDouble(BaseDados.Escalar("gestoc", "SELECT nuQuantidade FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'RAV' AND inDocumento_Numero = 9601")));
         }
 
+        private const string LimpaRececao = "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAO'; DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'RAO';" +
+            "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'RAO'; DELETE FROM tbViaturas WHERE teMatricula = 'RA-77-01'; DELETE FROM tbOperadores WHERE byNumero = 77;" +
+            "DELETE FROM tbRestricoes WHERE teEntidade_Tipo = 'Clientes' AND inEntidade IN (SELECT inCodigo FROM tbClientes WHERE teContribuinte = '977010001');" +
+            "DELETE FROM tbClientes WHERE teContribuinte = '977010001'; DELETE FROM tbViaturas_Modelos WHERE teDescricao = 'RA Modelo';" +
+            "DELETE FROM tbViaturas_Marcas WHERE teDescricao = 'RA Marca'; DELETE FROM tbCodigos_Postais WHERE teDescricao = '4777-001';" +
+            "DELETE FROM tbLocalidades WHERE teDescricao = 'RA Localidade';";
+
+        [Fact]
+        public void DocumentoDeRececaoCriadoComClienteEViaturaListadoAlteradoEFechado()
+        {
+            BaseDados.Executa("gestoc", LimpaRececao +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('RAO', 'Ordem de reparação RA', 2);" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'RAO', 1, 'A', 'ATRA', 500);" +
+                "INSERT INTO tbOperadores (byNumero, byCodigo, teNome) VALUES (77, 1, 'ra.rececao');" +
+                "INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teTelefone) SELECT 1, 'Oficina RA', '210000000' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tbEmpresas WHERE byCodigo = 1)");
+            try
+            {
+                var (criado, ativos, alterado, recusa, fechado, historico, contagem) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    int idCliente = logic.AdicionaCliente(new Cliente_Model { Nome = "RA Cliente", NIF = "977010001", Morada = "Rua RA",
+                        CodigoPostal = new CodigoPostal_Model { Designacao = "4777-001" }, Localidade = new Localidade_Model { Designacao = "RA Localidade" } }, out _);
+                    logic.AdicionaViatura(new Viatura_Model { Matricula = "RA-77-01", Marca = new Marca_Model { Designacao = "RA Marca" }, Modelo = new Modelo_Model { Designacao = "RA Modelo" },
+                        Contacto = "917700001", Proprietario = new Cliente_Model { Id = idCliente, Nome = "RA Cliente", NIF = "977010001" } }, out _);
+                    var doc = logic.AdicionaDocumento(new Documento_Model { TipoDoc = "RAO", inEstado = 4, Filial = new Filial_Model { Id = 1 }, ResumoServicosEfectuar = "Revisão",
+                        Cliente = new Cliente_Model { Id = idCliente }, Viatura = new Viatura_Model { Matricula = "RA-77-01" } }, "ra.rececao", false, out _);
+                    string c = doc.NumDoc + ":" + doc.Cliente.Nome + ":" + doc.Viatura.Marca.Designacao + "/" + doc.Viatura.Modelo.Designacao + ":" +
+                        string.Join(",", doc.Cliente.Alertas.Select(a => a.Resumo));
+                    string a1 = string.Join(";", logic.DevolveDocumentosAtivos("RA-77-01"));
+
+                    doc.ResumoServicosEfectuar = "Revisão\r\nÓleo\r\nFiltros";
+                    doc.Quilometros = "120000";
+                    bool alt = logic.AtualizaDocumento(doc, out string m1, false);
+                    var lido = logic.DevolveDocumento("RA-77-01");
+                    string a2 = alt + ":" + lido.ResumoServicosEfectuar.Replace("\r\n", "|") + ":" + lido.Quilometros;
+
+                    bool rec = logic.AtualizaDocumento(new Documento_Model { TipoDoc = "RAO", NumDoc = 99999, Cliente = new Cliente_Model() }, out string m2, false);
+
+                    doc.inEstado = 2;
+                    bool fec = logic.AtualizaDocumento(doc, out _, false);
+                    string f = fec + ":" + logic.DevolveDocumentosAtivos("RA-77-01").Count + ":" + (logic.DevolveDocumento("RAO", doc.NumDoc) == null);
+                    string h = string.Join(";", logic.DevolveHistoricoViatura("RA-77-01", DateTime.MinValue, DateTime.MinValue).Select(x => x.TipoDoc + "-" + x.NumDoc + ":" + x.inEstado));
+                    return (c, a1, a2, rec + ":" + m2, f, h, logic.DevolveContadorHistoricoViatura("RA-77-01"));
+                });
+                Assert.Equal("501:RA Cliente:RA Marca/RA Modelo:Cliente Sem Crédito", criado);
+                Assert.Equal("RAO-501", ativos);
+                Assert.Equal("True:Revisão|Óleo|Filtros:120000", alterado);
+                Assert.Equal("False:Não existe nenhum documento com este tipo e número.| Tipo - RAO | Numero - 99999", recusa);
+                Assert.Equal("True:0:True", fechado);
+                Assert.Equal("RAO-501:2", historico);
+                Assert.Equal(1, contagem);
+                Assert.Equal("RA Cliente:977010001:RA-77-01:Revisão:Óleo\r\nFiltros", BaseDados.Escalar("gestoc",
+                    "SELECT CONCAT_WS(':', teNome, teContribuinte, teProcesso, teResumo, meTrabalhos_Efectuar) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAO' AND inDocumento_Numero = 501"));
+                Assert.Equal(501L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT inNumerador FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'RAO'")));
+                Assert.Equal("RA Marca", BaseDados.Escalar("gestoc",
+                    "SELECT m.teDescricao FROM tbViaturas v JOIN tbViaturas_Marcas m ON m.inCodigo = v.inMarca WHERE v.teMatricula = 'RA-77-01'"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", LimpaRececao);
+            }
+        }
+
         private static string QuantidadeDaLinha()
         {
             return new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, 9601, "RAV", "RA-SRV1", "", 0, "").Single().nuQuantidade.ToString("0");
