@@ -2862,7 +2862,7 @@ namespace Logic.RececaoAtiva
                 {
                     aux = "2) entra foreach";
 
-                    string name = item.Split('\\').GetValue(item.Split('\\').Count() - 1).ToString();
+                    string name = Path.GetFileName(item);
                     aux = "3) associa temp=" + name;
 
                     string original = name;

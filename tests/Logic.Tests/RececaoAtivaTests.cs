@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Logic.RececaoAtiva;
 using Model.RececaoAtiva;
 using Xunit;
@@ -183,6 +188,72 @@ namespace Logic.Tests
             finally
             {
                 BaseDados.Executa("gestoc", LimpaRececao);
+            }
+        }
+
+        [Fact]
+        public void RelatorioExportadoEEnviadoPorEmail()
+        {
+            string pastaRelatorios = Path.Combine(AspNet.RaizWeb, "Reports");
+            string relatorio = Path.Combine(pastaRelatorios, "RAO_Folha_Obra.rpt");
+            Directory.CreateDirectory(pastaRelatorios);
+            Directory.CreateDirectory(Path.Combine(AspNet.RaizWeb, "ReportsTemp"));
+            File.WriteAllText(relatorio, "modelo RA");
+            var escuta = new TcpListener(IPAddress.Loopback, 2525);
+            escuta.Start();
+            var mensagem = Task.Run(() =>
+            {
+                var texto = new StringBuilder();
+                using (var cliente = escuta.AcceptTcpClient())
+                using (var fluxo = cliente.GetStream())
+                using (var leitor = new StreamReader(fluxo, Encoding.ASCII))
+                using (var escritor = new StreamWriter(fluxo, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+                {
+                    escritor.WriteLine("220 localhost SMTP");
+                    string linha;
+                    while ((linha = leitor.ReadLine()) != null)
+                    {
+                        texto.Append(linha).Append("\n");
+                        if (linha.ToUpperInvariant().StartsWith("DATA"))
+                        {
+                            escritor.WriteLine("354 Fim com .");
+                            while ((linha = leitor.ReadLine()) != null && linha != ".")
+                                texto.Append(linha).Append("\n");
+                        }
+                        if (linha != null && linha.ToUpperInvariant().StartsWith("QUIT"))
+                        {
+                            escritor.WriteLine("221 Adeus");
+                            break;
+                        }
+                        escritor.WriteLine("250 OK");
+                    }
+                }
+                return texto.ToString();
+            });
+            try
+            {
+                var (tipos, caminho, pdf, enviado, sai) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    string lista = string.Join(";", logic.DevolveTiposRelatorio("RAO").Select(t => t.Text + "=" + t.Value));
+                    string ficheiro = logic.ConstroiRelatorio("RAO_Folha_Obra.rpt", "RAO", 501);
+                    string inicio = Encoding.ASCII.GetString(File.ReadAllBytes(ficheiro).Take(5).ToArray());
+                    bool ok = logic.EnviaEmailRelatorio("RAO", 501, "cliente.ra@localhost", ficheiro, out string m);
+                    return (lista, Path.GetFileName(ficheiro.Replace('\\', '/')), inicio, ok, m);
+                });
+                Assert.Equal("Folha Obra=RAO_Folha_Obra.rpt", tipos);
+                Assert.Equal("RAO_501.pdf", caminho);
+                Assert.Equal("%PDF-", pdf);
+                Assert.True(enviado, sai);
+                Assert.True(mensagem.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Contains("RCPT TO:<cliente.ra@localhost>", mensagem.Result);
+                Assert.Contains("MAIL FROM:<rececao@localhost>", mensagem.Result);
+                Assert.Contains("RAO_501.pdf", mensagem.Result);
+            }
+            finally
+            {
+                escuta.Stop();
+                File.Delete(relatorio);
             }
         }
 
