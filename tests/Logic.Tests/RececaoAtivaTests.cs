@@ -257,6 +257,72 @@ namespace Logic.Tests
             }
         }
 
+        [Fact]
+        public void PartesDaViaturaNoChecklistDoDocumento()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCabecalhos_checklist WHERE teDocumento_tipo = 'RAO' AND inDocumento_Numero = 9701");
+            var (adicionou, repetida, alterou, partes, inexistente, apagou) = AspNet.Executa(() =>
+            {
+                var logic = new Documento_Logic();
+                bool a = logic.AdicionaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3, Observacoes = "Risco porta" }, out _);
+                string r;
+                try { logic.AdicionaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3 }, out _); r = "aceite"; }
+                catch (ArgumentException e) { r = e.Message; }
+                bool b = logic.AtualizaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3, Observacoes = "Risco fundo" }, out _);
+                string lista = string.Join(";", logic.DevolvePartesViaturaInfo("RAO", 9701).Select(x => x.IdParte + ":" + x.Observacoes + ":" + x.Fotos.Count));
+                var nenhuma = logic.DevolveParteViaturaInfo("RAO", 9701, 9);
+                bool c = logic.ApagaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3 }, out _);
+                return (a, r, b, lista, nenhuma.IdParte + ":" + nenhuma.Fotos.Count, c);
+            });
+            Assert.True(adicionou);
+            Assert.Equal("A parte indicada já existe para o documento indicado.", repetida);
+            Assert.True(alterou);
+            Assert.Equal("3:Risco fundo:0", partes);
+            Assert.Equal("0:0", inexistente);
+            Assert.True(apagou);
+            Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCabecalhos_checklist WHERE teDocumento_tipo = 'RAO' AND inDocumento_Numero = 9701")));
+        }
+
+        [Fact]
+        public void ContactosDoClienteDaViaturaEDoDocumentoAlterados()
+        {
+            const string limpa = "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAC2'; DELETE FROM tbViaturas WHERE teMatricula = 'RA-77-02';" +
+                "DELETE FROM tbClientes WHERE teContribuinte = '977020002';";
+            BaseDados.Executa("gestoc", limpa +
+                "INSERT INTO tbClientes (teNome, teContribuinte, teContacto) VALUES ('RA Contactos', '977020002', '910000001');" +
+                "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teNome, teContacto) VALUES ('RA-77-02', 'Opel', 'Corsa', 'RA Contactos', '910000001');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teProcesso, teContacto, dhData_Emissao) VALUES ('RAC2', 9702, 0, 'RA-77-02', '910000001', NOW())");
+            try
+            {
+                var (clientes, viatura, cliente, semCliente, or, vazio) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var encontrados = logic.DevolveClientes("", "977020002");
+                    int id = encontrados.Single().Id;
+                    bool v = logic.AlteraContactoViatura("RA-77-02", "920000002", out _);
+                    bool c = logic.AlteraContactoCliente(id, "930000003", out _);
+                    bool s = logic.AlteraContactoCliente(0, "930000003", out string m);
+                    bool o = logic.AlteraContactoOr(9702, "RAC2", "940000004", out _);
+                    string recusa;
+                    try { logic.DevolveClientes("", ""); recusa = "aceite"; }
+                    catch (ArgumentException e) { recusa = e.Message; }
+                    return (encontrados.Count + ":" + encontrados[0].Nome, v, c + ":" + logic.DevolveCliente(id).Contacto, s + ":" + m, o, recusa);
+                });
+                Assert.Equal("1:RA Contactos", clientes);
+                Assert.True(viatura);
+                Assert.Equal("True:930000003", cliente);
+                Assert.Equal("False:A viatura têm de ter um cliente associado", semCliente);
+                Assert.True(or);
+                Assert.Equal("Para pesquisar clientes é obrigatório indicar o nome ou o nº de contribuinte.", vazio);
+                Assert.Equal("920000002", BaseDados.Escalar("gestoc", "SELECT teContacto FROM tbViaturas WHERE teMatricula = 'RA-77-02'"));
+                Assert.Equal("940000004", BaseDados.Escalar("gestoc", "SELECT teContacto FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAC2' AND inDocumento_Numero = 9702"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa);
+            }
+        }
+
         private static string QuantidadeDaLinha()
         {
             return new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, 9601, "RAV", "RA-SRV1", "", 0, "").Single().nuQuantidade.ToString("0");
