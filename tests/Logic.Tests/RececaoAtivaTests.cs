@@ -323,6 +323,44 @@ namespace Logic.Tests
             }
         }
 
+        [Fact]
+        public void ViaturaAlteradaComMarcaModeloELocalidadeNovas()
+        {
+            const string limpa = "DELETE FROM tbViaturas WHERE teMatricula = 'RA-77-03'; DELETE FROM tbViaturas_Modelos WHERE teDescricao = 'RA Modelo 3';" +
+                "DELETE FROM tbViaturas_Marcas WHERE teDescricao = 'RA Marca 3'; DELETE FROM tbLocalidades WHERE teDescricao = 'RA Localidade 3';";
+            BaseDados.Executa("gestoc", limpa +
+                "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teNome, teCor) VALUES ('RA-77-03', 'Opel', 'Corsa', 'RA Dono', 'Branco')");
+            try
+            {
+                var (alterou, lida, desconhecida, recusa) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var viatura = logic.DevolveViatura("RA-77-03");
+                    viatura.Cor = "Azul";
+                    viatura.Marca = new Marca_Model { Designacao = "RA Marca 3" };
+                    viatura.Modelo = new Modelo_Model { Designacao = "RA Modelo 3" };
+                    viatura.Proprietario.Localidade = new Localidade_Model { Designacao = "RA Localidade 3" };
+                    bool a = logic.AtualizaViatura(viatura, out _);
+                    var v = logic.DevolveViatura("RA-77-03");
+                    string r;
+                    try { logic.AtualizaViatura(new Viatura_Model { Matricula = "ZZ-RA-99" }, out _); r = "aceite"; }
+                    catch (ArgumentException e) { r = e.Message; }
+                    return (a, v.Cor + ":" + v.Marca.Designacao + "/" + v.Modelo.Designacao + ":" + v.Proprietario.Nome + ":" + v.Proprietario.Localidade.Designacao,
+                        logic.DevolveViatura("ZZ-RA-99") == null, r);
+                });
+                Assert.True(alterou);
+                Assert.Equal("Azul:RA Marca 3/RA Modelo 3:RA Dono:RA Localidade 3", lida);
+                Assert.True(desconhecida);
+                Assert.Equal("Não existe nenhuma viatura na base de dados com esta matrícula.", recusa);
+                Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc",
+                    "SELECT COUNT(*) FROM tbViaturas v JOIN tbViaturas_Modelos m ON m.inCodigo = v.inModelo JOIN tbViaturas_Marcas c ON c.inCodigo = m.inMarca WHERE v.teMatricula = 'RA-77-03' AND c.teDescricao = 'RA Marca 3'")));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa);
+            }
+        }
+
         private static string QuantidadeDaLinha()
         {
             return new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, 9601, "RAV", "RA-SRV1", "", 0, "").Single().nuQuantidade.ToString("0");
