@@ -361,6 +361,35 @@ namespace Logic.Tests
             }
         }
 
+        [Fact]
+        public void OrcamentosDaViaturaPaginadosEContados()
+        {
+            const string limpa = "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'ORC' AND teMatricula = 'RA-77-04';";
+            BaseDados.Executa("gestoc", limpa +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teMatricula, teProcesso, inEstado, teResumo, dhData_Emissao) VALUES " +
+                "('ORC', 97741, 0, 'RA-77-04', 'RA-77-04', 1, 'Pneus', '2026-03-01'), ('ORC', 97742, 0, 'RA-77-04', 'RA-77-04', 3, 'Travões', '2026-03-02')");
+            try
+            {
+                var (pagina, total, todos, aceites, nenhum) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var primeira = logic.DevolveHistoricoOrcamentosV2("RA-77-04", 1, 1, out int t);
+                    return (string.Join(";", primeira.Select(d => d.NumDoc + ":" + d.ResumoServicosEfectuar + ":" + d.Viatura.Matricula)), t,
+                        string.Join(";", logic.DevolveHistoricoOrcamentos("RA-77-04").Select(d => d.NumDoc)),
+                        logic.DevolveContadorHistoricoOrcamentos("RA-77-04", 3), logic.DevolveHistoricoOrcamentos("").Count);
+                });
+                Assert.Equal("97742:Travões:RA-77-04", pagina);
+                Assert.Equal(2, total);
+                Assert.Equal("97742;97741", todos);
+                Assert.Equal(1, aceites);
+                Assert.Equal(0, nenhum);
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa);
+            }
+        }
+
         private static string QuantidadeDaLinha()
         {
             return new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, 9601, "RAV", "RA-SRV1", "", 0, "").Single().nuQuantidade.ToString("0");
