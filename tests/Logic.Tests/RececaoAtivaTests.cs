@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Logic.RececaoAtiva;
 using Model.RececaoAtiva;
 using Xunit;
@@ -121,6 +126,268 @@ namespace Logic.Tests
             Assert.Equal("True", servicos);
             Assert.Equal("False:Serviço não encontrado", recusa);
             Assert.Equal(1.0, Convert.ToDouble(BaseDados.Escalar("gestoc", "SELECT nuQuantidade FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'RAV' AND inDocumento_Numero = 9601")));
+        }
+
+        private const string LimpaRececao = "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAO'; DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'RAO';" +
+            "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'RAO'; DELETE FROM tbViaturas WHERE teMatricula = 'RA-77-01'; DELETE FROM tbOperadores WHERE byNumero = 77;" +
+            "DELETE FROM tbRestricoes WHERE teEntidade_Tipo = 'Clientes' AND inEntidade IN (SELECT inCodigo FROM tbClientes WHERE teContribuinte = '977010001');" +
+            "DELETE FROM tbClientes WHERE teContribuinte = '977010001'; DELETE FROM tbViaturas_Modelos WHERE teDescricao = 'RA Modelo';" +
+            "DELETE FROM tbViaturas_Marcas WHERE teDescricao = 'RA Marca'; DELETE FROM tbCodigos_Postais WHERE teDescricao = '4777-001';" +
+            "DELETE FROM tbLocalidades WHERE teDescricao = 'RA Localidade';";
+
+        [Fact]
+        public void DocumentoDeRececaoCriadoComClienteEViaturaListadoAlteradoEFechado()
+        {
+            BaseDados.Executa("gestoc", LimpaRececao +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('RAO', 'Ordem de reparação RA', 2);" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'RAO', 1, 'A', 'ATRA', 500);" +
+                "INSERT INTO tbOperadores (byNumero, byCodigo, teNome) VALUES (77, 1, 'ra.rececao');" +
+                "INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teTelefone) SELECT 1, 'Oficina RA', '210000000' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tbEmpresas WHERE byCodigo = 1)");
+            try
+            {
+                var (criado, ativos, alterado, recusa, fechado, historico, contagem) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    int idCliente = logic.AdicionaCliente(new Cliente_Model { Nome = "RA Cliente", NIF = "977010001", Morada = "Rua RA",
+                        CodigoPostal = new CodigoPostal_Model { Designacao = "4777-001" }, Localidade = new Localidade_Model { Designacao = "RA Localidade" } }, out _);
+                    logic.AdicionaViatura(new Viatura_Model { Matricula = "RA-77-01", Marca = new Marca_Model { Designacao = "RA Marca" }, Modelo = new Modelo_Model { Designacao = "RA Modelo" },
+                        Contacto = "917700001", Proprietario = new Cliente_Model { Id = idCliente, Nome = "RA Cliente", NIF = "977010001" } }, out _);
+                    var doc = logic.AdicionaDocumento(new Documento_Model { TipoDoc = "RAO", inEstado = 4, Filial = new Filial_Model { Id = 1 }, ResumoServicosEfectuar = "Revisão",
+                        Cliente = new Cliente_Model { Id = idCliente }, Viatura = new Viatura_Model { Matricula = "RA-77-01" } }, "ra.rececao", false, out _);
+                    string c = doc.NumDoc + ":" + doc.Cliente.Nome + ":" + doc.Viatura.Marca.Designacao + "/" + doc.Viatura.Modelo.Designacao + ":" +
+                        string.Join(",", doc.Cliente.Alertas.Select(a => a.Resumo));
+                    string a1 = string.Join(";", logic.DevolveDocumentosAtivos("RA-77-01"));
+
+                    doc.ResumoServicosEfectuar = "Revisão\r\nÓleo\r\nFiltros";
+                    doc.Quilometros = "120000";
+                    bool alt = logic.AtualizaDocumento(doc, out string m1, false);
+                    var lido = logic.DevolveDocumento("RA-77-01");
+                    string a2 = alt + ":" + lido.ResumoServicosEfectuar.Replace("\r\n", "|") + ":" + lido.Quilometros;
+
+                    bool rec = logic.AtualizaDocumento(new Documento_Model { TipoDoc = "RAO", NumDoc = 99999, Cliente = new Cliente_Model() }, out string m2, false);
+
+                    doc.inEstado = 2;
+                    bool fec = logic.AtualizaDocumento(doc, out _, false);
+                    string f = fec + ":" + logic.DevolveDocumentosAtivos("RA-77-01").Count + ":" + (logic.DevolveDocumento("RAO", doc.NumDoc) == null);
+                    string h = string.Join(";", logic.DevolveHistoricoViatura("RA-77-01", DateTime.MinValue, DateTime.MinValue).Select(x => x.TipoDoc + "-" + x.NumDoc + ":" + x.inEstado));
+                    return (c, a1, a2, rec + ":" + m2, f, h, logic.DevolveContadorHistoricoViatura("RA-77-01"));
+                });
+                Assert.Equal("501:RA Cliente:RA Marca/RA Modelo:Cliente Sem Crédito", criado);
+                Assert.Equal("RAO-501", ativos);
+                Assert.Equal("True:Revisão|Óleo|Filtros:120000", alterado);
+                Assert.Equal("False:Não existe nenhum documento com este tipo e número.| Tipo - RAO | Numero - 99999", recusa);
+                Assert.Equal("True:0:True", fechado);
+                Assert.Equal("RAO-501:2", historico);
+                Assert.Equal(1, contagem);
+                Assert.Equal("RA Cliente:977010001:RA-77-01:Revisão:Óleo\r\nFiltros", BaseDados.Escalar("gestoc",
+                    "SELECT CONCAT_WS(':', teNome, teContribuinte, teProcesso, teResumo, meTrabalhos_Efectuar) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAO' AND inDocumento_Numero = 501"));
+                Assert.Equal(501L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT inNumerador FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'RAO'")));
+                Assert.Equal("RA Marca", BaseDados.Escalar("gestoc",
+                    "SELECT m.teDescricao FROM tbViaturas v JOIN tbViaturas_Marcas m ON m.inCodigo = v.inMarca WHERE v.teMatricula = 'RA-77-01'"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", LimpaRececao);
+            }
+        }
+
+        [Fact]
+        public void RelatorioExportadoEEnviadoPorEmail()
+        {
+            string pastaRelatorios = Path.Combine(AspNet.RaizWeb, "Reports");
+            string relatorio = Path.Combine(pastaRelatorios, "RAO_Folha_Obra.rpt");
+            Directory.CreateDirectory(pastaRelatorios);
+            Directory.CreateDirectory(Path.Combine(AspNet.RaizWeb, "ReportsTemp"));
+            File.WriteAllText(relatorio, "modelo RA");
+            var escuta = new TcpListener(IPAddress.Loopback, 2525);
+            escuta.Start();
+            var mensagem = Task.Run(() =>
+            {
+                var texto = new StringBuilder();
+                using (var cliente = escuta.AcceptTcpClient())
+                using (var fluxo = cliente.GetStream())
+                using (var leitor = new StreamReader(fluxo, Encoding.ASCII))
+                using (var escritor = new StreamWriter(fluxo, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+                {
+                    escritor.WriteLine("220 localhost SMTP");
+                    string linha;
+                    while ((linha = leitor.ReadLine()) != null)
+                    {
+                        texto.Append(linha).Append("\n");
+                        if (linha.ToUpperInvariant().StartsWith("DATA"))
+                        {
+                            escritor.WriteLine("354 Fim com .");
+                            while ((linha = leitor.ReadLine()) != null && linha != ".")
+                                texto.Append(linha).Append("\n");
+                        }
+                        if (linha != null && linha.ToUpperInvariant().StartsWith("QUIT"))
+                        {
+                            escritor.WriteLine("221 Adeus");
+                            break;
+                        }
+                        escritor.WriteLine("250 OK");
+                    }
+                }
+                return texto.ToString();
+            });
+            try
+            {
+                var (tipos, caminho, pdf, enviado, sai) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    string lista = string.Join(";", logic.DevolveTiposRelatorio("RAO").Select(t => t.Text + "=" + t.Value));
+                    string ficheiro = logic.ConstroiRelatorio("RAO_Folha_Obra.rpt", "RAO", 501);
+                    string inicio = Encoding.ASCII.GetString(File.ReadAllBytes(ficheiro).Take(5).ToArray());
+                    bool ok = logic.EnviaEmailRelatorio("RAO", 501, "cliente.ra@localhost", ficheiro, out string m);
+                    return (lista, Path.GetFileName(ficheiro.Replace('\\', '/')), inicio, ok, m);
+                });
+                Assert.Equal("Folha Obra=RAO_Folha_Obra.rpt", tipos);
+                Assert.Equal("RAO_501.pdf", caminho);
+                Assert.Equal("%PDF-", pdf);
+                Assert.True(enviado, sai);
+                Assert.True(mensagem.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Contains("RCPT TO:<cliente.ra@localhost>", mensagem.Result);
+                Assert.Contains("MAIL FROM:<rececao@localhost>", mensagem.Result);
+                Assert.Contains("RAO_501.pdf", mensagem.Result);
+            }
+            finally
+            {
+                escuta.Stop();
+                File.Delete(relatorio);
+            }
+        }
+
+        [Fact]
+        public void PartesDaViaturaNoChecklistDoDocumento()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbCabecalhos_checklist WHERE teDocumento_tipo = 'RAO' AND inDocumento_Numero = 9701");
+            var (adicionou, repetida, alterou, partes, inexistente, apagou) = AspNet.Executa(() =>
+            {
+                var logic = new Documento_Logic();
+                bool a = logic.AdicionaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3, Observacoes = "Risco porta" }, out _);
+                string r;
+                try { logic.AdicionaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3 }, out _); r = "aceite"; }
+                catch (ArgumentException e) { r = e.Message; }
+                bool b = logic.AtualizaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3, Observacoes = "Risco fundo" }, out _);
+                string lista = string.Join(";", logic.DevolvePartesViaturaInfo("RAO", 9701).Select(x => x.IdParte + ":" + x.Observacoes + ":" + x.Fotos.Count));
+                var nenhuma = logic.DevolveParteViaturaInfo("RAO", 9701, 9);
+                bool c = logic.ApagaParteViaturaInfo(new ParteViaturaInfo_Model { TipoDoc = "RAO", NumDoc = 9701, IdParte = 3 }, out _);
+                return (a, r, b, lista, nenhuma.IdParte + ":" + nenhuma.Fotos.Count, c);
+            });
+            Assert.True(adicionou);
+            Assert.Equal("A parte indicada já existe para o documento indicado.", repetida);
+            Assert.True(alterou);
+            Assert.Equal("3:Risco fundo:0", partes);
+            Assert.Equal("0:0", inexistente);
+            Assert.True(apagou);
+            Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbCabecalhos_checklist WHERE teDocumento_tipo = 'RAO' AND inDocumento_Numero = 9701")));
+        }
+
+        [Fact]
+        public void ContactosDoClienteDaViaturaEDoDocumentoAlterados()
+        {
+            const string limpa = "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAC2'; DELETE FROM tbViaturas WHERE teMatricula = 'RA-77-02';" +
+                "DELETE FROM tbClientes WHERE teContribuinte = '977020002';";
+            BaseDados.Executa("gestoc", limpa +
+                "INSERT INTO tbClientes (teNome, teContribuinte, teContacto) VALUES ('RA Contactos', '977020002', '910000001');" +
+                "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teNome, teContacto) VALUES ('RA-77-02', 'Opel', 'Corsa', 'RA Contactos', '910000001');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teProcesso, teContacto, dhData_Emissao) VALUES ('RAC2', 9702, 0, 'RA-77-02', '910000001', NOW())");
+            try
+            {
+                var (clientes, viatura, cliente, semCliente, or, vazio) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var encontrados = logic.DevolveClientes("", "977020002");
+                    int id = encontrados.Single().Id;
+                    bool v = logic.AlteraContactoViatura("RA-77-02", "920000002", out _);
+                    bool c = logic.AlteraContactoCliente(id, "930000003", out _);
+                    bool s = logic.AlteraContactoCliente(0, "930000003", out string m);
+                    bool o = logic.AlteraContactoOr(9702, "RAC2", "940000004", out _);
+                    string recusa;
+                    try { logic.DevolveClientes("", ""); recusa = "aceite"; }
+                    catch (ArgumentException e) { recusa = e.Message; }
+                    return (encontrados.Count + ":" + encontrados[0].Nome, v, c + ":" + logic.DevolveCliente(id).Contacto, s + ":" + m, o, recusa);
+                });
+                Assert.Equal("1:RA Contactos", clientes);
+                Assert.True(viatura);
+                Assert.Equal("True:930000003", cliente);
+                Assert.Equal("False:A viatura têm de ter um cliente associado", semCliente);
+                Assert.True(or);
+                Assert.Equal("Para pesquisar clientes é obrigatório indicar o nome ou o nº de contribuinte.", vazio);
+                Assert.Equal("920000002", BaseDados.Escalar("gestoc", "SELECT teContacto FROM tbViaturas WHERE teMatricula = 'RA-77-02'"));
+                Assert.Equal("940000004", BaseDados.Escalar("gestoc", "SELECT teContacto FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAC2' AND inDocumento_Numero = 9702"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa);
+            }
+        }
+
+        [Fact]
+        public void ViaturaAlteradaComMarcaModeloELocalidadeNovas()
+        {
+            const string limpa = "DELETE FROM tbViaturas WHERE teMatricula = 'RA-77-03'; DELETE FROM tbViaturas_Modelos WHERE teDescricao = 'RA Modelo 3';" +
+                "DELETE FROM tbViaturas_Marcas WHERE teDescricao = 'RA Marca 3'; DELETE FROM tbLocalidades WHERE teDescricao = 'RA Localidade 3';";
+            BaseDados.Executa("gestoc", limpa +
+                "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teNome, teCor) VALUES ('RA-77-03', 'Opel', 'Corsa', 'RA Dono', 'Branco')");
+            try
+            {
+                var (alterou, lida, desconhecida, recusa) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var viatura = logic.DevolveViatura("RA-77-03");
+                    viatura.Cor = "Azul";
+                    viatura.Marca = new Marca_Model { Designacao = "RA Marca 3" };
+                    viatura.Modelo = new Modelo_Model { Designacao = "RA Modelo 3" };
+                    viatura.Proprietario.Localidade = new Localidade_Model { Designacao = "RA Localidade 3" };
+                    bool a = logic.AtualizaViatura(viatura, out _);
+                    var v = logic.DevolveViatura("RA-77-03");
+                    string r;
+                    try { logic.AtualizaViatura(new Viatura_Model { Matricula = "ZZ-RA-99" }, out _); r = "aceite"; }
+                    catch (ArgumentException e) { r = e.Message; }
+                    return (a, v.Cor + ":" + v.Marca.Designacao + "/" + v.Modelo.Designacao + ":" + v.Proprietario.Nome + ":" + v.Proprietario.Localidade.Designacao,
+                        logic.DevolveViatura("ZZ-RA-99") == null, r);
+                });
+                Assert.True(alterou);
+                Assert.Equal("Azul:RA Marca 3/RA Modelo 3:RA Dono:RA Localidade 3", lida);
+                Assert.True(desconhecida);
+                Assert.Equal("Não existe nenhuma viatura na base de dados com esta matrícula.", recusa);
+                Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc",
+                    "SELECT COUNT(*) FROM tbViaturas v JOIN tbViaturas_Modelos m ON m.inCodigo = v.inModelo JOIN tbViaturas_Marcas c ON c.inCodigo = m.inMarca WHERE v.teMatricula = 'RA-77-03' AND c.teDescricao = 'RA Marca 3'")));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa);
+            }
+        }
+
+        [Fact]
+        public void OrcamentosDaViaturaPaginadosEContados()
+        {
+            const string limpa = "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'ORC' AND teMatricula = 'RA-77-04';";
+            BaseDados.Executa("gestoc", limpa +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teMatricula, teProcesso, inEstado, teResumo, dhData_Emissao) VALUES " +
+                "('ORC', 97741, 0, 'RA-77-04', 'RA-77-04', 1, 'Pneus', '2026-03-01'), ('ORC', 97742, 0, 'RA-77-04', 'RA-77-04', 3, 'Travões', '2026-03-02')");
+            try
+            {
+                var (pagina, total, todos, aceites, nenhum) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var primeira = logic.DevolveHistoricoOrcamentosV2("RA-77-04", 1, 1, out int t);
+                    return (string.Join(";", primeira.Select(d => d.NumDoc + ":" + d.ResumoServicosEfectuar + ":" + d.Viatura.Matricula)), t,
+                        string.Join(";", logic.DevolveHistoricoOrcamentos("RA-77-04").Select(d => d.NumDoc)),
+                        logic.DevolveContadorHistoricoOrcamentos("RA-77-04", 3), logic.DevolveHistoricoOrcamentos("").Count);
+                });
+                Assert.Equal("97742:Travões:RA-77-04", pagina);
+                Assert.Equal(2, total);
+                Assert.Equal("97742;97741", todos);
+                Assert.Equal(1, aceites);
+                Assert.Equal(0, nenhum);
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa);
+            }
         }
 
         private static string QuantidadeDaLinha()
