@@ -39,8 +39,12 @@ namespace Logic.Tests
             return dominio.ExecutaPedido(trabalho);
         }
 
+        /// <summary>
+        /// Each request starts with the thread's culture as it was, whatever an earlier job set.
+        /// </summary>
         public T ExecutaPedido<T>(Func<T> trabalho)
         {
+            var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", "", new StringWriter()));
             try
             {
@@ -49,6 +53,7 @@ namespace Logic.Tests
             finally
             {
                 HttpContext.Current = null;
+                System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
             }
         }
 
