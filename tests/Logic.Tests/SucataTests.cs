@@ -21,7 +21,8 @@ namespace Logic.Tests
             "DELETE FROM tbWebS_ArtigosImagens WHERE inArtigo IN (SELECT inNumero FROM tbArtigos WHERE teReferencia LIKE 'SUC-%');" +
             "DELETE FROM tbArtigos_Arrumo WHERE inArtigo IN (SELECT inNumero FROM tbArtigos WHERE teReferencia LIKE 'SUC-%');" +
             "DELETE FROM tbWebS_ArtigosHistorico WHERE inArtigo IN (SELECT inNumero FROM tbArtigos WHERE teReferencia LIKE 'SUC-%');" +
-            "DELETE FROM tbArtigos WHERE teReferencia LIKE 'SUC-%'; DELETE FROM tbLocalizacao WHERE teDescricao LIKE 'SUC-%' OR teDescricao LIKE 'SU-%';";
+            "DELETE FROM tbArtigos WHERE teReferencia LIKE 'SUC-%'; DELETE FROM tbLocalizacao WHERE teDescricao LIKE 'SUC-%' OR teDescricao LIKE 'SU-%';" +
+            "DELETE FROM tbIva WHERE byCodigo = 1 OR nuTaxa = 23; INSERT INTO tbIva VALUES (1,'Normal',23);";
 
         [Fact]
         public void ListagensDePecasFiltradasPaginadasEVazias()
