@@ -70,10 +70,13 @@ namespace Dal.Zensazo
             return nivel == null ? -1 : Convert.ToInt32(nivel);
         }
 
+        /// <summary>
+        /// The counter update ends the step that ValidaDocumentoBloqueado locked: it also releases the type.
+        /// </summary>
         public bool AlteraRegisto(tbCCCliDocumentos_Model modelo, out string saiMensagem)
         {
             var colunas = typeof(tbCCCliDocumentos_Model).GetProperties().Where(p => p.Name != "teCodigo").Select(p => p.Name + " = @" + p.Name);
-            return BaseDados.Escreve(con, "UPDATE tbCCCliDocumentos SET " + string.Join(", ", colunas) + " WHERE teCodigo = @teCodigo", BaseDados.Parametros(modelo), out saiMensagem,
+            return BaseDados.Escreve(con, "UPDATE tbCCCliDocumentos SET " + string.Join(", ", colunas) + ", loBloqueado = 0 WHERE teCodigo = @teCodigo", BaseDados.Parametros(modelo), out saiMensagem,
                 "Tipo de documento inexistente: " + modelo.teCodigo);
         }
     }
