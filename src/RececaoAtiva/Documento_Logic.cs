@@ -503,6 +503,11 @@ namespace Logic.RececaoAtiva
             if (numDoc == 0)
                 throw new ArgumentException("Erro a inserir o cabecalho - " + saiMensagem, "modelo");
 
+            // The lines were built before the header had its number: they take its type and number now.
+            linhas.ForEach(l => { l.teDocumento_Tipo = entidadeCabecalho.teDocumento_Tipo; l.inDocumento_Numero = numDoc; });
+            linhasGuia.ForEach(l => { l.teGuia_Tipo = entidadeCabecalho.teDocumento_Tipo; l.inGuia_Numero = numDoc; });
+            linhasEncomenda.ForEach(l => { l.teEncomenda_Tipo = entidadeCabecalho.teDocumento_Tipo; l.inEncomenda_Numero = numDoc; });
+
             saiMensagem = "Insert Linhas - 5.0";
             // Only the lines that match the header's level are inserted. The other lists are built
             // but not written.

@@ -191,6 +191,36 @@ namespace Logic.Tests
             }
         }
 
+        /// <summary>
+        /// The document's lines are stored under the header's type and number, so the document reads back with them.
+        /// </summary>
+        [Fact]
+        public void DocumentoDeRececaoComAsSuasLinhas()
+        {
+            BaseDados.Executa("gestoc", LimpaRececao + "DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo IN ('RAO', '') AND teReferencia LIKE 'RA-%';" +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('RAO', 'Ordem de reparação RA', 2);" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'RAO', 1, 'A', 'ATRA', 600);" +
+                "INSERT INTO tbOperadores (byNumero, byCodigo, teNome) VALUES (77, 1, 'ra.rececao');" +
+                "INSERT INTO tbViaturas (teMatricula) VALUES ('RA-77-01');" +
+                "INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teTelefone) SELECT 1, 'Oficina RA', '210000000' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tbEmpresas WHERE byCodigo = 1)");
+            try
+            {
+                var linhas = AspNet.Executa(() =>
+                {
+                    var doc = new Documento_Logic().AdicionaDocumento(new Documento_Model { TipoDoc = "RAO", inEstado = 4, Filial = new Filial_Model { Id = 1 }, Cliente = new Cliente_Model(),
+                        Viatura = new Viatura_Model { Matricula = "RA-77-01" }, Linhas = new List<DocumentoLinha_Model> {
+                            new DocumentoLinha_Model { Nivel = 1, teReferencia = "RA-OLEO", teDescricao = "Óleo", nuQuantidade = 4 },
+                            new DocumentoLinha_Model { Nivel = 1, teReferencia = "RA-FILTRO", teDescricao = "Filtro", nuQuantidade = 1 } } }, "ra.rececao", false, out _);
+                    return doc.NumDoc + ":" + string.Join(",", doc.Linhas.Select(l => l.teDocumento_tipo + "/" + l.inDocumento_Numero + "/" + l.teReferencia));
+                });
+                Assert.Equal("601:RAO/601/RA-OLEO,RAO/601/RA-FILTRO", linhas);
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", LimpaRececao + "DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo IN ('RAO', '') AND teReferencia LIKE 'RA-%'");
+            }
+        }
+
         [Fact]
         public void RelatorioExportadoEEnviadoPorEmail()
         {
