@@ -192,10 +192,11 @@ namespace Logic.Tests
         }
 
         /// <summary>
-        /// The document's lines are stored under the header's type and number, so the document reads back with them.
+        /// A document in the kiosk's reception state is stored with its lines under the header's type and number, and is
+        /// found by number (what AdicionaDocumento returns) and by plate.
         /// </summary>
         [Fact]
-        public void DocumentoDeRececaoComAsSuasLinhas()
+        public void DocumentoEmRececaoComAsSuasLinhasPeloNumeroEPelaMatricula()
         {
             BaseDados.Executa("gestoc", LimpaRececao + "DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo IN ('RAO', '') AND teReferencia LIKE 'RA-%';" +
                 "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('RAO', 'Ordem de reparação RA', 2);" +
@@ -207,13 +208,15 @@ namespace Logic.Tests
             {
                 var linhas = AspNet.Executa(() =>
                 {
-                    var doc = new Documento_Logic().AdicionaDocumento(new Documento_Model { TipoDoc = "RAO", inEstado = 4, Filial = new Filial_Model { Id = 1 }, Cliente = new Cliente_Model(),
+                    var logic = new Documento_Logic();
+                    var doc = logic.AdicionaDocumento(new Documento_Model { TipoDoc = "RAO", inEstado = 1, Filial = new Filial_Model { Id = 1 }, Cliente = new Cliente_Model(),
                         Viatura = new Viatura_Model { Matricula = "RA-77-01" }, Linhas = new List<DocumentoLinha_Model> {
                             new DocumentoLinha_Model { Nivel = 1, teReferencia = "RA-OLEO", teDescricao = "Óleo", nuQuantidade = 4 },
                             new DocumentoLinha_Model { Nivel = 1, teReferencia = "RA-FILTRO", teDescricao = "Filtro", nuQuantidade = 1 } } }, "ra.rececao", false, out _);
-                    return doc.NumDoc + ":" + string.Join(",", doc.Linhas.Select(l => l.teDocumento_tipo + "/" + l.inDocumento_Numero + "/" + l.teReferencia));
+                    return doc.NumDoc + ":" + string.Join(",", doc.Linhas.Select(l => l.teDocumento_tipo + "/" + l.inDocumento_Numero + "/" + l.teReferencia)) + ":" +
+                        logic.DevolveDocumento("RA-77-01").NumDoc + ":" + string.Join(";", logic.DevolveDocumentosAtivos("RA-77-01"));
                 });
-                Assert.Equal("601:RAO/601/RA-OLEO,RAO/601/RA-FILTRO", linhas);
+                Assert.Equal("601:RAO/601/RA-OLEO,RAO/601/RA-FILTRO:601:RAO-601", linhas);
             }
             finally
             {
