@@ -298,8 +298,6 @@ namespace Logic.Tecdoc
                             model_linha.dhData = DateTime.Now;
                             model_linha.loEncomenda_Entrada = false;
                             model_linha.loEncomenda_Saida = false;
-                            model_linha.teDocumento_Tipo = "";
-                            model_linha.inDocumento_Numero = 0;
                             model_linha.loDocumento_Entrada = false;
                             model_linha.loDocumento_Saida = false;
                             model_linha.loGuia_Entrada = false;
@@ -425,8 +423,6 @@ namespace Logic.Tecdoc
                             model_linha.dhData = DateTime.Now;
                             model_linha.loEncomenda_Entrada = false;
                             model_linha.loEncomenda_Saida = false;
-                            model_linha.teDocumento_Tipo = "";
-                            model_linha.inDocumento_Numero = 0;
                             model_linha.loDocumento_Entrada = false;
                             model_linha.loDocumento_Saida = false;
                             model_linha.loGuia_Entrada = false;
@@ -534,8 +530,6 @@ namespace Logic.Tecdoc
                             model_linha.dhData = DateTime.Now;
                             model_linha.loEncomenda_Entrada = false;
                             model_linha.loEncomenda_Saida = false;
-                            model_linha.teDocumento_Tipo = "";
-                            model_linha.inDocumento_Numero = 0;
                             model_linha.loDocumento_Entrada = false;
                             model_linha.loDocumento_Saida = false;
                             model_linha.loGuia_Entrada = false;

@@ -54,8 +54,9 @@ namespace Logic.Tests
             }
         }
 
-        private const string LimpaEncomenda = "DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'TDEC'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC';" +
-            "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'TDEC'; DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'TDEC'; DELETE FROM tbClientes WHERE inCodigo = 97811;" +
+        private const string LimpaEncomenda = "DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'TDEC'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo IN ('TDEC', 'TDFT');" +
+            "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo IN ('TDFT', '') AND inEntidade = 97811;" +
+            "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo IN ('TDEC', 'TDFT'); DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('TDEC', 'TDFT'); DELETE FROM tbClientes WHERE inCodigo = 97811;" +
             "DELETE FROM tbRestricoes WHERE inCodigo = 97811; DELETE FROM tbCondicoes_Pagamento WHERE byCodigo = 9781; DELETE FROM tbExpedicoes WHERE byCodigo IN (9781, 9782);" +
             "DELETE FROM tbArmazens WHERE byCodigo = 9783; DELETE FROM tbArtigos WHERE inNumero = 97811; DELETE FROM tbViaturas WHERE teMatricula = 'TD-77-EC';";
 
@@ -63,8 +64,8 @@ namespace Logic.Tests
         public void EncomendaDoCatalogoComCabecalhoELinhas()
         {
             BaseDados.Executa("gestoc", LimpaEncomenda +
-                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teFiliais_Numeradores, inNumerador, loStock_Movimenta, loStock_Entrada) VALUES ('TDEC', 'Encomenda TD', 2, '1;0;0', 0, 0, 0);" +
-                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'TDEC', 1, 'A', 'ATCTD', 0);" +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teFiliais_Numeradores, inNumerador, loStock_Movimenta, loStock_Entrada) VALUES ('TDEC', 'Encomenda TD', 2, '1;0;0', 0, 0, 0), ('TDFT', 'Fatura TD', 0, '1;0;0', 0, 0, 0);" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'TDEC', 1, 'A', 'ATCTD', 0), ('Clientes', 'TDFT', 1, 'A', 'ATFTD', 0);" +
                 "INSERT INTO tbClientes (inCodigo, teNome, teContribuinte, teContacto, teTelefone, teMail, byExpedicao, nuDesconto) VALUES (97811, 'Oficina TD', '501000001', 'Rui', '210000000', 'td@oficina.pt', 9781, 5);" +
                 "INSERT INTO tbRestricoes (inCodigo, byTipo, teEntidade_Tipo, inEntidade, byCondicao_Pagamento) VALUES (97811, 1, 'C', 97811, 9781);" +
                 "INSERT INTO tbCondicoes_Pagamento (byCodigo, teDescricao, byValor) VALUES (9781, '30 dias TD', 30);" +
@@ -73,7 +74,7 @@ namespace Logic.Tests
                 "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca, teReferencia_Tecdoc, teUnidade, loStock) VALUES (97811, 'TD-E1', 'Filtro TD', 9785, 'TD ENC 1', 'UN', 0);");
             try
             {
-                var (criada, recusada) = AspNet.Executa(() =>
+                var (criada, recusada, fatura) = AspNet.Executa(() =>
                 {
                     var logic = new Encomendas_Logic();
                     var linhas = new List<EncomendasLinhas_Model> {
@@ -81,11 +82,15 @@ namespace Logic.Tests
                         new EncomendasLinhas_Model { nmIdMarca = 9785, nmNomeMarca = "TD SEM ART", Designacao = "Pastilhas", Matricula = "TD-77-EC", IdArmazem = 9783, Quantidade = 1, PrecoUni = 30, PrecoUniDescontado = 27, PrecoUniComIva = 33.21m, DscPrimeiro = 10, TotalPrimeiroDsc = 3, TaxaIva = 23, TotalIliquido = 30, TotalDescontos = 3, TotalLiquido = 27, TotalIva = 6.21m, Total = 33.21m } };
                     var cab = new EncomendasCabecalhos_Model { IdCliente = 97811, Nome = "Oficina TD", Morada = "Rua A", LocalidadePostal = "Lisboa", CodigoPostal = "1000-001", IdVendedor = 3, IdTransportadora = 9782, TipoDocumento = "TDEC", Requisicao = "", Observacoes = "Entregar de manhã" };
                     var ok = logic.IntegraEncomendasGestoc(cab, linhas);
+                    cab.TipoDocumento = "TDFT";
+                    var ft = logic.IntegraEncomendasGestoc(cab, linhas);
                     cab.IdCliente = 97899;
-                    return (ok, logic.IntegraEncomendasGestoc(cab, linhas));
+                    return (ok, logic.IntegraEncomendasGestoc(cab, linhas), ft);
                 });
                 Assert.True(criada);
                 Assert.False(recusada);
+                Assert.True(fatura);
+                Assert.Equal("1:97811:TD-E1,2:0:TD SEM ART,3:-2:", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(CONCAT_WS(':', inNumero_Linha, inArtigo, teReferencia) ORDER BY inArtigo < 0, inNumero_Linha) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'TDFT' AND inDocumento_Numero = 1"));
                 Assert.Equal("1", BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC'").ToString());
                 Assert.Equal("1|97811|Oficina TD|ENCOMENDAS ONLINE|Transportadora TD|9781|9781|57.81|50.0000|3.0000|9783",
                     BaseDados.Escalar("gestoc", "SELECT CONCAT_WS('|', inDocumento_Numero, inCliente, teNome, teRequisicao, teExpedicao_Descricao, byExpedicao, byCondicao_Pagamento, moTotal_Liquido, moTotal_Mercadoria, moTotal_Desconto, byArmazem) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC'"));
