@@ -113,9 +113,12 @@ namespace Dal.Zensazo
             return BaseDados.DevolveLista<tbArtigos_Model>(con, Artigo + "WHERE COALESCE(a.teReferencia_Tecdoc, '') <> '' ORDER BY a.inNumero");
         }
 
+        /// <summary>
+        /// idMarca is the catalogue's brand id, matched through tbMarcas.inTecdoc as Querys/Tecdoc/ArtigosEquivalencias.sql does.
+        /// </summary>
         public List<tbArtigos_Model> DevolveArtigoTecdoc(string refTecdoc, int idMarca)
         {
-            return BaseDados.DevolveLista<tbArtigos_Model>(con, Artigo + "WHERE a.teReferencia_Tecdoc = @refTecdoc AND a.inMarca = @idMarca ORDER BY a.inNumero",
+            return BaseDados.DevolveLista<tbArtigos_Model>(con, Artigo + "WHERE a.teReferencia_Tecdoc = @refTecdoc AND m.inTecdoc = @idMarca ORDER BY a.inNumero",
                 BaseDados.Parametros(("refTecdoc", refTecdoc ?? ""), ("idMarca", idMarca)));
         }
 

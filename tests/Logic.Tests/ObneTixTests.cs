@@ -7,7 +7,8 @@ using Xunit;
 namespace Logic.Tests
 {
     /// <summary>
-    /// src/ObneTix: an online order integrated as a sales document (the type named by ObneTix_DocuemntosGerarEncomenda) with its lines.
+    /// src/ObneTix: an online order integrated as a sales document (the type named by ObneTix_DocuemntosGerarEncomenda) with its lines,
+    /// whose articles are found by the catalogue's brand id (tbMarcas.inTecdoc) and reference.
     /// </summary>
     public class ObneTixTests
     {
@@ -24,11 +25,12 @@ namespace Logic.Tests
                 "DELETE FROM tbOperadores WHERE byNumero = 98; INSERT INTO tbOperadores (byNumero, byCodigo, teNome) VALUES (98, 98, 'Operador ObneTix');" +
                 "DELETE FROM tbArmazens WHERE byCodigo = 98; INSERT INTO tbArmazens (byCodigo, teDescricao, byFilial) VALUES (98, 'Armazém ObneTix', 98);" +
                 "INSERT IGNORE INTO tbGlobais (teDesignacao, teValor) VALUES ('Gestoc_1004_Predefinida', '23');" +
-                "DELETE FROM tbArtigos WHERE inNumero = 9851; INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca, teReferencia_Tecdoc) VALUES (9851, 'OT-100', 'Pastilhas', 9851, 'OT100')");
+                "DELETE FROM tbMarcas WHERE inCodigo = 9861; INSERT INTO tbMarcas (inCodigo, teDescricao, loTecdoc, inTecdoc) VALUES (9861, 'Marca ObneTix', 1, 19851);" +
+                "DELETE FROM tbArtigos WHERE inNumero = 9851; INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca, teReferencia_Tecdoc) VALUES (9851, 'OT-100', 'Pastilhas', 9861, 'OT100')");
             var (numero, mensagem, recusado, mensagemRecusa) = AspNet.Executa(() =>
             {
                 var logic = new ObneTixLogic();
-                var linhas = new List<LinhasModel> { new LinhasModel { MarcaTecdoc = 9851, ReferenciaTecdoc = "OT100", Quantidade = 2, PrecoUnitario = 10, PrecoUnitarioDescontado = 9,
+                var linhas = new List<LinhasModel> { new LinhasModel { MarcaTecdoc = 19851, ReferenciaTecdoc = "OT100", Quantidade = 2, PrecoUnitario = 10, PrecoUnitarioDescontado = 9,
                     Desconto = 10, TotalIliquido = 20, TotalDescontos = 2, TotalIva = 4.14m, Total = 18 } };
                 var n = logic.IntegraEncomendas(new CabecalhosModel { IdCliente = 9851, IdArmazem = 98, IdMetodoEnvio = 98, IdOperador = 98, Requisicao = "",
                     Observacoes = "Entregar de manhã", Matricula = "98-OT-01" }, linhas, out string m);

@@ -58,7 +58,7 @@ namespace Logic.Tests
             "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo IN ('TDFT', '') AND inEntidade = 97811;" +
             "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo IN ('TDEC', 'TDFT'); DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('TDEC', 'TDFT'); DELETE FROM tbClientes WHERE inCodigo = 97811;" +
             "DELETE FROM tbRestricoes WHERE inCodigo = 97811; DELETE FROM tbCondicoes_Pagamento WHERE byCodigo = 9781; DELETE FROM tbExpedicoes WHERE byCodigo IN (9781, 9782);" +
-            "DELETE FROM tbArmazens WHERE byCodigo = 9783; DELETE FROM tbArtigos WHERE inNumero = 97811; DELETE FROM tbViaturas WHERE teMatricula = 'TD-77-EC';";
+            "DELETE FROM tbArmazens WHERE byCodigo = 9783; DELETE FROM tbArtigos WHERE inNumero = 97811; DELETE FROM tbViaturas WHERE teMatricula = 'TD-77-EC'; DELETE FROM tbMarcas WHERE inCodigo = 9785;";
 
         [Fact]
         public void EncomendaDoCatalogoComCabecalhoELinhas()
@@ -71,6 +71,7 @@ namespace Logic.Tests
                 "INSERT INTO tbCondicoes_Pagamento (byCodigo, teDescricao, byValor) VALUES (9781, '30 dias TD', 30);" +
                 "INSERT INTO tbExpedicoes (byCodigo, teDescricao) VALUES (9781, 'Carrinha TD'), (9782, 'Transportadora TD');" +
                 "INSERT INTO tbArmazens (byCodigo, teDescricao, byFilial) VALUES (9783, 'TD Encomendas', 1);" +
+                "INSERT INTO tbMarcas (inCodigo, teDescricao, loTecdoc, inTecdoc) VALUES (9785, 'Marca TD', 1, 19785);" +
                 "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca, teReferencia_Tecdoc, teUnidade, loStock) VALUES (97811, 'TD-E1', 'Filtro TD', 9785, 'TD ENC 1', 'UN', 0);");
             try
             {
@@ -78,8 +79,8 @@ namespace Logic.Tests
                 {
                     var logic = new Encomendas_Logic();
                     var linhas = new List<EncomendasLinhas_Model> {
-                        new EncomendasLinhas_Model { nmIdMarca = 9785, nmNomeMarca = "TD ENC 1", Designacao = "Filtro de óleo", Matricula = "TD-77-EC", IdArmazem = 9783, Quantidade = 2, PrecoUni = 10, PrecoUniDescontado = 10, PrecoUniComIva = 12.3m, TaxaIva = 23, TotalIliquido = 20, TotalLiquido = 20, TotalIva = 4.6m, Total = 24.6m },
-                        new EncomendasLinhas_Model { nmIdMarca = 9785, nmNomeMarca = "TD SEM ART", Designacao = "Pastilhas", Matricula = "TD-77-EC", IdArmazem = 9783, Quantidade = 1, PrecoUni = 30, PrecoUniDescontado = 27, PrecoUniComIva = 33.21m, DscPrimeiro = 10, TotalPrimeiroDsc = 3, TaxaIva = 23, TotalIliquido = 30, TotalDescontos = 3, TotalLiquido = 27, TotalIva = 6.21m, Total = 33.21m } };
+                        new EncomendasLinhas_Model { nmIdMarca = 19785, nmNomeMarca = "TD ENC 1", Designacao = "Filtro de óleo", Matricula = "TD-77-EC", IdArmazem = 9783, Quantidade = 2, PrecoUni = 10, PrecoUniDescontado = 10, PrecoUniComIva = 12.3m, TaxaIva = 23, TotalIliquido = 20, TotalLiquido = 20, TotalIva = 4.6m, Total = 24.6m },
+                        new EncomendasLinhas_Model { nmIdMarca = 19785, nmNomeMarca = "TD SEM ART", Designacao = "Pastilhas", Matricula = "TD-77-EC", IdArmazem = 9783, Quantidade = 1, PrecoUni = 30, PrecoUniDescontado = 27, PrecoUniComIva = 33.21m, DscPrimeiro = 10, TotalPrimeiroDsc = 3, TaxaIva = 23, TotalIliquido = 30, TotalDescontos = 3, TotalLiquido = 27, TotalIva = 6.21m, Total = 33.21m } };
                     var cab = new EncomendasCabecalhos_Model { IdCliente = 97811, Nome = "Oficina TD", Morada = "Rua A", LocalidadePostal = "Lisboa", CodigoPostal = "1000-001", IdVendedor = 3, IdTransportadora = 9782, TipoDocumento = "TDEC", Requisicao = "", Observacoes = "Entregar de manhã" };
                     var ok = logic.IntegraEncomendasGestoc(cab, linhas);
                     cab.TipoDocumento = "TDFT";
