@@ -181,8 +181,8 @@ namespace Logic.DllGestoc
             {
                 string filtro = "Empresa;Saft;" + empDocumento.teContribuinte;
                 // The global setting is keyed as "Empresa;Saft;" followed by the company tax
-                // number. Its value is expected to look like "name;nif".
-                chave = Convert.ToString(new tbGlobais_Logic().DevolveRegistos(filtro).FirstOrDefault());
+                // number. Its value is expected to look like "name;nif"; a missing setting reads as empty.
+                chave = Convert.ToString(new tbGlobais_Logic().DevolveRegistos(filtro).FirstOrDefault()?.teValor);
             }
             else
             {
