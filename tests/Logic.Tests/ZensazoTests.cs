@@ -3440,7 +3440,8 @@ namespace Logic.Tests
 
         /// <summary>
         /// Numbering by the branch counters: the counter update releases the type's lock, so the next sale
-        /// (also through the webshop variant) and the next purchase of the type get their numbers.
+        /// (also through the webshop variant) and the next purchase of the type get their numbers; the sale's fiscal QR text
+        /// names the issuing branch's company (field A).
         /// </summary>
         [Fact]
         public void NumeradoresDaFilialLibertamOTipoDeDocumento()
@@ -3448,8 +3449,9 @@ namespace Logic.Tests
             var ficheiro = Path.Combine(AspNet.RaizWeb, "Configuracoes", "Online", "Configuracoes.xml");
             var original = File.ReadAllText(ficheiro);
             BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'Z1FN'; DELETE FROM tbCompras_Cabecalhos WHERE teDocumento_Tipo = 'Z2FN';" +
-                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1FN'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, teFiliais_Numeradores) VALUES ('Z1FN','Fatura Z1',0,'FT','1;4;4');" +
-                "DELETE FROM tbCCForDocumentos WHERE teCodigo = 'Z2FN'; INSERT INTO tbCCForDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, teFiliais_Numeradores) VALUES ('Z2FN','Fatura Z2',0,'FT','1;7;7')");
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1FN'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, teFiliais_Numeradores) VALUES ('Z1FN','Fatura Z1',0,'FT','63;4;4');" +
+                "DELETE FROM tbEmpresas WHERE byCodigo = 63; INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teContribuinte) VALUES (63, 'Peças Z1', '506300003');" +
+                "DELETE FROM tbCCForDocumentos WHERE teCodigo = 'Z2FN'; INSERT INTO tbCCForDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, teFiliais_Numeradores) VALUES ('Z2FN','Fatura Z2',0,'FT','63;7;7')");
             try
             {
                 File.WriteAllText(ficheiro, original.Replace("Id=\"global_NumeradoresAtualizados\" Designacao=\"Numeradores de documentos atualizados\" Valor=\"true\"",
@@ -3458,10 +3460,10 @@ namespace Logic.Tests
                 {
                     var vendas = new tbVendas_Cabecalhos_Logic();
                     var compras = new tbCompras_Cabecalhos_Logic();
-                    var v1 = vendas.AdicionaRegisto(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FN", byFilial = 1, byArmazem = 1, inEntidade = 77, dhData_Emissao = new DateTime(2026, 3, 2), moTotal_Liquido = 10 }, out string m1, new List<Tuple<int, decimal>>());
-                    var v2 = vendas.AdicionaRegistoSincWebshop(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FN", byFilial = 1, byArmazem = 1, inEntidade = 78, dhData_Emissao = new DateTime(2026, 3, 2), moTotal_Liquido = 20 }, false, out string m2, new List<Tuple<int, decimal>>());
-                    var c1 = compras.AdicionaRegisto(new tbCompras_Cabecalhos_Model { teDocumento_Tipo = "Z2FN", byFilial = 1, byArmazem = 1, inFornecedor = 5, dhData_Emissao = new DateTime(2026, 3, 2) }, out string m3, new List<Tuple<int, decimal>>());
-                    var c2 = compras.AdicionaRegisto(new tbCompras_Cabecalhos_Model { teDocumento_Tipo = "Z2FN", byFilial = 1, byArmazem = 1, inFornecedor = 5, dhData_Emissao = new DateTime(2026, 3, 3) }, out string m4, new List<Tuple<int, decimal>>());
+                    var v1 = vendas.AdicionaRegisto(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FN", byFilial = 63, byArmazem = 1, inEntidade = 77, dhData_Emissao = new DateTime(2026, 3, 2), moTotal_Liquido = 10 }, out string m1, new List<Tuple<int, decimal>>());
+                    var v2 = vendas.AdicionaRegistoSincWebshop(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FN", byFilial = 63, byArmazem = 1, inEntidade = 78, dhData_Emissao = new DateTime(2026, 3, 2), moTotal_Liquido = 20 }, false, out string m2, new List<Tuple<int, decimal>>());
+                    var c1 = compras.AdicionaRegisto(new tbCompras_Cabecalhos_Model { teDocumento_Tipo = "Z2FN", byFilial = 63, byArmazem = 1, inFornecedor = 5, dhData_Emissao = new DateTime(2026, 3, 2) }, out string m3, new List<Tuple<int, decimal>>());
+                    var c2 = compras.AdicionaRegisto(new tbCompras_Cabecalhos_Model { teDocumento_Tipo = "Z2FN", byFilial = 63, byArmazem = 1, inFornecedor = 5, dhData_Emissao = new DateTime(2026, 3, 3) }, out string m4, new List<Tuple<int, decimal>>());
                     return string.Join(",", v1 + ":" + m1, v2 + ":" + m2, c1 + ":" + m3, c2 + ":" + m4);
                 });
                 Assert.Equal("5:OK,6:OK,8:OK,9:OK", numeros);
@@ -3470,8 +3472,9 @@ namespace Logic.Tests
             {
                 File.WriteAllText(ficheiro, original);
             }
-            Assert.Equal("1;6;6|0", BaseDados.Escalar("gestoc", "SELECT CONCAT(teFiliais_Numeradores, '|', loBloqueado) FROM tbCCCliDocumentos WHERE teCodigo = 'Z1FN'"));
-            Assert.Equal("1;9;9|0", BaseDados.Escalar("gestoc", "SELECT CONCAT(teFiliais_Numeradores, '|', loBloqueado) FROM tbCCForDocumentos WHERE teCodigo = 'Z2FN'"));
+            Assert.Equal("A:506300003*B:999999990*D:Z1FN*F:20260302*G:Z1FN /5*H:0*O:10.00*Q:", BaseDados.Escalar("gestoc", "SELECT teQrCode FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'Z1FN' AND inDocumento_Numero = 5"));
+            Assert.Equal("63;6;6|0", BaseDados.Escalar("gestoc", "SELECT CONCAT(teFiliais_Numeradores, '|', loBloqueado) FROM tbCCCliDocumentos WHERE teCodigo = 'Z1FN'"));
+            Assert.Equal("63;9;9|0", BaseDados.Escalar("gestoc", "SELECT CONCAT(teFiliais_Numeradores, '|', loBloqueado) FROM tbCCForDocumentos WHERE teCodigo = 'Z2FN'"));
         }
 
         [Fact]
