@@ -141,7 +141,7 @@ CREATE TABLE IF NOT EXISTS tbVendas_LinhasHistorico (
   dhData_Hora DATETIME NULL,
   inArtigo INT NOT NULL DEFAULT 0,
   inCentro INT NOT NULL DEFAULT 0,
-  inCodigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  inCodigo INT NOT NULL DEFAULT 0,
   inCodigo_Alteracao INT NOT NULL DEFAULT 0,
   inCompra_Fornecedor INT NOT NULL DEFAULT 0,
   inCompra_Numero INT NOT NULL DEFAULT 0,

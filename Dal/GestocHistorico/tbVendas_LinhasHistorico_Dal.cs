@@ -9,7 +9,10 @@ namespace Dal.GestocHistorico
     /// </summary>
     public class tbVendas_LinhasHistorico_Dal
     {
-        private static readonly string[] Colunas = typeof(tbVendas_LinhasHistorico_Model).GetProperties().Select(p => p.Name).Where(n => n != "inCodigo").ToArray();
+        /// <summary>
+        /// Every column, inCodigo too: the copies keep the ids of the lines they copy.
+        /// </summary>
+        private static readonly string[] Colunas = typeof(tbVendas_LinhasHistorico_Model).GetProperties().Select(p => p.Name).ToArray();
 
         private readonly string con;
 

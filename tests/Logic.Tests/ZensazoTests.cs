@@ -3404,9 +3404,9 @@ namespace Logic.Tests
         [Fact]
         public void DocumentoCriadoComLinhasNumeradoListadoAlteradoEAnulado()
         {
-            BaseDados.Executa("gestoc", Preparacao);
-            BaseDados.Executa("gestochistorico", "DELETE FROM tbRemocoes WHERE teDocumento_tipo LIKE 'Z1%'");
-            var (primeiro, segundo, semSerie, pagina, totalPaginas, porCliente, nenhum, estado, anulado) = AspNet.Executa(() =>
+            BaseDados.Executa("gestoc", Preparacao + ";UPDATE tbCCCliDocumentos SET loFinanceiro = 1 WHERE teCodigo = 'Z1FT'");
+            BaseDados.Executa("gestochistorico", "DELETE FROM tbRemocoes WHERE teDocumento_tipo LIKE 'Z1%'; DELETE FROM tbVendas_LinhasHistorico WHERE teDocumento_Tipo = 'Z1FT'");
+            var (primeiro, segundo, semSerie, pagina, totalPaginas, porCliente, nenhum, estado, anulado, idLinha) = AspNet.Executa(() =>
             {
                 var logic = new tbVendas_Cabecalhos_Logic();
                 var linhas = new List<tbLinhas_Model> { new tbLinhas_Model { inArtigo = 9101, teReferencia = "Z1-FLT", teDescricao = "Filtro", quantidade = 3, moPreco_Unitario_Bruto = 10, moPreco_Unitario_Descontado = 10, nuIva_Taxa = 23 } };
@@ -3419,8 +3419,9 @@ namespace Logic.Tests
                 var vazio = logic.DevolveRegistos(new List<int>(), false, new List<string> { "Z1FT" }, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, new DateTime(2026, 4, 1), DateTime.MinValue,
                     0, "", 1, 10, out _, "", "", 0, 0, null, null, null, "", null, "", "", null, null, "", "").Count;
                 var mudou = logic.AlteraEstado(n1, "Z1FT", 3, out _) && logic.AlteraEstadoLinhasDocumento(n1, "Z1FT", 3, out _);
+                var linha = new tbVendas_Linhas_Logic().DevolveRegistos(0, n1, "Z1FT", "", "", 0, "").Single().inCodigo;
                 var anula = logic.AnularVenda(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FT", inDocumento_Numero = n1 }, 5, "Erro", out _);
-                return (n1, n2, n0, lista.Single().inDocumento_Numero, paginas, cliente, vazio, mudou, anula);
+                return (n1, n2, n0, lista.Single().inDocumento_Numero, paginas, cliente, vazio, mudou, anula, linha);
             });
             Assert.Equal(11, primeiro);
             Assert.Equal(12, segundo);
@@ -3436,6 +3437,7 @@ namespace Logic.Tests
             Assert.Equal("12", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(inDocumento_Numero) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'Z1FT'"));
             Assert.Equal(0L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'Z1FT'")));
             Assert.Equal(36.9m, Convert.ToDecimal(BaseDados.Escalar("gestochistorico", "SELECT moTotal FROM tbRemocoes WHERE teDocumento_tipo = 'Z1FT' AND inDocumento_Numero = 11")));
+            Assert.Equal(idLinha + ":Z1-FLT", BaseDados.Escalar("gestochistorico", "SELECT GROUP_CONCAT(inCodigo, ':', teReferencia) FROM tbVendas_LinhasHistorico WHERE teDocumento_Tipo = 'Z1FT' AND inDocumento_Numero = 11"));
         }
 
         /// <summary>
