@@ -190,3 +190,24 @@ BEGIN
   WHERE JSON_CONTAINS(ids_xml, CAST(CB.Xml_Id AS CHAR));
 END //
 DELIMITER ;
+
+-- issue 14: ACO_DeterminacionWebManager
+DELIMITER //
+-- Approves a payment document of a determination (ApproveArchivoDocumentacion): only a file still
+-- waiting for review (Validacion 0 or 1) can be approved; it becomes approved (2), and the lots of
+-- its determination come back (one column, Id_Lote: the rows of the back office's @Lotes).
+DROP PROCEDURE IF EXISTS ApproveArchivoDeterminacion //
+CREATE PROCEDURE ApproveArchivoDeterminacion(IN IdArchivo INT)
+BEGIN
+  DECLARE v_det INT;
+  DECLARE v_val INT;
+  DECLARE v_msg VARCHAR(200);
+  SELECT A.Id_Determinacion, A.Validacion INTO v_det, v_val FROM Archivos_Determinacion A WHERE A.Id_Archivo = IdArchivo;
+  IF v_val IS NULL OR v_val NOT IN (0, 1) THEN
+    SET v_msg = CONCAT('El archivo ', IdArchivo, IF(v_val IS NULL, ' no existe', ' no está pendiente de aprobación'));
+    SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = v_msg;
+  END IF;
+  UPDATE Archivos_Determinacion SET Validacion = 2 WHERE Id_Archivo = IdArchivo;
+  SELECT Id_Lote FROM Lotes_Determinacion WHERE Id_Determinacion = v_det ORDER BY Id_Lote;
+END //
+DELIMITER ;

@@ -1378,7 +1378,7 @@ namespace Logic.Managers.Acopio
         {
             // The catalog entry is created in SQL Server first, so that its generated id can be
             // reused.
-            string strQuery = "insert into Costos_CatalogoAjustes(Nombre, IsFijo, IsAjusteByKilos)values (@nombre, 0,0)";
+            string strQuery = "insert into Costos_CatalogoAjustes(Nombre, IsFijo, IsAjusteByKilos)values (@nombre, 0,0); SELECT SCOPE_IDENTITY();";
 
             SqlParameter[] parameters = new SqlParameter[]{
                             new SqlParameter("@nombre", ajusteNuevo),
