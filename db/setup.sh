@@ -16,3 +16,17 @@ for f in *.sql; do
 done
 mariadb -e "CREATE USER IF NOT EXISTS 'logic'@'localhost' IDENTIFIED BY 'logic'; CREATE USER IF NOT EXISTS 'logic'@'127.0.0.1' IDENTIFIED BY 'logic';
 GRANT ALL PRIVILEGES ON *.* TO 'logic'@'localhost'; GRANT ALL PRIVILEGES ON *.* TO 'logic'@'127.0.0.1'; FLUSH PRIVILEGES;"
+
+# The SQL Server stand-in (stubs/SqlServer) for the managers of src/Managers, when nothing listens on 1433:
+# built if missing or older than its sources, run from a copy in /tmp (so a later build does not rewrite the
+# running files), detached, with its log in /tmp/sqlserver-standin.log.
+listens() { (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; }
+if ! listens; then
+  exe=../stubs/SqlServer/bin/Debug/net48/SqlServer.exe
+  if [ ! -f "$exe" ] || [ -n "$(find ../stubs/SqlServer -name '*.cs*' -newer "$exe")" ]; then
+    MSBUILDDISABLENODEREUSE=1 dotnet build ../stubs/SqlServer/SqlServer.csproj -nologo -v q >/dev/null
+  fi
+  rm -rf /tmp/sqlserver-standin && cp -r "$(dirname "$exe")" /tmp/sqlserver-standin
+  setsid nohup mono /tmp/sqlserver-standin/SqlServer.exe >/tmp/sqlserver-standin.log 2>&1 </dev/null &
+  for i in $(seq 1 30); do listens && break; sleep 1; done
+fi
