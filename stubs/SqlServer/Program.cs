@@ -58,13 +58,20 @@ namespace SqlServer {
                     var (type, msg) = ReadMessage();
                     if (msg == null) break;
                     var reply = new Reply();
-                    switch (type) {
-                        case 0x12: Reply.SendRaw(net, PreloginReply); continue;
-                        case 0x10: if (!Login(msg, reply)) { reply.Send(net); return; } break;
-                        case 0x01: Batch(Encoding.Unicode.GetString(msg, Headers(msg), msg.Length - Headers(msg)), null, reply); break;
-                        case 0x03: Rpc(new TdsReader(msg, Headers(msg)), reply); break;
-                        case 0x06: reply.Done(0x20, 0, 0); break;
-                        default: reply.Error(0, 16, $"Request type 0x{type:x2} is not handled by the stand-in."); reply.Done(0x02, 0, 0); break;
+                    try {
+                        switch (type) {
+                            case 0x12: Reply.SendRaw(net, PreloginReply); continue;
+                            case 0x10: if (!Login(msg, reply)) { reply.Send(net); return; } break;
+                            case 0x01: Batch(Encoding.Unicode.GetString(msg, Headers(msg), msg.Length - Headers(msg)), null, reply); break;
+                            case 0x03: Rpc(new TdsReader(msg, Headers(msg)), reply); break;
+                            case 0x06: reply.Done(0x20, 0, 0); break;
+                            default: throw new NotSupportedException($"TDS request 0x{type:x2}");
+                        }
+                    } catch (Exception e) when (!(e is IOException) && db != null) {
+                        Console.WriteLine(e);
+                        reply = new Reply();
+                        reply.Error(50000, 16, "SQL Server stand-in: " + e.Message);
+                        reply.Done(0x02, 0, 0);
                     }
                     reply.Send(net);
                 }
@@ -107,7 +114,7 @@ namespace SqlServer {
             string password = Field(44, b => { b ^= 0xa5; return (byte)(b << 4 | b >> 4); });
             var cs = new MySqlConnectionStringBuilder {
                 Server = "localhost", Database = database.ToLowerInvariant(), UserID = user, Password = password,
-                SslMode = MySqlSslMode.None, CharacterSet = "utf8mb4", Pooling = false, ConvertZeroDateTime = true };
+                SslMode = MySqlSslMode.Disabled, CharacterSet = "utf8mb4", Pooling = false, ConvertZeroDateTime = true };
             try {
                 db = new MySqlConnection(cs.ConnectionString);
                 db.Open();

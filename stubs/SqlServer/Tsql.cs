@@ -49,11 +49,17 @@ namespace SqlServer {
             Regex.Replace(set, @"(^|,)\s*(\w+)\s*=", m => $"{m.Groups[1].Value} {alias}.{m.Groups[2].Value} =");
 
         static readonly Regex Literal = new Regex(@"('(?:[^']|'')*')");
+        static readonly Regex Alias = new Regex(@"\b(?:FROM|JOIN)\s+[\w`.]+\s+(?:AS\s+)?(?!(?:WHERE|ON|LEFT|INNER|JOIN|GROUP|ORDER|SET)\b)(\w+)", Options);
 
         public static string ToMariaDb(string sql) {
             var parts = Literal.Split(sql);
             for (int i = 0; i < parts.Length; i += 2)
                 foreach (var (find, replace) in Tokens) parts[i] = find.Replace(parts[i], replace);
+            // T-SQL's table aliases ignore case, MariaDB's don't: a.x -> A.x where the alias is written A
+            // (CTRA_BudgetManager: "from AUT_UserSegmentos S join ... where s.Id_User = ...").
+            foreach (Match a in Alias.Matches(string.Concat(parts)))
+                for (int i = 0; i < parts.Length; i += 2)
+                    parts[i] = Regex.Replace(parts[i], $@"(?<![\w`.]){a.Groups[1].Value}\.", a.Groups[1].Value + ".", RegexOptions.IgnoreCase);
             sql = string.Concat(parts);
             foreach (var (find, replace) in Statements) sql = find.Replace(sql, replace);
             return sql;
