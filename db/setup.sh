@@ -27,6 +27,9 @@ if ! listens; then
     MSBUILDDISABLENODEREUSE=1 dotnet build ../stubs/SqlServer/SqlServer.csproj -nologo -v q >/dev/null
   fi
   rm -rf /tmp/sqlserver-standin && cp -r "$(dirname "$exe")" /tmp/sqlserver-standin
-  setsid nohup mono /tmp/sqlserver-standin/SqlServer.exe >/tmp/sqlserver-standin.log 2>&1 </dev/null &
+  # Detached, with no descriptor but its log: an inherited one (such as the flock of /tmp/logic-db.lock
+  # that a caller holds) would stay held as long as the stand-in runs.
+  (for fd in $(ls /proc/$BASHPID/fd); do [ "$fd" -gt 2 ] && eval "exec $fd>&-"; done 2>/dev/null
+   exec setsid nohup mono /tmp/sqlserver-standin/SqlServer.exe >/tmp/sqlserver-standin.log 2>&1 </dev/null) &
   for i in $(seq 1 30); do listens && break; sleep 1; done
 fi
