@@ -1372,7 +1372,7 @@ CREATE TABLE IF NOT EXISTS Rendimiento_Calibre (
   PRIMARY KEY (Id_Palletizado, Calibre, Clase)
 );
 
--- The files of a dossier (FIN_InsertFile adds them to the dossier of an invoice XML).
+-- The files of a dossier: FIN_InsertFile adds them to the file group of an invoice (FIN_XML.GroupFile_ID).
 CREATE TABLE IF NOT EXISTS FIN_ArchExpediente (
   Id_ArchExpediente INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   GroupFile_ID INT NOT NULL,
@@ -1386,7 +1386,8 @@ DELIMITER //
 DROP PROCEDURE IF EXISTS FIN_InsertFile //
 CREATE PROCEDURE FIN_InsertFile(IN userid INT, IN filename VARCHAR(300), IN xml_id INT, IN extensionFile VARCHAR(20))
 BEGIN
-  INSERT INTO FIN_ArchExpediente (GroupFile_ID, FileName, Extension, IdUserCreated) VALUES (xml_id, filename, extensionFile, userid);
+  INSERT INTO FIN_ArchExpediente (GroupFile_ID, FileName, Extension, IdUserCreated)
+  SELECT x.GroupFile_ID, filename, extensionFile, userid FROM FIN_XML x WHERE x.Xml_Id = xml_id;
 END //
 
 DROP PROCEDURE IF EXISTS FIN_GetArchivosExpediente //
@@ -1464,8 +1465,8 @@ BEGIN
 END //
 
 -- Approves a payment document of a determination: the file becomes approved (Validacion 2), its
--- lots join the determination and the determination to pay that holds them takes the invoice and
--- the beneficiary's bank data. The message is the text sent to the producer.
+-- lots join the determination, the determination to pay that holds them takes the invoice, and the
+-- invoice the beneficiary's bank data. The message is the text sent to the producer.
 DROP PROCEDURE IF EXISTS ACO_ApproveArchivos //
 CREATE PROCEDURE ACO_ApproveArchivos(IN IdArchivo INT, IN Lotes LONGTEXT, IN XmlId INT, IN Banco VARCHAR(100),
   IN ReferenciaBancaria VARCHAR(50), IN IdUserCreated INT)
@@ -1483,16 +1484,16 @@ proc: BEGIN
   UPDATE obvodex.Archivos_Determinacion SET Validacion = 2, IdUserModified = IdUserCreated WHERE Id_Archivo = IdArchivo;
   UPDATE Costo_Mensual_General c JOIN JSON_TABLE(Lotes, '$[*]' COLUMNS (Id INT PATH '$[0]')) l ON l.Id = c.Id_Palletizado
   SET c.Id_Determinacion = v_det;
-  UPDATE FIN_CtrlLotesDebt d
-  SET d.Xml_Id = IF(IFNULL(XmlId, 0) > 0, XmlId, d.Xml_Id), d.Banco = Banco, d.ReferenciaBancaria = ReferenciaBancaria,
-      d.IdUserModified = IdUserCreated, d.UpdateTime = NOW()
-  WHERE d.Id_DeterminacionWeb = v_det AND d.IsDisabled = 0;
+  UPDATE FIN_CtrlLotesDebt d SET d.Xml_Id = XmlId, d.IdUserModified = IdUserCreated, d.UpdateTime = NOW()
+  WHERE d.Id_DeterminacionWeb = v_det AND d.IsDisabled = 0 AND XmlId > 0;
+  UPDATE FIN_XML x SET x.BankName = Banco, x.Clabe = ReferenciaBancaria, x.IdUserModified = IdUserCreated, x.UpdateTime = NOW()
+  WHERE x.Xml_Id = XmlId;
   SET ok = TRUE;
   SELECT ok AS Result, CONCAT('tu documento ', v_nombre, ' de la determinación ', v_det, ' fue aprobado') AS SqlMessage;
 END //
 
--- Rejects a payment document (Validacion 3, with the comments); the invoice it carried leaves the
--- determinations to pay.
+-- Rejects a payment document (Validacion 3, with the comments); the beneficiary's invoice is disabled
+-- and leaves the determinations to pay (a new one comes with the corrected documents).
 DROP PROCEDURE IF EXISTS ACO_DisApproveArchivos //
 CREATE PROCEDURE ACO_DisApproveArchivos(IN IdArchivo INT, IN XmlId INT, IN SComentarios VARCHAR(500), IN IdUserModified INT)
 BEGIN
@@ -1500,7 +1501,8 @@ BEGIN
   IF ok THEN
     UPDATE obvodex.Archivos_Determinacion A SET A.Validacion = 3, A.Comentarios = SComentarios, A.IdUserModified = IdUserModified
     WHERE A.Id_Archivo = IdArchivo;
-    UPDATE FIN_CtrlLotesDebt d SET d.Xml_Id = NULL, d.IdUserModified = IdUserModified, d.UpdateTime = NOW() WHERE d.Xml_Id = XmlId AND XmlId > 0;
+    UPDATE FIN_CtrlLotesDebt d SET d.Xml_Id = NULL, d.IdUserModified = IdUserModified, d.UpdateTime = NOW() WHERE d.Xml_Id = XmlId;
+    UPDATE FIN_XML x SET x.IsDisabled = 1, x.IdUserModified = IdUserModified, x.UpdateTime = NOW() WHERE x.Xml_Id = XmlId;
   END IF;
   SELECT ok AS Result, CONCAT('El archivo ', IdArchivo, IF(ok, ' fue rechazado', ' no existe')) AS SqlMessage;
 END //
@@ -1531,18 +1533,18 @@ BEGIN
   WHERE B.Id_Determinacion = IdDeterminacion ORDER BY B.Id_BonificacionesLote;
 END //
 
--- The bank data that the determination is paid to (column order is read by position).
+-- The bank data that the determination is paid to: its invoice's (column order is read by position).
 DROP PROCEDURE IF EXISTS FIN_GetDataBank //
 CREATE PROCEDURE FIN_GetDataBank(IN IdDeterminacionWeb INT)
 BEGIN
-  SELECT CtrlLotesDebt_Id, Banco, ReferenciaBancaria FROM FIN_CtrlLotesDebt
-  WHERE Id_DeterminacionWeb = IdDeterminacionWeb AND IsDisabled = 0 AND Banco IS NOT NULL;
+  SELECT x.Xml_Id, x.BankName, x.Clabe FROM FIN_CtrlLotesDebt d JOIN FIN_XML x ON x.Xml_Id = d.Xml_Id
+  WHERE d.Id_DeterminacionWeb = IdDeterminacionWeb AND d.IsDisabled = 0;
 END //
 DELIMITER ;
 
 -- issue 14: FIN_CtrlLotesDebtManager
 -- Determinations to pay: a group of lots (Costo_Mensual_General.CtrlLotesDebt_Id) of one portal
--- determination, paid from a wallet against an invoice (Xml_Id) to the bank data set on approval.
+-- determination, paid from a wallet against an invoice (FIN_XML, set when its documents are approved).
 CREATE TABLE IF NOT EXISTS FIN_CtrlLotesDebt (
   CtrlLotesDebt_Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Xml_Id INT NULL,
@@ -1551,7 +1553,6 @@ CREATE TABLE IF NOT EXISTS FIN_CtrlLotesDebt (
   Id_DeterminacionWeb INT NOT NULL,
   IsProcessing TINYINT(1) NOT NULL DEFAULT 0,
   IsDisabled TINYINT(1) NOT NULL DEFAULT 0,
-  Banco VARCHAR(100) NULL, ReferenciaBancaria VARCHAR(50) NULL,
   IdUserCreated INT NULL, IdUserModified INT NULL,
   TimeSpan DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, UpdateTime DATETIME NULL
 );
