@@ -311,7 +311,10 @@ namespace SqlServer {
                 cols.Add(Type());
                 BVarChar();
             }
-            U8();   // end of metadata
+            // Optional tokens, then the end of metadata: the key of a DataTable with a primary key comes as order/unique
+            // (0x10: count, then column and flags each) or column ordering (0x11: count, then columns)
+            // (ACO_DeterminacionWebManager.ApproveArchivoDocumentacion: @Lotes, a DataTable loaded from a MySQL reader).
+            for (byte tok; (tok = U8()) != 0;) { int n = U16(); pos += n * (tok == 0x10 ? 3 : 2); }
             var rows = new List<object[]>();
             while (U8() == 0x01) rows.Add(cols.Select(Value).ToArray());
             return rows;
