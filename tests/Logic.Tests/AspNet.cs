@@ -45,6 +45,7 @@ namespace Logic.Tests
         public T ExecutaPedido<T>(Func<T> trabalho)
         {
             var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var culturaUi = System.Threading.Thread.CurrentThread.CurrentUICulture;
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", "", new StringWriter()));
             try
             {
@@ -54,6 +55,7 @@ namespace Logic.Tests
             {
                 HttpContext.Current = null;
                 System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
+                System.Threading.Thread.CurrentThread.CurrentUICulture = culturaUi;
             }
         }
 
