@@ -203,8 +203,7 @@ namespace Logic.Devolucoes
             FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
             if (efpatro != null)
             {
-                string[] nomeStr = efpatro.FullName.Split('\\');
-                string numeroIndicer = nomeStr[nomeStr.Length - 1];
+                string numeroIndicer = Path.GetFileName(efpatro.FullName);
                 object nume = numeroIndicer.Split('.').GetValue(0);
                 object ext = numeroIndicer.Split('.').GetValue(1);
                 string incidencText = nume.ToString();
@@ -275,8 +274,7 @@ namespace Logic.Devolucoes
             FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
             if (efpatro != null)
             {
-                string[] nomeStr = efpatro.FullName.Split('\\');
-                string numeroIndicer = nomeStr[nomeStr.Length - 1];
+                string numeroIndicer = Path.GetFileName(efpatro.FullName);
                 object nume = numeroIndicer.Split('.').GetValue(0);
                 object ext = numeroIndicer.Split('.').GetValue(1);
                 string incidencText = nume.ToString();

@@ -133,8 +133,7 @@ namespace Logic.PelneRex
             FileInfo lastFile = d.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
             if (lastFile != null)
             {
-                string[] lastFilePartialyPath = lastFile.FullName.Split('\\');
-                string lastFileFullNameOnly = lastFilePartialyPath[lastFilePartialyPath.Length - 1];
+                string lastFileFullNameOnly = Path.GetFileName(lastFile.FullName);
                 object fileExample = lastFileFullNameOnly.Split('.').GetValue(0);//exemplo 1_01.jpg
                 object fileExtension = lastFileFullNameOnly.Split('.').GetValue(1);
 

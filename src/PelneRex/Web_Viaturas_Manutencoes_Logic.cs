@@ -130,8 +130,7 @@ namespace Logic.PelneRex
 
             if (fileLastModified != null)
             {
-                string[] pastas = fileLastModified.FullName.Split(new char[] { Char.Parse(@"\") });
-                string nomeFicheiro = pastas[pastas.Length - 1];
+                string nomeFicheiro = Path.GetFileName(fileLastModified.FullName);
                 // Only the first two dot-separated parts are used. A file name without a dot
                 // throws IndexOutOfRange here.
                 object ficheiro = nomeFicheiro.Split('.').GetValue(0);

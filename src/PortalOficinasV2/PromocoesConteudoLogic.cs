@@ -135,10 +135,9 @@ namespace Logic.PortalOficinasV2
 
             if (ultimoFicheiroCriado != null)
             {
-                string[] arr = ultimoFicheiroCriado.FullName.Split('\\');
 
 
-                string file = arr[arr.Length - 1];
+                string file = Path.GetFileName(ultimoFicheiroCriado.FullName);
                 var oauth2 = file.Split('.').GetValue(0);
                 var ext = file.Split('.').GetValue(1);
                 string number = oauth2.ToString();

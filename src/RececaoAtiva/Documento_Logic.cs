@@ -1608,9 +1608,8 @@ namespace Logic.RececaoAtiva
             if (ultimoficheiro != null)
             {
                 saiMensagem = "13.8.1";
-                string[] nomes = ultimoficheiro.FullName.Split('\\');
                 saiMensagem = "13.8.2";
-                string aux1 = nomes[nomes.Length - 1];
+                string aux1 = Path.GetFileName(ultimoficheiro.FullName);
                 saiMensagem = "13.8.3";
                 // GetValue(1) throws if the last file has no dot in its name. The exception
                 // reaches the caller's catch, which logs it and reports a path error.
@@ -1702,7 +1701,7 @@ namespace Logic.RececaoAtiva
 
             saiMensagem = "1";
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             saiMensagem = "2";
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
@@ -1893,7 +1892,7 @@ namespace Logic.RececaoAtiva
 
             saiMensagem = "1";
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             saiMensagem = "2";
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
@@ -1997,7 +1996,7 @@ namespace Logic.RececaoAtiva
 
             saiMensagem = "1";
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             saiMensagem = "2";
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
@@ -2101,7 +2100,7 @@ namespace Logic.RececaoAtiva
                 throw new ArgumentException("o Id da Mensagem têm que estar definido.");
 
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
             var dossierLogic = new tbDossier_Logic();
@@ -2214,9 +2213,8 @@ namespace Logic.RececaoAtiva
             if (ultimoficheiro != null)
             {
 
-                string[] nomes = ultimoficheiro.FullName.Split('\\');
 
-                string aux1 = nomes[nomes.Length - 1];
+                string aux1 = Path.GetFileName(ultimoficheiro.FullName);
 
                 object aux2 = aux1.Split('.').GetValue(0);
 

@@ -148,8 +148,7 @@ namespace Logic.Zensazo
 
             if (maxfoto != null)
             {
-                var arrayPath = maxfoto.FullName.Split('\\');
-                var ficheiro = arrayPath[arrayPath.Length - 1];
+                var ficheiro = Path.GetFileName(maxfoto.FullName);
 
                 // The name is split on '.', so only the part before the first dot is used.
                 var somenteNomeFoto = ficheiro.Split('.').GetValue(0);

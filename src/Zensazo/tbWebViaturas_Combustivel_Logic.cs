@@ -143,8 +143,7 @@ namespace Logic.Zensazo
             if (lastFileAdded != null)
             {
 
-                string[] arrayCaminho = lastFileAdded.FullName.Split('\\');
-                string ficheiro = arrayCaminho[arrayCaminho.Length - 1];
+                string ficheiro = System.IO.Path.GetFileName(lastFileAdded.FullName);
                 // Splits on '.', so only the parts before the first and second dots are used.
                 var filename = ficheiro.Split('.').GetValue(0);
                 var fileExt = ficheiro.Split('.').GetValue(1);

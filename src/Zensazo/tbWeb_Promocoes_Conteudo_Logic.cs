@@ -133,8 +133,7 @@ namespace Logic.Zensazo
 
             if (file != null)
             {
-                string[] valores = file.FullName.Split('\\');
-                string ultimoFicheiro = valores[valores.Length - 1];
+                string ultimoFicheiro = Path.GetFileName(file.FullName);
                 var nomeSplit = ultimoFicheiro.Split('.').GetValue(0);
                 var extensionSplit = ultimoFicheiro.Split('.').GetValue(1);
                 string nomeFicheiroSalvaguarda = nomeSplit.ToString();

@@ -340,8 +340,9 @@ namespace Logic.Tests
                         bytes = string.Join(",", leitor.ToArray());
                     }
                     var tmp = logic.AdicionaAnexosTemporarios(anexo, 1, "ana", "g-123", "Temporária", 2, out string m3);
+                    logic.AdicionaAnexosTemporarios(anexo, 1, "ana", "g-123", "Segunda", 2, out _);
                     var mov = logic.MoveTemporarios(1, 1, "g-123", 58, out string m4);
-                    var c58 = logic.DevolveRegistos(0, 58, "g-123").Single();
+                    var c58 = logic.DevolveRegistos(0, 58, "g-123").First();
                     c58.Observacoes = "Revista";
                     var alt = logic.AlteraConteudo(c58, out string m5);
                     var apg = logic.ApagaEstado(conteudos[1].Id, out string m6);
@@ -359,10 +360,11 @@ namespace Logic.Tests
                 Assert.True(apagado);
                 Assert.False(inexistente);
                 Assert.True(recusada);
-                Assert.Equal(2, Directory.GetFiles(Path.Combine(pasta, "Devolucoes", "Incidencia", "57")).Length);
+                Assert.Equal("57_01.jpg;57_02.jpg", string.Join(";", Directory.GetFiles(Path.Combine(pasta, "Devolucoes", "Incidencia", "57")).Select(Path.GetFileName).OrderBy(n => n)));
+                Assert.Equal("1_01.jpg;1_02.jpg", string.Join(";", Directory.GetFiles(Path.Combine(pasta, "Devolucoes", "Incidencia", "58")).Select(Path.GetFileName).OrderBy(n => n)));
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(pasta, "Devolucoes", "Incidencia", "58", "1_01.jpg")));
-                Assert.Equal("Revista", BaseDados.Escalar("gestoc", "SELECT Observacoes FROM tbWeb_DConteudoIncidencias WHERE Incidencia = 58"));
-                Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_DConteudoIncidencias"));
+                Assert.Equal("Revista,Segunda", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(Observacoes ORDER BY Id) FROM tbWeb_DConteudoIncidencias WHERE Incidencia = 58"));
+                Assert.Equal(3L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_DConteudoIncidencias"));
             }
             finally
             {

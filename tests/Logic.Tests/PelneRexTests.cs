@@ -233,7 +233,7 @@ namespace Logic.Tests
                 Assert.Equal(Pasta + "/Incidencias/" + r.Item7.Item3 + "/" + r.Item7.Item3 + "_01.jpg", r.Item6);
                 Assert.Equal("1,2,3", r.Item7.Item1);
                 Assert.Contains("Incidência", r.Item7.Item2);
-                Assert.Equal(2, Directory.GetFiles(Pasta + "/Incidencias/" + r.Item7.Item3).Length);
+                Assert.Equal(r.Item7.Item3 + "_01.jpg;" + r.Item7.Item3 + "_02.jpg", string.Join(";", Directory.GetFiles(Pasta + "/Incidencias/" + r.Item7.Item3).Select(Path.GetFileName).OrderBy(n => n)));
             });
         }
 
@@ -292,6 +292,7 @@ namespace Logic.Tests
                 Assert.Equal(Pasta + "/Manutencao/" + r.Item7.Item2 + "/" + r.Item7.Item2 + "_01.pdf", r.Item5);
                 Assert.Equal("7,8,9", r.Item6);
                 Assert.True(r.Item7.Item1);
+                Assert.Equal(r.Item7.Item2 + "_01.pdf;" + r.Item7.Item2 + "_02.pdf", string.Join(";", Directory.GetFiles(Pasta + "/Manutencao/" + r.Item7.Item2).Select(Path.GetFileName).OrderBy(n => n)));
                 Assert.Equal(95m, Convert.ToDecimal(BaseDados.Escalar("gestoc", "SELECT moValor FROM tbWebViaturas_Manutencoes WHERE inCodigo = " + r.Item7.Item2)));
             });
         }

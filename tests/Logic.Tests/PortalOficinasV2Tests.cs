@@ -269,6 +269,7 @@ namespace Logic.Tests
                     int promocao = new PromocoesLogic().DevolveTodos(0, 1, 100, out int _).Single(x => x.Descricao == "V2 Fotos").Id;
                     var logic = new PromocoesConteudoLogic();
                     int id = logic.AdicionaFotosPromocoes(new AnexosModel { TipoFicheiro = ".jpg", Bytes = new byte[] { 7, 8, 9 } }, promocao, 0, out string mensagem);
+                    logic.AdicionaFotosPromocoes(new AnexosModel { TipoFicheiro = ".jpg", Bytes = new byte[] { 1 } }, promocao, 0, out _);
                     byte[] lidos = new byte[10];
                     using (var s = logic.DevolveAnexos(id, promocao))
                         Array.Resize(ref lidos, s.Read(lidos, 0, 10));
@@ -282,6 +283,7 @@ namespace Logic.Tests
                 Assert.Equal("7,8,9", r.Item3);
                 Assert.Equal($"/tmp/v2_dossiers/Campanhas/{r.promocao}/{r.promocao}_01.jpg", r.Item4);
                 Assert.Equal("A campanha identificada não existe na base de dados.", r.recusa);
+                Assert.Equal($"{r.promocao}_01.jpg;{r.promocao}_02.jpg", string.Join(";", Directory.GetFiles($"/tmp/v2_dossiers/Campanhas/{r.promocao}").Select(Path.GetFileName).OrderBy(n => n)));
             }
             finally
             {

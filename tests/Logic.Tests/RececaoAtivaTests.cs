@@ -390,6 +390,57 @@ namespace Logic.Tests
             }
         }
 
+        [Fact]
+        public void FotosDoDocumentoESemDocumentoNumeradasNaPastaDosDossiers()
+        {
+            const string pasta = "/tmp/ra_dossiers";
+            const string limpa = "DELETE c FROM tbDossier_Conteudo c JOIN tbDossier d ON d.inCodigo = c.inDossier WHERE d.teMatricula = 'RA-77-05';" +
+                "DELETE FROM tbDossier WHERE teMatricula = 'RA-77-05'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAF';";
+            var anterior = BaseDados.Escalar("gestoc", "SELECT teValor FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'") as string;
+            if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            BaseDados.Executa("gestoc", limpa + "REPLACE INTO tbGlobais VALUES ('Viaturas;Dossiers;Pasta', '" + pasta + "');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teProcesso, dhData_Emissao, dhData_Execucao) VALUES ('RAF', 9705, 0, 'RA-77-05', NOW(), '2026-03-02 09:30')");
+            try
+            {
+                var (mesmoDossier, apagou, lidos) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var foto = new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 1, 2 } };
+                    int a = logic.EnviaFoto(foto, new ParteViaturaInfo_Model { TipoDoc = "RAF", NumDoc = 9705, IdParte = 3, Observacoes = "Risco" }, out _);
+                    logic.AdicionaFotos(foto, 9705, "RAF", "Frente", out _);
+                    int c = logic.AdicionaFotosClienteAprovacao(foto, 9705, "RAF", out _);
+                    int d = logic.AdicionaFotosClienteSemDocumento(foto, "RA-77-05", 41, 0, out _);
+                    int e = logic.AdicionaFotosClienteSemDocumento(foto, "RA-77-05", 41, d, out _);
+                    using (var s = logic.DevolveFoto(a))
+                        return (d == e, logic.ApagarFoto(c, out _), s.Length);
+                });
+                Assert.True(mesmoDossier);
+                Assert.True(apagou);
+                Assert.Equal(2, lidos);
+                Assert.Equal("RAF_9705_01.jpg;RAF_9705_02.jpg", string.Join(";", Directory.GetFiles(pasta + "/RA-77-05/02-03-2026_09_30").Select(Path.GetFileName).OrderBy(n => n)));
+                Assert.Equal("41_01.jpg;41_02.jpg", string.Join(";", Directory.GetFiles(pasta + "/RA-77-05/41").Select(Path.GetFileName).OrderBy(n => n)));
+                Assert.Equal("3:D:Risco;0:V:Frente;0:V:;0:V:", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(CONCAT_WS(':', inParte, teTipo, teDesignacao) ORDER BY c.inCodigo SEPARATOR ';') " +
+                    "FROM tbDossier_Conteudo c JOIN tbDossier d ON d.inCodigo = c.inDossier WHERE d.teMatricula = 'RA-77-05'"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa + (anterior == null ? "DELETE FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"
+                    : "UPDATE tbGlobais SET teValor = '" + anterior.Replace("'", "''") + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"));
+                if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            }
+        }
+
+        [Fact]
+        public void FotoDeDocumentoInexistenteRecusada()
+        {
+            var recusa = AspNet.Executa(() =>
+            {
+                try { new Documento_Logic().AdicionaFotos(new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[1] }, 9799, "RAF", "", out _); return ""; }
+                catch (ArgumentException e) { return e.Message; }
+            });
+            Assert.Equal("O documento identificado em ParteViaturaInfo.TipoDoc e ParteViaturaInfo.NumDoc não existe na base de dados.", recusa);
+        }
+
         private static string QuantidadeDaLinha()
         {
             return new Logic.Zensazo.tbVendas_Linhas_Logic().DevolveRegistos(0, 9601, "RAV", "RA-SRV1", "", 0, "").Single().nuQuantidade.ToString("0");

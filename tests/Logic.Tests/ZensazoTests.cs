@@ -2448,7 +2448,7 @@ namespace Logic.Tests
                 Assert.Contains("não existe", r.Item5);
                 Assert.True(r.Item6);
                 Assert.Equal(1, r.Item7);
-                Assert.Equal(2, Directory.GetFiles("/tmp/z8_dossiers/Propostas/41").Length);
+                Assert.Equal("41_01.jpg;41_02.jpg", string.Join(";", Directory.GetFiles("/tmp/z8_dossiers/Propostas/41").Select(Path.GetFileName).OrderBy(n => n)));
             }
             finally
             {
@@ -3261,7 +3261,7 @@ namespace Logic.Tests
                 Assert.False(inexistente);
                 Assert.True(semPromocao);
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(pasta, "Campanhas", "9001", "9001_01.jpg")));
-                Assert.Equal(2, Directory.GetFiles(Path.Combine(pasta, "Campanhas", "9001")).Length);
+                Assert.Equal("9001_01.jpg;9001_02.jpg", string.Join(";", Directory.GetFiles(Path.Combine(pasta, "Campanhas", "9001")).Select(Path.GetFileName).OrderBy(n => n)));
             }
             finally
             {
@@ -3833,7 +3833,7 @@ namespace Logic.Tests
                 Assert.Equal("5,6", r.Item4);
                 Assert.Contains("combustivel", r.Item5);
                 Assert.Equal(0, r.Item6);
-                Assert.Equal(2, Directory.GetFiles(pasta + "/Combustivel/" + r.Item7).Length);
+                Assert.Equal(r.Item7 + "_01.jpg;" + r.Item7 + "_02.jpg", string.Join(";", Directory.GetFiles(pasta + "/Combustivel/" + r.Item7).Select(Path.GetFileName).OrderBy(n => n)));
                 Assert.Equal(new byte[] { 5, 6 }, File.ReadAllBytes(pasta + "/Combustivel/" + r.Item7 + "/" + r.Item7 + "_01.jpg"));
                 Assert.Equal(2L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWebViaturas_Combustivel_Conteudo WHERE inRegistoCombustivel = " + r.Item7 + " AND teDesignacao IN ('Talão', 'Fatura')"));
             }
