@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
 using Logic.Agenda;
 using Model.Agenda;
 using Xunit;
@@ -71,7 +70,6 @@ namespace Logic.Tests
                 "INSERT INTO tbFuncionarios_Funcionario_Grupo (inFuncionario, inGrupo) VALUES (8702, 87)");
             var r = AspNet.Executa(() =>
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-PT");
                 var logic = new AgendaTarefas_Logic();
                 var dias = logic.DevolveResumoOcupacoes(new DateTime(2031, 2, 18), new DateTime(2031, 2, 19), 87);
                 var funcionarios = logic.DevolveTaxaFuncionarios(new DateTime(2031, 2, 18), 0, 87);

@@ -40,12 +40,17 @@ namespace Logic.Tests
         }
 
         /// <summary>
-        /// Each request starts with the thread's culture as it was, whatever an earlier job set.
+        /// Each request runs in the culture of web/Web.config (system.web/globalization), as the
+        /// request pipeline sets it, and the thread gets its culture back afterwards.
         /// </summary>
         public T ExecutaPedido<T>(Func<T> trabalho)
         {
             var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var culturaUI = System.Threading.Thread.CurrentThread.CurrentUICulture;
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", "", new StringWriter()));
+            var globalizacao = (System.Web.Configuration.GlobalizationSection)System.Web.Configuration.WebConfigurationManager.GetSection("system.web/globalization");
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture(globalizacao.Culture);
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(globalizacao.UICulture);
             try
             {
                 return trabalho();
@@ -54,6 +59,7 @@ namespace Logic.Tests
             {
                 HttpContext.Current = null;
                 System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
+                System.Threading.Thread.CurrentThread.CurrentUICulture = culturaUI;
             }
         }
 

@@ -372,7 +372,7 @@ namespace Logic.Tests
                     string.Join(",", d.Select(x => x.TipoDocumento + x.Documento + ":" + x.Referencia + ":" + x.Quantidade.ToString("0") + "x" + x.PrecoUnitario.ToString("0") + "=" + x.Total.ToString("0") + "/" + x.NRegistos)),
                     p.TipoDocumento);
             });
-            Assert.Equal("W3 Travoes 2026|160|8|1000|W3 Travoes|2.5", rapel);
+            Assert.Equal("W3 Travoes 2026|160|8|1000|W3 Travoes|2,5", rapel);
             Assert.Equal("W3FT976001:W3-DISC:10x20=200/2,W3NC976002:W3-DISC:-2x20=-40/2", detalhe);
             Assert.Equal("W3NC", segunda);
         }

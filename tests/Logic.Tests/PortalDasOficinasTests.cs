@@ -1,7 +1,5 @@
 using System;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
 using Logic.PortalDasOficinas;
 using PortalDasOficinas.Logic.Model.PortalDasOficinas.GruposUtilizadores;
 using PortalDasOficinas.Logic.Model.PortalDasOficinas.Membros;
@@ -157,7 +155,6 @@ namespace Logic.Tests
                 "REPLACE INTO tbGlobais (teDesignacao, teValor) VALUES ('Tempos;Horario','09:00;12:00;14:00;17:00');");
             var vagas = AspNet.Executa(() =>
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-PT");
                 return new PortalDasOficinas_Logic().DevolveVagas(new DateTime(2031, 2, 18), new DateTime(2031, 2, 19), 88)
                     .Select(x => x.IdGrupoGestoc + " " + x.DataInicio.ToString("dd HH:mm") + "-" + x.DataFim.ToString("dd HH:mm")).ToList();
             });

@@ -32,19 +32,19 @@ namespace Logic.Tests
                     var equivalencias = new EquivalenciasArtigosLogic();
                     var existencias = new ExistenciasLogic().DevolveExistencias(new List<int> { 97801, 97803, 97899 }, 0, 9781);
                     var ordenacao = new OrdenacaoArtigosLogic();
-                    return (string.Join(",", equivalencias.DevolveEquivalencias(pedido, 9781, true, 0, false).Select(x => x.IdGestoc + ":" + x.IdTecDoc + ":" + x.Preco)),
+                    return (string.Join(";", equivalencias.DevolveEquivalencias(pedido, 9781, true, 0, false).Select(x => x.IdGestoc + ":" + x.IdTecDoc + ":" + x.Preco)),
                         string.Join(",", equivalencias.DevolveEquivalencias(pedido, 9781, false, 0, true).Select(x => x.IdGestoc + ":" + x.IdTecDoc)),
                         equivalencias.DevolveReferenciaTecdoc("TD-P1"), equivalencias.DevolveReferenciaTecdoc("TD-NADA"),
-                        string.Join(",", existencias.Select(x => x.IdGestoc + ":" + x.Preco + ":" + x.Localizacao + ":" + x.QuantidadePrimeiroArmazem + ":" + x.QuantidadeStock)),
+                        string.Join(";", existencias.Select(x => x.IdGestoc + ":" + x.Preco + ":" + x.Localizacao + ":" + x.QuantidadePrimeiroArmazem + ":" + x.QuantidadeStock)),
                         string.Join(",", ordenacao.DevolveEquivalencias(new List<OrdenacaoProdutosRequest> { new OrdenacaoProdutosRequest { IdGestoc = 97802 },
                             new OrdenacaoProdutosRequest { IdGestoc = 97801 }, new OrdenacaoProdutosRequest { IdGestoc = 97803 } }).Select(x => x.Ordem + ":" + x.IdGestoc)),
                         ordenacao.DevolveEquivalencias(new List<OrdenacaoProdutosRequest>()).Count);
                 });
-                Assert.Equal("97801:555:12.5000", emStock);
+                Assert.Equal("97801:555:12,5000", emStock);
                 Assert.Equal("97801:555,97802:555", todas);
                 Assert.Equal("P 1", referencia);
                 Assert.Equal("", semReferencia);
-                Assert.Equal("97801:12.5000:A1:3.000:4,97803:30.0000::0:2", existencias);
+                Assert.Equal("97801:12,5000:A1:3,000:4;97803:30,0000::0:2", existencias);
                 Assert.Equal("1:97803,2:97801,3:97802", ordem);
                 Assert.Equal(0, nenhum);
             }

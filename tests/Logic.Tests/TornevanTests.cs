@@ -52,10 +52,10 @@ namespace Logic.Tests
                 var (integrar, existe, outroNumero, outroTipo) = AspNet.Executa(() =>
                 {
                     var logic = new tbVendasCabecalhos_Logic();
-                    return (string.Join(",", logic.DevolveDocumentosIntegrar().Where(c => c.teDocumento_Tipo == "TVF").Select(c => c.inDocumento_Numero + ":" + c.moTotal_Liquido)),
+                    return (string.Join(";", logic.DevolveDocumentosIntegrar().Where(c => c.teDocumento_Tipo == "TVF").Select(c => c.inDocumento_Numero + ":" + c.moTotal_Liquido)),
                         logic.VerificaExite("TVF", "13"), logic.VerificaExite("TVF", "14"), logic.VerificaExite("TVG", "12"));
                 });
-                Assert.Equal("11:80.00,12:120.50", integrar);
+                Assert.Equal("11:80,00;12:120,50", integrar);
                 Assert.True(existe);
                 Assert.False(outroNumero);
                 Assert.False(outroTipo);

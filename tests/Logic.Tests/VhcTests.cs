@@ -32,22 +32,22 @@ namespace Logic.Tests
                 var (orcamento, filtro, guia, encomenda, outroCliente, semDocumento, servicos, pecas) = AspNet.Executa(() =>
                 {
                     var logic = new VendasLinhas_Logic();
-                    return (string.Join(",", logic.DevolveLinha("VHO", 1, "", 7).Select(x => x.inArtigo + ":" + x.moTotalLiquido)),
+                    return (string.Join(";", logic.DevolveLinha("VHO", 1, "", 7).Select(x => x.inArtigo + ":" + x.moTotalLiquido)),
                         string.Join(",", logic.DevolveLinha("VHO", 1, "FILTRO", 7).Select(x => x.teReferencia)),
                         string.Join(",", logic.DevolveLinha("VHG", 1, "", 7).Select(x => x.teDescricao + ":" + x.moTotalLiquido)),
                         string.Join(",", logic.DevolveLinha("VHE", 1, "", 7).Select(x => x.teReferencia + ":" + x.moTotalLiquido)),
                         logic.DevolveLinha("VHO", 1, "", 8).Count, logic.DevolveLinha("VHO", 2, "", 7).Count,
                         string.Join(",", logic.DevolveLinhasServicos("VHO", 1).Where(x => x.DMSLabourCode.StartsWith("VH-")).Select(x => x.DMSLabourCode + ":" + x.Priceinctax + ":" + x.description)),
-                        string.Join(",", logic.DevolveLinhasPecas("VHO", 1, "", "VH-", "").Select(x => x.PartId + ":" + x.PartNo + ":" + x.PartPrice + ":" + x.Quantity)));
+                        string.Join(";", logic.DevolveLinhasPecas("VHO", 1, "", "VH-", "").Select(x => x.PartId + ":" + x.PartNo + ":" + x.PartPrice + ":" + x.Quantity)));
                 });
-                Assert.Equal("97902:15.5000,97903:40.0000", orcamento);
+                Assert.Equal("97902:15,5000;97903:40,0000", orcamento);
                 Assert.Equal("VH-FILTRO", filtro);
-                Assert.Equal("Oleo VH:10.0000", guia);
-                Assert.Equal("VH-FILTRO:31.0000", encomenda);
+                Assert.Equal("Oleo VH:10,0000", guia);
+                Assert.Equal("VH-FILTRO:31,0000", encomenda);
                 Assert.Equal(0, outroCliente);
                 Assert.Equal(0, semDocumento);
-                Assert.Equal("VH-MAO:35.0000:Mao de obra VH", servicos);
-                Assert.Equal("97902:VH-FILTRO:15.5000:6,97903:VH-OLEO:10.0000:20", pecas);
+                Assert.Equal("VH-MAO:35,0000:Mao de obra VH", servicos);
+                Assert.Equal("97902:VH-FILTRO:15,5000:6;97903:VH-OLEO:10,0000:20", pecas);
             }
             finally
             {
@@ -87,7 +87,7 @@ namespace Logic.Tests
                     return (string.Join(",", logic.DevolveRegistos(new DateTime(2026, 3, 10), DateTime.MaxValue, "VHC-LOC").Select(x => x.teDocumento_Tipo + x.inDocumento_Numero + ":" + x.moTotal_Liquido)),
                         logic.DevolveRegistos(new DateTime(2026, 3, 10), DateTime.MaxValue, "NADA").Count, criado, outraVez, recusado, linhas);
                 });
-                Assert.Equal("VHL1:50.00", dia);
+                Assert.Equal("VHL1:50,00", dia);
                 Assert.Equal(0, outroLocal);
                 Assert.True(novo);
                 Assert.True(repetido);

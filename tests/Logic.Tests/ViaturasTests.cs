@@ -101,8 +101,8 @@ namespace Logic.Tests
                 Assert.Equal("VX-CLIO;VX-GOLF", r.Item1);
                 Assert.Equal("VX-CLIO/VX-01-AA;VX-MEGANE/VX-02-AA", r.Item2);
                 Assert.Equal("97302/18000", r.Item3);
-                Assert.Equal("VX-ISV/1100.50/1250", r.Item4);
-                Assert.Equal("IUC VX/180.25", r.Item5);
+                Assert.Equal("VX-ISV/1100,50/1250", r.Item4);
+                Assert.Equal("IUC VX/180,25", r.Item5);
                 Assert.Equal(2, r.Item6);
                 Assert.Equal(0, r.Item7);
                 Assert.Equal("VXE-BARRAS/150;VXE-TAPETES/40", r.Item8);
@@ -223,10 +223,10 @@ namespace Logic.Tests
                 Assert.Contains("x3_proposta_7301.pdf", servidor.Mensagem);
                 var corpo = servidor.Corpo;
                 Assert.Contains("Cliente VX<br/>Rua VX<br/>501000731<br/>", corpo);
-                Assert.Contains("<td>VX-CLIO</td><td>Renault Clio VX</td><td>1.00</td><td>23.00</td><td>0.00</td><td>12000.00</td><td>0.00</td><td>12000.00</td><td>12000.00</td>", corpo);
+                Assert.Contains("<td>VX-CLIO</td><td>Renault Clio VX</td><td>1,00</td><td>23,00</td><td>0,00</td><td>12000,00</td><td>0,00</td><td>12000,00</td><td>12000,00</td>", corpo);
                 Assert.Contains("<td>VXE-TAPETES</td><td>Tapetes VX</td>", corpo);
-                Assert.Contains("12040.00 Desconto: 40.00", corpo);
-                Assert.Contains("12000.00 Total: 14760.00", corpo);
+                Assert.Contains("12040,00 Desconto: 40,00", corpo);
+                Assert.Contains("12000,00 Total: 14760,00", corpo);
                 Assert.Contains("Vendedor VX<br />vendedor.vx@localhost<br />910000731", corpo);
             }
             finally
