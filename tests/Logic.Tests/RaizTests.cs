@@ -196,24 +196,14 @@ namespace Logic.Tests
         [Fact]
         public void RelatoriosDeUmTipoDeDocumento()
         {
-            var pasta = Path.Combine(AspNet.RaizWeb, "Reports");
-            Directory.CreateDirectory(pasta);
-            var ficheiros = new[] { "RZT_A4.rpt", "RZT_Talao.rpt", "RZTX_A4.rpt", "RZT_A4.pdf" }.Select(f => Path.Combine(pasta, f)).ToList();
-            try
+            // The shipped web/Reports holds OR_Folha_Obra.rpt, ORC_Orcamento.rpt and the form OR_Folha_Obra.pdf.
+            var (nomes, pastas) = AspNet.Executa(() =>
             {
-                foreach (var f in ficheiros) File.WriteAllText(f, "");
-                var (nomes, pastas) = AspNet.Executa(() =>
-                {
-                    var lista = new Relatorios_Logic().DevolveRelatorios("RZT");
-                    return (string.Join(";", lista.Select(t => t.Item1).OrderBy(n => n)), lista.Select(t => t.Item2).Distinct().ToList());
-                });
-                Assert.Equal("RZT_A4.rpt;RZT_Talao.rpt", nomes);
-                Assert.Equal(new DirectoryInfo(pasta).FullName, Assert.Single(pastas));
-            }
-            finally
-            {
-                foreach (var f in ficheiros) File.Delete(f);
-            }
+                var lista = new Relatorios_Logic().DevolveRelatorios("OR");
+                return (string.Join(";", lista.Select(t => t.Item1).OrderBy(n => n)), lista.Select(t => t.Item2).Distinct().ToList());
+            });
+            Assert.Equal("OR_Folha_Obra.rpt", nomes);
+            Assert.Equal(new DirectoryInfo(Path.Combine(AspNet.RaizWeb, "Reports")).FullName, Assert.Single(pastas));
         }
     }
 
@@ -222,20 +212,6 @@ namespace Logic.Tests
         [Fact]
         public void FormularioPreenchidoComDocumentoViaturaECliente()
         {
-            var modelo = Path.Combine(AspNet.RaizWeb, "Reports", "DPT_Modelo.pdf");
-            Directory.CreateDirectory(Path.GetDirectoryName(modelo));
-            Directory.CreateDirectory(Path.Combine(AspNet.RaizWeb, "ReportsTemp"));
-            using (var ficheiro = new FileStream(modelo, FileMode.Create))
-            {
-                var documento = new iTextSharp.text.Document();
-                var escritor = iTextSharp.text.pdf.PdfWriter.GetInstance(documento, ficheiro);
-                documento.Open();
-                documento.Add(new iTextSharp.text.Paragraph("Modelo"));
-                var campos = new[] { "inDocumento_Numero", "teMatricula", "teMarca", "teNome", "Localidade" };
-                for (int i = 0; i < campos.Length; i++)
-                    escritor.AddAnnotation(new iTextSharp.text.pdf.TextField(escritor, new iTextSharp.text.Rectangle(50, 700 - i * 30, 300, 720 - i * 30), campos[i]).GetTextField());
-                documento.Close();
-            }
             BaseDados.Executa("gestoc",
                 "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'DPT';" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, inEstado) VALUES ('DPT', 8123, 9881, '2026-03-05', 1);" +
@@ -249,7 +225,7 @@ namespace Logic.Tests
                 {
                     var logic = new DocumentosPDF_Logic();
                     byte[] conteudo;
-                    using (var pdf = logic.ConstroiPDF_StringPath(8123, "DPT", "DP-81-23", 9881, "DPT_8123", "DPT_Modelo.pdf"))
+                    using (var pdf = logic.ConstroiPDF_StringPath(8123, "DPT", "DP-81-23", 9881, "DPT_8123", "OR_Folha_Obra.pdf"))
                     using (var memoria = new MemoryStream())
                     {
                         pdf.CopyTo(memoria);
@@ -258,7 +234,7 @@ namespace Logic.Tests
                     var campos = new iTextSharp.text.pdf.PdfReader(conteudo).AcroFields;
                     var pasta = System.Web.Hosting.HostingEnvironment.MapPath("~/ReportsTemp");
                     string mensagem = "";
-                    try { logic.ConstroiPDF_StringPath(8123, "DPT", "", 0, "DPT_8123", "DPT_Modelo.txt"); }
+                    try { logic.ConstroiPDF_StringPath(8123, "DPT", "", 0, "DPT_8123", "OR_Folha_Obra.txt"); }
                     catch (Exception e) { mensagem = e.Message; }
                     return (Encoding.ASCII.GetString(conteudo, 0, 4), campos.GetField("inDocumento_Numero"), campos.GetField("teMatricula"), campos.GetField("teMarca"),
                         campos.GetField("teNome"), campos.GetField("Localidade"), !File.Exists(Path.Combine(pasta, "DPT_8123_TMP.pdf")), mensagem);
@@ -274,7 +250,6 @@ namespace Logic.Tests
             }
             finally
             {
-                File.Delete(modelo);
                 BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'DPT'; DELETE FROM tbViaturas WHERE teMatricula = 'DP-81-23'; DELETE FROM tbClientes WHERE inCodigo = 9881; DELETE FROM tbLocalidades WHERE inCodigo = 9881;");
             }
         }

@@ -194,11 +194,6 @@ namespace Logic.Tests
         [Fact]
         public void RelatorioExportadoEEnviadoPorEmail()
         {
-            string pastaRelatorios = Path.Combine(AspNet.RaizWeb, "Reports");
-            string relatorio = Path.Combine(pastaRelatorios, "RAO_Folha_Obra.rpt");
-            Directory.CreateDirectory(pastaRelatorios);
-            Directory.CreateDirectory(Path.Combine(AspNet.RaizWeb, "ReportsTemp"));
-            File.WriteAllText(relatorio, "modelo RA");
             var escuta = new TcpListener(IPAddress.Loopback, 2525);
             escuta.Start();
             var mensagem = Task.Run(() =>
@@ -235,25 +230,24 @@ namespace Logic.Tests
                 var (tipos, caminho, pdf, enviado, sai) = AspNet.Executa(() =>
                 {
                     var logic = new Documento_Logic();
-                    string lista = string.Join(";", logic.DevolveTiposRelatorio("RAO").Select(t => t.Text + "=" + t.Value));
-                    string ficheiro = logic.ConstroiRelatorio("RAO_Folha_Obra.rpt", "RAO", 501);
+                    string lista = string.Join(";", logic.DevolveTiposRelatorio("OR").Select(t => t.Text + "=" + t.Value));
+                    string ficheiro = logic.ConstroiRelatorio("OR_Folha_Obra.rpt", "OR", 501);
                     string inicio = Encoding.ASCII.GetString(File.ReadAllBytes(ficheiro).Take(5).ToArray());
-                    bool ok = logic.EnviaEmailRelatorio("RAO", 501, "cliente.ra@localhost", ficheiro, out string m);
+                    bool ok = logic.EnviaEmailRelatorio("OR", 501, "cliente.ra@localhost", ficheiro, out string m);
                     return (lista, Path.GetFileName(ficheiro.Replace('\\', '/')), inicio, ok, m);
                 });
-                Assert.Equal("Folha Obra=RAO_Folha_Obra.rpt", tipos);
-                Assert.Equal("RAO_501.pdf", caminho);
+                Assert.Equal("Folha Obra=OR_Folha_Obra.rpt", tipos);
+                Assert.Equal("OR_501.pdf", caminho);
                 Assert.Equal("%PDF-", pdf);
                 Assert.True(enviado, sai);
                 Assert.True(mensagem.Wait(TimeSpan.FromSeconds(10)));
                 Assert.Contains("RCPT TO:<cliente.ra@localhost>", mensagem.Result);
                 Assert.Contains("MAIL FROM:<rececao@localhost>", mensagem.Result);
-                Assert.Contains("RAO_501.pdf", mensagem.Result);
+                Assert.Contains("OR_501.pdf", mensagem.Result);
             }
             finally
             {
                 escuta.Stop();
-                File.Delete(relatorio);
             }
         }
 
