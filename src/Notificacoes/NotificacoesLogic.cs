@@ -70,11 +70,11 @@ namespace Logic.Notificacoes
                 // Only notifications with Html set produce an email.
                 if (notificacao.Html)
                 {
-                    const string address = "notificacoes@mail.example";
-                    const string password = "PASSWORD_PLACEHOLDER";
+                    string address = new Configuracoes().DevolveRegistoUnico("Notificacoes_Email_Utilizador").Valor;
+                    string password = new Configuracoes().DevolveRegistoUnico("Notificacoes_Email_Password").Valor;
 
-                    const string smtpServer = "smtp.mail.example";
-                    const int port = 587;
+                    string smtpServer = new Configuracoes().DevolveRegistoUnico("Notificacoes_Email_ServidorEnvio").Valor;
+                    int port = int.Parse(new Configuracoes().DevolveRegistoUnico("Notificacoes_Email_Porta").Valor);
                     const bool ssl = false;
                     // The body depends only on ModeloHtml, and an unknown model gives an empty
                     // body.
