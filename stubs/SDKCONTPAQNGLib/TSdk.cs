@@ -1,14 +1,17 @@
 // Stands in for the CONTPAQi accounting SDK's COM classes (SDKCONTPAQNGLib, a host program on
-// Windows): the session, the journal entry, its movements and the CFDI link, with the members that
-// Logic calls. They keep the values given; the session reports no open connection unless one is set.
+// Windows), as a running CONTPAQi answers them: the session is connected, firmaUsuario signs in,
+// abreEmpresa opens the company, and TSdkPoliza.crea keeps a balanced entry with its movements in the
+// open company (TSdkSesion.Polizas), numbered in order; the CFDI link, with the members that Logic calls.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SDKCONTPAQNGLib
 {
     public class TSdkSesion
     {
-        public int conexionActiva { get; set; }
+        private static readonly Dictionary<string, List<TSdkPoliza>> empresas = new Dictionary<string, List<TSdkPoliza>>();
+        public int conexionActiva { get; set; } = 1;
         public int ingresoUsuario { get; set; }
         public string Empresa { get; private set; }
 
@@ -32,6 +35,20 @@ namespace SDKCONTPAQNGLib
             cierraEmpresa();
             ingresoUsuario = 0;
             conexionActiva = 0;
+        }
+
+        /// <summary>The entries kept in the open company (none when no company is open).</summary>
+        public List<TSdkPoliza> Polizas
+        {
+            get
+            {
+                if (Empresa == null) return new List<TSdkPoliza>();
+                lock (empresas)
+                {
+                    if (!empresas.ContainsKey(Empresa)) empresas[Empresa] = new List<TSdkPoliza>();
+                    return empresas[Empresa];
+                }
+            }
         }
 
         internal string Verifica()
@@ -79,7 +96,8 @@ namespace SDKCONTPAQNGLib
         public int Ajuste { get; set; }
         public string Concepto { get; set; }
         public string Guid { get; set; }
-        public List<TSdkMovimientoPoliza> Movimientos { get; } = new List<TSdkMovimientoPoliza>();
+        public int Numero { get; private set; }
+        public List<TSdkMovimientoPoliza> Movimientos { get; private set; } = new List<TSdkMovimientoPoliza>();
 
         public void setSesion(TSdkSesion sesion)
         {
@@ -104,7 +122,17 @@ namespace SDKCONTPAQNGLib
         public int crea()
         {
             mensajeError = sesion == null ? "Sin sesión." : sesion.Verifica();
-            return mensajeError == "" ? 1 : 0;
+            var cargos = Movimientos.Where(m => m.TipoMovto == ETIPOIMPORTEMOVPOLIZA.MOVPOLIZA_CARGO).Sum(m => m.Importe);
+            var abonos = Movimientos.Where(m => m.TipoMovto == ETIPOIMPORTEMOVPOLIZA.MOVPOLIZA_ABONO).Sum(m => m.Importe);
+            if (mensajeError == "" && (Movimientos.Count == 0 || cargos != abonos))
+                mensajeError = "La póliza no está cuadrada.";
+            if (mensajeError != "") return 0;
+            var polizas = sesion.Polizas;
+            var copia = (TSdkPoliza)MemberwiseClone();
+            copia.Movimientos = new List<TSdkMovimientoPoliza>(Movimientos);
+            copia.Numero = polizas.Count + 1;
+            polizas.Add(copia);
+            return 1;
         }
 
         public string getMensajeError()

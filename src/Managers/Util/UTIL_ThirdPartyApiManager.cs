@@ -26,7 +26,7 @@ namespace Logic.Managers.Util
             using (HttpClient client = new HttpClient())
             {
                 // Armar la URL con tu App ID
-                string url = $"{ApiUrl}?app_id={ApiKey}";
+                string url = $"{System.Configuration.ConfigurationManager.AppSettings["OpenExchangeRatesUrl"] ?? ApiUrl}?app_id={ApiKey}";
 
                 // Hacer la petición GET
                 string response = await client.GetStringAsync(url);
