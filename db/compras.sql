@@ -48,3 +48,11 @@ BEGIN
   SELECT u.id_unidadNegocio, u.nombre_UnidadNegocio FROM UnidadNegocio u ORDER BY u.id_unidadNegocio;
 END //
 DELIMITER ;
+
+-- issue 15: CTRA_BudgetManager: the departments (LoadNamesDepartments, CargarDepartamentos,
+-- GetIdDepartament, and the budget procedures of db/renvemex.sql), each in a business unit.
+CREATE TABLE IF NOT EXISTS Departamento (
+  id_departamento INT NOT NULL PRIMARY KEY,
+  Alias VARCHAR(100) NOT NULL,
+  id_UnidadNegocio INT NOT NULL
+);

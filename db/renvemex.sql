@@ -1287,3 +1287,306 @@ BEGIN
 END //
 
 DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------------
+-- issue 15: CTRA_BudgetManager
+-- The budget account tree (typeAccount 2 account, 1 sub-account, 0 final account; IdParentBudgetAccount
+-- 0 at the top), its links to departments and to the CONTPAQi company's accounts
+-- (ctrenvemex_internacional_2021.cuentas), the department budgets by period, their adjustments and
+-- the level at which budgets are captured.
+CREATE TABLE IF NOT EXISTS CTRA_ConfigBudgetsAccounts (
+  IdConfigBudgetAccount INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  LevelToBudget INT NOT NULL,
+  FechaInit DATETIME NOT NULL,
+  FechaEnd DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS CTRA_BudgetAccountsCatalog (
+  IdBudgetAccount INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  typeAccount INT NOT NULL,
+  IdParentBudgetAccount INT NOT NULL DEFAULT 0,
+  Name VARCHAR(200) NOT NULL,
+  Code VARCHAR(50) NOT NULL,
+  Description VARCHAR(500) NULL,
+  IsDisabled BOOLEAN NOT NULL DEFAULT 0,
+  IdConfigBudgetAccount INT NULL,
+  IdUserCreated INT NULL
+);
+
+CREATE TABLE IF NOT EXISTS CTRA_AccountAndSegments (
+  IdBudgetAccount INT NOT NULL,
+  IdDepartamento INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS CTRA_ContpaqAndBudget (
+  IdCuenta INT NOT NULL,
+  ContpaqCode VARCHAR(30) NULL,
+  IdBudgetAccount INT NOT NULL,
+  ExerciseYear INT NULL,
+  CodeBudget VARCHAR(50) NULL,
+  IsDisabled BOOLEAN NOT NULL DEFAULT 0,
+  IdUserCreated INT NULL,
+  IsAfectable BOOLEAN NULL
+);
+
+CREATE TABLE IF NOT EXISTS CTRA_DepartmentAffectableBudget (
+  IdDepartmentBudget INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IdDepartamento INT NOT NULL,
+  IdBudgetAccount INT NOT NULL,
+  Amount DECIMAL(18,2) NOT NULL DEFAULT 0,
+  IsAuthorized BOOLEAN NULL,
+  ExerciseYear INT NOT NULL,
+  TimeStamp DATETIME NULL,
+  IdUserCreated INT NULL,
+  UpdateTime DATETIME NULL,
+  IdUserModified INT NULL,
+  IsDisabled BOOLEAN NOT NULL DEFAULT 0,
+  Code VARCHAR(50) NULL,
+  Description VARCHAR(500) NULL,
+  IsActive BOOLEAN NOT NULL DEFAULT 1,
+  AuthorizedCommentary VARCHAR(500) NULL
+);
+
+CREATE TABLE IF NOT EXISTS CTRA_ApportionmentBudget (
+  IdApportionmentBudget INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Period INT NOT NULL,
+  Amount DECIMAL(18,2) NOT NULL DEFAULT 0,
+  IdDepartmentBudget INT NOT NULL,
+  TimeStamp DATETIME NULL,
+  IdUserCreated INT NULL,
+  UpdateTime DATETIME NULL,
+  IdUserModified INT NULL
+);
+
+CREATE TABLE IF NOT EXISTS CTRA_AdjustmentBudget (
+  IdAdjustmentBudget INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  TableName VARCHAR(100) NOT NULL,
+  IdRecord INT NOT NULL,
+  NewValue DECIMAL(18,2) NULL,
+  OldValue DECIMAL(18,2) NULL,
+  AdjustmentType INT NOT NULL,
+  TimeStamp DATETIME NULL,
+  IdUserCreated INT NULL
+);
+
+-- The departments (compras.Departamento) of each user's segments.
+CREATE TABLE IF NOT EXISTS AUT_UserSegmentos (
+  Id_User INT NOT NULL,
+  Id_Departamento INT NOT NULL
+);
+
+DELIMITER //
+
+-- The CONTPAQi company's account tree (CargarCuentasContpaq): every account with its level and its
+-- path of codes, ordered as the tree shows them.
+CREATE OR REPLACE PROCEDURE CTRA_GenerateTreeContpaqAccounts()
+BEGIN
+  WITH RECURSIVE arbol AS (
+    SELECT c.Id, c.Codigo, c.Nombre, c.IdPadre, 1 AS Nivel, CAST(c.Codigo AS CHAR(1000)) AS Ruta
+    FROM ctrenvemex_internacional_2021.cuentas c WHERE c.IdPadre = 0
+    UNION ALL
+    SELECT c.Id, c.Codigo, c.Nombre, c.IdPadre, a.Nivel + 1, CONCAT(a.Ruta, '/', c.Codigo)
+    FROM ctrenvemex_internacional_2021.cuentas c JOIN arbol a ON c.IdPadre = a.Id
+  )
+  SELECT Id, Codigo, Nombre, IdPadre, CAST(Nivel AS INT) AS Nivel, Ruta FROM arbol ORDER BY Ruta;
+END //
+
+-- Disables a budget account with what hangs from it by its type (a sub-account its final accounts,
+-- an account also their sub-accounts), their department budgets and their CONTPAQi links; the
+-- account itself goes last, so the row count tells whether it was there (DisableBudgets).
+CREATE OR REPLACE PROCEDURE CTRA_DisableBudgets(IN IdBudget INT, IN typeAccount INT)
+BEGIN
+  DROP TEMPORARY TABLE IF EXISTS ctra_desactivadas;
+  CREATE TEMPORARY TABLE ctra_desactivadas AS
+    SELECT c.IdBudgetAccount FROM CTRA_BudgetAccountsCatalog c
+    LEFT JOIN CTRA_BudgetAccountsCatalog p ON p.IdBudgetAccount = c.IdParentBudgetAccount
+    WHERE c.IdBudgetAccount = IdBudget
+       OR (typeAccount >= 1 AND c.IdParentBudgetAccount = IdBudget)
+       OR (typeAccount >= 2 AND p.IdParentBudgetAccount = IdBudget);
+  UPDATE CTRA_DepartmentAffectableBudget b JOIN ctra_desactivadas d ON d.IdBudgetAccount = b.IdBudgetAccount SET b.IsDisabled = 1;
+  UPDATE CTRA_ContpaqAndBudget l JOIN ctra_desactivadas d ON d.IdBudgetAccount = l.IdBudgetAccount SET l.IsDisabled = 1;
+  UPDATE CTRA_BudgetAccountsCatalog c JOIN ctra_desactivadas d ON d.IdBudgetAccount = c.IdBudgetAccount
+    SET c.IsDisabled = 1 WHERE c.IdBudgetAccount <> IdBudget;
+  DROP TEMPORARY TABLE ctra_desactivadas;
+  UPDATE CTRA_BudgetAccountsCatalog c SET c.IsDisabled = 1
+    WHERE c.IdBudgetAccount = IdBudget AND c.typeAccount = typeAccount AND c.IsDisabled = 0;
+END //
+
+-- The next code under a parent (GenerateBudgetNumber): an account takes the next number, a
+-- sub-account or final account its parent's code, a dash and the next number among its siblings
+-- (two digits under an account), counting disabled ones so that no code comes back.
+CREATE OR REPLACE PROCEDURE CTRA_GenerateCodeBudget(IN tipoCuenta INT, IN idParent INT)
+BEGIN
+  DECLARE siguiente INT;
+  SELECT COUNT(*) + 1 INTO siguiente FROM CTRA_BudgetAccountsCatalog c
+    WHERE c.typeAccount = tipoCuenta AND c.IdParentBudgetAccount = idParent;
+  SELECT CASE WHEN tipoCuenta = 2 THEN CAST(siguiente AS CHAR)
+              ELSE CONCAT(p.Code, '-', LPAD(siguiente, IF(tipoCuenta = 1, 2, 1), '0')) END AS Codigo
+  FROM (SELECT 1) x LEFT JOIN CTRA_BudgetAccountsCatalog p ON p.IdBudgetAccount = idParent
+  WHERE tipoCuenta = 2 OR p.IdBudgetAccount IS NOT NULL;
+END //
+
+-- Budget against exercised amounts (GetBudgetVsEjercido) for the periods given (a table of period
+-- numbers) of the years fiscalYear..fiscalYearEnd, one row per account of the level asked:
+-- typeConsult 1 the accounts, 2 the sub-accounts of idMaestra, 3 the final accounts of idMayor.
+-- An account sums the budgets (its own and those of what hangs from it) of the departments asked
+-- (idDepartamento, the departments of idUsuario's segments, those of the business unit
+-- idUnidadNegocio; 0 for all) and, as exercised, the charges less the credits of the CONTPAQi
+-- accounts linked to it or to what hangs from it (of idDepartamento's accounts when one is asked); search filters by name or code.
+CREATE OR REPLACE PROCEDURE CTRA_GetBudgetAndExercised(IN typeConsult INT, IN fiscalYear INT, IN fiscalYearEnd INT, IN periods LONGTEXT,
+  IN idMaestra INT, IN idMayor INT, IN idUsuario INT, IN idDepartamento INT, IN idUnidadNegocio INT, IN search VARCHAR(200))
+BEGIN
+  IF typeConsult NOT IN (1, 2, 3) OR fiscalYear > fiscalYearEnd THEN
+    SELECT FALSE AS Result, 'Consulta o ejercicios no válidos.' AS SqlMessage;
+  ELSE
+    DROP TEMPORARY TABLE IF EXISTS ctra_periodos;
+    CREATE TEMPORARY TABLE ctra_periodos AS SELECT Id FROM JSON_TABLE(periods, '$[*]' COLUMNS (Id INT PATH '$[0]')) t;
+    -- Each account with the account of the level asked that it hangs from (or is).
+    DROP TEMPORARY TABLE IF EXISTS ctra_ramas;
+    CREATE TEMPORARY TABLE ctra_ramas AS
+      SELECT c.IdBudgetAccount AS IdCuenta, r.IdBudgetAccount AS IdFila
+      FROM CTRA_BudgetAccountsCatalog c
+      LEFT JOIN CTRA_BudgetAccountsCatalog p ON p.IdBudgetAccount = c.IdParentBudgetAccount
+      LEFT JOIN CTRA_BudgetAccountsCatalog g ON g.IdBudgetAccount = p.IdParentBudgetAccount
+      JOIN CTRA_BudgetAccountsCatalog r ON r.IdBudgetAccount IN (c.IdBudgetAccount, p.IdBudgetAccount, g.IdBudgetAccount)
+      WHERE c.IsDisabled = 0 AND r.IsDisabled = 0
+        AND r.typeAccount = 3 - typeConsult
+        AND (typeConsult <> 2 OR r.IdParentBudgetAccount = idMaestra)
+        AND (typeConsult <> 3 OR r.IdParentBudgetAccount = idMayor);
+    SELECT r.IdBudgetAccount AS IdBudget, r.Code AS Codigo, r.Name AS Cuenta,
+           CAST(IFNULL(pr.Presupuestado, 0) AS DECIMAL(18,2)) AS Presupuestado,
+           CAST(IFNULL(ej.Ejercido, 0) AS DECIMAL(18,2)) AS Ejercido,
+           CAST(IFNULL(pr.Presupuestado, 0) - IFNULL(ej.Ejercido, 0) AS DECIMAL(18,2)) AS Diferencia
+    FROM CTRA_BudgetAccountsCatalog r
+    LEFT JOIN (
+      SELECT ra.IdFila, SUM(a.Amount) AS Presupuestado
+      FROM ctra_ramas ra
+      JOIN CTRA_DepartmentAffectableBudget b ON b.IdBudgetAccount = ra.IdCuenta AND b.IsDisabled = 0
+      JOIN CTRA_ApportionmentBudget a ON a.IdDepartmentBudget = b.IdDepartmentBudget
+      LEFT JOIN compras.Departamento d ON d.id_departamento = b.IdDepartamento
+      WHERE b.ExerciseYear BETWEEN fiscalYear AND fiscalYearEnd AND a.Period IN (SELECT Id FROM ctra_periodos)
+        AND (idDepartamento = 0 OR b.IdDepartamento = idDepartamento)
+        AND (idUnidadNegocio = 0 OR d.id_UnidadNegocio = idUnidadNegocio)
+        AND (idUsuario = 0 OR b.IdDepartamento IN (SELECT s.Id_Departamento FROM AUT_UserSegmentos s WHERE s.Id_User = idUsuario))
+      GROUP BY ra.IdFila) pr ON pr.IdFila = r.IdBudgetAccount
+    LEFT JOIN (
+      SELECT ra.IdFila, SUM(IF(m.TipoMovto = 1, m.Importe, -m.Importe)) AS Ejercido
+      FROM ctra_ramas ra
+      JOIN CTRA_ContpaqAndBudget l ON l.IdBudgetAccount = ra.IdCuenta AND l.IsDisabled = 0
+      JOIN ctrenvemex_internacional_2021.movimientospoliza m ON m.IdCuenta = l.IdCuenta
+      WHERE m.Ejercicio BETWEEN fiscalYear AND fiscalYearEnd AND m.Periodo IN (SELECT Id FROM ctra_periodos)
+        AND (idDepartamento = 0 OR EXISTS (SELECT 1 FROM CTRA_AccountAndSegments s WHERE s.IdBudgetAccount = ra.IdCuenta AND s.IdDepartamento = idDepartamento))
+      GROUP BY ra.IdFila) ej ON ej.IdFila = r.IdBudgetAccount
+    WHERE r.IdBudgetAccount IN (SELECT IdFila FROM ctra_ramas)
+      AND (idDepartamento = 0 OR r.IdBudgetAccount IN (SELECT ra.IdFila FROM ctra_ramas ra JOIN CTRA_AccountAndSegments s ON s.IdBudgetAccount = ra.IdCuenta WHERE s.IdDepartamento = idDepartamento))
+      AND (IFNULL(search, '') = '' OR r.Name LIKE CONCAT('%', search, '%') OR r.Code LIKE CONCAT(search, '%'))
+    ORDER BY r.Code;
+    DROP TEMPORARY TABLE ctra_ramas;
+    DROP TEMPORARY TABLE ctra_periodos;
+  END IF;
+END //
+
+-- The CONTPAQi movements of the periods given (a table of period numbers) of the years
+-- fiscalYear..fiscalYearEnd on the accounts linked to the budget accounts under idMaestra (and
+-- idMayor; 0 for all) that belong to idDepartamento (0 for all) (GetMovimientos).
+CREATE OR REPLACE PROCEDURE CTRA_GetMovimientos(IN fiscalYear INT, IN fiscalYearEnd INT, IN periods LONGTEXT,
+  IN idMaestra INT, IN idMayor INT, IN idDepartamento INT)
+BEGIN
+  IF fiscalYear > fiscalYearEnd THEN
+    SELECT FALSE AS Result, 'Ejercicios no válidos.' AS SqlMessage;
+  ELSE
+    SELECT m.Ejercicio, m.Periodo, cc.Codigo AS CodigoContpaq, cc.Nombre AS CuentaContpaq, c.Code AS Codigo, c.Name AS Cuenta,
+           m.Concepto, CAST(IF(m.TipoMovto = 1, m.Importe, 0) AS DECIMAL(18,2)) AS Cargo, CAST(IF(m.TipoMovto = 2, m.Importe, 0) AS DECIMAL(18,2)) AS Abono
+    FROM CTRA_BudgetAccountsCatalog c
+    LEFT JOIN CTRA_BudgetAccountsCatalog p ON p.IdBudgetAccount = c.IdParentBudgetAccount
+    LEFT JOIN CTRA_BudgetAccountsCatalog g ON g.IdBudgetAccount = p.IdParentBudgetAccount
+    JOIN CTRA_ContpaqAndBudget l ON l.IdBudgetAccount = c.IdBudgetAccount AND l.IsDisabled = 0
+    JOIN ctrenvemex_internacional_2021.cuentas cc ON cc.Id = l.IdCuenta
+    JOIN ctrenvemex_internacional_2021.movimientospoliza m ON m.IdCuenta = l.IdCuenta
+    WHERE c.IsDisabled = 0
+      AND m.Ejercicio BETWEEN fiscalYear AND fiscalYearEnd
+      AND m.Periodo IN (SELECT Id FROM JSON_TABLE(periods, '$[*]' COLUMNS (Id INT PATH '$[0]')) t)
+      AND (IFNULL(idMaestra, 0) = 0 OR idMaestra IN (c.IdBudgetAccount, p.IdBudgetAccount, g.IdBudgetAccount))
+      AND (IFNULL(idMayor, 0) = 0 OR idMayor IN (c.IdBudgetAccount, p.IdBudgetAccount))
+      AND (IFNULL(idDepartamento, 0) = 0 OR EXISTS (SELECT 1 FROM CTRA_AccountAndSegments s
+            WHERE s.IdDepartamento = idDepartamento AND s.IdBudgetAccount IN (c.IdBudgetAccount, p.IdBudgetAccount, g.IdBudgetAccount)))
+    ORDER BY m.Ejercicio, m.Periodo, m.Id;
+  END IF;
+END //
+
+-- A department's budgets of a year (LoadBudgetsByAparment): the department by its name within the
+-- business unit, one row per budget with its months, its account and top account, and whether it
+-- was authorized; search filters by account name or code.
+CREATE OR REPLACE PROCEDURE CTRA_LoadBudgetedAccounts(IN yearExercise INT, IN NameDepartament VARCHAR(100), IN unidadNegocio INT, IN search VARCHAR(200))
+BEGIN
+  SELECT b.IdDepartmentBudget, b.IdBudgetAccount AS IdBudget, c.Code AS Codigo, c.Name AS Cuenta,
+         COALESCE(g.Name, p.Name, c.Name) AS CuentaMaestra, b.Amount AS Presupuestado,
+         CAST(SUM(IF(a.Period = 1, a.Amount, 0)) AS DECIMAL(18,2)) AS Enero, CAST(SUM(IF(a.Period = 2, a.Amount, 0)) AS DECIMAL(18,2)) AS Febrero,
+         CAST(SUM(IF(a.Period = 3, a.Amount, 0)) AS DECIMAL(18,2)) AS Marzo, CAST(SUM(IF(a.Period = 4, a.Amount, 0)) AS DECIMAL(18,2)) AS Abril,
+         CAST(SUM(IF(a.Period = 5, a.Amount, 0)) AS DECIMAL(18,2)) AS Mayo, CAST(SUM(IF(a.Period = 6, a.Amount, 0)) AS DECIMAL(18,2)) AS Junio,
+         CAST(SUM(IF(a.Period = 7, a.Amount, 0)) AS DECIMAL(18,2)) AS Julio, CAST(SUM(IF(a.Period = 8, a.Amount, 0)) AS DECIMAL(18,2)) AS Agosto,
+         CAST(SUM(IF(a.Period = 9, a.Amount, 0)) AS DECIMAL(18,2)) AS Septiembre, CAST(SUM(IF(a.Period = 10, a.Amount, 0)) AS DECIMAL(18,2)) AS Octubre,
+         CAST(SUM(IF(a.Period = 11, a.Amount, 0)) AS DECIMAL(18,2)) AS Noviembre, CAST(SUM(IF(a.Period = 12, a.Amount, 0)) AS DECIMAL(18,2)) AS Diciembre,
+         CASE b.IsAuthorized WHEN 1 THEN 'Aprobada' WHEN 0 THEN 'Rechazada' ELSE 'Pendiente' END AS Autorizada,
+         b.AuthorizedCommentary AS Commentary, b.IdDepartamento AS IdDepartment, d.Alias AS NameDepartmentBudget,
+         c.Description, b.ExerciseYear AS YearExercise
+  FROM CTRA_DepartmentAffectableBudget b
+  JOIN compras.Departamento d ON d.id_departamento = b.IdDepartamento
+  JOIN CTRA_BudgetAccountsCatalog c ON c.IdBudgetAccount = b.IdBudgetAccount
+  LEFT JOIN CTRA_BudgetAccountsCatalog p ON p.IdBudgetAccount = c.IdParentBudgetAccount
+  LEFT JOIN CTRA_BudgetAccountsCatalog g ON g.IdBudgetAccount = p.IdParentBudgetAccount
+  LEFT JOIN CTRA_ApportionmentBudget a ON a.IdDepartmentBudget = b.IdDepartmentBudget
+  WHERE b.ExerciseYear = yearExercise AND b.IsDisabled = 0 AND d.Alias = NameDepartament AND d.id_UnidadNegocio = unidadNegocio
+    AND (IFNULL(search, '') = '' OR c.Name LIKE CONCAT('%', search, '%') OR c.Code LIKE CONCAT(search, '%'))
+  GROUP BY b.IdDepartmentBudget
+  ORDER BY c.Code, b.IdDepartmentBudget;
+END //
+
+-- The budgets of a spreadsheet (InsertMultiple), its columns by position: segment (department),
+-- top account, account code (dashes allowed) and the twelve months. Each row becomes a pending
+-- department budget of the year whose amount is the sum of its months, with one row per month;
+-- an account that is not under its top account refuses the whole sheet.
+CREATE OR REPLACE PROCEDURE CTRA_InsertMultipleBudget(IN Budget LONGTEXT, IN Ejercicio INT, IN IdUserCreated INT)
+BEGIN
+  DECLARE resultado BOOLEAN DEFAULT FALSE;
+  DECLARE mensaje VARCHAR(300);
+  DECLARE faltante VARCHAR(100);
+  DECLARE filas INT;
+  DROP TEMPORARY TABLE IF EXISTS ctra_importacion;
+  CREATE TEMPORARY TABLE ctra_importacion AS
+    SELECT t.*, CAST(NULL AS INT) AS IdBudgetAccount
+    FROM JSON_TABLE(Budget, '$[*]' COLUMNS (Fila FOR ORDINALITY, IdDepartamento INT PATH '$[0]', IdMaestra INT PATH '$[1]', Cuenta VARCHAR(100) PATH '$[2]',
+      m1 DECIMAL(18,2) PATH '$[3]', m2 DECIMAL(18,2) PATH '$[4]', m3 DECIMAL(18,2) PATH '$[5]', m4 DECIMAL(18,2) PATH '$[6]',
+      m5 DECIMAL(18,2) PATH '$[7]', m6 DECIMAL(18,2) PATH '$[8]', m7 DECIMAL(18,2) PATH '$[9]', m8 DECIMAL(18,2) PATH '$[10]',
+      m9 DECIMAL(18,2) PATH '$[11]', m10 DECIMAL(18,2) PATH '$[12]', m11 DECIMAL(18,2) PATH '$[13]', m12 DECIMAL(18,2) PATH '$[14]')) t;
+  UPDATE ctra_importacion i SET i.IdBudgetAccount = (
+    SELECT MIN(c.IdBudgetAccount) FROM CTRA_BudgetAccountsCatalog c
+    LEFT JOIN CTRA_BudgetAccountsCatalog p ON p.IdBudgetAccount = c.IdParentBudgetAccount
+    WHERE c.IsDisabled = 0 AND c.Code = REPLACE(TRIM(i.Cuenta), '-', '')
+      AND i.IdMaestra IN (c.IdBudgetAccount, c.IdParentBudgetAccount, p.IdParentBudgetAccount));
+  SELECT MIN(Cuenta) INTO faltante FROM ctra_importacion WHERE IdBudgetAccount IS NULL;
+  SELECT COUNT(*) INTO filas FROM ctra_importacion;
+  IF filas = 0 THEN
+    SET mensaje = 'El archivo no tiene presupuestos.';
+  ELSEIF faltante IS NOT NULL THEN
+    SET mensaje = CONCAT('La cuenta ', faltante, ' no existe en su cuenta maestra.');
+  ELSE
+    INSERT INTO CTRA_DepartmentAffectableBudget (IdDepartamento, IdBudgetAccount, Amount, ExerciseYear, TimeStamp, IdUserCreated, Code, Description, IsActive, AuthorizedCommentary)
+      SELECT i.IdDepartamento, i.IdBudgetAccount, IFNULL(m1,0)+IFNULL(m2,0)+IFNULL(m3,0)+IFNULL(m4,0)+IFNULL(m5,0)+IFNULL(m6,0)
+             +IFNULL(m7,0)+IFNULL(m8,0)+IFNULL(m9,0)+IFNULL(m10,0)+IFNULL(m11,0)+IFNULL(m12,0), Ejercicio, NOW(), IdUserCreated, '', '', 1, ''
+      FROM ctra_importacion i ORDER BY i.Fila;
+    -- The new budgets took consecutive ids in the sheet's order.
+    UPDATE ctra_importacion i SET i.Fila = LAST_INSERT_ID() + (SELECT COUNT(*) FROM ctra_importacion j WHERE j.Fila < i.Fila);
+    INSERT INTO CTRA_ApportionmentBudget (Period, Amount, IdDepartmentBudget, TimeStamp, IdUserCreated)
+      SELECT n.Period, IFNULL(ELT(n.Period, m1, m2, m3, m4, m5, m6, m7, m8, m9, m10, m11, m12), 0), i.Fila, NOW(), IdUserCreated
+      FROM ctra_importacion i
+      JOIN (SELECT 1 AS Period UNION SELECT 2 UNION SELECT 3 UNION SELECT 4 UNION SELECT 5 UNION SELECT 6 UNION SELECT 7
+            UNION SELECT 8 UNION SELECT 9 UNION SELECT 10 UNION SELECT 11 UNION SELECT 12) n;
+    SET resultado = TRUE;
+    SET mensaje = CONCAT('Se importaron ', filas, ' presupuestos.');
+  END IF;
+  DROP TEMPORARY TABLE ctra_importacion;
+  SELECT resultado AS Result, mensaje AS SqlMessage;
+END //
+
+DELIMITER ;

@@ -1,7 +1,9 @@
 // Stands in for ExcelDataReader.DataSet (not served): AsDataSet and its configuration types,
-// building one DataTable per sheet from the real ExcelDataReader.
+// building one DataTable per sheet from the real ExcelDataReader; a column whose values (blanks
+// aside) are all of one type takes that type, as the package's tables do.
 using System;
 using System.Data;
+using System.Linq;
 
 namespace ExcelDataReader
 {
@@ -44,9 +46,21 @@ namespace ExcelDataReader
                         linha[i] = reader.GetValue(i) ?? DBNull.Value;
                     tabela.Rows.Add(linha);
                 }
-                dataSet.Tables.Add(tabela);
+                dataSet.Tables.Add(ComTipos(tabela));
             } while (reader.NextResult());
             return dataSet;
+        }
+
+        static DataTable ComTipos(DataTable tabela)
+        {
+            var tipada = tabela.Clone();
+            foreach (DataColumn coluna in tipada.Columns)
+            {
+                var tipos = tabela.Rows.Cast<DataRow>().Where(l => !l.IsNull(coluna.Ordinal)).Select(l => l[coluna.Ordinal].GetType()).Distinct().ToList();
+                if (tipos.Count == 1) coluna.DataType = tipos[0];
+            }
+            foreach (DataRow linha in tabela.Rows) tipada.ImportRow(linha);
+            return tipada;
         }
     }
 }
