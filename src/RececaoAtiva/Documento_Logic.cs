@@ -1613,9 +1613,8 @@ namespace Logic.RececaoAtiva
             if (ultimoficheiro != null)
             {
                 saiMensagem = "13.8.1";
-                string[] nomes = ultimoficheiro.FullName.Split('\\');
                 saiMensagem = "13.8.2";
-                string aux1 = nomes[nomes.Length - 1];
+                string aux1 = Path.GetFileName(ultimoficheiro.FullName);
                 saiMensagem = "13.8.3";
                 // GetValue(1) throws if the last file has no dot in its name. The exception
                 // reaches the caller's catch, which logs it and reports a path error.
@@ -1707,7 +1706,7 @@ namespace Logic.RececaoAtiva
 
             saiMensagem = "1";
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             saiMensagem = "2";
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
@@ -1898,7 +1897,7 @@ namespace Logic.RececaoAtiva
 
             saiMensagem = "1";
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             saiMensagem = "2";
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
@@ -2002,7 +2001,7 @@ namespace Logic.RececaoAtiva
 
             saiMensagem = "1";
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             saiMensagem = "2";
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
@@ -2106,7 +2105,7 @@ namespace Logic.RececaoAtiva
                 throw new ArgumentException("o Id da Mensagem têm que estar definido.");
 
             //Dar nome ao "objeto"
-            string temp2 = @"\Fotos\" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
+            string temp2 = @"/Fotos/" + Guid.NewGuid().ToString() + "." + foto.TipoFicheiro;
             //Obtem o caminho temporario que ficou responsabilidade da BLL o command de apagar dps de colocar no target
             string serverPath = System.Web.Hosting.HostingEnvironment.MapPath(temp2);
             var dossierLogic = new tbDossier_Logic();
@@ -2219,9 +2218,8 @@ namespace Logic.RececaoAtiva
             if (ultimoficheiro != null)
             {
 
-                string[] nomes = ultimoficheiro.FullName.Split('\\');
 
-                string aux1 = nomes[nomes.Length - 1];
+                string aux1 = Path.GetFileName(ultimoficheiro.FullName);
 
                 object aux2 = aux1.Split('.').GetValue(0);
 

@@ -227,11 +227,6 @@ namespace Logic.Tests
         [Fact]
         public void RelatorioExportadoEEnviadoPorEmail()
         {
-            string pastaRelatorios = Path.Combine(AspNet.RaizWeb, "Reports");
-            string relatorio = Path.Combine(pastaRelatorios, "RAO_Folha_Obra.rpt");
-            Directory.CreateDirectory(pastaRelatorios);
-            Directory.CreateDirectory(Path.Combine(AspNet.RaizWeb, "ReportsTemp"));
-            File.WriteAllText(relatorio, "modelo RA");
             var escuta = new TcpListener(IPAddress.Loopback, 2525);
             escuta.Start();
             var mensagem = Task.Run(() =>
@@ -268,25 +263,24 @@ namespace Logic.Tests
                 var (tipos, caminho, pdf, enviado, sai) = AspNet.Executa(() =>
                 {
                     var logic = new Documento_Logic();
-                    string lista = string.Join(";", logic.DevolveTiposRelatorio("RAO").Select(t => t.Text + "=" + t.Value));
-                    string ficheiro = logic.ConstroiRelatorio("RAO_Folha_Obra.rpt", "RAO", 501);
+                    string lista = string.Join(";", logic.DevolveTiposRelatorio("OR").Select(t => t.Text + "=" + t.Value));
+                    string ficheiro = logic.ConstroiRelatorio("OR_Folha_Obra.rpt", "OR", 501);
                     string inicio = Encoding.ASCII.GetString(File.ReadAllBytes(ficheiro).Take(5).ToArray());
-                    bool ok = logic.EnviaEmailRelatorio("RAO", 501, "cliente.ra@localhost", ficheiro, out string m);
+                    bool ok = logic.EnviaEmailRelatorio("OR", 501, "cliente.ra@localhost", ficheiro, out string m);
                     return (lista, Path.GetFileName(ficheiro.Replace('\\', '/')), inicio, ok, m);
                 });
-                Assert.Equal("Folha Obra=RAO_Folha_Obra.rpt", tipos);
-                Assert.Equal("RAO_501.pdf", caminho);
+                Assert.Equal("Folha Obra=OR_Folha_Obra.rpt", tipos);
+                Assert.Equal("OR_501.pdf", caminho);
                 Assert.Equal("%PDF-", pdf);
                 Assert.True(enviado, sai);
                 Assert.True(mensagem.Wait(TimeSpan.FromSeconds(10)));
                 Assert.Contains("RCPT TO:<cliente.ra@localhost>", mensagem.Result);
                 Assert.Contains("MAIL FROM:<rececao@localhost>", mensagem.Result);
-                Assert.Contains("RAO_501.pdf", mensagem.Result);
+                Assert.Contains("OR_501.pdf", mensagem.Result);
             }
             finally
             {
                 escuta.Stop();
-                File.Delete(relatorio);
             }
         }
 
@@ -421,6 +415,57 @@ namespace Logic.Tests
             {
                 BaseDados.Executa("gestoc", limpa);
             }
+        }
+
+        [Fact]
+        public void FotosDoDocumentoESemDocumentoNumeradasNaPastaDosDossiers()
+        {
+            const string pasta = "/tmp/ra_dossiers";
+            const string limpa = "DELETE c FROM tbDossier_Conteudo c JOIN tbDossier d ON d.inCodigo = c.inDossier WHERE d.teMatricula = 'RA-77-05';" +
+                "DELETE FROM tbDossier WHERE teMatricula = 'RA-77-05'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'RAF';";
+            var anterior = BaseDados.Escalar("gestoc", "SELECT teValor FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'") as string;
+            if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            BaseDados.Executa("gestoc", limpa + "REPLACE INTO tbGlobais VALUES ('Viaturas;Dossiers;Pasta', '" + pasta + "');" +
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, teProcesso, dhData_Emissao, dhData_Execucao) VALUES ('RAF', 9705, 0, 'RA-77-05', NOW(), '2026-03-02 09:30')");
+            try
+            {
+                var (mesmoDossier, apagou, lidos) = AspNet.Executa(() =>
+                {
+                    var logic = new Documento_Logic();
+                    var foto = new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 1, 2 } };
+                    int a = logic.EnviaFoto(foto, new ParteViaturaInfo_Model { TipoDoc = "RAF", NumDoc = 9705, IdParte = 3, Observacoes = "Risco" }, out _);
+                    logic.AdicionaFotos(foto, 9705, "RAF", "Frente", out _);
+                    int c = logic.AdicionaFotosClienteAprovacao(foto, 9705, "RAF", out _);
+                    int d = logic.AdicionaFotosClienteSemDocumento(foto, "RA-77-05", 41, 0, out _);
+                    int e = logic.AdicionaFotosClienteSemDocumento(foto, "RA-77-05", 41, d, out _);
+                    using (var s = logic.DevolveFoto(a))
+                        return (d == e, logic.ApagarFoto(c, out _), s.Length);
+                });
+                Assert.True(mesmoDossier);
+                Assert.True(apagou);
+                Assert.Equal(2, lidos);
+                Assert.Equal("RAF_9705_01.jpg;RAF_9705_02.jpg", string.Join(";", Directory.GetFiles(pasta + "/RA-77-05/02-03-2026_09_30").Select(Path.GetFileName).OrderBy(n => n)));
+                Assert.Equal("41_01.jpg;41_02.jpg", string.Join(";", Directory.GetFiles(pasta + "/RA-77-05/41").Select(Path.GetFileName).OrderBy(n => n)));
+                Assert.Equal("3:D:Risco;0:V:Frente;0:V:;0:V:", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(CONCAT_WS(':', inParte, teTipo, teDesignacao) ORDER BY c.inCodigo SEPARATOR ';') " +
+                    "FROM tbDossier_Conteudo c JOIN tbDossier d ON d.inCodigo = c.inDossier WHERE d.teMatricula = 'RA-77-05'"));
+            }
+            finally
+            {
+                BaseDados.Executa("gestoc", limpa + (anterior == null ? "DELETE FROM tbGlobais WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"
+                    : "UPDATE tbGlobais SET teValor = '" + anterior.Replace("'", "''") + "' WHERE teDesignacao = 'Viaturas;Dossiers;Pasta'"));
+                if (Directory.Exists(pasta)) Directory.Delete(pasta, true);
+            }
+        }
+
+        [Fact]
+        public void FotoDeDocumentoInexistenteRecusada()
+        {
+            var recusa = AspNet.Executa(() =>
+            {
+                try { new Documento_Logic().AdicionaFotos(new Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[1] }, 9799, "RAF", "", out _); return ""; }
+                catch (ArgumentException e) { return e.Message; }
+            });
+            Assert.Equal("O documento identificado em ParteViaturaInfo.TipoDoc e ParteViaturaInfo.NumDoc não existe na base de dados.", recusa);
         }
 
         private static string QuantidadeDaLinha()
