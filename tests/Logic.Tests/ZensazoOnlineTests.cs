@@ -115,5 +115,47 @@ namespace Logic.Tests
             Assert.Equal("O cabeçalho " + id + " não existe.", mensagemRecusa);
             Assert.Equal(0L, System.Convert.ToInt64(BaseDados.Escalar("gestoconline", "SELECT COUNT(*) FROM tbEncomendasTemp_Lin WHERE IdEncomendasTemp_Cab = " + id)));
         }
+        /// <summary>
+        /// A cart of two products finished as an order (ENC): the order is written with its lines and the e-mail of
+        /// template 1 carries a row for each product.
+        /// </summary>
+        [Fact]
+        public void EncomendaFinalizadaComAsLinhasNoEmail()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Encomendas_Linhas WHERE inEntidade = 9862; DELETE FROM tbVendas_Cabecalhos WHERE inEntidade = 9862;" +
+                "DELETE FROM tbClientes WHERE inCodigo = 9862; INSERT INTO tbClientes (inCodigo, teNome, teMorada, teContribuinte, teContacto, byExpedicao) VALUES (9862, 'Oficina W9', 'Rua W9', '986200001', 'Rui', 96);" +
+                "DELETE FROM tbRestricoes WHERE inEntidade = 9862; INSERT INTO tbRestricoes (teEntidade_Tipo, inEntidade, byTipo, byCondicao_Pagamento) VALUES ('Clientes', 9862, 1, 96);" +
+                "DELETE FROM tbCondicoes_Pagamento WHERE byCodigo = 96; INSERT INTO tbCondicoes_Pagamento (byCodigo, teDescricao, byValor) VALUES (96, '30 dias W9', 30);" +
+                "DELETE FROM tbExpedicoes WHERE byCodigo = 96; INSERT INTO tbExpedicoes (byCodigo, teDescricao) VALUES (96, 'Carrinha W9');" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'ENC'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('ENC', 'Encomenda', 2);" +
+                "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'ENC' AND byFilial = 96; INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'ENC', 96, 'W9', 'ATW9', 960);" +
+                "DELETE FROM tbArmazens WHERE byCodigo = 96; INSERT INTO tbArmazens (byCodigo, teDescricao, byFilial) VALUES (96, 'Armazém W9', 96);" +
+                "INSERT IGNORE INTO tbGlobais (teDesignacao, teValor) VALUES ('Zensazo_1004_Predefinida', '23');" +
+                "DELETE FROM tbArtigos WHERE inNumero IN (9863, 9864); INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, moPreco_Venda) VALUES (9863, 'W9-FLT', 'Filtro W9', 10), (9864, 'W9-PAS', 'Pastilhas W9', 30)");
+            BaseDados.Executa("gestoconline", "DELETE FROM tbEncomendasTemp_Lin WHERE IdEncomendasTemp_Cab IN (SELECT Id FROM tbEncomendasTemp_Cab WHERE Utilizador = 'w9_rui');" +
+                "DELETE FROM tbEncomendasTemp_Cab WHERE Utilizador = 'w9_rui'; DELETE FROM tbUtilizadores WHERE Utilizador = 'w9_rui';" +
+                "INSERT INTO tbUtilizadores (Utilizador, IdGrupoUtilizador, SenhaAcesso, ChaveDesbloqueio, ChaveAplicacao, IdOperador, Email) VALUES ('w9_rui', 1, 'x', 'x', 'x', 1, 'rui.w9@localhost')");
+            var servidor = new ServidorSmtp(2525);
+            try
+            {
+                var (finalizada, mensagem) = AspNet.Executa(() =>
+                {
+                    var logic = new EncomendasTemp_Cab_Logic();
+                    logic.AdicionaCarrinho("w9_rui", 9862, "ENC", 7, 10m, 10m, 0m, 0m, 0m, 96, 9863, 2, out _, out _, false, "", "", "");
+                    logic.AdicionaCarrinho("w9_rui", 9862, "ENC", 7, 30m, 30m, 0m, 0m, 0m, 96, 9864, 1, out _, out _, false, "", "", "");
+                    var id = logic.DevolveRegistos(0, 9862, 96, "ENC", "w9_rui").Single().Id;
+                    return (logic.FinalizaEncomenda(id, "w9_rui", "", "", "", "false", "", "", "", 0, 0, 23, out string m), m);
+                });
+                Assert.True(finalizada, mensagem);
+                Assert.True(servidor.Recebido.Wait(System.TimeSpan.FromSeconds(10)));
+                Assert.Contains("<td>W9-FLT</td><td></td><td>Filtro W9</td><td>2,00</td><td>10,00</td><td>10,00</td><td>20,00</td>", servidor.Corpo);
+                Assert.Contains("<td>W9-PAS</td>", servidor.Corpo);
+                Assert.Equal("W9-FLT,W9-PAS", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teReferencia ORDER BY inNumero_Linha) FROM tbVendas_Encomendas_Linhas WHERE inEntidade = 9862"));
+            }
+            finally
+            {
+                servidor.Termina();
+            }
+        }
     }
 }
