@@ -1643,6 +1643,8 @@ BEGIN
   SET ok = n = 0;
   SELECT ok AS Result, IF(ok, 'Lotes actualizados', CONCAT(n, ' lotes no existen')) AS SqlMessage;
 END //
+DELIMITER ;
+
 -- ---------------------------------------------------------------------------------------------
 -- issue 15: CTRA_BudgetManager
 -- The budget account tree (typeAccount 2 account, 1 sub-account, 0 final account; IdParentBudgetAccount
