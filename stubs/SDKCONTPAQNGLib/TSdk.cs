@@ -1,7 +1,7 @@
 // Stands in for the CONTPAQi accounting SDK's COM classes (SDKCONTPAQNGLib, a host program on
 // Windows), as a running CONTPAQi answers them: the session is connected, firmaUsuario signs in,
 // abreEmpresa opens the company, and TSdkPoliza.crea keeps a balanced entry with its movements in the
-// open company (TSdkSesion.Polizas), numbered in order; the CFDI link, with the members that Logic calls.
+// open company (TSdkSesion.Polizas), numbered in order; the CFDI link, kept in the session when the entry or movement it names exists.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +50,9 @@ namespace SDKCONTPAQNGLib
                 }
             }
         }
+
+        /// <summary>The CFDI links kept in this session: link type, linked document's GUID and UUIDs.</summary>
+        public List<string> Asociaciones { get; } = new List<string>();
 
         internal string Verifica()
         {
@@ -168,7 +171,11 @@ namespace SDKCONTPAQNGLib
         public int crea()
         {
             mensajeError = sesion == null ? "Sin sesión." : sesion.Verifica();
-            return mensajeError == "" ? 1 : 0;
+            if (mensajeError == "" && !sesion.Polizas.Any(p => p.Guid == GuidDocumento || p.Movimientos.Any(m => m.Guid == GuidDocumento)))
+                mensajeError = "No existe el documento a asociar.";
+            if (mensajeError != "") return 0;
+            sesion.Asociaciones.Add(TipoAsoc + ":" + GuidDocumento + ":" + string.Join(",", UUIDs));
+            return 1;
         }
 
         public string getMensajeError()
