@@ -418,7 +418,7 @@ namespace Logic.Tests
         }
             /// <summary>
         /// Notifications listed a page at a time with their total, found by a column, changed; one is given to two users
-        /// and an image, which is written under the dossiers folder and read back; removing one that does not exist is refused.
+        /// and two images, written under the dossiers folder, numbered _01 and _02, and read back; removing one that does not exist is refused.
         /// </summary>
         [Fact]
         public void NotificacoesUtilizadoresEImagens()
@@ -444,13 +444,14 @@ namespace Logic.Tests
                     utilizadores.AdicionaRegisto(new Dal.GestocOnline.Model.Notificacoes.tbNotificacoesUtilizadores_Model { IdNotificacao = id2, IdUtilizador = 8 }, out _);
                     utilizadores.RemoveRegisto(id2, 7, out _);
                     bool imagem = logic.AdicionaImagensNotificacoes(new Model.RececaoAtiva.Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 1, 2, 3 } }, id1, out _);
+                    imagem &= logic.AdicionaImagensNotificacoes(new Model.RececaoAtiva.Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 4 } }, id1, out _);
                     var imagens = new tbNotificacoesImagens_Logic().DevolveRegistos(0, id1);
                     byte[] lido;
                     using (var stream = logic.DevolveAnexos(0, id1)) { lido = new byte[3]; stream.Read(lido, 0, 3); }
                     bool inexistente = logic.RemoveRegisto(id2 + 100, out string msg);
                     return (pagina.Single().Titulo, total, deMarco == id1, logic.DevolveRegistos(id2, 1, 1, DateTime.MinValue, DateTime.MinValue, out _).Single().Mensagem,
                         string.Join(",", utilizadores.DevolveRegistosParametro("IdNotificacao", id2.ToString()).Select(u => u.IdUtilizador)),
-                        imagem, imagens.Single().Imagem.Replace('\\', '/'), string.Join(",", lido), inexistente, msg, logic.GetMaxInId() == id2);
+                        imagem, string.Join(",", imagens.Select(i => i.Imagem.Replace('\\', '/').Replace("/" + id1 + "/" + id1 + "_", "/n/"))), string.Join(",", lido), inexistente, msg, logic.GetMaxInId() == id2);
                 });
                 Assert.Equal("Feriado", r.Item1);
                 Assert.Equal(2, r.Item2);
@@ -458,7 +459,7 @@ namespace Logic.Tests
                 Assert.Equal("Loja e oficina fechadas", r.Item4);
                 Assert.Equal("8", r.Item5);
                 Assert.True(r.Item6);
-                Assert.StartsWith("/tmp/w3_dossiers/Notificacoes/", r.Item7);
+                Assert.Equal("/tmp/w3_dossiers/Notificacoes/n/01.jpg,/tmp/w3_dossiers/Notificacoes/n/02.jpg", r.Item7);
                 Assert.Equal("1,2,3", r.Item8);
                 Assert.False(r.Item9);
                 Assert.Contains("não existe", r.Item10);

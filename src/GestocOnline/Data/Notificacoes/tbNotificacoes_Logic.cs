@@ -145,8 +145,7 @@ namespace Logic.GestocOnline.Data.Notificacoes
             var lastFile = di.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
             if (lastFile != null)
             {
-                var sp = lastFile.FullName.Split('\\');
-                var k = sp[sp.Length - 1];
+                var k = Path.GetFileName(lastFile.FullName);
 
                 var lf = k.Split('.').GetValue(0);
                 var e = k.Split('.').GetValue(1);
