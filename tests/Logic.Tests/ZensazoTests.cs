@@ -291,7 +291,7 @@ namespace Logic.Tests
         [Fact]
         public void EncomendasDosUltimos15Dias()
         {
-            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 930000 AND 939999;" +
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE inDocumento_Numero BETWEEN 930000 AND 939999 OR (teDocumento_Tipo = 'ENC' AND dhData_Emissao >= CURDATE() - INTERVAL 15 DAY);" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, moTotal_Liquido) VALUES ('ENC',931001,9301,NOW(),10),('ENC',931002,9302,NOW(),10)," +
                 "('ENC',931003,9301,CURDATE() - INTERVAL 2 DAY,10),('FT',931004,9301,CURDATE() - INTERVAL 2 DAY,10)," +
                 "('ENC',931005,9301,CURDATE() - INTERVAL 20 DAY,10)");
