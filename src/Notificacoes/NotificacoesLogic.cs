@@ -46,12 +46,11 @@ namespace Logic.Notificacoes
             // Item2 is the email address and Item3 is matched against its group ids.
             var funcionarios = funcionariosDal.DevolveFuncionarios();
 
-            //obter lista de mails em dados originais
-            var mailsEnvio = new List<string>();
-
             // para cada notificação obter lista de emails com base nos funcionarios e grupos da notificação ( nos de dados orginais ) 
             foreach (var notificacao in notificacoes)
             {
+                //obter lista de mails em dados originais
+                var mailsEnvio = new List<string>();
                 // Funcionarios, Grupos and EmailGeral are ';'-separated lists. An empty field
                 // splits into one empty string, which matches no id.
                 var funcionariosIds = notificacao.Funcionarios.Split(';');

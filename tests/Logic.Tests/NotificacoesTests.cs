@@ -41,7 +41,7 @@ namespace Logic.Tests
             BaseDados.Executa("gestoc", limpa +
                 "INSERT INTO tbFuncionarios (byCodigo, teNome, teMail, loInactivo) VALUES (9401,'Ana','ana@localhost',0),(9402,'Rui','rui@localhost',0),(9403,'Eva','eva@localhost',0),(9404,'Luis','luis@localhost',1);" +
                 "INSERT INTO tbFuncionarios_Funcionario_Grupo (inFuncionario, inGrupo) VALUES (9401,941),(9402,941),(9403,942),(9404,941);" +
-                "INSERT INTO tbNotificacoes (teNome, teFuncionarios, teGrupos, teEmail_Geral, loHtml, teModelo_Html) VALUES ('Vendas do dia','9401','941','gerencia@localhost;ana@localhost',1,'VENDASDOCUMENTOS');" +
+                "INSERT INTO tbNotificacoes (teNome, teFuncionarios, teGrupos, teEmail_Geral, loHtml, teModelo_Html) VALUES ('Stock','9403','','',0,''),('Vendas do dia','9401','941','gerencia@localhost;ana@localhost',1,'VENDASDOCUMENTOS');" +
                 "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao) VALUES ('N1FT','Fatura N1');" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, moTotal_Liquido) VALUES " +
                 "('N1FT',1,7,NOW(),100.5),('N1FT',2,7,NOW(),20),('N1NC',1,7,NOW(),30),('N1FT',3,7,NOW() - INTERVAL 1 DAY,99)");
