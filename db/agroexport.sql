@@ -1,6 +1,6 @@
 -- Database agroexport (issue 13): the SQL Server database of Web.config AgroExportConnection
 -- (database "AgroExport"), reached through the SQL Server stand-in (stubs/SqlServer). Its
--- procedures read the finance tables of renvemex by database-qualified names.
+-- procedures read the finance tables of bd_renvemex by database-qualified names.
 
 DELIMITER //
 -- FIN_DebtManager.GetAllBy / GetAllBy_v2: the debts of a wallet (of every wallet when none is
@@ -12,7 +12,7 @@ BEGIN
          v.TotalMXN, v.TotalUSD, v.Bonus, v.OriginalMXN, v.OriginalUSD, v.PendingMXN, v.PendingUSD, v.PaymentConcept, v.RFC,
          v.Moneda, v.UUID, v.IsImport, v.IsProvision, v.IsAduanal, v.IsDisabled, v.IsServicios, v.GroupFile_ID, v.IsXML, v.IsPDF,
          v.IsFacturaProductor, v.segmentoNegocio, v.UsuarioAutoriza
-  FROM renvemex.FIN_DebtDetail v
+  FROM bd_renvemex.FIN_DebtDetail v
   WHERE (Wallet_ID IS NULL OR v.Wallet_ID = Wallet_ID)
     AND (IFNULL(showDisabled, 0) = 1 OR v.IsDisabled = 0)
     AND (IFNULL(type, 0) <> 1 OR v.IsRequisition = 1)
@@ -21,7 +21,7 @@ END //
 DELIMITER ;
 
 -- issue 14: FIN_CtrlLotesDebtManager
--- (AgroExportConnection; the tables are RenveMex's, db/renvemex.sql, read across databases.)
+-- (AgroExportConnection; the tables are RenveMex's, db/bd_renvemex.sql, read across databases.)
 DELIMITER //
 -- Determinations to pay created between two days (inclusive), of one wallet (NULL: all), whose
 -- producer, gathering centre, description or lots contain the search. The dates come as text in
@@ -34,7 +34,7 @@ BEGIN
     SELECT d.CtrlLotesDebt_Id, d.Xml_Id, d.Wallet_Id, d.IsProcessing, GROUP_CONCAT(c.Id_Palletizado ORDER BY c.Id_Palletizado) AS Lotes,
            d.Acopio, d.Productor, d.Description, IFNULL(SUM(c.TotalPagarImporteMX), 0) AS TotalPagar,
            IFNULL(SUM(c.TotalPagar), 0) AS TotalPagarDescuento, d.TimeSpan
-    FROM renvemex.FIN_CtrlLotesDebt d LEFT JOIN renvemex.Costo_Mensual_General c ON c.CtrlLotesDebt_Id = d.CtrlLotesDebt_Id
+    FROM bd_renvemex.FIN_CtrlLotesDebt d LEFT JOIN bd_renvemex.Costo_Mensual_General c ON c.CtrlLotesDebt_Id = d.CtrlLotesDebt_Id
     WHERE d.IsDisabled = 0 AND (Wallet_Id IS NULL OR d.Wallet_Id = Wallet_Id)
       AND d.TimeSpan >= STR_TO_DATE(dateInit, '%Y/%d/%m') AND d.TimeSpan < STR_TO_DATE(dateEnd, '%Y/%d/%m') + INTERVAL 1 DAY
     GROUP BY d.CtrlLotesDebt_Id) x
@@ -55,9 +55,9 @@ BEGIN
          x.Descuento + c.DescBasura + c.DiscountFreight + c.DiscountGang + c.DiscountGangAndFreight AS TotalDescuentos,
          CONCAT_WS(' + ', c.Pesada1, c.Pesada2, c.Pesada3) AS PesadasTotal, c.KgDese, c.KgDesh, c.KgGolp, c.KgMarc, c.KgMues,
          c.Bonificacion, c.TotalPagarImporteMX, c.TotalPagar, c.DescBasura + 0e0 AS Basura
-  FROM renvemex.Costo_Mensual_General c
-  JOIN (SELECT c2.Id_Palletizado, IFNULL(SUM(d.DescuentoMonto), 0e0) AS Descuento FROM renvemex.Costo_Mensual_General c2
-        LEFT JOIN renvemex.Costos_DescProductor d ON d.Id_Paletizado = c2.Id_Palletizado GROUP BY c2.Id_Palletizado) x
+  FROM bd_renvemex.Costo_Mensual_General c
+  JOIN (SELECT c2.Id_Palletizado, IFNULL(SUM(d.DescuentoMonto), 0e0) AS Descuento FROM bd_renvemex.Costo_Mensual_General c2
+        LEFT JOIN bd_renvemex.Costos_DescProductor d ON d.Id_Paletizado = c2.Id_Palletizado GROUP BY c2.Id_Palletizado) x
     ON x.Id_Palletizado = c.Id_Palletizado
   WHERE IFNULL(c.CtrlLotesDebt_Id, 0) = IFNULL(CtrlLotesDebt_Id, 0) AND c.IsPaid = 0
   ORDER BY c.Fecha, c.Id_Palletizado;
@@ -73,7 +73,7 @@ BEGIN
          STDDEV_POP(PrecioMX) AS DESV_EST_MX, SUM(Kilos) AS TOTAL_KILOS
   FROM (SELECT r.*, MEDIAN(PrecioUSA) OVER (PARTITION BY Fecha, Calibre, Clase) AS MedUSA,
                MEDIAN(PrecioMX) OVER (PARTITION BY Fecha, Calibre, Clase) AS MedMX
-        FROM renvemex.Rendimiento_Calibre r WHERE r.Fecha BETWEEN fechaIni AND fechaFin) r
+        FROM bd_renvemex.Rendimiento_Calibre r WHERE r.Fecha BETWEEN fechaIni AND fechaFin) r
   GROUP BY Fecha, Calibre, Clase ORDER BY Fecha, Calibre, Clase;
 END //
 
@@ -84,7 +84,7 @@ BEGIN
          MAX(MedUSA) AS COSTO_MED_USA, MAX(MedMX) AS COSTO_MED_MX, STDDEV_POP(PrecioUSA) AS DESV_EST_US,
          STDDEV_POP(PrecioMX) AS DESV_EST_MX, SUM(Kilos) AS TOTAL_KILOS
   FROM (SELECT r.*, MEDIAN(PrecioUSA) OVER (PARTITION BY Calibre, Clase) AS MedUSA, MEDIAN(PrecioMX) OVER (PARTITION BY Calibre, Clase) AS MedMX
-        FROM renvemex.Rendimiento_Calibre r WHERE r.Fecha BETWEEN fechaIni AND fechaFin) r
+        FROM bd_renvemex.Rendimiento_Calibre r WHERE r.Fecha BETWEEN fechaIni AND fechaFin) r
   GROUP BY Calibre, Clase ORDER BY Calibre, Clase;
 END //
 DELIMITER ;
@@ -100,7 +100,7 @@ BEGIN
          CONCAT_WS(' + ', c.Pesada1, c.Pesada2, c.Pesada3) AS PesadasTotal, c.KgDese, c.KgDesh, c.KgGolp, c.KgMarc, c.KgMues,
          IFNULL(c.TotalKilos, 0) - (c.KgDese + c.KgDesh + c.KgGolp + c.KgMarc + c.KgMues) AS KilosAjustados, c.TotalKilos,
          c.KgDesh * IFNULL(c.Precio, 0) AS ImDesh, c.TotalPagarImporteMX, c.TotalPagar, c.DescBasura AS Basura
-  FROM renvemex.Costo_Mensual_General c JOIN JSON_TABLE(Lotes, '$[*]' COLUMNS (Id INT PATH '$[0]')) l ON l.Id = c.Id_Palletizado
+  FROM bd_renvemex.Costo_Mensual_General c JOIN JSON_TABLE(Lotes, '$[*]' COLUMNS (Id INT PATH '$[0]')) l ON l.Id = c.Id_Palletizado
   WHERE IFNULL(c.Id_Determinacion, IdDeterminacion) = IdDeterminacion
   ORDER BY c.Id_Palletizado;
 END //

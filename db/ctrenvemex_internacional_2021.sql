@@ -1,7 +1,7 @@
 -- Database ctrenvemex_internacional_2021 (issue 15): the CONTPAQi company database that the finance
 -- database reaches through the linked server in CTRA_BudgetManager.CargarCuentasContpaqAsociadas
 -- ([GALDERO\SQLEXPRESS].[ctRENVEMEX_INTERNACIONAL_2021].[dbo].[cuentas], which the SQL Server
--- stand-in maps to this database), and that the budget procedures of db/renvemex.sql read: its
+-- stand-in maps to this database), and that the budget procedures of db/bd_renvemex.sql read: its
 -- accounts (IdPadre 0 for a top account) and the posted movements of its journal entries.
 CREATE TABLE IF NOT EXISTS cuentas (
   Id INT NOT NULL PRIMARY KEY,

@@ -9,7 +9,8 @@ if ! mariadb-admin ping --silent 2>/dev/null; then
   (mariadbd-safe --user=mysql >/dev/null 2>&1 &)
   for i in $(seq 1 60); do mariadb-admin ping --silent 2>/dev/null && break; sleep 1; done
 fi
-for f in *.sql; do
+# In reverse order of names: bd_renvemex's view FIN_DebtDetail reads bd_requisiciones' tables.
+for f in $(ls -r *.sql); do
   db=${f%.sql}
   mariadb -e "DROP DATABASE IF EXISTS \`$db\`; CREATE DATABASE \`$db\` CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;"
   mariadb "$db" < "$f"

@@ -1,6 +1,6 @@
--- Database compras (issue 13): the purchasing program's SQL Server database (Web.config
--- ComprasConnection, database "Compras"), reached through the SQL Server stand-in (stubs/SqlServer).
--- The renvemex procedures of SHOP_ListaCompraManager and the invoice apportionment read it too.
+-- Database bd_requisiciones (issue 13): the purchasing program's SQL Server database (Web.config
+-- ComprasConnection, database "BD_REQUISICIONES"), reached through the SQL Server stand-in (stubs/SqlServer).
+-- The bd_renvemex procedures of SHOP_ListaCompraManager and the invoice apportionment read it too.
 
 -- UTIL_UnidadNegocioManager, FIN_CtrlXmlApportionmentManager: business units and their segments.
 CREATE TABLE IF NOT EXISTS UnidadNegocio (
@@ -50,7 +50,7 @@ END //
 DELIMITER ;
 
 -- issue 15: CTRA_BudgetManager: the departments (LoadNamesDepartments, CargarDepartamentos,
--- GetIdDepartament, and the budget procedures of db/renvemex.sql), each in a business unit.
+-- GetIdDepartament, and the budget procedures of db/bd_renvemex.sql), each in a business unit.
 CREATE TABLE IF NOT EXISTS Departamento (
   id_departamento INT NOT NULL PRIMARY KEY,
   Alias VARCHAR(100) NOT NULL,

@@ -1,5 +1,5 @@
--- Database renvemex (issue 13): the finance program's SQL Server database (Web.config
--- RenveMexConnection, database "RenveMex"), reached through the SQL Server stand-in (stubs/SqlServer),
+-- Database bd_renvemex (issue 13): the finance program's SQL Server database (Web.config
+-- RenveMexConnection, database "BD_RenveMex"), reached through the SQL Server stand-in (stubs/SqlServer),
 -- which calls these procedures by the callers' parameter names. Write procedures answer one status row
 -- (Result BOOLEAN -> bit, SqlMessage, InsertedId INT) as src/Helpers/DatabaseHelper.cs reads it.
 -- Columns inside procedures are always written with their table's alias: a bare name is a parameter.
@@ -293,7 +293,7 @@ CREATE TABLE IF NOT EXISTS FIN_DiscountCharges_Payment (
 
 -- ---------------------------------------------------------------------------------------------
 -- FIN_CtrlXmlApportionmentManager: how an invoice's amount is shared among the business segments
--- (compras.SegmentoNegocio).
+-- (bd_requisiciones.SegmentoNegocio).
 CREATE TABLE IF NOT EXISTS FIN_CtrlXmlApportionment (
   CtrlApportionment_ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Xml_Id INT NOT NULL,
@@ -342,9 +342,9 @@ SELECT d.Debt_Id, d.IsRequisition, d.ConceptCustom, d.Xml_Id, d.Wallet_ID, d.Pro
        EXISTS (SELECT 1 FROM UTIL_File f WHERE f.GroupFile_ID = x.GroupFile_ID AND f.IsDisabled = 0 AND TRIM(LEADING '.' FROM f.Extension) = 'pdf') AS IsPDF,
        x.IsFacturaProductor, IFNULL(x.BankName, p.BankName) AS BankName, IFNULL(x.Clabe, p.Clabe) AS Clabe,
        CAST((SELECT GROUP_CONCAT(s.segmentoNegocio ORDER BY s.segmentoNegocio SEPARATOR ', ') FROM FIN_CtrlXmlApportionment a
-          JOIN compras.SegmentoNegocio s ON s.Id_SegmentoNegocio = a.Id_SegmentoNegocio WHERE a.Xml_Id = d.Xml_Id) AS CHAR(500)) AS segmentoNegocio,
-       CAST((SELECT GROUP_CONCAT(DISTINCT r.Autorizacion SEPARATOR ', ') FROM compras.ListaCompra l
-          JOIN compras.RequisicionDetalle rd ON rd.id_detalle = l.id_detalle JOIN compras.Requisicion r ON r.id_requi = rd.id_requi
+          JOIN bd_requisiciones.SegmentoNegocio s ON s.Id_SegmentoNegocio = a.Id_SegmentoNegocio WHERE a.Xml_Id = d.Xml_Id) AS CHAR(500)) AS segmentoNegocio,
+       CAST((SELECT GROUP_CONCAT(DISTINCT r.Autorizacion SEPARATOR ', ') FROM bd_requisiciones.ListaCompra l
+          JOIN bd_requisiciones.RequisicionDetalle rd ON rd.id_detalle = l.id_detalle JOIN bd_requisiciones.Requisicion r ON r.id_requi = rd.id_requi
           WHERE l.Xml_Id = d.Xml_Id) AS CHAR(500)) AS UsuarioAutoriza
 FROM FIN_Debt d
 JOIN FIN_XML x ON x.Xml_Id = d.Xml_Id
@@ -1027,7 +1027,7 @@ CREATE OR REPLACE PROCEDURE spFIN_GetCtrlXmlApportionment(IN Xml_Id INT, IN id_U
 BEGIN
   SELECT a.CtrlApportionment_ID, Xml_Id AS Xml_Id, s.Id_SegmentoNegocio, s.segmentoNegocio, s.id_UnidadNegocio,
          IFNULL(a.Amount, 0) AS Amount, a.Moneda, a.IdUserCreated, a.TimeSpan
-  FROM compras.SegmentoNegocio s
+  FROM bd_requisiciones.SegmentoNegocio s
   LEFT JOIN FIN_CtrlXmlApportionment a ON a.Id_SegmentoNegocio = s.Id_SegmentoNegocio AND a.Xml_Id = Xml_Id
   WHERE s.id_UnidadNegocio = id_UnidadNegocio
   ORDER BY s.segmentoNegocio;
@@ -1234,16 +1234,16 @@ BEGIN
 END //
 
 -- ============================================================================================
--- SHOP_ListaCompraManager: the purchase lines and requisitions (database compras) behind an invoice.
+-- SHOP_ListaCompraManager: the purchase lines and requisitions (database bd_requisiciones) behind an invoice.
 CREATE OR REPLACE PROCEDURE SHOP_GetListaCompraDetails(IN Xml_Id INT)
 BEGIN
   SELECT l.id_ListaCompra, rd.prod_nombre, l.cantidad, l.cantidad_recibida, rd.motivo, l.fecha_concretada, r.Solicitante, r.Autorizacion,
          s.segmentoNegocio, u.nombre_UnidadNegocio AS nombre_unidadNegocio
-  FROM compras.ListaCompra l
-  JOIN compras.RequisicionDetalle rd ON rd.id_detalle = l.id_detalle
-  JOIN compras.Requisicion r ON r.id_requi = rd.id_requi
-  LEFT JOIN compras.SegmentoNegocio s ON s.Id_SegmentoNegocio = r.Id_SegmentoNegocio
-  LEFT JOIN compras.UnidadNegocio u ON u.id_unidadNegocio = s.id_UnidadNegocio
+  FROM bd_requisiciones.ListaCompra l
+  JOIN bd_requisiciones.RequisicionDetalle rd ON rd.id_detalle = l.id_detalle
+  JOIN bd_requisiciones.Requisicion r ON r.id_requi = rd.id_requi
+  LEFT JOIN bd_requisiciones.SegmentoNegocio s ON s.Id_SegmentoNegocio = r.Id_SegmentoNegocio
+  LEFT JOIN bd_requisiciones.UnidadNegocio u ON u.id_unidadNegocio = s.id_UnidadNegocio
   WHERE l.Xml_Id = Xml_Id
   ORDER BY l.id_ListaCompra;
 END //
@@ -1251,9 +1251,9 @@ END //
 CREATE OR REPLACE PROCEDURE SHOP_GetRequisitionGeneral(IN Xml_Id INT)
 BEGIN
   SELECT DISTINCT r.id_requi, r.Solicitante, r.Autorizacion, r.AutorizacionCompras
-  FROM compras.ListaCompra l
-  JOIN compras.RequisicionDetalle rd ON rd.id_detalle = l.id_detalle
-  JOIN compras.Requisicion r ON r.id_requi = rd.id_requi
+  FROM bd_requisiciones.ListaCompra l
+  JOIN bd_requisiciones.RequisicionDetalle rd ON rd.id_detalle = l.id_detalle
+  JOIN bd_requisiciones.Requisicion r ON r.id_requi = rd.id_requi
   WHERE l.Xml_Id = Xml_Id
   ORDER BY r.id_requi;
 END //
@@ -1264,11 +1264,11 @@ BEGIN
   SELECT r.id_requi, rd.id_detalle, l.id_ListaCompra, rd.cantidad, IFNULL(l.cantidad_recibida, 0) AS cantidad_recibida, rd.prod_nombre,
          rd.motivo, r.Solicitante, r.Autorizacion, r.AutorizacionCompras, l.fecha_concretada, s.segmentoNegocio,
          u.nombre_UnidadNegocio AS nombre_unidadNegocio
-  FROM compras.Requisicion r
-  JOIN compras.RequisicionDetalle rd ON rd.id_requi = r.id_requi
-  LEFT JOIN compras.ListaCompra l ON l.id_detalle = rd.id_detalle
-  LEFT JOIN compras.SegmentoNegocio s ON s.Id_SegmentoNegocio = r.Id_SegmentoNegocio
-  LEFT JOIN compras.UnidadNegocio u ON u.id_unidadNegocio = s.id_UnidadNegocio
+  FROM bd_requisiciones.Requisicion r
+  JOIN bd_requisiciones.RequisicionDetalle rd ON rd.id_requi = r.id_requi
+  LEFT JOIN bd_requisiciones.ListaCompra l ON l.id_detalle = rd.id_detalle
+  LEFT JOIN bd_requisiciones.SegmentoNegocio s ON s.Id_SegmentoNegocio = r.Id_SegmentoNegocio
+  LEFT JOIN bd_requisiciones.UnidadNegocio u ON u.id_unidadNegocio = s.id_UnidadNegocio
   WHERE r.id_requi = id_requi
   ORDER BY rd.id_detalle;
 END //
@@ -1726,7 +1726,7 @@ CREATE TABLE IF NOT EXISTS CTRA_AdjustmentBudget (
   IdUserCreated INT NULL
 );
 
--- The departments (compras.Departamento) of each user's segments.
+-- The departments (bd_requisiciones.Departamento) of each user's segments.
 CREATE TABLE IF NOT EXISTS AUT_UserSegmentos (
   Id_User INT NOT NULL,
   Id_Departamento INT NOT NULL
@@ -1820,7 +1820,7 @@ BEGIN
       FROM ctra_ramas ra
       JOIN CTRA_DepartmentAffectableBudget b ON b.IdBudgetAccount = ra.IdCuenta AND b.IsDisabled = 0
       JOIN CTRA_ApportionmentBudget a ON a.IdDepartmentBudget = b.IdDepartmentBudget
-      LEFT JOIN compras.Departamento d ON d.id_departamento = b.IdDepartamento
+      LEFT JOIN bd_requisiciones.Departamento d ON d.id_departamento = b.IdDepartamento
       WHERE b.ExerciseYear BETWEEN fiscalYear AND fiscalYearEnd AND a.Period IN (SELECT Id FROM ctra_periodos)
         AND (idDepartamento = 0 OR b.IdDepartamento = idDepartamento)
         AND (idUnidadNegocio = 0 OR d.id_UnidadNegocio = idUnidadNegocio)
@@ -1888,7 +1888,7 @@ BEGIN
          b.AuthorizedCommentary AS Commentary, b.IdDepartamento AS IdDepartment, d.Alias AS NameDepartmentBudget,
          c.Description, b.ExerciseYear AS YearExercise
   FROM CTRA_DepartmentAffectableBudget b
-  JOIN compras.Departamento d ON d.id_departamento = b.IdDepartamento
+  JOIN bd_requisiciones.Departamento d ON d.id_departamento = b.IdDepartamento
   JOIN CTRA_BudgetAccountsCatalog c ON c.IdBudgetAccount = b.IdBudgetAccount
   LEFT JOIN CTRA_BudgetAccountsCatalog p ON p.IdBudgetAccount = c.IdParentBudgetAccount
   LEFT JOIN CTRA_BudgetAccountsCatalog g ON g.IdBudgetAccount = p.IdParentBudgetAccount
