@@ -1732,6 +1732,20 @@ CREATE TABLE IF NOT EXISTS AUT_UserSegmentos (
   Id_Departamento INT NOT NULL
 );
 
+-- The budget notes (CTRA_BudgetManager.SaveNewNote, ExistsNote, GetNoteByBudget, EditNote, DeleteNote): a note's
+-- text and priority, and the path of accounts it belongs to, one row per level.
+CREATE TABLE IF NOT EXISTS CTRA_NotesContent (
+  IdNoteContent INT AUTO_INCREMENT PRIMARY KEY,
+  Content TEXT NOT NULL,
+  Priority INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS CTRA_NotesLevelHierarchy (
+  IdNoteContent INT NOT NULL,
+  LevelHierarchy INT NOT NULL,
+  IdAccount INT NOT NULL
+);
+
 DELIMITER //
 
 -- The CONTPAQi company's account tree (CargarCuentasContpaq): every account with its level and its
