@@ -89,10 +89,13 @@ namespace SqlServer {
             var head = new byte[8];
             while (true) {
                 if (!ReadFull(head)) return (0, null);
+                // Reset connection (a request's first packet on a reused pooled connection): as SQL Server, roll back
+                // what an earlier user left open and start the session afresh.
+                if ((head[1] & 0x08) != 0 && db != null) { new MySqlCommand("ROLLBACK", db).ExecuteNonQuery(); db.Close(); db.Open(); }
                 var part = new byte[(head[2] << 8 | head[3]) - 8];
                 if (!ReadFull(part)) return (0, null);
                 body.Write(part, 0, part.Length);
-                if ((head[1] & 0x01) != 0) return (head[0], body.ToArray());   // end of message; 0x08 = reset connection
+                if ((head[1] & 0x01) != 0) return (head[0], body.ToArray());   // end of message
             }
         }
 
