@@ -1866,9 +1866,9 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                     {
                         //Get XmlId
                         connectionMysql.Open();
-                        // idArchivo is an int, so only digits reach the query text. Only the first
+                        // idMysql is an int, so only digits reach the query text. Only the first
                         // row is read.
-                        MySqlCommand cmd2 = new MySqlCommand($"SELECT CB.Xml_Id FROM Archivos_Determinacion AD JOIN Catalogo_Beneficiarios CB ON AD.Id_Beneficiario = CB.Id_beneficiario WHERE AD.Id_Archivo = {idArchivo}", connectionMysql);
+                        MySqlCommand cmd2 = new MySqlCommand($"SELECT CB.Xml_Id FROM Archivos_Determinacion AD JOIN Catalogo_Beneficiarios CB ON AD.Id_Beneficiario = CB.Id_beneficiario WHERE AD.Id_Archivo = {idMysql}", connectionMysql);
                         using (MySqlDataReader reader = cmd2.ExecuteReader())
                         {
                             if (reader.Read())
