@@ -1068,7 +1068,7 @@ namespace Logic.Managers.Contraloria
         public bool UpdateDesaproveBudget(BudgetedAccounts item)
         {
             string query = "update CTRA_DepartmentAffectableBudget set IsAuthorized = @estate, AuthorizedCommentary = @comentario WHERE IdDepartmentBudget = @IdDepartmentBudget";
-            SqlParameter[] param = new SqlParameter[] { new SqlParameter("@estate", SqlDbType.BigInt){ }, new SqlParameter("@IdDepartmentBudget", item.IdDepartmentBudget), new SqlParameter("@comentario", item.Commentary) };
+            SqlParameter[] param = new SqlParameter[] { new SqlParameter("@estate", SqlDbType.BigInt){ Value = 0 }, new SqlParameter("@IdDepartmentBudget", item.IdDepartmentBudget), new SqlParameter("@comentario", item.Commentary) };
             bool rows = DatabaseHelper.SqlExecuteNonQuery(query, param, _RenveMexConnectionString, "text");
             return true;
         }
