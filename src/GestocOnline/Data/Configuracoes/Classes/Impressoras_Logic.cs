@@ -26,11 +26,11 @@ namespace Logic.GestocOnline.Data.Configuracoes.Classes
         }
 
         /// <summary>
-        /// Upsert: the record is updated if a lookup by its id finds entries, and added otherwise.
+        /// Upsert: the record is updated if a lookup by its id finds an entry with that exact id, and added otherwise.
         /// </summary>
         public bool AlteraRegisto(Impressoras_Model configuracoesModel)
         {
-            if (DevolveRegistosContido(configuracoesModel.Id).Any()) return configuracoesDal.AlteraRegisto(ficheiroConfiguracoes, Translates.ToDalObject(configuracoesModel));
+            if (DevolveRegistosContido(configuracoesModel.Id).Any(r => r.Id == configuracoesModel.Id)) return configuracoesDal.AlteraRegisto(ficheiroConfiguracoes, Translates.ToDalObject(configuracoesModel));
             return configuracoesDal.AdicionaRegisto(ficheiroConfiguracoes, Translates.ToDalObject(configuracoesModel));
         }
 
