@@ -444,7 +444,7 @@ namespace Logic.Tests
                     utilizadores.AdicionaRegisto(new Dal.GestocOnline.Model.Notificacoes.tbNotificacoesUtilizadores_Model { IdNotificacao = id2, IdUtilizador = 8 }, out _);
                     utilizadores.RemoveRegisto(id2, 7, out _);
                     bool imagem = logic.AdicionaImagensNotificacoes(new Model.RececaoAtiva.Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 1, 2, 3 } }, id1, out _);
-                    imagem &= logic.AdicionaImagensNotificacoes(new Model.RececaoAtiva.Foto_Model { TipoFicheiro = ".jpg", Bytes = new byte[] { 4 } }, id1, out _);
+                    imagem &= logic.AdicionaImagensNotificacoes(new Model.RececaoAtiva.Foto_Model { TipoFicheiro = "jpg", Bytes = new byte[] { 4 } }, id1, out _);
                     var imagens = new tbNotificacoesImagens_Logic().DevolveRegistos(0, id1);
                     byte[] lido;
                     using (var stream = logic.DevolveAnexos(0, id1)) { lido = new byte[3]; stream.Read(lido, 0, 3); }

@@ -140,6 +140,7 @@ namespace Logic.GestocOnline.Data.Notificacoes
                 di.Create();
             }
             construido = di.FullName;
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             // Files are sorted by name in descending order so the highest sequence comes first;
             // thumbnail files are skipped.
             var lastFile = di.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
@@ -148,7 +149,7 @@ namespace Logic.GestocOnline.Data.Notificacoes
                 var k = Path.GetFileName(lastFile.FullName);
 
                 var lf = k.Split('.').GetValue(0);
-                var e = k.Split('.').GetValue(1);
+                var e = Path.GetExtension(k);
 
                 var lastFileString = lf.ToString();
                 var sb = Regex.Replace(lastFileString, incidencia.ToString() + "_", "");
@@ -180,8 +181,7 @@ namespace Logic.GestocOnline.Data.Notificacoes
 
                 var rest = lastFile.FullName.Substring(0, lastFile.FullName.IndexOf(incidencia.ToString() + "_"));
                 saiMensagem = "OK";
-                // The type is appended with no dot, so the extension separator must already be
-                // part of the type given.
+                // The type is appended as is; it already carries its leading dot at this point.
                 construido = rest + incidencia.ToString() + "_" + sb + tipo;
             }
             else
