@@ -47,12 +47,12 @@ namespace Logic.GestocOnline.ValdaZo.Configuracoes.Classes
         }
 
         /// <summary>
-        /// First throws when no setting matches, so an empty result never reaches the caller.
+        /// When no setting matches, an empty list is returned to the caller.
         /// </summary>
         public List<Configuracoes_Model> DevolveRegistosContido(string id)
         {
             var loteList = Translates.ToLogicObject(configuracoesDal.DevolveRegistos(ficheiroConfiguracoes, id));
-            var loteId = loteList.First().Id;
+            var loteId = loteList.Select(l => l.Id).FirstOrDefault();
             return loteList;
         }
     }
