@@ -31,7 +31,7 @@ namespace Logic
 
         /// <summary>
         /// This string is the lock object for refreshing the lists. TestWhiteBlackListForSyslog
-        /// locks the black list instance instead, so the two do not exclude each other.
+        /// takes the same lock, so the two exclude each other.
         /// </summary>
         private static string WHITE_BLACK_LOCK = "white black list lock";
 
@@ -92,7 +92,7 @@ namespace Logic
             
             RefreshWhiteBlackLists();
 
-            lock (m_syslogBlackList)
+            lock (WHITE_BLACK_LOCK)
             {
                 if (m_syslogBlackList.Contains(machineName))
                     return false;
@@ -425,11 +425,9 @@ namespace Logic
             long i = m_numDescriptionsAlreadyProcessed;
             while (i < descCount)
             {
-                // This Math.Max picks the larger bound, which can go past the last row. For
-                // example, with i = 0 and descCount = 500, max is 1000. With descCount = 5000, max
-                // is 4999, so the whole rest is fetched in one call. The loop always ends because
-                // i becomes max + 1.
-                long max = Math.Max(descCount - 1, i + chunkSize);
+                // This Math.Min caps the bound at the last row, so each call fetches at most
+                // chunkSize rows. The loop always ends because i becomes max + 1.
+                long max = Math.Min(descCount - 1, i + chunkSize - 1);
                 List<DRow> rows = descTable.GetRows(i, max);
 
                 foreach (DRow row in rows)
