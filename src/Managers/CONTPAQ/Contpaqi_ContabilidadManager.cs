@@ -159,6 +159,10 @@ namespace Logic.Managers.CONTPAQ
                         // point at GuidPoliza and the movement GUIDs, so they must follow it.
                         int res = tPoliza.crea();
                         String mensaje = tPoliza.getMensajeError();
+                        if (res == 0)
+                        {
+                            throw new Exception(mensaje);
+                        }
 
                         //Asociar o guardar archivo CFDI
                         tCfdi.iniciarInfo();
