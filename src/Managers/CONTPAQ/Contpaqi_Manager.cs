@@ -74,6 +74,7 @@ namespace Logic.Managers.CONTPAQ
                     // Movement numbers keep counting across debts, so the first debt uses 1 and 2
                     // and the second uses 3 and 4.
                     int iMovimiento = 1;
+                    string erroresPoliza = null;
 
                     foreach (var debt in debts)
                     {
@@ -161,6 +162,11 @@ namespace Logic.Managers.CONTPAQ
                         // point at GuidPoliza and the movement GUIDs, so they must follow it.
                         int res = tPoliza.crea();
                         String mensaje = tPoliza.getMensajeError();
+                        if (res == 0)
+                        {
+                            erroresPoliza += mensaje + " ";
+                            continue;
+                        }
 
                         //Asociar o guardar archivo CFDI
                         tCfdi.iniciarInfo();
@@ -182,8 +188,8 @@ namespace Logic.Managers.CONTPAQ
                         tCfdi.crea();
 
                         String mensajeCFDI = tCfdi.getMensajeError();
-                        // A debt is flagged only when every SDK call for it returns without
-                        // throwing. The flag decides what Provision receives.
+                        // A debt is flagged only when its entry is created and every SDK call for
+                        // it returns without throwing. The flag decides what Provision receives.
                         debt.IsProvision = true;
                     }
 
@@ -197,6 +203,11 @@ namespace Logic.Managers.CONTPAQ
 
                         Success = debtManager.Success;
                         Message = debtManager.Message;
+                        if (erroresPoliza != null)
+                        {
+                            Success = false;
+                            Message = erroresPoliza;
+                        }
                     }
 
 
