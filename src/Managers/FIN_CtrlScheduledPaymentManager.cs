@@ -420,10 +420,10 @@ namespace Logic.Managers
             // Restaurar saldos pendientes de las facturas de productor
             var facturasProductorasFinal = payments.Where(l => l.IsFacturaProductor).ToList();
 
-            // Pending balances are restored only for payments flagged IsFacturaProductor. When
-            // none are flagged, the determination manager is not created at all. Where() never
-            // returns null, so the Count check decides.
-            if (facturasProductorasFinal != null && facturasProductorasFinal.Count() > 0)
+            // Pending balances are restored only after a successful delete, and only for payments
+            // flagged IsFacturaProductor. When none are flagged, the determination manager is not
+            // created at all. Where() never returns null, so the Count check decides.
+            if (Success && facturasProductorasFinal != null && facturasProductorasFinal.Count() > 0)
             {
                 // The restore goes through a separate manager. Its outcome does not change this
                 // manager's Success or Message.
