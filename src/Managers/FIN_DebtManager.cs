@@ -277,7 +277,7 @@ public class FIN_DebtManager : IBaseManager<Debt>
                     IsAduanal = dr.Field<bool?>("IsAduanal") ?? false,
                     IsDisabled = dr.Field<bool?>("IsDisabled") ?? false,
                     IsServicios = dr.Field<bool?>("IsServicios") ?? false,
-                    GroupFile_ID = dr.Field<int>("GroupFile_ID"),
+                    GroupFile_ID = dr.Field<int?>("GroupFile_ID") ?? 0,
                     IsXML = dr.Field<int?>("IsXML") ?? 0,
                     IsPDF = dr.Field<int?>("IsPDF") ?? 0,
                     IsFacturaProductor = dr.Field<bool?>("IsFacturaProductor") ?? false,
