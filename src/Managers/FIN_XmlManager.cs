@@ -75,8 +75,7 @@ namespace Logic.Managers
         }
         /// <summary>
         /// A call with a single argument binds to this overload rather than the two-parameter one,
-        /// because it needs no defaults filled in. No parameter is added here, so id never reaches
-        /// FIN_GetXml.
+        /// because it needs no defaults filled in. id is sent to FIN_GetXml as the company filter.
         /// </summary>
         public List<Xml> GetAllBy(int? id = null)
         {
@@ -85,6 +84,7 @@ namespace Logic.Managers
                 var dataList = new List<Xml>();
                 var sqlCommand = new SqlCommand("FIN_GetXml");
                 sqlCommand.CommandType = CommandType.StoredProcedure;
+                sqlCommand.Parameters.AddWithValue("@Id_Empresa", SqlDbType.Int).Value = id;
                 (dataList, Success, Message, _) = DatabaseHelper.SqlExecuteStoredProcedureQuery<Xml>(sqlCommand);
                 return dataList;
             }
