@@ -7,7 +7,7 @@ namespace Logic.Models
     /// <summary>
     /// Same audit fields as BaseModel, plus a PropertyChanged event for bound views.
     /// </summary>
-    public class BaseModelv2
+    public class BaseModelv2 : System.ComponentModel.INotifyPropertyChanged
     {
         public int IdUserCreated { get; set; }
         public Nullable<int> IdUserModified { get; set; }
