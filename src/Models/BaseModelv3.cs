@@ -10,7 +10,7 @@ namespace Logic.Models
     /// <summary>
     /// Audit fields plus per-property validation messages for bound views, and change notification.
     /// </summary>
-    public class BaseModelv3 : System.ComponentModel.INotifyDataErrorInfo
+    public class BaseModelv3 : System.ComponentModel.INotifyDataErrorInfo, System.ComponentModel.INotifyPropertyChanged
     {
         
         public int IdUserCreated { get; set; }
