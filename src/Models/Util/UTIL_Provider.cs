@@ -20,7 +20,7 @@ namespace Logic.Models.Util
             get => _providerName;
             set
             {
-                HasChange = SetField(ref _providerName, value);
+                HasChange |= SetField(ref _providerName, value);
             }
         }
 
@@ -30,7 +30,7 @@ namespace Logic.Models.Util
             get => _rfc;
             set
             {
-                HasChange = SetField(ref _rfc, value);
+                HasChange |= SetField(ref _rfc, value);
             }
         }
 
@@ -40,7 +40,7 @@ namespace Logic.Models.Util
             get => _isForeign;
             set
             {
-                HasChange = SetField(ref _isForeign, value);
+                HasChange |= SetField(ref _isForeign, value);
             }
         }
 
@@ -50,7 +50,7 @@ namespace Logic.Models.Util
             get => _isAduanal;
             set
             {
-                HasChange = SetField(ref _isAduanal, value);
+                HasChange |= SetField(ref _isAduanal, value);
             }
         }
 
@@ -60,7 +60,7 @@ namespace Logic.Models.Util
             get => _isServicios;
             set
             {
-                HasChange = SetField(ref _isServicios, value);
+                HasChange |= SetField(ref _isServicios, value);
             }
         }
 
@@ -70,7 +70,7 @@ namespace Logic.Models.Util
             get => _description;
             set
             {
-                HasChange = SetField(ref _description, value);
+                HasChange |= SetField(ref _description, value);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Logic.Models.Util
             get => _address;
             set
             {
-                HasChange = SetField(ref _address, value);
+                HasChange |= SetField(ref _address, value);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Logic.Models.Util
             get => _phone;
             set
             {
-                HasChange = SetField(ref _phone, value);
+                HasChange |= SetField(ref _phone, value);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Logic.Models.Util
             get => _conceptCustom;
             set
             {
-                HasChange = SetField(ref _conceptCustom, value);
+                HasChange |= SetField(ref _conceptCustom, value);
             }
         }
 
@@ -116,7 +116,7 @@ namespace Logic.Models.Util
             get => _bankName;
             set
             {
-                HasChange = SetField(ref _bankName, value);
+                HasChange |= SetField(ref _bankName, value);
             }
         }
 
@@ -126,7 +126,7 @@ namespace Logic.Models.Util
             get => _clabe;
             set
             {
-                HasChange = SetField(ref _clabe, value);
+                HasChange |= SetField(ref _clabe, value);
             }
         }
 
@@ -139,7 +139,7 @@ namespace Logic.Models.Util
             get => _bankNameUSD;
             set
             {
-                HasChange = SetField(ref _bankNameUSD, value);
+                HasChange |= SetField(ref _bankNameUSD, value);
             }
         }
 
@@ -149,7 +149,7 @@ namespace Logic.Models.Util
             get => _clabeUSD;
             set
             {
-                HasChange = SetField(ref _clabeUSD, value);
+                HasChange |= SetField(ref _clabeUSD, value);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Logic.Models.Util
             get => _discountMXN;
             set
             {
-                HasChange = SetField(ref _discountMXN, value);
+                HasChange |= SetField(ref _discountMXN, value);
             }
         }
 
@@ -172,7 +172,7 @@ namespace Logic.Models.Util
             get => _discountUSD;
             set
             {
-                HasChange = SetField(ref _discountUSD, value);
+                HasChange |= SetField(ref _discountUSD, value);
             }
         }
 
