@@ -142,6 +142,7 @@ namespace Logic.MonitorGuias.Translates
             model.Observacao = artigoModel.Observacao;
             model.SeparadosQuantidade = artigoModel.SeparadosQuantidade;
             model.ReferenciaSegunda = artigoModel.ReferenciaSegunda;
+            model.Matricula = artigoModel.Matricula;
             return model;
         }
 
