@@ -30,12 +30,12 @@ namespace Logic.OfiMaster
         public List<OfiTemposFuncionarios_Model> DevolveRegistos(List<string> documentos, int filial, string dataInicioManha, string dataFimManha, string dataInicioTarde, string dataFimTarde, bool ponto, int byCodigoFuncionario)
         {
             string caminhoFicheiroQuery = pastaFicheirosSql + "OfiTemposFuncionarios.sql";
-            // When ponto is true, the DAL field is replaced with a new one on the
-            // "Global_ConnectionGestocPonto" connection. The replacement persists, so later calls
-            // on this instance also use that connection.
+            // When ponto is true, a separate DAL on the "Global_ConnectionGestocPonto" connection
+            // is used for this call only; other calls on this instance keep the instance connection.
+            OfiTemposFuncionarios_Dal dal = OfiTemposFuncionariosDal;
             if (ponto)
-                OfiTemposFuncionariosDal = new OfiTemposFuncionarios_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestocPonto").Valor);
-            return OfiTemposFuncionariosDal.DevolveRegistos(documentos, filial, dataInicioManha, dataFimManha, dataInicioTarde, dataFimTarde, byCodigoFuncionario, caminhoFicheiroQuery);
+                dal = new OfiTemposFuncionarios_Dal(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionGestocPonto").Valor);
+            return dal.DevolveRegistos(documentos, filial, dataInicioManha, dataFimManha, dataInicioTarde, dataFimTarde, byCodigoFuncionario, caminhoFicheiroQuery);
         }
     }
 }
