@@ -128,9 +128,9 @@ namespace Logic.PelneRex
 
             retorno = d.FullName;
 
-            // Uses the highest name by text order and skips Thumbs files; 1_10 sorts before 1_9,
-            // so past nine photos the next number may repeat.
-            FileInfo lastFile = d.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
+            // Uses the longest name, then the highest by text order, and skips Thumbs files, so
+            // 1_100 comes after 1_99.
+            FileInfo lastFile = d.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
             if (lastFile != null)
             {
                 string lastFileFullNameOnly = Path.GetFileName(lastFile.FullName);
