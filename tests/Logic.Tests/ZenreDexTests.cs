@@ -12,7 +12,7 @@ namespace Logic.Tests
         public void CampanhaDoMembroCriadaAlteradaEApagada()
         {
             BaseDados.Executa("portaloficinas", "DELETE FROM tbCampanhas WHERE IdMembro = 9901");
-            var (id, imagem, titulo, total, apagado, msgDesconhecida) = AspNet.Executa(() =>
+            var (id, imagem, titulo, total, apagado, msgDesconhecida, imagemRelida) = AspNet.Executa(() =>
             {
                 var logic = new CampanhasLogic();
                 logic.AdicionaRegisto(new CampanhasModel { IdMembro = 9901, Titulo = "Pneus", Imagem = "pneus.jpg", DataInicio = new DateTime(2026, 1, 1), DataFim = new DateTime(2026, 1, 31) }, out string m, out int novo);
@@ -21,13 +21,16 @@ namespace Logic.Tests
                 modelo.Titulo = "Pneus de inverno";
                 modelo.Imagem = "pneus.jpg";
                 logic.AlteraRegisto(modelo, out m, out int _);
+                logic.AlteraRegisto(logic.DevolveRegistoPeloId(novo), out m, out int _);
+                string relida = logic.DevolveRegistoPeloId(novo).Imagem;
                 var lista = logic.DevolveTodos(9901);
                 bool ok = logic.ApagaRegisto(novo, out m, out int _);
                 logic.ApagaRegisto(novo, out string msg, out int _);
-                return (novo, img, lista.Single().Titulo, lista.Count, ok, msg);
+                return (novo, img, lista.Single().Titulo, lista.Count, ok, msg, relida);
             });
             Assert.True(id > 0);
             Assert.Equal("/Imagens/Campanhas/pneus.jpg", imagem);
+            Assert.Equal("/Imagens/Campanhas/pneus.jpg", imagemRelida);
             Assert.Equal("Pneus de inverno", titulo);
             Assert.Equal(1, total);
             Assert.True(apagado);

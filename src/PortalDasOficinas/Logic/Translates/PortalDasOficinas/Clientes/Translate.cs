@@ -74,8 +74,10 @@ namespace PortalDasOficinas.Logic.Translates.PortalDasOficinas.Clientes
         /// <returns>TbCampanhas</returns> 
         public static TbCampanhas ToDal(this CampanhasModel input)
         {
-            // Imagem is copied as it is, so a model produced by ToLogic writes the prefixed path
-            // back to storage. After each round trip the stored value grows by one more prefix.
+            // The link prefix that ToLogic adds to Imagem is removed again, so the stored path
+            // stays the same after each round trip.
+            string byLink = ConfigurationManager.AppSettings["linkImagensCampnahas"];
+
             TbCampanhas i = new TbCampanhas()
             {
                 Id = input.Id,
@@ -84,7 +86,9 @@ namespace PortalDasOficinas.Logic.Translates.PortalDasOficinas.Clientes
                 Descricao = input.Descricao,
                 DataInicio = input.DataInicio,
                 DataFim = input.DataFim,
-                Imagem = input.Imagem,
+                Imagem = !string.IsNullOrEmpty(byLink) && input.Imagem != null && input.Imagem.StartsWith(byLink, System.StringComparison.Ordinal)
+                    ? input.Imagem.Substring(byLink.Length)
+                    : input.Imagem,
                 Ativo = input.Ativo,
                 UtilizadorCriacao = input.UtilizadorCriacao,
                 UtilizadorAlteracao = input.UtilizadorAlteracao,
