@@ -131,6 +131,7 @@ namespace Logic.PortalOficinasV2
             }
 
             caminho = dirInfo.FullName;
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             FileInfo ultimoFicheiroCriado = dirInfo.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
 
             if (ultimoFicheiroCriado != null)
@@ -139,7 +140,7 @@ namespace Logic.PortalOficinasV2
 
                 string file = Path.GetFileName(ultimoFicheiroCriado.FullName);
                 var oauth2 = file.Split('.').GetValue(0);
-                var ext = file.Split('.').GetValue(1);
+                var ext = Path.GetExtension(file);
                 string number = oauth2.ToString();
 
 
