@@ -46,18 +46,16 @@ namespace Logic.PortalVendedores
                 step = "Delete Existing Files";
                 etapa = "5.1";
 
-                // Every PDF in ReportsTemp is removed before the export, not only the one with
-                // this name, so a file returned to an earlier caller can be gone by the time it is
-                // read.
-                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", "*.pdf");
+                // Only an earlier PDF with this name is removed before the export, so files
+                // returned to other callers stay in place.
+                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", Path.GetFileName(saveFile));
                 foreach (string fileName in exitingFiles)
                 {
                     System.IO.File.Delete(fileName);
                 }
                 step = "Export to file: " + saveFile;
                 etapa = "6 - " + saveFile;
-                // The export must come after the cleanup above, or the new file would be deleted
-                // along with the rest.
+                // The export must come after the cleanup above, or the new file would be deleted.
                 cryRpt.ExportToDisk(ExportFormatType.PortableDocFormat, saveFile);
                 cryRpt.Close();
 
@@ -97,7 +95,7 @@ namespace Logic.PortalVendedores
                 step = "Delete Existing Files";
                 etapa = "5.1";
 
-                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", "*.pdf");
+                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", Path.GetFileName(saveFile));
                 foreach (string fileName in exitingFiles)
                 {
                     System.IO.File.Delete(fileName);
@@ -140,7 +138,7 @@ namespace Logic.PortalVendedores
                 step = "Delete Existing Files";
                 etapa = "5.1";
 
-                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "ReportsTemp\\", "*.pdf");
+                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "ReportsTemp\\", Path.GetFileName(saveFile));
                 foreach (string fileName in exitingFiles)
                 {
                     System.IO.File.Delete(fileName);
@@ -626,7 +624,7 @@ namespace Logic.PortalVendedores
                 step = "Delete Existing Files";
                 etapa = "5.1";
 
-                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "ReportsTemp\\", "*.pdf");
+                string[] exitingFiles = Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "ReportsTemp\\", Path.GetFileName(saveFile));
                 foreach (string fileName in exitingFiles)
                 {
                     System.IO.File.Delete(fileName);

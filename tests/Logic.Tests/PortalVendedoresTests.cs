@@ -15,7 +15,7 @@ namespace Logic.Tests
         [Fact]
         public void DocumentoEReciboExportadosParaPdfEEnderecoNoPortal()
         {
-            var (documento, textoDocumento, recibo, textoRecibo, endereco, erro) = AspNet.Executa(() =>
+            var (documento, textoDocumento, recibo, textoRecibo, endereco, erro, documentoMantido) = AspNet.Executa(() =>
             {
                 var logic = new Report_Logic();
                 var caminho = logic.ConstroiRelatorio("FT_A4.rpt", "FT", 5821, 1);
@@ -26,9 +26,10 @@ namespace Logic.Tests
                 string mensagem = "";
                 try { logic.ConstroiRelatorioRecibos("PVT_Falta.rpt", "RE", 1, 1); }
                 catch (Exception e) { mensagem = e.Message; }
-                return (caminho, texto, caminhoRecibo, textoRecibo, url, mensagem);
+                return (caminho, texto, caminhoRecibo, textoRecibo, url, mensagem, File.Exists(caminho));
             });
             Assert.EndsWith("FT_5821.pdf", documento);
+            Assert.True(documentoMantido);
             Assert.Contains("Documento_Numero: 5821", textoDocumento);
             Assert.Contains("Motivo_Anulacao: 1", textoDocumento);
             Assert.EndsWith("RE_77.pdf", recibo);
