@@ -49,11 +49,16 @@ namespace Logic.Pos
                 foreach (String file in files)
                 {
                     // Each file is opened and closed with iTextSharp before it is deleted. A file
-                    // that iTextSharp cannot parse as a PDF throws here, and that stops the
-                    // cleanup and the export with step "Delete Existing Files".
-                    using (iTextSharp.text.pdf.PdfReader pdfReader = new iTextSharp.text.pdf.PdfReader(file))
+                    // that iTextSharp cannot parse as a PDF is still deleted.
+                    try
                     {
-                        pdfReader.Close();
+                        using (iTextSharp.text.pdf.PdfReader pdfReader = new iTextSharp.text.pdf.PdfReader(file))
+                        {
+                            pdfReader.Close();
+                        }
+                    }
+                    catch (Exception)
+                    {
                     }
                     System.IO.File.Delete(file);
                 };
