@@ -93,7 +93,8 @@ namespace Logic.RececaoAtiva
                 modelo.ServicosEfectuar = new List<tbWeb_ServicoItemOR_Model>();
             }
             //devolver viaturas.
-            modelo.Viatura = new Viatura_Model(viaturas.First());
+            if (viaturas.Any())
+                modelo.Viatura = new Viatura_Model(viaturas.First());
 
 
             //Sempre que o reboque tenha um cliente associado já foi conhecido na consulta anterior e sobrepoem as informações vindas nas OR's
@@ -603,7 +604,7 @@ namespace Logic.RececaoAtiva
 
             // Overwritten further down by the rule that falls back to branch 1. Only that later
             // assignment reaches the database.
-            cabecalho.byFilial = (short)modelo.Filial.Id;
+            cabecalho.byFilial = (short)(modelo.Filial?.Id ?? 1);
             var resumoServicos = "";
             var trabalhosEfetuar = "";
             // The text's first line becomes the summary and the remaining lines become the work to
@@ -1354,8 +1355,8 @@ namespace Logic.RececaoAtiva
             // Example: "012" becomes " 12". The same form is used for the comparison.
             if (modelo.Tipo != null && entidade.teTipo != (modelo.Tipo.StartsWith("0") ? " " + modelo.Tipo.Substring(1) : modelo.Tipo)) entidade.teTipo = modelo.Tipo.StartsWith("0") ? " " + modelo.Tipo.Substring(1) : modelo.Tipo;
             if (entidade.teCor != modelo.Cor) entidade.teCor = modelo.Cor;
-            if (entidade.dhData_Matricula != modelo.DataLivrete) entidade.dhData_Matricula = modelo.DataLivrete;
-            if (entidade.dhData_Livrete != modelo.DataMatricula) entidade.dhData_Livrete = modelo.DataMatricula;
+            if (entidade.dhData_Matricula != modelo.DataMatricula) entidade.dhData_Matricula = modelo.DataMatricula;
+            if (entidade.dhData_Livrete != modelo.DataLivrete) entidade.dhData_Livrete = modelo.DataLivrete;
             if (entidade.teNome != modelo.Proprietario.Nome) entidade.teNome = modelo.Proprietario.Nome;
             if (entidade.teMail != modelo.Email) entidade.teMail = modelo.Email;
             if (entidade.teTelefone != modelo.Telefone) entidade.teTelefone = modelo.Telefone;
@@ -1892,7 +1893,7 @@ namespace Logic.RececaoAtiva
         {
             saiMensagem = "0";
             //Valida se os campos chave estão preenchidos.
-            if (numDoc <= 0 && string.IsNullOrEmpty(tipoDoc))
+            if (numDoc <= 0 || string.IsNullOrEmpty(tipoDoc))
                 throw new ArgumentException("ParteViaturaInfo.TipoDoc e ParteViaturaInfo.NumDoc têm que estar definidos.");
 
             saiMensagem = "1";
@@ -1996,7 +1997,7 @@ namespace Logic.RececaoAtiva
         {
             saiMensagem = "0";
             //Valida se os campos chave estão preenchidos.
-            if (numDoc <= 0 && string.IsNullOrEmpty(tipoDoc))
+            if (numDoc <= 0 || string.IsNullOrEmpty(tipoDoc))
                 throw new ArgumentException("ParteViaturaInfo.TipoDoc e ParteViaturaInfo.NumDoc têm que estar definidos.");
 
             saiMensagem = "1";

@@ -367,16 +367,19 @@ namespace Logic.Tests
                     viatura.Marca = new Marca_Model { Designacao = "RA Marca 3" };
                     viatura.Modelo = new Modelo_Model { Designacao = "RA Modelo 3" };
                     viatura.Proprietario.Localidade = new Localidade_Model { Designacao = "RA Localidade 3" };
+                    viatura.DataMatricula = new DateTime(2010, 5, 1);
+                    viatura.DataLivrete = new DateTime(2012, 7, 1);
                     bool a = logic.AtualizaViatura(viatura, out _);
                     var v = logic.DevolveViatura("RA-77-03");
                     string r;
                     try { logic.AtualizaViatura(new Viatura_Model { Matricula = "ZZ-RA-99" }, out _); r = "aceite"; }
                     catch (ArgumentException e) { r = e.Message; }
-                    return (a, v.Cor + ":" + v.Marca.Designacao + "/" + v.Modelo.Designacao + ":" + v.Proprietario.Nome + ":" + v.Proprietario.Localidade.Designacao,
+                    return (a, v.Cor + ":" + v.Marca.Designacao + "/" + v.Modelo.Designacao + ":" + v.Proprietario.Nome + ":" + v.Proprietario.Localidade.Designacao
+                        + ":" + v.DataMatricula.ToString("yyyy-MM-dd") + "/" + v.DataLivrete.ToString("yyyy-MM-dd"),
                         logic.DevolveViatura("ZZ-RA-99") == null, r);
                 });
                 Assert.True(alterou);
-                Assert.Equal("Azul:RA Marca 3/RA Modelo 3:RA Dono:RA Localidade 3", lida);
+                Assert.Equal("Azul:RA Marca 3/RA Modelo 3:RA Dono:RA Localidade 3:2010-05-01/2012-07-01", lida);
                 Assert.True(desconhecida);
                 Assert.Equal("Não existe nenhuma viatura na base de dados com esta matrícula.", recusa);
                 Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc",
