@@ -137,9 +137,9 @@ namespace Logic.RececaoAtiva
         }
 
         /// <summary>
-        /// This runs when the instance is built, so a missing configuration entry makes the
-        /// constructor throw.
+        /// This runs when the instance is built; a missing configuration entry leaves the
+        /// flag off.
         /// </summary>
-        bool _ativaInfo = new Configuracoes_Logic().DevolveRegistoUnico("RececaoAtiva_cowoAtivaInfo").Valor.ToLower() == "true";
+        bool _ativaInfo = new Configuracoes_Logic().DevolveRegistoUnico("RececaoAtiva_cowoAtivaInfo").Valor?.ToLower() == "true";
     }
 }
