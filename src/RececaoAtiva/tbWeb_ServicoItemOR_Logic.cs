@@ -47,6 +47,8 @@ namespace Logic.RececaoAtiva
             bool res = false;
             string descricao = string.Empty;
             res = tbWeb_ServicoItemORDal.ApagaRegisto(Id, out saiMensagem);
+            if (!res)
+                return false;
             // The document level comes from the document type code; any level other than 0, 1 or 2
             // only deletes the record.
             int nivelDoc = new tbCCCliDocumentos_Logic().DevolveNivelDocumento_PorCodigo(tipoDoc);
