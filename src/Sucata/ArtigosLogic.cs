@@ -156,7 +156,7 @@ namespace Logic.Sucata
                         // This is the amount actually removed from this fitment: its whole stock
                         // when the excess is larger, otherwise the excess itself. It is used to
                         // reduce the remaining excess.
-                        int dif = (int)((item.nuStock - quantityDifference) < 0 ? item.nuStock : item.nuStock - quantityDifference);
+                        int dif = (int)((item.nuStock - quantityDifference) < 0 ? item.nuStock : quantityDifference);
 
                         item.nuStock = item.nuStock - quantityDifference < 0 ? 0 : item.nuStock - quantityDifference;
 

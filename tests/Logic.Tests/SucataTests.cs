@@ -106,6 +106,27 @@ namespace Logic.Tests
             Assert.Equal(5, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inContador FROM tbWebS_CatalogosDefinicoes WHERE inFamilia = 93 AND inSubFamilia = 9301")));
         }
 
+        /// <summary>
+        /// A part with stock 3 whose fitments hold 2, 2 and 1: the excess is taken off from where the running total
+        /// passes the part's stock, so the fitments end as 2, 0 and 1.
+        /// </summary>
+        [Fact]
+        public void StockDasAplicacoesAcertadoAoDaPeca()
+        {
+            BaseDados.Executa("gestoc", LimpaArtigos +
+                "INSERT INTO tbArtigos (teReferencia, teDesignacao, nuStock_Real) VALUES ('SUC-S1','Porta',3);" +
+                "INSERT INTO tbWebS_CatalogosArtigos (inArtigo, teMatricula, nuStock) SELECT inNumero, 'SU-01-01', 2 FROM tbArtigos WHERE teReferencia = 'SUC-S1';" +
+                "INSERT INTO tbWebS_CatalogosArtigos (inArtigo, teMatricula, nuStock) SELECT inNumero, 'SU-01-02', 2 FROM tbArtigos WHERE teReferencia = 'SUC-S1';" +
+                "INSERT INTO tbWebS_CatalogosArtigos (inArtigo, teMatricula, nuStock) SELECT inNumero, 'SU-01-03', 1 FROM tbArtigos WHERE teReferencia = 'SUC-S1'");
+            Assert.True(AspNet.Executa(() =>
+            {
+                var l = new ArtigosLogic();
+                return l.AjustaStockAplicacoes(l.DevolveListagemArtigos(0, "SUC-S1", "", null, null, "", "", 1, 1, null, null, null, null, null, true, "", out _, out _).Single().Id);
+            }));
+            int id = Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumero FROM tbArtigos WHERE teReferencia = 'SUC-S1'"));
+            Assert.Equal("2.000,0.000,1.000", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(nuStock ORDER BY inCodigo) FROM tbWebS_CatalogosArtigos WHERE inArtigo = " + id));
+        }
+
         [Fact]
         public void ViaturaLidaEInativadaComAsSuasPecas()
         {
