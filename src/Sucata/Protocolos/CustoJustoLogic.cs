@@ -149,12 +149,11 @@ namespace Logic.Sucata.Protocolos
 
                 serviceUrl = link + "/partner/entries/" + resposta1.listID;
 
-                // The bool result is not checked. Success is decided only from the response body:
-                // a failed request leaves resposta empty, deserializes to null, and then
-                // resp.results throws.
+                // A failed request returns false with the message from DeleteRequest. Otherwise
+                // success is decided from the response body.
                 resultado = DeleteRequest(serviceUrl, token, out resposta, out saiMensagem);
 
-                if (resposta != null)
+                if (resultado && resposta != null)
                 {
                     AddProductResponse resp = JsonConvert.DeserializeObject<AddProductResponse>(resposta);
                     if (resp.results == null || !resp.results.Any())
@@ -210,7 +209,7 @@ namespace Logic.Sucata.Protocolos
             if (definicaoModel.loCustoJusto)
             {
                 decimal preco = 0;
-                if (publicacoesDalModel.moPercentagem > 0)
+                if (publicacoesDalModel.moPercentagem <= 0)
                 {
                     // Price with VAT, rounded to cents. Example: Preco 100 with TaxaIva 23 gives
                     // 100 * 1.23 = 123.00.
@@ -218,7 +217,7 @@ namespace Logic.Sucata.Protocolos
                 }
                 else
                 {
-                    preco = Math.Round(((model.Preco * (1 + (publicacoesDalModel.moPercentagem * 100))) * (1 + (model.TaxaIva / 100))), 2);
+                    preco = Math.Round(((model.Preco * (1 + (publicacoesDalModel.moPercentagem / 100))) * (1 + (model.TaxaIva / 100))), 2);
                 }
 
                 // The title starts with description and reference, then every non-empty catalogue
