@@ -67,10 +67,10 @@ namespace Logic.Vhc
                         orcamentolinhas.Add(new tbVendas_Linhas_Model(linhasVhc));
                     }
                     var logicOrcamentosLinhas = new tbVendas_Linhas_Logic();
-                    // The error text from the insert is not checked, so this branch returns true
-                    // even when the insert fails.
+                    // The error text from the insert decides the result, so this branch returns
+                    // false when the insert fails.
                     logicOrcamentosLinhas.AdicionaLinha(orcamentolinhas, out string erroLinhaOrcamento);
-                    return true;
+                    return erroLinhaOrcamento == "OK";
                 case 1:
                     List<tbVendas_Guias_Linhas_Model> guiaLinhas = new List<tbVendas_Guias_Linhas_Model>();
                     foreach (var linhasVhc in listaLinhas)
@@ -80,7 +80,7 @@ namespace Logic.Vhc
                     }
                     var logicGuiasLinhas = new tbVendas_Guias_Linhas_Logic();
                     logicGuiasLinhas.AdicionaLinha(guiaLinhas, out string erroLinhaGuia);
-                    return true;
+                    return erroLinhaGuia == "OK";
                 default:
                     List<tbVendas_Encomendas_Linhas_Model> encomendaLinhas = new List<tbVendas_Encomendas_Linhas_Model>();
                     foreach (var linhasVhc in listaLinhas)
@@ -89,7 +89,7 @@ namespace Logic.Vhc
                     }
                     var logicEncomendasLinhas = new tbVendas_Encomendas_Linhas_Logic();
                     logicEncomendasLinhas.AdicionaLinha(encomendaLinhas, out string erroLinhaEncomenda);
-                    return true;
+                    return erroLinhaEncomenda == "OK";
             }
         }
 
@@ -440,7 +440,7 @@ namespace Logic.Vhc
 
                 var logicOrcamentosLinhas = new tbVendas_Linhas_Logic();
                 logicOrcamentosLinhas.AdicionaLinha(orcamentolinhas, out string erroLinhaOrcamento);
-                return true;
+                return erroLinhaOrcamento == "OK";
             }
             else if (documentoCabecalho.byTipo == 1 && vendasCabecalhoModel.linhasDocumento != null)
             {
@@ -454,7 +454,7 @@ namespace Logic.Vhc
 
                 var logicGuiasLinhas = new tbVendas_Guias_Linhas_Logic();
                 logicGuiasLinhas.AdicionaLinha(guiaLinhas, out string erroLinhaGuia);
-                return true;
+                return erroLinhaGuia == "OK";
             }
             else
             {
@@ -471,6 +471,7 @@ namespace Logic.Vhc
 
                     var logicEncomendasLinhas = new tbVendas_Encomendas_Linhas_Logic();
                     logicEncomendasLinhas.AdicionaLinha(encomendaLinhas, out string erroLinhaEncomenda);
+                    return erroLinhaEncomenda == "OK";
                 }
 
                 return true;
