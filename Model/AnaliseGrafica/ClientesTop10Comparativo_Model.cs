@@ -11,5 +11,6 @@ namespace Model.AnaliseGrafica
         public decimal moTotalAnterior { get; set; }
 
         public string GafricoBackgroung { get; set; }
+        public string GafricoBorder { get; set; }
     }
 }

@@ -131,7 +131,7 @@ namespace Logic.Zensazo
                     posicao = 0;
 
                 item.GafricoBackgroung = cores[posicao].Backgroung;
-                item.GafricoBackgroung = cores[posicao].Border;
+                item.GafricoBorder = cores[posicao].Border;
 
                 posicao++;
             }
@@ -160,7 +160,7 @@ namespace Logic.Zensazo
                     posicao = 0;
 
                 item.GafricoBackgroung = cores[posicao].Backgroung;
-                item.GafricoBackgroung = cores[posicao].Border;
+                item.GafricoBorder = cores[posicao].Border;
 
                 posicao++;
             }
@@ -189,7 +189,7 @@ namespace Logic.Zensazo
                     posicao = 0;
 
                 item.GafricoBackgroung = cores[posicao].Backgroung;
-                item.GafricoBackgroung = cores[posicao].Border;
+                item.GafricoBorder = cores[posicao].Border;
 
                 posicao++;
             }

@@ -269,7 +269,7 @@ namespace Logic.Tests
                 var qual = logic.AnaliseQualitativaGruposdeCliente(new List<int> { 9301, 9302 }, out string tipoGrupo);
                 var mes = logic.DevolveClienteVendas(9301).Single(t => t.inAno == DateTime.Now.Year && t.inMes == DateTime.Now.Month);
                 return (string.Join(",", lista.Take(3).Select(c => c.teNome + ":" + c.moTotal.ToString("0"))),
-                    string.Join(";", lista.Select(c => c.GafricoBackgroung)),
+                    string.Join(";", lista.Select(c => c.GafricoBackgroung + "|" + c.GafricoBorder)),
                     string.Join(",", quant.Select(a => a.Descricao + ":" + a.Quantidade.ToString("0"))),
                     string.Join(",", qual.Select(a => a.Descricao + ":" + a.Valor.ToString("0"))),
                     tipo + "|" + tipoGrupo,
@@ -277,7 +277,7 @@ namespace Logic.Tests
                     logic.AnaliseQuantitativaTipo(7, 0).Count);
             });
             Assert.Equal("Z3 Auto Norte:1000000000,Z3 Auto Sul:800000000,Z3 Auto Centro:700000000", top);
-            Assert.StartsWith("rgba(54, 162, 235, 1);rgba(255, 99, 132, 1);rgba(255, 206, 86, 1);rgba(75, 192, 192, 1)", cores);
+            Assert.StartsWith("rgba(54, 162, 235, 0.2)|rgba(54, 162, 235, 1);rgba(255, 99, 132, 0.2)|rgba(255, 99, 132, 1);rgba(255, 206, 86, 0.2)", cores);
             Assert.Equal("Z3 Filtros:10,Z3 Travoes:2", quantitativa);
             Assert.Equal("Z3 Travoes:1200,Z3 Filtros:50", qualitativaGrupo);
             Assert.Equal("Descrição Familia|Descrição Familia", descricao);
