@@ -9,5 +9,6 @@ namespace Model.AnaliseGrafica
         public decimal moTotal { get; set; }
         public decimal moTotalAnterior { get; set; }
         public string GafricoBackgroung { get; set; }
+        public string GafricoBorder { get; set; }
     }
 }

@@ -92,7 +92,7 @@ namespace Logic.Zensazo
                     posicao = 0;
 
                 item.GafricoBackgroung = cores[posicao].Backgroung;
-                item.GafricoBackgroung = cores[posicao].Border;
+                item.GafricoBorder = cores[posicao].Border;
 
                 posicao++;
             }
@@ -121,7 +121,7 @@ namespace Logic.Zensazo
                     posicao = 0;
 
                 item.GafricoBackgroung = cores[posicao].Backgroung;
-                item.GafricoBackgroung = cores[posicao].Border;
+                item.GafricoBorder = cores[posicao].Border;
 
                 posicao++;
             }
@@ -151,7 +151,7 @@ namespace Logic.Zensazo
                     posicao = 0;
 
                 item.GafricoBackgroung = cores[posicao].Backgroung;
-                item.GafricoBackgroung = cores[posicao].Border;
+                item.GafricoBorder = cores[posicao].Border;
 
                 posicao++;
             }

@@ -3760,7 +3760,7 @@ namespace Logic.Tests
                 var qual = logic.AnaliseQualitativa(9201, out string tipoQual);
                 var todos = logic.AnaliseQualitativaTipo(1, 0).Where(a => a.Descricao.StartsWith("Z2"));
                 var mes = logic.DevolveAnaliseQualitativaAgrupada().Single(t => t.inAno == DateTime.Now.Year && t.inMes == DateTime.Now.Month);
-                return (string.Join(",", ano.Select(f => f.teNome + ":" + f.moTotal.ToString("0"))), string.Join(";", ano.Select(f => f.GafricoBackgroung)),
+                return (string.Join(",", ano.Select(f => f.teNome + ":" + f.moTotal.ToString("0"))), string.Join(";", ano.Select(f => f.GafricoBackgroung + "|" + f.GafricoBorder)),
                     string.Join(",", seis.Select(f => f.inFornecedor)),
                     string.Join(",", comp.Select(f => f.inFornecedor + ":" + f.moTotalAnterior.ToString("0"))),
                     string.Join(",", quant.Select(a => a.Descricao + ":" + a.Quantidade.ToString("0"))) + "|" + string.Join(",", qual.Select(a => a.Descricao + ":" + a.Valor.ToString("0"))),
@@ -3768,7 +3768,7 @@ namespace Logic.Tests
                     mes.moTotal >= 2500000000m, logic.AnaliseQuantitativaTipo(7, 0).Count);
             });
             Assert.Equal("Z2 Pecas Norte:1000000000,Z2 Pecas Sul:800000000,Z2 Pecas Centro:700000000", r.Item1);
-            Assert.Equal("rgba(54, 162, 235, 1);rgba(255, 99, 132, 1);rgba(255, 206, 86, 1)", r.Item2);
+            Assert.Equal("rgba(54, 162, 235, 0.2)|rgba(54, 162, 235, 1);rgba(255, 99, 132, 0.2)|rgba(255, 99, 132, 1);rgba(255, 206, 86, 0.2)|rgba(255, 206, 86, 1)", r.Item2);
             Assert.Equal("9201,9202", r.Item3);
             Assert.Equal("9201:0,9202:5,9203:0", r.Item4);
             Assert.Equal("Z2 Filtros:10,Z2 Travoes:2|Z2 Travoes:300,Z2 Filtros:50", r.Item5);
