@@ -215,7 +215,7 @@ namespace Logic.Zensazo
                     p.inFamilia == inFamilia &&
                     p.inSubFamilia == inSubFamilia &&
                     p.inMarca == inMarca &&
-                    p.teCategoria.Contains(teCategoria) &&
+                    teCategoria.Contains(p.teCategoria) &&
                     p.inArtigo == defaultIdArtigo &&
                     p.inArtigo_Grupo == defaultIdArtigoGrupo &&
                     p.inEntidade == defaultIdEntidade
@@ -236,7 +236,7 @@ namespace Logic.Zensazo
                     p.inFamilia == inFamilia &&
                     p.inSubFamilia == inSubFamilia &&
                     p.inEntidade == idCliente &&
-                    p.teCategoria.Contains(teCategoria) &&
+                    p.teCategoria.Contains(teCategoria ?? defaultCategoria) &&
                     p.inArtigo == defaultIdArtigo &&
                     p.inMarca == defaultIdMarca &&
                     p.inArtigo_Grupo == defaultIdArtigoGrupo
@@ -322,7 +322,8 @@ namespace Logic.Zensazo
                     p.inEntidade == idCliente &&
                     p.teCategoria == defaultCategoria &&
                     p.inArtigo == defaultIdArtigo &&
-                    p.inSubFamilia == defaultIdSubFamilia
+                    p.inSubFamilia == defaultIdSubFamilia &&
+                    p.inArtigo_Grupo == defaultIdArtigoGrupo
                     ).ToList();
                 if (descontoDeCliente.Count > 1)
                 {
@@ -355,16 +356,16 @@ namespace Logic.Zensazo
                     return descontoDeCliente.Single();
             }
 
-            if (inFamilia > defaultIdFamilia && inArtigoGrupo > defaultIdArtigoGrupo && teCategoria != null && teCategoria != defaultCategoria)
+            if (inFamilia > defaultIdFamilia && inArtigoGrupo > defaultIdArtigoGrupo && idCliente > defaultIdEntidade)
             {
                 descontoDeCliente = lista.Where(p =>
                     p.inFamilia == inFamilia &&
-                    teCategoria.Contains(p.teCategoria) &&
+                    p.teCategoria == defaultCategoria &&
                     p.inArtigo_Grupo == inArtigoGrupo &&
                     p.inMarca == defaultIdMarca &&
                     p.inArtigo == defaultIdArtigo &&
                     p.inSubFamilia == defaultIdSubFamilia &&
-                    p.inEntidade == defaultIdEntidade
+                    p.inEntidade == idCliente
                     ).ToList();
                 if (descontoDeCliente.Count > 1)
                 {
@@ -467,7 +468,7 @@ namespace Logic.Zensazo
                     p.inFamilia == inFamilia &&
                     p.inSubFamilia == inSubFamilia &&
                     p.inMarca == inMarca &&
-                    p.inArtigo_Grupo == defaultIdArtigoGrupo &&
+                    p.inArtigo_Grupo == inArtigoGrupo &&
                     p.inArtigo == defaultIdArtigo &&
                     p.inEntidade == defaultIdEntidade &&
                     p.teCategoria == defaultCategoria
@@ -678,7 +679,7 @@ namespace Logic.Zensazo
             {
                 descontoDeCliente = lista.Where(p =>
                     p.inMarca == inMarca &&
-                    p.teCategoria.Contains(teCategoria) &&
+                    teCategoria.Contains(p.teCategoria) &&
                     p.inArtigo == defaultIdArtigo &&
                     p.inFamilia == defaultIdFamilia &&
                     p.inSubFamilia == defaultIdSubFamilia &&
@@ -764,6 +765,7 @@ namespace Logic.Zensazo
             {
                 descontoDeCliente = lista.Where(p =>
                     p.inEntidade == idCliente &&
+                    p.inArtigo_Grupo == defaultIdArtigoGrupo &&
                     p.inArtigo == defaultIdArtigo &&
                     p.inFamilia == defaultIdFamilia &&
                     p.inSubFamilia == defaultIdSubFamilia &&
@@ -892,10 +894,11 @@ namespace Logic.Zensazo
             if (descontoDevolvido.tePreco_Tipo != null || byPreco > 0)
             {
                 // A byPreco of 2 or more overrides the rule. A byPreco of 1 or less defers to the
-                // rule's type, or to "1" when no rule matched. The type is lower-cased here and
-                // upper-cased in the switch, so "c" and "C" both reach the cost case.
+                // rule's type, or to "1" when no rule matched or it has no type. The type is
+                // lower-cased here and upper-cased in the switch, so "c" and "C" both reach the cost
+                // case.
                 string tipo = byPreco > 1 ? byPreco.ToString() : (
-                                desconto ? descontoDevolvido.tePreco_Tipo.ToLower() : "1"
+                                desconto && descontoDevolvido.tePreco_Tipo != null ? descontoDevolvido.tePreco_Tipo.ToLower() : "1"
                     );
                 // "0" or "C" selects the cost price and "1" the sale price. "2" to "5" select the
                 // remaining price columns. Any other value falls back to the sale price.

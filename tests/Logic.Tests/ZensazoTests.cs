@@ -1297,6 +1297,25 @@ namespace Logic.Tests
             Assert.Equal(2, regras);
         }
 
+        /// <summary>
+        /// A customer's rule for a family and an item group is found before the family's general rule, and a rule
+        /// with no price type prices from the sale price when the caller asks for price type 1.
+        /// </summary>
+        [Fact]
+        public void DescontoDoClientePelaFamiliaEGrupoERegraSemTipoDePreco()
+        {
+            BaseDados.Executa("gestoc", "DELETE FROM tbDescontos WHERE inCodigo IN (9511, 9512);" +
+                "INSERT INTO tbDescontos (inCodigo, inEntidade, inFamilia, inArtigo_Grupo, tePreco_Tipo, nuDesconto) VALUES (9511,9511,9511,7,'1',15),(9512,0,9511,0,NULL,5)");
+            var (cliente, semTipo) = AspNet.Executa(() =>
+            {
+                var logic = new tbDescontos_Logic();
+                var artigo = new tbArtigos_Model { inNumero = 9511, inFamilia = 9511, inArtigo_Grupo = 7, moPreco_Venda = 100 };
+                return (logic.ValidaDesconto(artigo, 9511, 0, "", out _, out _, out _), logic.ValidaDesconto(artigo, 0, 1, "", out _, out _, out _));
+            });
+            Assert.Equal(85m, cliente);
+            Assert.Equal(95m, semTipo);
+        }
+
         [Fact]
         public void LocalizacaoCriadaELidaERepetidaRecusada()
         {
