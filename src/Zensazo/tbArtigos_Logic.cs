@@ -419,12 +419,12 @@ namespace Logic.Zensazo
         }
 
         /// <summary>
-        /// The discount helper is built with its parameterless constructor here, not with this
-        /// instance's connection, while the client and stock lookups do use con.
+        /// The discount helper is built with this instance's connection, as are the client and
+        /// stock lookups.
         /// </summary>
         public List<tbArtigos_Model> DevolveArtigosTecdoc(int? idCliente, bool? calculaDescontos, bool? stockArmazens)
         {
-            tbDescontos_Logic logDescontos = new tbDescontos_Logic();
+            tbDescontos_Logic logDescontos = new tbDescontos_Logic(con);
             List<tbArtigos_Model> retorno = tbArtigoDal.DevolveArtigosTecdoc();
             if (calculaDescontos.HasValue && calculaDescontos.Value)
             {
@@ -469,7 +469,7 @@ namespace Logic.Zensazo
         /// </summary>
         public List<tbArtigos_Model> DevolveArtigosTecdoc(string refTecdoc, int idMarca, int? idCliente, bool? calculaDescontos, bool? stockArmazens)
         {
-            tbDescontos_Logic logDescontos = new tbDescontos_Logic();
+            tbDescontos_Logic logDescontos = new tbDescontos_Logic(con);
             List<tbArtigos_Model> retorno = tbArtigoDal.DevolveArtigoTecdoc(refTecdoc, idMarca);
             if (calculaDescontos.HasValue && calculaDescontos.Value)
             {
