@@ -42,13 +42,13 @@ namespace Logic.Zensazo
             tbCCOutDocumentos_Model documentosLista = documentosListagem.First();
             int novoNumerador = 0;
             string[] filiaisListagem = documentosLista.teFiliais_Numeradores.Split(';');
-            // teFiliais_Numeradores is read as pairs "branch;counter;...", so the counter sits
-            // just after the branch id. Example: "1;40;2;17" with branch 2 gives index 3 and new
-            // number 18. A missing branch gives index 0.
+            // teFiliais_Numeradores holds "branch;counter;counter" for each branch, so the counter
+            // sits just after the branch id. Example: "1;40;40;2;17;17" with branch 2 gives index 4
+            // and new number 18. A missing branch gives index 0.
             int indiceFilial = Array.IndexOf(filiaisListagem, modelo.byFilial.ToString()) + 1;
             // When the branch has no pair, numbering falls back to the document type's global
             // inNumerador plus one.
-            if (filiaisListagem.Count() > indiceFilial)
+            if (indiceFilial > 0 && filiaisListagem.Count() > indiceFilial)
                 novoNumerador = int.Parse(filiaisListagem[indiceFilial]) + 1;
             else
                 novoNumerador = documentosLista.inNumerador + 1;
@@ -66,10 +66,12 @@ namespace Logic.Zensazo
             // overwrite it.
             saiMensagem = "tbCCCliHistorico_Model.AlteraNumeradores";
             // The branch counter and the slot after it are both set to the new number. When the
-            // branch was not found, index 0 (the first branch id) and index 1 are overwritten.
-            // With fewer than two items, index 1 throws.
-            filiaisListagem[indiceFilial] = novoNumerador.ToString();
-            filiaisListagem[indiceFilial + 1] = novoNumerador.ToString();
+            // branch was not found, the list is left as it is.
+            if (indiceFilial > 0)
+            {
+                filiaisListagem[indiceFilial] = novoNumerador.ToString();
+                filiaisListagem[indiceFilial + 1] = novoNumerador.ToString();
+            }
             documentosLista.inNumerador = novoNumerador;
             documentosLista.teNumExterno = novoNumerador.ToString();
             string teFiliais_Numeradores = "";
@@ -158,9 +160,10 @@ namespace Logic.Zensazo
             var numerario = new Configuracoes_Logic().DevolveRegistoUnico("Pos_MeioPagamentoEntradaTesouraria").Valor;
             var outros = new Configuracoes_Logic().DevolveRegistoUnico("Pos_MeioPagamentoSaidaTesouraria").Valor;
             var terminal = modelo.moDebito > 0 ? numerario : outros;
-            // FirstOrDefault returns null when the movement type has no document, and the next
-            // statement then throws.
+            // FirstOrDefault returns null when the movement type has no document, and 0 is then
+            // returned.
             tbConDocumentos_Model tbConDocumentos_Model = new tbConDocumentos_Logic(con).DevolveRegistos(terminal, 0).FirstOrDefault();
+            if (tbConDocumentos_Model == null) return 0;
             tbConMovimentos_Model tbConMovimentos_Model = new tbConMovimentos_Model
             {
                 teMovTipo = terminal,
@@ -237,9 +240,8 @@ namespace Logic.Zensazo
                 byNumero = tbConDocumentos_Model.byNumero,
                 inNumerador = tbConDocumentos_Model.inNumerador + 1,
             };
-            // This uses the parameterless constructor, so it connects through the globally
-            // configured connection string, not con.
-            bool docMoeda = new tbConDocumentos_Logic().AtualizaRegisto(updDoc, out saiMensagem);
+            // This uses con, the same connection the counter was read from.
+            bool docMoeda = new tbConDocumentos_Logic(con).AtualizaRegisto(updDoc, out saiMensagem);
             if (!docMoeda) return 0;
             // Returns the new entry number, which is at least 1 on success.
             return novoNumerador;
