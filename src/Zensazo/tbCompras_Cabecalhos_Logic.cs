@@ -95,14 +95,14 @@ namespace Logic.Zensazo
                 Model.Zensazo.tbCCForDocumentos_Model documentoCCForModel = dt.First();
                 int inDocumento_Numero = 0;
 
-                // The branch counters are kept in one string as alternating entries, branch then
-                // its last number. For "1;10;2;25" and byFilial 2, IndexOf gives 2, numFilial
-                // becomes 3 and the new number is 25 + 1 = 26.
+                // The branch counters are kept in one string, each branch followed by its last
+                // number twice. For "1;10;10;2;25;25" and byFilial 2, IndexOf gives 3, numFilial
+                // becomes 4 and the new number is 25 + 1 = 26.
                 string[] filiais = documentoCCForModel.teFiliais_Numeradores.Split(';');
                 var numFilial = Array.IndexOf(filiais, modelo.byFilial.ToString()) + 1;
                 // When the branch is the last entry, or no number follows it, numbering falls back
                 // to the document type's single counter. For inNumerador 40 the new number is 41.
-                if (filiais.Count() > numFilial)
+                if (numFilial > 0 && filiais.Count() > numFilial)
                     inDocumento_Numero = int.Parse(filiais[numFilial]) + 1;
                 else
                     inDocumento_Numero = documentoCCForModel.inNumerador + 1;
@@ -129,8 +129,11 @@ namespace Logic.Zensazo
                     // Alterar numeradores 
                     saiMensagem = "tbCompras_Cabecalhos_Logic.AlteraNumeradores";
 
-                    filiais[numFilial] = inDocumento_Numero.ToString();
-                    filiais[numFilial + 1] = inDocumento_Numero.ToString();
+                    if (numFilial > 0)
+                    {
+                        filiais[numFilial] = inDocumento_Numero.ToString();
+                        filiais[numFilial + 1] = inDocumento_Numero.ToString();
+                    }
 
                     documentoCCForModel.inNumerador = inDocumento_Numero;
                     documentoCCForModel.teNumExterno = inDocumento_Numero.ToString();
@@ -499,11 +502,12 @@ namespace Logic.Zensazo
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
                                 var mensagemErro = tbComprasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                // An element equal to 0 in the result marks a failed line. The
-                                // loop still continues with the next line.
-                                if (mensagemErro.Contains(0))
+                                // An empty result or an element equal to 0 marks a failed line,
+                                // and the method then returns 0 with the line error.
+                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
+                                    return 0;
                                 }
                             }
                             else if (modelo.byTipo == 1)
@@ -555,9 +559,10 @@ namespace Logic.Zensazo
                                 tbComprasGuiasLinhasModelo.Add(tbComprasGuiasLinhasModel);
                                 var mensagemErro = tbComprasGuiasLinhasLogic.AdicionaLinha(tbComprasGuiasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (mensagemErro.Contains(0))
+                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
+                                    return 0;
                                 }
                             }
                             else
@@ -609,15 +614,16 @@ namespace Logic.Zensazo
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
                                 var mensagemErro = tbComprasEncomendasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (mensagemErro.Contains(0))
+                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
+                                    return 0;
                                 }
                             }
                         }
 
-                        // After all lines the message is cleared, so a line error message does not
-                        // reach the caller. The return value does not depend on the lines.
+                        // After all lines are saved the message is cleared. A failed line has
+                        // already returned 0 with its error.
                         saiMensagem = "";
                     }
 
@@ -905,7 +911,7 @@ namespace Logic.Zensazo
                                 byFuncionario = tbOperadoresModelo.inFuncionario,
                                 inCatDias = 0,
                                 teCCTipo = modelo.teDocumento_Tipo,
-                                inCCNumero = documentoCCForModel.inNumerador,
+                                inCCNumero = inDocumento_Numero,
                                 byFilial = (int)modelo.byFilial,
                                 inDocDocumentacao = 0,
                                 teTransferencia_Tipo = "",
@@ -1044,11 +1050,12 @@ namespace Logic.Zensazo
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
                                 var mensagemErro = tbComprasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                // A 0 in the result marks a failed line. The loop continues and
-                                // the message is cleared after it.
-                                if (mensagemErro.Contains(0))
+                                // An empty result or a 0 in it marks a failed line, and the
+                                // method then returns 0 with the line error.
+                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
+                                    return 0;
                                 }
                             }
                             else if (modelo.byTipo == 1)
@@ -1100,9 +1107,10 @@ namespace Logic.Zensazo
                                 tbComprasGuiasLinhasModelo.Add(tbComprasGuiasLinhasModel);
                                 var mensagemErro = tbComprasGuiasLinhasLogic.AdicionaLinha(tbComprasGuiasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (mensagemErro.Contains(0))
+                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
+                                    return 0;
                                 }
                             }
                             else
@@ -1154,9 +1162,10 @@ namespace Logic.Zensazo
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
                                 var mensagemErro = tbComprasEncomendasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (mensagemErro.Contains(0))
+                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
+                                    return 0;
                                 }
                             }
                         }
