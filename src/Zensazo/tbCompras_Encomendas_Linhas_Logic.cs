@@ -102,7 +102,7 @@ namespace Logic.Zensazo
                 foreach (var linhaModel in modelo)
                 {
                     // Lines with no article, such as text lines, move no stock.
-                    if (linhaModel.inArtigo <= 0) continue;
+                    if (linhaModel.inArtigo <= 0) { i++; continue; }
 
                     var artigo = artigoLogic.DevolveArtigoGenerico(linhaModel.inArtigo);
                     
