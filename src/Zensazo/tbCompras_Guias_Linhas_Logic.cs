@@ -63,8 +63,8 @@ namespace Logic.Zensazo
             var numerosAtualizados = Convert.ToBoolean(new Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
 
             saiMensagem = string.Empty;
-            // Both data-layer inserts fill saiMensagem by reference. A failure message from them
-            // does not stop the stock steps below.
+            // Both data-layer inserts fill saiMensagem by reference. An insert that returns fewer
+            // ids than lines stops here, before any stock step.
             if (numerosAtualizados)
             {
                 linhasId = tbCompras_Guias_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, insereProceduteNull, ref saiMensagem);
@@ -72,6 +72,11 @@ namespace Logic.Zensazo
             else
             {
                 linhasId = tbCompras_Guias_LinhasDal.AdicionaLinha(modelo, insereProceduteNull, ref saiMensagem);
+            }
+
+            if (linhasId == null || linhasId.Count < modelo.Count)
+            {
+                return new List<int>();
             }
 
             // The first line decides the document type for the whole batch.
@@ -96,12 +101,13 @@ namespace Logic.Zensazo
                 var encomendasLogic = new tbCompras_Encomendas_Linhas_Logic(con);
                 // Despite its name, erro holds the success flag of each call: true means continue.
                 var erro = false;
-                // Position into linhasId. It advances only for lines with inArtigo > 0, so the
-                // k-th such line is matched with the k-th returned id.
+                // Position into linhasId. It is taken from the line's position in modelo, since
+                // one id is returned for each inserted line.
                 var valor = 0;
                 foreach (var tbCompras_Guias_Linhas in modelo.Where(_tbCompras_Guias_Linhas =>
                     _tbCompras_Guias_Linhas.inArtigo > 0))
                 {
+                    valor = modelo.IndexOf(tbCompras_Guias_Linhas);
                     var tbArtigo = artigoLogic.DevolveArtigoGenerico(tbCompras_Guias_Linhas.inArtigo);
                     var tbCabec = comprasCabecalhosLogic.DevolveRegistos_Simplificado(tbCompras_Guias_Linhas.inGuia_Numero,
                         tbCompras_Guias_Linhas.teGuia_Tipo).FirstOrDefault();
@@ -112,7 +118,8 @@ namespace Logic.Zensazo
                     {
                         tbEncomendas = encomendasLogic.DevolveRegistos_Simplificado(
                             tbCompras_Guias_Linhas.inEncomenda_Numero,
-                            tbCompras_Guias_Linhas.teEncomenda_Tipo).FirstOrDefault();
+                            tbCompras_Guias_Linhas.teEncomenda_Tipo).FirstOrDefault()
+                            ?? new tbCompras_Encomendas_Simplificado_Model();
                     }
 
 
@@ -380,8 +387,6 @@ namespace Logic.Zensazo
                             }
                         }
                     }
-
-                    valor++;
                 }
             }
 
