@@ -67,6 +67,11 @@ namespace Logic.Zensazo
                 devolve = tbCompras_LinhasDal.AdicionaLinha(modelo, executaProcedures, out saiMensagem);
             }
 
+            if (devolve == null || devolve.Count < modelo.Count)
+            {
+                return new List<int>();
+            }
+
             // The document type of the first line applies to the whole batch, so every line is
             // expected to share it.
             var conLinha = modelo.First();
@@ -89,16 +94,18 @@ namespace Logic.Zensazo
                 var encomendasLogic = new tbCompras_Encomendas_Linhas_Logic(con);
                 bool operacaoEfectuada = false;
 
-                // Index into the returned codes. It advances only for lines that pass the article
-                // check, so skipped lines (inArtigo <= 0) shift the mapping to later lines unless
-                // the insert also skipped them.
+                // Index into the returned codes, one per input line. It advances for every line,
+                // including skipped lines (inArtigo <= 0), so the mapping stays aligned.
                 int numOperacao = 0;
 
                 foreach (var item in modelo)
                 {
                     // Lines with no article are neither stock-moved nor linked.
                     if (item.inArtigo <= 0)
+                    {
+                        numOperacao++;
                         continue;
+                    }
 
                     tbArtigoStock_Model artigoLinha = artigosLogic.DevolveStokcArtigo(item.inArtigo);
 
