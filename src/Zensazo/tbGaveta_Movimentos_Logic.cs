@@ -59,24 +59,28 @@ namespace Logic.Zensazo
 
             tbCCCliDocumentos_Model tbCCCliDocumentos = modelTbCCCliDocumentos.First();
             int numerador = 0;
-            // The field alternates branch and counter, for example "1;40;2;17". For branch 2,
-            // IndexOf gives 2, so the counter is at index 3 and the new number is 18.
+            // The field holds each branch followed by its counter twice, for example
+            // "1;40;40;2;17;17". For branch 2, IndexOf gives 3, so the counter is at index 4 and
+            // the new number is 18.
             string[] filiais_numeradores = tbCCCliDocumentos.teFiliais_Numeradores.Split(';');
             int iNumerador = Array.IndexOf(filiais_numeradores, modelo.inFilial.ToString()) + 1;
-            // When the branch is the last element there is no counter after it, so the document's
-            // global inNumerador plus one is used instead.
-            if (filiais_numeradores.Count() > iNumerador) numerador = Int32.Parse(filiais_numeradores[iNumerador]) + 1;
+            // When the branch is absent or is the last element there is no counter after it, so the
+            // document's global inNumerador plus one is used instead.
+            if (iNumerador > 0 && filiais_numeradores.Count() > iNumerador) numerador = Int32.Parse(filiais_numeradores[iNumerador]) + 1;
             else numerador = tbCCCliDocumentos.inNumerador + 1;
 
 
             saiMensagem = "tbCCCliHistorico_Model.AlteraNumeradores";
-            filiais_numeradores[iNumerador] = numerador.ToString();
-            filiais_numeradores[iNumerador + 1] = numerador.ToString();
+            if (iNumerador > 0)
+            {
+                filiais_numeradores[iNumerador] = numerador.ToString();
+                filiais_numeradores[iNumerador + 1] = numerador.ToString();
+            }
             tbCCCliDocumentos.inNumerador = numerador;
             tbCCCliDocumentos.teNumExterno = numerador.ToString();
 
             // Rejoins the parts with ';' and drops the trailing separator. For example, parts
-            // 1,40,2,18 give "1;40;2;18".
+            // 1,40,40,2,18,18 give "1;40;40;2;18;18".
             string teFiliaisNumeradores = "";
             foreach (string filial in filiais_numeradores)
             {

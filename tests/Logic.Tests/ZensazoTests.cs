@@ -777,12 +777,13 @@ namespace Logic.Tests
             {
                 var logic = new tbGaveta_Movimentos_Logic();
                 var ok = logic.AdicionaRegisto(new tbGaveta_Movimentos_Model { teDocumento_Tipo = "GV", inFilial = 2, inCaixa = 1, byOperador = 3, dhData = DateTime.Today, moValor = 20 }, out _);
+                ok &= logic.AdicionaRegisto(new tbGaveta_Movimentos_Model { teDocumento_Tipo = "GV", inFilial = 3, inCaixa = 1, byOperador = 3, dhData = DateTime.Today, moValor = 5 }, out _);
                 var falha = logic.AdicionaRegisto(new tbGaveta_Movimentos_Model { teDocumento_Tipo = "ZZ", inFilial = 2 }, out string msg);
-                return (ok, logic.DevolveRegistos(0, "GV", 0, 2, null, 0, null, null).Single().inDocumento_Numero,
+                return (ok, logic.DevolveRegistos(0, "GV", 0, 2, null, 0, null, null).Single().inDocumento_Numero + "/" + logic.DevolveRegistos(0, "GV", 0, 3, null, 0, null, null).Single().inDocumento_Numero,
                     logic.DevolveUltimoMovimento(2, 1, 3).moValor, (falha, msg));
             });
             Assert.True(criado);
-            Assert.Equal(18, numero);
+            Assert.Equal("18/19", numero);
             Assert.Equal(20m, ultimo);
             Assert.Equal("1;40;40;2;18;18", BaseDados.Escalar("gestoc", "SELECT teFiliais_Numeradores FROM tbCCCliDocumentos WHERE teCodigo = 'GV'"));
             Assert.False(recusado);
