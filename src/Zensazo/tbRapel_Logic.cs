@@ -95,9 +95,11 @@ namespace Logic.Zensazo
             {
                 foreach (tbRapel_Excecao_Model item in lstRapelExcecao)
                 {
-                    // Each iteration overwrites val and saiMensagem, so only the last exception's
-                    // result decides whether the rebate is deleted.
+                    // The loop stops at the first exception that fails to delete, so the rebate
+                    // is kept and saiMensagem holds that failure.
                     val = obj.ApagaRegisto(item, out saiMensagem);
+                    if (!val)
+                        break;
                 }
 
             }
