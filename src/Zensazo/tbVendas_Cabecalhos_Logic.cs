@@ -352,7 +352,7 @@ namespace Logic.Zensazo
                 string[] arrayFiliais_Numeradores = regNumerador.teFiliais_Numeradores.Split(';');
                 // IndexOf gives -1 for a branch that is not in the list, so posicao becomes 0.
                 int posicao = Array.IndexOf(arrayFiliais_Numeradores, modelo.byFilial.ToString()) + 1;
-                if (arrayFiliais_Numeradores.Count() > posicao)
+                if (posicao > 0 && arrayFiliais_Numeradores.Count() > posicao)
                     numerador = int.Parse(arrayFiliais_Numeradores[posicao]) + 1;
                 else
                     numerador = regNumerador.inNumerador + 1;
@@ -379,8 +379,11 @@ namespace Logic.Zensazo
                     saiMensagem = "tbVendas_Cabecalhos_Logic.AlteraNumeradores";
                     // Both the slot after the branch id and the slot after that are set to the new
                     // number. With "1;10;10;2;5;5" the result is "1;11;11;2;5;5".
-                    arrayFiliais_Numeradores[posicao] = numerador.ToString();
-                    arrayFiliais_Numeradores[posicao + 1] = numerador.ToString();
+                    if (posicao > 0)
+                    {
+                        arrayFiliais_Numeradores[posicao] = numerador.ToString();
+                        arrayFiliais_Numeradores[posicao + 1] = numerador.ToString();
+                    }
                     regNumerador.inNumerador = numerador;
                     regNumerador.teNumExterno = numerador.ToString();
 
@@ -1045,7 +1048,7 @@ namespace Logic.Zensazo
                 int numerador = 0;
                 string[] arrayFiliais_Numeradores = regNumerador.teFiliais_Numeradores.Split(';');
                 int posicao = Array.IndexOf(arrayFiliais_Numeradores, modelo.byFilial.ToString()) + 1;
-                if (arrayFiliais_Numeradores.Count() > posicao)
+                if (posicao > 0 && arrayFiliais_Numeradores.Count() > posicao)
                     numerador = int.Parse(arrayFiliais_Numeradores[posicao]) + 1;
                 else
                     numerador = regNumerador.inNumerador + 1;
@@ -1066,8 +1069,11 @@ namespace Logic.Zensazo
                 {
                     // Actualiza ultimo numerador
                     saiMensagem = "tbVendas_Cabecalhos_Logic.AlteraNumeradores";
-                    arrayFiliais_Numeradores[posicao] = numerador.ToString();
-                    arrayFiliais_Numeradores[posicao + 1] = numerador.ToString();
+                    if (posicao > 0)
+                    {
+                        arrayFiliais_Numeradores[posicao] = numerador.ToString();
+                        arrayFiliais_Numeradores[posicao + 1] = numerador.ToString();
+                    }
                     regNumerador.inNumerador = numerador;
                     regNumerador.teNumExterno = numerador.ToString();
 
@@ -2607,6 +2613,7 @@ namespace Logic.Zensazo
                 {
                     saiMensagem = "Não foi possível criar o documento. Erro:" + saiMensagem;
                     apagarRegVenda = false;
+                    return apagarRegVenda;
                 }
             }
 
