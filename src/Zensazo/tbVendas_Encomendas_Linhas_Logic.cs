@@ -85,6 +85,7 @@ namespace Logic.Zensazo
                     // are passed over before any article lookup.
                     if (item.inArtigo <= 0)
                     {
+                        inCodigoIndex++;
                         continue;
                     }
                     var artigo = logicaArtigos.DevolveArtigoGenerico(item.inArtigo);
@@ -337,6 +338,7 @@ namespace Logic.Zensazo
                 {
                     if (item.inArtigo <= 0)
                     {
+                        inCodigoIndex++;
                         continue;
                     }
                     var artigo = logicaArtigos.DevolveArtigoGenerico(item.inArtigo);
@@ -643,11 +645,11 @@ namespace Logic.Zensazo
             // Requisition counts are not changed on deletion.
             if (linha.inArtigo > 0 && documento.loStock_Movimenta)
             {
-                // These instances use the parameterless constructors, while the document lookup
-                // uses the connection held by this instance.
-                var logicaArtigos = new tbArtigos_Logic();
+                // These instances use the same connection as the document lookup, the one held
+                // by this instance.
+                var logicaArtigos = new tbArtigos_Logic(con);
                 var artigo = logicaArtigos.DevolveArtigoGenerico(linha.inArtigo);
-                var logicaStock = new tbStocks_Logic();
+                var logicaStock = new tbStocks_Logic(con);
                 var existeStock = logicaStock.DevolveRegistos(linha.inArtigo, linha.byArmazem);
                 tbStocks_Model itemStock;
 
@@ -691,9 +693,17 @@ namespace Logic.Zensazo
                     itemStock = existeStock.FirstOrDefault();
                 }
 
-                // The quantity is always added back, whether the document was an entry or an exit.
-                itemStock.nuStock += (decimal)linha.nuQuantidade;
-                artigo.nuStock_Real += linha.nuQuantidade;
+                // The quantity is taken back out for an entry document and added back for an exit.
+                if (documento.loStock_Entrada)
+                {
+                    itemStock.nuStock -= (decimal)linha.nuQuantidade;
+                    artigo.nuStock_Real -= linha.nuQuantidade;
+                }
+                else
+                {
+                    itemStock.nuStock += (decimal)linha.nuQuantidade;
+                    artigo.nuStock_Real += linha.nuQuantidade;
+                }
 
                 removido = logicaStock.AtualizaRegisto(itemStock, out string saiMensagemLinhaStk);
                 if (!removido)
