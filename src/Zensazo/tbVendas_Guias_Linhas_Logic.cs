@@ -80,6 +80,11 @@ namespace Logic.Zensazo
                 ultimoInsert = tbVendas_Guias_LinhasDal.AdicionaLinha(modelo, gestocExecutaProcedureInsert, out saiMensagem);
             }
 
+            if (ultimoInsert.Count < modelo.Count)
+            {
+                return new List<int>();
+            }
+
             //Verifica se vai atualizar o stock
 
             //reutilizar o model das linhas de guia
@@ -114,15 +119,18 @@ namespace Logic.Zensazo
                 {
 
                     if (item.inArtigo <= 0)
+                    {
+                        linhaIndex += 1;
                         continue;
+                    }
 
                     tbArtigos_Model artigoModel = artigoLogic.DevolveArtigoGenerico(item.inArtigo);
 
                     tbVendas_Encomendas_Simplificado_Model encomendaModel = new tbVendas_Encomendas_Simplificado_Model();
                     // When the line has an order number, FirstOrDefault can return null if the
-                    // order has no lines.
+                    // order has no lines, and an empty model is used instead.
                     if (item.inEncomenda_Numero > 0)
-                        encomendaModel = vendaEncomendaLinhasLogic.DevolveRegistos_Simplificado(item.inEncomenda_Numero, item.teEncomenda_Tipo).FirstOrDefault();
+                        encomendaModel = vendaEncomendaLinhasLogic.DevolveRegistos_Simplificado(item.inEncomenda_Numero, item.teEncomenda_Tipo).FirstOrDefault() ?? new tbVendas_Encomendas_Simplificado_Model();
 
                     // The first branch runs for items that keep stock, and for any item on an
                     // invoice process. It also runs for non-stock items on an order process. Every
@@ -421,9 +429,8 @@ namespace Logic.Zensazo
                         {
                             bool alteraCamposGuia;
                             string alteraCamposGuiaMensagem;
-                            // This branch passes the order number and type, while the branch above
-                            // passes the guide number and type to the same call.
-                            alteraCamposGuia = vendaEncomendaLinhasLogic.AlteraCamposGuia(item.inEncomenda_Numero, item.teEncomenda_Tipo, item.inCodigo, item.inEncomenda_Codigo, out alteraCamposGuiaMensagem);
+                            // Like the branch above, this passes the guide number and type.
+                            alteraCamposGuia = vendaEncomendaLinhasLogic.AlteraCamposGuia(item.inGuia_Numero, item.teGuia_Tipo, item.inCodigo, item.inEncomenda_Codigo, out alteraCamposGuiaMensagem);
 
                             if (!alteraCamposGuia)
                             {
@@ -433,8 +440,8 @@ namespace Logic.Zensazo
                         }
                     }
 
-                    // linhaIndex is only advanced at the end of a processed line, so it counts the
-                    // lines that reached this point of the loop.
+                    // linhaIndex is advanced for every line, skipped ones included, so it follows
+                    // the input order.
                     linhaIndex += 1;
                 }
 
@@ -691,13 +698,12 @@ namespace Logic.Zensazo
             // counts are left unchanged on delete.
             if (modelo.inArtigo > 0 && docModel.loStock_Movimenta)
             {
-                // These use the parameterless constructors, which read the connection from
-                // configuration and not from the con given to this instance.
-                tbArtigos_Logic artigoLogic = new tbArtigos_Logic();
+                // These use the con given to this instance.
+                tbArtigos_Logic artigoLogic = new tbArtigos_Logic(con);
                 tbArtigos_Model artigoModel = artigoLogic.DevolveArtigoGenerico(modelo.inArtigo);
 
 
-                tbStocks_Logic stockLogic = new tbStocks_Logic();
+                tbStocks_Logic stockLogic = new tbStocks_Logic(con);
 
                 List<tbStocks_Model> listaStock = stockLogic.DevolveRegistos(modelo.inArtigo, modelo.byArmazem);
 
