@@ -91,10 +91,11 @@ namespace Logic.Zensazo
                 int j = 0;
                 foreach (var l in modelo)
                 {
-                    // A line with no article is skipped before j is incremented, so the lines
-                    // after it are paired with an earlier id.
+                    // A line with no article is skipped, and j still moves on so the lines after
+                    // it keep their own id.
                     if (l.inArtigo <= 0)
                     {
+                        j++;
                         continue;
                     }
                     // Lines whose article has loStock set, or whose order or delivery note has an
@@ -105,14 +106,13 @@ namespace Logic.Zensazo
                     var encomenda = new tbVendas_Encomendas_Simplificado_Model();
                     if (l.inEncomenda_Numero > 0)
                     {
-                        // FirstOrDefault can return null here, and the flags read below would then
-                        // throw.
-                        encomenda = logicaLinhasEncomenda.DevolveRegistos_Simplificado(l.inEncomenda_Numero, l.teEncomenda_Tipo).FirstOrDefault();
+                        // When no order line is found, an empty model with all flags clear is used.
+                        encomenda = logicaLinhasEncomenda.DevolveRegistos_Simplificado(l.inEncomenda_Numero, l.teEncomenda_Tipo).FirstOrDefault() ?? new tbVendas_Encomendas_Simplificado_Model();
                     }
                     var guia = new tbVendas_Guias_Simplificado_Model();
                     if (l.inGuia_Numero > 0)
                     {
-                        guia = logicaLinhasGuia.DevolveRegistos_Simplificado(l.inGuia_Numero, l.teGuia_Tipo).FirstOrDefault();
+                        guia = logicaLinhasGuia.DevolveRegistos_Simplificado(l.inGuia_Numero, l.teGuia_Tipo).FirstOrDefault() ?? new tbVendas_Guias_Simplificado_Model();
                     }
                     // Stock moves only when the article and its linked order and delivery note all
                     // have these flags clear.
@@ -445,15 +445,14 @@ namespace Logic.Zensazo
                 saiMensagem = "Documento nao identificado!";
                 return false;
             }
-            // Always adds the quantity back, even for exit documents and for articles with loStock
-            // set. Requisition totals are not reversed.
+            // Reverses the stock movement of the document type; articles with loStock set are not
+            // changed. Requisition totals are not reversed.
             if (l.inArtigo > 0 && doc.loStock_Movimenta)
             {
-                // These use the parameterless constructors, so they connect through the configured
-                // connection and not through con.
-                var logicaArtigos = new tbArtigos_Logic();
+                // These use con, so they connect to the same database as the line.
+                var logicaArtigos = new tbArtigos_Logic(con);
                 var a = logicaArtigos.DevolveArtigoGenerico(l.inArtigo);
-                var logicaStock = new tbStocks_Logic();
+                var logicaStock = new tbStocks_Logic(con);
                 var listaStock = logicaStock.DevolveRegistos(l.inArtigo, l.byArmazem);
                 var linhaStock = new tbStocks_Model();
                 // A missing stock row is created with zeros so the restored quantity has a row to
@@ -497,8 +496,19 @@ namespace Logic.Zensazo
                 {
                     linhaStock = listaStock.FirstOrDefault();
                 }
-                linhaStock.nuStock += (decimal)l.nuQuantidade;
-                a.nuStock_Real += l.nuQuantidade;
+                if (!logicaArtigos.DevolveStokcArtigo(l.inArtigo).loStock)
+                {
+                    if (doc.loStock_Entrada)
+                    {
+                        linhaStock.nuStock -= (decimal)l.nuQuantidade;
+                        a.nuStock_Real -= l.nuQuantidade;
+                    }
+                    else
+                    {
+                        linhaStock.nuStock += (decimal)l.nuQuantidade;
+                        a.nuStock_Real += l.nuQuantidade;
+                    }
+                }
 
                 adicionado = logicaStock.AtualizaRegisto(linhaStock, out msg);
                 if (!adicionado)
@@ -518,7 +528,7 @@ namespace Logic.Zensazo
             }
 
             // The line is deleted only after the stock and article are restored. If the delete
-            // fails, the stock has already been increased.
+            // fails, the stock has already been changed.
             adicionado = ApagaLinha(new tbVendas_Linhas_Model() { inCodigo = inCodigo }, out msg);
             if (!adicionado)
             {

@@ -3556,7 +3556,8 @@ namespace Logic.Tests
         [Fact]
         public void LinhasDeVendaComStockMatriculaEApagadasComDevolucao()
         {
-            BaseDados.Executa("gestoc", Preparacao + ";INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teMatricula) VALUES ('Z1FT',30,77,'2026-03-02','AA-11-22')");
+            BaseDados.Executa("gestoc", Preparacao + ";INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, teMatricula) VALUES ('Z1FT',30,77,'2026-03-02','AA-11-22')" +
+                ";DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1NC'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, loStock_Movimenta, loStock_Entrada) VALUES ('Z1NC','Nota de crédito Z1',0,1,1)");
             var (ids, posicao, matricula, outraMatricula, apagou, semLinhas) = AspNet.Executa(() =>
             {
                 var logic = new tbVendas_Linhas_Logic();
@@ -3567,6 +3568,9 @@ namespace Logic.Tests
                 var porMatricula = logic.DevolveRegistosMatricula(30, "Z1FT", "AA-11-22").Count;
                 var outra = logic.DevolveRegistosMatricula(30, "Z1FT", "ZZ-99-99").Count;
                 var ok = logic.ApagaLinha(novas[0], out _);
+                var devolvida = logic.AdicionaLinha(new List<tbVendas_Linhas_Model> {
+                    new tbVendas_Linhas_Model { teDocumento_Tipo = "Z1NC", inDocumento_Numero = 30, inArtigo = 9101, byArmazem = 1, teReferencia = "Z1-FLT", nuQuantidade = 3, inEntidade = 77 } }, out _);
+                ok &= logic.ApagaLinha(devolvida[0], out _);
                 var vazio = logic.AdicionaLinha(new List<tbVendas_Linhas_Model>(), out string msg).Count + ":" + msg;
                 return (novas.Count, a1, porMatricula, outra, ok, vazio);
             });
