@@ -115,6 +115,7 @@ namespace Logic.Zensazo
         {
             string caminhoFinal = "";
             string diretorio ="";
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
 
             // First() throws if the global setting has no rows.
             string pastaBase = new Zensazo.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
@@ -144,9 +145,9 @@ namespace Logic.Zensazo
             {
 
                 string ficheiro = System.IO.Path.GetFileName(lastFileAdded.FullName);
-                // Splits on '.', so only the parts before the first and second dots are used.
+                // Splits on '.', so only the part before the first dot is used.
                 var filename = ficheiro.Split('.').GetValue(0);
-                var fileExt = ficheiro.Split('.').GetValue(1);
+                var fileExt = System.IO.Path.GetExtension(ficheiro);
 
                 string filenameNotExtension = filename.ToString();
                 // Removes "<registo>_" to leave the sequence number. For example, "42_03" becomes
@@ -182,7 +183,7 @@ namespace Logic.Zensazo
                 string pastaDoc = lastFileAdded.FullName.Substring(0, lastFileAdded.FullName.IndexOf(registoCombustivel + "_"));
 
                 saiMensagem = "OK";
-                // tipo is appended directly after the number, with nothing added in between.
+                // tipo is appended directly after the number; it already carries its leading dot.
                 caminhoFinal = pastaDoc + registoCombustivel + "_" + id + tipo;
               
             }
