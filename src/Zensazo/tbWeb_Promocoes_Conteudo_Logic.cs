@@ -60,7 +60,7 @@ namespace Logic.Zensazo
             string caminhoFisico = HostingEnvironment.MapPath(caminhoRelativo);
             List<tbWeb_Promocoes_Model> promocao;
             int registos;
-            promocao = new tbWeb_Promocoes_Logic().DevolveRegistos(inCodigo, DateTime.MinValue, DateTime.MinValue, null, null, out registos);
+            promocao = new tbWeb_Promocoes_Logic().DevolveRegistos(inCodigo > 0 ? inCodigo : inPromocao, DateTime.MinValue, DateTime.MinValue, null, null, out registos);
 
             if (promocao == null || !promocao.Any())
             {
@@ -107,6 +107,7 @@ namespace Logic.Zensazo
         {
             if (tipo != null && tipo.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
                 throw new ArgumentException("Tipo de ficheiro inválido.");
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
 
             string caminho = "";
             string caminhoServidor = "";
@@ -135,7 +136,7 @@ namespace Logic.Zensazo
             {
                 string ultimoFicheiro = Path.GetFileName(file.FullName);
                 var nomeSplit = ultimoFicheiro.Split('.').GetValue(0);
-                var extensionSplit = ultimoFicheiro.Split('.').GetValue(1);
+                var extensionSplit = Path.GetExtension(ultimoFicheiro);
                 string nomeFicheiroSalvaguarda = nomeSplit.ToString();
                 string tmNomeFicheiroSalvaguarda = System.Text.RegularExpressions.Regex.Replace(nomeFicheiroSalvaguarda, promocao + "_", "");
                 int suc;
