@@ -9,5 +9,6 @@ namespace Model.AnaliseGrafica
         public int NumeroRegistos { get; set; }
 
         public string GafricoBackgroung { get; set; }
+        public string GafricoBorder { get; set; }
     }
 }

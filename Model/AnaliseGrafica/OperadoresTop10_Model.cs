@@ -6,5 +6,6 @@ namespace Model.AnaliseGrafica
         public string teNome { get; set; }
         public decimal moTotal { get; set; }
         public string GafricoBackgroung { get; set; }
+        public string GafricoBorder { get; set; }
     }
 }

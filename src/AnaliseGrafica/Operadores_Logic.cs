@@ -72,10 +72,8 @@ namespace Logic.AnaliseGrafica
                 // empty colour file throws on the first row.
                 if (p >= cores.Count)
                     p = 0;
-                // The second assignment overwrites this one, so the property ends up holding the
-                // border colour.
                 function.GafricoBackgroung = cores[p].Backgroung;
-                function.GafricoBackgroung = cores[p].Border;
+                function.GafricoBorder = cores[p].Border;
                 p++;
             }
             return lista;
@@ -94,7 +92,7 @@ namespace Logic.AnaliseGrafica
                 if (p >= cores.Count)
                     p = 0;
                 function.GafricoBackgroung = cores[p].Backgroung;
-                function.GafricoBackgroung = cores[p].Border;
+                function.GafricoBorder = cores[p].Border;
                 p++;
             }
             return lista;

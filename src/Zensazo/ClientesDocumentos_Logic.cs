@@ -88,8 +88,7 @@ namespace Logic.Zensazo
                 if (u >= cores.Count)
                     u = 0;
                 vendedoresTotais.GafricoBackgroung = cores[u].Backgroung;
-                // Overwrites the background just set, so the field holds the border colour.
-                vendedoresTotais.GafricoBackgroung = cores[u].Border;
+                vendedoresTotais.GafricoBorder = cores[u].Border;
                 u++;
             }
 

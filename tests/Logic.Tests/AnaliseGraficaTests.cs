@@ -93,11 +93,11 @@ namespace Logic.Tests
                 var seis = logic.TopVendasUltimos6Meses(1);
                 var mes = logic.DevolveOperadorVendas(8602).Single(t => t.inAno == DateTime.Now.Year && t.inMes == DateTime.Now.Month).moTotal;
                 return (string.Join(",", ano.Select(o => o.byOperador + ":" + o.teNome + ":" + o.moTotal.ToString("0"))),
-                    string.Join(";", ano.Select(o => o.GafricoBackgroung)),
+                    string.Join(";", ano.Select(o => o.GafricoBackgroung + "|" + o.GafricoBorder)),
                     string.Join(",", seis.Select(o => o.teNome)), mes, logic.DevolveOperadorVendas(8699).Count);
             });
             Assert.Equal("8602:AnaGraf Rui:70000000000,8601:AnaGraf Ana:50000000000", r.Item1);
-            Assert.Equal("rgba(54, 162, 235, 1);rgba(255, 99, 132, 1)", r.Item2);
+            Assert.Equal("rgba(54, 162, 235, 0.2)|rgba(54, 162, 235, 1);rgba(255, 99, 132, 0.2)|rgba(255, 99, 132, 1)", r.Item2);
             Assert.Equal("AnaGraf Rui", r.Item3);
             Assert.Equal(40000000000m, r.Item4);
             Assert.Equal(0, r.Item5);

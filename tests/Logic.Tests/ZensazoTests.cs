@@ -300,7 +300,7 @@ namespace Logic.Tests
                 var lista = new ClientesDocumentos_Logic().EncomendasUltimos15Dias();
                 return (lista.Count, lista.Last().NumeroRegistos, lista[12].NumeroRegistos, lista.Sum(d => d.NumeroRegistos),
                     lista.First().DataDocumento.ToString("yyyy-MM-dd"), lista.Last().DataDocumento.ToString("yyyy-MM-dd"),
-                    lista.Last().GafricoBackgroung + ";" + lista[11].GafricoBackgroung + ";" + lista[8].GafricoBackgroung);
+                    lista.Last().GafricoBackgroung + "|" + lista.Last().GafricoBorder + ";" + lista[11].GafricoBackgroung + ";" + lista[8].GafricoBackgroung);
             });
             Assert.Equal(15, dias);
             Assert.Equal(2, hoje);
@@ -308,7 +308,7 @@ namespace Logic.Tests
             Assert.Equal(3, total);
             Assert.Equal(DateTime.Today.AddDays(-14).ToString("yyyy-MM-dd"), primeira);
             Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), ultima);
-            Assert.Equal("rgba(54, 162, 235, 1);rgba(75, 192, 192, 1);rgba(54, 162, 235, 1)", cores);
+            Assert.Equal("rgba(54, 162, 235, 0.2)|rgba(54, 162, 235, 1);rgba(75, 192, 192, 0.2);rgba(54, 162, 235, 0.2)", cores);
         }
 
         [Fact]
