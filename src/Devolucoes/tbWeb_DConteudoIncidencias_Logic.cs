@@ -183,6 +183,7 @@ namespace Logic.Devolucoes
         /// </summary>
         private string ConstroiCaminhoFotoSemDocumento(int incidencia, string tipo, out string saiMensagem)
         {
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             string caminho = "";
             string caminhoDocs = "";
             // The base folder comes from the global setting "Viaturas;Dossiers;Pasta"; First
@@ -205,7 +206,7 @@ namespace Logic.Devolucoes
             {
                 string numeroIndicer = Path.GetFileName(efpatro.FullName);
                 object nume = numeroIndicer.Split('.').GetValue(0);
-                object ext = numeroIndicer.Split('.').GetValue(1);
+                object ext = Path.GetExtension(numeroIndicer);
                 string incidencText = nume.ToString();
                 // Strips the "incidencia_" prefix to keep the counter, e.g. "57_03" for incident
                 // 57 gives "03", and the next name is "57_04"; 9 becomes "10" with no leading
@@ -241,8 +242,8 @@ namespace Logic.Devolucoes
             else
             {
                 saiMensagem = "OK";
-                // An empty folder starts the sequence at "_01"; tipo is appended directly, so it
-                // must already hold any dot it needs.
+                // An empty folder starts the sequence at "_01"; tipo already carries its leading
+                // dot at this point.
                 caminho = diDestino.FullName + "\\" + incidencia + "_01" + tipo;
             }
             // Rejects a built path that falls outside the incident folder, for example when the
@@ -256,6 +257,7 @@ namespace Logic.Devolucoes
         /// </summary>
         private string ConstroiCaminhoFotoTemporaria(string guidUnico, int incidencia, string tipo, out string saiMensagem)
         {
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             string caminho = "";
             string caminhoDocs = "";
             var caminhoPath = new Zensazo.tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
@@ -276,7 +278,7 @@ namespace Logic.Devolucoes
             {
                 string numeroIndicer = Path.GetFileName(efpatro.FullName);
                 object nume = numeroIndicer.Split('.').GetValue(0);
-                object ext = numeroIndicer.Split('.').GetValue(1);
+                object ext = Path.GetExtension(numeroIndicer);
                 string incidencText = nume.ToString();
                 string indice = Regex.Replace(incidencText, incidencia + "_", "");
                 int indicee = 0;

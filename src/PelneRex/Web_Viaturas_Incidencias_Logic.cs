@@ -112,6 +112,7 @@ namespace Logic.PelneRex
         /// </summary>
         private string ConstroiCaminhoFotoSemDocumento(string matricula, int incidencia, string tipo, out string saiMensagem)
         {
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             string retorno = "";
             string t = "";
             // First() throws when the setting Viaturas;Dossiers;Pasta is missing.
@@ -135,7 +136,7 @@ namespace Logic.PelneRex
             {
                 string lastFileFullNameOnly = Path.GetFileName(lastFile.FullName);
                 object fileExample = lastFileFullNameOnly.Split('.').GetValue(0);//exemplo 1_01.jpg
-                object fileExtension = lastFileFullNameOnly.Split('.').GetValue(1);
+                object fileExtension = Path.GetExtension(lastFileFullNameOnly);
 
                 string fileExampleName = fileExample.ToString();
                 // For incidencia 1 and file 1_01.jpg this leaves "01", which parses to 1.

@@ -97,6 +97,7 @@ namespace Logic.PelneRex
         /// </summary>
         private string ConstroiCaminhoFotoSemDocumento(string matricula,int manutencao, string tipo, out string saiMensagem)
         {
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             string caminho = "";
             string globalCaminholocalDossiers = "";
 
@@ -131,10 +132,9 @@ namespace Logic.PelneRex
             if (fileLastModified != null)
             {
                 string nomeFicheiro = Path.GetFileName(fileLastModified.FullName);
-                // Only the first two dot-separated parts are used. A file name without a dot
-                // throws IndexOutOfRange here.
+                // Only the part before the first dot and the extension are used.
                 object ficheiro = nomeFicheiro.Split('.').GetValue(0);
-                object extensaoFicheiro = nomeFicheiro.Split('.').GetValue(1);
+                object extensaoFicheiro = Path.GetExtension(nomeFicheiro);
                 string nomeTemporario = ficheiro.ToString();
                 // Strips the "<manutencao>_" prefix from the base name, so "42_07" leaves "07".
                 // The pattern is built from digits only, so no regex characters need escaping.
@@ -175,8 +175,7 @@ namespace Logic.PelneRex
                 string cam = fileLastModified.FullName.Substring(0, k);
 
                 saiMensagem = "OK";
-                // The type is appended directly with no dot, so callers must pass it with its
-                // leading dot, e.g. ".jpg".
+                // The type is appended as is; it already carries its leading dot at this point.
                 caminho = cam + manutencao.ToString() + "_" + proximoId + tipo;
             }
             else

@@ -1578,6 +1578,7 @@ namespace Logic.RececaoAtiva
         /// </summary>
         private string ConstroiCaminhoFoto(string matricula, DateTime dt, int doc, string tipo, string tipoDocumento, out string saiMensagem)
         {
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
 
             string caminhoFinal = "";
             string caminhotemp = "";
@@ -1617,11 +1618,9 @@ namespace Logic.RececaoAtiva
                 saiMensagem = "13.8.2";
                 string aux1 = Path.GetFileName(ultimoficheiro.FullName);
                 saiMensagem = "13.8.3";
-                // GetValue(1) throws if the last file has no dot in its name. The exception
-                // reaches the caller's catch, which logs it and reports a path error.
                 object aux2 = aux1.Split('.').GetValue(0);
                 saiMensagem = "13.8.4";
-                object imagem2 = aux1.Split('.').GetValue(1);
+                object imagem2 = Path.GetExtension(aux1);
                 saiMensagem = "13.8.5";
                 string aux22 = aux2.ToString();
                 saiMensagem = "13.8.6";
@@ -2193,6 +2192,7 @@ namespace Logic.RececaoAtiva
         /// </summary>
         private string ConstroiCaminhoFotoSemDocumento(string matricula, int mensagem, string tipo, out string saiMensagem)
         {
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
 
             string caminhoFinal = "";
             string caminhotemp = "";
@@ -2224,7 +2224,7 @@ namespace Logic.RececaoAtiva
 
                 object aux2 = aux1.Split('.').GetValue(0);
 
-                object imagem2 = aux1.Split('.').GetValue(1);
+                object imagem2 = Path.GetExtension(aux1);
                 string aux22 = aux2.ToString();
 
                 // Removes "<mensagem>_" from the last file name. Example: "7_02" with mensagem 7

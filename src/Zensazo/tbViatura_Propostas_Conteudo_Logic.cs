@@ -123,6 +123,7 @@ namespace Logic.Zensazo
         /// </summary>
         private string ConstroiCaminhoFoto(int proposta, string tipoProposta, string tipo, out string saiMensagem)
         {
+            if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             var caminhoFicheiro = "";
             var caminhoDossiers = "";
             // First() throws if the global setting is absent.
@@ -152,7 +153,7 @@ namespace Logic.Zensazo
 
                 // The name is split on '.', so only the part before the first dot is used.
                 var somenteNomeFoto = ficheiro.Split('.').GetValue(0);
-                var ext = ficheiro.Split('.').GetValue(1);
+                var ext = Path.GetExtension(ficheiro);
 
 
                 var nomeFicheiro = somenteNomeFoto.ToString();
@@ -188,8 +189,7 @@ namespace Logic.Zensazo
                 fotoNomeB = maxfoto.FullName.Substring(0, maxfoto.FullName.IndexOf(proposta + "_"));
 
                 saiMensagem = "OK";
-                // tipo is appended with no dot, so the caller's extension must already include it
-                // for a normal file name.
+                // tipo is appended as is; it already carries its leading dot at this point.
                 caminhoFicheiro = fotoNomeB + proposta + "_" + novo + tipo;
             }
             else
