@@ -198,10 +198,9 @@ namespace Logic.Devolucoes
             }
 
             caminho = diDestino.FullName;
-            // The last file by descending full name is taken as the highest number, ignoring
-            // Thumbs files; the order is by text, so "9" sorts after "10" once numbers pass two
-            // digits.
-            FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
+            // The last file by name length, then by descending full name, is taken as the highest
+            // number, ignoring Thumbs files, so "100" sorts after "99".
+            FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
             if (efpatro != null)
             {
                 string numeroIndicer = Path.GetFileName(efpatro.FullName);
@@ -273,7 +272,7 @@ namespace Logic.Devolucoes
             }
 
             caminho = diDestino.FullName;
-            FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
+            FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
             if (efpatro != null)
             {
                 string numeroIndicer = Path.GetFileName(efpatro.FullName);

@@ -126,7 +126,7 @@ namespace Logic.PelneRex
             FileInfo fileLastModified =
                     directory.GetFiles()
                     .Where(x => !x.FullName.Contains("Thumbs"))
-                    .OrderByDescending(p => p.FullName)
+                    .OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName)
                     .FirstOrDefault();
 
             if (fileLastModified != null)

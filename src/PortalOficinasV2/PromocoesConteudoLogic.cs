@@ -132,7 +132,7 @@ namespace Logic.PortalOficinasV2
 
             caminho = dirInfo.FullName;
             if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
-            FileInfo ultimoFicheiroCriado = dirInfo.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
+            FileInfo ultimoFicheiroCriado = dirInfo.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
 
             if (ultimoFicheiroCriado != null)
             {

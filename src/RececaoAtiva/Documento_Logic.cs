@@ -1609,7 +1609,7 @@ namespace Logic.RececaoAtiva
             saiMensagem = "13.7";
             // The newest file is taken as the highest full name in descending order. Windows
             // thumbnail cache files are skipped so they never count as the last photo.
-            var ultimoficheiro = dir.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
+            var ultimoficheiro = dir.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
 
             saiMensagem = "13.8";
             if (ultimoficheiro != null)
@@ -2214,7 +2214,7 @@ namespace Logic.RececaoAtiva
 
             caminhoFinal = dir.FullName;
 
-            var ultimoficheiro = dir.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
+            var ultimoficheiro = dir.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
 
             if (ultimoficheiro != null)
             {

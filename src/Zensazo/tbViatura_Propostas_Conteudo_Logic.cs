@@ -144,7 +144,7 @@ namespace Logic.Zensazo
             // Picks the file whose full name sorts last, skipping Thumbs files. The sort is by
             // text, so "proposta_10" comes before "proposta_9".
             var maxfoto = (from x in di.GetFiles().Where(x => !x.FullName.Contains("Thumbs"))
-                           orderby x.FullName descending
+                           orderby Path.GetFileNameWithoutExtension(x.Name).Length descending, x.FullName descending
                            select x).FirstOrDefault();
 
             if (maxfoto != null)

@@ -134,11 +134,11 @@ namespace Logic.Zensazo
 
             caminhoFinal = mydir.FullName;
 
-            // Picks the last file by full path in descending string order, skipping Thumbs files.
-            // Two-digit zero padding keeps 01 to 99 in numeric order.
+            // Picks the last file by name length, then by full path in descending string order,
+            // skipping Thumbs files. Two-digit zero padding keeps 01 to 99 in numeric order.
             System.IO.FileInfo lastFileAdded = mydir.GetFiles()
                                          .Where(x => !x.FullName.Contains("Thumbs"))
-                                         .OrderByDescending(p => p.FullName)
+                                         .OrderByDescending(p => System.IO.Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName)
                                          .FirstOrDefault();
             
             if (lastFileAdded != null)

@@ -128,7 +128,7 @@ namespace Logic.Zensazo
 
             FileInfo file = dInfo.GetFiles()
             .Where(x=>!x.FullName.Contains("Thumbs"))
-            .OrderByDescending(p => p.FullName) //Orderd by name
+            .OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName) //Orderd by name
             .FirstOrDefault();
 
 

@@ -143,7 +143,7 @@ namespace Logic.GestocOnline.Data.Notificacoes
             if (!string.IsNullOrEmpty(tipo) && !tipo.StartsWith(".")) tipo = "." + tipo;
             // Files are sorted by name in descending order so the highest sequence comes first;
             // thumbnail files are skipped.
-            var lastFile = di.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => p.FullName).FirstOrDefault();
+            var lastFile = di.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
             if (lastFile != null)
             {
                 var k = Path.GetFileName(lastFile.FullName);
