@@ -43,9 +43,9 @@ namespace Logic.Pos
                 step2 = "5";
                 step = "Delete Existing Files";
                 step2 = "5.1";
-                // Every PDF in ReportsTemp is removed, not just earlier copies of this document.
-                // That includes files produced by the other Constroi methods.
-                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath+"\\ReportsTemp\\","*.pdf");
+                // Only an earlier copy of this document is removed, so files returned to other
+                // callers stay in place.
+                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath+"\\ReportsTemp\\",Path.GetFileName(pathReport));
                 foreach (String file in files)
                 {
                     // Each file is opened and closed with iTextSharp before it is deleted. A file
@@ -62,8 +62,7 @@ namespace Logic.Pos
                     }
                     System.IO.File.Delete(file);
                 };
-                // The export runs after the cleanup, so the file created here is the only one the
-                // cleanup in this call leaves in place.
+                // The export runs after the cleanup, so the cleanup never removes the new file.
                 step = "Export to file: " + pathReport;
                 step2 = "6 - "+pathReport;
                 Report.ExportToDisk(ExportFormatType.PortableDocFormat, pathReport);
@@ -152,7 +151,7 @@ namespace Logic.Pos
                 step2 = "5";
                 step = "Delete Existing Files";
                 step2 = "5.1";
-                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", "*.pdf");
+                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", Path.GetFileName(pathReport));
                 foreach (String file in files)
                 {
                     System.IO.File.Delete(file);
@@ -236,7 +235,7 @@ namespace Logic.Pos
                 step2 = "5";
                 step = "Delete Existing Files";
                 step2 = "5.1";
-                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", "*.pdf");
+                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", Path.GetFileName(pathReport));
                 foreach (String file in files)
                 {
                     System.IO.File.Delete(file);
@@ -317,7 +316,7 @@ namespace Logic.Pos
                 step2 = "5";
                 step = "Delete Existing Files";
                 step2 = "5.1";
-                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", "*.pdf");
+                string[] files = System.IO.Directory.GetFiles(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", Path.GetFileName(pathReport));
                 foreach (String file in files)
                 {
                     System.IO.File.Delete(file);

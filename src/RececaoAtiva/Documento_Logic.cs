@@ -2721,7 +2721,7 @@ namespace Logic.RececaoAtiva
                 step = "Delete Existing Files";
                 //Delete Existing Files
                 errorNum = "5.1";
-                string[] files = Directory.GetFiles(HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", "*.pdf");
+                string[] files = Directory.GetFiles(HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\", Path.GetFileName(path));
                 foreach (string f in files)
                 {
                     File.Delete(f);
@@ -2772,7 +2772,7 @@ namespace Logic.RececaoAtiva
                 step = "Delete Existing Files";
                 //Delete Existing Files
                 errorNum = "5.1";
-                string[] files = Directory.GetFiles(HostingEnvironment.ApplicationPhysicalPath + "ReportsTemp\\", "*.pdf");
+                string[] files = Directory.GetFiles(HostingEnvironment.ApplicationPhysicalPath + "ReportsTemp\\", Path.GetFileName(path));
                 foreach (string f in files)
                 {
                     File.Delete(f);

@@ -20,7 +20,7 @@ namespace Logic.Tests
         [Fact]
         public void DocumentoEFechoDeOperadorExportadosParaPdf()
         {
-            var (documento, textoDocumento, fecho, documentoApagado, textoFecho, erro) = AspNet.Executa(() =>
+            var (documento, textoDocumento, fecho, documentoMantido, textoFecho, erro) = AspNet.Executa(() =>
             {
                 var logic = new DocumentoLogic();
                 var caminho = logic.ConstroiRelatorio("FT_A4.rpt", "FT", 4712, 2);
@@ -30,14 +30,14 @@ namespace Logic.Tests
                 string mensagem = "";
                 try { logic.ConstroiRelatorioRecibo("POST_Falta.rpt", "RE", 1); }
                 catch (Exception e) { mensagem = e.Message; }
-                return (caminho, texto, caminhoFecho, !File.Exists(caminho), textoFecho, mensagem);
+                return (caminho, texto, caminhoFecho, File.Exists(caminho), textoFecho, mensagem);
             });
             Assert.EndsWith("FT_4712.pdf", documento);
             Assert.Contains("Documento_Tipo: FT", textoDocumento);
             Assert.Contains("Documento_Numero: 4712", textoDocumento);
             Assert.Contains("Copia: 2", textoDocumento);
             Assert.EndsWith("20260305183015_3_7.pdf", fecho);
-            Assert.True(documentoApagado);
+            Assert.True(documentoMantido);
             Assert.Contains("Data: 05-03-2026", textoFecho);
             Assert.Contains("Operador: 7", textoFecho);
             Assert.Contains("Filial: 3", textoFecho);
