@@ -701,7 +701,7 @@ namespace Logic.RececaoAtiva
             }
             // Order and requisition references are written only when this setting is "true" (any
             // case). Otherwise the stored values are left as they were.
-            var encomendaRequisicao = configLogic.DevolveRegistoUnico("RececaoAtiva_EncomendaRequisicao").Valor.ToLower() == "true";
+            var encomendaRequisicao = configLogic.DevolveRegistoUnico("RececaoAtiva_EncomendaRequisicao").Valor?.ToLower() == "true";
             if (encomendaRequisicao)
             {
                 cabecalho.teEncomenda = modelo.Encomenda == null ? "" : modelo.Encomenda;

@@ -1330,7 +1330,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             string subject = cabecalho.TipoDocumento == docGestEnc ? "Encomenda Nr ## " : "Orçamento Nr ##";
             string ssl = new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_UsaSSL").Valor;
             Configuracoes_Logic configLogic = new Configuracoes_Logic();
-            bool mandaEmailClientes = new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_EnviaEmailClientes").Valor.ToLower() == "true";
+            bool mandaEmailClientes = new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_EnviaEmailClientes").Valor?.ToLower() == "true";
             string destino = "";
             if (mandaEmailClientes)
                 destino = clientesModel.teMail + ";" + utilizador.Email;
@@ -1369,7 +1369,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             decimal totalLiquido = linhasEncomenda.Sum(x => x.TotalLiquido);
             decimal totalIva = linhasEncomenda.Sum(x => x.TotalIva); 
             decimal total = linhasEncomenda.Sum(x => x.Total);
-            bool paramMostraPvp = new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_EmailMostraPvp").Valor.ToLower() == "true";
+            bool paramMostraPvp = new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_EmailMostraPvp").Valor?.ToLower() == "true";
             string metodoPag = "<br/>Entidade:" + entidade + " <br/> Referencia: " + referencia + " <br/> Montante: " + valor;
             if (!bool.Parse(entidadeRefereciaAtivo)) metodoPag = "";
             string body = "";
@@ -1488,7 +1488,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             decimal totalLiquido = linhasEncomenda.Sum(x => x.TotalLiquido);
             decimal totalIva = linhasEncomenda.Sum(x => x.TotalIva);
             decimal total = linhasEncomenda.Sum(x => x.Total);
-            bool paramMostraPvp = new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_EmailMostraPvp").Valor.ToLower() == "true";
+            bool paramMostraPvp = new Configuracoes_Logic().DevolveRegistoUnico("PortalVendedores_EmailMostraPvp").Valor?.ToLower() == "true";
             string metodoPag = "<br/>Entidade:" + entidade + " <br/> Referencia: " + referencia + " <br/> Montante: " + valor;
             if (!bool.Parse(entidadeRefereciaAtivo)) metodoPag = "";
             string body = "";
