@@ -240,10 +240,10 @@ namespace Logic.Sucata.Protocolos
 
             // With the first branch, the price is net plus VAT, rounded to 2 decimals. Example:
             // Preco 10.00 with TaxaIva 23 gives 10 × 1.23 = 12.30.
-            if (regPublicacoes.moPercentagem > 0)
+            if (regPublicacoes.moPercentagem <= 0)
                 preco = Math.Round(regArtigo.Preco * (1 + (regArtigo.TaxaIva / 100)),2);
             else
-                preco = Math.Round(regArtigo.Preco * (1 + (regPublicacoes.moPercentagem * 100)) * (1 + (regArtigo.TaxaIva / 100)), 2);
+                preco = Math.Round(regArtigo.Preco * (1 + (regPublicacoes.moPercentagem / 100)) * (1 + (regArtigo.TaxaIva / 100)), 2);
 
             // The title is the description, then the reference, then every non-empty catalogue
             // field of every catalogue row. Each piece is followed by a space, so the raw title
