@@ -89,12 +89,14 @@ namespace Logic.Zensazo
         /// </summary>
         public bool OfiAdicionaRegistos(tbTempos_Model modelo, bool ponto, out string saiMensagem)
         {
+            // The field is set on each call, to the time-clock database when ponto is true and to
+            // the main database otherwise, so an earlier call with ponto does not carry over.
             if (ponto)
             {
-                // Replaces the field for the rest of this instance's life, so later calls on the
-                // same object also use the time-clock database.
                 tbTempos_Dal = new Dal.Zensazo.tbTempos_Dal(new Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazoPonto").Valor);
             }
+            else
+                tbTempos_Dal = new tbTempos_Dal(new Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
 
             var tempoAberto = DevolveRegistos(modelo.inFuncionario, DateTime.MinValue, DateTime.MinValue, string.Empty, 0, true).ToList();
             if (tempoAberto.Count() > 1)
