@@ -200,12 +200,12 @@ namespace Logic.Devolucoes
             caminho = diDestino.FullName;
             // The last file by name length, then by descending full name, is taken as the highest
             // number, ignoring Thumbs files, so "100" sorts after "99".
-            FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
-            if (efpatro != null)
+            FileInfo ultimoFicheiro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
+            if (ultimoFicheiro != null)
             {
-                string numeroIndicer = Path.GetFileName(efpatro.FullName);
-                object nume = numeroIndicer.Split('.').GetValue(0);
-                object ext = Path.GetExtension(numeroIndicer);
+                string nomeFicheiro = Path.GetFileName(ultimoFicheiro.FullName);
+                object nume = nomeFicheiro.Split('.').GetValue(0);
+                object ext = Path.GetExtension(nomeFicheiro);
                 string incidencText = nume.ToString();
                 // Strips the "incidencia_" prefix to keep the counter, e.g. "57_03" for incident
                 // 57 gives "03", and the next name is "57_04"; 9 becomes "10" with no leading
@@ -229,12 +229,12 @@ namespace Logic.Devolucoes
                 else
                 {
                     Random rnd = new Random();
-                    int month = rnd.Next(0, 100);
-                    indice = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + month.ToString();
+                    int aleatorio = rnd.Next(0, 100);
+                    indice = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + aleatorio.ToString();
                 }
                 // The folder part is cut where "incidencia_" first appears in the full path, so
                 // the new file lands beside the existing one.
-                string auxCaminho = efpatro.FullName.Substring(0, efpatro.FullName.IndexOf(incidencia + "_"));
+                string auxCaminho = ultimoFicheiro.FullName.Substring(0, ultimoFicheiro.FullName.IndexOf(incidencia + "_"));
                 saiMensagem = "OK";
                 caminho = auxCaminho + incidencia + "_" + indice + tipo;
             }
@@ -272,12 +272,12 @@ namespace Logic.Devolucoes
             }
 
             caminho = diDestino.FullName;
-            FileInfo efpatro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
-            if (efpatro != null)
+            FileInfo ultimoFicheiro = diDestino.GetFiles().Where(x => !x.FullName.Contains("Thumbs")).OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName).FirstOrDefault();
+            if (ultimoFicheiro != null)
             {
-                string numeroIndicer = Path.GetFileName(efpatro.FullName);
-                object nume = numeroIndicer.Split('.').GetValue(0);
-                object ext = Path.GetExtension(numeroIndicer);
+                string nomeFicheiro = Path.GetFileName(ultimoFicheiro.FullName);
+                object nume = nomeFicheiro.Split('.').GetValue(0);
+                object ext = Path.GetExtension(nomeFicheiro);
                 string incidencText = nume.ToString();
                 string indice = Regex.Replace(incidencText, incidencia + "_", "");
                 int indicee = 0;
@@ -296,10 +296,10 @@ namespace Logic.Devolucoes
                 else
                 {
                     Random rnd = new Random();
-                    int month = rnd.Next(0, 100);
-                    indice = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + month.ToString();
+                    int aleatorio = rnd.Next(0, 100);
+                    indice = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + aleatorio.ToString();
                 }
-                string auxCaminho = efpatro.FullName.Substring(0, efpatro.FullName.IndexOf(incidencia + "_"));
+                string auxCaminho = ultimoFicheiro.FullName.Substring(0, ultimoFicheiro.FullName.IndexOf(incidencia + "_"));
                 saiMensagem = "OK";
                 caminho = auxCaminho + incidencia + "_" + indice + tipo;
             }

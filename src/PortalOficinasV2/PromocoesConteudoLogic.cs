@@ -139,9 +139,9 @@ namespace Logic.PortalOficinasV2
 
 
                 string file = Path.GetFileName(ultimoFicheiroCriado.FullName);
-                var oauth2 = file.Split('.').GetValue(0);
+                var nomeSemExtensao = file.Split('.').GetValue(0);
                 var ext = Path.GetExtension(file);
-                string number = oauth2.ToString();
+                string number = nomeSemExtensao.ToString();
 
 
 
@@ -163,8 +163,8 @@ namespace Logic.PortalOficinasV2
                 }
                 else
                 {
-                    Random basestr = new Random();
-                    int next = basestr.Next(0, 100);
+                    Random random = new Random();
+                    int next = random.Next(0, 100);
                     numberString = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + next.ToString();
 
                 }

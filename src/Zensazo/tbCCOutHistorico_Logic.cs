@@ -75,9 +75,9 @@ namespace Logic.Zensazo
             documentosLista.inNumerador = novoNumerador;
             documentosLista.teNumExterno = novoNumerador.ToString();
             string teFiliais_Numeradores = "";
-            foreach (var delegado in filiaisListagem)
+            foreach (var filial in filiaisListagem)
             {
-                teFiliais_Numeradores += delegado + ";";
+                teFiliais_Numeradores += filial + ";";
             }
             // Drops the trailing ';' added by the loop. Split always yields at least one item, so
             // the string is never empty here.

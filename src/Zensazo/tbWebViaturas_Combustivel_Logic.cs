@@ -174,8 +174,8 @@ namespace Logic.Zensazo
                 else
                 {
                     Random rnd2 = new Random();
-                    int month = rnd2.Next(0, 100);
-                    id = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + month;
+                    int aleatorio = rnd2.Next(0, 100);
+                    id = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + aleatorio;
                 }
 
                 // Keeps the path up to the first "<registo>_", so the new file goes in the same

@@ -173,8 +173,8 @@ namespace Logic.GestocOnline.Data.Notificacoes
                 else
                 {
                     Random rnd = new Random();
-                    int month = rnd.Next(0, 100);
-                    sb = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + month.ToString();
+                    int aleatorio = rnd.Next(0, 100);
+                    sb = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + aleatorio.ToString();
                 }
 
 
