@@ -52,7 +52,6 @@ namespace Logic.GestocOnline.ValdaZo.Configuracoes.Classes
         public List<Configuracoes_Model> DevolveRegistosContido(string id)
         {
             var loteList = Translates.ToLogicObject(configuracoesDal.DevolveRegistos(ficheiroConfiguracoes, id));
-            var loteId = loteList.Select(l => l.Id).FirstOrDefault();
             return loteList;
         }
     }
