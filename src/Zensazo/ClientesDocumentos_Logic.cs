@@ -59,10 +59,9 @@ namespace Logic.Zensazo
 
         public List<DocumentosClientesUltimos15Dias_Model> EncomendasUltimos15Dias()
         {
-            string documentos = documentosEncomendas;
             List<CoresGraficos_Model> cores = ListaCoresXml();
             string ficheiroSql = pastaFicheirosSql + "/Documentos_Ultimos15Dias.sql";
-            List<DocumentosClientesUltimos15Dias_Model> lista = ClientesDocumentosDal.DocumentosUltimos15Dias(ficheiroSql, documentos);
+            List<DocumentosClientesUltimos15Dias_Model> lista = ClientesDocumentosDal.DocumentosUltimos15Dias(ficheiroSql, documentosEncomendas);
 
             List<DocumentosClientesUltimos15Dias_Model> listaAux = new List<DocumentosClientesUltimos15Dias_Model>();
             // Round-tripping through the short date string drops the time, so dates compare as
@@ -82,13 +81,13 @@ namespace Logic.Zensazo
                 listaAux.Add(aux);
             }
             int u = 0;
-            foreach (DocumentosClientesUltimos15Dias_Model vendedoresTotais in listaAux)
+            foreach (DocumentosClientesUltimos15Dias_Model dia in listaAux)
             {
                 // Colours cycle by day index; an empty colour file throws here.
                 if (u >= cores.Count)
                     u = 0;
-                vendedoresTotais.GafricoBackgroung = cores[u].Backgroung;
-                vendedoresTotais.GafricoBorder = cores[u].Border;
+                dia.GafricoBackgroung = cores[u].Backgroung;
+                dia.GafricoBorder = cores[u].Border;
                 u++;
             }
 

@@ -163,10 +163,10 @@ namespace Logic.Zensazo
         /// Permite realizar uma análise Quantitativa ao Fornecedor de acordo com os perfis definidos no file de configurações de acesso à GestAo.<br></br>
         /// A análise é realizada de acordo com a configuração definida no perfil do fornecedor (Grupo/Subgrupo/Marca/Grupo Stock).
         /// </summary>
-        /// <param name="idClinte">ID da Fornecedork</param>
+        /// <param name="idFornecedor">ID da Fornecedork</param>
         /// <param name="tipoAnaliseDescricao">Tipo da Análise</param>
         /// <returns></returns>
-        public List<Model.AnaliseGrafica.FornecedoresQuantitativaQualitativa_Model> AnaliseQuantitativa(int idClinte, out string tipoAnaliseDescricao)
+        public List<Model.AnaliseGrafica.FornecedoresQuantitativaQualitativa_Model> AnaliseQuantitativa(int idFornecedor, out string tipoAnaliseDescricao)
         {
             // A new configuration reader is created per call, so the analysis settings are read
             // fresh each time. This differs from Clientes_Logic, which reads them once per
@@ -217,17 +217,17 @@ namespace Logic.Zensazo
             // true marks this as the quantitative analysis; AnaliseQualitativa passes false with
             // the same SQL files. Sort field and direction come from the quantitative
             // configuration keys.
-            return analisesFornecedorDAL.DevolveAnaliseFornecedor(idClinte, true, campoOrdenacao, tipoOrdenacao, ficheiroSql);
+            return analisesFornecedorDAL.DevolveAnaliseFornecedor(idFornecedor, true, campoOrdenacao, tipoOrdenacao, ficheiroSql);
         }
 
         /// <summary>
         /// Permite realizar uma análise Qualitativa ao Fornecedor de acordo com os perfis definidos no file de configurações de acesso à GestAo.<br></br>
         /// A análise é realizada de acordo com a configuração definida no perfil do fornecedor (Grupo/Subgrupo/Marca/Grupo Stock).
         /// </summary>
-        /// <param name="idClinte">ID da Fornecedork</param>
+        /// <param name="idFornecedor">ID da Fornecedork</param>
         /// <param name="tipoAnaliseDescricao">Tipo da Análise</param>
         /// <returns></returns>
-        public List<Model.AnaliseGrafica.FornecedoresQuantitativaQualitativa_Model> AnaliseQualitativa(int idClinte, out string tipoAnaliseDescricao)
+        public List<Model.AnaliseGrafica.FornecedoresQuantitativaQualitativa_Model> AnaliseQualitativa(int idFornecedor, out string tipoAnaliseDescricao)
         {
             // Mirrors AnaliseQuantitativa but reads the qualitative configuration keys.
             var configuracaoLogic = new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic();
@@ -272,7 +272,7 @@ namespace Logic.Zensazo
                 return new List<Model.AnaliseGrafica.FornecedoresQuantitativaQualitativa_Model>();
 
             // false selects the qualitative form of the same query files.
-            return analisesFornecedorDAL.DevolveAnaliseFornecedor(idClinte, false, campoOrdenacao, tipoOrdenacao, ficheiroSql);
+            return analisesFornecedorDAL.DevolveAnaliseFornecedor(idFornecedor, false, campoOrdenacao, tipoOrdenacao, ficheiroSql);
         }
 
         /// <summary>

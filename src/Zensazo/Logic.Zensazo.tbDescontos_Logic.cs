@@ -1037,21 +1037,21 @@ namespace Logic.Zensazo
             incremento = false;
             if (descontoDevolvido.nuIncremento < 0 || descontoDevolvido.nuIncremento > 0)
             {
-                decimal erroDadoPelaCorrecao = 0;
+                decimal valorIncremento = 0;
 
                 if (usaMargemAlta)
                 {
                     // As a margin, 20 on a base of 100 gives 100 / (1 - 0.20) - 100 = 25, so the
                     // price becomes 125 and 20 % of 125 is the margin. Without usaMargemAlta the
                     // same 20 adds only 20.
-                    erroDadoPelaCorrecao = ((precoBase / (1 - (decimal)(descontoDevolvido.nuIncremento / 100)) - precoBase));
+                    valorIncremento = ((precoBase / (1 - (decimal)(descontoDevolvido.nuIncremento / 100)) - precoBase));
                 }
                 else
                 {
-                    erroDadoPelaCorrecao = precoBase * (decimal)descontoDevolvido.nuIncremento / 100;
+                    valorIncremento = precoBase * (decimal)descontoDevolvido.nuIncremento / 100;
                 }
 
-                precoBase += erroDadoPelaCorrecao;
+                precoBase += valorIncremento;
                 // Here the markup itself is not rounded. Only the reported precoIliquido is
                 // rounded, and the discounts below work on the unrounded price.
                 precoIliquido = Math.Round(precoBase, 2);
@@ -1156,18 +1156,18 @@ namespace Logic.Zensazo
             {
                 if (descontoPelaQuantidade.nuIncremento < 0 || descontoPelaQuantidade.nuIncremento > 0)
                 {
-                    decimal erroDadoPelaCorrecao = 0;
+                    decimal valorIncremento = 0;
 
                     if (usaMargemAlta)
                     {
-                        erroDadoPelaCorrecao = ((precoBase / (1 - (decimal)(descontoPelaQuantidade.nuIncremento / 100)) - precoBase));
+                        valorIncremento = ((precoBase / (1 - (decimal)(descontoPelaQuantidade.nuIncremento / 100)) - precoBase));
                     }
                     else
                     {
-                        erroDadoPelaCorrecao = precoBase * (decimal)descontoPelaQuantidade.nuIncremento / 100;
+                        valorIncremento = precoBase * (decimal)descontoPelaQuantidade.nuIncremento / 100;
                     }
 
-                    precoBase += erroDadoPelaCorrecao;
+                    precoBase += valorIncremento;
                     precoIliquido = Math.Round(precoBase, 2);
                     incremento = true;
                 }
@@ -1212,18 +1212,18 @@ namespace Logic.Zensazo
                 // ValidaDescontoPermiteMargemAlta using the rule's own values.
                 if (descontoDevolvido.nuIncremento < 0 || descontoDevolvido.nuIncremento > 0)
                 {
-                    decimal erroDadoPelaCorrecao = 0;
+                    decimal valorIncremento = 0;
 
                     if (usaMargemAlta)
                     {
-                        erroDadoPelaCorrecao = ((precoBase / (1 - (decimal)(descontoDevolvido.nuIncremento / 100)) - precoBase));
+                        valorIncremento = ((precoBase / (1 - (decimal)(descontoDevolvido.nuIncremento / 100)) - precoBase));
                     }
                     else
                     {
-                        erroDadoPelaCorrecao = precoBase * (decimal)descontoDevolvido.nuIncremento / 100;
+                        valorIncremento = precoBase * (decimal)descontoDevolvido.nuIncremento / 100;
                     }
 
-                    precoBase += erroDadoPelaCorrecao;
+                    precoBase += valorIncremento;
                     precoIliquido = Math.Round(precoBase, 2);
                     incremento = true;
                 }
@@ -1312,18 +1312,18 @@ namespace Logic.Zensazo
             incremento = false;
             if (descontoDevolvido.nuIncremento < 0 || descontoDevolvido.nuIncremento > 0)
             {
-                decimal erroDadoPelaCorrecao = 0;
+                decimal valorIncremento = 0;
 
                 if (usaMargemAlta)
                 {
-                    erroDadoPelaCorrecao = ((precoBase / (1 - (decimal)(descontoDevolvido.nuIncremento / 100)) - precoBase));
+                    valorIncremento = ((precoBase / (1 - (decimal)(descontoDevolvido.nuIncremento / 100)) - precoBase));
                 }
                 else
                 {
-                    erroDadoPelaCorrecao = precoBase * (decimal)descontoDevolvido.nuIncremento / 100;
+                    valorIncremento = precoBase * (decimal)descontoDevolvido.nuIncremento / 100;
                 }
 
-                precoBase += erroDadoPelaCorrecao;
+                precoBase += valorIncremento;
                 precoIliquido = Math.Round(precoBase, 2);
                 incremento = true;
             }

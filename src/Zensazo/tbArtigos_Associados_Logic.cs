@@ -35,8 +35,8 @@ namespace Logic.Zensazo
         {
             // The query is read from a file in this folder, so renaming or moving
             // tbArtigos_Associados.sql breaks this read.
-            string nomeFuncao = _pastaFicheirosSql + "tbArtigos_Associados.sql";
-            return _tbArtigos_Associados_Dal.DevolveRegistos(inArtigo, nomeFuncao);
+            string ficheiroSql = _pastaFicheirosSql + "tbArtigos_Associados.sql";
+            return _tbArtigos_Associados_Dal.DevolveRegistos(inArtigo, ficheiroSql);
         }
     }
 }

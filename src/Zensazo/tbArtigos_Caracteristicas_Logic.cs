@@ -31,8 +31,8 @@ namespace Logic.Zensazo
         /// </summary>
         public List<tbArtigos_Caracteristicas_Model> DevolveRegistos(int inNumero, int inArtigo, string teDescricao)
         {
-            string nomeFuncao = pastaFicheirosSql + "tbArtigos_Caracteristicas.sql";
-            return tbArtigosCaracteristicasDal.DevolveRegistos(inNumero, inArtigo, teDescricao, nomeFuncao);
+            string ficheiroSql = pastaFicheirosSql + "tbArtigos_Caracteristicas.sql";
+            return tbArtigosCaracteristicasDal.DevolveRegistos(inNumero, inArtigo, teDescricao, ficheiroSql);
         }
 
         /// <summary>

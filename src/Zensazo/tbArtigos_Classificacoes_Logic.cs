@@ -30,8 +30,8 @@ namespace Logic.Zensazo
         /// </summary>
         public List<tbArtigos_Classificacoes_Model> DevolveRegistos(int id, string designacao, int? pagina, int? numeroRegistos)
         {
-            string nomeFuncao = pastaFicheirosSql + "tbArtigos_Classificacoes.sql";
-            return tbArtigosClassificacoesDal.DevolveRegistos(id, designacao, pagina, numeroRegistos, nomeFuncao);
+            string ficheiroSql = pastaFicheirosSql + "tbArtigos_Classificacoes.sql";
+            return tbArtigosClassificacoesDal.DevolveRegistos(id, designacao, pagina, numeroRegistos, ficheiroSql);
         }
         /// <summary>
         /// This read passes no query file path, unlike DevolveRegistos.

@@ -27,8 +27,8 @@ namespace Logic.Zensazo
         /// </summary>
         public List<tbArtigos_Grupos_Model> DevolveRegistos(int id, string designacao, int? pagina, int? numeroRegistos)
         {
-            string nomeFuncao = pastaFicheirosSql + "tbArtigos_Grupos.sql";
-            return tbArtigosGruposDal.DevolveRegistos(id, designacao, pagina, numeroRegistos, nomeFuncao);
+            string ficheiroSql = pastaFicheirosSql + "tbArtigos_Grupos.sql";
+            return tbArtigosGruposDal.DevolveRegistos(id, designacao, pagina, numeroRegistos, ficheiroSql);
         }
     }
 }

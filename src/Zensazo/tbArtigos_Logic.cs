@@ -510,7 +510,7 @@ namespace Logic.Zensazo
 
         /// <summary>
         /// Fetches products for an explicit list of ids using the instance connection, and prices
-        /// them with usaMargemAlta. temPrecoLiquido is read but never applied to the prices.
+        /// them with usaMargemAlta. The client's loValor_Liquido flag is not applied to the prices.
         /// </summary>
         public List<tbArtigos_Model> DevolveRegistosListaIds(List<int> idsArtigos, bool? calculaDescontos, bool? stockArmazens, int? idCliente, bool usaMargemAlta)
         {
@@ -524,12 +524,10 @@ namespace Logic.Zensazo
                 var dadosCliente = logCliente.DevolveRegistos(string.Empty, idCliente.GetValueOrDefault(), string.Empty, null, null, null, null, string.Empty, string.Empty, null, null);
                 string teCategoria = "";
                 int byPreco = 0;
-                bool temPrecoLiquido = false;
                 if (dadosCliente.Any() && idCliente > 0)
                 {
                     teCategoria = dadosCliente.First().teCategoria;
                     byPreco = dadosCliente.First().byPreco;
-                    temPrecoLiquido = dadosCliente.First().loValor_Liquido;
                 }
                 foreach (var item in retorno)
                 {

@@ -39,9 +39,9 @@ namespace Logic.Zensazo
             // With no document type configured, nothing is written and 0 is returned. Callers
             // treat 0 as failure, not as an entry number.
             if (documentosListagem == null || !documentosListagem.Any()) return 0;
-            tbCCOutDocumentos_Model documentosLista = documentosListagem.First();
+            tbCCOutDocumentos_Model documento = documentosListagem.First();
             int novoNumerador = 0;
-            string[] filiaisListagem = documentosLista.teFiliais_Numeradores.Split(';');
+            string[] filiaisListagem = documento.teFiliais_Numeradores.Split(';');
             // teFiliais_Numeradores holds "branch;counter;counter" for each branch, so the counter
             // sits just after the branch id. Example: "1;40;40;2;17;17" with branch 2 gives index 4
             // and new number 18. A missing branch gives index 0.
@@ -51,7 +51,7 @@ namespace Logic.Zensazo
             if (indiceFilial > 0 && filiaisListagem.Count() > indiceFilial)
                 novoNumerador = int.Parse(filiaisListagem[indiceFilial]) + 1;
             else
-                novoNumerador = documentosLista.inNumerador + 1;
+                novoNumerador = documento.inNumerador + 1;
             modelo.inDocNumero = novoNumerador;
             modelo.teDocNumExterno = novoNumerador.ToString();
             modelo.byTipo = 1;
@@ -72,8 +72,8 @@ namespace Logic.Zensazo
                 filiaisListagem[indiceFilial] = novoNumerador.ToString();
                 filiaisListagem[indiceFilial + 1] = novoNumerador.ToString();
             }
-            documentosLista.inNumerador = novoNumerador;
-            documentosLista.teNumExterno = novoNumerador.ToString();
+            documento.inNumerador = novoNumerador;
+            documento.teNumExterno = novoNumerador.ToString();
             string teFiliais_Numeradores = "";
             foreach (var filial in filiaisListagem)
             {
@@ -82,16 +82,16 @@ namespace Logic.Zensazo
             // Drops the trailing ';' added by the loop. Split always yields at least one item, so
             // the string is never empty here.
             teFiliais_Numeradores = teFiliais_Numeradores.Substring(0, teFiliais_Numeradores.Length - 1);
-            documentosLista.teFiliais_Numeradores = teFiliais_Numeradores;
-            sucesso = tbCCOutDocumentosLogic.AlteraRegisto(documentosLista, out saiMensagem);
+            documento.teFiliais_Numeradores = teFiliais_Numeradores;
+            sucesso = tbCCOutDocumentosLogic.AlteraRegisto(documento, out saiMensagem);
             if (!sucesso) return 0;
             tbFinanceiros_Linhas_Logic tbFinanceiros_Linhas_Logic = new tbFinanceiros_Linhas_Logic();
             Dal.Zensazo.tbFinanceiros_Linhas_Dal tbFinanceiros_Linhas_Dal = new Dal.Zensazo.tbFinanceiros_Linhas_Dal(con);
             int rubrica = 0;
             decimal pagar = 0;
             decimal receber = 0;
-            decimal receber_Iva_Valor = 0;
-            decimal pagar_Iva_Valor = 0;
+            decimal receberLiquido = 0;
+            decimal pagarLiquido = 0;
             bool lo_Contrapartida = false;
             // Posts exactly two lines. Line 1 pays moTotal on the movement's rubric, and line 2
             // receives the same amount on rubric 70 as the counterpart, so the two lines balance.
@@ -102,8 +102,8 @@ namespace Logic.Zensazo
                     rubrica = modelo.nmRubricaMovimento;
                     pagar = modelo.moTotal;
                     receber = 0;
-                    receber_Iva_Valor = 0;
-                    pagar_Iva_Valor = modelo.moTotal;
+                    receberLiquido = 0;
+                    pagarLiquido = modelo.moTotal;
                     lo_Contrapartida = false;
                 }
                 else if(linha == 2)
@@ -111,8 +111,8 @@ namespace Logic.Zensazo
                     rubrica = 70;
                     pagar = 0;
                     receber = modelo.moTotal;
-                    receber_Iva_Valor = modelo.moTotal;
-                    pagar_Iva_Valor = 0;
+                    receberLiquido = modelo.moTotal;
+                    pagarLiquido = 0;
                     lo_Contrapartida = true;
                 }
                 // VAT rate and VAT values are zero, so the net amount equals the gross amount on
@@ -141,9 +141,9 @@ namespace Logic.Zensazo
                     moReceber = receber,
                     nuIva_Taxa = 0,
                     moReceber_Iva_Valor = 0,
-                    moReceber_Liquido = receber_Iva_Valor,
+                    moReceber_Liquido = receberLiquido,
                     moPagar_Iva_Valor = 0,
-                    moPagar_Liquido = pagar_Iva_Valor,
+                    moPagar_Liquido = pagarLiquido,
                     byOperador = modelo.byOperador_Numero,
                     loContrapartida = lo_Contrapartida,
                     loImpressao = false,
@@ -159,14 +159,14 @@ namespace Logic.Zensazo
             // one.
             var numerario = new Configuracoes_Logic().DevolveRegistoUnico("Pos_MeioPagamentoEntradaTesouraria").Valor;
             var outros = new Configuracoes_Logic().DevolveRegistoUnico("Pos_MeioPagamentoSaidaTesouraria").Valor;
-            var terminal = modelo.moDebito > 0 ? numerario : outros;
+            var tipoMovimento = modelo.moDebito > 0 ? numerario : outros;
             // FirstOrDefault returns null when the movement type has no document, and 0 is then
             // returned.
-            tbConDocumentos_Model tbConDocumentos_Model = new tbConDocumentos_Logic(con).DevolveRegistos(terminal, 0).FirstOrDefault();
+            tbConDocumentos_Model tbConDocumentos_Model = new tbConDocumentos_Logic(con).DevolveRegistos(tipoMovimento, 0).FirstOrDefault();
             if (tbConDocumentos_Model == null) return 0;
             tbConMovimentos_Model tbConMovimentos_Model = new tbConMovimentos_Model
             {
-                teMovTipo = terminal,
+                teMovTipo = tipoMovimento,
                 inMovNumero = tbConDocumentos_Model.inNumerador + 1,
                 teMovNumExterno = Convert.ToString(tbConDocumentos_Model.inNumerador + 1),
                 teDescricao = modelo.teDescricao,
@@ -241,8 +241,8 @@ namespace Logic.Zensazo
                 inNumerador = tbConDocumentos_Model.inNumerador + 1,
             };
             // This uses con, the same connection the counter was read from.
-            bool docMoeda = new tbConDocumentos_Logic(con).AtualizaRegisto(updDoc, out saiMensagem);
-            if (!docMoeda) return 0;
+            bool contadorAtualizado = new tbConDocumentos_Logic(con).AtualizaRegisto(updDoc, out saiMensagem);
+            if (!contadorAtualizado) return 0;
             // Returns the new entry number, which is at least 1 on success.
             return novoNumerador;
         }

@@ -309,7 +309,7 @@ namespace Logic.Zensazo
                                 teDescricao = modelo.teDocumento_Tipo + " Nº " + modelo.inDocumento_Numero.ToString(),
                                 teConta = meioLiquidacao.teConta,
                                 teConDescricao = meioLiquidacao.teConDescricao,
-                                bySeccao = (int)meioLiquidacao.bySeccao,
+                                bySeccao = meioLiquidacao.bySeccao,
                                 teSecDescricao = meioLiquidacao.teSecDescricao,
                                 byRubrica = conDocumento.byRubrica,
                                 teRubDescricao = conDocumento.teRubDescricao,
@@ -347,8 +347,8 @@ namespace Logic.Zensazo
                                 inDocNumero = modelo.inDocumento_Numero,
                                 teDevTipo = "",
                                 inDevNumero = 0,
-                                byOperador = (int)modelo.byOperador,
-                                byPerfil = (int)meioLiquidacao.byPerfil,
+                                byOperador = modelo.byOperador,
+                                byPerfil = meioLiquidacao.byPerfil,
                                 loLetra = meioLiquidacao.loLetra,
                                 teLetTipo = "",
                                 inLetNumero = 0,
@@ -357,7 +357,7 @@ namespace Logic.Zensazo
                                 inCatDias = 0,
                                 teCCTipo = modelo.teDocumento_Tipo,
                                 inCCNumero = documentoCCForModel.inNumerador,
-                                byFilial = (int)modelo.byFilial,
+                                byFilial = modelo.byFilial,
                                 inDocDocumentacao = 0,
                                 teTransferencia_Tipo = "",
                                 inTransferencia_Numero = 0,
@@ -475,16 +475,16 @@ namespace Logic.Zensazo
                                     nuDesconto_Linha_Primeiro_Percentagem = lin.nuDesconto_Linha_Primeiro_Percentagem,
                                     nuIva_Taxa = lin.nuIva_Taxa,
                                     moPreco_Unitario_Bruto = lin.preco,
-                                    moPreco_Unitario_Descontado = (decimal)lin.preco,
-                                    moPreco_Unitario_Liquido = (decimal)(lin.preco * ((lin.nuIva_Taxa / 100) + 1)),
-                                    moPreco_Total_Bruto = (decimal)(lin.moPreco_Unitario_Bruto) * lin.quantidade,
-                                    moPreco_Total_Descontado = (decimal)(lin.preco) * lin.quantidade,
-                                    moPreco_Total_Liquido = (decimal)(lin.preco) * (((decimal)lin.nuIva_Taxa / 100) + 1) * (decimal)lin.quantidade,
-                                    moDesconto_Linha_Unitario_Valor = Math.Round((decimal)(lin.moPreco_Unitario_Bruto - lin.preco), 2),
-                                    moDesconto_Linha_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco),
-                                    moDesconto_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco) * (decimal)lin.quantidade,
-                                    moIva_Unitario_Valor = (decimal)(lin.preco * (lin.nuIva_Taxa / 100)),
-                                    moIva_Total_Valor = (decimal)lin.preco * ((decimal)lin.nuIva_Taxa / 100) * (decimal)lin.quantidade,
+                                    moPreco_Unitario_Descontado = lin.preco,
+                                    moPreco_Unitario_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1),
+                                    moPreco_Total_Bruto = lin.moPreco_Unitario_Bruto * lin.quantidade,
+                                    moPreco_Total_Descontado = lin.preco * lin.quantidade,
+                                    moPreco_Total_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1) * lin.quantidade,
+                                    moDesconto_Linha_Unitario_Valor = Math.Round(lin.moPreco_Unitario_Bruto - lin.preco, 2),
+                                    moDesconto_Linha_Total_Valor = lin.moPreco_Unitario_Bruto - lin.preco,
+                                    moDesconto_Total_Valor = (lin.moPreco_Unitario_Bruto - lin.preco) * lin.quantidade,
+                                    moIva_Unitario_Valor = lin.preco * (lin.nuIva_Taxa / 100),
+                                    moIva_Total_Valor = lin.preco * (lin.nuIva_Taxa / 100) * lin.quantidade,
                                     moPreco_Medio = lin.moPreco_Medio,
                                     dhData = DateTime.Now,
                                     dhData_Execucao = DateTime.Now,
@@ -500,11 +500,11 @@ namespace Logic.Zensazo
                                 };
 
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
-                                var mensagemErro = tbComprasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
+                                var codigosLinhas = tbComprasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
                                 // An empty result or an element equal to 0 marks a failed line,
                                 // and the method then returns 0 with the line error.
-                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
+                                if (!codigosLinhas.Any() || codigosLinhas.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
                                     return 0;
@@ -530,17 +530,17 @@ namespace Logic.Zensazo
                                     nuDesconto_Percentagem = lin.nuDesconto_Percentagem,
                                     nuDesconto_Linha_Primeiro_Percentagem = lin.nuDesconto_Linha_Primeiro_Percentagem,
                                     nuIva_Taxa = lin.nuIva_Taxa,
-                                    moPreco_Unitario_Bruto = (decimal)lin.preco,
-                                    moPreco_Unitario_Descontado = (decimal)lin.preco,
-                                    moPreco_Unitario_Liquido = (decimal)(lin.preco * ((lin.nuIva_Taxa / 100) + 1)),
-                                    moPreco_Total_Bruto = (decimal)(lin.moPreco_Unitario_Bruto) * lin.quantidade,
-                                    moPreco_Total_Descontado = (decimal)(lin.preco) * lin.quantidade,
-                                    moPreco_Total_Liquido = (decimal)(lin.preco) * (((decimal)lin.nuIva_Taxa / 100) + 1) * (decimal)lin.quantidade,
-                                    moDesconto_Linha_Unitario_Valor = Math.Round((decimal)(lin.moPreco_Unitario_Bruto - lin.preco), 2),
-                                    moDesconto_Linha_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco),
-                                    moDesconto_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco) * (decimal)lin.quantidade,
-                                    moIva_Unitario_Valor = (decimal)(lin.preco * (lin.nuIva_Taxa / 100)),
-                                    moIva_Total_Valor = (decimal)lin.preco * ((decimal)lin.nuIva_Taxa / 100) * (decimal)lin.quantidade,
+                                    moPreco_Unitario_Bruto = lin.preco,
+                                    moPreco_Unitario_Descontado = lin.preco,
+                                    moPreco_Unitario_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1),
+                                    moPreco_Total_Bruto = lin.moPreco_Unitario_Bruto * lin.quantidade,
+                                    moPreco_Total_Descontado = lin.preco * lin.quantidade,
+                                    moPreco_Total_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1) * lin.quantidade,
+                                    moDesconto_Linha_Unitario_Valor = Math.Round(lin.moPreco_Unitario_Bruto - lin.preco, 2),
+                                    moDesconto_Linha_Total_Valor = lin.moPreco_Unitario_Bruto - lin.preco,
+                                    moDesconto_Total_Valor = (lin.moPreco_Unitario_Bruto - lin.preco) * lin.quantidade,
+                                    moIva_Unitario_Valor = lin.preco * (lin.nuIva_Taxa / 100),
+                                    moIva_Total_Valor = lin.preco * (lin.nuIva_Taxa / 100) * lin.quantidade,
                                     moPreco_Medio = lin.moPreco_Medio,
                                     dhData = DateTime.Now,
                                     dhData_Execucao = DateTime.Now,
@@ -557,9 +557,9 @@ namespace Logic.Zensazo
                                 };
 
                                 tbComprasGuiasLinhasModelo.Add(tbComprasGuiasLinhasModel);
-                                var mensagemErro = tbComprasGuiasLinhasLogic.AdicionaLinha(tbComprasGuiasLinhasModelo, out var mensagemErroLogico);
+                                var codigosLinhas = tbComprasGuiasLinhasLogic.AdicionaLinha(tbComprasGuiasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
+                                if (!codigosLinhas.Any() || codigosLinhas.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
                                     return 0;
@@ -586,16 +586,16 @@ namespace Logic.Zensazo
                                     nuDesconto_Linha_Primeiro_Percentagem = lin.nuDesconto_Linha_Primeiro_Percentagem,
                                     nuIva_Taxa = lin.nuIva_Taxa,
                                     moPreco_Unitario_Bruto = lin.moPreco_Unitario_Bruto,
-                                    moPreco_Unitario_Descontado = (decimal)lin.preco,
-                                    moPreco_Unitario_Liquido = (decimal)(lin.preco * ((lin.nuIva_Taxa / 100) + 1)),
-                                    moPreco_Total_Bruto = (decimal)(lin.moPreco_Unitario_Bruto) * lin.quantidade,
-                                    moPreco_Total_Descontado = (decimal)(lin.preco) * lin.quantidade,
-                                    moPreco_Total_Liquido = (decimal)(lin.preco) * (((decimal)lin.nuIva_Taxa / 100) + 1) * (decimal)lin.quantidade,
-                                    moDesconto_Linha_Unitario_Valor = Math.Round((decimal)(lin.moPreco_Unitario_Bruto - lin.preco), 2),
-                                    moDesconto_Linha_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco),
-                                    moDesconto_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco) * (decimal)lin.quantidade,
-                                    moIva_Unitario_Valor = (decimal)(lin.preco * (lin.nuIva_Taxa / 100)),
-                                    moIva_Total_Valor = (decimal)lin.preco * ((decimal)lin.nuIva_Taxa / 100) * (decimal)lin.quantidade,
+                                    moPreco_Unitario_Descontado = lin.preco,
+                                    moPreco_Unitario_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1),
+                                    moPreco_Total_Bruto = lin.moPreco_Unitario_Bruto * lin.quantidade,
+                                    moPreco_Total_Descontado = lin.preco * lin.quantidade,
+                                    moPreco_Total_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1) * lin.quantidade,
+                                    moDesconto_Linha_Unitario_Valor = Math.Round(lin.moPreco_Unitario_Bruto - lin.preco, 2),
+                                    moDesconto_Linha_Total_Valor = lin.moPreco_Unitario_Bruto - lin.preco,
+                                    moDesconto_Total_Valor = (lin.moPreco_Unitario_Bruto - lin.preco) * lin.quantidade,
+                                    moIva_Unitario_Valor = lin.preco * (lin.nuIva_Taxa / 100),
+                                    moIva_Total_Valor = lin.preco * (lin.nuIva_Taxa / 100) * lin.quantidade,
                                     moPreco_Medio = lin.moPreco_Medio,
                                     dhData = DateTime.Now,
                                     dhData_Execucao = DateTime.Now,
@@ -612,9 +612,9 @@ namespace Logic.Zensazo
                                 };
 
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
-                                var mensagemErro = tbComprasEncomendasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
+                                var codigosLinhas = tbComprasEncomendasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
+                                if (!codigosLinhas.Any() || codigosLinhas.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
                                     return 0;
@@ -864,7 +864,7 @@ namespace Logic.Zensazo
                                 teDescricao = modelo.teDocumento_Tipo + " Nº " + modelo.inDocumento_Numero.ToString(),
                                 teConta = meioLiquidacao.teConta,
                                 teConDescricao = meioLiquidacao.teConDescricao,
-                                bySeccao = (int)meioLiquidacao.bySeccao,
+                                bySeccao = meioLiquidacao.bySeccao,
                                 teSecDescricao = meioLiquidacao.teSecDescricao,
                                 byRubrica = conDocumento.byRubrica,
                                 teRubDescricao = conDocumento.teRubDescricao,
@@ -902,8 +902,8 @@ namespace Logic.Zensazo
                                 inDocNumero = modelo.inDocumento_Numero,
                                 teDevTipo = "",
                                 inDevNumero = 0,
-                                byOperador = (int)modelo.byOperador,
-                                byPerfil = (int)meioLiquidacao.byPerfil,
+                                byOperador = modelo.byOperador,
+                                byPerfil = meioLiquidacao.byPerfil,
                                 loLetra = meioLiquidacao.loLetra,
                                 teLetTipo = "",
                                 inLetNumero = 0,
@@ -912,7 +912,7 @@ namespace Logic.Zensazo
                                 inCatDias = 0,
                                 teCCTipo = modelo.teDocumento_Tipo,
                                 inCCNumero = inDocumento_Numero,
-                                byFilial = (int)modelo.byFilial,
+                                byFilial = modelo.byFilial,
                                 inDocDocumentacao = 0,
                                 teTransferencia_Tipo = "",
                                 inTransferencia_Numero = 0,
@@ -1023,16 +1023,16 @@ namespace Logic.Zensazo
                                     nuDesconto_Linha_Primeiro_Percentagem = lin.nuDesconto_Linha_Primeiro_Percentagem,
                                     nuIva_Taxa = lin.nuIva_Taxa,
                                     moPreco_Unitario_Bruto = lin.preco,
-                                    moPreco_Unitario_Descontado = (decimal)lin.preco,
-                                    moPreco_Unitario_Liquido = (decimal)(lin.preco * ((lin.nuIva_Taxa / 100) + 1)),
-                                    moPreco_Total_Bruto = (decimal)(lin.moPreco_Unitario_Bruto) * lin.quantidade,
-                                    moPreco_Total_Descontado = (decimal)(lin.preco) * lin.quantidade,
-                                    moPreco_Total_Liquido = (decimal)(lin.preco) * (((decimal)lin.nuIva_Taxa / 100) + 1) * (decimal)lin.quantidade,
-                                    moDesconto_Linha_Unitario_Valor = Math.Round((decimal)(lin.moPreco_Unitario_Bruto - lin.preco), 2),
-                                    moDesconto_Linha_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco),
-                                    moDesconto_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco) * (decimal)lin.quantidade,
-                                    moIva_Unitario_Valor = (decimal)(lin.preco * (lin.nuIva_Taxa / 100)),
-                                    moIva_Total_Valor = (decimal)lin.preco * ((decimal)lin.nuIva_Taxa / 100) * (decimal)lin.quantidade,
+                                    moPreco_Unitario_Descontado = lin.preco,
+                                    moPreco_Unitario_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1),
+                                    moPreco_Total_Bruto = lin.moPreco_Unitario_Bruto * lin.quantidade,
+                                    moPreco_Total_Descontado = lin.preco * lin.quantidade,
+                                    moPreco_Total_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1) * lin.quantidade,
+                                    moDesconto_Linha_Unitario_Valor = Math.Round(lin.moPreco_Unitario_Bruto - lin.preco, 2),
+                                    moDesconto_Linha_Total_Valor = lin.moPreco_Unitario_Bruto - lin.preco,
+                                    moDesconto_Total_Valor = (lin.moPreco_Unitario_Bruto - lin.preco) * lin.quantidade,
+                                    moIva_Unitario_Valor = lin.preco * (lin.nuIva_Taxa / 100),
+                                    moIva_Total_Valor = lin.preco * (lin.nuIva_Taxa / 100) * lin.quantidade,
                                     moPreco_Medio = lin.moPreco_Medio,
                                     dhData = DateTime.Now,
                                     dhData_Execucao = DateTime.Now,
@@ -1048,11 +1048,11 @@ namespace Logic.Zensazo
                                 };
 
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
-                                var mensagemErro = tbComprasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
+                                var codigosLinhas = tbComprasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
                                 // An empty result or a 0 in it marks a failed line, and the
                                 // method then returns 0 with the line error.
-                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
+                                if (!codigosLinhas.Any() || codigosLinhas.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
                                     return 0;
@@ -1078,17 +1078,17 @@ namespace Logic.Zensazo
                                     nuDesconto_Percentagem = lin.nuDesconto_Percentagem,
                                     nuDesconto_Linha_Primeiro_Percentagem = lin.nuDesconto_Linha_Primeiro_Percentagem,
                                     nuIva_Taxa = lin.nuIva_Taxa,
-                                    moPreco_Unitario_Bruto = (decimal)lin.preco,
-                                    moPreco_Unitario_Descontado = (decimal)lin.preco,
-                                    moPreco_Unitario_Liquido = (decimal)(lin.preco * ((lin.nuIva_Taxa / 100) + 1)),
-                                    moPreco_Total_Bruto = (decimal)(lin.moPreco_Unitario_Bruto) * lin.quantidade,
-                                    moPreco_Total_Descontado = (decimal)(lin.preco) * lin.quantidade,
-                                    moPreco_Total_Liquido = (decimal)(lin.preco) * (((decimal)lin.nuIva_Taxa / 100) + 1) * (decimal)lin.quantidade,
-                                    moDesconto_Linha_Unitario_Valor = Math.Round((decimal)(lin.moPreco_Unitario_Bruto - lin.preco), 2),
-                                    moDesconto_Linha_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco),
-                                    moDesconto_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco) * (decimal)lin.quantidade,
-                                    moIva_Unitario_Valor = (decimal)(lin.preco * (lin.nuIva_Taxa / 100)),
-                                    moIva_Total_Valor = (decimal)lin.preco * ((decimal)lin.nuIva_Taxa / 100) * (decimal)lin.quantidade,
+                                    moPreco_Unitario_Bruto = lin.preco,
+                                    moPreco_Unitario_Descontado = lin.preco,
+                                    moPreco_Unitario_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1),
+                                    moPreco_Total_Bruto = lin.moPreco_Unitario_Bruto * lin.quantidade,
+                                    moPreco_Total_Descontado = lin.preco * lin.quantidade,
+                                    moPreco_Total_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1) * lin.quantidade,
+                                    moDesconto_Linha_Unitario_Valor = Math.Round(lin.moPreco_Unitario_Bruto - lin.preco, 2),
+                                    moDesconto_Linha_Total_Valor = lin.moPreco_Unitario_Bruto - lin.preco,
+                                    moDesconto_Total_Valor = (lin.moPreco_Unitario_Bruto - lin.preco) * lin.quantidade,
+                                    moIva_Unitario_Valor = lin.preco * (lin.nuIva_Taxa / 100),
+                                    moIva_Total_Valor = lin.preco * (lin.nuIva_Taxa / 100) * lin.quantidade,
                                     moPreco_Medio = lin.moPreco_Medio,
                                     dhData = DateTime.Now,
                                     dhData_Execucao = DateTime.Now,
@@ -1105,9 +1105,9 @@ namespace Logic.Zensazo
                                 };
 
                                 tbComprasGuiasLinhasModelo.Add(tbComprasGuiasLinhasModel);
-                                var mensagemErro = tbComprasGuiasLinhasLogic.AdicionaLinha(tbComprasGuiasLinhasModelo, out var mensagemErroLogico);
+                                var codigosLinhas = tbComprasGuiasLinhasLogic.AdicionaLinha(tbComprasGuiasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
+                                if (!codigosLinhas.Any() || codigosLinhas.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
                                     return 0;
@@ -1134,16 +1134,16 @@ namespace Logic.Zensazo
                                     nuDesconto_Linha_Primeiro_Percentagem = lin.nuDesconto_Linha_Primeiro_Percentagem,
                                     nuIva_Taxa = lin.nuIva_Taxa,
                                     moPreco_Unitario_Bruto = lin.moPreco_Unitario_Bruto,
-                                    moPreco_Unitario_Descontado = (decimal)lin.preco,
-                                    moPreco_Unitario_Liquido = (decimal)(lin.preco * ((lin.nuIva_Taxa / 100) + 1)),
-                                    moPreco_Total_Bruto = (decimal)(lin.moPreco_Unitario_Bruto) * lin.quantidade,
-                                    moPreco_Total_Descontado = (decimal)(lin.preco) * lin.quantidade,
-                                    moPreco_Total_Liquido = (decimal)(lin.preco) * (((decimal)lin.nuIva_Taxa / 100) + 1) * (decimal)lin.quantidade,
-                                    moDesconto_Linha_Unitario_Valor = Math.Round((decimal)(lin.moPreco_Unitario_Bruto - lin.preco), 2),
-                                    moDesconto_Linha_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco),
-                                    moDesconto_Total_Valor = (decimal)(lin.moPreco_Unitario_Bruto - lin.preco) * (decimal)lin.quantidade,
-                                    moIva_Unitario_Valor = (decimal)(lin.preco * (lin.nuIva_Taxa / 100)),
-                                    moIva_Total_Valor = (decimal)lin.preco * ((decimal)lin.nuIva_Taxa / 100) * (decimal)lin.quantidade,
+                                    moPreco_Unitario_Descontado = lin.preco,
+                                    moPreco_Unitario_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1),
+                                    moPreco_Total_Bruto = lin.moPreco_Unitario_Bruto * lin.quantidade,
+                                    moPreco_Total_Descontado = lin.preco * lin.quantidade,
+                                    moPreco_Total_Liquido = lin.preco * ((lin.nuIva_Taxa / 100) + 1) * lin.quantidade,
+                                    moDesconto_Linha_Unitario_Valor = Math.Round(lin.moPreco_Unitario_Bruto - lin.preco, 2),
+                                    moDesconto_Linha_Total_Valor = lin.moPreco_Unitario_Bruto - lin.preco,
+                                    moDesconto_Total_Valor = (lin.moPreco_Unitario_Bruto - lin.preco) * lin.quantidade,
+                                    moIva_Unitario_Valor = lin.preco * (lin.nuIva_Taxa / 100),
+                                    moIva_Total_Valor = lin.preco * (lin.nuIva_Taxa / 100) * lin.quantidade,
                                     moPreco_Medio = lin.moPreco_Medio,
                                     dhData = DateTime.Now,
                                     dhData_Execucao = DateTime.Now,
@@ -1160,9 +1160,9 @@ namespace Logic.Zensazo
                                 };
 
                                 tbComprasLinhasModelo.Add(tbComprasLinhasModel);
-                                var mensagemErro = tbComprasEncomendasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
+                                var codigosLinhas = tbComprasEncomendasLinhasLogic.AdicionaLinha(tbComprasLinhasModelo, out var mensagemErroLogico);
                                 saiMensagem = mensagemErroLogico;
-                                if (!mensagemErro.Any() || mensagemErro.Contains(0))
+                                if (!codigosLinhas.Any() || codigosLinhas.Contains(0))
                                 {
                                     saiMensagem = "Ocorreu um erro ao criar as Linhas. Erro:" + saiMensagem;
                                     return 0;

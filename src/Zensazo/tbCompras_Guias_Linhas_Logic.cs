@@ -80,8 +80,8 @@ namespace Logic.Zensazo
             }
 
             // The first line decides the document type for the whole batch.
-            var familiaUnica = modelo.First();
-            var tbCcFormaDocumento = new tbCCForDocumentos_Logic(con).DevolveRegistos(familiaUnica.teGuia_Tipo)
+            var primeiraLinha = modelo.First();
+            var tbCcFormaDocumento = new tbCCForDocumentos_Logic(con).DevolveRegistos(primeiraLinha.teGuia_Tipo)
                 .FirstOrDefault();
             // The lines are already inserted when this check runs. Returning an empty list here
             // does not remove them.
@@ -96,18 +96,17 @@ namespace Logic.Zensazo
             if (tbCcFormaDocumento.loStock_Movimenta)
             {
                 var artigoLogic = new tbArtigos_Logic(con);
-                var linhasStock = new tbStocks_Logic(con);
+                var stockLogic = new tbStocks_Logic(con);
                 var comprasCabecalhosLogic = new tbCompras_Cabecalhos_Logic(con);
                 var encomendasLogic = new tbCompras_Encomendas_Linhas_Logic(con);
-                // Despite its name, erro holds the success flag of each call: true means continue.
-                var erro = false;
+                var sucesso = false;
                 // Position into linhasId. It is taken from the line's position in modelo, since
                 // one id is returned for each inserted line.
-                var valor = 0;
+                var indiceLinha = 0;
                 foreach (var tbCompras_Guias_Linhas in modelo.Where(_tbCompras_Guias_Linhas =>
                     _tbCompras_Guias_Linhas.inArtigo > 0))
                 {
-                    valor = modelo.IndexOf(tbCompras_Guias_Linhas);
+                    indiceLinha = modelo.IndexOf(tbCompras_Guias_Linhas);
                     var tbArtigo = artigoLogic.DevolveArtigoGenerico(tbCompras_Guias_Linhas.inArtigo);
                     var tbCabec = comprasCabecalhosLogic.DevolveRegistos_Simplificado(tbCompras_Guias_Linhas.inGuia_Numero,
                         tbCompras_Guias_Linhas.teGuia_Tipo).FirstOrDefault();
@@ -133,7 +132,7 @@ namespace Logic.Zensazo
                         // and exit flags are left unchanged.
                         if (tbCcFormaDocumento.teCodigo == "MA")
                         {
-                            var tbMovimentosDeStock = linhasStock.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo,
+                            var tbMovimentosDeStock = stockLogic.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo,
                                 tbCompras_Guias_Linhas.byArmazem);
                             Model.Zensazo.tbStocks_Model tbStock;
                             if (!tbMovimentosDeStock.Any())
@@ -141,7 +140,7 @@ namespace Logic.Zensazo
                                 // A missing stock row for this article and warehouse is created
                                 // first with zero stock, so the subtraction below starts from 0.
                                 // For example, moving 5 gives -5 in the source warehouse.
-                                var linhas = new tbStocks_Model
+                                var novoStock = new tbStocks_Model
                                 {
                                     inArtigo = tbCompras_Guias_Linhas.inArtigo,
                                     byArmazem = tbCompras_Guias_Linhas.byArmazem,
@@ -167,15 +166,15 @@ namespace Logic.Zensazo
                                     tePreEncomendas_Fornecedor_Referencia = string.Empty
                                 };
 
-                                erro = linhasStock.NovoRegisto(linhas, out mensagemErro);
+                                sucesso = stockLogic.NovoRegisto(novoStock, out mensagemErro);
 
-                                if (!erro)
+                                if (!sucesso)
                                 {
                                     saiMensagem = "Erro ao adicionar linha stock! Erro;" + mensagemErro;
                                     return new List<int>();
                                 }
 
-                                tbStock = linhas;
+                                tbStock = novoStock;
                             }
                             else
                             {
@@ -185,8 +184,8 @@ namespace Logic.Zensazo
                             // Source side of the transfer. It is saved before the destination row
                             // is touched.
                             tbStock.nuStock -= (decimal)tbCompras_Guias_Linhas.nuQuantidade;
-                            erro = linhasStock.AtualizaRegisto(tbStock, out mensagemErro);
-                            if (!erro)
+                            sucesso = stockLogic.AtualizaRegisto(tbStock, out mensagemErro);
+                            if (!sucesso)
                             {
                                 saiMensagem = "Erro ao atualizar linha stock! Erro;" + mensagemErro;
                                 return new List<int>();
@@ -195,12 +194,12 @@ namespace Logic.Zensazo
                             // The destination warehouse comes from the document header, not from
                             // the line. The header is looked up by the line's guide number and
                             // type.
-                            var tbArmazemIn = linhasStock.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo, tbCabec.byArmazem);
+                            var tbArmazemIn = stockLogic.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo, tbCabec.byArmazem);
                             Model.Zensazo.tbStocks_Model tbStockIn;
 
                             if (!tbArmazemIn.Any())
                             {
-                                var linhas = new tbStocks_Model
+                                var novoStock = new tbStocks_Model
                                 {
                                     inArtigo = tbCompras_Guias_Linhas.inArtigo,
                                     byArmazem = tbCabec.byArmazem,
@@ -225,15 +224,15 @@ namespace Logic.Zensazo
                                     teLocalizacao = string.Empty,
                                     tePreEncomendas_Fornecedor_Referencia = string.Empty
                                 };
-                                erro = linhasStock.NovoRegisto(linhas, out mensagemErro);
+                                sucesso = stockLogic.NovoRegisto(novoStock, out mensagemErro);
 
-                                if (!erro)
+                                if (!sucesso)
                                 {
                                     saiMensagem = "Erro ao adicionar linha stock! Erro;" + mensagemErro;
                                     return new List<int>();
                                 }
 
-                                tbStockIn = linhas;
+                                tbStockIn = novoStock;
                             }
                             else
                             {
@@ -243,8 +242,8 @@ namespace Logic.Zensazo
                             // Destination side of the transfer. Source and destination change by
                             // the same quantity, so the overall total is kept.
                             tbStockIn.nuStock += (decimal)tbCompras_Guias_Linhas.nuQuantidade;
-                            erro = linhasStock.AtualizaRegisto(tbStockIn, out mensagemErro);
-                            if (!erro)
+                            sucesso = stockLogic.AtualizaRegisto(tbStockIn, out mensagemErro);
+                            if (!sucesso)
                             {
                                 saiMensagem = "Erro ao atualizar linha stock! Erro;" + mensagemErro;
                                 return new List<int>();
@@ -252,12 +251,12 @@ namespace Logic.Zensazo
                         }
                         else
                         {
-                            var tbMovimentosDeStock = linhasStock.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo,
+                            var tbMovimentosDeStock = stockLogic.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo,
                                 tbCompras_Guias_Linhas.byArmazem);
                             Model.Zensazo.tbStocks_Model tbStock;
                             if (!tbMovimentosDeStock.Any())
                             {
-                                var linhas = new tbStocks_Model
+                                var novoStock = new tbStocks_Model
                                 {
                                     inArtigo = tbCompras_Guias_Linhas.inArtigo,
                                     byArmazem = tbCompras_Guias_Linhas.byArmazem,
@@ -283,15 +282,15 @@ namespace Logic.Zensazo
                                     tePreEncomendas_Fornecedor_Referencia = string.Empty
                                 };
 
-                                erro = linhasStock.NovoRegisto(linhas, out mensagemErro);
+                                sucesso = stockLogic.NovoRegisto(novoStock, out mensagemErro);
 
-                                if (!erro)
+                                if (!sucesso)
                                 {
                                     saiMensagem = "Erro ao adicionar linha stock! Erro;" + mensagemErro;
                                     return new List<int>();
                                 }
 
-                                tbStock = linhas;
+                                tbStock = novoStock;
                             }
                             else
                             {
@@ -317,15 +316,15 @@ namespace Logic.Zensazo
 
                             // The warehouse row is saved before the article. A failure on the
                             // article leaves the warehouse change saved.
-                            erro = linhasStock.AtualizaRegisto(tbStock, out mensagemErro);
-                            if (!erro)
+                            sucesso = stockLogic.AtualizaRegisto(tbStock, out mensagemErro);
+                            if (!sucesso)
                             {
                                 saiMensagem = "Erro ao atualizar linha stock! Erro;" + mensagemErro;
                                 return new List<int>();
                             }
 
-                            erro = artigoLogic.AtualizaRegisto(tbArtigo, out mensagemErro);
-                            if (!erro)
+                            sucesso = artigoLogic.AtualizaRegisto(tbArtigo, out mensagemErro);
+                            if (!sucesso)
                             {
                                 saiMensagem = "Erro ao atualizar linha artigo! Erro;" + mensagemErro;
                                 return new List<int>();
@@ -333,9 +332,9 @@ namespace Logic.Zensazo
 
                             // The line needs its new id before AlteraCamposStock, which writes the
                             // flags back to the inserted row.
-                            tbCompras_Guias_Linhas.inCodigo = linhasId[valor];
-                            var existeErro = AlteraCamposStock(tbCompras_Guias_Linhas, out mensagemErro);
-                            if (!existeErro)
+                            tbCompras_Guias_Linhas.inCodigo = linhasId[indiceLinha];
+                            var camposAlterados = AlteraCamposStock(tbCompras_Guias_Linhas, out mensagemErro);
+                            if (!camposAlterados)
                             {
                                 saiMensagem = "Erro ao atualizar linha! Erro;" + mensagemErro;
                                 return new List<int>();
@@ -345,11 +344,11 @@ namespace Logic.Zensazo
                             // line. Here the guide number and type are passed as the document.
                             if (tbCompras_Guias_Linhas.inEncomenda_Codigo > 0)
                             {
-                                var existeErroe = encomendasLogic.AlteraCamposGuia(tbCompras_Guias_Linhas.inGuia_Numero, tbCompras_Guias_Linhas.teGuia_Tipo,
+                                var guiaAlterada = encomendasLogic.AlteraCamposGuia(tbCompras_Guias_Linhas.inGuia_Numero, tbCompras_Guias_Linhas.teGuia_Tipo,
                                     tbCompras_Guias_Linhas.inCodigo,
                                     tbCompras_Guias_Linhas.inEncomenda_Codigo, out mensagemErro);
 
-                                if (!existeErroe)
+                                if (!guiaAlterada)
                                 {
                                     saiMensagem = "Erro ao atualizar linha! Erro;" + mensagemErro;
                                     return new List<int>();
@@ -363,9 +362,9 @@ namespace Logic.Zensazo
                         // line instead of moving stock.
                         tbCompras_Guias_Linhas.loEncomenda_Entrada = tbEncomendas.loEncomenda_Entrada;
                         tbCompras_Guias_Linhas.loEncomenda_Saida = tbEncomendas.loEncomenda_Saida;
-                        tbCompras_Guias_Linhas.inCodigo = linhasId[valor];
-                        var existeErro = AlteraCamposStock(tbCompras_Guias_Linhas, out mensagemErro);
-                        if (!existeErro)
+                        tbCompras_Guias_Linhas.inCodigo = linhasId[indiceLinha];
+                        var camposAlterados = AlteraCamposStock(tbCompras_Guias_Linhas, out mensagemErro);
+                        if (!camposAlterados)
                         {
                             saiMensagem = "Erro ao atualizar linha! Erro;" + mensagemErro;
                             return new List<int>();
@@ -375,12 +374,12 @@ namespace Logic.Zensazo
                         {
                             // In this branch the order number and type are passed as the document,
                             // together with the guide line id.
-                            var existeErroe = encomendasLogic.AlteraCamposGuia(tbCompras_Guias_Linhas.inEncomenda_Numero,
+                            var guiaAlterada = encomendasLogic.AlteraCamposGuia(tbCompras_Guias_Linhas.inEncomenda_Numero,
                                 tbCompras_Guias_Linhas.teEncomenda_Tipo,
                                 tbCompras_Guias_Linhas.inCodigo,
                                 tbCompras_Guias_Linhas.inEncomenda_Codigo, out mensagemErro);
 
-                            if (!existeErroe)
+                            if (!guiaAlterada)
                             {
                                 saiMensagem = "Erro ao atualizar linha! Erro;" + mensagemErro;
                                 return new List<int>();
@@ -395,8 +394,8 @@ namespace Logic.Zensazo
             if (tbCcFormaDocumento.loPedidos_Movimenta)
             {
                 var stockArtigoLogic = new tbArtigos_Logic(con);
-                var linhasStock = new tbStocks_Logic(con);
-                var erro = false;
+                var stockLogic = new tbStocks_Logic(con);
+                var sucesso = false;
                 foreach (var tbCompras_Guias_Linhas in modelo.Where(_tbCompras_Guias_Linhas =>
                     _tbCompras_Guias_Linhas.inArtigo > 0))
                 {
@@ -408,14 +407,14 @@ namespace Logic.Zensazo
                     // As in the stock block, articles with loStock set are skipped.
                     if (!tbArtigoStock.loStock)
                     {
-                        var tbMovimentosDeStock = linhasStock.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo,
+                        var tbMovimentosDeStock = stockLogic.DevolveRegistos(tbCompras_Guias_Linhas.inArtigo,
                             tbCompras_Guias_Linhas.byArmazem);
                         Model.Zensazo.tbStocks_Model linhaArmazem;
                         // The warehouse row is created if missing so requisitions can be counted
                         // before any stock movement exists.
                         if (!tbMovimentosDeStock.Any())
                         {
-                            var linhas = new tbStocks_Model
+                            var novoStock = new tbStocks_Model
                             {
                                 inArtigo = tbCompras_Guias_Linhas.inArtigo,
                                 byArmazem = tbCompras_Guias_Linhas.byArmazem,
@@ -441,15 +440,15 @@ namespace Logic.Zensazo
                                 tePreEncomendas_Fornecedor_Referencia = string.Empty
                             };
 
-                            erro = linhasStock.NovoRegisto(linhas, out mensagemErro);
+                            sucesso = stockLogic.NovoRegisto(novoStock, out mensagemErro);
 
-                            if (!erro)
+                            if (!sucesso)
                             {
                                 saiMensagem = "Erro ao adicionar linha stock! Erro;" + mensagemErro;
                                 return new List<int>();
                             }
 
-                            linhaArmazem = linhas;
+                            linhaArmazem = novoStock;
                         }
                         else
                         {
@@ -470,15 +469,15 @@ namespace Logic.Zensazo
                             tbArtigoStock.nuRequisicoes -= tbCompras_Guias_Linhas.nuQuantidade;
                         }
 
-                        erro = linhasStock.AtualizaRegisto(linhaArmazem, out mensagemErro);
-                        if (!erro)
+                        sucesso = stockLogic.AtualizaRegisto(linhaArmazem, out mensagemErro);
+                        if (!sucesso)
                         {
                             saiMensagem = "Erro ao atualizar linha stock! Erro;" + mensagemErro;
                             return new List<int>();
                         }
 
-                        erro = stockArtigoLogic.AlteraStockArtigo(tbArtigoStock, out mensagemErro);
-                        if (!erro)
+                        sucesso = stockArtigoLogic.AlteraStockArtigo(tbArtigoStock, out mensagemErro);
+                        if (!sucesso)
                         {
                             saiMensagem = "Erro ao atualizar linha artigo! Erro;" + mensagemErro;
                             return new List<int>();

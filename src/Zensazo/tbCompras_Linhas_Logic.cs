@@ -56,9 +56,9 @@ namespace Logic.Zensazo
             // bool.Parse throws if the setting is anything other than "True" or "False",
             // case-insensitive.
             var executaProcedures = bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
-            var noAtualizaNumeradores = Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
+            var numeradoresAtualizados = Convert.ToBoolean(new GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
 
-            if (noAtualizaNumeradores)
+            if (numeradoresAtualizados)
             {
                 devolve = tbCompras_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, executaProcedures, out saiMensagem);
             }
@@ -74,10 +74,10 @@ namespace Logic.Zensazo
 
             // The document type of the first line applies to the whole batch, so every line is
             // expected to share it.
-            var conLinha = modelo.First();
+            var primeiraLinha = modelo.First();
 
             var documentosLogic = new tbCCForDocumentos_Logic(con);
-            var documento = documentosLogic.DevolveRegistos(conLinha.teDocumento_Tipo).FirstOrDefault();
+            var documento = documentosLogic.DevolveRegistos(primeiraLinha.teDocumento_Tipo).FirstOrDefault();
 
             // Reached only after the insert above, so an empty list here does not mean nothing was
             // written.
@@ -96,14 +96,14 @@ namespace Logic.Zensazo
 
                 // Index into the returned codes, one per input line. It advances for every line,
                 // including skipped lines (inArtigo <= 0), so the mapping stays aligned.
-                int numOperacao = 0;
+                int indiceLinha = 0;
 
                 foreach (var item in modelo)
                 {
                     // Lines with no article are neither stock-moved nor linked.
                     if (item.inArtigo <= 0)
                     {
-                        numOperacao++;
+                        indiceLinha++;
                         continue;
                     }
 
@@ -141,7 +141,7 @@ namespace Logic.Zensazo
                             var novaLinhaStock = new tbStocks_Model
                             {
                                 inArtigo = item.inArtigo,
-                                byArmazem = (int)item.byArmazem,
+                                byArmazem = item.byArmazem,
                                 dhData_Saida = DateTime.Now,
                                 nuPreEncomendas_Fornecedor_Desconto = 0,
                                 nuPreEncomendas_Cliente_Quantidade = 0,
@@ -211,7 +211,7 @@ namespace Logic.Zensazo
 
                         // The line's own code is needed before its stock fields and the order and
                         // delivery-note links can be written.
-                        item.inCodigo = devolve[numOperacao];
+                        item.inCodigo = devolve[indiceLinha];
 
                         string saiMensagemCamposStock;
                         bool camposAlterados = AlteraCamposStock(item, out saiMensagemCamposStock);
@@ -254,7 +254,7 @@ namespace Logic.Zensazo
                         item.loEncomenda_Saida = encomendaLinha.loEncomenda_Saida;
                         item.loGuia_Entrada = guiaLinha.loGuia_Entrada;
                         item.loGuia_Saida = guiaLinha.loGuia_Saida;
-                        item.inCodigo = devolve[numOperacao];
+                        item.inCodigo = devolve[indiceLinha];
 
                         string saiMensagemCamposStock;
                         bool camposAlterados = AlteraCamposStock(item, out saiMensagemCamposStock);
@@ -288,7 +288,7 @@ namespace Logic.Zensazo
                             }
                         }
                     }
-                    numOperacao++;
+                    indiceLinha++;
                 }
             }
 
@@ -320,7 +320,7 @@ namespace Logic.Zensazo
                             var novaLinhaStock = new tbStocks_Model
                             {
                                 inArtigo = item.inArtigo,
-                                byArmazem = (int)item.byArmazem,
+                                byArmazem = item.byArmazem,
                                 dhData_Saida = DateTime.Now,
                                 nuPreEncomendas_Fornecedor_Desconto = 0,
                                 nuPreEncomendas_Cliente_Quantidade = 0,

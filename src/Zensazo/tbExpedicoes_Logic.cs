@@ -35,14 +35,14 @@ namespace Logic.Zensazo
             // nmValorPortes stays as loaded.
             if (peso > 0 && byCodigo > 0 && reg != null && reg.Count > 0)
             {
-                var t = new tbExpedicao_Tabela_Logic();
-                var e = t.DevolveRegistos(byCodigo);
+                var tabelaLogic = new tbExpedicao_Tabela_Logic();
+                var faixasPeso = tabelaLogic.DevolveRegistos(byCodigo);
                 decimal result = 0;
 
                 // Both bounds are inclusive, and a later matching band overwrites an earlier one.
                 // With bands 0–5 and 5–10, a weight of 5 takes the 5–10 price. With no matching
                 // band the price is 0.
-                foreach (var tabela in e)
+                foreach (var tabela in faixasPeso)
                 {
                     if (peso >= tabela.nuPeso_Inferior && peso <= tabela.nuPeso_Superior)
                     {

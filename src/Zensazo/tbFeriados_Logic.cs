@@ -8,19 +8,18 @@ using System.Web;
 namespace Logic.Zensazo
 {
     /// <summary>
-    /// Logic layer for holidays. The field is named after absences but holds the holiday data
-    /// layer.
+    /// Logic layer for holidays.
     /// </summary>
     public class tbFeriados_Logic
     {
-        readonly tbFeriados_Dal tbFuncionariosAusenciasDal = new tbFeriados_Dal(new Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
+        readonly tbFeriados_Dal tbFeriadosDal = new tbFeriados_Dal(new Configuracoes_Logic().DevolveRegistoUnico("Global_ConnectionZensazo").Valor);
 
         readonly string pastaFicheirosSql = HttpContext.Current.Server.MapPath(@"~/Querys/Zensazo/");
 
         public List<tbFeriados_Model> DevolveRegistos(int inCodigo, DateTime dhData_Feriado, string teDescricao)
         {
             var pesquisa = pastaFicheirosSql + @"tbFeriados.sql";
-            return tbFuncionariosAusenciasDal.DevolveRegistos(inCodigo, dhData_Feriado, teDescricao, pesquisa);
+            return tbFeriadosDal.DevolveRegistos(inCodigo, dhData_Feriado, teDescricao, pesquisa);
         }
 
         /// <summary>
@@ -30,7 +29,7 @@ namespace Logic.Zensazo
         public List<tbFeriados_Model> DevolveRegistosIntervaloDatas(DateTime dataInicio, DateTime dataFim)
         {
             var pesquisa = pastaFicheirosSql + @"tbFeriados.sql";
-            return tbFuncionariosAusenciasDal.DevolveRegistosIntervaloDatas(dataInicio, dataFim, pesquisa);
+            return tbFeriadosDal.DevolveRegistosIntervaloDatas(dataInicio, dataFim, pesquisa);
         }
 
         /// <summary>
@@ -39,7 +38,7 @@ namespace Logic.Zensazo
         public tbFeriados_Model DevolveRegistoUnico(DateTime dhData_Feriado)
         {
             var pesquisa = pastaFicheirosSql + @"tbFeriadoUnico.sql";
-            return tbFuncionariosAusenciasDal.DevolveRegistoUnico(dhData_Feriado, pesquisa);
+            return tbFeriadosDal.DevolveRegistoUnico(dhData_Feriado, pesquisa);
         }
 
         /// <summary>
@@ -48,17 +47,17 @@ namespace Logic.Zensazo
         /// </summary>
         public int AdicionaRegisto(tbFeriados_Model model, out string saiM)
         {
-            return tbFuncionariosAusenciasDal.AdicionaRegisto(model, out saiM);
+            return tbFeriadosDal.AdicionaRegisto(model, out saiM);
         }
 
         public bool AlteraRegisto(tbFeriados_Model model, out string saiM)
         {
-            return tbFuncionariosAusenciasDal.AlteraRegisto(model, out saiM);
+            return tbFeriadosDal.AlteraRegisto(model, out saiM);
         }
 
         public bool ApagaRegisto(int inCodigo, out string saiM)
         {
-            return tbFuncionariosAusenciasDal.ApagaRegisto(inCodigo, out saiM);
+            return tbFeriadosDal.ApagaRegisto(inCodigo, out saiM);
         }
     }
 }

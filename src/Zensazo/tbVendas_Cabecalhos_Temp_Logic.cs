@@ -45,11 +45,10 @@ namespace Logic.Zensazo
             // bool.Parse throws unless the stored value is "true" or "false", ignoring case and
             // surrounding whitespace, so a bad setting stops every insert.
             bool executaProcedureIrigirNULL = bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
-            var seires = 0;
 
             saiMensagem = "tbVendas_Cabecalhos_Temp_Logic.Insere";
-            seires = tbVendasCabecalhosTempDal.AdicionaRegisto(modelo, executaProcedureIrigirNULL, ref saiMensagem);
-            return seires;
+            int numeroDocumento = tbVendasCabecalhosTempDal.AdicionaRegisto(modelo, executaProcedureIrigirNULL, ref saiMensagem);
+            return numeroDocumento;
         }
 
         public bool AlteraRegisto(tbVendas_Cabecalhos_Temp_Model modelo, bool? modificaTipoDocumento, string novoTipoDocumento, out string saiMensagem)
@@ -64,10 +63,10 @@ namespace Logic.Zensazo
                     // so the type change starts from the saved row. The other filters are passed
                     // as null, empty, zero and DateTime.MinValue. If nothing is found, the
                     // caller's model is saved with its type unchanged.
-                    var req = DevolveRegistos(modelo.teDocumento_Tipo, modelo.inDocumento_Numero, modelo.byOperador, modelo.byFilial, null, string.Empty, 0, DateTime.MinValue).ToList();
-                    if (req.Any())
+                    var cabecalhosGuardados = DevolveRegistos(modelo.teDocumento_Tipo, modelo.inDocumento_Numero, modelo.byOperador, modelo.byFilial, null, string.Empty, 0, DateTime.MinValue).ToList();
+                    if (cabecalhosGuardados.Any())
                     {
-                        modelo = req.First();
+                        modelo = cabecalhosGuardados.First();
 
                         modelo.teDocumento_Tipo = novoTipoDocumento;
 

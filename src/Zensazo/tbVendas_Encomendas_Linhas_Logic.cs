@@ -44,17 +44,17 @@ namespace Logic.Zensazo
             }
             // Article fields are only refreshed during insertion when a web request is active and
             // the configuration flag parses as true. Outside a request the flag is never read.
-            bool atualizaCamposArtigo = HttpContext.Current != null && bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
+            bool executaProcedureNULL = HttpContext.Current != null && bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
             List<int> inCodigo = new List<int>();
             if (identityLinhas)
             {
                 // The caller chooses the numbering path here, while AdicionaLinha reads it from
                 // the global_NumeradoresAtualizados setting.
-                inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, atualizaCamposArtigo, out saiMensagem);
+                inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, executaProcedureNULL, out saiMensagem);
             }
             else
             {
-                inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinha(modelo, atualizaCamposArtigo, out saiMensagem);
+                inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinha(modelo, executaProcedureNULL, out saiMensagem);
             }
 
             // The document type is taken from the first line only, so every line in the list is
@@ -96,12 +96,12 @@ namespace Logic.Zensazo
                         inCodigoIndex++;
                         continue;
                     }
-                    var existeStock = logicaStock.DevolveRegistos(item.inArtigo, item.byArmazem);
+                    var stocksArmazem = logicaStock.DevolveRegistos(item.inArtigo, item.byArmazem);
                     tbStocks_Model itemStock;
                     // When the article has no stock row for this warehouse, one is created with
                     // every counter at zero before it is moved, so the update below always has a
                     // row to work on.
-                    if (!existeStock.Any())
+                    if (!stocksArmazem.Any())
                     {
                         var stock = new tbStocks_Model
                         {
@@ -140,7 +140,7 @@ namespace Logic.Zensazo
                     }
                     else
                     {
-                        itemStock = existeStock.FirstOrDefault();
+                        itemStock = stocksArmazem.FirstOrDefault();
                     }
 
                     if (documento.loStock_Entrada)
@@ -215,9 +215,9 @@ namespace Logic.Zensazo
                     {
                         continue;
                     }
-                    var existeStock = logicaStockGestao.DevolveRegistos(item.inArtigo, item.byArmazem);
+                    var stocksArmazem = logicaStockGestao.DevolveRegistos(item.inArtigo, item.byArmazem);
                     tbStocks_Model itemStock;
-                    if (!existeStock.Any())
+                    if (!stocksArmazem.Any())
                     {
                         var stock = new tbStocks_Model
                         {
@@ -254,7 +254,7 @@ namespace Logic.Zensazo
                     }
                     else
                     {
-                        itemStock = existeStock.FirstOrDefault();
+                        itemStock = stocksArmazem.FirstOrDefault();
                     }
 
                     // An entry document adds the quantity to the requisitions of the warehouse row
@@ -303,17 +303,17 @@ namespace Logic.Zensazo
                 return new List<int>();
             }
 
-            bool atualizaCamposArtigo = HttpContext.Current != null && bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
+            bool executaProcedureNULL = HttpContext.Current != null && bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
             List<int> inCodigo = new List<int>();
             // Convert.ToBoolean throws if the stored value is not a recognisable boolean string.
             var numeradoresAT = Convert.ToBoolean(new Logic.GestocOnline.ValdaZo.Configuracoes.Classes.Configuracoes_Logic().DevolveRegistoUnico("global_NumeradoresAtualizados").Valor);
             if (numeradoresAT)
             {
-               inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, atualizaCamposArtigo, out saiMensagem);
+               inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinhaNumeradoresAtualizados(modelo, executaProcedureNULL, out saiMensagem);
             }
             else
             {
-                inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinha(modelo, atualizaCamposArtigo, out saiMensagem);
+                inCodigo = tbVendas_Encomendas_LinhasDal.AdicionaLinha(modelo, executaProcedureNULL, out saiMensagem);
             }
 
             var modelo1 = modelo.First();
@@ -347,9 +347,9 @@ namespace Logic.Zensazo
                         inCodigoIndex++;
                         continue;
                     }
-                    var existeStock = logicaStock.DevolveRegistos(item.inArtigo, item.byArmazem);
+                    var stocksArmazem = logicaStock.DevolveRegistos(item.inArtigo, item.byArmazem);
                     tbStocks_Model itemStock;
-                    if (!existeStock.Any())
+                    if (!stocksArmazem.Any())
                     {
                         var stock = new tbStocks_Model
                         {
@@ -386,7 +386,7 @@ namespace Logic.Zensazo
                     }
                     else
                     {
-                        itemStock = existeStock.FirstOrDefault();
+                        itemStock = stocksArmazem.FirstOrDefault();
                     }
 
                     if (documento.loStock_Entrada)
@@ -450,9 +450,9 @@ namespace Logic.Zensazo
                     {
                         continue;
                     }
-                    var existeStock = logicaStockGestao.DevolveRegistos(item.inArtigo, item.byArmazem);
+                    var stocksArmazem = logicaStockGestao.DevolveRegistos(item.inArtigo, item.byArmazem);
                     tbStocks_Model itemStock;
-                    if (!existeStock.Any())
+                    if (!stocksArmazem.Any())
                     {
                         var stock = new tbStocks_Model
                         {
@@ -489,7 +489,7 @@ namespace Logic.Zensazo
                     }
                     else
                     {
-                        itemStock = existeStock.FirstOrDefault();
+                        itemStock = stocksArmazem.FirstOrDefault();
                     }
 
                     if (documento.loRequisicoes_Entrada)
@@ -558,9 +558,9 @@ namespace Logic.Zensazo
         {
             // Unlike the other insert methods, this reads the flag without checking for an HTTP
             // context, and bool.Parse throws if the value is missing or not a boolean.
-            bool atualizaCamposArtigo = bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
+            bool executaProcedureNULL = bool.Parse(configuracoesLogic.DevolveRegistoUnico("Global_TabelasLinhas_ExecutaProcedureNULL").Valor);
 
-            return tbVendas_Encomendas_LinhasDal.AdicionaLinha_Diversos(modelo, atualizaCamposArtigo, out saiMensagem);
+            return tbVendas_Encomendas_LinhasDal.AdicionaLinha_Diversos(modelo, executaProcedureNULL, out saiMensagem);
         }
         public List<tbVendas_Encomendas_Simplificado_Model> DevolveRegistos_Simplificado(int inEncomendaNumero, string teEncomendaTipo)
         {
@@ -650,10 +650,10 @@ namespace Logic.Zensazo
                 var logicaArtigos = new tbArtigos_Logic(con);
                 var artigo = logicaArtigos.DevolveArtigoGenerico(linha.inArtigo);
                 var logicaStock = new tbStocks_Logic(con);
-                var existeStock = logicaStock.DevolveRegistos(linha.inArtigo, linha.byArmazem);
+                var stocksArmazem = logicaStock.DevolveRegistos(linha.inArtigo, linha.byArmazem);
                 tbStocks_Model itemStock;
 
-                if (!existeStock.Any())
+                if (!stocksArmazem.Any())
                 {
                     var stock = new tbStocks_Model
                     {
@@ -690,7 +690,7 @@ namespace Logic.Zensazo
                 }
                 else
                 {
-                    itemStock = existeStock.FirstOrDefault();
+                    itemStock = stocksArmazem.FirstOrDefault();
                 }
 
                 // The quantity is taken back out for an entry document and added back for an exit.

@@ -621,7 +621,7 @@ namespace Logic.Zensazo
         {
             List<tbVendas_Guias_Simplificado_Model> lista = tbVendas_Guias_LinhasDal.DevolveRegistos_Simplificado(inEncomendaNumero, teEncomendaTipo);
 
-            List<tbVendas_Guias_Simplificado_Model> listaCarro = lista.Select(x => new tbVendas_Guias_Simplificado_Model()
+            List<tbVendas_Guias_Simplificado_Model> listaSimplificada = lista.Select(x => new tbVendas_Guias_Simplificado_Model()
             {
                 inGuia_Numero = x.inGuia_Numero,
                 teGuia_Tipo = x.teGuia_Tipo,
@@ -629,7 +629,7 @@ namespace Logic.Zensazo
                 loGuia_Saida = x.loGuia_Saida,
             }).ToList();
 
-            return listaCarro;
+            return listaSimplificada;
         }
 
         /// <summary>

@@ -141,8 +141,8 @@ namespace Logic.Zensazo
 
             caminhoFicheiro = di.FullName;
 
-            // Picks the file whose full name sorts last, skipping Thumbs files. The sort is by
-            // text, so "proposta_10" comes before "proposta_9".
+            // Picks the last file, skipping Thumbs files. Files are ordered by name length first
+            // and then by name, so "proposta_10" comes after "proposta_9".
             var maxfoto = (from x in di.GetFiles().Where(x => !x.FullName.Contains("Thumbs"))
                            orderby Path.GetFileNameWithoutExtension(x.Name).Length descending, x.FullName descending
                            select x).FirstOrDefault();
@@ -153,19 +153,18 @@ namespace Logic.Zensazo
 
                 // The name is split on '.', so only the part before the first dot is used.
                 var somenteNomeFoto = ficheiro.Split('.').GetValue(0);
-                var ext = Path.GetExtension(ficheiro);
 
 
                 var nomeFicheiro = somenteNomeFoto.ToString();
                 // Strips "{proposta}_" to leave the counter, e.g. "123_07" becomes "07", and the
                 // next file is "123_08".
                 var novo = Regex.Replace(nomeFicheiro, proposta + "_", "");
-                var intout = 0;
-                int.TryParse(novo, out intout);
+                var contador = 0;
+                int.TryParse(novo, out contador);
 
-                string fotoNomeB;
+                string pastaFoto;
 
-                if (intout != 0)
+                if (contador != 0)
                 {
                     // Counters below 10 are zero-padded to two digits; from 10 upward no padding
                     // is added.
@@ -186,11 +185,11 @@ namespace Logic.Zensazo
                 }
 
                 // Keeps everything before "{proposta}_", meaning the folder path.
-                fotoNomeB = maxfoto.FullName.Substring(0, maxfoto.FullName.IndexOf(proposta + "_"));
+                pastaFoto = maxfoto.FullName.Substring(0, maxfoto.FullName.IndexOf(proposta + "_"));
 
                 saiMensagem = "OK";
                 // tipo is appended as is; it already carries its leading dot at this point.
-                caminhoFicheiro = fotoNomeB + proposta + "_" + novo + tipo;
+                caminhoFicheiro = pastaFoto + proposta + "_" + novo + tipo;
             }
             else
             {

@@ -34,31 +34,31 @@ namespace Logic.Zensazo
         /// </summary>
         public List<tbViaturas_Alertas_Model> DevolveRegistos(string teMatricula, string teNatureza, int? inCliente, bool? loActivo)
         {
-            var logicaAlertas = new tbViaturas_Alertas_Dal(con);
+            var alertasDal = new tbViaturas_Alertas_Dal(con);
             string caminhoSql = pastaFicheirosSql + "tbViaturas_Alertas.sql";
-            return logicaAlertas.DevolveRegistos(teMatricula, teNatureza, inCliente, loActivo, caminhoSql);
+            return alertasDal.DevolveRegistos(teMatricula, teNatureza, inCliente, loActivo, caminhoSql);
         }
         /// <summary>
         /// Reads from the same SQL file as DevolveRegistos.
         /// </summary>
         public List<tbViaturas_Alertas_Model> DevolveRegistosTipoNrDoc(string tipoDoc, int? nrDoc, bool? loActivo)
         {
-            var logicaAlertas = new tbViaturas_Alertas_Dal(con);
+            var alertasDal = new tbViaturas_Alertas_Dal(con);
             string caminhoSql = pastaFicheirosSql + "tbViaturas_Alertas.sql";
-            return logicaAlertas.DevolveRegistosTipoNrDoc(tipoDoc, nrDoc, loActivo, caminhoSql);
+            return alertasDal.DevolveRegistosTipoNrDoc(tipoDoc, nrDoc, loActivo, caminhoSql);
         }
         public List<tbViaturas_Alertas_Model> DevolveRegistosListaIds(List<int> listaIds)
         {
-            var logicaAlertas = new tbViaturas_Alertas_Dal(con);
+            var alertasDal = new tbViaturas_Alertas_Dal(con);
             string caminhoSql = pastaFicheirosSql + "tbViaturas_Alertas.sql";
-            return logicaAlertas.DevolveRegistosListaIds(listaIds, caminhoSql);
+            return alertasDal.DevolveRegistosListaIds(listaIds, caminhoSql);
         }
 
 
         public bool AdicionaLinha(tbViaturas_Alertas_Model modelo, out string saiMensagem)
         {
-            var logicaAlertas = new tbViaturas_Alertas_Dal(con);
-            return logicaAlertas.AdicionaLinha(modelo, out saiMensagem);
+            var alertasDal = new tbViaturas_Alertas_Dal(con);
+            return alertasDal.AdicionaLinha(modelo, out saiMensagem);
         }
 
         /// <summary>
@@ -66,8 +66,8 @@ namespace Logic.Zensazo
         /// </summary>
         public bool AdicionaLinhaV2(tbViaturas_Alertas_Model modelo, out int saiId, out string saiMensagem)
         {
-            var logicaAlertas = new tbViaturas_Alertas_Dal(con);
-            return logicaAlertas.AdicionaLinhaV2(modelo, out saiId, out saiMensagem);
+            var alertasDal = new tbViaturas_Alertas_Dal(con);
+            return alertasDal.AdicionaLinhaV2(modelo, out saiId, out saiMensagem);
         }
 
         /// <summary>
@@ -75,8 +75,8 @@ namespace Logic.Zensazo
         /// </summary>
         public bool ColocaComoTratado(int inCodigo, out string saiMensagem)
         {
-            var logicaAlertas = new tbViaturas_Alertas_Dal(con);
-            return logicaAlertas.ColocaComoTratado(inCodigo, out saiMensagem);
+            var alertasDal = new tbViaturas_Alertas_Dal(con);
+            return alertasDal.ColocaComoTratado(inCodigo, out saiMensagem);
         }
     }
 }

@@ -40,12 +40,9 @@ namespace Logic.Zensazo
             return tbViaturas_Modelos_Series_Dal.AtualizaViatura_Modelo_Serie(modelo, out saiMensagem);
         }
 
-        /// <summary>
-        /// The parameter is named idModelo but is passed to the series delete.
-        /// </summary>
-        public bool ApagaViatura_Modelo_Serie(int idModelo, out string saiMensagem)
+        public bool ApagaViatura_Modelo_Serie(int idSerie, out string saiMensagem)
         {
-            return tbViaturas_Modelos_Series_Dal.ApagaViatura_Modelo_Serie(idModelo, out saiMensagem);
+            return tbViaturas_Modelos_Series_Dal.ApagaViatura_Modelo_Serie(idSerie, out saiMensagem);
         }
     }
 }

@@ -147,7 +147,6 @@ namespace Logic.Zensazo
                 string ficheiro = System.IO.Path.GetFileName(lastFileAdded.FullName);
                 // Splits on '.', so only the part before the first dot is used.
                 var filename = ficheiro.Split('.').GetValue(0);
-                var fileExt = System.IO.Path.GetExtension(ficheiro);
 
                 string filenameNotExtension = filename.ToString();
                 // Removes "<registo>_" to leave the sequence number. For example, "42_03" becomes
@@ -208,15 +207,15 @@ namespace Logic.Zensazo
             string step = "begin";
             try
             {
-                List<Model.RotaMais.Web_Viaturas_Combustivel_Conteudo_Model> regManutencaoConteudo = new PelneRex.Web_Viaturas_Combustivel_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
+                List<Model.RotaMais.Web_Viaturas_Combustivel_Conteudo_Model> regCombustivelConteudo = new PelneRex.Web_Viaturas_Combustivel_Conteudo_Logic().DevolveRegistos(inRegisto, 0);
 
-                if (regManutencaoConteudo == null || !regManutencaoConteudo.Any())
+                if (regCombustivelConteudo == null || !regCombustivelConteudo.Any())
                 {
                     throw new Exception("O id indicado(" + inRegisto + ") não existe na tabela tbWeb_Combustivel_Conteudo.");
                 }
 
                 step = "read file from file system";
-                string path = regManutencaoConteudo.First().teCaminho;
+                string path = regCombustivelConteudo.First().teCaminho;
 
                 // OpenRead throws if the stored path no longer exists. The catch block below logs
                 // that and rethrows it.

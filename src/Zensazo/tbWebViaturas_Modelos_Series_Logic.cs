@@ -40,12 +40,9 @@ namespace Logic.Zensazo
             return tbWebViaturasModelosSeries_Dal.AtualizaViatura_Modelo_Serie(modelo, out saiMensagem);
         }
 
-        /// <summary>
-        /// The parameter is named idModelo, but it is passed to the series delete as the id.
-        /// </summary>
-        public bool ApagaViatura_Modelo_Serie(int idModelo, out string saiMensagem)
+        public bool ApagaViatura_Modelo_Serie(int idSerie, out string saiMensagem)
         {
-            return tbWebViaturasModelosSeries_Dal.ApagaViatura_Modelo_Serie(idModelo, out saiMensagem);
+            return tbWebViaturasModelosSeries_Dal.ApagaViatura_Modelo_Serie(idSerie, out saiMensagem);
         }
     }
 }

@@ -25,9 +25,9 @@ namespace Logic.Zensazo
 
         public List<tbWeb_Campanhas_Linhas_Model> DevolveRegistos(int inRegisto, int inCampanha, int? pagina, int? numeroRegistos, out int totalPaginas)
         {
-            string spax = this.pastaFicheirosSql + "tbWeb_Campanhas_Linhas.sql";
+            string ficheiroSql = this.pastaFicheirosSql + "tbWeb_Campanhas_Linhas.sql";
 
-            return tbWebCampanhasLinhasDal.DevolveRegistos(inRegisto, inCampanha, pagina, numeroRegistos, out totalPaginas, spax);
+            return tbWebCampanhasLinhasDal.DevolveRegistos(inRegisto, inCampanha, pagina, numeroRegistos, out totalPaginas, ficheiroSql);
         }
 
         public int AdicionaRegisto(tbWeb_Campanhas_Linhas_Model modelo, out string saiMensagem)

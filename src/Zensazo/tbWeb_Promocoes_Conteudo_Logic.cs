@@ -111,7 +111,6 @@ namespace Logic.Zensazo
 
             string caminho = "";
             string caminhoServidor = "";
-            string data = dt.ToString("dd-MM-yyyy_HH_mm");
 
             string pastaDossiers = (new tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First()).teValor;
             caminhoServidor = pastaDossiers;
@@ -136,14 +135,13 @@ namespace Logic.Zensazo
             {
                 string ultimoFicheiro = Path.GetFileName(file.FullName);
                 var nomeSplit = ultimoFicheiro.Split('.').GetValue(0);
-                var extensionSplit = Path.GetExtension(ultimoFicheiro);
                 string nomeFicheiroSalvaguarda = nomeSplit.ToString();
                 string tmNomeFicheiroSalvaguarda = System.Text.RegularExpressions.Regex.Replace(nomeFicheiroSalvaguarda, promocao + "_", "");
-                int suc;
+                int contador;
 
-                int.TryParse(tmNomeFicheiroSalvaguarda, out suc);
+                int.TryParse(tmNomeFicheiroSalvaguarda, out contador);
 
-                if (suc != 0)
+                if (contador != 0)
                 {
                     if (int.Parse(tmNomeFicheiroSalvaguarda) + 1 < 10)
                         tmNomeFicheiroSalvaguarda = "0" + (int.Parse(tmNomeFicheiroSalvaguarda) + 1).ToString();
