@@ -127,8 +127,6 @@ namespace Logic.GestocOnline.Data.Notificacoes
         {
             var construido = "";
             var caminhoPasta = "";
-            // This value is computed but never used in the built path.
-            var dataDir = dt.ToString("dd-MM-yyyy_HH_mm");
             // The base folder comes from a global setting. First throws when no such setting
             // exists, and that exception is wrapped by the caller.
             var d = new tbGlobais_Logic().DevolveRegistos("Viaturas;Dossiers;Pasta").First().teValor;
@@ -149,7 +147,6 @@ namespace Logic.GestocOnline.Data.Notificacoes
                 var k = Path.GetFileName(lastFile.FullName);
 
                 var lf = k.Split('.').GetValue(0);
-                var e = Path.GetExtension(k);
 
                 var lastFileString = lf.ToString();
                 var sb = Regex.Replace(lastFileString, incidencia.ToString() + "_", "");

@@ -36,7 +36,7 @@ namespace Logic.GestocOnline.Data.VendasLinhas
         /// </summary>
         public List<VendasLinhas_Model> DevolveLinhasDocumento(int numeroDocumento, string tipoDocumento)
         {
-            List<VendasLinhas_Model> cabecalhoRetorno = new List<VendasLinhas_Model>();
+            List<VendasLinhas_Model> linhasRetorno = new List<VendasLinhas_Model>();
             tbVendas_Cabecalhos_Logic tbVendasCabecalhosLogic = new tbVendas_Cabecalhos_Logic(con);
             int numeroRegistos;
             // DateTime.MinValue, zero and empty strings are passed for the criteria that are not
@@ -56,16 +56,16 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                     var linhas = tbVendasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento, string.Empty, string.Empty, 0, string.Empty).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01m);
                     foreach (var linha in linhas)
                     {
-                        cabecalhoRetorno.Add(new VendasLinhas_Model
+                        linhasRetorno.Add(new VendasLinhas_Model
                         {
                             Codigo = linha.inCodigo,
                             NumeroLinha = linha.inNumero_Linha,
                             Designacao = linha.teDescricao,
                             Referencia = linha.teReferencia,
                             Quantidade = (decimal)linha.nuQuantidade,
-                            PrecoUnitario = (decimal)linha.moPreco_Unitario_Bruto,
+                            PrecoUnitario = linha.moPreco_Unitario_Bruto,
                             Total = linha.moPreco_Total_Descontado,
-                            Desc = (decimal)linha.nuDesconto_Linha_Percentagem,
+                            Desc = linha.nuDesconto_Linha_Percentagem,
                             PrecoLiquido = linha.moPreco_Unitario_Descontado,
                             DescricaoMarca = linha.nmDescricaoMarca,
                             LocalizacaoArtigo = linha.nmLocalizacaoArtigo,
@@ -82,7 +82,7 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                     var linhas = tbVendasGuiasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento, string.Empty, string.Empty, 0).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01m);
                     foreach (var linha in linhas)
                     {
-                        cabecalhoRetorno.Add(new VendasLinhas_Model
+                        linhasRetorno.Add(new VendasLinhas_Model
                         {
                             Codigo = linha.inCodigo,
                             NumeroLinha = linha.inNumero_Linha,
@@ -91,7 +91,7 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                             Quantidade = (decimal)linha.nuQuantidade,
                             PrecoUnitario = (decimal)linha.moPreco_Unitario_Bruto,
                             Total = linha.moPreco_Total_Descontado,
-                            Desc = (decimal)linha.nuDesconto_Linha_Percentagem,
+                            Desc = linha.nuDesconto_Linha_Percentagem,
                             PrecoLiquido = linha.moPreco_Unitario_Descontado,
                             DescricaoMarca = linha.nmDescricaoMarca,
                             LocalizacaoArtigo = linha.nmLocalizacaoArtigo,
@@ -107,16 +107,16 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                     var linhas = tbVendasEncomendasLinhasLogic.DevolveRegistos(0, numeroDocumento, tipoDocumento, string.Empty, string.Empty, 0).Where(x => x.nuDesconto_Linha_Primeiro_Percentagem != 0.01m);
                     foreach (var linha in linhas)
                     {
-                        cabecalhoRetorno.Add(new VendasLinhas_Model
+                        linhasRetorno.Add(new VendasLinhas_Model
                         {
                             Codigo = linha.inCodigo,
                             NumeroLinha = linha.inNumero_Linha,
                             Designacao = linha.teDescricao,
                             Referencia = linha.teReferencia,
                             Quantidade = (decimal)linha.nuQuantidade,
-                            PrecoUnitario = (decimal)linha.moPreco_Unitario_Bruto,
+                            PrecoUnitario = linha.moPreco_Unitario_Bruto,
                             Total = linha.moPreco_Total_Descontado,
-                            Desc = (decimal)linha.nuDesconto_Linha_Percentagem,
+                            Desc = linha.nuDesconto_Linha_Percentagem,
                             PrecoLiquido = linha.moPreco_Unitario_Descontado,
                             DescricaoMarca = linha.nmDescricaoMarca,
                             LocalizacaoArtigo = linha.nmLocalizacaoArtigo,
@@ -129,7 +129,7 @@ namespace Logic.GestocOnline.Data.VendasLinhas
                 {
                     return new List<VendasLinhas_Model>();
                 }
-                return cabecalhoRetorno;
+                return linhasRetorno;
             }
             else
             {

@@ -198,20 +198,20 @@ namespace Logic.GestocOnline.Translate.Artigos
         /// The data-access type is tbPesquisasClientes_Model, but the business type has no tb
         /// prefix. Field names are the same on both sides.
         /// </summary>
-        public static Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model ToLogicObject(this Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model artigoBd)
+        public static Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model ToLogicObject(this Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model pesquisaBd)
         {
             Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model pesquisaClienteModel = new PesquisasClientes_Model()
             {
-                TotalRegistos = artigoBd.TotalRegistos,
-                Existe = artigoBd.Existe,
-                Data = artigoBd.Data,
-                TermoPesquisa = artigoBd.TermoPesquisa,
-                NomeCliente = artigoBd.NomeCliente,
-                IdCliente = artigoBd.IdCliente,
-                NumeroRegistos = artigoBd.NumeroRegistos,
-                Comprado = artigoBd.Comprado,
-                Id = artigoBd.Id,
-                UtilizadorPesquisa = artigoBd.UtilizadorPesquisa
+                TotalRegistos = pesquisaBd.TotalRegistos,
+                Existe = pesquisaBd.Existe,
+                Data = pesquisaBd.Data,
+                TermoPesquisa = pesquisaBd.TermoPesquisa,
+                NomeCliente = pesquisaBd.NomeCliente,
+                IdCliente = pesquisaBd.IdCliente,
+                NumeroRegistos = pesquisaBd.NumeroRegistos,
+                Comprado = pesquisaBd.Comprado,
+                Id = pesquisaBd.Id,
+                UtilizadorPesquisa = pesquisaBd.UtilizadorPesquisa
             };
 
             return pesquisaClienteModel;
@@ -222,20 +222,20 @@ namespace Logic.GestocOnline.Translate.Artigos
         /// The reverse mapping copies Id too, so a saved object keeps the same key it was read
         /// with.
         /// </summary>
-        public static Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model ToDalObject(this Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model artigoModel)
+        public static Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model ToDalObject(this Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model pesquisaModel)
         {
             Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model pesquisaClienteModel = new Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model()
             {
-                TotalRegistos = artigoModel.TotalRegistos,
-                Existe = artigoModel.Existe,
-                Data = artigoModel.Data,
-                TermoPesquisa = artigoModel.TermoPesquisa,
-                NomeCliente = artigoModel.NomeCliente,
-                IdCliente = artigoModel.IdCliente,
-                NumeroRegistos = artigoModel.NumeroRegistos,
-                Comprado = artigoModel.Comprado,
-                Id = artigoModel.Id,
-                UtilizadorPesquisa = artigoModel.UtilizadorPesquisa
+                TotalRegistos = pesquisaModel.TotalRegistos,
+                Existe = pesquisaModel.Existe,
+                Data = pesquisaModel.Data,
+                TermoPesquisa = pesquisaModel.TermoPesquisa,
+                NomeCliente = pesquisaModel.NomeCliente,
+                IdCliente = pesquisaModel.IdCliente,
+                NumeroRegistos = pesquisaModel.NumeroRegistos,
+                Comprado = pesquisaModel.Comprado,
+                Id = pesquisaModel.Id,
+                UtilizadorPesquisa = pesquisaModel.UtilizadorPesquisa
             };
 
             return pesquisaClienteModel;
@@ -245,11 +245,11 @@ namespace Logic.GestocOnline.Translate.Artigos
         /// <summary>
         /// An empty result set maps to an empty list.
         /// </summary>
-        public static List<Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model> ToLogicObject(this List<Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model> listaArtigoBd)
+        public static List<Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model> ToLogicObject(this List<Dal.GestocOnline.Model.Artigos.tbPesquisasClientes_Model> listaPesquisaBd)
         {
             List<Logic.GestocOnline.Model.Artigos.PesquisasClientes_Model> listaPesquisasClientes = new List<PesquisasClientes_Model>();
 
-            foreach (var item in listaArtigoBd)
+            foreach (var item in listaPesquisaBd)
             {
                 listaPesquisasClientes.Add(item.ToLogicObject());
             }

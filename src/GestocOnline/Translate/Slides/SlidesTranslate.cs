@@ -5,53 +5,52 @@ using Dal.GestocOnline.Model.Slides;
 namespace Logic.GestocOnline.Translate.Slides
 {
     /// <summary>
-    /// Maps slides between the DAL and logic models; the contacto names describe slides, not
-    /// contacts.
+    /// Maps slides between the DAL and logic models.
     /// </summary>
     public static class SlidesTranslate
     {
         /// <summary>
         /// Caminho and Ordem are copied unchanged, so any ordering of slides is left to the caller.
         /// </summary>
-        public static Logic.GestocOnline.Model.Slides.SlidesModel ToLogicObject(this tbSlides_Model contactoBd)
+        public static Logic.GestocOnline.Model.Slides.SlidesModel ToLogicObject(this tbSlides_Model slideBd)
         {
-            var contactoModel = new Logic.GestocOnline.Model.Slides.SlidesModel()
+            var slideModel = new Logic.GestocOnline.Model.Slides.SlidesModel()
             {
-                Id = contactoBd.Id,
-                Ativo = contactoBd.Ativo,
-                Caminho = contactoBd.Caminho,
-                DataAlteracao = contactoBd.DataAlteracao,
-                DataCriacao = contactoBd.DataCriacao,
-                Designacao = contactoBd.Designacao,
-                Ordem = contactoBd.Ordem,
-                UtilizadorAlteracao = contactoBd.UtilizadorAlteracao,
-                UtilizadorCriacao = contactoBd.UtilizadorCriacao
+                Id = slideBd.Id,
+                Ativo = slideBd.Ativo,
+                Caminho = slideBd.Caminho,
+                DataAlteracao = slideBd.DataAlteracao,
+                DataCriacao = slideBd.DataCriacao,
+                Designacao = slideBd.Designacao,
+                Ordem = slideBd.Ordem,
+                UtilizadorAlteracao = slideBd.UtilizadorAlteracao,
+                UtilizadorCriacao = slideBd.UtilizadorCriacao
 
             };
                 
-            return contactoModel;
+            return slideModel;
         }
 
         /// <summary>
         /// Mirror of ToLogicObject, Id included, so that a round trip keeps the same row.
         /// </summary>
         public static tbSlides_Model ToDalObject(this
-            Logic.GestocOnline.Model.Slides.SlidesModel contactoModel)
+            Logic.GestocOnline.Model.Slides.SlidesModel slideModel)
         {
-            var contactoBd = new tbSlides_Model
+            var slideBd = new tbSlides_Model
             {
-                Id = contactoModel.Id,
-                Ativo = contactoModel.Ativo,
-                Caminho = contactoModel.Caminho,
-                DataAlteracao = contactoModel.DataAlteracao,
-                DataCriacao = contactoModel.DataCriacao,
-                Designacao = contactoModel.Designacao,
-                Ordem = contactoModel.Ordem,
-                UtilizadorAlteracao = contactoModel.UtilizadorAlteracao,
-                UtilizadorCriacao = contactoModel.UtilizadorCriacao
+                Id = slideModel.Id,
+                Ativo = slideModel.Ativo,
+                Caminho = slideModel.Caminho,
+                DataAlteracao = slideModel.DataAlteracao,
+                DataCriacao = slideModel.DataCriacao,
+                Designacao = slideModel.Designacao,
+                Ordem = slideModel.Ordem,
+                UtilizadorAlteracao = slideModel.UtilizadorAlteracao,
+                UtilizadorCriacao = slideModel.UtilizadorCriacao
             };
 
-            return contactoBd;
+            return slideBd;
         }
         
         /// <summary>
@@ -59,14 +58,14 @@ namespace Logic.GestocOnline.Translate.Slides
         /// ArgumentNullException.
         /// </summary>
         public static List<Logic.GestocOnline.Model.Slides.SlidesModel> 
-            ToLogicObject(this List<tbSlides_Model> contactoBd)
+            ToLogicObject(this List<tbSlides_Model> listaSlideBd)
         {
-            return contactoBd.Select(x => x.ToLogicObject()).ToList();
+            return listaSlideBd.Select(x => x.ToLogicObject()).ToList();
         }
 
-        public static List<tbSlides_Model> ToDalObject(this List<Logic.GestocOnline.Model.Slides.SlidesModel> contactoModel)
+        public static List<tbSlides_Model> ToDalObject(this List<Logic.GestocOnline.Model.Slides.SlidesModel> listaSlideModel)
         {
-            return contactoModel.Select(x => x.ToDalObject()).ToList();
+            return listaSlideModel.Select(x => x.ToDalObject()).ToList();
         }
     }
 }

@@ -5,8 +5,7 @@ using Dal.GestocOnline.Model.TipoAnexos;
 namespace Logic.GestocOnline.Translate.TipoAnexos
 {
     /// <summary>
-    /// Maps attachment types between the DAL and logic models; the contacto names describe
-    /// attachment types, not contacts.
+    /// Maps attachment types between the DAL and logic models.
     /// </summary>
     public static class TipoAnexosTranslate
     {
@@ -14,55 +13,55 @@ namespace Logic.GestocOnline.Translate.TipoAnexos
         /// Copies seven fields; a property added to either model has to be added here and in
         /// ToDalObject.
         /// </summary>
-        public static Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel ToLogicObject(this tbTipoAnexo_Model contactoBd)
+        public static Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel ToLogicObject(this tbTipoAnexo_Model tipoAnexoBd)
         {
-            var contactoModel = new Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel()
+            var tipoAnexoModel = new Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel()
             {
-                Id = contactoBd.Id,
-                Ativo = contactoBd.Ativo,
-                    DataAlteracao = contactoBd.DataAlteracao,
-                    DataCriacao = contactoBd.DataCriacao,
-                    Designacao = contactoBd.Designacao,
-                    UtilizadorAlteracao = contactoBd.UtilizadorAlteracao,
-                    UtilizadorCriacao = contactoBd.UtilizadorCriacao
+                Id = tipoAnexoBd.Id,
+                Ativo = tipoAnexoBd.Ativo,
+                    DataAlteracao = tipoAnexoBd.DataAlteracao,
+                    DataCriacao = tipoAnexoBd.DataCriacao,
+                    Designacao = tipoAnexoBd.Designacao,
+                    UtilizadorAlteracao = tipoAnexoBd.UtilizadorAlteracao,
+                    UtilizadorCriacao = tipoAnexoBd.UtilizadorCriacao
 
             };
                 
-            return contactoModel;
+            return tipoAnexoModel;
         }
 
         /// <summary>
         /// Mirror of ToLogicObject, Id included, so that a round trip keeps the same row.
         /// </summary>
         public static tbTipoAnexo_Model ToDalObject(this
-            Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel contactoModel)
+            Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel tipoAnexoModel)
         {
-            var contactoBd = new tbTipoAnexo_Model
+            var tipoAnexoBd = new tbTipoAnexo_Model
             {
-                Id = contactoModel.Id,
-                    Ativo = contactoModel.Ativo,
-                    DataAlteracao = contactoModel.DataAlteracao,
-                    DataCriacao = contactoModel.DataCriacao,
-                    Designacao = contactoModel.Designacao,
-                    UtilizadorAlteracao = contactoModel.UtilizadorAlteracao,
-                    UtilizadorCriacao = contactoModel.UtilizadorCriacao
+                Id = tipoAnexoModel.Id,
+                    Ativo = tipoAnexoModel.Ativo,
+                    DataAlteracao = tipoAnexoModel.DataAlteracao,
+                    DataCriacao = tipoAnexoModel.DataCriacao,
+                    Designacao = tipoAnexoModel.Designacao,
+                    UtilizadorAlteracao = tipoAnexoModel.UtilizadorAlteracao,
+                    UtilizadorCriacao = tipoAnexoModel.UtilizadorCriacao
             };
 
-            return contactoBd;
+            return tipoAnexoBd;
         }
         
         /// <summary>
         /// The LINQ Select keeps the input order; a null list throws an ArgumentNullException.
         /// </summary>
         public static List<Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel> 
-            ToLogicObject(this List<tbTipoAnexo_Model> contactoBd)
+            ToLogicObject(this List<tbTipoAnexo_Model> listaTipoAnexoBd)
         {
-            return contactoBd.Select(x => x.ToLogicObject()).ToList();
+            return listaTipoAnexoBd.Select(x => x.ToLogicObject()).ToList();
         }
 
-        public static List<tbTipoAnexo_Model> ToDalObject(this List<Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel> contactoModel)
+        public static List<tbTipoAnexo_Model> ToDalObject(this List<Logic.GestocOnline.Model.TipoAnexos.TipoAnexosModel> listaTipoAnexoModel)
         {
-            return contactoModel.Select(x => x.ToDalObject()).ToList();
+            return listaTipoAnexoModel.Select(x => x.ToDalObject()).ToList();
         }
     }
 }

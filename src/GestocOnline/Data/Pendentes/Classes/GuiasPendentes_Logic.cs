@@ -18,7 +18,7 @@ namespace Logic.GestocOnline.Data.Pendentes.Classes
         /// <summary>
         /// Avriavel privada para a logistica de Guias pendentes de clientes
         /// </summary>
-        private GuiasPendentes_Dal pendentesClientesDal;
+        private GuiasPendentes_Dal guiasPendentesDal;
 
         /// <summary>
         /// Logistica que permite consultar as configurações na BD.
@@ -49,7 +49,7 @@ namespace Logic.GestocOnline.Data.Pendentes.Classes
             // The filter is read from configuration in both this constructor and the one that only
             // takes a connection string.
             filtroGuias = configuracoesLogic.DevolveRegistoUnico("PortalVendedores_FiltraGuiasEstado").Valor;
-            pendentesClientesDal = new GuiasPendentes_Dal(con);
+            guiasPendentesDal = new GuiasPendentes_Dal(con);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Logic.GestocOnline.Data.Pendentes.Classes
         {
             this.con = con;
             filtroGuias = configuracoesLogic.DevolveRegistoUnico("PortalVendedores_FiltraGuiasEstado").Valor;
-            pendentesClientesDal = new GuiasPendentes_Dal(con);
+            guiasPendentesDal = new GuiasPendentes_Dal(con);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Logic.GestocOnline.Data.Pendentes.Classes
             // This overload lets the caller supply the filter directly and skips the configuration
             // lookup for it.
             this.filtroGuias = filtroGuias;
-            pendentesClientesDal = new GuiasPendentes_Dal(con);
+            guiasPendentesDal = new GuiasPendentes_Dal(con);
         }
 
         /// <summary>
@@ -88,12 +88,11 @@ namespace Logic.GestocOnline.Data.Pendentes.Classes
         /// <param name="vencido">Se é para filtrar os documentos pela data de vencimento(true) ou pela data de emissão(false).</param>
         public List<GuiasPendentes_Model> DevolveRegistos(int pagina, int numeroRegistos, int idCliente, DateTime dataInicio, DateTime dataFim, List<string> documentos, bool vencido)
         {
-            var test = filtroGuias;
             List<string> tempTo = new List<string>();
 
             // Empty parts are dropped so a trailing or doubled semicolon does not produce a code,
             // for example "1;;3;" gives 1 and 3.
-            tempTo = test.Split(new char[] { ';' }).ToList().Where(x => !String.IsNullOrEmpty(x)).ToList();
+            tempTo = filtroGuias.Split(new char[] { ';' }).ToList().Where(x => !String.IsNullOrEmpty(x)).ToList();
 
             // Every remaining part must be an integer; any other text throws a FormatException
             // here. A null filter throws on Split.
@@ -101,7 +100,7 @@ namespace Logic.GestocOnline.Data.Pendentes.Classes
 
             string pastaServidor = pastaFicheirosSql + "PendentesGuias.sql";
 
-            var pendentesCliente = Translates.ToLogicObject(pendentesClientesDal.DevolveRegistos(pagina, numeroRegistos, idCliente, dataInicio, dataFim, documentos, vencido, listaIntTemp, pastaServidor));
+            var pendentesCliente = Translates.ToLogicObject(guiasPendentesDal.DevolveRegistos(pagina, numeroRegistos, idCliente, dataInicio, dataFim, documentos, vencido, listaIntTemp, pastaServidor));
 
             return pendentesCliente;
         }

@@ -51,8 +51,8 @@ namespace Logic.GestocOnline.ValdaZo.Configuracoes.Classes
         /// </summary>
         public List<Configuracoes_Model> DevolveRegistosContido(string id)
         {
-            var loteList = Translates.ToLogicObject(configuracoesDal.DevolveRegistos(ficheiroConfiguracoes, id));
-            return loteList;
+            var configuracoes = Translates.ToLogicObject(configuracoesDal.DevolveRegistos(ficheiroConfiguracoes, id));
+            return configuracoes;
         }
     }
 }

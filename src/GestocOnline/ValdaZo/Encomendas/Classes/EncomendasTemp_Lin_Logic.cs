@@ -43,7 +43,7 @@ namespace Logic.GestocOnline.ValdaZo.Encomendas.Classes
         public bool AlteraQuantidadeRegisto(int idCabecalho, int idLinha, int quantidade, decimal? preco, decimal? desconto, decimal? segundoDesconto)
         {
             string saiMensagem;
-            int?[] linhaId = new[] { idLinha }.Select(x => (int?)Convert.ToInt32(x)).ToArray();
+            int?[] linhaId = new int?[] { idLinha };
             if (quantidade < 1)
                 return RemoveLinha(idCabecalho, idLinha);
             // First throws if the line does not exist for this header.
