@@ -152,7 +152,6 @@ namespace Logic.Managers
         {
             try
             {
-                DataTable dt = new DataTable();
                 List<CompanyChart> list = new List<CompanyChart>();
 
                 SqlCommand cmd = new SqlCommand("FIN_GetDeudaActual");

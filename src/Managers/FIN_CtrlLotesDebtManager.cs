@@ -40,10 +40,10 @@ namespace Logic.Managers
                 table.Columns.Add("CtrlLotesDebt_Id", typeof(int));
                 table.Columns.Add("IdUserCreated", typeof(int));
 
-                foreach (CtrlLotesDebt costoGeneral in ctrlLotes)
+                foreach (CtrlLotesDebt ctrlLote in ctrlLotes)
                 {
                     DataRow row = table.NewRow();
-                    row["CtrlLotesDebt_Id"] = costoGeneral.CtrlLotesDebt_Id;
+                    row["CtrlLotesDebt_Id"] = ctrlLote.CtrlLotesDebt_Id;
                     row["IdUserCreated"] = idUsuario;
                     table.Rows.Add(row);
                 }

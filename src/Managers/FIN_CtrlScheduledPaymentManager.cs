@@ -448,7 +448,6 @@ namespace Logic.Managers
             double saldoUSD = 0;
             try
             {
-                DataTable _table = new DataTable();
                 var saldosDiaHoy = new List<SaldosDiaHoy>();
 
                 var cmd = new SqlCommand("FIN_GetSaldos");

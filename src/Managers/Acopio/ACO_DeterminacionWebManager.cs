@@ -46,7 +46,6 @@ namespace Logic.Managers.Acopio
         public DataTable GetOrdenTramite(DateTime dateInit, DateTime dateEnd, string search = "", bool approved = false)
         {
             // Approved covers both Estatus 1 and 11. Not approved means only Estatus 10.
-            int status = approved ? 1 : 10;
             var strStatus = approved ? "(tra.Estatus = 1 OR tra.Estatus = 11)" : "tra.Estatus = 10";
             var strStartDate = dateInit.ToString("yyyy/MM/dd");
             var strEndDate = dateEnd.ToString("yyyy/MM/dd");
@@ -745,7 +744,6 @@ namespace Logic.Managers.Acopio
             }
 
             // Everything after the status update runs whether or not that update succeeded.
-            bool isDataComercial = true;
 
             // Non-numeric entries are skipped. int.TryParse allows surrounding spaces, so "101, x,
             // 102" gives 101 and 102.
@@ -765,7 +763,7 @@ namespace Logic.Managers.Acopio
             // pushed for them, so this loop comes first.
             foreach (int folioCorte in foliosCorteList)
             {
-                int loteVal = UpdateLotesTable(folioCorte);
+                UpdateLotesTable(folioCorte);
             }
 
             // Each later step is caught separately, so one failure does not stop the others.
@@ -934,8 +932,8 @@ namespace Logic.Managers.Acopio
             // Copies every SQL Server bonus of the determination into the portal, keeping the same
             // Id_BonificacionesLote.
             DataTable bonos = GetBonusByDetermination(idDeterminacion);
-            int iddesctopro = 0;
-            int idcatajuste = 0;
+            int idBono = 0;
+            int idCatBonificacion = 0;
             double importe = 0;
             decimal kilos = 0;
             int idpaletizado = 0;
@@ -945,9 +943,9 @@ namespace Logic.Managers.Acopio
                 {
                     foreach (DataRow row in bonos.Rows)
                     {
-                        iddesctopro = Convert.ToInt32(row["Id_BonificacionesLote"]);
+                        idBono = Convert.ToInt32(row["Id_BonificacionesLote"]);
                         idpaletizado = Convert.ToInt32(row["Id_Paletizado"]);
-                        idcatajuste = Convert.ToInt32(row["IdCatalogoBonificacion"]);
+                        idCatBonificacion = Convert.ToInt32(row["IdCatalogoBonificacion"]);
                         importe = Convert.ToDouble(row["Importe"]);
                         // Null kilos are stored as 0.
                         kilos = row["Cant_Kilos"] == DBNull.Value ? 0 : Convert.ToDecimal(row["Cant_Kilos"]);
@@ -959,9 +957,9 @@ namespace Logic.Managers.Acopio
                             "VALUES(@id_bono,@lote,@idCat,@kilos, @importe, @id_det)";
 
                         MySqlParameter[] parameters = new MySqlParameter[]{
-                            new MySqlParameter("@id_bono", iddesctopro),
+                            new MySqlParameter("@id_bono", idBono),
                             new MySqlParameter("@lote", idpaletizado),
-                            new MySqlParameter("@idCat", idcatajuste),
+                            new MySqlParameter("@idCat", idCatBonificacion),
                             new MySqlParameter("@kilos", kilos),
                             new MySqlParameter("@importe", importe),
                             new MySqlParameter("@id_det", idDeterminacion)
@@ -1711,7 +1709,7 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
         /// Aprueba el comprobante del pago
         /// </summary>
         /// <param name="idArchivo">El id del archivo</param>
-        public void ApproveArchivoDocumentacion(int idArchivo, int mysql, int idDeterminacion, int idBeneficiario, int? xmlId = null, int idUsuario = 0, string rutaCarpeta = "")
+        public void ApproveArchivoDocumentacion(int idArchivo, int idMysql, int idDeterminacion, int idBeneficiario, int? xmlId = null, int idUsuario = 0, string rutaCarpeta = "")
         {
             try
             {
@@ -1723,7 +1721,7 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                     mysqlCommand.CommandType = CommandType.StoredProcedure;
                     // The portal procedure returns the affected lots. That table is forwarded
                     // unchanged to SQL Server as @Lotes.
-                    mysqlCommand.Parameters.AddWithValue("IdArchivo", (int)mysql);
+                    mysqlCommand.Parameters.AddWithValue("IdArchivo", idMysql);
                     using (MySqlDataReader reader = mysqlCommand.ExecuteReader())
                     {
                         dt.Load(reader);
@@ -1731,7 +1729,7 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                     connection.Close();
                 }
 
-                int ix = 0;
+                int xmlIdBeneficiario = 0;
                 int idUsr = 0;
                 string telefono = "";
                 string banco = "";
@@ -1750,7 +1748,7 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                         {
                             if (readerMysql.GetInt32("Xml_Id") != null)
                             {
-                                ix = readerMysql.GetInt32("Xml_Id");
+                                xmlIdBeneficiario = readerMysql.GetInt32("Xml_Id");
                             }
                             idUsr = readerMysql.GetInt32("Id_usuario");
                             telefono = readerMysql.GetString("Telefono_Usuario");
@@ -1764,7 +1762,7 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                 // An xmlId given by the caller takes precedence over the one stored on the
                 // beneficiary.
                 if (xmlId == null)
-                    xmlId = ix;
+                    xmlId = xmlIdBeneficiario;
 
                 SqlCommand command = new SqlCommand("ACO_ApproveArchivos");
                 command.CommandType = CommandType.StoredProcedure;
@@ -2080,7 +2078,6 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
         /// </summary>
         public List<DataTable> GetDataByDetermination(int id_Determinacion)
         {
-            List<DataTable> dataTables = new List<DataTable>();
             List<DataTable> dTables = new List<DataTable>();
 
             SqlParameter parameter = new SqlParameter("@IdDeterminacion", SqlDbType.Int);

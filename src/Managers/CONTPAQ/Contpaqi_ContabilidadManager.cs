@@ -134,7 +134,7 @@ namespace Logic.Managers.CONTPAQ
                         tMovimiento.Diario = 0;
                         tMovimiento.SegmentoNegocio = "23";
                         tMovimiento.Referencia = "F-"+debt.ConceptCustom;
-                        tMovimiento.Concepto = "TC " + Convert.ToDecimal(amount).ToString("##0.0000") + " Flete de Mercurio";
+                        tMovimiento.Concepto = "TC " + amount.ToString("##0.0000") + " Flete de Mercurio";
                         tPoliza.agregaMovimiento(tMovimiento);
                         iMovimiento += 1;
 

@@ -288,14 +288,14 @@ namespace Logic.Managers.Contraloria
             new SqlParameter("@Description", budget.Description), new SqlParameter("@IdUser", IdUser)};
             // -1 is the failure marker from the helper; any other value is the new
             // IdBudgetAccount.
-            int rowsInserted = DatabaseHelper.SqlExecuteNonQueryWithId(query, param, _RenveMexConnectionString, "text");
+            int idBudgetAccount = DatabaseHelper.SqlExecuteNonQueryWithId(query, param, _RenveMexConnectionString, "text");
             bool rows = false;
-            if (rowsInserted != -1)
+            if (idBudgetAccount != -1)
             {
                 foreach (int dep in departamentos)
                 {
                     query = "insert into CTRA_AccountAndSegments(IdBudgetAccount, IdDepartamento)values(@IdBudget,@IdDep);";
-                    SqlParameter[] idUpdateDep = new SqlParameter[] { new SqlParameter("@IdBudget", rowsInserted), new SqlParameter("@IdDep", dep) };
+                    SqlParameter[] idUpdateDep = new SqlParameter[] { new SqlParameter("@IdBudget", idBudgetAccount), new SqlParameter("@IdDep", dep) };
                     rows = DatabaseHelper.SqlExecuteNonQuery(query, idUpdateDep, _RenveMexConnectionString, "text");
                 }
                 // With no departments, rows stays false and no accounting links are written even
@@ -308,7 +308,7 @@ namespace Logic.Managers.Contraloria
                         // must put that flag in TypeAccount.
                         query = "insert into CTRA_ContpaqAndBudget(IdCuenta, ContpaqCode, IdBudgetAccount, ExerciseYear, CodeBudget, IsDisabled, IdUserCreated, IsAfectable)values(@IdContpaq, @CodeContpaq, @IdBudget, @year, @CodeBudget, 0, @IdUser, @afectable);";
                         SqlParameter[] idUpdateContpaq = new SqlParameter[] { new SqlParameter("@IdContpaq", cuenta.IdContpaq), new SqlParameter("@CodeContpaq", cuenta.Code)
-                        , new SqlParameter("@IdBudget", rowsInserted), new SqlParameter("@year", budget.ExerciseYear),
+                        , new SqlParameter("@IdBudget", idBudgetAccount), new SqlParameter("@year", budget.ExerciseYear),
                         new SqlParameter("@CodeBudget", budget.Code),new SqlParameter("@IdUser", IdUser)
                         , new SqlParameter("@afectable", cuenta.TypeAccount)};
                         rows = DatabaseHelper.SqlExecuteNonQuery(query, idUpdateContpaq, _RenveMexConnectionString, "text");
@@ -439,7 +439,7 @@ namespace Logic.Managers.Contraloria
         public List<string> GetUnidadesNegocio(int userId)
         {
             int row = 0;
-            List<string> IdUnidadesDeNegocio= new List<string>();
+            List<string> nombresUnidadesNegocio= new List<string>();
             using (SqlConnection con = new SqlConnection(_RenveMexConnectionString))
             {
                 con.Open();
@@ -453,20 +453,20 @@ namespace Logic.Managers.Contraloria
                         switch (row)
                         {
                             case 1:
-                                IdUnidadesDeNegocio.Add("MICHOACÁN");
+                                nombresUnidadesNegocio.Add("MICHOACÁN");
                                 break;
                             case 2:
-                                IdUnidadesDeNegocio.Add("VILLITA");
+                                nombresUnidadesNegocio.Add("VILLITA");
                                 break;
                             case 3:
-                                IdUnidadesDeNegocio.Add("JALISCO");
+                                nombresUnidadesNegocio.Add("JALISCO");
                                 break;
                         }
                        
                     }
                 }
             }
-            return IdUnidadesDeNegocio;
+            return nombresUnidadesNegocio;
         }
 
         /// <summary>
@@ -543,20 +543,20 @@ namespace Logic.Managers.Contraloria
             budget.Presupuestado = Months.Sum(month => month.Amount) ?? 0;
             string query = $"insert into CTRA_DepartmentAffectableBudget(IdDepartamento, IdBudgetAccount, Amount, IsAuthorized, ExerciseYear, TimeStamp, IdUserCreated, IsDisabled, Code, Description, IsActive, AuthorizedCommentary) values (@IdDep, @IdAccount, @amount,1,@year,@fechaActual, @IdUser, 0, '', '', 1, ''); SELECT SCOPE_IDENTITY();";
             SqlParameter[] paramData = new SqlParameter[] { new SqlParameter("@IdDep", budget.IdDepartment), new SqlParameter("@IdAccount", budget.IdBudget), new SqlParameter("@amount", budget.Presupuestado), new SqlParameter("@year", budget.YearExercise), new SqlParameter("@fechaActual", DateTime.Now), new SqlParameter("@IdUser", IdUser) };
-            int rowInsert = DatabaseHelper.SqlExecuteNonQueryWithId(query, paramData, _RenveMexConnectionString, "text");
+            int idDepartmentBudget = DatabaseHelper.SqlExecuteNonQueryWithId(query, paramData, _RenveMexConnectionString, "text");
 
             bool rows = false;
-            if (rowInsert != -1)
+            if (idDepartmentBudget != -1)
             {
                 // The new id is written back into the caller's object so later calls can use it.
-                budget.IdDepartmentBudget = rowInsert;
+                budget.IdDepartmentBudget = idDepartmentBudget;
                 foreach (BudgetedMonth month in Months)
                 {
                     query = $"insert into CTRA_ApportionmentBudget(Period, Amount, IdDepartmentBudget, TimeStamp, IdUserCreated) values (@period, @amount, @IdDepartmentBudget, @fechaActual, @IdUser);  SELECT SCOPE_IDENTITY();";
-                    SqlParameter[] paramData2 = new SqlParameter[] { new SqlParameter("@period", month.Period), new SqlParameter("@amount", month.Amount), new SqlParameter("@IdDepartmentBudget", rowInsert), new SqlParameter("@fechaActual", DateTime.Now), new SqlParameter("@IdUser", IdUser) };
-                    int rowsInsed = DatabaseHelper.SqlExecuteNonQueryWithId(query, paramData2, _RenveMexConnectionString, "text");
+                    SqlParameter[] paramData2 = new SqlParameter[] { new SqlParameter("@period", month.Period), new SqlParameter("@amount", month.Amount), new SqlParameter("@IdDepartmentBudget", idDepartmentBudget), new SqlParameter("@fechaActual", DateTime.Now), new SqlParameter("@IdUser", IdUser) };
+                    int idApportionment = DatabaseHelper.SqlExecuteNonQueryWithId(query, paramData2, _RenveMexConnectionString, "text");
                     query = $"insert into CTRA_AdjustmentBudget(TableName, IdRecord, NewValue, OldValue, AdjustmentType, TimeStamp, IdUserCreated)values('CTRA_ApportionmentBudget', @IdRecord, @newValue, @oldValue, 1, @updateTime, @IdUser)";
-                    SqlParameter[] paramsInserAdj = new SqlParameter[] {new SqlParameter("@IdRecord", rowsInsed), new SqlParameter("@newValue", month.Amount), new SqlParameter("@oldValue", month.Amount), new SqlParameter("@updateTime", DateTime.Now), new SqlParameter("@IdUser", IdUser) };
+                    SqlParameter[] paramsInserAdj = new SqlParameter[] {new SqlParameter("@IdRecord", idApportionment), new SqlParameter("@newValue", month.Amount), new SqlParameter("@oldValue", month.Amount), new SqlParameter("@updateTime", DateTime.Now), new SqlParameter("@IdUser", IdUser) };
                     // The result is the last log insert only; with an empty month list it stays
                     // false even though the header was created.
                     rows = DatabaseHelper.SqlExecuteNonQuery(query, paramsInserAdj, _RenveMexConnectionString, "text");
@@ -895,18 +895,18 @@ namespace Logic.Managers.Contraloria
         {
             // Starts true, so an empty id list returns true and leaves a note with no level rows.
             bool rows = true;
-            int ChildRows = -1;
+            int idNota = -1;
             string query = "insert into CTRA_NotesContent(Content, Priority) values (@note, @priority);SELECT SCOPE_IDENTITY();";
             try
             {
                 SqlParameter[] param = new SqlParameter[] { new SqlParameter("@note", note), new SqlParameter("@priority", priority) };
-                ChildRows = DatabaseHelper.SqlExecuteNonQueryWithId(query, param, _RenveMexConnectionString, "text");
-                if (ChildRows != -1)
+                idNota = DatabaseHelper.SqlExecuteNonQueryWithId(query, param, _RenveMexConnectionString, "text");
+                if (idNota != -1)
                 {
                     for (int i = 0; i < IdsAccount.Count; i++)
                     {
                         query = $"insert into CTRA_NotesLevelHierarchy(IdNoteContent, LevelHierarchy, IdAccount)values(@IdNota, @level , @IdCuenta)";
-                        SqlParameter[] paramsData = new SqlParameter[] { new SqlParameter("@IdNota", ChildRows), new SqlParameter("@level", i + 1), new SqlParameter("@IdCuenta", IdsAccount[i]) };
+                        SqlParameter[] paramsData = new SqlParameter[] { new SqlParameter("@IdNota", idNota), new SqlParameter("@level", i + 1), new SqlParameter("@IdCuenta", IdsAccount[i]) };
                         rows = DatabaseHelper.SqlExecuteNonQuery(query, paramsData, _RenveMexConnectionString, "text");
 
                     }
@@ -1069,7 +1069,7 @@ namespace Logic.Managers.Contraloria
         {
             string query = "update CTRA_DepartmentAffectableBudget set IsAuthorized = @estate, AuthorizedCommentary = @comentario WHERE IdDepartmentBudget = @IdDepartmentBudget";
             SqlParameter[] param = new SqlParameter[] { new SqlParameter("@estate", SqlDbType.BigInt){ Value = 0 }, new SqlParameter("@IdDepartmentBudget", item.IdDepartmentBudget), new SqlParameter("@comentario", item.Commentary) };
-            bool rows = DatabaseHelper.SqlExecuteNonQuery(query, param, _RenveMexConnectionString, "text");
+            DatabaseHelper.SqlExecuteNonQuery(query, param, _RenveMexConnectionString, "text");
             return true;
         }
         /// <summary>

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Text;
 
 namespace Logic.Managers.Finance
 {
@@ -62,8 +61,7 @@ namespace Logic.Managers.Finance
         {
             try
             {
-                StringBuilder s = new StringBuilder("spFIN_GetCtrlXmlApportionment");
-                SqlCommand cmd = new SqlCommand(s.ToString());
+                SqlCommand cmd = new SqlCommand("spFIN_GetCtrlXmlApportionment");
                 cmd.CommandType = CommandType.StoredProcedure;
                 // Some business units share apportionment data with another unit, so the id is
                 // remapped before querying; units not listed here are sent unchanged.
@@ -107,8 +105,7 @@ namespace Logic.Managers.Finance
         {
             try
             {
-                StringBuilder s = new StringBuilder("spFIN_SaveCtrlXmlApportionment");
-                SqlCommand cmd = new SqlCommand(s.ToString());
+                SqlCommand cmd = new SqlCommand("spFIN_SaveCtrlXmlApportionment");
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 #region Añadir parametros

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Text;
 
 namespace Logic.Managers.Finance
 {
@@ -29,8 +28,7 @@ namespace Logic.Managers.Finance
         {
             try
             {
-                StringBuilder s = new StringBuilder("spUTIL_DeleteProviderDataBank");
-                SqlCommand cmd = new SqlCommand(s.ToString());
+                SqlCommand cmd = new SqlCommand("spUTIL_DeleteProviderDataBank");
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 #region Añadir parametros
@@ -74,8 +72,7 @@ namespace Logic.Managers.Finance
         {
             try
             {
-                StringBuilder s = new StringBuilder("spFIN_GetProviderDataBank");
-                SqlCommand cmd = new SqlCommand(s.ToString());
+                SqlCommand cmd = new SqlCommand("spFIN_GetProviderDataBank");
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 #region Añadir parametros
@@ -112,8 +109,7 @@ namespace Logic.Managers.Finance
         {
             try
             {
-                StringBuilder s = new StringBuilder("spUTIL_InsertProviderDataBank"); //nombre
-                SqlCommand cmd = new SqlCommand(s.ToString());
+                SqlCommand cmd = new SqlCommand("spUTIL_InsertProviderDataBank"); //nombre
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 #region Añadir parametros
@@ -146,8 +142,7 @@ namespace Logic.Managers.Finance
         {
             try
             {
-                StringBuilder s = new StringBuilder("spUTIL_UpdateProviderDataBank"); //nombre
-                SqlCommand cmd = new SqlCommand(s.ToString());
+                SqlCommand cmd = new SqlCommand("spUTIL_UpdateProviderDataBank"); //nombre
                 cmd.CommandType = CommandType.StoredProcedure;
 
 
