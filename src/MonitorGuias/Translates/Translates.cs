@@ -12,44 +12,44 @@ namespace Logic.MonitorGuias.Translates
         //---------
         //  BASE DE DADOS PARA LOGIC
         //---------
-        public static Model.CabecalhosGuiasModel ToLogicObject(this Dal.MonitorGS.Model.CabecalhosGuiasModel artigoBd)
+        public static Model.CabecalhosGuiasModel ToLogicObject(this Dal.MonitorGS.Model.CabecalhosGuiasModel cabecalhoBd)
         {
             // One-to-one copy with no conversion or defaulting, so null strings pass through
             // unchanged.
             var model = new Model.CabecalhosGuiasModel();
-            model.NomeCliente = artigoBd.NomeCliente;
-            model.Data = artigoBd.Data;
-            model.NumeroDocumento = artigoBd.NumeroDocumento;
-            model.TipoDocumento = artigoBd.TipoDocumento;
-            model.TotalPecasRecolhidas = artigoBd.TotalPecasRecolhidas;
-            model.TipoServicos = artigoBd.TipoServicos;
-            model.Expedicao = artigoBd.Expedicao;
-            model.Estado = artigoBd.Estado;
-            model.TotalPecasRecolher = artigoBd.TotalPecasRecolher;
-            model.Categoria = artigoBd.Categoria;
-            model.NomeOperador = artigoBd.NomeOperador;
+            model.NomeCliente = cabecalhoBd.NomeCliente;
+            model.Data = cabecalhoBd.Data;
+            model.NumeroDocumento = cabecalhoBd.NumeroDocumento;
+            model.TipoDocumento = cabecalhoBd.TipoDocumento;
+            model.TotalPecasRecolhidas = cabecalhoBd.TotalPecasRecolhidas;
+            model.TipoServicos = cabecalhoBd.TipoServicos;
+            model.Expedicao = cabecalhoBd.Expedicao;
+            model.Estado = cabecalhoBd.Estado;
+            model.TotalPecasRecolher = cabecalhoBd.TotalPecasRecolher;
+            model.Categoria = cabecalhoBd.Categoria;
+            model.NomeOperador = cabecalhoBd.NomeOperador;
             return model;
         }
 
         //---------
         //  LOGIC PARA BASE DE DADOS
         //---------
-        public static Dal.MonitorGS.Model.CabecalhosGuiasModel ToDalObject(this Model.CabecalhosGuiasModel artigoModel)
+        public static Dal.MonitorGS.Model.CabecalhosGuiasModel ToDalObject(this Model.CabecalhosGuiasModel cabecalhoModel)
         {
             // Mirrors the conversion above. A field added to either model has to be copied in both
             // directions to survive a round trip.
             var model = new Dal.MonitorGS.Model.CabecalhosGuiasModel();
-            model.NomeCliente = artigoModel.NomeCliente;
-            model.Data = artigoModel.Data;
-            model.NumeroDocumento = artigoModel.NumeroDocumento;
-            model.TipoDocumento = artigoModel.TipoDocumento;
-            model.TotalPecasRecolhidas = artigoModel.TotalPecasRecolhidas;
-            model.TipoServicos = artigoModel.TipoServicos;
-            model.Expedicao = artigoModel.Expedicao;
-            model.Estado = artigoModel.Estado;
-            model.TotalPecasRecolher = artigoModel.TotalPecasRecolher;
-            model.Categoria =artigoModel.Categoria;
-            model.NomeOperador = artigoModel.NomeOperador;
+            model.NomeCliente = cabecalhoModel.NomeCliente;
+            model.Data = cabecalhoModel.Data;
+            model.NumeroDocumento = cabecalhoModel.NumeroDocumento;
+            model.TipoDocumento = cabecalhoModel.TipoDocumento;
+            model.TotalPecasRecolhidas = cabecalhoModel.TotalPecasRecolhidas;
+            model.TipoServicos = cabecalhoModel.TipoServicos;
+            model.Expedicao = cabecalhoModel.Expedicao;
+            model.Estado = cabecalhoModel.Estado;
+            model.TotalPecasRecolher = cabecalhoModel.TotalPecasRecolher;
+            model.Categoria =cabecalhoModel.Categoria;
+            model.NomeOperador = cabecalhoModel.NomeOperador;
             return model;
         }
 
@@ -57,15 +57,15 @@ namespace Logic.MonitorGuias.Translates
         //---------
         //  BASE DE DADOS PARA LOGIC
         //---------
-        public static List<Model.CabecalhosGuiasModel> ToLogicObject(this List<Dal.MonitorGS.Model.CabecalhosGuiasModel> listaArtigoBd)
+        public static List<Model.CabecalhosGuiasModel> ToLogicObject(this List<Dal.MonitorGS.Model.CabecalhosGuiasModel> listaCabecalhoBd)
         {
            
             // Keeps the source order. An empty list gives an empty list, and a null list throws in
             // the foreach.
             List<Model.CabecalhosGuiasModel> listaModel = new List<Model.CabecalhosGuiasModel>();
-            foreach (Dal.MonitorGS.Model.CabecalhosGuiasModel artigoBd in listaArtigoBd)
+            foreach (Dal.MonitorGS.Model.CabecalhosGuiasModel cabecalhoBd in listaCabecalhoBd)
             {
-                listaModel.Add(ToLogicObject(artigoBd));
+                listaModel.Add(ToLogicObject(cabecalhoBd));
             }
             return listaModel;
         }
@@ -78,71 +78,71 @@ namespace Logic.MonitorGuias.Translates
         //---------
         //  BASE DE DADOS PARA LOGIC
         //---------
-        public static Model.LinhasGuiasModel ToLogicObject(this Dal.MonitorGS.Model.LinhasGuiasModel artigoBd)
+        public static Model.LinhasGuiasModel ToLogicObject(this Dal.MonitorGS.Model.LinhasGuiasModel linhaBd)
         {
             // Copies every line field of the logic model, including Matricula.
             var model = new Model.LinhasGuiasModel();
-            model.NomeCliente = artigoBd.NomeCliente;
-            model.Data = artigoBd.Data;
-            model.NumeroLinha = artigoBd.NumeroLinha;
-            model.ReferenciaFornecedor = artigoBd.ReferenciaFornecedor;
-            model.Designacao = artigoBd.Designacao;
-            model.Referencia = artigoBd.Referencia;
-            model.TipoDocumento = artigoBd.TipoDocumento;
-            model.NumeroDocumento = artigoBd.NumeroDocumento;
-            model.LocalDescarga = artigoBd.LocalDescarga;
-            model.Documento = artigoBd.Documento;
-            model.Quantidade = artigoBd.Quantidade;
-            model.Recolhida = artigoBd.Recolhida;
-            model.NivelDocumento = artigoBd.NivelDocumento;
-            model.Observacoes = artigoBd.Observacoes;
-            model.DataRecolha = artigoBd.DataRecolha;
-            model.OperadorRecolha = artigoBd.OperadorRecolha;
-            model.Localizacao = artigoBd.Localizacao;
-            model.Marca = artigoBd.Marca;
-            model.IdFuncionario = artigoBd.IdFuncionario;
-            model.CategoriaCliente = artigoBd.CategoriaCliente;
-            model.TipoServico = artigoBd.TipoServico;
-            model.Observacao = artigoBd.Observacao;
-            model.SeparadosQuantidade=artigoBd.SeparadosQuantidade;
-            model.ReferenciaSegunda=artigoBd.ReferenciaSegunda;
-            model.Matricula = artigoBd.Matricula;
+            model.NomeCliente = linhaBd.NomeCliente;
+            model.Data = linhaBd.Data;
+            model.NumeroLinha = linhaBd.NumeroLinha;
+            model.ReferenciaFornecedor = linhaBd.ReferenciaFornecedor;
+            model.Designacao = linhaBd.Designacao;
+            model.Referencia = linhaBd.Referencia;
+            model.TipoDocumento = linhaBd.TipoDocumento;
+            model.NumeroDocumento = linhaBd.NumeroDocumento;
+            model.LocalDescarga = linhaBd.LocalDescarga;
+            model.Documento = linhaBd.Documento;
+            model.Quantidade = linhaBd.Quantidade;
+            model.Recolhida = linhaBd.Recolhida;
+            model.NivelDocumento = linhaBd.NivelDocumento;
+            model.Observacoes = linhaBd.Observacoes;
+            model.DataRecolha = linhaBd.DataRecolha;
+            model.OperadorRecolha = linhaBd.OperadorRecolha;
+            model.Localizacao = linhaBd.Localizacao;
+            model.Marca = linhaBd.Marca;
+            model.IdFuncionario = linhaBd.IdFuncionario;
+            model.CategoriaCliente = linhaBd.CategoriaCliente;
+            model.TipoServico = linhaBd.TipoServico;
+            model.Observacao = linhaBd.Observacao;
+            model.SeparadosQuantidade=linhaBd.SeparadosQuantidade;
+            model.ReferenciaSegunda=linhaBd.ReferenciaSegunda;
+            model.Matricula = linhaBd.Matricula;
             return model;
         }
 
         //---------
         //  LOGIC PARA BASE DE DADOS
         //---------
-        public static Dal.MonitorGS.Model.LinhasGuiasModel ToDalObject(this Model.LinhasGuiasModel artigoModel)
+        public static Dal.MonitorGS.Model.LinhasGuiasModel ToDalObject(this Model.LinhasGuiasModel linhaModel)
         {
             // Field-by-field copy that has to be kept in step with the line conversion above when
             // fields change.
             var model = new Dal.MonitorGS.Model.LinhasGuiasModel();
-            model.NomeCliente = artigoModel.NomeCliente;
-            model.Data = artigoModel.Data;
-            model.NumeroLinha = artigoModel.NumeroLinha;
-            model.ReferenciaFornecedor = artigoModel.ReferenciaFornecedor;
-            model.Designacao = artigoModel.Designacao;
-            model.Referencia = artigoModel.Referencia;
-            model.TipoDocumento = artigoModel.TipoDocumento;
-            model.NumeroDocumento = artigoModel.NumeroDocumento;
-            model.LocalDescarga = artigoModel.LocalDescarga;
-            model.Documento = artigoModel.Documento;
-            model.Quantidade = artigoModel.Quantidade;
-            model.Recolhida = artigoModel.Recolhida;
-            model.NivelDocumento = artigoModel.NivelDocumento;
-            model.Observacoes = artigoModel.Observacoes;
-            model.DataRecolha = artigoModel.DataRecolha;
-            model.OperadorRecolha = artigoModel.OperadorRecolha;
-            model.Localizacao = artigoModel.Localizacao;
-            model.Marca = artigoModel.Marca;
-            model.IdFuncionario = artigoModel.IdFuncionario;
-            model.CategoriaCliente = artigoModel.CategoriaCliente;
-            model.TipoServico = artigoModel.TipoServico;
-            model.Observacao = artigoModel.Observacao;
-            model.SeparadosQuantidade = artigoModel.SeparadosQuantidade;
-            model.ReferenciaSegunda = artigoModel.ReferenciaSegunda;
-            model.Matricula = artigoModel.Matricula;
+            model.NomeCliente = linhaModel.NomeCliente;
+            model.Data = linhaModel.Data;
+            model.NumeroLinha = linhaModel.NumeroLinha;
+            model.ReferenciaFornecedor = linhaModel.ReferenciaFornecedor;
+            model.Designacao = linhaModel.Designacao;
+            model.Referencia = linhaModel.Referencia;
+            model.TipoDocumento = linhaModel.TipoDocumento;
+            model.NumeroDocumento = linhaModel.NumeroDocumento;
+            model.LocalDescarga = linhaModel.LocalDescarga;
+            model.Documento = linhaModel.Documento;
+            model.Quantidade = linhaModel.Quantidade;
+            model.Recolhida = linhaModel.Recolhida;
+            model.NivelDocumento = linhaModel.NivelDocumento;
+            model.Observacoes = linhaModel.Observacoes;
+            model.DataRecolha = linhaModel.DataRecolha;
+            model.OperadorRecolha = linhaModel.OperadorRecolha;
+            model.Localizacao = linhaModel.Localizacao;
+            model.Marca = linhaModel.Marca;
+            model.IdFuncionario = linhaModel.IdFuncionario;
+            model.CategoriaCliente = linhaModel.CategoriaCliente;
+            model.TipoServico = linhaModel.TipoServico;
+            model.Observacao = linhaModel.Observacao;
+            model.SeparadosQuantidade = linhaModel.SeparadosQuantidade;
+            model.ReferenciaSegunda = linhaModel.ReferenciaSegunda;
+            model.Matricula = linhaModel.Matricula;
             return model;
         }
 
@@ -150,15 +150,15 @@ namespace Logic.MonitorGuias.Translates
         //---------
         //  BASE DE DADOS PARA LOGIC
         //---------
-        public static List<Model.LinhasGuiasModel> ToLogicObject(this List<Dal.MonitorGS.Model.LinhasGuiasModel> listaArtigoBd)
+        public static List<Model.LinhasGuiasModel> ToLogicObject(this List<Dal.MonitorGS.Model.LinhasGuiasModel> listaLinhaBd)
         {
 
             // Keeps the source order. An empty list gives an empty list, and a null list throws in
             // the foreach.
             List<Model.LinhasGuiasModel> listaModel = new List<Model.LinhasGuiasModel>();
-            foreach (Dal.MonitorGS.Model.LinhasGuiasModel artigoBd in listaArtigoBd)
+            foreach (Dal.MonitorGS.Model.LinhasGuiasModel linhaBd in listaLinhaBd)
             {
-                listaModel.Add(ToLogicObject(artigoBd));
+                listaModel.Add(ToLogicObject(linhaBd));
             }
             return listaModel;
         }

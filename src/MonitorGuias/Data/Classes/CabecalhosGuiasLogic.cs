@@ -14,7 +14,7 @@ namespace Logic.MonitorGuias.Data.Classes
         #region CONFIGURAÇÕES INICIAIS
 
         // Obtem os documentos do Monitor de Guias
-        private readonly Dal.MonitorGS.Data.Classes.CabecalhosGuiasDal linhasGuiasDal = new Dal.MonitorGS.Data.Classes.CabecalhosGuiasDal(new Configuracoes().DevolveRegistoUnico("Global_ConnectionGestoc").Valor);
+        private readonly Dal.MonitorGS.Data.Classes.CabecalhosGuiasDal cabecalhosGuiasDal = new Dal.MonitorGS.Data.Classes.CabecalhosGuiasDal(new Configuracoes().DevolveRegistoUnico("Global_ConnectionGestoc").Valor);
 
         // Ficheiros SQL da pasta Querys dentro da pasta MonitorGS
         private readonly string pastaFicheirosSql = HttpContext.Current.Server.MapPath("~/Querys/MonitorGS/");
@@ -28,7 +28,7 @@ namespace Logic.MonitorGuias.Data.Classes
         public List<Model.CabecalhosGuiasModel> DevolveRegistos(List<string> tiposDocumento, int byFilial)
         {
             var pathFicheiro = pastaFicheirosSql + "CabecalhosGuias.sql";
-            return linhasGuiasDal.DevolveGuias(tiposDocumento, byFilial, pathFicheiro).ToLogicObject();
+            return cabecalhosGuiasDal.DevolveGuias(tiposDocumento, byFilial, pathFicheiro).ToLogicObject();
         }
 
 

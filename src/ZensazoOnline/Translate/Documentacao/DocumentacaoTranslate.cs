@@ -11,65 +11,65 @@ namespace Logic.ZensazoOnline.Translate.Documentacao
         /// else, including the audit user and date fields, is copied unchanged. A null argument
         /// throws.
         /// </summary>
-        public static Model.Documentacao.DocumentacaoModel ToLogicObject(this Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model contactoBd)
+        public static Model.Documentacao.DocumentacaoModel ToLogicObject(this Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model documentacaoBd)
         {
-            var contacto = new Model.Documentacao.DocumentacaoModel
+            var documentacao = new Model.Documentacao.DocumentacaoModel
             {
-                Id = contactoBd.Id,
-                Ativo = contactoBd.Ativo,
-                Caminho = contactoBd.Caminho,
-                DataAlteracao = contactoBd.DataAlteracao,
-                DataCriacao = contactoBd.DataCriacao,
-                Designacao = contactoBd.Designacao,
-                DesignacaoTipoAnexo = contactoBd.nmTipoAnexo,
-                IdTipoAnexo = contactoBd.IdTipoAnexo,
-                Ordem = contactoBd.Ordem,
-                UtilizadorAlteracao = contactoBd.UtilizadorAlteracao,
-                UtilizadorCriacao = contactoBd.UtilizadorCriacao,
+                Id = documentacaoBd.Id,
+                Ativo = documentacaoBd.Ativo,
+                Caminho = documentacaoBd.Caminho,
+                DataAlteracao = documentacaoBd.DataAlteracao,
+                DataCriacao = documentacaoBd.DataCriacao,
+                Designacao = documentacaoBd.Designacao,
+                DesignacaoTipoAnexo = documentacaoBd.nmTipoAnexo,
+                IdTipoAnexo = documentacaoBd.IdTipoAnexo,
+                Ordem = documentacaoBd.Ordem,
+                UtilizadorAlteracao = documentacaoBd.UtilizadorAlteracao,
+                UtilizadorCriacao = documentacaoBd.UtilizadorCriacao,
             };
 
-            return contacto;
+            return documentacao;
         }
 
         /// <summary>
         /// This is the inverse of the mapping above. DesignacaoTipoAnexo goes back into
         /// nmTipoAnexo.
         /// </summary>
-        public static Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model ToDalObject(this Model.Documentacao.DocumentacaoModel contactoModel)
+        public static Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model ToDalObject(this Model.Documentacao.DocumentacaoModel documentacaoModel)
         {
-            var contacto = new Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model
+            var documentacao = new Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model
             {
-                Id = contactoModel.Id,
-                Ativo = contactoModel.Ativo,
-                Caminho = contactoModel.Caminho,
-                DataAlteracao = contactoModel.DataAlteracao,
-                DataCriacao = contactoModel.DataCriacao,
-                Designacao = contactoModel.Designacao,
-                nmTipoAnexo = contactoModel.DesignacaoTipoAnexo,
-                IdTipoAnexo = contactoModel.IdTipoAnexo,
-                Ordem = contactoModel.Ordem,
-                UtilizadorAlteracao = contactoModel.UtilizadorAlteracao,
-                UtilizadorCriacao = contactoModel.UtilizadorCriacao
+                Id = documentacaoModel.Id,
+                Ativo = documentacaoModel.Ativo,
+                Caminho = documentacaoModel.Caminho,
+                DataAlteracao = documentacaoModel.DataAlteracao,
+                DataCriacao = documentacaoModel.DataCriacao,
+                Designacao = documentacaoModel.Designacao,
+                nmTipoAnexo = documentacaoModel.DesignacaoTipoAnexo,
+                IdTipoAnexo = documentacaoModel.IdTipoAnexo,
+                Ordem = documentacaoModel.Ordem,
+                UtilizadorAlteracao = documentacaoModel.UtilizadorAlteracao,
+                UtilizadorCriacao = documentacaoModel.UtilizadorCriacao
             };
 
-            return contacto;
+            return documentacao;
         }
 
         /// <summary>
         /// Select followed by ToList builds a new list in input order. A null list or a null
         /// element throws, and an empty list gives an empty list.
         /// </summary>
-        public static List<Model.Documentacao.DocumentacaoModel> ToLogicObject(this List<Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model> contactoBd)
+        public static List<Model.Documentacao.DocumentacaoModel> ToLogicObject(this List<Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model> documentacaoBd)
         {
-            return contactoBd.Select(x => x.ToLogicObject()).ToList();
+            return documentacaoBd.Select(x => x.ToLogicObject()).ToList();
         }
 
         /// <summary>
         /// This is the list inverse with the same rules: order kept, and null throws.
         /// </summary>
-        public static List<Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model> ToDalObject(this List<Model.Documentacao.DocumentacaoModel> contactoModel)
+        public static List<Dal.ZensazoOnline.Model.Documentacao.tbDocumentacao_Model> ToDalObject(this List<Model.Documentacao.DocumentacaoModel> documentacaoModel)
         {
-            return contactoModel.Select(x => x.ToDalObject()).ToList();
+            return documentacaoModel.Select(x => x.ToDalObject()).ToList();
         }
     }
 }

@@ -18,54 +18,54 @@ namespace Logic.ZensazoOnline.Translate.Pendentes
         /// TotalRegistos, inDocNumero becomes NumeroDocumento, moPendente becomes ValorPendente),
         /// so renaming one side means finding its pair by meaning rather than by name.
         /// </summary>
-        public static Model.Pendentes.GuiasPendentes_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model artigoBd)
+        public static Model.Pendentes.GuiasPendentes_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model guiaPendenteBd)
         {
-            var artigo = new Model.Pendentes.GuiasPendentes_Model
+            var guiaPendente = new Model.Pendentes.GuiasPendentes_Model
             {
-               TotalRegistos = artigoBd.total,
-               IdCliente = artigoBd.inCliente,
-               Acumulado = artigoBd.acumulado,
-               DataEmissao = artigoBd.dhDatEmissao,
-               DataExecucao = artigoBd.dhData_Execucao,
-               DataVencimento = artigoBd.dhDatVencimento,
-               Descricao = artigoBd.teDescricao,
-               DocTipo = artigoBd.teDocTipo,
-               IdEntidade = artigoBd.inEntidade,
-               Ndias = artigoBd.ndias,
-               NumeroDocumento = artigoBd.inDocNumero,
-               Valor = artigoBd.moValor,
-               ValorLiquido = artigoBd.moLiquido,
-               ValorPendente = artigoBd.moPendente
+               TotalRegistos = guiaPendenteBd.total,
+               IdCliente = guiaPendenteBd.inCliente,
+               Acumulado = guiaPendenteBd.acumulado,
+               DataEmissao = guiaPendenteBd.dhDatEmissao,
+               DataExecucao = guiaPendenteBd.dhData_Execucao,
+               DataVencimento = guiaPendenteBd.dhDatVencimento,
+               Descricao = guiaPendenteBd.teDescricao,
+               DocTipo = guiaPendenteBd.teDocTipo,
+               IdEntidade = guiaPendenteBd.inEntidade,
+               Ndias = guiaPendenteBd.ndias,
+               NumeroDocumento = guiaPendenteBd.inDocNumero,
+               Valor = guiaPendenteBd.moValor,
+               ValorLiquido = guiaPendenteBd.moLiquido,
+               ValorPendente = guiaPendenteBd.moPendente
             };
 
-            return artigo;
+            return guiaPendente;
         }
 
         /// <summary>
         /// This is the exact inverse of the ToLogicObject above. Every pair here must match that
         /// method, or a record read and then written back will change.
         /// </summary>
-        public static Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model ToDalObject(this Model.Pendentes.GuiasPendentes_Model artigoModel)
+        public static Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model ToDalObject(this Model.Pendentes.GuiasPendentes_Model guiaPendenteModel)
         {
-            var artigo = new Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model
+            var guiaPendente = new Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model
             {
-                inCliente = artigoModel.IdCliente,
-                teDescricao = artigoModel.Descricao,
-                total = artigoModel.TotalRegistos,
-                ndias = artigoModel.Ndias,
-                dhData_Execucao = artigoModel.DataExecucao,
-                dhDatEmissao = artigoModel.DataEmissao,
-                acumulado = artigoModel.Acumulado,
-                teDocTipo = artigoModel.DocTipo,
-                dhDatVencimento = artigoModel.DataVencimento,
-                moValor = artigoModel.Valor,
-                moLiquido = artigoModel.ValorLiquido,
-                inEntidade = artigoModel.IdEntidade,
-                moPendente = artigoModel.ValorPendente,
-                inDocNumero = artigoModel.NumeroDocumento
+                inCliente = guiaPendenteModel.IdCliente,
+                teDescricao = guiaPendenteModel.Descricao,
+                total = guiaPendenteModel.TotalRegistos,
+                ndias = guiaPendenteModel.Ndias,
+                dhData_Execucao = guiaPendenteModel.DataExecucao,
+                dhDatEmissao = guiaPendenteModel.DataEmissao,
+                acumulado = guiaPendenteModel.Acumulado,
+                teDocTipo = guiaPendenteModel.DocTipo,
+                dhDatVencimento = guiaPendenteModel.DataVencimento,
+                moValor = guiaPendenteModel.Valor,
+                moLiquido = guiaPendenteModel.ValorLiquido,
+                inEntidade = guiaPendenteModel.IdEntidade,
+                moPendente = guiaPendenteModel.ValorPendente,
+                inDocNumero = guiaPendenteModel.NumeroDocumento
             };
             
-            return artigo;
+            return guiaPendente;
         }
 
         /// <summary>
@@ -73,14 +73,14 @@ namespace Logic.ZensazoOnline.Translate.Pendentes
         /// element. An empty list gives an empty list. A null list, or a null element, throws
         /// instead of being skipped.
         /// </summary>
-        public static List<Model.Pendentes.GuiasPendentes_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model> listaArtigoBd)
+        public static List<Model.Pendentes.GuiasPendentes_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.GuiasPendentes_Model> listaGuiaPendenteBd)
         {
-            var listaArtigosEncomendas = new List<Model.Pendentes.GuiasPendentes_Model>();
-            foreach (var artigoBd in listaArtigoBd)
+            var lista = new List<Model.Pendentes.GuiasPendentes_Model>();
+            foreach (var guiaPendenteBd in listaGuiaPendenteBd)
             {
-                listaArtigosEncomendas.Add(artigoBd.ToLogicObject());
+                lista.Add(guiaPendenteBd.ToLogicObject());
             }
-            return listaArtigosEncomendas;
+            return lista;
         }
 
         /// <summary>
@@ -88,100 +88,100 @@ namespace Logic.ZensazoOnline.Translate.Pendentes
         /// Values are copied as they are, with no recalculation between the monthly and overall
         /// figures.
         /// </summary>
-        public static Model.Pendentes.Pagamentos_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model artigoBd)
+        public static Model.Pendentes.Pagamentos_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model pagamentoBd)
         {
-            var artigo = new Model.Pendentes.Pagamentos_Model
+            var pagamento = new Model.Pendentes.Pagamentos_Model
             {
-                ValorPrevisto = artigoBd.ValorPrevisto,
-                ValorRecebidoAntecipado = artigoBd.ValorRecebidoAntecipado,
-                TotalPendenteMes = artigoBd.TotalPendenteMes,
-                ValorTotalRecebido = artigoBd.ValorTotalRecebido,
-                ValorRecebidoMes = artigoBd.ValorRecebidoMes,
-                TotalPendente = artigoBd.TotalPendente,
-                ValorRecebidoAtraso = artigoBd.ValorRecebidoAtraso,
+                ValorPrevisto = pagamentoBd.ValorPrevisto,
+                ValorRecebidoAntecipado = pagamentoBd.ValorRecebidoAntecipado,
+                TotalPendenteMes = pagamentoBd.TotalPendenteMes,
+                ValorTotalRecebido = pagamentoBd.ValorTotalRecebido,
+                ValorRecebidoMes = pagamentoBd.ValorRecebidoMes,
+                TotalPendente = pagamentoBd.TotalPendente,
+                ValorRecebidoAtraso = pagamentoBd.ValorRecebidoAtraso,
 
             };
 
-            return artigo;
+            return pagamento;
         }
 
         /// <summary>
         /// This mirrors the Pagamentos ToLogicObject. Any total added there must be added here as
         /// well, or it is lost when writing back.
         /// </summary>
-        public static Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model ToDalObject(this Model.Pendentes.Pagamentos_Model artigoModel)
+        public static Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model ToDalObject(this Model.Pendentes.Pagamentos_Model pagamentoModel)
         {
-            var artigo = new Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model
+            var pagamento = new Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model
             {
-                ValorPrevisto = artigoModel.ValorPrevisto,
-                ValorRecebidoAntecipado = artigoModel.ValorRecebidoAntecipado,
-                TotalPendenteMes = artigoModel.TotalPendenteMes,
-                ValorTotalRecebido = artigoModel.ValorTotalRecebido,
-                ValorRecebidoMes = artigoModel.ValorRecebidoMes,
-                TotalPendente = artigoModel.TotalPendente,
-                ValorRecebidoAtraso = artigoModel.ValorRecebidoAtraso,
+                ValorPrevisto = pagamentoModel.ValorPrevisto,
+                ValorRecebidoAntecipado = pagamentoModel.ValorRecebidoAntecipado,
+                TotalPendenteMes = pagamentoModel.TotalPendenteMes,
+                ValorTotalRecebido = pagamentoModel.ValorTotalRecebido,
+                ValorRecebidoMes = pagamentoModel.ValorRecebidoMes,
+                TotalPendente = pagamentoModel.TotalPendente,
+                ValorRecebidoAtraso = pagamentoModel.ValorRecebidoAtraso,
             };
 
-            return artigo;
+            return pagamento;
         }
 
         /// <summary>
         /// Order and count are preserved. A null list or a null element throws, and an empty input
         /// gives an empty list.
         /// </summary>
-        public static List<Model.Pendentes.Pagamentos_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model> listaArtigoBd)
+        public static List<Model.Pendentes.Pagamentos_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.Pagamentos_Model> listaPagamentoBd)
         {
-            var listaArtigosEncomendas = new List<Model.Pendentes.Pagamentos_Model>();
-            foreach (var artigoBd in listaArtigoBd)
+            var lista = new List<Model.Pendentes.Pagamentos_Model>();
+            foreach (var pagamentoBd in listaPagamentoBd)
             {
-                listaArtigosEncomendas.Add(artigoBd.ToLogicObject());
+                lista.Add(pagamentoBd.ToLogicObject());
             }
-            return listaArtigosEncomendas;
+            return lista;
         }
 
         /// <summary>
         /// inCodigo maps to Id and teNome maps to Nome. Total keeps its name on both sides.
         /// </summary>
-        public static Model.Pendentes.PendentesClientes_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model artigoBd)
+        public static Model.Pendentes.PendentesClientes_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model pendenteClienteBd)
         {
-            var artigo = new Model.Pendentes.PendentesClientes_Model
+            var pendenteCliente = new Model.Pendentes.PendentesClientes_Model
             {
-                Total = artigoBd.Total,
-                Id = artigoBd.inCodigo,
-                Nome = artigoBd.teNome,
+                Total = pendenteClienteBd.Total,
+                Id = pendenteClienteBd.inCodigo,
+                Nome = pendenteClienteBd.teNome,
             };
 
-            return artigo;
+            return pendenteCliente;
         }
 
         /// <summary>
         /// This is the inverse of the customer mapping above. Id goes back into inCodigo, so the
         /// two must stay paired.
         /// </summary>
-        public static Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model ToDalObject(this Model.Pendentes.PendentesClientes_Model artigoModel)
+        public static Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model ToDalObject(this Model.Pendentes.PendentesClientes_Model pendenteClienteModel)
         {
-            var artigo = new Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model
+            var pendenteCliente = new Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model
             {
-                Total = artigoModel.Total,
-                inCodigo = artigoModel.Id,
-                teNome = artigoModel.Nome,
+                Total = pendenteClienteModel.Total,
+                inCodigo = pendenteClienteModel.Id,
+                teNome = pendenteClienteModel.Nome,
             };
 
-            return artigo;
+            return pendenteCliente;
         }
 
         /// <summary>
         /// This is a one-to-one copy in input order. Null input throws, and empty input gives an
         /// empty list.
         /// </summary>
-        public static List<Model.Pendentes.PendentesClientes_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model> listaArtigoBd)
+        public static List<Model.Pendentes.PendentesClientes_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.PendentesClientes_Model> listaPendenteClienteBd)
         {
-            var listaArtigosEncomendas = new List<Model.Pendentes.PendentesClientes_Model>();
-            foreach (var artigoBd in listaArtigoBd)
+            var lista = new List<Model.Pendentes.PendentesClientes_Model>();
+            foreach (var pendenteClienteBd in listaPendenteClienteBd)
             {
-                listaArtigosEncomendas.Add(artigoBd.ToLogicObject());
+                lista.Add(pendenteClienteBd.ToLogicObject());
             }
-            return listaArtigosEncomendas;
+            return lista;
         }
 
         /// <summary>
@@ -189,150 +189,150 @@ namespace Logic.ZensazoOnline.Translate.Pendentes
         /// overload because the supplier models are distinct types. The overload is chosen by
         /// parameter type.
         /// </summary>
-        public static Model.Pendentes.PendentesFornecedores_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model artigoBd)
+        public static Model.Pendentes.PendentesFornecedores_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model pendenteFornecedorBd)
         {
-            var artigo = new Model.Pendentes.PendentesFornecedores_Model
+            var pendenteFornecedor = new Model.Pendentes.PendentesFornecedores_Model
             {
-                Total = artigoBd.Total,
-                Id = artigoBd.inCodigo,
-                Nome = artigoBd.teNome,
+                Total = pendenteFornecedorBd.Total,
+                Id = pendenteFornecedorBd.inCodigo,
+                Nome = pendenteFornecedorBd.teNome,
             };
 
-            return artigo;
+            return pendenteFornecedor;
         }
 
         /// <summary>
         /// This is the inverse of the supplier mapping. Id goes back into inCodigo.
         /// </summary>
-        public static Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model ToDalObject(this Model.Pendentes.PendentesFornecedores_Model artigoModel)
+        public static Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model ToDalObject(this Model.Pendentes.PendentesFornecedores_Model pendenteFornecedorModel)
         {
-            var artigo = new Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model
+            var pendenteFornecedor = new Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model
             {
-                Total = artigoModel.Total,
-                inCodigo = artigoModel.Id,
-                teNome = artigoModel.Nome,
+                Total = pendenteFornecedorModel.Total,
+                inCodigo = pendenteFornecedorModel.Id,
+                teNome = pendenteFornecedorModel.Nome,
             };
 
-            return artigo;
+            return pendenteFornecedor;
         }
 
         /// <summary>
         /// This is a one-to-one copy in input order. Null input throws, and empty input gives an
         /// empty list.
         /// </summary>
-        public static List<Model.Pendentes.PendentesFornecedores_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model> listaArtigoBd)
+        public static List<Model.Pendentes.PendentesFornecedores_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.PendentesFornecedores_Model> listaPendenteFornecedorBd)
         {
-            var listaArtigosEncomendas = new List<Model.Pendentes.PendentesFornecedores_Model>();
-            foreach (var artigoBd in listaArtigoBd)
+            var lista = new List<Model.Pendentes.PendentesFornecedores_Model>();
+            foreach (var pendenteFornecedorBd in listaPendenteFornecedorBd)
             {
-                listaArtigosEncomendas.Add(artigoBd.ToLogicObject());
+                lista.Add(pendenteFornecedorBd.ToLogicObject());
             }
-            return listaArtigosEncomendas;
+            return lista;
         }
 
         /// <summary>
         /// The receipts model has the same seven fields as Pagamentos. The two are still mapped
         /// separately, so a change to one does not carry over to the other.
         /// </summary>
-        public static Model.Pendentes.Recebimentos_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model artigoBd)
+        public static Model.Pendentes.Recebimentos_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model recebimentoBd)
         {
-            var artigo = new Model.Pendentes.Recebimentos_Model
+            var recebimento = new Model.Pendentes.Recebimentos_Model
             {
-                ValorPrevisto = artigoBd.ValorPrevisto,
-                ValorRecebidoAntecipado = artigoBd.ValorRecebidoAntecipado,
-                TotalPendenteMes = artigoBd.TotalPendenteMes,
-                ValorTotalRecebido = artigoBd.ValorTotalRecebido,
-                ValorRecebidoMes = artigoBd.ValorRecebidoMes,
-                TotalPendente = artigoBd.TotalPendente,
-                ValorRecebidoAtraso = artigoBd.ValorRecebidoAtraso,
+                ValorPrevisto = recebimentoBd.ValorPrevisto,
+                ValorRecebidoAntecipado = recebimentoBd.ValorRecebidoAntecipado,
+                TotalPendenteMes = recebimentoBd.TotalPendenteMes,
+                ValorTotalRecebido = recebimentoBd.ValorTotalRecebido,
+                ValorRecebidoMes = recebimentoBd.ValorRecebidoMes,
+                TotalPendente = recebimentoBd.TotalPendente,
+                ValorRecebidoAtraso = recebimentoBd.ValorRecebidoAtraso,
             };
 
-            return artigo;
+            return recebimento;
         }
 
         /// <summary>
         /// This is the inverse of the receipts mapping above, field for field.
         /// </summary>
-        public static Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model ToDalObject(this Model.Pendentes.Recebimentos_Model artigoModel)
+        public static Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model ToDalObject(this Model.Pendentes.Recebimentos_Model recebimentoModel)
         {
-            var artigo = new Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model
+            var recebimento = new Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model
             {
-                ValorPrevisto = artigoModel.ValorPrevisto,
-                ValorRecebidoAntecipado = artigoModel.ValorRecebidoAntecipado,
-                TotalPendenteMes = artigoModel.TotalPendenteMes,
-                ValorTotalRecebido = artigoModel.ValorTotalRecebido,
-                ValorRecebidoMes = artigoModel.ValorRecebidoMes,
-                TotalPendente = artigoModel.TotalPendente,
-                ValorRecebidoAtraso = artigoModel.ValorRecebidoAtraso
+                ValorPrevisto = recebimentoModel.ValorPrevisto,
+                ValorRecebidoAntecipado = recebimentoModel.ValorRecebidoAntecipado,
+                TotalPendenteMes = recebimentoModel.TotalPendenteMes,
+                ValorTotalRecebido = recebimentoModel.ValorTotalRecebido,
+                ValorRecebidoMes = recebimentoModel.ValorRecebidoMes,
+                TotalPendente = recebimentoModel.TotalPendente,
+                ValorRecebidoAtraso = recebimentoModel.ValorRecebidoAtraso
             };
 
-            return artigo;
+            return recebimento;
         }
 
         /// <summary>
         /// This is a one-to-one copy in input order. Null input throws, and empty input gives an
         /// empty list.
         /// </summary>
-        public static List<Model.Pendentes.Recebimentos_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model> listaArtigoBd)
+        public static List<Model.Pendentes.Recebimentos_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.Recebimentos_Model> listaRecebimentoBd)
         {
-            var listaArtigosEncomendas = new List<Model.Pendentes.Recebimentos_Model>();
-            foreach (var artigoBd in listaArtigoBd)
+            var lista = new List<Model.Pendentes.Recebimentos_Model>();
+            foreach (var recebimentoBd in listaRecebimentoBd)
             {
-                listaArtigosEncomendas.Add(artigoBd.ToLogicObject());
+                lista.Add(recebimentoBd.ToLogicObject());
             }
-            return listaArtigosEncomendas;
+            return lista;
         }
 
         /// <summary>
         /// This copies the seller totals with VAT and without VAT, overall and for the month. No
         /// figure is derived here, so any VAT arithmetic happens before or after this call.
         /// </summary>
-        public static Model.Pendentes.TotaisVendedores_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model artigoBd)
+        public static Model.Pendentes.TotaisVendedores_Model ToLogicObject(this Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model totaisVendedorBd)
         {
-            var artigo = new Model.Pendentes.TotaisVendedores_Model
+            var totaisVendedor = new Model.Pendentes.TotaisVendedores_Model
             {
-                ValorRecebido = artigoBd.ValorRecebido,
-                VendasComIva = artigoBd.VendasComIva,
-                VendasSemIva = artigoBd.VendasSemIva,
-                ValorRecebidoMes = artigoBd.ValorRecebidoMes,
-                VendasComIvaMes = artigoBd.VendasComIvaMes,
-                VendasSemIvaMes = artigoBd.VendasSemIvaMes
+                ValorRecebido = totaisVendedorBd.ValorRecebido,
+                VendasComIva = totaisVendedorBd.VendasComIva,
+                VendasSemIva = totaisVendedorBd.VendasSemIva,
+                ValorRecebidoMes = totaisVendedorBd.ValorRecebidoMes,
+                VendasComIvaMes = totaisVendedorBd.VendasComIvaMes,
+                VendasSemIvaMes = totaisVendedorBd.VendasSemIvaMes
             };
 
-            return artigo;
+            return totaisVendedor;
         }
 
         /// <summary>
         /// This is the inverse of the seller totals mapping. The six pairs must match the method
         /// above.
         /// </summary>
-        public static Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model ToDalObject(this Model.Pendentes.TotaisVendedores_Model artigoModel)
+        public static Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model ToDalObject(this Model.Pendentes.TotaisVendedores_Model totaisVendedorModel)
         {
-            var artigo = new Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model
+            var totaisVendedor = new Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model
             {
-                ValorRecebido = artigoModel.ValorRecebido,
-                VendasComIva = artigoModel.VendasComIva,
-                VendasSemIva = artigoModel.VendasSemIva,
-                ValorRecebidoMes = artigoModel.ValorRecebidoMes,
-                VendasComIvaMes = artigoModel.VendasComIvaMes,
-                VendasSemIvaMes = artigoModel.VendasSemIvaMes,
+                ValorRecebido = totaisVendedorModel.ValorRecebido,
+                VendasComIva = totaisVendedorModel.VendasComIva,
+                VendasSemIva = totaisVendedorModel.VendasSemIva,
+                ValorRecebidoMes = totaisVendedorModel.ValorRecebidoMes,
+                VendasComIvaMes = totaisVendedorModel.VendasComIvaMes,
+                VendasSemIvaMes = totaisVendedorModel.VendasSemIvaMes,
             };
 
-            return artigo;
+            return totaisVendedor;
         }
 
         /// <summary>
         /// This is a one-to-one copy in input order. Null input throws, and empty input gives an
         /// empty list.
         /// </summary>
-        public static List<Model.Pendentes.TotaisVendedores_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model> listaArtigoBd)
+        public static List<Model.Pendentes.TotaisVendedores_Model> ToLogicObject(this List<Dal.ZensazoOnline.Model.Pendentes.TotaisVendedores_Model> listaTotaisVendedorBd)
         {
-            var listaArtigosEncomendas = new List<Model.Pendentes.TotaisVendedores_Model>();
-            foreach (var artigoBd in listaArtigoBd)
+            var lista = new List<Model.Pendentes.TotaisVendedores_Model>();
+            foreach (var totaisVendedorBd in listaTotaisVendedorBd)
             {
-                listaArtigosEncomendas.Add(artigoBd.ToLogicObject());
+                lista.Add(totaisVendedorBd.ToLogicObject());
             }
-            return listaArtigosEncomendas;
+            return lista;
         }
 
     }
