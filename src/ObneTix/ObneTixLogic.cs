@@ -198,7 +198,7 @@ namespace Logic.ObneTix
                             tbVendas_Linhas_Model linha = new tbVendas_Linhas_Model();
                             linha.inEntidade = cabecalhos.inEntidade;
                             linha.inNumero_Linha = numLinha;
-                            linha.inDocumento_Numero = (int)cabDocumento;
+                            linha.inDocumento_Numero = cabDocumento;
                             linha.teDocumento_Tipo = tipoDocumentoIntegracao;
                             linha.inGuia_Numero = 0;
                             linha.teGuia_Tipo = "";
@@ -276,11 +276,11 @@ namespace Logic.ObneTix
                             {
                                 linha.moPreco_Medio = linhaArtigo.moPreco_Custo_Medio;
                             }
-                            linha.moPreco_Unitario_Bruto = (decimal)item.PrecoUnitario;
+                            linha.moPreco_Unitario_Bruto = item.PrecoUnitario;
                             linha.moPreco_Unitario_Descontado = item.PrecoUnitarioDescontado;
                             linha.moPreco_Unitario_Liquido = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.nuQuantidade = (float)item.Quantidade;
-                            linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)item.Desconto;
+                            linha.nuDesconto_Linha_Primeiro_Percentagem = item.Desconto;
                             linha.nuDesconto_Linha_Segundo_Percentagem = 0;
                             linha.nuDesconto_Linha_Terceiro_Percentagem = 0;
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
@@ -293,8 +293,8 @@ namespace Logic.ObneTix
                             linha.moDesconto_Comercial_Total_Valor = 0;
                             linha.moDesconto_Unitario_Valor = linha.moDesconto_Linha_Unitario_Valor + linha.moDesconto_Comercial_Unitario_Valor;
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
-                            linha.nuDesconto_Percentagem = (decimal)item.Desconto;
-                            linha.nuIva_Taxa = (decimal)decimal.Parse(taxaIvaRecuperavelGlobal);
+                            linha.nuDesconto_Percentagem = item.Desconto;
+                            linha.nuIva_Taxa = decimal.Parse(taxaIvaRecuperavelGlobal);
                             linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
@@ -324,7 +324,7 @@ namespace Logic.ObneTix
                             linha.inNumero_Linha = numLinha;
                             linha.inDocumento_Numero = 0;
                             linha.teDocumento_Tipo = "";
-                            linha.inGuia_Numero = (int)cabDocumento;
+                            linha.inGuia_Numero = cabDocumento;
                             linha.teGuia_Tipo = tiposDocs.teCodigo;
                             linha.inEncomenda_Numero = 0;
                             linha.teEncomenda_Tipo = "";
@@ -406,7 +406,7 @@ namespace Logic.ObneTix
                             linha.moPreco_Unitario_Descontado = item.PrecoUnitarioDescontado;
                             linha.moPreco_Unitario_Liquido = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.nuQuantidade = (float)item.Quantidade;
-                            linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)item.Desconto;
+                            linha.nuDesconto_Linha_Primeiro_Percentagem = item.Desconto;
                             linha.nuDesconto_Linha_Segundo_Percentagem = 0;
                             linha.nuDesconto_Linha_Terceiro_Percentagem = 0;
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
@@ -419,8 +419,8 @@ namespace Logic.ObneTix
                             linha.moDesconto_Comercial_Total_Valor = 0;
                             linha.moDesconto_Unitario_Valor = linha.moDesconto_Linha_Unitario_Valor + linha.moDesconto_Comercial_Unitario_Valor;
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
-                            linha.nuDesconto_Percentagem = (decimal)item.Desconto;
-                            linha.nuIva_Taxa = (decimal)decimal.Parse(taxaIvaRecuperavelGlobal);
+                            linha.nuDesconto_Percentagem = item.Desconto;
+                            linha.nuIva_Taxa = decimal.Parse(taxaIvaRecuperavelGlobal);
                             linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
@@ -452,7 +452,7 @@ namespace Logic.ObneTix
                             linha.teDocumento_Tipo = "";
                             linha.inGuia_Numero = 0;
                             linha.teGuia_Tipo = "";
-                            linha.inEncomenda_Numero = (int)cabDocumento;
+                            linha.inEncomenda_Numero = cabDocumento;
                             linha.teEncomenda_Tipo = tiposDocs.teCodigo;
                             linha.dhData = System.DateTime.Now;
                             linha.loEncomenda_Entrada = false;
@@ -528,11 +528,11 @@ namespace Logic.ObneTix
                             {
                                 linha.moPreco_Medio = linhaArtigo.moPreco_Custo_Medio;
                             }
-                            linha.moPreco_Unitario_Bruto = (decimal)item.PrecoUnitario;
+                            linha.moPreco_Unitario_Bruto = item.PrecoUnitario;
                             linha.moPreco_Unitario_Descontado = item.PrecoUnitarioDescontado;
                             linha.moPreco_Unitario_Liquido = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.nuQuantidade = (float)item.Quantidade;
-                            linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)item.Desconto;
+                            linha.nuDesconto_Linha_Primeiro_Percentagem = item.Desconto;
                             linha.nuDesconto_Linha_Segundo_Percentagem = 0;
                             linha.nuDesconto_Linha_Terceiro_Percentagem = 0;
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
@@ -545,8 +545,8 @@ namespace Logic.ObneTix
                             linha.moDesconto_Comercial_Total_Valor = 0;
                             linha.moDesconto_Unitario_Valor = linha.moDesconto_Linha_Unitario_Valor + linha.moDesconto_Comercial_Unitario_Valor;
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
-                            linha.nuDesconto_Percentagem = (decimal)item.Desconto;
-                            linha.nuIva_Taxa = (decimal)decimal.Parse(taxaIvaRecuperavelGlobal);
+                            linha.nuDesconto_Percentagem = item.Desconto;
+                            linha.nuIva_Taxa = decimal.Parse(taxaIvaRecuperavelGlobal);
                             linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
@@ -570,7 +570,7 @@ namespace Logic.ObneTix
                     }
 
                 saiMens = "OK";
-                return (int)cabDocumento;
+                return cabDocumento;
             }
         }
     }

@@ -71,12 +71,10 @@ namespace Logic.Tecdoc
             // down are not added, and the header's carriage totals come out as 0.
             decimal portes = 0;
 
-            portes = 0;
-
             // The carriage VAT rate read next has '.' replaced by ',' before decimal.Parse, which
             // uses the current culture. Under a comma-decimal culture, "23.0" becomes "23,0" and
             // parses as 23. A missing setting throws.
-            bool todoOk = false;
+            bool artigoNaoEncontrado = false;
 
 
             //Portes
@@ -277,9 +275,9 @@ namespace Logic.Tecdoc
                             // Reset for every line. When it is true, the article was not found and
                             // the line is written as a free-text line: inArtigo 0, unit "UNI", and
                             // the brand name used as both reference and supplier reference.
-                            todoOk = false;
+                            artigoNaoEncontrado = false;
                             if (artIns == null)
-                                todoOk = true;
+                                artigoNaoEncontrado = true;
 
                             num_linha++;
 
@@ -342,43 +340,42 @@ namespace Logic.Tecdoc
                             model_linha.byVendedor = 1;
                             // Each article field uses the found article when there is one, and a
                             // fixed default otherwise.
-                            model_linha.inArtigo = todoOk ? 0 : artIns.inNumero;
-                            model_linha.teArtigo_Codigo = todoOk ? "" : artIns.teCodigo;
-                            model_linha.teReferencia = todoOk ? fatlin.nmNomeMarca : artIns.teReferencia;
+                            model_linha.inArtigo = artigoNaoEncontrado ? 0 : artIns.inNumero;
+                            model_linha.teArtigo_Codigo = artigoNaoEncontrado ? "" : artIns.teCodigo;
+                            model_linha.teReferencia = artigoNaoEncontrado ? fatlin.nmNomeMarca : artIns.teReferencia;
                             model_linha.teDescricao = fatlin.Designacao;
-                            model_linha.teUnidade = todoOk ? "UNI" : artIns.teUnidade;
-                            model_linha.loGenerico = todoOk ? false : artIns.loGenerico;
+                            model_linha.teUnidade = artigoNaoEncontrado ? "UNI" : artIns.teUnidade;
+                            model_linha.loGenerico = artigoNaoEncontrado ? false : artIns.loGenerico;
                             // The second reference has its spaces removed and is cut to 20
                             // characters. Example: "AB 12 34 56" becomes "AB123456". An empty or
                             // null value becomes "".
-                            model_linha.teComplementar_Referencia = todoOk ? "" : string.IsNullOrEmpty(artIns.teReferencia_Segunda) ? "" : artIns.teReferencia_Segunda.Replace(" ", "").Length > 20 ? artIns.teReferencia_Segunda.Replace(" ", "").Substring(0, 20) : artIns.teReferencia_Segunda.Replace(" ", "");
-                            model_linha.teComplementar_Marca = todoOk ? "" : artIns.teMarca_Descricao;
-                            model_linha.loServico_Interno = todoOk ? false : artIns.loServico_Interno;
-                            model_linha.loServico_Externo = todoOk ? false : artIns.loServico_Externo;
-                            model_linha.loStock = todoOk ? false : artIns.loStock;
-                            model_linha.loNumero_Serie = todoOk ? false : artIns.loNumero_Serie;
-                            model_linha.teReferencia_Fornecedor = todoOk ? fatlin.nmNomeMarca : "";
+                            model_linha.teComplementar_Referencia = artigoNaoEncontrado ? "" : string.IsNullOrEmpty(artIns.teReferencia_Segunda) ? "" : artIns.teReferencia_Segunda.Replace(" ", "").Length > 20 ? artIns.teReferencia_Segunda.Replace(" ", "").Substring(0, 20) : artIns.teReferencia_Segunda.Replace(" ", "");
+                            model_linha.teComplementar_Marca = artigoNaoEncontrado ? "" : artIns.teMarca_Descricao;
+                            model_linha.loServico_Interno = artigoNaoEncontrado ? false : artIns.loServico_Interno;
+                            model_linha.loServico_Externo = artigoNaoEncontrado ? false : artIns.loServico_Externo;
+                            model_linha.loStock = artigoNaoEncontrado ? false : artIns.loStock;
+                            model_linha.loNumero_Serie = artigoNaoEncontrado ? false : artIns.loNumero_Serie;
+                            model_linha.teReferencia_Fornecedor = artigoNaoEncontrado ? fatlin.nmNomeMarca : "";
                             // For an eco-value article the average price is the line's unit sale
                             // price. For every other found article it is the article's average
                             // cost. A line with no article gets 0.
-                            if (!todoOk && artIns.loEcoValor)
-                                model_linha.moPreco_Medio = todoOk ? 0 : fatlin.PrecoUni;
-                            else if (!todoOk && (artIns.loGenerico || artIns.loServico_Externo || artIns.loServico_Interno))
-                                model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
+                            if (!artigoNaoEncontrado && artIns.loEcoValor)
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : fatlin.PrecoUni;
+                            else if (!artigoNaoEncontrado && (artIns.loGenerico || artIns.loServico_Externo || artIns.loServico_Interno))
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : artIns.moPreco_Custo_Medio;
                             else
-                                model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
-                            // The unit gross price is stored as float, so decimal precision beyond
-                            // float's range is lost for this field only.
-                            model_linha.moPreco_Unitario_Bruto = (decimal)fatlin.PrecoUni;
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : artIns.moPreco_Custo_Medio;
+                            // The unit gross price is copied as a decimal, so no precision is lost.
+                            model_linha.moPreco_Unitario_Bruto = fatlin.PrecoUni;
                             model_linha.moPreco_Unitario_Descontado = fatlin.PrecoUniDescontado;
                             model_linha.moPreco_Unitario_Liquido = fatlin.PrecoUniComIva;
                             model_linha.nuQuantidade = (float)fatlin.Quantidade;
-                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)fatlin.DscPrimeiro;
+                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = fatlin.DscPrimeiro;
                             model_linha.nuDesconto_Linha_Segundo_Percentagem = (float)fatlin.DscSegundo;
                             model_linha.nuDesconto_Linha_Terceiro_Percentagem = (float)fatlin.DscTerceiro;
                             model_linha.nuDesconto_Linha_Quarto_Percentagem = (float)fatlin.DscQuarto;
                             model_linha.nuDesconto_Linha_Quinto_Percentagem = (float)fatlin.DscQuinto;
-                            model_linha.nuDesconto_Linha_Percentagem = (decimal)fatlin.PercentagemDescontosLin;
+                            model_linha.nuDesconto_Linha_Percentagem = fatlin.PercentagemDescontosLin;
                             // The unit line discount is the sum of the five cascaded unit
                             // discounts. The next line sums the five totals in the same way.
                             model_linha.moDesconto_Linha_Unitario_Valor = fatlin.TotalPrimeiroDscUni + fatlin.TotalDscSegundoUni + fatlin.TotalDscTerceiroUni + fatlin.TotalDscQuartoUni + fatlin.TotalDscQuintoUni;
@@ -391,8 +388,8 @@ namespace Logic.Tecdoc
                             // commercial discount of 0.50 gives 2.50.
                             model_linha.moDesconto_Unitario_Valor = model_linha.moDesconto_Linha_Unitario_Valor + model_linha.moDesconto_Comercial_Unitario_Valor;
                             model_linha.moDesconto_Total_Valor = model_linha.moDesconto_Linha_Total_Valor + model_linha.moDesconto_Comercial_Total_Valor;
-                            model_linha.nuDesconto_Percentagem = (decimal)fatlin.PercentagemDescontosTot;
-                            model_linha.nuIva_Taxa = (decimal)fatlin.TaxaIva;
+                            model_linha.nuDesconto_Percentagem = fatlin.PercentagemDescontosTot;
+                            model_linha.nuIva_Taxa = fatlin.TaxaIva;
                             model_linha.moIva_Unitario_Valor = fatlin.TotalIvaUn;
                             model_linha.moIva_Total_Valor = fatlin.TotalIva;
                             model_linha.moPreco_Total_Bruto = fatlin.TotalIliquido;
@@ -480,7 +477,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
+                            model_linha.moPreco_Unitario_Bruto = portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;
@@ -587,7 +584,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
+                            model_linha.moPreco_Unitario_Bruto = portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;
@@ -644,9 +641,9 @@ namespace Logic.Tecdoc
                                 artIns = artigosLogic.DevolveRegisto_Tecdoc(fatlin.nmIdMarca, fatlin.nmNomeMarca);
 
 
-                            todoOk = false;
+                            artigoNaoEncontrado = false;
                             if (artIns == null)
-                                todoOk = true;
+                                artigoNaoEncontrado = true;
 
                             num_linha++;
 
@@ -710,35 +707,35 @@ namespace Logic.Tecdoc
                             model_linha.byFilial = armLin.byFilial;
                             model_linha.inFuncionario = 1;
                             model_linha.byVendedor = 1;
-                            model_linha.inArtigo = todoOk ? 0 : artIns.inNumero;
-                            model_linha.teArtigo_Codigo = todoOk ? "" : artIns.teCodigo;
-                            model_linha.teReferencia = todoOk ? fatlin.nmNomeMarca : artIns.teReferencia;
+                            model_linha.inArtigo = artigoNaoEncontrado ? 0 : artIns.inNumero;
+                            model_linha.teArtigo_Codigo = artigoNaoEncontrado ? "" : artIns.teCodigo;
+                            model_linha.teReferencia = artigoNaoEncontrado ? fatlin.nmNomeMarca : artIns.teReferencia;
                             model_linha.teDescricao = fatlin.Designacao;
-                            model_linha.teUnidade = todoOk ? "UNI" : artIns.teUnidade;
-                            model_linha.loGenerico = todoOk ? false : artIns.loGenerico;
-                            model_linha.teComplementar_Referencia = todoOk ? "" : string.IsNullOrEmpty(artIns.teReferencia_Segunda) ? "" : artIns.teReferencia_Segunda.Replace(" ", "").Length > 20 ? artIns.teReferencia_Segunda.Replace(" ", "").Substring(0, 20) : artIns.teReferencia_Segunda.Replace(" ", "");
-                            model_linha.teComplementar_Marca = todoOk ? "" : artIns.teMarca_Descricao;
-                            model_linha.loServico_Interno = todoOk ? false : artIns.loServico_Interno;
-                            model_linha.loServico_Externo = todoOk ? false : artIns.loServico_Externo;
-                            model_linha.loStock = todoOk ? false : artIns.loStock;
-                            model_linha.loNumero_Serie = todoOk ? false : artIns.loNumero_Serie;
-                            model_linha.teReferencia_Fornecedor = todoOk ? fatlin.nmNomeMarca : "";
-                            if (!todoOk && artIns.loEcoValor)
-                                model_linha.moPreco_Medio = todoOk ? 0 : fatlin.PrecoUni;
-                            else if (!todoOk && (artIns.loGenerico || artIns.loServico_Externo || artIns.loServico_Interno))
-                                model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
+                            model_linha.teUnidade = artigoNaoEncontrado ? "UNI" : artIns.teUnidade;
+                            model_linha.loGenerico = artigoNaoEncontrado ? false : artIns.loGenerico;
+                            model_linha.teComplementar_Referencia = artigoNaoEncontrado ? "" : string.IsNullOrEmpty(artIns.teReferencia_Segunda) ? "" : artIns.teReferencia_Segunda.Replace(" ", "").Length > 20 ? artIns.teReferencia_Segunda.Replace(" ", "").Substring(0, 20) : artIns.teReferencia_Segunda.Replace(" ", "");
+                            model_linha.teComplementar_Marca = artigoNaoEncontrado ? "" : artIns.teMarca_Descricao;
+                            model_linha.loServico_Interno = artigoNaoEncontrado ? false : artIns.loServico_Interno;
+                            model_linha.loServico_Externo = artigoNaoEncontrado ? false : artIns.loServico_Externo;
+                            model_linha.loStock = artigoNaoEncontrado ? false : artIns.loStock;
+                            model_linha.loNumero_Serie = artigoNaoEncontrado ? false : artIns.loNumero_Serie;
+                            model_linha.teReferencia_Fornecedor = artigoNaoEncontrado ? fatlin.nmNomeMarca : "";
+                            if (!artigoNaoEncontrado && artIns.loEcoValor)
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : fatlin.PrecoUni;
+                            else if (!artigoNaoEncontrado && (artIns.loGenerico || artIns.loServico_Externo || artIns.loServico_Interno))
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : artIns.moPreco_Custo_Medio;
                             else
-                                model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : artIns.moPreco_Custo_Medio;
                             model_linha.moPreco_Unitario_Bruto = (float)fatlin.PrecoUni;
                             model_linha.moPreco_Unitario_Descontado = fatlin.PrecoUniDescontado;
                             model_linha.moPreco_Unitario_Liquido = fatlin.PrecoUniComIva;
                             model_linha.nuQuantidade = (float)fatlin.Quantidade;
-                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)fatlin.DscPrimeiro;
+                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = fatlin.DscPrimeiro;
                             model_linha.nuDesconto_Linha_Segundo_Percentagem = (float)fatlin.DscSegundo;
                             model_linha.nuDesconto_Linha_Terceiro_Percentagem = (float)fatlin.DscTerceiro;
                             model_linha.nuDesconto_Linha_Quarto_Percentagem = (float)fatlin.DscQuarto;
                             model_linha.nuDesconto_Linha_Quinto_Percentagem = (float)fatlin.DscQuinto;
-                            model_linha.nuDesconto_Linha_Percentagem = (decimal)fatlin.PercentagemDescontosLin;
+                            model_linha.nuDesconto_Linha_Percentagem = fatlin.PercentagemDescontosLin;
                             model_linha.moDesconto_Linha_Unitario_Valor = fatlin.TotalPrimeiroDscUni + fatlin.TotalDscSegundoUni + fatlin.TotalDscTerceiroUni + fatlin.TotalDscQuartoUni + fatlin.TotalDscQuintoUni;
                             model_linha.moDesconto_Linha_Total_Valor = fatlin.TotalPrimeiroDsc + fatlin.TotalDscSegundo + fatlin.TotalDscTerceiro + fatlin.TotalDscQuarto + fatlin.TotalDscQuinto;
                             model_linha.nuDesconto_Comercial_Percentagem = (float)fatlin.DscCliente;
@@ -746,8 +743,8 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Comercial_Total_Valor = fatlin.TotalDscCliente;
                             model_linha.moDesconto_Unitario_Valor = model_linha.moDesconto_Linha_Unitario_Valor + model_linha.moDesconto_Comercial_Unitario_Valor;
                             model_linha.moDesconto_Total_Valor = model_linha.moDesconto_Linha_Total_Valor + model_linha.moDesconto_Comercial_Total_Valor;
-                            model_linha.nuDesconto_Percentagem = (decimal)fatlin.PercentagemDescontosTot;
-                            model_linha.nuIva_Taxa = (decimal)fatlin.TaxaIva;
+                            model_linha.nuDesconto_Percentagem = fatlin.PercentagemDescontosTot;
+                            model_linha.nuIva_Taxa = fatlin.TaxaIva;
                             model_linha.moIva_Unitario_Valor = fatlin.TotalIvaUn;
                             model_linha.moIva_Total_Valor = fatlin.TotalIva;
                             model_linha.moPreco_Total_Bruto = fatlin.TotalIliquido;
@@ -997,9 +994,9 @@ namespace Logic.Tecdoc
                                 artIns = artigosLogic.DevolveRegisto_Tecdoc(fatlin.nmIdMarca, fatlin.nmNomeMarca);
 
 
-                            todoOk = false;
+                            artigoNaoEncontrado = false;
                             if (artIns == null)
-                                todoOk = true;
+                                artigoNaoEncontrado = true;
 
                             num_linha++;
 
@@ -1063,36 +1060,36 @@ namespace Logic.Tecdoc
                             model_linha.byFilial = armLin.byFilial;
                             model_linha.inFuncionario = 1;
                             model_linha.byVendedor = 1;
-                            model_linha.inArtigo = todoOk ? 0 : artIns.inNumero;
-                            model_linha.teArtigo_Codigo = todoOk ? "" : artIns.teCodigo;
-                            model_linha.teReferencia = todoOk ? fatlin.nmNomeMarca : artIns.teReferencia;
+                            model_linha.inArtigo = artigoNaoEncontrado ? 0 : artIns.inNumero;
+                            model_linha.teArtigo_Codigo = artigoNaoEncontrado ? "" : artIns.teCodigo;
+                            model_linha.teReferencia = artigoNaoEncontrado ? fatlin.nmNomeMarca : artIns.teReferencia;
                             model_linha.teDescricao = fatlin.Designacao;
-                            model_linha.teUnidade = todoOk ? "UNI" : artIns.teUnidade;
-                            model_linha.loGenerico = todoOk ? false : artIns.loGenerico;
+                            model_linha.teUnidade = artigoNaoEncontrado ? "UNI" : artIns.teUnidade;
+                            model_linha.loGenerico = artigoNaoEncontrado ? false : artIns.loGenerico;
 
-                            model_linha.teComplementar_Referencia = todoOk ? "" : string.IsNullOrEmpty(artIns.teReferencia_Segunda) ? "" : artIns.teReferencia_Segunda.Replace(" ", "").Length > 20 ? artIns.teReferencia_Segunda.Replace(" ", "").Substring(0, 20) : artIns.teReferencia_Segunda.Replace(" ", "");
-                            model_linha.teComplementar_Marca = todoOk ? "" : artIns.teMarca_Descricao;
-                            model_linha.loServico_Interno = todoOk ? false : artIns.loServico_Interno;
-                            model_linha.loServico_Externo = todoOk ? false : artIns.loServico_Externo;
-                            model_linha.loStock = todoOk ? false : artIns.loStock;
-                            model_linha.loNumero_Serie = todoOk ? false : artIns.loNumero_Serie;
-                            model_linha.teReferencia_Fornecedor = todoOk ? fatlin.nmNomeMarca : "";
-                            if (!todoOk && artIns.loEcoValor)
-                                model_linha.moPreco_Medio = todoOk ? 0 : fatlin.PrecoUni;
-                            else if (!todoOk && (artIns.loGenerico || artIns.loServico_Externo || artIns.loServico_Interno))
-                                model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
+                            model_linha.teComplementar_Referencia = artigoNaoEncontrado ? "" : string.IsNullOrEmpty(artIns.teReferencia_Segunda) ? "" : artIns.teReferencia_Segunda.Replace(" ", "").Length > 20 ? artIns.teReferencia_Segunda.Replace(" ", "").Substring(0, 20) : artIns.teReferencia_Segunda.Replace(" ", "");
+                            model_linha.teComplementar_Marca = artigoNaoEncontrado ? "" : artIns.teMarca_Descricao;
+                            model_linha.loServico_Interno = artigoNaoEncontrado ? false : artIns.loServico_Interno;
+                            model_linha.loServico_Externo = artigoNaoEncontrado ? false : artIns.loServico_Externo;
+                            model_linha.loStock = artigoNaoEncontrado ? false : artIns.loStock;
+                            model_linha.loNumero_Serie = artigoNaoEncontrado ? false : artIns.loNumero_Serie;
+                            model_linha.teReferencia_Fornecedor = artigoNaoEncontrado ? fatlin.nmNomeMarca : "";
+                            if (!artigoNaoEncontrado && artIns.loEcoValor)
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : fatlin.PrecoUni;
+                            else if (!artigoNaoEncontrado && (artIns.loGenerico || artIns.loServico_Externo || artIns.loServico_Interno))
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : artIns.moPreco_Custo_Medio;
                             else
-                                model_linha.moPreco_Medio = todoOk ? 0 : artIns.moPreco_Custo_Medio;
-                            model_linha.moPreco_Unitario_Bruto = (decimal)fatlin.PrecoUni;
+                                model_linha.moPreco_Medio = artigoNaoEncontrado ? 0 : artIns.moPreco_Custo_Medio;
+                            model_linha.moPreco_Unitario_Bruto = fatlin.PrecoUni;
                             model_linha.moPreco_Unitario_Descontado = fatlin.PrecoUniDescontado;
                             model_linha.moPreco_Unitario_Liquido = fatlin.PrecoUniComIva;
                             model_linha.nuQuantidade = (float)fatlin.Quantidade;
-                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = (decimal)fatlin.DscPrimeiro;
+                            model_linha.nuDesconto_Linha_Primeiro_Percentagem = fatlin.DscPrimeiro;
                             model_linha.nuDesconto_Linha_Segundo_Percentagem = (float)fatlin.DscSegundo;
                             model_linha.nuDesconto_Linha_Terceiro_Percentagem = (float)fatlin.DscTerceiro;
                             model_linha.nuDesconto_Linha_Quarto_Percentagem = (float)fatlin.DscQuarto;
                             model_linha.nuDesconto_Linha_Quinto_Percentagem = (float)fatlin.DscQuinto;
-                            model_linha.nuDesconto_Linha_Percentagem = (decimal)fatlin.PercentagemDescontosLin;
+                            model_linha.nuDesconto_Linha_Percentagem = fatlin.PercentagemDescontosLin;
                             model_linha.moDesconto_Linha_Unitario_Valor = fatlin.TotalPrimeiroDscUni + fatlin.TotalDscSegundoUni + fatlin.TotalDscTerceiroUni + fatlin.TotalDscQuartoUni + fatlin.TotalDscQuintoUni;
                             model_linha.moDesconto_Linha_Total_Valor = fatlin.TotalPrimeiroDsc + fatlin.TotalDscSegundo + fatlin.TotalDscTerceiro + fatlin.TotalDscQuarto + fatlin.TotalDscQuinto;
                             model_linha.nuDesconto_Comercial_Percentagem = (float)fatlin.DscCliente;
@@ -1100,8 +1097,8 @@ namespace Logic.Tecdoc
                             model_linha.moDesconto_Comercial_Total_Valor = fatlin.TotalDscCliente;
                             model_linha.moDesconto_Unitario_Valor = model_linha.moDesconto_Linha_Unitario_Valor + model_linha.moDesconto_Comercial_Unitario_Valor;
                             model_linha.moDesconto_Total_Valor = model_linha.moDesconto_Linha_Total_Valor + model_linha.moDesconto_Comercial_Total_Valor;
-                            model_linha.nuDesconto_Percentagem = (decimal)fatlin.PercentagemDescontosTot;
-                            model_linha.nuIva_Taxa = (decimal)fatlin.TaxaIva;
+                            model_linha.nuDesconto_Percentagem = fatlin.PercentagemDescontosTot;
+                            model_linha.nuIva_Taxa = fatlin.TaxaIva;
                             model_linha.moIva_Unitario_Valor = fatlin.TotalIvaUn;
                             model_linha.moIva_Total_Valor = fatlin.TotalIva;
                             model_linha.moPreco_Total_Bruto = fatlin.TotalIliquido;
@@ -1188,7 +1185,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
+                            model_linha.moPreco_Unitario_Bruto = portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;
@@ -1291,7 +1288,7 @@ namespace Logic.Tecdoc
                             model_linha.loNumero_Serie = false;
                             model_linha.teReferencia_Fornecedor = "";
                             model_linha.moPreco_Medio = 0;
-                            model_linha.moPreco_Unitario_Bruto = (decimal)portes;
+                            model_linha.moPreco_Unitario_Bruto = portes;
                             model_linha.moPreco_Unitario_Descontado = portes;
                             model_linha.moPreco_Unitario_Liquido = portes;
                             model_linha.nuQuantidade = 1;

@@ -28,8 +28,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
         public decimal DevolveValorEncomenda(string utilizador, int idCliente, string tipoDocumento, out int idCabecalho)
         {
             Logic.GestocOnline.ValdaZo.Utilizadores.Classes.tbUtilizadores_Logic tbUtilizadoresLogic=new tbUtilizadores_Logic();
-            int day = tbUtilizadoresLogic.DevolveRegistoPorId(utilizador).IdUltimoArmazem;
-            idCabecalho = DevolveRegistos(0, idCliente, day, tipoDocumento, utilizador).Select(x => x.Id).FirstOrDefault();
+            int idArmazem = tbUtilizadoresLogic.DevolveRegistoPorId(utilizador).IdUltimoArmazem;
+            idCabecalho = DevolveRegistos(0, idCliente, idArmazem, tipoDocumento, utilizador).Select(x => x.Id).FirstOrDefault();
             if (idCabecalho == 0) return 0;
 
             Logic.GestocOnline.ValdaZo.Encomendas.Classes.EncomendasTemp_Lin_Logic linhasLogic = new EncomendasTemp_Lin_Logic();
@@ -192,7 +192,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             Logic.Zensazo.tbCCCliDocumentos_Logic tbCCCliDocumentosLogic = new Zensazo.tbCCCliDocumentos_Logic();
             Logic.GestocOnline.ValdaZo.Utilizadores.Classes.tbUtilizadores_Logic tbUtilizadoresLogic = new tbUtilizadores_Logic();
             Logic.GestocSistema.tbArmazens_Logic tbArmazensLogic = new Logic.GestocSistema.tbArmazens_Logic();
-            Logic.Zensazo.tbVendas_Cabecalhos_Logic linhasLogic = new Logic.Zensazo.tbVendas_Cabecalhos_Logic();
+            Logic.Zensazo.tbVendas_Cabecalhos_Logic cabecalhosLogic = new Logic.Zensazo.tbVendas_Cabecalhos_Logic();
             EncomendasTemp_Lin_Logic tmpLinLogic = new EncomendasTemp_Lin_Logic();
             Logic.Zensazo.tbVendas_Linhas_Logic zensazoLinhasLogic = new Logic.Zensazo.tbVendas_Linhas_Logic();
             Logic.Zensazo.tbVendas_Guias_Linhas_Logic zensazoGuiasLinhasLogic = new Logic.Zensazo.tbVendas_Guias_Linhas_Logic();
@@ -339,7 +339,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                 inDocumento_Numero=0                
             };
 
-            int saiNumeroDocumento = linhasLogic.AdicionaRegisto(cab, out string mensagem, null);
+            int saiNumeroDocumento = cabecalhosLogic.AdicionaRegisto(cab, out string mensagem, null);
             if (mensagem != "OK" || idCabecalho==0)
             {
                 saiMensagemFinalizar = "Erro ao criar o cabeçalho" + mensagem;
@@ -432,16 +432,16 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
                     else
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)linha.PrecoUni;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = linha.PrecoUni;
                     linhasZensazoModel.moPreco_Unitario_Descontado = linha.PrecoUniDescontado;
                     linhasZensazoModel.moPreco_Unitario_Liquido = linha.PrecoUniComIva;
                     linhasZensazoModel.nuQuantidade = (float)linha.Quantidade;
-                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)linha.DscPrimeiro;
+                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = linha.DscPrimeiro;
                     linhasZensazoModel.nuDesconto_Linha_Segundo_Percentagem = (float)linha.DscSegundo;
                     linhasZensazoModel.nuDesconto_Linha_Terceiro_Percentagem = (float)linha.DscTerceiro;
                     linhasZensazoModel.nuDesconto_Linha_Quarto_Percentagem = (float)linha.DscQuarto;
                     linhasZensazoModel.nuDesconto_Linha_Quinto_Percentagem = (float)linha.DscQuinto;
-                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (decimal)linha.PercentagemDescontosLin;
+                    linhasZensazoModel.nuDesconto_Linha_Percentagem = linha.PercentagemDescontosLin;
                     linhasZensazoModel.moDesconto_Linha_Unitario_Valor = linha.TotalPrimeiroDscUni + linha.TotalDscSegundoUni + linha.TotalDscTerceiroUni + linha.TotalDscQuartoUni + linha.TotalDscQuintoUni;
                     linhasZensazoModel.moDesconto_Linha_Total_Valor = linha.TotalPrimeiroDsc + linha.TotalDscSegundo + linha.TotalDscTerceiro + linha.TotalDscQuarto + linha.TotalDscQuinto;
                     linhasZensazoModel.nuDesconto_Comercial_Percentagem = (float)linha.DscCliente;
@@ -449,8 +449,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Comercial_Total_Valor = linha.TotalDscCliente;
                     linhasZensazoModel.moDesconto_Unitario_Valor = linhasZensazoModel.moDesconto_Linha_Unitario_Valor + linhasZensazoModel.moDesconto_Comercial_Unitario_Valor;
                     linhasZensazoModel.moDesconto_Total_Valor = linhasZensazoModel.moDesconto_Linha_Total_Valor + linhasZensazoModel.moDesconto_Comercial_Total_Valor;
-                    linhasZensazoModel.nuDesconto_Percentagem = (decimal)linha.PercentagemDescontosTot;
-                    linhasZensazoModel.nuIva_Taxa = (decimal)linha.TaxaIva;
+                    linhasZensazoModel.nuDesconto_Percentagem = linha.PercentagemDescontosTot;
+                    linhasZensazoModel.nuIva_Taxa = linha.TaxaIva;
                     linhasZensazoModel.moIva_Unitario_Valor = linha.TotalIvaUn;
                     linhasZensazoModel.moIva_Total_Valor = linha.TotalIva;
                     linhasZensazoModel.moPreco_Total_Bruto = linha.TotalIliquido;
@@ -533,7 +533,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.loNumero_Serie = false;
                     linhasZensazoModel.teReferencia_Fornecedor = "";
                     linhasZensazoModel.moPreco_Medio = 0;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)valorPortes;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Descontado = valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Liquido = valorPortes;
                     linhasZensazoModel.nuQuantidade = 1;
@@ -757,12 +757,12 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moPreco_Unitario_Descontado = linha.PrecoUniDescontado;
                     linhasZensazoModel.moPreco_Unitario_Liquido = linha.PrecoUniComIva;
                     linhasZensazoModel.nuQuantidade = (float)linha.Quantidade;
-                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)linha.DscPrimeiro;
+                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = linha.DscPrimeiro;
                     linhasZensazoModel.nuDesconto_Linha_Segundo_Percentagem = (float)linha.DscSegundo;
                     linhasZensazoModel.nuDesconto_Linha_Terceiro_Percentagem = (float)linha.DscTerceiro;
                     linhasZensazoModel.nuDesconto_Linha_Quarto_Percentagem = (float)linha.DscQuarto;
                     linhasZensazoModel.nuDesconto_Linha_Quinto_Percentagem = (float)linha.DscQuinto;
-                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (decimal)linha.PercentagemDescontosLin;
+                    linhasZensazoModel.nuDesconto_Linha_Percentagem = linha.PercentagemDescontosLin;
                     linhasZensazoModel.moDesconto_Linha_Unitario_Valor = linha.TotalPrimeiroDscUni + linha.TotalDscSegundoUni + linha.TotalDscTerceiroUni + linha.TotalDscQuartoUni + linha.TotalDscQuintoUni;
                     linhasZensazoModel.moDesconto_Linha_Total_Valor = linha.TotalPrimeiroDsc + linha.TotalDscSegundo + linha.TotalDscTerceiro + linha.TotalDscQuarto + linha.TotalDscQuinto;
                     linhasZensazoModel.nuDesconto_Comercial_Percentagem = (float)linha.DscCliente;
@@ -770,8 +770,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Comercial_Total_Valor = linha.TotalDscCliente;
                     linhasZensazoModel.moDesconto_Unitario_Valor = linhasZensazoModel.moDesconto_Linha_Unitario_Valor + linhasZensazoModel.moDesconto_Comercial_Unitario_Valor;
                     linhasZensazoModel.moDesconto_Total_Valor = linhasZensazoModel.moDesconto_Linha_Total_Valor + linhasZensazoModel.moDesconto_Comercial_Total_Valor;
-                    linhasZensazoModel.nuDesconto_Percentagem = (decimal)linha.PercentagemDescontosTot;
-                    linhasZensazoModel.nuIva_Taxa = (decimal)linha.TaxaIva;
+                    linhasZensazoModel.nuDesconto_Percentagem = linha.PercentagemDescontosTot;
+                    linhasZensazoModel.nuIva_Taxa = linha.TaxaIva;
                     linhasZensazoModel.moIva_Unitario_Valor = linha.TotalIvaUn;
                     linhasZensazoModel.moIva_Total_Valor = linha.TotalIva;
                     linhasZensazoModel.moPreco_Total_Bruto = linha.TotalIliquido;
@@ -1072,16 +1072,16 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
                     else
                         linhasZensazoModel.moPreco_Medio = linha.Diversos ? 0 : artigo.moPreco_Custo_Medio;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)linha.PrecoUni;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = linha.PrecoUni;
                     linhasZensazoModel.moPreco_Unitario_Descontado = linha.PrecoUniDescontado;
                     linhasZensazoModel.moPreco_Unitario_Liquido = linha.PrecoUniComIva;
                     linhasZensazoModel.nuQuantidade = (float)linha.Quantidade;
-                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = (decimal)linha.DscPrimeiro;
+                    linhasZensazoModel.nuDesconto_Linha_Primeiro_Percentagem = linha.DscPrimeiro;
                     linhasZensazoModel.nuDesconto_Linha_Segundo_Percentagem = (float)linha.DscSegundo;
                     linhasZensazoModel.nuDesconto_Linha_Terceiro_Percentagem = (float)linha.DscTerceiro;
                     linhasZensazoModel.nuDesconto_Linha_Quarto_Percentagem = (float)linha.DscQuarto;
                     linhasZensazoModel.nuDesconto_Linha_Quinto_Percentagem = (float)linha.DscQuinto;
-                    linhasZensazoModel.nuDesconto_Linha_Percentagem = (decimal)linha.PercentagemDescontosLin;
+                    linhasZensazoModel.nuDesconto_Linha_Percentagem = linha.PercentagemDescontosLin;
                     linhasZensazoModel.moDesconto_Linha_Unitario_Valor = linha.TotalPrimeiroDscUni + linha.TotalDscSegundoUni + linha.TotalDscTerceiroUni + linha.TotalDscQuartoUni + linha.TotalDscQuintoUni;
                     linhasZensazoModel.moDesconto_Linha_Total_Valor = linha.TotalPrimeiroDsc + linha.TotalDscSegundo + linha.TotalDscTerceiro + linha.TotalDscQuarto + linha.TotalDscQuinto;
                     linhasZensazoModel.nuDesconto_Comercial_Percentagem = (float)linha.DscCliente;
@@ -1089,8 +1089,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.moDesconto_Comercial_Total_Valor = linha.TotalDscCliente;
                     linhasZensazoModel.moDesconto_Unitario_Valor = linhasZensazoModel.moDesconto_Linha_Unitario_Valor + linhasZensazoModel.moDesconto_Comercial_Unitario_Valor;
                     linhasZensazoModel.moDesconto_Total_Valor = linhasZensazoModel.moDesconto_Linha_Total_Valor + linhasZensazoModel.moDesconto_Comercial_Total_Valor;
-                    linhasZensazoModel.nuDesconto_Percentagem = (decimal)linha.PercentagemDescontosTot;
-                    linhasZensazoModel.nuIva_Taxa = (decimal)linha.TaxaIva;
+                    linhasZensazoModel.nuDesconto_Percentagem = linha.PercentagemDescontosTot;
+                    linhasZensazoModel.nuIva_Taxa = linha.TaxaIva;
                     linhasZensazoModel.moIva_Unitario_Valor = linha.TotalIvaUn;
                     linhasZensazoModel.moIva_Total_Valor = linha.TotalIva;
                     linhasZensazoModel.moPreco_Total_Bruto = linha.TotalIliquido;
@@ -1173,7 +1173,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                     linhasZensazoModel.loNumero_Serie = false;
                     linhasZensazoModel.teReferencia_Fornecedor = "";
                     linhasZensazoModel.moPreco_Medio = 0;
-                    linhasZensazoModel.moPreco_Unitario_Bruto = (decimal)valorPortes;
+                    linhasZensazoModel.moPreco_Unitario_Bruto = valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Descontado = valorPortes;
                     linhasZensazoModel.moPreco_Unitario_Liquido = valorPortes;
                     linhasZensazoModel.nuQuantidade = 1;
@@ -1363,9 +1363,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             string valor,
             decimal valorPortes, string descricaoTrasnporte, bool? loValorLiquido)
         {
-            string subject, dadosEnvio;
+            string dadosEnvio;
             decimal totalIliquido = linhasEncomenda.Sum(x => x.TotalIliquido);
-            decimal totalDescontos = linhasEncomenda.Sum(x => x.TotalDescontos);
             decimal totalLiquido = linhasEncomenda.Sum(x => x.TotalLiquido);
             decimal totalIva = linhasEncomenda.Sum(x => x.TotalIva); 
             decimal total = linhasEncomenda.Sum(x => x.Total);
@@ -1381,7 +1380,6 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             dadosEnvio = cabecalho.Nome + "<br/>";
             dadosEnvio = dadosEnvio + cabecalho.Morada + "<br/>";
             dadosEnvio = dadosEnvio + cabecalho.Nif + "<br/>";
-            subject = "Encomenda Online Nr." + idCabecalhoZensazo.ToString();
 
             #region constroi string da encomenda
             body = body.Replace("##DADOSENVIO##", dadosEnvio);
@@ -1482,9 +1480,8 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             string valor,
             decimal valorPortes, string descricaoTrasnporte, bool? loValorLiquido)
         {
-            string subject, dadosEnvio;
+            string dadosEnvio;
             decimal totalIliquido = linhasEncomenda.Sum(x => x.TotalIliquido);
-            decimal totalDescontos = linhasEncomenda.Sum(x => x.TotalDescontos);
             decimal totalLiquido = linhasEncomenda.Sum(x => x.TotalLiquido);
             decimal totalIva = linhasEncomenda.Sum(x => x.TotalIva);
             decimal total = linhasEncomenda.Sum(x => x.Total);
@@ -1500,7 +1497,6 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
             dadosEnvio = cabecalho.Nome + "<br/>";
             dadosEnvio = dadosEnvio + cabecalho.Morada + "<br/>";
             dadosEnvio = dadosEnvio + cabecalho.Nif + "<br/>";
-            subject = "Orçamento Online Nr." + idCabecalhoZensazo.ToString();
 
             #region constroi string da encomenda
             body = body.Replace("##DADOSENVIO##", dadosEnvio);
