@@ -293,7 +293,7 @@ namespace Logic.PortalVendedores
             // The operator must exist and have an Email value, or the lines that follow throw.
             utilizadorMOdel = tbUtilizadores_Logic.DevolveRegistos(0, nomeOperador).FirstOrDefault();
 
-            var vendedor_email = utilizadorMOdel.Utilizador;
+            var nomeVendedor = utilizadorMOdel.Utilizador;
 
             string[] emails;
             // Email holds addresses separated by ';'. The first entry is the sender and the others
@@ -315,7 +315,7 @@ namespace Logic.PortalVendedores
                 }
             }
 
-            corpoEmail = ConstroiHtml(cabecalhoModel, saiNomeemail, remetente, vendedor_email);
+            corpoEmail = ConstroiHtml(cabecalhoModel, saiNomeemail, remetente, nomeVendedor);
 
             string mensagemEnvio;
             // Sender address and name are passed as empty strings here, unlike the receipt email.
@@ -381,7 +381,7 @@ namespace Logic.PortalVendedores
             Utilizadores_Model utilizadorMOdel;
             utilizadorMOdel = tbUtilizadores_Logic.DevolveRegistos(0, nomeOperador).FirstOrDefault();
 
-            var vendedor_email = utilizadorMOdel.Utilizador;
+            var nomeVendedor = utilizadorMOdel.Utilizador;
 
             string[] emails;
             emails = utilizadorMOdel.Email.Split(';');
@@ -399,7 +399,7 @@ namespace Logic.PortalVendedores
                 }
             }
 
-            corpoEmail = ConstroiHtmlPendentes(pendentes, saiNomeemail, remetente, vendedor_email);
+            corpoEmail = ConstroiHtmlPendentes(pendentes, saiNomeemail, remetente, nomeVendedor);
 
             string mensagemEnvio;
             // The subject has no "##", so this Replace leaves it as it is, but
@@ -479,14 +479,13 @@ namespace Logic.PortalVendedores
             {
                 string todasLinhas = "";
                 string linhaTemp = "";
-                decimal captorioDiferenca = 0;
-                captorioDiferenca = 0;
+                decimal acumulado = 0;
                 foreach (tbCCCliPendentes_Model linha in pendentes)
                 {
                     linhaTemp = templateLinha;
                     // Accumulated in list order, so ##ACUMULADO## on each row is the sum up to
                     // that row, e.g. 10.00, 25.50, and the final value becomes ##VALORDIVIDA##.
-                    captorioDiferenca = captorioDiferenca + linha.moPendente;
+                    acumulado = acumulado + linha.moPendente;
                     linhaTemp = linhaTemp.Replace("##DOCUMENTO##", linha.teDocTipo + "-" + linha.inDocNumero);
                     linhaTemp = linhaTemp.Replace("##DATADOCUMENTO##", linha.dhDatEmissao.ToString("dd-MM-yyyy"));
                     linhaTemp = linhaTemp.Replace("##DATAVENCIMENTO##", linha.dhDatVencimento.ToString("dd-MM-yyyy"));
@@ -495,12 +494,12 @@ namespace Logic.PortalVendedores
                     linhaTemp = linhaTemp.Replace("##VALORDOCUMENTO##", linha.moValor.ToString("f"));
                     linhaTemp = linhaTemp.Replace("##VALORPAGO##", linha.moPago.ToString("f"));
                     linhaTemp = linhaTemp.Replace("##VALORPENDENTE##", linha.moPendente.ToString("f"));
-                    linhaTemp = linhaTemp.Replace("##ACUMULADO##", captorioDiferenca.ToString("0.00"));
+                    linhaTemp = linhaTemp.Replace("##ACUMULADO##", acumulado.ToString("0.00"));
                     todasLinhas = todasLinhas + linhaTemp;
                 }
 
                 str = str.Replace("####LINHASPRODUTOS####", todasLinhas);
-                str = str.Replace("##VALORDIVIDA##", captorioDiferenca.ToString("0.00"));
+                str = str.Replace("##VALORDIVIDA##", acumulado.ToString("0.00"));
             }
 
             str = str.Replace("##NOMEFUNCIONARIO##", !string.IsNullOrEmpty(nomeFuncionario) ? nomeFuncionario : "");
@@ -543,7 +542,7 @@ namespace Logic.PortalVendedores
             Utilizadores_Model utilizadorMOdel;
             utilizadorMOdel = tbUtilizadores_Logic.DevolveRegistos(0, nomeOperador).FirstOrDefault();
 
-            var vendedor_email = utilizadorMOdel.Utilizador;
+            var nomeVendedor = utilizadorMOdel.Utilizador;
 
             string[] emails;
             emails = utilizadorMOdel.Email.Split(';');
@@ -560,11 +559,11 @@ namespace Logic.PortalVendedores
                         remetenteCopia = remetenteCopia + email + ";";
                 }
             }
-            corpoEmail = ConstroiHtmlRecibo(historicoModel, saiNomeemail, remetente, vendedor_email);
+            corpoEmail = ConstroiHtmlRecibo(historicoModel, saiNomeemail, remetente, nomeVendedor);
 
             string mensagemEnvio;
             bool Recebido = Email_Logic.SendEmailWithAttach(saiNomeemail, corpoEmail, assuntoEmail.Replace("##", historicoModel.inDocNumero.ToString()), destinatario, remetenteCopia,
-               saiUtilizadorCliente, saiServidorEnvio, saiPassword, int.Parse(saiPorta), caminhoAnexo, remetente, vendedor_email, saiUltilizaSSL,
+               saiUtilizadorCliente, saiServidorEnvio, saiPassword, int.Parse(saiPorta), caminhoAnexo, remetente, nomeVendedor, saiUltilizaSSL,
                out mensagemEnvio);
 
             if (!Recebido)

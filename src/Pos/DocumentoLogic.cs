@@ -33,9 +33,7 @@ namespace Logic.Pos
                 ReportDocument Report = GenerateReportInnerDocumento(nome, tipoDoc, numDoc, numVias, ref step);
                 step = "Export to file";
 
-                System.Guid g = System.Guid.NewGuid();
                 step2 = "2";
-                string streamName = g.ToString() + ".pdf"; // Random file name
                 step2 = "3";
                 string rootPathReport = "ReportsTemp\\" + tipoDoc+"_"+ numDoc + ".pdf";
                 step2 = "4";
@@ -141,9 +139,7 @@ namespace Logic.Pos
                 step = "Export to file";
 
 
-                System.Guid g = System.Guid.NewGuid();
                 step2 = "2";
-                string streamName = g.ToString() + ".pdf"; // Random file name
                 step2 = "3";
                 string rootPathReport = "\\ReportsTemp\\" + tipoDoc + "_" + numDoc + ".pdf";
                 step2 = "4";
@@ -223,9 +219,7 @@ namespace Logic.Pos
                 step = "Export to file";
 
 
-                System.Guid g = System.Guid.NewGuid();
                 step2 = "2";
-                string streamName = g.ToString() + ".pdf"; // Random file name
                 step2 = "3";
                 // The time of day appears only in the file name. The template's Data parameter
                 // receives the date alone.
@@ -306,9 +300,7 @@ namespace Logic.Pos
                 step = "Export to file";
 
 
-                System.Guid g = System.Guid.NewGuid();
                 step2 = "2";
-                string streamName = g.ToString() + ".pdf"; // Random file name
                 step2 = "3";
                 string rootPathReport = "\\ReportsTemp\\" + string.Format("{0}_{1}.pdf", data.ToString("yyyyMMddHHmmss"), byFilial);
                 step2 = "4";

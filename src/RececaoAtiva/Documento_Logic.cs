@@ -486,7 +486,7 @@ namespace Logic.RececaoAtiva
             entidadeCabecalho.byArmazem = (short)filialAtual.byArmazem;
 
             // The cost centre is fixed at 1 for new documents.
-            entidadeCabecalho.inCentro = (int)(short)codCentro;
+            entidadeCabecalho.inCentro = (int)codCentro;
             entidadeCabecalho.inCanal_Venda = modelo.inCanal_Venda;
             entidadeCabecalho.inTipo_Servico = modelo.inTipo_Servico;
 
@@ -586,15 +586,14 @@ namespace Logic.RececaoAtiva
 
             //Inserir o cliente quando o utilizador insere os dados do cliente manualmente
             saiMensagem = " Atualiza cliente";
-            bool erro = true;
-            // Here true means success. Without a client id no client update is made and the flow
-            // continues.
+            bool sucesso = true;
+            // Without a client id no client update is made and the flow continues.
             if (modelo.Cliente.Id > 0)
             {
-                erro = AtualizaCliente(modelo.Cliente, out errorMessage);
+                sucesso = AtualizaCliente(modelo.Cliente, out errorMessage);
             }
 
-            if (!erro)
+            if (!sucesso)
             {
                 saiMensagem = saiMensagem + " | " + errorMessage;
                 return false;
@@ -712,22 +711,22 @@ namespace Logic.RececaoAtiva
             {
                 // AlteraRegisto's return value is also the method's result. On an exception the
                 // message is kept, the result becomes false, and the failure is logged below.
-                erro = bllVendas_Cabecalhos.AlteraRegisto(cabecalho, out errorMessage);
+                sucesso = bllVendas_Cabecalhos.AlteraRegisto(cabecalho, out errorMessage);
             }
             catch (Exception ex)
             {
                 saiMensagem = saiMensagem + " | " + errorMessage;
                 saiMensagem = saiMensagem + "|EX: " + ex.Message;
-                erro = false;
+                sucesso = false;
             }
-            if (!erro)
+            if (!sucesso)
             {
                 saiMensagem = saiMensagem + " | " + errorMessage;
                 Auxiliar_Logic auxiliarLogic = new Auxiliar_Logic();
                 auxiliarLogic.AdicionaErro("RececaoAtiva", saiMensagem, string.Empty);
             }
 
-            return erro;
+            return sucesso;
         }
 
 
@@ -2224,7 +2223,6 @@ namespace Logic.RececaoAtiva
 
                 object aux2 = aux1.Split('.').GetValue(0);
 
-                object imagem2 = Path.GetExtension(aux1);
                 string aux22 = aux2.ToString();
 
                 // Removes "<mensagem>_" from the last file name. Example: "7_02" with mensagem 7
@@ -2639,7 +2637,7 @@ namespace Logic.RececaoAtiva
         /// </summary>
         public bool AtualizaDadosCliente(Model.RececaoAtiva.Cliente_Model cliente, string matricula, string docTipo, int docNum, out string saiMensagem)
         {
-            bool erroBool = true;
+            bool sucesso = true;
 
             saiMensagem = "0";
 
@@ -2654,7 +2652,7 @@ namespace Logic.RececaoAtiva
                 clienteFennonex.teContribuinte = cliente.NIF;
                 clienteFennonex.teMail = cliente.Email;
 
-                erroBool = ClientesLogic.AtualizaCliente(clienteFennonex, out saiMensagem);
+                sucesso = ClientesLogic.AtualizaCliente(clienteFennonex, out saiMensagem);
             }
 
             if (!string.IsNullOrEmpty(matricula))
@@ -2668,7 +2666,7 @@ namespace Logic.RececaoAtiva
                 viaturaFennonex.teContribuinte = cliente.NIF;
                 viaturaFennonex.teMail = cliente.Email;
 
-                erroBool = ViaturasLogic.UpdateViatura(viaturaFennonex, out saiMensagem);
+                sucesso = ViaturasLogic.UpdateViatura(viaturaFennonex, out saiMensagem);
             }
 
             if (!string.IsNullOrEmpty(docTipo) && docNum > 0)
@@ -2683,9 +2681,9 @@ namespace Logic.RececaoAtiva
                 cabecalho.teContribuinte = cliente.NIF;
                 cabecalho.teMail = cliente.Email;
 
-                erroBool = cabecalhosLogic.AlteraRegisto(cabecalho, out saiMensagem);
+                sucesso = cabecalhosLogic.AlteraRegisto(cabecalho, out saiMensagem);
             }
-            return erroBool;
+            return sucesso;
         }
 
         /// <summary>
@@ -2705,9 +2703,7 @@ namespace Logic.RececaoAtiva
 
                 step = "Export to file";
 
-                Guid idGuid = Guid.NewGuid();
                 errorNum = "2";
-                string id = idGuid.ToString() + ".pdf";
                 errorNum = "3";
                 // The name depends only on type and number, so exporting the same document again
                 // overwrites the earlier file.
@@ -2754,14 +2750,11 @@ namespace Logic.RececaoAtiva
             {
                 errorNum = "1";
 
-                string test = HostingEnvironment.ApplicationPhysicalPath + "\\ReportsTemp\\erros1.txt";
                 CrystalDecisions.CrystalReports.Engine.ReportDocument report = GenerateReportInner_ACTIVEX(nome, tipoDoc, numDoc, ref step);
 
                 step = "Export to file";
 
-                Guid idGuid = Guid.NewGuid();
                 errorNum = "2";
-                string id = idGuid.ToString() + ".pdf";
                 errorNum = "3";
                 string caminhoBD = "ReportsTemp\\" + tipoDoc + "_" + numDoc.ToString() + ".pdf";
                 errorNum = "4";
@@ -2908,25 +2901,25 @@ namespace Logic.RececaoAtiva
             int porta = int.Parse(config.DevolveRegistoUnico("RececaoAtiva_Email_Porta").Valor);
             bool ssl = bool.Parse(config.DevolveRegistoUnico("RececaoAtiva_Email_UsaSSL").Valor);
 
-            string assunto = config.DevolveRegistoUnico("RececaoAtiva_Email_Assunto").Valor;
+            string assuntoConfigurado = config.DevolveRegistoUnico("RececaoAtiva_Email_Assunto").Valor;
 
-            string asssunto = "";
+            string assunto = "";
             // The default subject is "Relatorio <type>-<number>". A configured subject is used as
             // a prefix with no separator, so the configured text should end with a space.
-            if (string.IsNullOrEmpty(assunto))
+            if (string.IsNullOrEmpty(assuntoConfigurado))
             {
                 //criar o assunto default
-                asssunto = string.Format("Relatorio {0}-{1}", teDocumentoTipo, inDocumentoNumero); ;
+                assunto = string.Format("Relatorio {0}-{1}", teDocumentoTipo, inDocumentoNumero); ;
             }
             else
             {
-                asssunto = assunto + teDocumentoTipo + "-" + inDocumentoNumero.ToString();
+                assunto = assuntoConfigurado + teDocumentoTipo + "-" + inDocumentoNumero.ToString();
             }
 
             string body = Email_Logic.ConstoiCorpoEmail(4);
 
 
-            bool emailSend = Email_Logic.SendEmailWithAttach(nomeEmail, body, asssunto, destinatarios, string.Empty, utilizador, servidorEmail, password, porta, caminhoDocumento, email, string.Empty, ssl, out saiMensagem);
+            bool emailSend = Email_Logic.SendEmailWithAttach(nomeEmail, body, assunto, destinatarios, string.Empty, utilizador, servidorEmail, password, porta, caminhoDocumento, email, string.Empty, ssl, out saiMensagem);
 
             return emailSend;
         }

@@ -131,9 +131,7 @@ namespace Logic.RececaoAtiva
                 new Auxiliar_Logic().AdicionaErro("Receção Ativa", "FIM comunicaCowo()", string.Empty);
             
             // The value returned is always this fixed JSON; respFromServer is not returned.
-            string respF5erv = "{\"_links\":{\"task\":{\"href\":\" / taskTypes /{ taskType}\",\"templated\":true},\"self\":{\"href\":\" / taskTypes\"}},\"_embedded\":{\"taskTypes\":[{\"_links\":{\"self\":{\"href\":\" / taskTypes / AWNTXDG050\"}},\"lastAnnouncement\":1507640532994,\"hidden\":false,\"taskType\":\"AWNTXDG050\"},{\"_links\":{\"self\":{\"href\":\" / taskTypes / AWNTXDG000\"}},\"lastAnnouncement\":1507640533029,\"hidden\":false,\"taskType\":\"AWNTXDG000\"},{\"_links\":{\"self\":{\"href\":\" / taskTypes / AWNTXOD000\"}},\"lastAnnouncement\":1507640533063,\"hidden\":false,\"taskType\":\"AWNTXOD000\"}]},\"page\":null}";
-
-            return respF5erv;
+            return "{\"_links\":{\"task\":{\"href\":\" / taskTypes /{ taskType}\",\"templated\":true},\"self\":{\"href\":\" / taskTypes\"}},\"_embedded\":{\"taskTypes\":[{\"_links\":{\"self\":{\"href\":\" / taskTypes / AWNTXDG050\"}},\"lastAnnouncement\":1507640532994,\"hidden\":false,\"taskType\":\"AWNTXDG050\"},{\"_links\":{\"self\":{\"href\":\" / taskTypes / AWNTXDG000\"}},\"lastAnnouncement\":1507640533029,\"hidden\":false,\"taskType\":\"AWNTXDG000\"},{\"_links\":{\"self\":{\"href\":\" / taskTypes / AWNTXOD000\"}},\"lastAnnouncement\":1507640533063,\"hidden\":false,\"taskType\":\"AWNTXOD000\"}]},\"page\":null}";
         }
 
         /// <summary>
