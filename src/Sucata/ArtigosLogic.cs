@@ -135,8 +135,6 @@ namespace Logic.Sucata
             // gives 5 - 3 = 2.
             int quantityDifference = (int)lista.Sum(x => x.nuStock) - (int)artigo.Stock;
             int accumulationVariable = 0;
-            int minorStock = 0;
-            int asignTo = 0;
 
             // Trimming pass. Fitments are walked in stored order with a running total. Fitments
             // reached before the total passes the part stock keep their stock. From the fitment
@@ -151,8 +149,6 @@ namespace Logic.Sucata
                     accumulationVariable += (int)item.nuStock;
                     if (accumulationVariable > artigo.Stock)
                     {
-                        minorStock =(int)item.nuStock;
-                        asignTo = quantityDifference;
                         // This is the amount actually removed from this fitment: its whole stock
                         // when the excess is larger, otherwise the excess itself. It is used to
                         // reduce the remaining excess.

@@ -205,7 +205,7 @@ namespace Logic.Sucata.Protocolos
             var publicacoesDal = new Dal.Gestoc.tbWebS_Publicacoes_Dal(_con);
             Model.Gestoc.tbWebS_Publicacoes_Model publicacoesDalModel = publicacoesDal.DevolveRegisto(idPublicacao);
             
-            string campo1 = "";
+            string titulo = "";
             if (definicaoModel.loCustoJusto)
             {
                 decimal preco = 0;
@@ -223,86 +223,86 @@ namespace Logic.Sucata.Protocolos
                 // The title starts with description and reference, then every non-empty catalogue
                 // field of every catalogue row, each followed by a space. Empty fields add
                 // nothing.
-                campo1 = (model.Descricao + " " + model.Referencia1 + " " );
+                titulo = (model.Descricao + " " + model.Referencia1 + " " );
 
                 foreach (var artigoCatalogo in catalogosArtigosModel)
                 {
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo1))
-                        campo1 = campo1 + artigoCatalogo.teCampo1 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo1 + " ";
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo2))
-                        campo1 = campo1 + artigoCatalogo.teCampo2 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo2 + " ";
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo3))
-                        campo1 = campo1 + artigoCatalogo.teCampo3 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo3 + " ";
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo4))
-                        campo1 = campo1 + artigoCatalogo.teCampo4 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo4 + " ";
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo5))
-                        campo1 = campo1 + artigoCatalogo.teCampo5 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo5 + " ";
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo6))
-                        campo1 = campo1 + artigoCatalogo.teCampo6 + " "; 
+                        titulo = titulo + artigoCatalogo.teCampo6 + " "; 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo7))
-                        campo1 = campo1 + artigoCatalogo.teCampo7 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo7 + " ";
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo8))
-                        campo1 = campo1 + artigoCatalogo.teCampo8 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo8 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo9))
-                        campo1 = campo1 + artigoCatalogo.teCampo9 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo9 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo10))
-                        campo1 = campo1 + artigoCatalogo.teCampo10 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo10 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo11))
-                        campo1 = campo1 + artigoCatalogo.teCampo11 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo11 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo12))
-                        campo1 = campo1 + artigoCatalogo.teCampo12 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo12 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo13))
-                        campo1 = campo1 + artigoCatalogo.teCampo13 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo13 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo14))
-                        campo1 = campo1 + artigoCatalogo.teCampo14 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo14 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo15))
-                        campo1 = campo1 + artigoCatalogo.teCampo15 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo15 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo16))
-                        campo1 = campo1 + artigoCatalogo.teCampo16 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo16 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo17))
-                        campo1 = campo1 + artigoCatalogo.teCampo17 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo17 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo18))
-                        campo1 = campo1 + artigoCatalogo.teCampo18 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo18 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo19))
-                        campo1 = campo1 + artigoCatalogo.teCampo19 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo19 + " ";
 
 
                     if (!string.IsNullOrEmpty(artigoCatalogo.teCampo20))
-                        campo1 = campo1 + artigoCatalogo.teCampo20 + " ";
+                        titulo = titulo + artigoCatalogo.teCampo20 + " ";
 
                 }
                 // Title-casing uses the current thread culture, so results can differ between
                 // machines with different regional settings.
-                campo1 = ToPascalCase(campo1);
+                titulo = ToPascalCase(titulo);
 
                 // Every chaves.First call throws if its key is absent, and the Parse calls throw
                 // on malformed values. A publication missing any one key fails the whole ad
@@ -319,7 +319,7 @@ namespace Logic.Sucata.Protocolos
                         salesmanDisabled = bool.Parse(chaves.First(x => x.teChave == "author->salesmanDisabled").teValor),
                         vatNumber = chaves.First(x => x.teChave == "author->vatNumber").teValor
                     },
-                    body = campo1 + " \n" + definicaoModel.teDescricaoCustoJusto,
+                    body = titulo + " \n" + definicaoModel.teDescricaoCustoJusto,
                     category = chaves.First(x => x.teChave == "category").teValor,
                     images = idImagens,
                     location = new
@@ -335,7 +335,7 @@ namespace Logic.Sucata.Protocolos
                         refInterna = model.Id.ToString() + DateTime.Now.ToString("yyyyMMddHHmmss")
                     },
                     price = decimal.ToInt32(preco),
-                    title = campo1,
+                    title = titulo,
                     type = chaves.First(x => x.teChave == "type").teValor
 
                 };

@@ -88,8 +88,8 @@ namespace Logic.Sucata.Protocolos
             // Weight comes from the subfamily definition, not the article, so every article in a
             // subfamily ships at the same cost.
             int pesoArtigo = catmodel.inPeso;
-            double pesoES = 0, pesoFR = 0, pesoDE = 0, pesoIT = 0, pesoUE = 0;
-            CalculaPesos(pesoArtigo, out pesoES, out pesoFR, out pesoDE, out pesoIT, out pesoUE);
+            double portesES = 0, portesFR = 0, portesDE = 0, portesIT = 0, portesUE = 0;
+            CalculaPesos(pesoArtigo, out portesES, out portesFR, out portesDE, out portesIT, out portesUE);
             #endregion
             #region PRECO DO PRODUTO
             decimal preco = 0;
@@ -223,7 +223,7 @@ namespace Logic.Sucata.Protocolos
                 domesticShippingServiceOptionsType[0] = new ShippingServiceOptionsType();
                 domesticShippingServiceOptionsType[0].ShippingServiceCost = new AmountType();
                 domesticShippingServiceOptionsType[0].ShippingServiceCost.currencyID = currency;
-                domesticShippingServiceOptionsType[0].ShippingServiceCost.Value = pesoFR;
+                domesticShippingServiceOptionsType[0].ShippingServiceCost.Value = portesFR;
                 domesticShippingServiceOptionsType[0].ShippingService = europa;
                 domesticShippingServiceOptionsType[0].ShippingServicePriority = 1;
                 item.ShippingDetails.ShippingServiceOptions.Add(domesticShippingServiceOptionsType[0]);
@@ -238,7 +238,7 @@ namespace Logic.Sucata.Protocolos
                 internationalShippingServiceOptionsType[0].ShippingServicePriority = 1;
                 internationalShippingServiceOptionsType[0].ShippingServiceCost = new AmountType();
                 internationalShippingServiceOptionsType[0].ShippingServiceCost.currencyID = currency;
-                internationalShippingServiceOptionsType[0].ShippingServiceCost.Value = pesoES;
+                internationalShippingServiceOptionsType[0].ShippingServiceCost.Value = portesES;
                 internationalShippingServiceOptionsType[0].ShipToLocation = new StringCollection();
                 internationalShippingServiceOptionsType[0].ShipToLocation.Add("ES");
 
@@ -247,7 +247,7 @@ namespace Logic.Sucata.Protocolos
                 internationalShippingServiceOptionsType[1].ShippingServicePriority = 1;
                 internationalShippingServiceOptionsType[1].ShippingServiceCost = new AmountType();
                 internationalShippingServiceOptionsType[1].ShippingServiceCost.currencyID = currency;
-                internationalShippingServiceOptionsType[1].ShippingServiceCost.Value = pesoDE;
+                internationalShippingServiceOptionsType[1].ShippingServiceCost.Value = portesDE;
                 internationalShippingServiceOptionsType[1].ShipToLocation = new StringCollection();
                 internationalShippingServiceOptionsType[1].ShipToLocation.Add("DE");
 
@@ -256,7 +256,7 @@ namespace Logic.Sucata.Protocolos
                 internationalShippingServiceOptionsType[2].ShippingServicePriority = 1;
                 internationalShippingServiceOptionsType[2].ShippingServiceCost = new AmountType();
                 internationalShippingServiceOptionsType[2].ShippingServiceCost.currencyID = currency;
-                internationalShippingServiceOptionsType[2].ShippingServiceCost.Value = pesoIT;
+                internationalShippingServiceOptionsType[2].ShippingServiceCost.Value = portesIT;
                 internationalShippingServiceOptionsType[2].ShipToLocation = new StringCollection();
                 internationalShippingServiceOptionsType[2].ShipToLocation.Add("IT");
 
@@ -265,7 +265,7 @@ namespace Logic.Sucata.Protocolos
                 internationalShippingServiceOptionsType[3].ShippingServicePriority = 1;
                 internationalShippingServiceOptionsType[3].ShippingServiceCost = new AmountType();
                 internationalShippingServiceOptionsType[3].ShippingServiceCost.currencyID = currency;
-                internationalShippingServiceOptionsType[3].ShippingServiceCost.Value = pesoUE;
+                internationalShippingServiceOptionsType[3].ShippingServiceCost.Value = portesUE;
                 internationalShippingServiceOptionsType[3].ShipToLocation = new StringCollection();
                 internationalShippingServiceOptionsType[3].ShipToLocation.Add("EuropeanUnion");
 
@@ -383,7 +383,7 @@ namespace Logic.Sucata.Protocolos
         /// are read in the order DevolveRegistos returns them, so that order must be ascending by
         /// weight. The result is always true.
         /// </summary>
-        private bool CalculaPesos(decimal peso, out double pesoES, out double pesoFR, out double pesoDE, out double pesoIT, out double pesoUE)
+        private bool CalculaPesos(decimal peso, out double portesES, out double portesFR, out double portesDE, out double portesIT, out double portesUE)
         {
             #region buscar valores da tabela
             EbayPortes ws = new EbayPortes();
@@ -391,7 +391,7 @@ namespace Logic.Sucata.Protocolos
 
             //option-1
             int contador = 0;
-            pesoES = 0;
+            portesES = 0;
             foreach (EbayPortes item in portes.Where(x => x.CodigoPais == "ES").ToList())
             {
                 // e.g. bands 1, 5 and 10 with weight 3 pick the band for 5, as the first limit not
@@ -400,7 +400,7 @@ namespace Logic.Sucata.Protocolos
                 {
                     // contador counts the bands already passed, so this is the same row as the
                     // current item.
-                    pesoES = (double)portes.Where(x => x.CodigoPais == "ES").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
+                    portesES = (double)portes.Where(x => x.CodigoPais == "ES").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
                     break;
                 }
                 else
@@ -409,12 +409,12 @@ namespace Logic.Sucata.Protocolos
 
             //option-2
             contador = 0;
-            pesoFR = 0;
+            portesFR = 0;
             foreach (EbayPortes item in portes.Where(x => x.CodigoPais == "FR").ToList())
             {
                 if (peso <= item.Peso)
                 {
-                    pesoFR = (double)portes.Where(x => x.CodigoPais == "FR").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
+                    portesFR = (double)portes.Where(x => x.CodigoPais == "FR").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
                     break;
                 }
                 else
@@ -423,12 +423,12 @@ namespace Logic.Sucata.Protocolos
 
             //option-3
             contador = 0;
-            pesoDE = 0;
+            portesDE = 0;
             foreach (EbayPortes item in portes.Where(x => x.CodigoPais == "DE").ToList())
             {
                 if (peso <= item.Peso)
                 {
-                    pesoDE = (double)portes.Where(x => x.CodigoPais == "DE").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
+                    portesDE = (double)portes.Where(x => x.CodigoPais == "DE").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
                     break;
                 }
                 else
@@ -437,12 +437,12 @@ namespace Logic.Sucata.Protocolos
 
             //option-4
             contador = 0;
-            pesoIT = 0;
+            portesIT = 0;
             foreach (EbayPortes item in portes.Where(x => x.CodigoPais == "IT").ToList())
             {
                 if (peso <= item.Peso)
                 {
-                    pesoIT = (double)portes.Where(x => x.CodigoPais == "IT").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
+                    portesIT = (double)portes.Where(x => x.CodigoPais == "IT").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
                     break;
                 }
                 else
@@ -451,12 +451,12 @@ namespace Logic.Sucata.Protocolos
 
             //option-5
             contador = 0;
-            pesoUE = 0;
+            portesUE = 0;
             foreach (EbayPortes item in portes.Where(x => x.CodigoPais == "UE").ToList())
             {
                 if (peso <= item.Peso)
                 {
-                    pesoUE = (double)portes.Where(x => x.CodigoPais == "UE").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
+                    portesUE = (double)portes.Where(x => x.CodigoPais == "UE").ToList().Skip(contador).Take(1).Select(x => x.Valor).FirstOrDefault();
                     break;
                 }
                 else

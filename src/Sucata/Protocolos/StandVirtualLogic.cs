@@ -396,8 +396,8 @@ namespace Logic.Sucata.Protocolos
                         return false;
                     }
                     var reader = new StreamReader(response.GetResponseStream());
-                    var betResponse = reader.ReadToEnd();
-                    var obj = JsonConvert.DeserializeObject<RootObjectToken>(betResponse);
+                    var respostaToken = reader.ReadToEnd();
+                    var obj = JsonConvert.DeserializeObject<RootObjectToken>(respostaToken);
                     token = obj.access_token;
                     return true;
                 }
@@ -587,7 +587,7 @@ namespace Logic.Sucata.Protocolos
 
             var loops = Math.Ceiling((decimal)regArtigos.Count() / 100);
 
-            string post;
+            string titulo;
             string json;
             string description;
 
@@ -597,12 +597,12 @@ namespace Logic.Sucata.Protocolos
                 json = "[";
                 foreach (var artigo in regArtigos.Skip(i * 100).Take(100).ToList())
                 {
-                    DevlveJsonAtualizacao(artigo.Item1, out post, out description);
+                    DevlveJsonAtualizacao(artigo.Item1, out titulo, out description);
                     json += "{";
                     // Item1 is the internal part id used to rebuild the text. Item2 is the
                     // marketplace advert id. The values are concatenated into the JSON without
                     // escaping.
-                    json += "\"id\":" + artigo.Item2 + ",\"title\":\"" + post +
+                    json += "\"id\":" + artigo.Item2 + ",\"title\":\"" + titulo +
                         "\",\"description\":\"" + description + "\"";
 
                     json += "},";
@@ -793,7 +793,6 @@ namespace Logic.Sucata.Protocolos
         public bool DevolveArtigos()
         {
             int pag = 1;
-            int totalpaginas = 0;
 
 
             var resp = GetReuqest("/account/adverts", 1, pag, out var json, out var saaiMensagem);
@@ -801,7 +800,6 @@ namespace Logic.Sucata.Protocolos
             // This deserializes whatever GetReuqest left in json. On a request failure json is
             // empty, so artigos comes back null.
             var artigos = JsonConvert.DeserializeObject<ListagemArtigos>(json);
-            totalpaginas = 0;
             var lista = artigos.results.ToList();
 
             if (artigos.total_pages > 1)
