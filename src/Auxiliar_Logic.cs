@@ -39,10 +39,10 @@ namespace Logic
 
                 if (!retorno)
                 {
-                    foreach (var manageRezervationsError in listaResultados)
+                    foreach (var resultadoValidacao in listaResultados)
                     {
                         // A result not tied to a member gets a null field name.
-                        listaErros.Add(new Erros_Model(manageRezervationsError.MemberNames.FirstOrDefault(), manageRezervationsError.ErrorMessage));
+                        listaErros.Add(new Erros_Model(resultadoValidacao.MemberNames.FirstOrDefault(), resultadoValidacao.ErrorMessage));
                     }
                 }
             }
@@ -72,8 +72,8 @@ namespace Logic
         /// </summary>
         public string DevolveIpPedido()
         {
-            var tempo = OperationContext.Current;
-            var propriedades = tempo.IncomingMessageProperties;
+            var contexto = OperationContext.Current;
+            var propriedades = contexto.IncomingMessageProperties;
             var endpointProperty = propriedades[RemoteEndpointMessageProperty.Name] as RemoteEndpointMessageProperty;
 
             string ip = string.Empty;
@@ -99,13 +99,13 @@ namespace Logic
         /// </summary>
         public void AdicionaErro(string aplicacao, string mensagem, string exMessage)
         {
-            string connectionPath = HttpContext.Current.Server.MapPath("") + "\\..\\QuerysExecutadas\\" + "info.txt";
+            string caminhoFicheiroErros = HttpContext.Current.Server.MapPath("") + "\\..\\QuerysExecutadas\\" + "info.txt";
 
             // Valida se ficheiro existe
-            if (!File.Exists(connectionPath))
-                File.Create(connectionPath).Close();
+            if (!File.Exists(caminhoFicheiroErros))
+                File.Create(caminhoFicheiroErros).Close();
 
-            using (StreamWriter writer = new StreamWriter(connectionPath, true, Encoding.Default))
+            using (StreamWriter writer = new StreamWriter(caminhoFicheiroErros, true, Encoding.Default))
             {
                 writer.WriteLine(string.Format("{0} [{1}] ERRO - [Mensagem] ({2}): [Exception] {3}", DateTime.Now, aplicacao, mensagem, exMessage));
                 writer.Close();

@@ -66,14 +66,14 @@ namespace Logic.AnaliseGrafica
 
             List<OperadoresTop10_Model> lista = operadoresDal.TopVendasAnoAtual(ficheiroSql, numeroRegistos);
             int p = 0;
-            foreach (OperadoresTop10_Model function in lista)
+            foreach (OperadoresTop10_Model operador in lista)
             {
                 // Colours cycle: with 4 colours, rows 0 to 9 get colours 0,1,2,3,0,1,2,3,0,1. An
                 // empty colour file throws on the first row.
                 if (p >= cores.Count)
                     p = 0;
-                function.GafricoBackgroung = cores[p].Backgroung;
-                function.GafricoBorder = cores[p].Border;
+                operador.GafricoBackgroung = cores[p].Backgroung;
+                operador.GafricoBorder = cores[p].Border;
                 p++;
             }
             return lista;
@@ -87,12 +87,12 @@ namespace Logic.AnaliseGrafica
 
             List<OperadoresTop10_Model> lista = operadoresDal.TopVendasUltimos6Meses(ficheiroSql, numeroRegistos);
             int p = 0;
-            foreach (OperadoresTop10_Model function in lista)
+            foreach (OperadoresTop10_Model operador in lista)
             {
                 if (p >= cores.Count)
                     p = 0;
-                function.GafricoBackgroung = cores[p].Backgroung;
-                function.GafricoBorder = cores[p].Border;
+                operador.GafricoBackgroung = cores[p].Backgroung;
+                operador.GafricoBorder = cores[p].Border;
                 p++;
             }
             return lista;

@@ -92,7 +92,7 @@ namespace Logic.AnaliseGrafica
                 listaAcummuladosGuias = ccCliPendentesLogic.DevolveAcumulados(listaClientes.Select(x => x.inCodigo).ToList(), documentosGuias.Split(';').Where(x => !string.IsNullOrEmpty(x)).ToList(), vencido, idFilial);
             }
             // Only the first accumulated row of each list is used; any further rows are ignored.
-            VendedoresTotaisPendentes_Model lista = new VendedoresTotaisPendentes_Model()
+            VendedoresTotaisPendentes_Model totais = new VendedoresTotaisPendentes_Model()
             {
                 TotalFa = listaAcummuladosFa.Select(x => x.TotalAcumulado).FirstOrDefault(),
                 TotalFR = listaAcummuladosFr.Select(x => x.TotalAcumulado).FirstOrDefault(),
@@ -100,7 +100,7 @@ namespace Logic.AnaliseGrafica
             };
 
 
-            return lista;
+            return totais;
         }
     }
 }

@@ -44,19 +44,19 @@ namespace Logic.Auxiliar
         {
             XDocument xDoc = XDocument.Load(caminhoFicheiro);
             List<TemplatesEmailFilial_Model> lista = new List<TemplatesEmailFilial_Model>();
-            TemplatesEmailFilial_Model emp;
+            TemplatesEmailFilial_Model template;
             XDocument xdoc2 = XDocument.Parse(System.IO.File.ReadAllText(caminhoFicheiro));
             var elements = xdoc2.Elements();
             // Elements() on the document yields the root, so this walks only direct template
             // children of the root.
             foreach (var item in elements.Elements("template"))
             {
-                emp = new TemplatesEmailFilial_Model();
-                emp.Id = item.Attribute("id").Value;
-                emp.Origem = item.Attribute("origem").Value.ToString();
-                emp.Opcoes = item.Element("opcoes").Value;
-                emp.Conteudo = item.Element("conteudo").Value;
-                lista.Add(emp);
+                template = new TemplatesEmailFilial_Model();
+                template.Id = item.Attribute("id").Value;
+                template.Origem = item.Attribute("origem").Value.ToString();
+                template.Opcoes = item.Element("opcoes").Value;
+                template.Conteudo = item.Element("conteudo").Value;
+                lista.Add(template);
 
             }
             return lista;
@@ -108,7 +108,7 @@ namespace Logic.Auxiliar
         {
             var doc = XDocument.Load(caminhoFicheiro);
             var query = from el in doc.Element("templates").Elements("template")
-                        where (string)el.Attribute("id").Value == idTemplate
+                        where el.Attribute("id").Value == idTemplate
                         select el;
             // A null value would fail on assignment to Value, so it is stored as an empty element
             // instead.

@@ -205,7 +205,6 @@ namespace Logic.Devolucoes
             {
                 string nomeFicheiro = Path.GetFileName(ultimoFicheiro.FullName);
                 object nume = nomeFicheiro.Split('.').GetValue(0);
-                object ext = Path.GetExtension(nomeFicheiro);
                 string incidencText = nume.ToString();
                 // Strips the "incidencia_" prefix to keep the counter, e.g. "57_03" for incident
                 // 57 gives "03", and the next name is "57_04"; 9 becomes "10" with no leading
@@ -277,7 +276,6 @@ namespace Logic.Devolucoes
             {
                 string nomeFicheiro = Path.GetFileName(ultimoFicheiro.FullName);
                 object nume = nomeFicheiro.Split('.').GetValue(0);
-                object ext = Path.GetExtension(nomeFicheiro);
                 string incidencText = nume.ToString();
                 string indice = Regex.Replace(incidencText, incidencia + "_", "");
                 int indicee = 0;

@@ -65,7 +65,6 @@ namespace Logic.Devolucoes
 
         public bool ValidaLogin(string utilizador, string password, string chaveDesbloqueio, string chaveAplicacao, out tbWeb_DUtilizadores_Model utilizadorModel)
         {
-            string msgRet = "";
             bool retorno = false;
             utilizadorModel = new tbWeb_DUtilizadores_Model();
 

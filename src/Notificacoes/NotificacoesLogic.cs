@@ -28,8 +28,8 @@ namespace Logic.Notificacoes
         {
             // obter notificações  
             // obter lista de empresas e de grupos
-            var contornoDal = new NotificacoesDal(con);
-            var notificacoes = contornoDal.DevolveNotificacoes();
+            var notificacoesDal = new NotificacoesDal(con);
+            var notificacoes = notificacoesDal.DevolveNotificacoes();
             // With no notifications it exits before loading companies, groups and employees.
             if (!notificacoes.Any())
             {

@@ -96,14 +96,14 @@ namespace Logic.PelneRex
 
             // The row is inserted after the file is written, so a failed insert leaves the file on
             // disk.
-            int regisWeb_Viaturas_Incidencias_Conteudo_Model = new Web_Viaturas_Incidencias_Conteudo_Logic().AdicionaRegisto(tbWeb_Viaturas_Incidencias_Conteudo_Model, out saiMensagem);
+            int inRegisto = new Web_Viaturas_Incidencias_Conteudo_Logic().AdicionaRegisto(tbWeb_Viaturas_Incidencias_Conteudo_Model, out saiMensagem);
 
-            if (regisWeb_Viaturas_Incidencias_Conteudo_Model == 0)
+            if (inRegisto == 0)
             {
                 throw new ArgumentException("Erro ao inserir o Conteudo - " + saiMensagem);
             }
 
-            return regisWeb_Viaturas_Incidencias_Conteudo_Model;
+            return inRegisto;
         }
 
         /// <summary>
@@ -136,7 +136,6 @@ namespace Logic.PelneRex
             {
                 string lastFileFullNameOnly = Path.GetFileName(lastFile.FullName);
                 object fileExample = lastFileFullNameOnly.Split('.').GetValue(0);//exemplo 1_01.jpg
-                object fileExtension = Path.GetExtension(lastFileFullNameOnly);
 
                 string fileExampleName = fileExample.ToString();
                 // For incidencia 1 and file 1_01.jpg this leaves "01", which parses to 1.

@@ -123,18 +123,17 @@ namespace Logic.PelneRex
             caminho = directory.FullName;
 
             //Filtrar a pasta onde vão ser colocados os ficheiros e determinar o id seguinte para enumerar o nome do ficheiro
-            FileInfo fileLastModified =
+            FileInfo ultimoFicheiro =
                     directory.GetFiles()
                     .Where(x => !x.FullName.Contains("Thumbs"))
                     .OrderByDescending(p => Path.GetFileNameWithoutExtension(p.Name).Length).ThenByDescending(p => p.FullName)
                     .FirstOrDefault();
 
-            if (fileLastModified != null)
+            if (ultimoFicheiro != null)
             {
-                string nomeFicheiro = Path.GetFileName(fileLastModified.FullName);
-                // Only the part before the first dot and the extension are used.
+                string nomeFicheiro = Path.GetFileName(ultimoFicheiro.FullName);
+                // Only the part before the first dot is used.
                 object ficheiro = nomeFicheiro.Split('.').GetValue(0);
-                object extensaoFicheiro = Path.GetExtension(nomeFicheiro);
                 string nomeTemporario = ficheiro.ToString();
                 // Strips the "<manutencao>_" prefix from the base name, so "42_07" leaves "07".
                 // The pattern is built from digits only, so no regex characters need escaping.
@@ -168,11 +167,11 @@ namespace Logic.PelneRex
                 }
 
                 //obtem o caminho da partasem a substring
-                int k = fileLastModified.FullName.IndexOf(manutencao.ToString() + "_");
+                int k = ultimoFicheiro.FullName.IndexOf(manutencao.ToString() + "_");
 
                 // Takes the folder part of the path, up to where the "<manutencao>_" prefix first
                 // appears. If that text also occurs earlier in the path, the cut lands too early.
-                string cam = fileLastModified.FullName.Substring(0, k);
+                string cam = ultimoFicheiro.FullName.Substring(0, k);
 
                 saiMensagem = "OK";
                 // The type is appended as is; it already carries its leading dot at this point.
@@ -201,11 +200,11 @@ namespace Logic.PelneRex
                 }
                 step = "read file from file system";
 
-                string stream = list.First().teCaminho;
+                string caminhoFicheiro = list.First().teCaminho;
                 
 
                 // The caller owns the returned stream and must dispose it.
-                FileStream fileStream = File.OpenRead(stream);
+                FileStream fileStream = File.OpenRead(caminhoFicheiro);
 
                 step = "returning";
 

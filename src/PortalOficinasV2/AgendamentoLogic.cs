@@ -78,8 +78,8 @@ namespace Logic.PortalOficinasV2
         /// <returns>Lista de Models</returns>
         public List<AgendamentosModel> DevolveRegistos(string matricula, int pagina, int numeroRegistos, int idCliente, out int totalRegistos)
         {
-            Dal.PortalOficinasV2.AgendamentoDal utilizadoresDal = new Dal.PortalOficinasV2.AgendamentoDal();
-            return utilizadoresDal.DevolveRegistos(matricula, pagina, numeroRegistos, idCliente, out totalRegistos);
+            Dal.PortalOficinasV2.AgendamentoDal agendamentoDal = new Dal.PortalOficinasV2.AgendamentoDal();
+            return agendamentoDal.DevolveRegistos(matricula, pagina, numeroRegistos, idCliente, out totalRegistos);
 
         }
 
@@ -90,14 +90,14 @@ namespace Logic.PortalOficinasV2
         /// <returns>Model</returns>
         public AgendamentosModel DevolveRegistoId(int id)
         {
-            Dal.PortalOficinasV2.AgendamentoDal utilizadoresDal = new Dal.PortalOficinasV2.AgendamentoDal();
-            return utilizadoresDal.DevolveRegistoId(id);
+            Dal.PortalOficinasV2.AgendamentoDal agendamentoDal = new Dal.PortalOficinasV2.AgendamentoDal();
+            return agendamentoDal.DevolveRegistoId(id);
         }
 
         public List<Top5VeiculosAgendados> DevolveTop5VeiculosAgendados(DateTime data, int idCliente)
         {
-            Dal.PortalOficinasV2.AgendamentoDal utilizadoresDal = new Dal.PortalOficinasV2.AgendamentoDal();
-            List<Top5VeiculosAgendados> lstretorno = utilizadoresDal.DevolveTop5VeiculosAgendados(data, idCliente);
+            Dal.PortalOficinasV2.AgendamentoDal agendamentoDal = new Dal.PortalOficinasV2.AgendamentoDal();
+            List<Top5VeiculosAgendados> lstretorno = agendamentoDal.DevolveTop5VeiculosAgendados(data, idCliente);
 
             // Copies only Matricula and Data into new objects, dropping any other fields the DAL
             // filled.

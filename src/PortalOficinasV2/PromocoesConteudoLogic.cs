@@ -140,7 +140,6 @@ namespace Logic.PortalOficinasV2
 
                 string file = Path.GetFileName(ultimoFicheiroCriado.FullName);
                 var nomeSemExtensao = file.Split('.').GetValue(0);
-                var ext = Path.GetExtension(file);
                 string number = nomeSemExtensao.ToString();
 
 

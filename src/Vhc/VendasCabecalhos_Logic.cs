@@ -46,15 +46,13 @@ namespace Logic.Vhc
             // Every line is assumed to belong to the same document, so type and number come from
             // the first line only; an empty list throws here.
             var tipoDocumento = listaLinhas.First().TipoDocumento;
-            // Despite the variable name this holds the document number, which is used below to
-            // look up the header.
-            var dataDocumento = listaLinhas.First().NumeroDocumento;
+            var numeroDocumento = listaLinhas.First().NumeroDocumento;
 
             //verificar a que tipo de documento pertence as linhas atravez do tipoDocumentto
             var logicDoc = new tbVendas_Cabecalhos_Logic();
             // The header is looked up by type and number, and First throws when no header exists,
             // so the header has to be saved before its lines.
-            var documentoCabecalho = logicDoc.DevolveRegistos(new List<int>(), true, new List<string> {tipoDocumento}, DateTime.MinValue, DateTime.MinValue,DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, dataDocumento, string.Empty, 0, 0, out int totalRegistos, string.Empty, string.Empty, 0, 0, null, null, null, string.Empty, null, string.Empty, string.Empty, null, null, string.Empty, string.Empty).First();
+            var documentoCabecalho = logicDoc.DevolveRegistos(new List<int>(), true, new List<string> {tipoDocumento}, DateTime.MinValue, DateTime.MinValue,DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, numeroDocumento, string.Empty, 0, 0, out int totalRegistos, string.Empty, string.Empty, 0, 0, null, null, null, string.Empty, null, string.Empty, string.Empty, null, null, string.Empty, string.Empty).First();
             // byTipo picks the line table: 0 writes budget lines, 1 writes delivery-note lines,
             // and any other value writes order lines.
             switch (documentoCabecalho.byTipo)
@@ -219,10 +217,10 @@ namespace Logic.Vhc
                                         dhData = DateTime.Now,
                                         dhData_Execucao = DateTime.Now,
                                         dhData_Hora = DateTime.Now,
-                                        moPreco_Unitario_Bruto = (decimal) linhaVhc.PrecoOriginal,
-                                        nuDesconto_Linha_Percentagem = (decimal) linhaVhc.TaxaDesconto,
+                                        moPreco_Unitario_Bruto = linhaVhc.PrecoOriginal,
+                                        nuDesconto_Linha_Percentagem = linhaVhc.TaxaDesconto,
                                         moPreco_Unitario_Descontado = linhaVhc.PrecoUnitarioDescontado,
-                                        nuIva_Taxa = (decimal) linhaVhc.TaxaIva,
+                                        nuIva_Taxa = linhaVhc.TaxaIva,
                                         moPreco_Unitario_Liquido = linhaVhc.PrecoUnitarioDescontado * (1 + linhaVhc.TaxaIva / 100),
                                         nuQuantidade = (float) linhaVhc.Quantidade,
                                         moPreco_Total_Bruto = linhaVhc.PrecoOriginal * linhaVhc.Quantidade,
@@ -251,10 +249,10 @@ namespace Logic.Vhc
                                             dhData = DateTime.Now,
                                             dhData_Execucao = DateTime.Now,
                                             dhData_Hora = DateTime.Now,
-                                            moPreco_Unitario_Bruto = (decimal) linhaVhc.PrecoOriginal,
-                                            nuDesconto_Linha_Percentagem = (decimal) linhaVhc.TaxaDesconto,
+                                            moPreco_Unitario_Bruto = linhaVhc.PrecoOriginal,
+                                            nuDesconto_Linha_Percentagem = linhaVhc.TaxaDesconto,
                                             moPreco_Unitario_Descontado = linhaVhc.PrecoUnitarioDescontado,
-                                            nuIva_Taxa = (decimal) linhaVhc.TaxaIva,
+                                            nuIva_Taxa = linhaVhc.TaxaIva,
                                             moPreco_Unitario_Liquido = linhaVhc.PrecoUnitarioDescontado * (1 + linhaVhc.TaxaIva / 100),
                                             nuQuantidade = (float) linhaVhc.Quantidade,
                                             moPreco_Total_Bruto = linhaVhc.PrecoOriginal * linhaVhc.Quantidade,
@@ -280,9 +278,9 @@ namespace Logic.Vhc
                     // The document type for the supplier order is read from configuration, and its
                     // level chooses which line table gets the order lines.
                     var tipoDocumeno = configuracoesLogic.DevolveRegistoUnico("AutoVhc_DocuemntoGerarEncomenda").Valor;
-                    var cagbecalhoLogic = new tbVendas_Cabecalhos_Logic();
-                    var ccclidoumeentlogicac = new tbCCCliDocumentos_Logic();
-                    var niveldoc = ccclidoumeentlogicac.DevolveNivelDocumento_PorCodigo(tipoDocumeno);
+                    var cabecalhosLogic = new tbVendas_Cabecalhos_Logic();
+                    var documentosLogic = new tbCCCliDocumentos_Logic();
+                    var niveldoc = documentosLogic.DevolveNivelDocumento_PorCodigo(tipoDocumeno);
                     var cabecalhoDoc = new tbVendas_Cabecalhos_Model
                     {
                         byTipo = (short) niveldoc,
@@ -307,7 +305,7 @@ namespace Logic.Vhc
                         moTotal_Iva = nmLinhasPara_VhcGestoc.Sum(x => x.moPreco_Total_Descontado_Com_Iva) - nmLinhasPara_VhcGestoc.Sum(x => x.moPreco_Total_Descontado)
                     };
 
-                    var idDocumento = cagbecalhoLogic.AdicionaRegisto(cabecalhoDoc, out var erroCabecalho, new List<Tuple<int, decimal>>());
+                    var idDocumento = cabecalhosLogic.AdicionaRegisto(cabecalhoDoc, out var erroCabecalho, new List<Tuple<int, decimal>>());
                     // A level outside 0 to 2 still saves the order header, but no lines are
                     // written for it.
                     if (niveldoc == 0)
@@ -327,10 +325,10 @@ namespace Logic.Vhc
                     }
                     else if (niveldoc == 1)
                     {
-                        var logiclinhaGuias = new List<tbVendas_Guias_Linhas_Model>();
+                        var linhasGuia = new List<tbVendas_Guias_Linhas_Model>();
                         foreach (var x in nmLinhasPara_VhcGestoc)
                         {
-                            logiclinhaGuias.Add(new tbVendas_Guias_Linhas_Model
+                            linhasGuia.Add(new tbVendas_Guias_Linhas_Model
                             {
                                 inGuia_Numero = idDocumento,
                                 teGuia_Tipo = tipoDocumeno,
@@ -356,14 +354,14 @@ namespace Logic.Vhc
                         }
 
                         var logicGuiasLinhas = new tbVendas_Guias_Linhas_Logic();
-                        logicGuiasLinhas.AdicionaLinha(logiclinhaGuias, out string erroLinhaGuia);
+                        logicGuiasLinhas.AdicionaLinha(linhasGuia, out string erroLinhaGuia);
                     }
                     else if (niveldoc == 2)
                     {
-                        var logicLinhaEncomenda = new List<tbVendas_Encomendas_Linhas_Model>();
+                        var linhasEncomenda = new List<tbVendas_Encomendas_Linhas_Model>();
                         foreach (var x in nmLinhasPara_VhcGestoc)
                         {
-                            logicLinhaEncomenda.Add(new tbVendas_Encomendas_Linhas_Model
+                            linhasEncomenda.Add(new tbVendas_Encomendas_Linhas_Model
                             {
                                 inEncomenda_Numero = idDocumento,
                                 teEncomenda_Tipo = tipoDocumeno,
@@ -389,7 +387,7 @@ namespace Logic.Vhc
                         }
 
                         var logicEncomendasLinhas = new tbVendas_Encomendas_Linhas_Logic();
-                        logicEncomendasLinhas.AdicionaLinha(logicLinhaEncomenda, out string erroLinhaEncomenda);
+                        logicEncomendasLinhas.AdicionaLinha(linhasEncomenda, out string erroLinhaEncomenda);
                     }
 
                     #region Adicionar Alarme

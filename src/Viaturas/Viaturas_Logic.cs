@@ -133,7 +133,6 @@ namespace Logic.Viaturas
 
         private string ConstroiHtmlProposta(CabecalhoProposta_Model cabecalho, List<LinhasProposta_Model> linhasProposta, Model.Gestoc.tbFuncionarios_Model funcionario)
         {
-            string auxSubject;
             string moradaEnvio;
 
             string body =
@@ -143,7 +142,6 @@ namespace Logic.Viaturas
             moradaEnvio = moradaEnvio + cabecalho.teMoradaCliente + "<br/>";
             moradaEnvio = moradaEnvio + cabecalho.teNifCliente + "<br/>";
             
-            auxSubject = "Proposta Nr." + cabecalho.inDocumentoNumero.ToString();
             body = body.Replace("##DADOSENVIO##", moradaEnvio);
             body = body.Replace("##NUMEROENCOMENDA##", cabecalho.inDocumentoNumero.ToString());
             body = body.Replace("##TOTALILIQUIDO##", cabecalho.moSubTotal.ToString("f"));

@@ -83,16 +83,16 @@ namespace PortalDasOficinas.Logic.Repository.PortalDasOficinas.Utilizadores
                 return false;
             }
             
-            var senhaDesencriptada = Encripta_Logic.EncriptaSenha(modelo.SenhaAcesso, modelo.ChaveDesbloqueio, modelo.Chave);
-            modelo.SenhaAcesso = senhaDesencriptada;
+            var senhaEncriptada = Encripta_Logic.EncriptaSenha(modelo.SenhaAcesso, modelo.ChaveDesbloqueio, modelo.Chave);
+            modelo.SenhaAcesso = senhaEncriptada;
 
             return _utilizadoresDal.AdicionaRegisto(modelo.ToDal(), out saiMensagem, out saiId); ;
         }
 
         public bool AlteraRegisto(UtilizadoresModel modelo, out string saiMensagem, out int saiId)
         {
-            var senhaDesencriptada = Encripta_Logic.EncriptaSenha(modelo.SenhaAcesso, modelo.ChaveDesbloqueio, modelo.Chave);
-            modelo.SenhaAcesso = senhaDesencriptada;
+            var senhaEncriptada = Encripta_Logic.EncriptaSenha(modelo.SenhaAcesso, modelo.ChaveDesbloqueio, modelo.Chave);
+            modelo.SenhaAcesso = senhaEncriptada;
 
             return _utilizadoresDal.AlteraRegisto(modelo.ToDal(), out saiMensagem, out saiId);
         }
@@ -118,9 +118,9 @@ namespace PortalDasOficinas.Logic.Repository.PortalDasOficinas.Utilizadores
             if (utilizadorEncontrado == null)
                 return false;
 
-            var senhaDesencriptada = Encripta_Logic.EncriptaSenha(password, utilizadorEncontrado.ChaveDesbloqueio, utilizadorEncontrado.Chave);
+            var senhaEncriptada = Encripta_Logic.EncriptaSenha(password, utilizadorEncontrado.ChaveDesbloqueio, utilizadorEncontrado.Chave);
 
-            return _utilizadoresDal.AlteraPassword(utilizador, senhaDesencriptada, out saiMensagem, out saiId);
+            return _utilizadoresDal.AlteraPassword(utilizador, senhaEncriptada, out saiMensagem, out saiId);
         }
 
         public bool ApagaRegisto(string utilizador, out string saiMensagem, out int saiId)
