@@ -496,7 +496,7 @@ namespace Logic.Zensazo
                 {
                     linhaStock = listaStock.FirstOrDefault();
                 }
-                if (!logicaArtigos.DevolveStokcArtigo(l.inArtigo).loStock)
+                if (!a.loStock)
                 {
                     if (doc.loStock_Entrada)
                     {
