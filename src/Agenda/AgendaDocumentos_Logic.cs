@@ -199,9 +199,9 @@ namespace Logic.Agenda
             docModel.teTelemovel = model.IdEntidade > 0 ? entidade.teSMS : "";
             docModel.teTelefone = model.IdEntidade > 0 ? entidade.teTelefone : "";
             docModel.teContacto = model.IdEntidade > 0 ? entidade.teContacto : "";
-            // With no entity, the contact becomes "Sem informação"; otherwise the entity's contact
-            // is kept, then cut to 100 characters.
-            docModel.teContacto = model.IdEntidade > 0 ? entidade.teContacto : "Sem informação";
+            // With no entity or no stored contact, the contact becomes "Sem informação"; otherwise
+            // the entity's contact is kept, then cut to 100 characters.
+            docModel.teContacto = model.IdEntidade > 0 && entidade.teContacto != null ? entidade.teContacto : "Sem informação";
             docModel.teContacto = docModel.teContacto.Length > 100 ? docModel.teContacto.Substring(0, 100) : docModel.teContacto;
 
             // With no entity, locality and postal code are explicitly set to empty instead of left

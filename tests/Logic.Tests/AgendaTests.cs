@@ -127,7 +127,7 @@ namespace Logic.Tests
                 "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'AGRP'; DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'AGRP';" +
                 "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, inNumerador) VALUES ('Clientes','AGRP',87,'A',40);" +
                 "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'AGRP'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao) VALUES ('AGRP','Reparacao agenda');" +
-                "DELETE FROM tbClientes WHERE inCodigo = 87001; INSERT INTO tbClientes (inCodigo, teNome, teMorada, teContribuinte, teContacto) VALUES (87001,'Cliente Agenda','Rua da Oficina','500000087','912000087');" +
+                "DELETE FROM tbClientes WHERE inCodigo = 87001; INSERT INTO tbClientes (inCodigo, teNome, teMorada, teContribuinte, teContacto) VALUES (87001,'Cliente Agenda','Rua da Oficina','500000087',NULL);" +
                 "DELETE FROM tbViaturas WHERE teMatricula = 'AG-87-09'; INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, inProprietario, teNome) VALUES ('AG-87-09','Renault','Clio',87001,'Cliente Agenda');" +
                 "DELETE FROM tbViaturas_Estados WHERE inCodigo IN (871, 872); INSERT INTO tbViaturas_Estados (inCodigo, teDescricao) VALUES (871,'Agenda em espera'),(872,'Agenda em curso');" +
                 "DELETE FROM tbEmpresas WHERE byCodigo = 87; INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, byArmazem) VALUES (87,'Oficina Agenda',2);" +
@@ -169,7 +169,7 @@ namespace Logic.Tests
             Assert.Equal("1:1:1:42:1", r.Item7);
             Assert.Equal("Agenda em espera;Agenda em curso", r.Item8);
             Assert.Equal("True:False:True", r.Item9);
-            Assert.Equal("Filtro\r\nPastilhas", BaseDados.Escalar("gestoc", "SELECT meTrabalhos_Efectuar FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'AGRP' AND inDocumento_Numero = 41"));
+            Assert.Equal("Filtro\r\nPastilhas|Sem informação", BaseDados.Escalar("gestoc", "SELECT CONCAT(meTrabalhos_Efectuar, '|', teContacto) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'AGRP' AND inDocumento_Numero = 41"));
             Assert.Equal(42, Convert.ToInt32(BaseDados.Escalar("gestoc", "SELECT inNumerador FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'AGRP'")));
             Assert.Equal("87001:Cliente Agenda:2:8701", BaseDados.Escalar("gestoc", "SELECT CONCAT(inEntidade, ':', teNome, ':', byArmazem, ':', byOperador) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'AGRP' AND inDocumento_Numero = 42"));
         }
