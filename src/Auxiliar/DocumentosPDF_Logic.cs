@@ -86,7 +86,7 @@ namespace Logic.Auxiliar
                 {
                     tbVendas_Cabecalhos_Model tbVendas_CabecalhosModel_model = tbVendas_Cabecalhos_Logic
                         .DevolveRegistos(new List<int> { 0 }, false, new List<string> { teDoc_Tipo }, DateTime.MinValue, DateTime.MinValue,
-                                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, inDocumento_Numero, "", 0, 0, out _, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).First();
+                                DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, inDocumento_Numero, "", 0, 0, out _, "", "", 0, 0, null, null, null, null, null, null, null, null, null, null, null).FirstOrDefault();
                     if (tbVendas_CabecalhosModel_model != null)
                     {
                         f.SetField("inDocumento_Numero", tbVendas_CabecalhosModel_model.inDocumento_Numero.ToString());
@@ -97,7 +97,7 @@ namespace Logic.Auxiliar
                 if (!string.IsNullOrEmpty(teMatricula))
                 {
                     tbViaturas_Model tbViaturas_Model_model = tbViaturas_Logic.DevolveRegistos(teMatricula,
-                        null, null, out _).First();
+                        null, null, out _).FirstOrDefault();
                     if (tbViaturas_Model_model != null)
                     {
                         f.SetField("teMatricula", tbViaturas_Model_model.teMatricula);
@@ -106,10 +106,10 @@ namespace Logic.Auxiliar
                         f.SetField("teChassi", tbViaturas_Model_model.teChassi);
                         f.SetField("teComplementar_1", tbViaturas_Model_model.teComplementar_1);
                         f.SetField("teLivrete", tbViaturas_Model_model.teLivrete);
-                        f.SetField("teLivrete", tbViaturas_Model_model.dhData_Livrete.ToString("dd/MM/yyyy"));
+                        f.SetField("dhData_Livrete", tbViaturas_Model_model.dhData_Livrete.ToString("dd/MM/yyyy"));
                         f.SetField("teComplementar_2", tbViaturas_Model_model.teComplementar_2);
                         f.SetField("teComplementar_3", tbViaturas_Model_model.teComplementar_3);
-                        f.SetField("teComplementar_3", tbViaturas_Model_model.teComplementar_4);
+                        f.SetField("teComplementar_4", tbViaturas_Model_model.teComplementar_4);
                         f.SetField("teComplementar_6", tbViaturas_Model_model.teComplementar_6);
                         f.SetField("teComplementar_7", tbViaturas_Model_model.teComplementar_7);
                         f.SetField("teComplementar_8", tbViaturas_Model_model.teComplementar_8);
@@ -125,7 +125,7 @@ namespace Logic.Auxiliar
                 if (inCod_Cliente > 0)
                 {
                     tbClientes_Model tbClientes_Model_model = tbClientes_Logic.DevolveRegistos("", inCod_Cliente, "",
-                            0, null, 0, "", "", "", null, null).First();
+                            0, null, 0, "", "", "", null, null).FirstOrDefault();
                     if (tbClientes_Model_model != null)
                     {
                         f.SetField("teNome", tbClientes_Model_model.teNome);

@@ -216,7 +216,7 @@ namespace Logic.Tests
                 "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'DPT';" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, inEstado) VALUES ('DPT', 8123, 9881, '2026-03-05', 1);" +
                 "DELETE FROM tbViaturas WHERE teMatricula = 'DP-81-23'; INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, teChassi, teComplementar_1, teLivrete, dhData_Livrete, teComplementar_2, teComplementar_3, teComplementar_4, teComplementar_6, teComplementar_7, teComplementar_8, teCor, teCilindrada, teCombustivel, teTipo, inProprietario) " +
-                "VALUES ('DP-81-23', 'Opel', 'Corsa', 'W0L000', '', 'L1', '2020-01-02', '', '', '', '', '', '', 'Azul', '1200', 'Gasolina', 'Ligeiro', 9881);" +
+                "VALUES ('DP-81-23', 'Opel', 'Corsa', 'W0L000', '', 'L1', '2020-01-02', '', 'C3', 'C4', '', '', '', 'Azul', '1200', 'Gasolina', 'Ligeiro', 9881);" +
                 "DELETE FROM tbClientes WHERE inCodigo = 9881; INSERT INTO tbClientes (inCodigo, teNome, teContribuinte, teMorada, inLocalidade) VALUES (9881, 'Oficina DPT', '501234567', 'Rua A', 9881);" +
                 "DELETE FROM tbLocalidades WHERE inCodigo = 9881; INSERT INTO tbLocalidades (inCodigo, teDescricao) VALUES (9881, 'Braga');");
             try
@@ -236,17 +236,21 @@ namespace Logic.Tests
                     string mensagem = "";
                     try { logic.ConstroiPDF_StringPath(8123, "DPT", "", 0, "DPT_8123", "OR_Folha_Obra.txt"); }
                     catch (Exception e) { mensagem = e.Message; }
-                    return (Encoding.ASCII.GetString(conteudo, 0, 4), campos.GetField("inDocumento_Numero"), campos.GetField("teMatricula"), campos.GetField("teMarca"),
+                    // A plate with no vehicle leaves the vehicle fields empty.
+                    using (var semViatura = logic.ConstroiPDF_StringPath(0, "", "ZZ-99-99", 9881, "DPT_ZZ", "OR_Folha_Obra.pdf"))
+                        mensagem += "|" + new iTextSharp.text.pdf.PdfReader(semViatura).AcroFields.GetField("teNome");
+                    return (Encoding.ASCII.GetString(conteudo, 0, 4), campos.GetField("inDocumento_Numero"), campos.GetField("teMatricula"),
+                        string.Join("|", new[] { "teMarca", "teLivrete", "dhData_Livrete", "teComplementar_3", "teComplementar_4" }.Select(campos.GetField)),
                         campos.GetField("teNome"), campos.GetField("Localidade"), !File.Exists(Path.Combine(pasta, "DPT_8123_TMP.pdf")), mensagem);
                 });
                 Assert.Equal("%PDF", nome);
                 Assert.Equal("8123", numero);
                 Assert.Equal("DP-81-23", matricula);
-                Assert.Equal("Opel", marca);
+                Assert.Equal("Opel|L1|02/01/2020|C3|C4", marca);
                 Assert.Equal("Oficina DPT", cliente);
                 Assert.Equal("Braga", localidade);
                 Assert.True(temporarioApagado);
-                Assert.Equal("Extenção do ficheiro não é '.pdf'", erro);
+                Assert.Equal("Extenção do ficheiro não é '.pdf'|Oficina DPT", erro);
             }
             finally
             {
