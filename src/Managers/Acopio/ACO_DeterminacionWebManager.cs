@@ -1743,17 +1743,17 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                     using (MySqlDataReader readerMysql = cmd2.ExecuteReader())
                     {
                         // The last matching beneficiary row supplies the user, phone and bank
-                        // data. With no row they stay 0 or "".
+                        // data. With no row, or a null column, they stay 0 or "".
                         while (readerMysql.Read())
                         {
-                            if (readerMysql.GetInt32("Xml_Id") != null)
+                            if (!readerMysql.IsDBNull(readerMysql.GetOrdinal("Xml_Id")))
                             {
                                 xmlIdBeneficiario = readerMysql.GetInt32("Xml_Id");
                             }
-                            idUsr = readerMysql.GetInt32("Id_usuario");
-                            telefono = readerMysql.GetString("Telefono_Usuario");
-                            banco = readerMysql.GetString("Banco");
-                            referencia = readerMysql.GetString("ReferenciaBancaria");
+                            idUsr = readerMysql["Id_usuario"] as int? ?? 0;
+                            telefono = readerMysql["Telefono_Usuario"] as string ?? "";
+                            banco = readerMysql["Banco"] as string ?? "";
+                            referencia = readerMysql["ReferenciaBancaria"] as string ?? "";
                         }
                     }
                     connection.Close();
