@@ -133,7 +133,8 @@ namespace Logic.Vhc
 
             int documentoId = 0;
             // A positive number is checked against existing headers first, so sending the same
-            // document twice reuses it rather than adding a second header.
+            // document twice reuses it rather than adding a second header, and its lines and
+            // orders are not added again.
             if (vendasCabecalhoModel.inDocumento_Numero > 0)
             {
                 //verificar se existe
@@ -144,7 +145,10 @@ namespace Logic.Vhc
                 // the tipoDocumento argument, so the two have to agree or First throws later.
                 var documentoExistente = logicDoc.DevolveRegistos(new List<int>(), false, listaTipos, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, vendasCabecalhoModel.inDocumento_Numero, string.Empty, 1, int.MaxValue, out int totalExistentes, string.Empty, string.Empty, 0, 0, null, null, null, string.Empty, null, string.Empty, string.Empty, null, null, string.Empty, string.Empty).FirstOrDefault();
                 if (documentoExistente != null && documentoExistente.inDocumento_Numero > 0)
+                {
                     documentoId = documentoExistente.inDocumento_Numero;
+                    vendasCabecalhoModel.linhasDocumento = null;
+                }
                 else
                     documentoId = logicDoc.AdicionaRegisto(vendasCabecalhosModel, out var erroCabecalho, new List<Tuple<int, decimal>>());
             }

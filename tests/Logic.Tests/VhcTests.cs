@@ -78,8 +78,8 @@ namespace Logic.Tests
                             new Linhas_Model { TipoDocumento = "VHD", PecaId = "MO", PecaReferencia = "VH-MO1", Descricao = "Mao de obra VHC", Quantidade = 2, PrecoOriginal = 30, PrecoUnitarioDescontado = 30, TaxaIva = 23 },
                             new Linhas_Model { TipoDocumento = "VHD", PecaId = "X", Descricao = "Nota", Quantidade = 1 } } };
                     var criado = logic.AdicionaDocumento(documento, "VHD");
+                    // Sent again with its number and lines: the header and its lines are kept as they are.
                     documento.inDocumento_Numero = 41;
-                    documento.linhasDocumento = null;
                     var outraVez = logic.AdicionaDocumento(documento, "VHD");
                     bool recusado;
                     try { logic.AdicionaDocumento(null, "VHD"); recusado = false; } catch (ArgumentNullException) { recusado = true; }
