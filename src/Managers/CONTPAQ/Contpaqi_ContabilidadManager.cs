@@ -170,17 +170,17 @@ namespace Logic.Managers.CONTPAQ
                         // the entry, then to each movement.
                         tCfdi.GuidDocumento = GuidPoliza;
                         tCfdi.TipoAsoc = ETIPOASOCCFDI.TIPOASOC_POLIZA;
-                        tCfdi.agregaUUID("0d3548a0-c705-4c51-8b06-9b845a3feccc");
+                        tCfdi.agregaUUID(debt.UUID);
                         tCfdi.crea();
 
                         tCfdi.GuidDocumento = MovGuid1;
                         tCfdi.TipoAsoc = ETIPOASOCCFDI.TIPOASOC_MOVTOPOLIZA;
-                        tCfdi.agregaUUID("0d3548a0-c705-4c51-8b06-9b845a3feccc");
+                        tCfdi.agregaUUID(debt.UUID);
                         tCfdi.crea();
 
                         tCfdi.GuidDocumento = MovGuid2;
                         tCfdi.TipoAsoc = ETIPOASOCCFDI.TIPOASOC_MOVTOPOLIZA;
-                        tCfdi.agregaUUID("0d3548a0-c705-4c51-8b06-9b845a3feccc");
+                        tCfdi.agregaUUID(debt.UUID);
                         tCfdi.crea();
 
                         String mensajeCFDI = tCfdi.getMensajeError();
