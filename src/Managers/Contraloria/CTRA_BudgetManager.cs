@@ -686,10 +686,9 @@ namespace Logic.Managers.Contraloria
                 SqlCommand command = new SqlCommand("CTRA_InsertMultipleBudget");
                 command.CommandType = CommandType.StoredProcedure;
                 command.Parameters.AddWithValue("@Budget", SqlDbType.Structured).Value = dt;
-                // The fiscal year and the creating user are fixed values here, not taken from the
-                // arguments.
+                // The fiscal year is a fixed value here, not taken from the arguments.
                 command.Parameters.AddWithValue("@Ejercicio", SqlDbType.Int).Value = 2025;
-                command.Parameters.AddWithValue("@IdUserCreated", SqlDbType.Int).Value = 0;
+                command.Parameters.AddWithValue("@IdUserCreated", SqlDbType.Int).Value = idUsuario;
 
                 (Success, Message, _) = DatabaseHelper.SqlExecuteStoredProcedureNonQuery(command);
                 return dt;
