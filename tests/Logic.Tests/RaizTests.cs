@@ -236,7 +236,7 @@ namespace Logic.Tests
                     string mensagem = "";
                     try { logic.ConstroiPDF_StringPath(8123, "DPT", "", 0, "DPT_8123", "OR_Folha_Obra.txt"); }
                     catch (Exception e) { mensagem = e.Message; }
-                    // A plate with no vehicle leaves the vehicle fields empty.
+                    // A plate with no vehicle still gives the PDF, with the client filled in.
                     using (var semViatura = logic.ConstroiPDF_StringPath(0, "", "ZZ-99-99", 9881, "DPT_ZZ", "OR_Folha_Obra.pdf"))
                         mensagem += "|" + new iTextSharp.text.pdf.PdfReader(semViatura).AcroFields.GetField("teNome");
                     return (Encoding.ASCII.GetString(conteudo, 0, 4), campos.GetField("inDocumento_Numero"), campos.GetField("teMatricula"),
