@@ -105,7 +105,7 @@ namespace Logic.ObneTix
                     moTotal_Servicos_Internos = decimal.Zero,
                     moTotal_Servicos_Externos = decimal.Zero,
                     meObservacoes = cabecalhoModel.Observacoes,
-                    byExpedicao = (short)cliente.byExpedicao,
+                    byExpedicao = (short)expedicoes.byCodigo,
                     teLocal_Carga = tiposDocs.teLocal_Carga,
                     dhData_Carga = System.DateTime.Now,
                     dhHora_Carga = System.DateTime.Now,
@@ -286,7 +286,7 @@ namespace Logic.ObneTix
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
                             linha.nuDesconto_Linha_Quinto_Percentagem = 0;
                             linha.nuDesconto_Linha_Percentagem = 0;
-                            linha.moDesconto_Linha_Unitario_Valor = item.PrecoUnitarioDescontado * (item.Desconto / 100 + 1);
+                            linha.moDesconto_Linha_Unitario_Valor = item.PrecoUnitario * (item.Desconto / 100);
                             linha.moDesconto_Linha_Total_Valor = item.TotalDescontos;
                             linha.nuDesconto_Comercial_Percentagem = 0;
                             linha.moDesconto_Comercial_Unitario_Valor = 0;
@@ -295,7 +295,7 @@ namespace Logic.ObneTix
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
                             linha.nuDesconto_Percentagem = item.Desconto;
                             linha.nuIva_Taxa = decimal.Parse(taxaIvaRecuperavelGlobal);
-                            linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
+                            linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * (decimal.Parse(taxaIvaRecuperavelGlobal) / 100);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
                             linha.moPreco_Total_Descontado = item.Total;
@@ -412,7 +412,7 @@ namespace Logic.ObneTix
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
                             linha.nuDesconto_Linha_Quinto_Percentagem = 0;
                             linha.nuDesconto_Linha_Percentagem = 0;
-                            linha.moDesconto_Linha_Unitario_Valor = item.PrecoUnitarioDescontado * (item.Desconto / 100 + 1);
+                            linha.moDesconto_Linha_Unitario_Valor = item.PrecoUnitario * (item.Desconto / 100);
                             linha.moDesconto_Linha_Total_Valor = item.TotalDescontos;
                             linha.nuDesconto_Comercial_Percentagem = 0;
                             linha.moDesconto_Comercial_Unitario_Valor = 0;
@@ -421,7 +421,7 @@ namespace Logic.ObneTix
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
                             linha.nuDesconto_Percentagem = item.Desconto;
                             linha.nuIva_Taxa = decimal.Parse(taxaIvaRecuperavelGlobal);
-                            linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
+                            linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * (decimal.Parse(taxaIvaRecuperavelGlobal) / 100);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
                             linha.moPreco_Total_Descontado = item.Total;
@@ -538,7 +538,7 @@ namespace Logic.ObneTix
                             linha.nuDesconto_Linha_Quarto_Percentagem = 0;
                             linha.nuDesconto_Linha_Quinto_Percentagem = 0;
                             linha.nuDesconto_Linha_Percentagem = 0;
-                            linha.moDesconto_Linha_Unitario_Valor = item.PrecoUnitarioDescontado * (item.Desconto / 100 + 1);
+                            linha.moDesconto_Linha_Unitario_Valor = item.PrecoUnitario * (item.Desconto / 100);
                             linha.moDesconto_Linha_Total_Valor = item.TotalDescontos;
                             linha.nuDesconto_Comercial_Percentagem = 0;
                             linha.moDesconto_Comercial_Unitario_Valor = 0;
@@ -547,7 +547,7 @@ namespace Logic.ObneTix
                             linha.moDesconto_Total_Valor = linha.moDesconto_Linha_Total_Valor + linha.moDesconto_Comercial_Total_Valor;
                             linha.nuDesconto_Percentagem = item.Desconto;
                             linha.nuIva_Taxa = decimal.Parse(taxaIvaRecuperavelGlobal);
-                            linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * ((decimal.Parse(taxaIvaRecuperavelGlobal) / 100) + 1);
+                            linha.moIva_Unitario_Valor = item.PrecoUnitarioDescontado * (decimal.Parse(taxaIvaRecuperavelGlobal) / 100);
                             linha.moIva_Total_Valor = item.TotalIva;
                             linha.moPreco_Total_Bruto = item.TotalIliquido;
                             linha.moPreco_Total_Descontado = item.Total;

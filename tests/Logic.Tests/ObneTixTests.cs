@@ -39,10 +39,10 @@ namespace Logic.Tests
             });
             Assert.Equal("OK", mensagem);
             Assert.True(numero > 0);
-            Assert.Equal("ENCOMENDAS ONLINE;Cliente ObneTix;18.00;98-OT-01", BaseDados.Escalar("gestoc",
-                "SELECT CONCAT(teRequisicao, ';', teNome, ';', FORMAT(moTotal_Liquido, 2), ';', teProcesso) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'ENC' AND inDocumento_Numero = " + numero));
-            Assert.Equal("OT-100;Pastilhas;2", BaseDados.Escalar("gestoc",
-                "SELECT CONCAT(teReferencia, ';', teDescricao, ';', FORMAT(nuQuantidade, 0)) FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'ENC' AND inEncomenda_Numero = " + numero));
+            Assert.Equal("ENCOMENDAS ONLINE;Cliente ObneTix;18.00;98-OT-01;98;Transportadora", BaseDados.Escalar("gestoc",
+                "SELECT CONCAT(teRequisicao, ';', teNome, ';', FORMAT(moTotal_Liquido, 2), ';', teProcesso, ';', byExpedicao, ';', teExpedicao_Descricao) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'ENC' AND inDocumento_Numero = " + numero));
+            Assert.Equal("OT-100;Pastilhas;2;1.00;2.07", BaseDados.Escalar("gestoc",
+                "SELECT CONCAT(teReferencia, ';', teDescricao, ';', FORMAT(nuQuantidade, 0), ';', FORMAT(moDesconto_Linha_Unitario_Valor, 2), ';', FORMAT(moIva_Unitario_Valor, 2)) FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'ENC' AND inEncomenda_Numero = " + numero));
             Assert.Equal(0, recusado);
             Assert.Equal("Operador não identificado!", mensagemRecusa);
             Assert.Equal(1L, Convert.ToInt64(BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbVendas_Cabecalhos WHERE inEntidade = 9851")));
