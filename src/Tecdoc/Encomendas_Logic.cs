@@ -100,9 +100,9 @@ namespace Logic.Tecdoc
                 // condition code then selects cpag, whose byValor later sets the settlement date.
                 Model.Zensazo.tbCondicoes_Pagamento_Model cpag = condPagamentoLogic.DevolveRegistos(res.byCondicao_Pagamento).FirstOrDefault();
                 // A carrier id of 0 in the order means "use the client's default". The header
-                // stores cli.byExpedicao as the code but takes its description from the carrier
-                // chosen here. Below, the document type comes from cab.TipoDocumento, and the
-                // warehouse for the header and every line comes from the first order line only.
+                // stores the code and the description of the carrier chosen here. Below, the
+                // document type comes from cab.TipoDocumento, and the warehouse for the header and
+                // every line comes from the first order line only.
                 Model.Zensazo.tbExpedicoes_Model exped = expedicoesLogic.DevolveRegistos(cab.IdTransportadora != 0 ? cab.IdTransportadora : cli.byExpedicao, null, "", null, null).FirstOrDefault();
 
                 //TIPO DOCUMENTO
@@ -138,7 +138,7 @@ namespace Logic.Tecdoc
                     moTotal_Servicos_Internos = 0,
                     moTotal_Servicos_Externos = 0,
                     meObservacoes = cab.Observacoes,
-                    byExpedicao = (short)cli.byExpedicao,
+                    byExpedicao = (short)exped.byCodigo,
                     teLocal_Carga = doc.teLocal_Carga,
                     dhData_Carga = DateTime.Now,
                     dhHora_Carga = DateTime.Now,
@@ -410,7 +410,7 @@ namespace Logic.Tecdoc
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
                             // Numbered after the last item line.
-                            model_linha.inNumero_Linha = num_linha + 1;
+                            model_linha.inNumero_Linha = ++num_linha;
                             model_linha.inDocumento_Numero = ultimoDocumento;
                             model_linha.teDocumento_Tipo = cab.TipoDocumento;
                             model_linha.inGuia_Numero = 0;
@@ -515,9 +515,8 @@ namespace Logic.Tecdoc
                             var model_linha = new Model.Zensazo.tbVendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
-                            // Takes the current value of num_linha, which is the number of the
-                            // last item line.
-                            model_linha.inNumero_Linha = num_linha;
+                            // Numbered after the last line before it.
+                            model_linha.inNumero_Linha = ++num_linha;
                             model_linha.inDocumento_Numero = ultimoDocumento;
                             model_linha.teDocumento_Tipo = cab.TipoDocumento;
                             model_linha.inGuia_Numero = 0;
@@ -763,9 +762,8 @@ namespace Logic.Tecdoc
                             var model_linha = new Model.Zensazo.tbVendas_Guias_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
-                            // Takes the current value of num_linha, the number of the last item
-                            // line.
-                            model_linha.inNumero_Linha = num_linha;
+                            // Numbered after the last item line.
+                            model_linha.inNumero_Linha = ++num_linha;
                             model_linha.inDocumento_Numero = 0;
                             model_linha.teDocumento_Tipo = "";
                             model_linha.inGuia_Numero = ultimoDocumento;
@@ -872,7 +870,7 @@ namespace Logic.Tecdoc
                             var model_linha = new Model.Zensazo.tbVendas_Guias_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
-                            model_linha.inNumero_Linha = num_linha;
+                            model_linha.inNumero_Linha = ++num_linha;
                             model_linha.inGuia_Numero = ultimoDocumento;
                             model_linha.teGuia_Tipo = cab.TipoDocumento;
                             model_linha.inEncomenda_Numero = 0;
@@ -1116,7 +1114,7 @@ namespace Logic.Tecdoc
                             var model_linha = new Model.Zensazo.tbVendas_Encomendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
-                            model_linha.inNumero_Linha = num_linha;
+                            model_linha.inNumero_Linha = ++num_linha;
                             model_linha.inDocumento_Numero = 0;
                             model_linha.teDocumento_Tipo = "";
                             model_linha.inGuia_Numero = 0;
@@ -1223,7 +1221,7 @@ namespace Logic.Tecdoc
                             var model_linha = new Model.Zensazo.tbVendas_Encomendas_Linhas_Model();
 
                             model_linha.inEntidade = modelo_cab.inEntidade;
-                            model_linha.inNumero_Linha = num_linha;
+                            model_linha.inNumero_Linha = ++num_linha;
                             model_linha.inEncomenda_Numero = ultimoDocumento;
                             model_linha.teEncomenda_Tipo = cab.TipoDocumento;
                             model_linha.dhData = DateTime.Now;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Logic.Tecdoc;
 using Model.Tecdoc;
@@ -54,9 +55,9 @@ namespace Logic.Tests
             }
         }
 
-        private const string LimpaEncomenda = "DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'TDEC'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo IN ('TDEC', 'TDFT');" +
+        private const string LimpaEncomenda = "DELETE FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'TDEC'; DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo = 'TDGT'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo IN ('TDEC', 'TDFT', 'TDGT');" +
             "DELETE FROM tbVendas_Linhas WHERE teDocumento_Tipo IN ('TDFT', '') AND inEntidade = 97811;" +
-            "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo IN ('TDEC', 'TDFT'); DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('TDEC', 'TDFT'); DELETE FROM tbClientes WHERE inCodigo = 97811;" +
+            "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo IN ('TDEC', 'TDFT', 'TDGT'); DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('TDEC', 'TDFT', 'TDGT'); DELETE FROM tbClientes WHERE inCodigo = 97811;" +
             "DELETE FROM tbRestricoes WHERE inCodigo = 97811; DELETE FROM tbCondicoes_Pagamento WHERE byCodigo = 9781; DELETE FROM tbExpedicoes WHERE byCodigo IN (9781, 9782);" +
             "DELETE FROM tbArmazens WHERE byCodigo = 9783; DELETE FROM tbArtigos WHERE inNumero = 97811; DELETE FROM tbViaturas WHERE teMatricula = 'TD-77-EC'; DELETE FROM tbMarcas WHERE inCodigo = 9785;";
 
@@ -64,8 +65,8 @@ namespace Logic.Tests
         public void EncomendaDoCatalogoComCabecalhoELinhas()
         {
             BaseDados.Executa("gestoc", LimpaEncomenda +
-                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teFiliais_Numeradores, inNumerador, loStock_Movimenta, loStock_Entrada) VALUES ('TDEC', 'Encomenda TD', 2, '1;0;0', 0, 0, 0), ('TDFT', 'Fatura TD', 0, '1;0;0', 0, 0, 0);" +
-                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'TDEC', 1, 'A', 'ATCTD', 0), ('Clientes', 'TDFT', 1, 'A', 'ATFTD', 0);" +
+                "INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teFiliais_Numeradores, inNumerador, loStock_Movimenta, loStock_Entrada) VALUES ('TDEC', 'Encomenda TD', 2, '1;0;0', 0, 0, 0), ('TDFT', 'Fatura TD', 0, '1;0;0', 0, 0, 0), ('TDGT', 'Guia TD', 1, '1;0;0', 0, 0, 0);" +
+                "INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'TDEC', 1, 'A', 'ATCTD', 0), ('Clientes', 'TDFT', 1, 'A', 'ATFTD', 0), ('Clientes', 'TDGT', 1, 'A', 'ATGTD', 0);" +
                 "INSERT INTO tbClientes (inCodigo, teNome, teContribuinte, teContacto, teTelefone, teMail, byExpedicao, nuDesconto) VALUES (97811, 'Oficina TD', '501000001', 'Rui', '210000000', 'td@oficina.pt', 9781, 5);" +
                 "INSERT INTO tbRestricoes (inCodigo, byTipo, teEntidade_Tipo, inEntidade, byCondicao_Pagamento) VALUES (97811, 1, 'C', 97811, 9781);" +
                 "INSERT INTO tbCondicoes_Pagamento (byCodigo, teDescricao, byValor) VALUES (9781, '30 dias TD', 30);" +
@@ -73,9 +74,14 @@ namespace Logic.Tests
                 "INSERT INTO tbArmazens (byCodigo, teDescricao, byFilial) VALUES (9783, 'TD Encomendas', 1);" +
                 "INSERT INTO tbMarcas (inCodigo, teDescricao, loTecdoc, inTecdoc) VALUES (9785, 'Marca TD', 1, 19785);" +
                 "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, inMarca, teReferencia_Tecdoc, teUnidade, loStock) VALUES (97811, 'TD-E1', 'Filtro TD', 9785, 'TD ENC 1', 'UN', 0);");
+            // With the document numerators not updated, the lines keep the numbers that the order gives them.
+            var ficheiro = Path.Combine(AspNet.RaizWeb, "Configuracoes", "Online", "Configuracoes.xml");
+            var original = File.ReadAllText(ficheiro);
             try
             {
-                var (criada, recusada, fatura) = AspNet.Executa(() =>
+                File.WriteAllText(ficheiro, original.Replace("Id=\"global_NumeradoresAtualizados\" Designacao=\"Numeradores de documentos atualizados\" Valor=\"true\"",
+                    "Id=\"global_NumeradoresAtualizados\" Designacao=\"Numeradores de documentos atualizados\" Valor=\"false\""));
+                var (criada, recusada, fatura, guia) = AspNet.Executa(() =>
                 {
                     var logic = new Encomendas_Logic();
                     var linhas = new List<EncomendasLinhas_Model> {
@@ -85,15 +91,20 @@ namespace Logic.Tests
                     var ok = logic.IntegraEncomendasGestoc(cab, linhas);
                     cab.TipoDocumento = "TDFT";
                     var ft = logic.IntegraEncomendasGestoc(cab, linhas);
+                    cab.TipoDocumento = "TDGT";
+                    var gt = logic.IntegraEncomendasGestoc(cab, linhas);
                     cab.IdCliente = 97899;
-                    return (ok, logic.IntegraEncomendasGestoc(cab, linhas), ft);
+                    return (ok, logic.IntegraEncomendasGestoc(cab, linhas), ft, gt);
                 });
+                File.WriteAllText(ficheiro, original);
                 Assert.True(criada);
                 Assert.False(recusada);
                 Assert.True(fatura);
+                Assert.True(guia);
+                Assert.Equal("1:97811,2:0,3:-2", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(CONCAT_WS(':', inNumero_Linha, inArtigo) ORDER BY inArtigo < 0, inNumero_Linha) FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo = 'TDGT' AND inGuia_Numero = 1"));
                 Assert.Equal("1:97811:TD-E1,2:0:TD SEM ART,3:-2:", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(CONCAT_WS(':', inNumero_Linha, inArtigo, teReferencia) ORDER BY inArtigo < 0, inNumero_Linha) FROM tbVendas_Linhas WHERE teDocumento_Tipo = 'TDFT' AND inDocumento_Numero = 1"));
                 Assert.Equal("1", BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC'").ToString());
-                Assert.Equal("1|97811|Oficina TD|ENCOMENDAS ONLINE|Transportadora TD|9781|9781|57.81|50.0000|3.0000|9783",
+                Assert.Equal("1|97811|Oficina TD|ENCOMENDAS ONLINE|Transportadora TD|9782|9781|57.81|50.0000|3.0000|9783",
                     BaseDados.Escalar("gestoc", "SELECT CONCAT_WS('|', inDocumento_Numero, inCliente, teNome, teRequisicao, teExpedicao_Descricao, byExpedicao, byCondicao_Pagamento, moTotal_Liquido, moTotal_Mercadoria, moTotal_Desconto, byArmazem) FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'TDEC'"));
                 Assert.Equal("1:97811:TD-E1:Filtro de óleo:24.6000,2:0:TD SEM ART:Pastilhas:33.2100,3:-2::Entregar de manhã:0.0000",
                     BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(CONCAT_WS(':', inNumero_Linha, inArtigo, teReferencia, teDescricao, moPreco_Total_Liquido) ORDER BY inArtigo < 0, inNumero_Linha) FROM tbVendas_Encomendas_Linhas WHERE teEncomenda_Tipo = 'TDEC' AND inEncomenda_Numero = 1"));
@@ -101,6 +112,7 @@ namespace Logic.Tests
             }
             finally
             {
+                File.WriteAllText(ficheiro, original);
                 BaseDados.Executa("gestoc", LimpaEncomenda);
             }
         }
