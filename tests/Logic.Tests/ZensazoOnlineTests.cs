@@ -126,7 +126,7 @@ namespace Logic.Tests
                 "DELETE FROM tbClientes WHERE inCodigo = 9862; INSERT INTO tbClientes (inCodigo, teNome, teMorada, teContribuinte, teContacto, byExpedicao) VALUES (9862, 'Oficina W9', 'Rua W9', '986200001', 'Rui', 96);" +
                 "DELETE FROM tbRestricoes WHERE inEntidade = 9862; INSERT INTO tbRestricoes (teEntidade_Tipo, inEntidade, byTipo, byCondicao_Pagamento) VALUES ('Clientes', 9862, 1, 96);" +
                 "DELETE FROM tbCondicoes_Pagamento WHERE byCodigo = 96; INSERT INTO tbCondicoes_Pagamento (byCodigo, teDescricao, byValor) VALUES (96, '30 dias W9', 30);" +
-                "DELETE FROM tbExpedicoes WHERE byCodigo = 96; INSERT INTO tbExpedicoes (byCodigo, teDescricao) VALUES (96, 'Carrinha W9');" +
+                "DELETE FROM tbExpedicoes WHERE byCodigo IN (95, 96); INSERT INTO tbExpedicoes (byCodigo, teDescricao) VALUES (95, 'Transportadora W9'), (96, 'Carrinha W9');" +
                 "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'ENC'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo) VALUES ('ENC', 'Encomenda', 2);" +
                 "DELETE FROM tbDocumentos_Serie WHERE teDocumento_Tipo = 'ENC' AND byFilial = 96; INSERT INTO tbDocumentos_Serie (teTipo_Entidade, teDocumento_Tipo, byFilial, teSerie, teCodigo_Unico_Validacao, inNumerador) VALUES ('Clientes', 'ENC', 96, 'W9', 'ATW9', 960);" +
                 "DELETE FROM tbArmazens WHERE byCodigo = 96; INSERT INTO tbArmazens (byCodigo, teDescricao, byFilial) VALUES (96, 'Armazém W9', 96);" +
@@ -144,13 +144,14 @@ namespace Logic.Tests
                     logic.AdicionaCarrinho("w9_rui", 9862, "ENC", 7, 10m, 10m, 0m, 0m, 0m, 96, 9863, 2, out _, out _, false, "", "", "");
                     logic.AdicionaCarrinho("w9_rui", 9862, "ENC", 7, 30m, 30m, 0m, 0m, 0m, 96, 9864, 1, out _, out _, false, "", "", "");
                     var id = logic.DevolveRegistos(0, 9862, 96, "ENC", "w9_rui").Single().Id;
-                    return (logic.FinalizaEncomenda(id, "w9_rui", "", "", "", "false", "", "", "", 0, 0, 23, out string m), m);
+                    return (logic.FinalizaEncomenda(id, "w9_rui", "", "", "", "false", "", "", "", 0, 95, 23, out string m), m);
                 });
                 Assert.True(finalizada, mensagem);
                 Assert.True(servidor.Recebido.Wait(System.TimeSpan.FromSeconds(10)));
                 Assert.Contains("<td>W9-FLT</td><td></td><td>Filtro W9</td><td>2,00</td><td>10,00</td><td>10,00</td><td>20,00</td>", servidor.Corpo);
                 Assert.Contains("<td>W9-PAS</td>", servidor.Corpo);
                 Assert.Equal("W9-FLT,W9-PAS", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(teReferencia ORDER BY inNumero_Linha) FROM tbVendas_Encomendas_Linhas WHERE inEntidade = 9862"));
+                Assert.Equal("95|Transportadora W9", BaseDados.Escalar("gestoc", "SELECT CONCAT_WS('|', byExpedicao, teExpedicao_Descricao) FROM tbVendas_Cabecalhos WHERE inEntidade = 9862"));
             }
             finally
             {

@@ -267,7 +267,7 @@ namespace Logic.ZensazoOnline.DateTme.Encomendas.Classes
                 moTotal_Servicos_Internos = 0,
                 moTotal_Servicos_Externos = 0,
                 meObservacoes = observacoes,
-                byExpedicao = (short)clientesModel.byExpedicao,
+                byExpedicao = (short)expedicaoModel.byCodigo,
                 teLocal_Carga = ccCliDocumentosModel.teLocal_Carga,
                 dhData_Carga = DateTime.Now,
                 dhHora_Carga = DateTime.Now,
