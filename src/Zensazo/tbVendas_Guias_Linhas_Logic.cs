@@ -753,10 +753,15 @@ namespace Logic.Zensazo
                     stockModel = listaStock.FirstOrDefault();
                 }
 
-                // The quantity goes back to the line's warehouse and to the item's real stock.
-                // Example: 4 units on a delete bring 6 up to 10.
-                stockModel.nuStock += (decimal)modelo.nuQuantidade;
-                artigoModel.nuStock_Real += modelo.nuQuantidade;
+                // The delete undoes what AdicionaLinha moved. A line that took the quantity from
+                // its warehouse to the header's gives it back from the header's warehouse, and the
+                // item's real stock stays; any other line reverses its document's direction in its
+                // warehouse and in the item's real stock. Example: 4 units that left bring 6 up to 10.
+                bool transferiu = artigoModel.loStock || docModel.byProcesso == (int)Constantes.PROCESSO.CLIENTE_FATURAS || docModel.byProcesso == (int)Constantes.PROCESSO.CLIENTE_ENCOMENDAS;
+                double quantidade = transferiu || !docModel.loStock_Entrada ? modelo.nuQuantidade : -modelo.nuQuantidade;
+                stockModel.nuStock += (decimal)quantidade;
+                if (!transferiu)
+                    artigoModel.nuStock_Real += quantidade;
 
                 //Atualiza os stocks da tabela stock
                 sucesso = stockLogic.AtualizaRegisto(stockModel, out mensagem);
@@ -765,6 +770,19 @@ namespace Logic.Zensazo
                 {
                     saiMensagem = "Erro ao atualizar linha stock! Erro;" + mensagem;
                     return false;
+                }
+
+                if (transferiu)
+                {
+                    tbStocks_Model stockArmazemVenda = stockLogic.DevolveRegistos(modelo.inArtigo, new tbVendas_Cabecalhos_Logic(con).DevolveRegistos_Simplificado(modelo.inGuia_Numero, modelo.teGuia_Tipo).First().byArmazem).First();
+                    stockArmazemVenda.nuStock -= (decimal)modelo.nuQuantidade;
+                    sucesso = stockLogic.AtualizaRegisto(stockArmazemVenda, out mensagem);
+
+                    if (sucesso == false)
+                    {
+                        saiMensagem = "Erro ao atualizar linha stock! Erro;" + mensagem;
+                        return false;
+                    }
                 }
 
                 //Atualiza os stocks da tabela artigo

@@ -3504,7 +3504,7 @@ namespace Logic.Tests
         {
             BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Guias_Linhas WHERE teGuia_Tipo LIKE 'Z1%'; DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo LIKE 'Z1%';" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade, dhData_Emissao, byArmazem) VALUES ('Z1GT',5,77,'2026-03-02',2);" +
-                "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1GT'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, byProcesso, loStock_Movimenta) VALUES ('Z1GT','Guia Z1',1,2,1);" +
+                "DELETE FROM tbCCCliDocumentos WHERE teCodigo IN ('Z1GT', 'Z1GE'); INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, byProcesso, loStock_Movimenta, loStock_Entrada) VALUES ('Z1GT','Guia Z1',1,2,1,0), ('Z1GE','Guia de entrada Z1',1,0,1,1);" +
                 "DELETE FROM tbArtigos WHERE inNumero = 9101; INSERT INTO tbArtigos (inNumero, teReferencia, nuStock_Real, loStock, loGenerico) VALUES (9101,'Z1-FLT',10,0,1);" +
                 "DELETE FROM tbStocks WHERE inArtigo = 9101; INSERT INTO tbStocks (inArtigo, byArmazem, nuStock) VALUES (9101,1,10)");
             var (ids, filtro, vazio, alterou, restantes, recusa) = AspNet.Executa(() =>
@@ -3519,7 +3519,11 @@ namespace Logic.Tests
                 transporte.nuQuantidade = 0;
                 var ok = logic.AlteraLinha(transporte, true, out _);
                 var mau = logic.AdicionaLinha(new List<tbVendas_Guias_Linhas_Model> { new tbVendas_Guias_Linhas_Model { teGuia_Tipo = "Z1XX", inGuia_Numero = 1 } }, out string msg).Count + ":" + msg;
-                return (novas.Count, string.Join(",", filtradas.Select(l => l.inNumero_Linha + ":" + l.nuQuantidade + ":" + l.loGuia_Saida)), nenhuma, ok, logic.DevolveRegistos(0, 5, "Z1GT", "", "", 0).Count, mau);
+                var restam = logic.DevolveRegistos(0, 5, "Z1GT", "", "", 0).Count;
+                // Deleting undoes each movement: the transfer to the header's warehouse, and an entry.
+                var entrada = logic.AdicionaLinha(new List<tbVendas_Guias_Linhas_Model> { new tbVendas_Guias_Linhas_Model { teGuia_Tipo = "Z1GE", inGuia_Numero = 1, inArtigo = 9101, byArmazem = 1, nuQuantidade = 3, inEntidade = 77 } }, out _);
+                if (!logic.ApagaLinha(novas[0], out _) || !logic.ApagaLinha(entrada[0], out _)) mau = "não apagou";
+                return (novas.Count, string.Join(",", filtradas.Select(l => l.inNumero_Linha + ":" + l.nuQuantidade + ":" + l.loGuia_Saida)), nenhuma, ok, restam, mau);
             });
             Assert.Equal(2, ids);
             Assert.Equal("1:2:True", filtro);
@@ -3527,7 +3531,7 @@ namespace Logic.Tests
             Assert.True(alterou);
             Assert.Equal(1, restantes);
             Assert.Equal("0:Documento nao identificado!", recusa);
-            Assert.Equal("1:8.000,2:2.000", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(byArmazem, ':', nuStock ORDER BY byArmazem) FROM tbStocks WHERE inArtigo = 9101"));
+            Assert.Equal("1:10.000,2:0.000|10", BaseDados.Escalar("gestoc", "SELECT CONCAT(GROUP_CONCAT(byArmazem, ':', nuStock ORDER BY byArmazem), '|', (SELECT nuStock_Real FROM tbArtigos WHERE inNumero = 9101)) FROM tbStocks WHERE inArtigo = 9101"));
         }
 
         [Fact]
