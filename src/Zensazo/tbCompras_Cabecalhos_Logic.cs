@@ -643,11 +643,12 @@ namespace Logic.Zensazo
                         documentoCCForModel.teDocumento_Fiscal == "GRT")
                     {
                         var codAt = new Codice_0047501(con);
-                        codAt.CodigoATCompras(modelo.inDocumento_Numero, modelo.teDocumento_Tipo, modelo.guiaMoradaOrigem, modelo.guiaCodigoPostalOrigem, "", modelo.guiaNomeOrigem, modelo.guiaMoradaDestino, modelo.guiaCodigoPostalDestino, "", modelo.guiaNomeDestino, linhas, out saiMensagem);
+                        if (!codAt.CodigoATCompras(modelo.inDocumento_Numero, modelo.teDocumento_Tipo, modelo.guiaMoradaOrigem, modelo.guiaCodigoPostalOrigem, "", modelo.guiaNomeOrigem, modelo.guiaMoradaDestino, modelo.guiaCodigoPostalDestino, "", modelo.guiaNomeDestino, linhas, out saiMensagem))
+                            return 0;
                     }
 
-                    // Reaching here always returns the new document number with "OK", whatever the
-                    // signing or reporting calls set in the message.
+                    // A transport document whose AT code fails returns 0 with that message, as a
+                    // failed line does; the signing's message is not kept.
                     saiMensagem = "OK";
                     return inDocumento_Numero;
                 }
@@ -1189,7 +1190,8 @@ namespace Logic.Zensazo
                         documentoCCForModel.teDocumento_Fiscal == "GRT")
                     {
                         var codAt = new Codice_0047501(con);
-                        codAt.CodigoATCompras(modelo.inDocumento_Numero, modelo.teDocumento_Tipo, modelo.guiaMoradaOrigem, modelo.guiaCodigoPostalOrigem, "", modelo.guiaNomeOrigem, modelo.guiaMoradaDestino, modelo.guiaCodigoPostalDestino, "", modelo.guiaNomeDestino, linhas, out saiMensagem);
+                        if (!codAt.CodigoATCompras(modelo.inDocumento_Numero, modelo.teDocumento_Tipo, modelo.guiaMoradaOrigem, modelo.guiaCodigoPostalOrigem, "", modelo.guiaNomeOrigem, modelo.guiaMoradaDestino, modelo.guiaCodigoPostalDestino, "", modelo.guiaNomeDestino, linhas, out saiMensagem))
+                            return 0;
                     }
 
                     saiMensagem = "OK";

@@ -3470,10 +3470,10 @@ namespace Logic.Tests
         {
             var ficheiro = Path.Combine(AspNet.RaizWeb, "Configuracoes", "Online", "Configuracoes.xml");
             var original = File.ReadAllText(ficheiro);
-            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'Z1FN'; DELETE FROM tbCompras_Cabecalhos WHERE teDocumento_Tipo = 'Z2FN';" +
+            BaseDados.Executa("gestoc", "DELETE FROM tbVendas_Cabecalhos WHERE teDocumento_Tipo = 'Z1FN'; DELETE FROM tbCompras_Cabecalhos WHERE teDocumento_Tipo IN ('Z2FN', 'Z2GN');" +
                 "DELETE FROM tbCCCliDocumentos WHERE teCodigo = 'Z1FN'; INSERT INTO tbCCCliDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, teFiliais_Numeradores) VALUES ('Z1FN','Fatura Z1',0,'FT','63;4;4');" +
-                "DELETE FROM tbEmpresas WHERE byCodigo = 63; INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teContribuinte) VALUES (63, 'Peças Z1', '506300003');" +
-                "DELETE FROM tbCCForDocumentos WHERE teCodigo = 'Z2FN'; INSERT INTO tbCCForDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, teFiliais_Numeradores) VALUES ('Z2FN','Fatura Z2',0,'FT','63;7;7')");
+                "DELETE FROM tbEmpresas WHERE byCodigo IN (63, 64); INSERT INTO tbEmpresas (byCodigo, teDesignacao_Primeira, teContribuinte) VALUES (63, 'Peças Z1', '506300003'), (64, 'Armazém Z2', '');" +
+                "DELETE FROM tbCCForDocumentos WHERE teCodigo IN ('Z2FN', 'Z2GN'); INSERT INTO tbCCForDocumentos (teCodigo, teDescricao, byTipo, teDocumento_Fiscal, teFiliais_Numeradores) VALUES ('Z2FN','Fatura Z2',0,'FT','63;7;7'), ('Z2GN','Guia Z2',1,'GR','64;0;0')");
             try
             {
                 File.WriteAllText(ficheiro, original.Replace("Id=\"global_NumeradoresAtualizados\" Designacao=\"Numeradores de documentos atualizados\" Valor=\"true\"",
@@ -3486,9 +3486,11 @@ namespace Logic.Tests
                     var v2 = vendas.AdicionaRegistoSincWebshop(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "Z1FN", byFilial = 63, byArmazem = 1, inEntidade = 78, dhData_Emissao = new DateTime(2026, 3, 2), moTotal_Liquido = 20 }, false, out string m2, new List<Tuple<int, decimal>>());
                     var c1 = compras.AdicionaRegisto(new tbCompras_Cabecalhos_Model { teDocumento_Tipo = "Z2FN", byFilial = 63, byArmazem = 1, inFornecedor = 5, dhData_Emissao = new DateTime(2026, 3, 2) }, out string m3, new List<Tuple<int, decimal>>());
                     var c2 = compras.AdicionaRegisto(new tbCompras_Cabecalhos_Model { teDocumento_Tipo = "Z2FN", byFilial = 63, byArmazem = 1, inFornecedor = 5, dhData_Emissao = new DateTime(2026, 3, 3) }, out string m4, new List<Tuple<int, decimal>>());
-                    return string.Join(",", v1 + ":" + m1, v2 + ":" + m2, c1 + ":" + m3, c2 + ":" + m4);
+                    // A transport document whose AT code can't be made (its branch's company has no tax number) is not reported as done.
+                    var g1 = compras.AdicionaRegisto(new tbCompras_Cabecalhos_Model { teDocumento_Tipo = "Z2GN", byFilial = 64, byArmazem = 1, inFornecedor = 5, dhData_Emissao = new DateTime(2026, 3, 3) }, out string m5, new List<Tuple<int, decimal>>());
+                    return string.Join(",", v1 + ":" + m1, v2 + ":" + m2, c1 + ":" + m3, c2 + ":" + m4, g1 + ":" + m5);
                 });
-                Assert.Equal("5:OK,6:OK,8:OK,9:OK", numeros);
+                Assert.Equal("5:OK,6:OK,8:OK,9:OK,0:Erro ao gerar o Código AT. Filial nº 64 sem número de contribuinte.", numeros);
             }
             finally
             {
