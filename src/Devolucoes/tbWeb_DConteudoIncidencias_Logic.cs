@@ -400,15 +400,13 @@ namespace Logic.Devolucoes
             {
                 Directory.Move(caminhoOrigem, caminhoDestino);
 
-                // Records are fetched by guid only, so they span every line of that guid, while
-                // only this line's folder was moved.
-                var conteudosTemporarios = DevolveRegistos(0, 0, guidUnico).ToList();
+                // Of the guid's records, only those in this line's folder were moved.
+                var conteudosTemporarios = DevolveRegistos(0, 0, guidUnico).Where(x => Path.GetFullPath(x.Caminho).StartsWith(Path.GetFullPath(caminhoOrigem) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)).ToList();
 
                 foreach (var conteudo in conteudosTemporarios)
                 {
                     // The new path keeps the part after the old folder, e.g.
-                    // "...\\guid\\1\\57_01.jpg" becomes the destination plus "\\57_01.jpg"; Remove
-                    // throws for a shorter path.
+                    // "...\\guid\\1\\57_01.jpg" becomes the destination plus "\\57_01.jpg".
                     var temp = conteudo.Caminho.Remove(0, caminhoOrigem.Length);
                     conteudo.Caminho = caminhoDestino + "\\" + temp;
                     conteudo.Observacoes = conteudo.Observacoes;

@@ -341,6 +341,7 @@ namespace Logic.Tests
                     }
                     var tmp = logic.AdicionaAnexosTemporarios(anexo, 1, "ana", "g-123", "Temporária", 2, out string m3);
                     logic.AdicionaAnexosTemporarios(anexo, 1, "ana", "g-123", "Segunda", 2, out _);
+                    logic.AdicionaAnexosTemporarios(anexo, 2, "ana", "g-123", "Outra linha", 2, out _);
                     var mov = logic.MoveTemporarios(1, 1, "g-123", 58, out string m4);
                     var c58 = logic.DevolveRegistos(0, 58, "g-123").First();
                     c58.Observacoes = "Revista";
@@ -364,7 +365,8 @@ namespace Logic.Tests
                 Assert.Equal("1_01.jpg;1_02.jpg", string.Join(";", Directory.GetFiles(Path.Combine(pasta, "Devolucoes", "Incidencia", "58")).Select(Path.GetFileName).OrderBy(n => n)));
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(pasta, "Devolucoes", "Incidencia", "58", "1_01.jpg")));
                 Assert.Equal("Revista,Segunda", BaseDados.Escalar("gestoc", "SELECT GROUP_CONCAT(Observacoes ORDER BY Id) FROM tbWeb_DConteudoIncidencias WHERE Incidencia = 58"));
-                Assert.Equal(3L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_DConteudoIncidencias"));
+                Assert.Equal("2", BaseDados.Escalar("gestoc", "SELECT Incidencia FROM tbWeb_DConteudoIncidencias WHERE Observacoes = 'Outra linha'").ToString());
+                Assert.Equal(4L, BaseDados.Escalar("gestoc", "SELECT COUNT(*) FROM tbWeb_DConteudoIncidencias"));
             }
             finally
             {
