@@ -289,7 +289,7 @@ namespace Logic.Managers.Contraloria
             // -1 is the failure marker from the helper; any other value is the new
             // IdBudgetAccount.
             int idBudgetAccount = DatabaseHelper.SqlExecuteNonQueryWithId(query, param, _RenveMexConnectionString, "text");
-            bool rows = false;
+            bool rows = idBudgetAccount != -1;
             if (idBudgetAccount != -1)
             {
                 foreach (int dep in departamentos)
@@ -298,8 +298,8 @@ namespace Logic.Managers.Contraloria
                     SqlParameter[] idUpdateDep = new SqlParameter[] { new SqlParameter("@IdBudget", idBudgetAccount), new SqlParameter("@IdDep", dep) };
                     rows = DatabaseHelper.SqlExecuteNonQuery(query, idUpdateDep, _RenveMexConnectionString, "text");
                 }
-                // With no departments, rows stays false and no accounting links are written even
-                // though the account exists.
+                // rows holds only the last department insert; with no departments it is still
+                // true from the account insert, so the accounting links are still written.
                 if (rows)
                 {
                     foreach (BudgetAccount cuenta in CuentasContpaq)
