@@ -1931,7 +1931,7 @@ ISNULL((SELECT SUM(Importe) FROM ACO_BonificacionesLote WHERE Id_Paletizado = @I
                     // The last matching row wins. With no row, xmlIdCatalogo stays 0.
                     while (readerMysql.Read())
                     {
-                        if (readerMysql.GetInt32("Xml_Id") != null)
+                        if (!readerMysql.IsDBNull(readerMysql.GetOrdinal("Xml_Id")))
                         {
                             xmlIdCatalogo = readerMysql.GetInt32("Xml_Id");
                         }
