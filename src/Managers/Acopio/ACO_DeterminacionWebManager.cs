@@ -382,7 +382,7 @@ namespace Logic.Managers.Acopio
         {
             // Builds or refreshes the portal Lotes row for one cutting folio, using
             // spaco_GetInfFolioCorte, and then copies the lot's yields. Returns the lot id, or 0
-            // when no row was read.
+            // when no row was read or a row could not be read.
             string fol = folioCorte.ToString();
             int lot = 0;
             string lugarOrigen = "";
@@ -456,9 +456,11 @@ namespace Logic.Managers.Acopio
             }
             catch (Exception e)
             {
-                // The error is recorded, and the method goes on with whatever values were read
-                // before the failure.
+                // The error is recorded, and the lot is left as it was rather than written with
+                // the values read before the failure.
                 Message = e.Message;
+                Success = false;
+                return 0;
             }
 
             // Construir dinámicamente los parámetros de pesadas
