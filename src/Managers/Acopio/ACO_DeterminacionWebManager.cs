@@ -573,8 +573,8 @@ namespace Logic.Managers.Acopio
                 cmd.Parameters.AddWithValue("@IdFolio", idFolio);
                 cmd.ExecuteNonQuery();
 
-                SqlConnection connection = new SqlConnection(_RenveMexConnectionString);
-                connection.Open();
+                using (SqlConnection connection = new SqlConnection(_RenveMexConnectionString))
+                    connection.Open();
             }
         }
 
