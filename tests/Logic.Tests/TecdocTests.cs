@@ -96,7 +96,6 @@ namespace Logic.Tests
                     cab.IdCliente = 97899;
                     return (ok, logic.IntegraEncomendasGestoc(cab, linhas), ft, gt);
                 });
-                File.WriteAllText(ficheiro, original);
                 Assert.True(criada);
                 Assert.False(recusada);
                 Assert.True(fatura);
